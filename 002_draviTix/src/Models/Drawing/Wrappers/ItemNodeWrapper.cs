@@ -1,0 +1,45 @@
+using System;
+using _draviTix.Models.NAS.Models.Core;
+
+namespace _draviTix.Models.Drawing.Wrappers
+{
+    /// <summary>
+    /// Wrapper for <see cref="NASItemNode"/> vrapping additional data needed per drawing
+    /// Should not be used outside of this specific drawing logic
+    /// </summary>
+    class ItemNodeWrapper
+    {
+        public string Id => this.Source.Id;
+        public NASItemNode Source { get;  }
+
+        public bool IsDrawn { get; set; }
+
+        public ItemNodeWrapper(NASItemNode source)
+        {
+            this.Source = source;
+        }
+
+        /// <summary>
+        /// The hash comes from the Id alone, so wrappers with the same Id land in the same bucket.
+        /// Id must not be null.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            return Id.GetHashCode();
+        }
+
+        /// <summary>
+        /// Equality is judged against a NASItemNode argument, not against another wrapper, so it
+        /// does not match GetHashCode's basis.
+        /// </summary>
+        public override bool Equals(object? obj)
+        {
+            return Source.Equals(obj as NASItemNode);
+        }
+
+        public override string ToString()
+        {
+            return $"Item: {Id} ({Source.GetType().Name})";
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using _draviTix.Models.IO.NASSectionLoaders;
+using _draviTix.Models.NAS;
+using _draviTix.Models.NAS.Interfaces;
+using _draviTix.Views;
+using MyLog;
+using MyLog.Helpers;
+using MyUtilities.Extensions;
+using System.Windows;
+using Teigha.DatabaseServices;
+using Teigha.Geometry;
+using Teigha.Runtime;
+
+namespace _draviTix.Models.DrawingData
+{
+    /// <summary>
+    /// Holds the transaction wrapper used when drawing point labels.
+    /// </summary>
+    class CADDrawerPunktkennung
+    {
+        private TransactionWrapper tw;
+    }
+}

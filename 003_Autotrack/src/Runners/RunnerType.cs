@@ -1,0 +1,13 @@
+using Autotrack.Models.Standards;
+
+namespace Autotrack.Runners;
+
+public enum RunnerType
+{
+    /// <summary>
+    /// Selects which runner carries out the movement.
+    /// </summary>
+    Mouse,
+    Drive,
+    Path
+}

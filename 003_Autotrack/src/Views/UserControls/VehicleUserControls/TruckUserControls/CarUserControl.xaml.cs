@@ -1,0 +1,20 @@
+using System.Windows.Controls;
+
+namespace Autotrack.Views.UserControls.VehicleUserControls.TruckUserControls
+{
+  /// <summary>
+  /// Interaction logic for CarUserControl.xaml
+  /// </summary>
+  public partial class CarUserControl : VehicleChangedBaseUserControl
+  {
+    /// <summary>
+    /// Exposes the outer grid so the base passes the builder to the grid's model.
+    /// </summary>
+    protected override Grid gridBase => grid;
+
+    public CarUserControl()
+    {
+      InitializeComponent();
+    }
+  }
+}

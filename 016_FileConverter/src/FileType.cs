@@ -1,0 +1,12 @@
+namespace FileConverter
+{
+    /// <summary>
+    /// Supported input formats.
+    /// </summary>
+    public enum FileType
+    {
+        LandXML,
+        DA40,
+        DA21,
+    }
+}

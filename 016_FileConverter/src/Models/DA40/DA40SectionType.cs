@@ -1,0 +1,11 @@
+namespace FileConverter.Models.DA40;
+
+/// <summary>
+/// DA40 element kinds.
+/// </summary>
+enum DA40SectionType
+{
+    Line,
+    Arc,
+    Clothoide,
+}

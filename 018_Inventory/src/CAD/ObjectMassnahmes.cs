@@ -1,0 +1,17 @@
+using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
+using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
+using System;
+using System.Collections.Generic;
+
+namespace Inventory.CAD
+{
+    /// <summary>
+    /// Pairs one drawn object with the measures of a single work order. The list is created empty
+    /// and is only filled through AddRange, never replaced.
+    /// </summary>
+    public class ObjectMassnahmes
+    {
+        public SingleObject Object { get; set; }
+        public List<Sanierungs.Massnahme> Massnahmes { get; private set; } = new List<Sanierungs.Massnahme>();   
+    }
+}

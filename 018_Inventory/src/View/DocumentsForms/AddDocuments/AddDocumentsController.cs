@@ -1,0 +1,23 @@
+using Inventory.Model.Documents;
+using MyUtilities.IO;
+using MyUtilities.OpenFileDialogN;
+using MyUtilities.Zip;
+
+namespace Inventory.View.DocumentsForms.AddDocuments
+{
+    internal class AddDocumentsController
+    {
+        /// <summary>
+        /// Null means the user cancelled or closed the dialog without OK.
+        /// </summary>
+        public static FileData[] GetFiles()
+        {
+            FileData[] result = null;
+
+            AddDocumentsView view = new AddDocumentsView();
+            result = view.GetData();
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System.Globalization;
+using System.Runtime.CompilerServices;
+
+namespace System
+{
+    public static class DoubleHelper
+    {
+        public static bool AreEqual(this double d1, double d2, double precision)
+        {
+            double x = Math.Abs(d1 - d2);
+            // The comparison is strict, so a difference exactly equal to precision counts as
+            // unequal.
+            bool v = x < precision;
+            return v;
+        }
+
+        public static string ToStringInvariant(this double d, int decimals = 2)
+        {
+            string decimalPosition = new string('0', decimals);
+            // The invariant culture always uses '.' as separator. With decimals 3 the format is
+            // "0.000", so 1.5 prints "1.500".
+            string s = d.ToString("0." + decimalPosition, CultureInfo.InvariantCulture);
+            return s;
+        }
+
+        public static bool TryParseDoubleInvariant(string s, out double d)
+        {
+            d = 0.0;
+            // For null or empty input the result is false and d stays 0.
+            if (string.IsNullOrEmpty(s))
+                return false;
+            if (double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double v))
+            {
+                d = v;
+                return true;
+            }
+            return false;
+        }
+
+        public static bool CheckParseToDoubleInvariant(string s)
+        {
+            return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace CadPlugin.Common
+{
+    /// <summary>
+    /// Shared text keys; the fields are static and mutable, so any code can change them.
+    /// </summary>
+    internal static class Language
+    {
+        public static string Ratio = "Ratio";
+        public static string Percent = "Percent";
+    }
+}

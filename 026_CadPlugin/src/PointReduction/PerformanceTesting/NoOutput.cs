@@ -1,0 +1,12 @@
+namespace CadPlugin.PointReduction.PerformanceTesting
+{
+    /// <summary>
+    /// Test output sink that discards every message.
+    /// </summary>
+    class NoOutput : ITestOutput
+    {
+        public void Write(string s)
+        {
+        }
+    }
+}

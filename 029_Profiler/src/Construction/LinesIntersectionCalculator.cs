@@ -1,0 +1,8 @@
+using Format066Holder;
+
+namespace Profiler.Construction
+{
+    public class LinesIntersectionCalculator
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Profiler.Language
+{
+    public class TextBase
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System.Runtime.InteropServices.ComTypes;
+using Format066Holder;
+using Profiler.Actions;
+using Profiler.Enums;
+using Profiler.Construction;
+using Profiler.GeometricObjects;
+
+namespace Profiler.Loaders
+{
+    /// <summary>
+    /// Loader type with no members of its own.
+    /// </summary>
+    public class Format066 :  IFileLoad
+    {
+    }
+}

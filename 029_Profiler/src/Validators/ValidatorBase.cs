@@ -1,0 +1,9 @@
+namespace Profiler.Validators
+{
+	/// <summary>
+	/// Common base of the validators; it declares no members.
+	/// </summary>
+	public class ValidatorBase
+	{
+	}
+}

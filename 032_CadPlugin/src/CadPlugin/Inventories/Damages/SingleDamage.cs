@@ -1,0 +1,4 @@
+namespace CadPlugin.Inventories.Damages
+{
+    using Inventories.Config;
+}

@@ -1,0 +1,18 @@
+using CadPlugin.Common;
+using CadPlugin.Inventories.Drawers;
+
+namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_04s
+{
+    /// <summary>
+    /// Main drawer for geo object type 4, drawn through the shared pipe routine.
+    /// </summary>
+    class V_101_04 : MainDrawer
+    {
+        public override int GeoObjektArt => 4;
+        public override void Draw(TransactionData data, SewageObject obj, BlockAssociations blocks, DrawerManager drawer)
+        {
+            SharedDrawPipe(obj, drawer);
+
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using CadPlugin.Common;
+using CadPlugin.Inventories.Drawers;
+
+namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_07s
+{
+    /// <summary>
+    /// Main drawer for geo object type 7, drawn through the shared pipe routine.
+    /// </summary>
+    class V_101_07 : MainDrawer
+    {
+        public override int GeoObjektArt => 7;
+        public override void Draw(TransactionData data, SewageObject obj, BlockAssociations blocks, DrawerManager drawer)
+        {
+            SharedDrawPipe(obj, drawer);
+        }
+    }
+}

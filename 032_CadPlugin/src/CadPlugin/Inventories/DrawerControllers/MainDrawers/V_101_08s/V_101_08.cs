@@ -1,0 +1,19 @@
+using CadPlugin.Common;
+using CadPlugin.Inventories.Drawers;
+
+namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_08s
+{
+    /// <summary>
+    /// Main drawer for geo object type 8, drawing each point as a block reference.
+    /// </summary>
+    class V_101_08 : MainDrawer
+    {
+        public override int GeoObjektArt => 8;
+
+        public override void Draw(TransactionData data, SewageObject obj, BlockAssociations blocks, DrawerManager drawer)
+        {
+            DrawPointsAsBlockReference(data, obj, blocks, drawer);
+
+        }
+    }
+}

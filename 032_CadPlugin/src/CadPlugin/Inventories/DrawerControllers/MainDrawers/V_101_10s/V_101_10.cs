@@ -1,0 +1,18 @@
+using CadPlugin.Common;
+using CadPlugin.Inventories.Drawers;
+
+namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_10s
+{
+    /// <summary>
+    /// Main drawer for geo object type 10, drawing each point as a block reference.
+    /// </summary>
+    class V_101_10 : MainDrawer
+    {
+
+        public override int GeoObjektArt => 10;
+        public override void Draw(TransactionData data, SewageObject obj, BlockAssociations blocks, DrawerManager drawer)
+        {
+            DrawPointsAsBlockReference(data, obj, blocks, drawer);
+        }
+    }
+}

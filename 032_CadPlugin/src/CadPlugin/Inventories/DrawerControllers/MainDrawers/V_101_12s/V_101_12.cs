@@ -1,0 +1,17 @@
+using CadPlugin.Common;
+using CadPlugin.Inventories.Drawers;
+
+namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_12s
+{
+    /// <summary>
+    /// Main drawer for geo object type 12, drawing each point as a block reference.
+    /// </summary>
+    class V_101_12 : MainDrawer
+    {
+        public override int GeoObjektArt => 12;
+        public override void Draw(TransactionData data, SewageObject obj, BlockAssociations blocks, DrawerManager drawer)
+        {
+            DrawPointsAsBlockReference(data, obj, blocks, drawer);
+        }
+    }
+}

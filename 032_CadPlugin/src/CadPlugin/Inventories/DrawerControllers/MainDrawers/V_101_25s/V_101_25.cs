@@ -1,0 +1,12 @@
+using CadPlugin.Common;
+using CadPlugin.Inventories.Drawers;
+namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_25s;
+internal class V_101_25 : MainDrawer
+{
+    public override int GeoObjektArt => 25;
+    public override void Draw(TransactionData data, SewageObject obj, BlockAssociations blocks, DrawerManager drawer)
+    {
+        // Type 25 is drawn as one block reference per point.
+        DrawPointsAsBlockReference(data, obj, blocks, drawer);
+    }
+}

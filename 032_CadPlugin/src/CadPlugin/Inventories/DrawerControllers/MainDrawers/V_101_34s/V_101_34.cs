@@ -1,0 +1,32 @@
+using BaulastenUtils.Source.Utils.RapidOcr;
+using Baulasten2012;
+using Baulasten2012.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
+using Baulasten2012.DXF.ACAD.Header.Defaults;
+using CadPlugin.Common;
+using CadPlugin.Inventories.Drawers;
+using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
+using Teigha.DatabaseServices;
+using Punkt = Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens.Punkt;
+
+namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_34s
+{
+    /// <summary>
+    /// Objekt einfügen 
+    /// </summary>
+    internal class V_101_34 : MainDrawer
+    {
+        /// <summary>
+        /// Category number that ties this drawer to objects of kind 34.
+        /// </summary>
+        public override int GeoObjektArt => 34;
+
+        /// <summary>
+        /// Draws a block reference for each point.
+        /// </summary>
+        public override void Draw(TransactionData data, SewageObject obj, BlockAssociations blocks, DrawerManager drawer)
+        {
+            // A null last argument passes no extra option to the shared point routine.
+            DrawPointsAsBlockReference(data, obj, blocks, drawer, null);
+        }
+    }
+}

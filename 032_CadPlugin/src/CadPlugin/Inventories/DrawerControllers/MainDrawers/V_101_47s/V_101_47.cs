@@ -1,0 +1,23 @@
+using CadPlugin.Common;
+using CadPlugin.Inventories.Drawers;
+using CadPlugin.Inventories.Fittings;
+using Isybau2015;
+
+
+namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_47s
+{
+    /// <summary>
+    /// Draws object type 47 as one symbol block per geometry point; no point drawer is registered
+    /// for attribute blocks.
+    /// </summary>
+    internal class V_101_47 : MainDrawer
+    {
+        override public int GeoObjektArt => 47;
+
+
+        override public void Draw(TransactionData data, SewageObject obj, BlockAssociations blocks, DrawerManager drawer)
+        {
+            DrawPointsAsBlockReference(data, obj, blocks, drawer, null);
+        }
+    }
+}

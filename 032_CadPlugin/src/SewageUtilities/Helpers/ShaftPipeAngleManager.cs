@@ -1,0 +1,22 @@
+using MyUtilities.Geometry;
+
+using System.Collections.Generic;
+
+namespace SewageUtilities.Helpers;
+
+/// <summary>
+/// Holds a shaft's inlet, centre and outlet pipes for angle ordering.
+/// </summary>
+public class ShaftPipeAngleManager
+{
+    private List<ShaftOutputPipe> outputPipes;
+
+    public Point3d inputPipe { get; }
+    public Point2d shaftCenter { get; set; }
+
+    public IEnumerable<ShaftOutputPipe> OutputPipes => outputPipes;
+
+    public ShaftPipeAngleManager()
+    {
+    }
+}

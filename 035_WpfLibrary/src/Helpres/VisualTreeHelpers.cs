@@ -1,0 +1,9 @@
+using System.Windows;
+
+namespace WpfLibrary.Helpres
+{
+    public class VisualTreeHelpers
+    {
+        
+    }
+}
