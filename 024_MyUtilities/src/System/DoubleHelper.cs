@@ -5,7 +5,7 @@ namespace System
 {
     public static class DoubleHelper
     {
-        public static bool AreEqual(this double d1, double d2, double precision)
+        public static bool AreEqual(this double d1, double d2, double precision = 1E-07)
         {
             double x = Math.Abs(d1 - d2);
             // The comparison is strict, so a difference exactly equal to precision counts as
@@ -21,6 +21,16 @@ namespace System
             // "0.000", so 1.5 prints "1.500".
             string s = d.ToString("0." + decimalPosition, CultureInfo.InvariantCulture);
             return s;
+        }
+
+        /// <summary>
+        /// With noInteger the integer part is grouped by ',' (1234.567 with 2 decimals gives
+        /// "1,234.57"); the decimal separator is always '.'.
+        /// </summary>
+        public static string ToStringInvariant(this double d, int decimals, bool noInteger)
+        {
+            string format = (noInteger ? "#,0." : "0.") + new string('0', decimals);
+            return d.ToString(format, CultureInfo.InvariantCulture);
         }
 
         public static bool TryParseDoubleInvariant(string s, out double d)

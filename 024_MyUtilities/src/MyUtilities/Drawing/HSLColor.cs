@@ -1,3 +1,5 @@
+using System;
+
 namespace MyUtilities.Drawing
 {
     /// <summary>

@@ -7,6 +7,6 @@ namespace MyUtilities.Geometry
     /// </summary>
     public interface IMatrix3d
     {
-        Matrix3D Source { get; }
+        System.Windows.Media.Media3D.Matrix3D Source { get; }
     }
 }

@@ -11,9 +11,9 @@ namespace MyUtilities.Geometry
         public struct Matrix3d : IMatrix3d
         {
             /// <summary>
-            /// The WPF matrix is exposed only through IMatrix3d.
+            /// The WPF matrix is exposed only through IMatrix3d, as a copy for WPF views.
             /// </summary>
-            Matrix3D IMatrix3d.Source => source;
+            System.Windows.Media.Media3D.Matrix3D IMatrix3d.Source => new System.Windows.Media.Media3D.Matrix3D(source.M11, source.M12, source.M13, source.M14, source.M21, source.M22, source.M23, source.M24, source.M31, source.M32, source.M33, source.M34, source.OffsetX, source.OffsetY, source.OffsetZ, source.M44);
             private Matrix3D source;
 
             private Matrix3d(Matrix3D m)

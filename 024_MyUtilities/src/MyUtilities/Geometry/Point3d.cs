@@ -8,7 +8,7 @@ namespace MyUtilities.Geometry
     /// </summary>
     public struct Point3d
     {
-        private System.Windows.Media.Media3D.Point3D source;
+        private Point3D source;
 
         public double X => source.X;
         public double Y => source.Y;
@@ -35,7 +35,7 @@ namespace MyUtilities.Geometry
         public Point3d Add(Vector3d v)
         {
             return new Point3d(Point3D.Add(this.source,
-                new System.Windows.Media.Media3D.Vector3D(v.X, v.Y, v.Z)));
+                new Vector3D(v.X, v.Y, v.Z)));
         }
 
         public Vector3d GetVectorTo(Point3d p)

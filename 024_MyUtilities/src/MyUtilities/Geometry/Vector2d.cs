@@ -1,6 +1,5 @@
 using MyUtilities.Helpers;
 using System;
-using System.Reflection.Metadata.Ecma335;
 using System.Windows;
 using System.Windows.Media.Media3D;
 

@@ -79,6 +79,14 @@ namespace MyUtilities.Geometry
             return angleRad;
         }
 
+        /// <summary>
+        /// Slope as in Calculations.GetSlope: positive for a downward vector.
+        /// </summary>
+        public double GetSlope()
+        {
+            return Calculations.GetSlope(this);
+        }
+
         public Vector2d GetAs2d()
         {
             return new Vector2d(this.X, this.Y);
