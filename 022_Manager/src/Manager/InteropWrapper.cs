@@ -49,10 +49,9 @@ sealed class InteropWrapper
 
     private InteropWrapper()
     {
-        // The component is looked up by CLSID, so it must be registered on the machine or
-        // construction fails.
-        Type t = Type.GetTypeFromCLSID(new Guid("943F0848-C502-456B-95B4-15FEBBC4044F"));
-        comModule = (Interop.Module.WELBEBEXCModuleClass)Activator.CreateInstance(t);
+        // The coclass is created by new, as in Wrapper: the interop creates the registered
+        // component (CLSID 943F0848-C502-456B-95B4-15FEBBC4044F); a CLSID lookup fails under Mono.
+        comModule = new Interop.Module.WELBEBEXCModuleClass();
     }
 
     internal string GetRequestCode()

@@ -8,7 +8,7 @@ namespace WELBEBEXCManager
     /// </summary>
     [ComVisible(true)]
     [Guid("F36BD26D-14D3-426C-8F9E-0207D92EBB3D")]
-    public class WELBEBEXCManager : I123CADCManager
+    public class WELBEBEXCManager : Manager.Interfaces.I123CADCManager
     {
         #region I123CADCManager implementation
         /// <summary>

@@ -20,7 +20,7 @@ namespace Manager.Model
       var doc = new XmlDocument();
       // With no resolver, external DTDs and entities are not fetched.
       doc.XmlResolver = null;
-      doc.Load(path + @"\" + UrlManager.FileName);
+      doc.Load(Path.Combine(path, UrlManager.FileName));
       var collection = doc["C123Authentication"]["UrlCollection"].SelectNodes("Url");
 
       foreach (XmlNode node in collection)
