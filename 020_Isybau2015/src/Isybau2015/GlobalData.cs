@@ -15,13 +15,15 @@ namespace Isybau2015
         public static string XMLNamespace { get { return "ns"; } }
 
         /// <summary>
-        /// With trim left on, the padding is removed again, so the result is just the plain number.
+        /// The padding is removed again, so the result is just the plain number; 0 gives "" when
+        /// emptyIfDefaultValueOrNull is set.
         /// </summary>
-        public static string ToString(int value, int lenght, bool trim = true)
+        public static string ToString(int value, int length, bool emptyIfDefaultValueOrNull = false)
         {
-            string s = value.ToString().PadLeft(lenght, PadCharacter);
-            if (trim)
-                s = s.Trim();
+            if (emptyIfDefaultValueOrNull && value == 0)
+                return "";
+            string s = value.ToString().PadLeft(length, PadCharacter);
+            s = s.Trim();
 
             return s;
         }
@@ -48,9 +50,23 @@ namespace Isybau2015
             return s.Substring(0);
         }
 
-        public static string ToString(string s, int lenght)
+        public static string ToString(string s, int length)
         {
-            return s.PadLeft(lenght, PadCharacter);
+            return s.PadLeft(length, PadCharacter);
+        }
+
+        public static string ToString(string s, int length, bool emptyIfDefaultValueOrNull)
+        {
+            if (s == null)
+                return emptyIfDefaultValueOrNull ? "" : null;
+            return ToString(s, length);
+        }
+
+        public static string ToString(string s, bool emptyIfDefaultValueOrNull)
+        {
+            if (s == null)
+                return emptyIfDefaultValueOrNull ? "" : null;
+            return ToString(s);
         }
 
         public static string ToString(bool b)

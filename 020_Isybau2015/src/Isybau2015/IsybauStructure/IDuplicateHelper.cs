@@ -3,7 +3,6 @@ using System.Xml.XPath;
 using System.Windows.Forms;
 using Isybau2015;
 using MyLog;
-using Isybau2015.StructureEvents;
 using Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions;
 using System.Collections.Concurrent;
 using Isybau2015.IsybauStructure;

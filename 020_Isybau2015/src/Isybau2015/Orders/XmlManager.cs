@@ -1,7 +1,7 @@
 namespace Isybau2015.Orders
 {
-    using Isybau2015.Orders.Positions;
-    using Isybau2015.IsybauStructure;
+    using global::Isybau2015.Orders.Positions;
+    using global::Isybau2015.IsybauStructure;
     using System;
     using System.Collections.Generic;
     using System.IO;

@@ -1,5 +1,4 @@
 using MyLog;
-using MyUtilities.Attributes;
 using System.Xml;
 using Isybau2015;
 using Isybau2015.Identifikations;
@@ -35,7 +34,7 @@ public class XMLDatenkollektive
 
         nod = node.SelectSingleNode("ns:" + Isybau2015.Isybau2015.Id.Date.Kennungen.RelativePath, nsmgr);
         if (nod != null)
-            dk.Kennungen = Isybau2015.XMLImportExportIsybau2015.Iden.Date.XMLKennungen.Load( nod, nsmgr,dk);
+            dk.Kennungen = Isybau2015.XMLImportExportIsybau2015.Identifikations.Datenkollektives.XMLKennungen.Load( nod, nsmgr,dk);
 
         // Every matching main-data collective is loaded in document order; none found adds
         // nothing.
@@ -71,7 +70,7 @@ public class XMLDatenkollektive
             writer.WriteElementString(Datenkollektive.KommentarPath, dk.Kommentar);
 
         if (dk.Kennungen != null)
-            Isybau2015.XMLImportExportIsybau2015.Iden.Date.XMLKennungen.Save(writer, dk.Kennungen);
+            Isybau2015.XMLImportExportIsybau2015.Identifikations.Datenkollektives.XMLKennungen.Save(writer, dk.Kennungen);
 
         // Main and status data are written only when the global export switches are on, so a
         // collective can be saved with just its header fields.

@@ -1,6 +1,5 @@
 using Isybau2015;
 using Isybau2015.Identifikations;
-using MyUtilities.Attributes;
 using System.Xml;
 
 namespace XMLImportExportIsybau2015.Identifikations;

@@ -1,3 +1,4 @@
+using AbwassertechnischeAnlagens = Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.IsybauStructure.DuplicateViews;
 using Isybau2015.ReferenceTables;

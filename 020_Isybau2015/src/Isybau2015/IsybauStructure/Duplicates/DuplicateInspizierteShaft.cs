@@ -1,3 +1,4 @@
+using InspizierteAbwassertechnischeAnlagens = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens;
 using System.Collections.Generic;
 using Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs;
 using Isybau2015.IsybauStructure.DuplicateViews;

@@ -3,7 +3,7 @@ namespace Isybau2015.Orders.Positions
     using System.Collections.Generic;
     using System.Runtime.CompilerServices;
 
-    using Isybau2015.IsybauStructure;
+    using global::Isybau2015.IsybauStructure;
 
     using MyExceptions;
 

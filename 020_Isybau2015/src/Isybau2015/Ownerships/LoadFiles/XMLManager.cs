@@ -6,7 +6,7 @@ namespace Isybau2015.Ownerships.LoadFiles
     using System.Linq;
     using System.Xml;
 
-    using Isybau2015.IsybauStructure;
+    using global::Isybau2015.IsybauStructure;
 
     using MyLog;
 

@@ -1,5 +1,4 @@
 using MyLog;
-using MyUtilities.Attributes;
 using System.Linq;
 using System.Xml;
 using Isybau2015.Identifikations.Datenkollektives;

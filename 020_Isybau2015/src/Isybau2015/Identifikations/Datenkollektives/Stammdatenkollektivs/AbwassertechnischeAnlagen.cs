@@ -1,7 +1,6 @@
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Isybau2015;
 using Isybau2015.ReferenceTables.G;
-using Isybau2015.Utilities.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -14,6 +13,14 @@ namespace Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs
    [DebuggerDisplay("Name {Objektbezeichnung} , typ {Objektart}")]
    public class AbwassertechnischeAnlagen
    {
+      /// <summary>
+      /// Objektart codes (G100).
+      /// </summary>
+      public static class Objektarts
+      {
+         public const int Pipe = 1;
+         public const int Shaft = 2;
+      }
       /// <summary>
       /// Ortseigene Identifikationsnummer
       /// </summary>

@@ -10,6 +10,14 @@ namespace Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs
     public partial class InspizierteAbwassertechnischeAnlagen
     {
         /// <summary>
+        /// Anlagentyp codes (U103) of the shaft kinds.
+        /// </summary>
+        public static class Anlagentyps
+        {
+            public const int Abwasserschacht = 3;
+            public const int Schachtunterbau = 4;
+        }
+        /// <summary>
         /// Backing fields; assign through the properties so the formatted text and IsSet flags stay
         /// in step.
         /// </summary>

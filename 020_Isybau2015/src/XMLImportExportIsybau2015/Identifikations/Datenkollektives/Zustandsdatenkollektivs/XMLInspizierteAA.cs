@@ -1,3 +1,4 @@
+using Isybau2015.XMLImportExportIsybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens;
 using Isybau2015;
 using Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs;
 using Isybau2015.Isybau2015.Id.Date.Zust.Insp;

@@ -1,6 +1,5 @@
 using Isybau2015.Isybau2015;
 using Isybau2015.ReferenceTables.G;
-using Isybau2015.Utilities.Extensions;
 using System;
 
 namespace Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens

@@ -1,5 +1,4 @@
 using Isybau2015.Isybau2015;
-using Isybau2015.Utilities.Extensions;
 
 namespace Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.Filmes.Films
 {

@@ -1,5 +1,5 @@
 using Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs;
-using Isybau2015.Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens;
+using Isybau2015.Isybau2015.Id.Date.Zust.Insp;
 using System.Xml;
 
 

@@ -1,3 +1,4 @@
+using Isybau2015.XMLImportExportIsybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Rohrleitungs;
 using Isybau2015;
 using Isybau2015.XMLImportExportIsybau2015.Iden.Date.Zust.Insp.Opti.Rohr;
 using XMLImportExportIsybau2015.Iden.Date.Zust.Insp.Opti.Rohr;

@@ -1,5 +1,4 @@
 using Isybau2015.Isybau2015;
-using Isybau2015.Isybau2015.Id.Date.Zust.Insp.Opti.Knot;
 using System;
 
 namespace Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens;

@@ -214,7 +214,7 @@ namespace Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.In
 		/// <summary>
 		/// A condition record in this class always belongs to a node, whatever its contents.
 		/// </summary>
-		public ReferenceTableEnums.G100_Objektart ObjektType => ReferenceTableEnums.G100_Objektart.Knoten;
+		public Isybau2015.ReferenceTableEnums.G100_Objektart ObjektType => Isybau2015.ReferenceTableEnums.G100_Objektart.Knoten;
 
 		/// <summary>
 		/// The distance exposed through IDamageStation is the vertical position, not a length along

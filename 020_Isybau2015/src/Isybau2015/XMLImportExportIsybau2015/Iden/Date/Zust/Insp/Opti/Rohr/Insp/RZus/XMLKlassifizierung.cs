@@ -15,7 +15,7 @@ namespace Isybau2015.XMLImportExportIsybau2015.Iden.Date.Zust.Insp.Opti.Rohr.Ins
         /// Every child is optional, so a missing element leaves the property at its default.
         /// Lookups use the "ns" prefix, which nsmgr must map to the document namespace.
         /// </summary>
-        public static Klassifizierung Load(XmlNode node, XmlNamespaceManager nsmgr, Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Rohrleitungs.Inspektionsdaten.RZustand parent)
+        public static Klassifizierung Load(XmlNode node, XmlNamespaceManager nsmgr, global::Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Rohrleitungs.Inspektionsdaten.RZustand parent)
         {
             Klassifizierung r = new(parent);
 
