@@ -98,8 +98,8 @@ namespace GlobalConfig
 
             using (subKey)
             {
-                foreach (KeyValuePair<string, string> pair in keyValuePairs)
-                    keyValuePairs[pair.Key] = subKey.GetValue(pair.Key) as string;
+                foreach (string valueKey in new List<string>(keyValuePairs.Keys))
+                    keyValuePairs[valueKey] = subKey.GetValue(valueKey) as string;
             }
         }
         public void SetValues(string path, Dictionary<string, string> keyValuePairs)

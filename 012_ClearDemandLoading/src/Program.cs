@@ -172,7 +172,7 @@ namespace ClearDemandLoading
 
         private static void clearAutocadLT()
         {
-            var root = @"Software\Autodesk\AutocadLT";
+            var root = @"Software\Autodesk\AutoCAD LT";
 
             var regAutocad = Registry.LocalMachine.OpenSubKey(root);
 

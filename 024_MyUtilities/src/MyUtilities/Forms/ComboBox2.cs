@@ -105,6 +105,26 @@ namespace MyUtilities.Forms
 
         private IContainer components;
 
+        public ComboBox2()
+        {
+            InitializeComponent();
+            this.Data = new List<ComboBoxDisplayItem>();
+            this.DropButtonWidth = SystemInformation.VerticalScrollBarWidth;
+            this.TextAlignment = ContentAlignment.MiddleLeft;
+            this.dgvMgr = new DgvDropDownManager(this);
+            this.dgvMgr.SetColumns(2);
+            this.dgvMgr.SelectedItemChanged += ComboBoxRowSelected;
+            this.dropDown = new ToolStripDropDown() { Padding = Padding.Empty, AutoSize = false };
+            this.dropDown.Closed += DropDown_Closed;
+            this.MouseClick += ComboBox2_MouseClick;
+            this.MouseEnter += ComboBox2_MouseEnter;
+            this.MouseLeave += ComboBox2_MouseLeave;
+            this.MouseDown += ComboBox2_MouseDown;
+            this.MouseUp += ComboBox2_MouseUp;
+            this.GotFocus += ComboBox2_GotFocus;
+            this.LostFocus += ComboBox2_LostFocus;
+        }
+
         private ComboBoxDisplayItem SelectedItem { get; set; }
         /// <summary>
         /// Get the index of the selected item in the combobox
@@ -214,9 +234,12 @@ namespace MyUtilities.Forms
             ButtonRenderer.DrawButton(e.Graphics, new System.Drawing.Rectangle(0, 0, this.Width - this.DropButtonWidth, this.Height), this.DisplayedText, this.Font, tfFlags, (this.CurrentState == ButtonState.Hot), pushButtonState);
             // The arrow starts 2 pixels further left and sits 1 pixel in from the top and bottom,
             // so it overlaps the button edge.
-            ComboBoxRenderer.DrawDropDownButton(e.Graphics,
-                new System.Drawing.Rectangle(this.Width - this.DropButtonWidth - 2, 1, this.DropButtonWidth + 2, this.Height - 2),
-                comboBoxState);
+            var dropRectangle = new System.Drawing.Rectangle(this.Width - this.DropButtonWidth - 2, 1, this.DropButtonWidth + 2, this.Height - 2);
+            // Without visual styles (e.g. under Mono) the classic combo button is drawn instead.
+            if (ComboBoxRenderer.IsSupported)
+                ComboBoxRenderer.DrawDropDownButton(e.Graphics, dropRectangle, comboBoxState);
+            else
+                ControlPaint.DrawComboButton(e.Graphics, dropRectangle, this.Enabled ? System.Windows.Forms.ButtonState.Normal : System.Windows.Forms.ButtonState.Inactive);
         }
 
         #region Dropdown visibility
@@ -254,7 +277,7 @@ namespace MyUtilities.Forms
             this.dgvMgr.Dispose();
             // The hosted grid is removed from the items before the popup is disposed, since the
             // grid is disposed separately through dgvMgr.
-            this.dropDown.Items.Clear();
+            this.dropDown?.Items.Clear();
             this.dropDown?.Dispose();
             this.host?.Dispose();
         }

@@ -195,6 +195,8 @@ namespace MyUtilities.Forms.ComboBox2Types
                 // widths.
                 if (i + 1 == columnCount) col.AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill;
                 col.ReadOnly = true;
+                // The padding-only width of an empty column (4 px) must stay allowed.
+                col.MinimumWidth = 2;
                 col.Width = 20;
                 dgv.Columns.Add(col);
             }
