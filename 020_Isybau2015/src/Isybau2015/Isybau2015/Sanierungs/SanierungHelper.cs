@@ -6,7 +6,7 @@ namespace Isybau2015.Isybau2015.Sanierungs
 {
     public static class SanierungHelper
     {
-        public static Auftrag CreateOrder(Identifikations.Datenkollektives.Stammdatenkollektiv stamm)
+        public static Auftrag CreateOrder(this Identifikations.Datenkollektives.Stammdatenkollektiv stamm)
         {
             // The order is added to the list before its id is drawn, so Max sees its default id as
             // well as the existing ones.
@@ -20,7 +20,7 @@ namespace Isybau2015.Isybau2015.Sanierungs
             return af;
         }
 
-        public static Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs.Massnahme CreateMassnahme(Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagen ab,
+        public static Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs.Massnahme CreateMassnahme(this Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagen ab,
             Auftrag af)
         {
             // The measure is tied to its parent Sanierung, which must already exist on the
@@ -70,7 +70,7 @@ namespace Isybau2015.Isybau2015.Sanierungs
             m.Parent.Massnahmes.Remove(m);
         }
 
-        public static void RemoveObjectFromOrder(Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagen ab, int orderId)
+        public static void RemoveObjectFromOrder(this Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagen ab, int orderId)
         {
             // An installation without a Sanierung has no measures, so there is nothing to remove.
             if (ab.Sanierung == null) return;
