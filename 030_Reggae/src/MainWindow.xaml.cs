@@ -221,7 +221,7 @@ namespace Reggae
 			}
 			Close();
 			// ProcessPath can be null, so the assembly location is used as a fallback.
-			Process.Start(Environment.ProcessPath ?? Assembly.GetExecutingAssembly().Location);
+			Process.Start(Process.GetCurrentProcess().MainModule?.FileName ?? Assembly.GetExecutingAssembly().Location);
 		}
 		private void openDocuments_Click(object sender, RoutedEventArgs e)
 		{

@@ -1,4 +1,3 @@
-using Reggae.Models.Numbers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using PC8;
 using System.Collections.Generic;
 using System.Linq;
 

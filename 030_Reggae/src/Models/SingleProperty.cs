@@ -1,5 +1,3 @@
-using PC8.DataEntities.EnumerateProperties;
-using Reggae.Models.Numbers;
 using Reggae.Models.Properties;
 using System.ComponentModel;
 using System;

@@ -28,8 +28,7 @@ namespace Reggae.Models.ImportExports
                 var uri = new Uri("/Docs/Reggae.xml", UriKind.Relative);
                 try
                 {
-                    StreamResourceInfo resourceInfo = Application.GetResourceStream(uri);
-                    xdoc = XDocument.Load(resourceInfo.Stream);
+                    xdoc = loadResource(uri);
                 }
                 catch (Exception)
                 {
@@ -60,6 +59,15 @@ namespace Reggae.Models.ImportExports
             }
 
             return fd;
+        }
+
+        /// <summary>
+        /// WPF is reached only here, so reading and writing files also runs where WPF is missing.
+        /// </summary>
+        private static XDocument loadResource(Uri uri)
+        {
+            StreamResourceInfo resourceInfo = Application.GetResourceStream(uri);
+            return XDocument.Load(resourceInfo.Stream);
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace Reggae.Models.MyRegistry
             {
                 if (r == null)
                 {
-                    MessageBox.Show("TALNORIO not installed!", "", MessageBoxButton.OK, MessageBoxImage.Error);
+                    showNotInstalled();
                     return;
                 }
             }
@@ -112,6 +112,14 @@ namespace Reggae.Models.MyRegistry
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The only WPF call, in its own method, so saving also runs where WPF is missing.
+        /// </summary>
+        private static void showNotInstalled()
+        {
+            MessageBox.Show("TALNORIO not installed!", "", MessageBoxButton.OK, MessageBoxImage.Error);
         }
 
         /// <summary>

@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using Microsoft.Win32;
+using Reggae.Models;
+using Reggae.Models.ImportExports;
+using Reggae.Models.MyRegistry;
+using Xunit;
+
+namespace Tests.Reggae
+{
+    public class ReggaeTests
+    {
+        static readonly string Definition = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Reggae.xml");
+
+        [Fact]
+        public void SettingsFileWrittenAndReadBackIsTheSame()
+        {
+            FileData data = new ReggaeXml().Load(Definition);
+            string file = Path.GetTempFileName();
+            new ReggaeXml().Save(data, file);
+
+            FileData back = new ReggaeXml().Load(file);
+
+            Assert.NotEmpty(data.GetAllProperties());
+            Assert.True(data.Equals(back));
+            File.Delete(file);
+        }
+
+        [Fact]
+        public void ChangedValueIsSavedToTheRegistryAndLoadedBack()
+        {
+            Installation.Make();
+            var defaults = new C123Defs.C123Execute(new C123Defs.COutputBase());
+            defaults.SetTargetPath(Path.GetDirectoryName(Definition) + "/");
+            Assert.True(defaults.LoadFile() && defaults.Force());
+
+            var registry = new RegistryManager();
+            FileData data = new ReggaeXml().Load(Definition);
+            registry.LoadValuesFromRegistry(data);
+            SingleProperty p = data.GetAllProperties().First(x => x.Visible && x.Type == SupportedType.Int);
+            SingleProperty d = data.GetAllProperties().First(x => x.Visible && x.Type == SupportedType.Double);
+            p.Value = (int.Parse(p.Value) + 1).ToString();
+            Assert.True(data.HasChanges);
+            registry.SaveChangedValuesToRegistry(data);
+            Assert.False(data.HasChanges);
+
+            FileData back = new ReggaeXml().Load(Definition);
+            registry.LoadValuesFromRegistry(back);
+            SingleProperty q = back.GetAllProperties().First(x => x.Name == p.Name && x.Parent.Key == p.Parent.Key);
+            Assert.Equal(p.Value, q.Value);
+            Assert.Equal(RegistryValueKind.DWord, Registry.CurrentUser.OpenSubKey(@"Software\talnorio\" + p.Parent.Key).GetValueKind(p.Name));
+            // C123Defs writes doubles with seven decimals; they are read back rounded to two.
+            Assert.Equal(double.Parse(d.DefaultValue).ToString("0.00"), d.Value);
+        }
+    }
+}
