@@ -7,10 +7,10 @@ using System.IO;
 namespace Format066Holder
 {
     /// <summary>
-    /// BY_STATIONS writes every chosen line of one station before the next station; BY_LEVELS
+    /// ORDER_BY_STATION writes every chosen line of one station before the next station; ORDER_BY_LEVEL
     /// writes one line number across all stations before the next.
     /// </summary>
-    public enum Export066Order { BY_STATIONS, BY_LEVELS }
+    public enum Export066Order { ORDER_BY_STATION, ORDER_BY_LEVEL }
 
     public class File066
     {
@@ -197,7 +197,7 @@ namespace Format066Holder
             StringBuilder sb = new StringBuilder();
             List<Station066> stations = axis.GetStations();
 
-            if (order == Export066Order.BY_STATIONS)
+            if (order == Export066Order.ORDER_BY_STATION)
             {
                 foreach (Station066 station in stations)
                 {
@@ -211,7 +211,7 @@ namespace Format066Holder
                     }
                 }
             }
-            else if (order == Export066Order.BY_LEVELS)
+            else if (order == Export066Order.ORDER_BY_LEVEL)
             {
                 foreach (int levelNumber in orderedLevellines)
                 {

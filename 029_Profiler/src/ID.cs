@@ -12,7 +12,7 @@ namespace Profiler
 		public string ObjectName;
 		public DisplaySide ObjectSide;
 
-		public ID(int axis, int station, string name, DisplaySide side)
+		public ID(int axis, int station, string name = "", DisplaySide side = DisplaySide.MIDDLE)
 		{
 			AxisID = axis;
 			StationId = station;

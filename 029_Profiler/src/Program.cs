@@ -26,9 +26,21 @@ namespace Profiler
 
 		public static string ProgramVersion { get; private set; }
 
+		/// <summary>
+		/// Stand-alone start: opens the editor on the 066 file given as the first argument, or
+		/// chosen in a file dialog, through the same path as a start from CAD.
+		/// </summary>
 		[STAThread]
-		private static void Main()
+		private static void Main(string[] args)
 		{
+			string file = args.Length > 0 ? args[0] : null;
+			if (file == null)
+			{
+				var dialog = new System.Windows.Forms.OpenFileDialog() { Filter = "066 (*.066)|*.066|*.*|*.*" };
+				if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK) return;
+				file = dialog.FileName;
+			}
+			TestStartProfilerExternally(Path.GetFileName(file), File066.LoadFile(file), ProgramType.BRICSCAD);
 		}
 		public static bool LoadExistingProject { get; private set; }
 		public static string ProjectName { get; private set; }
@@ -44,7 +56,7 @@ namespace Profiler
 			try
 			{
 				string appAssembly = System.Reflection.Assembly.GetExecutingAssembly().Location;
-				appAssembly = appAssembly.Substring(0, appAssembly.LastIndexOf("\\") + 1);
+				appAssembly = appAssembly.Substring(0, appAssembly.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 				string mainSetting = appAssembly + "language.xml";
 				if (!File.Exists(mainSetting))
 				{ Debug.Assert(false, "Language file not found"); }

@@ -1,7 +1,6 @@
 using Profiler.Construction;
 using Profiler.Controllers;
 using Profiler.Enums;
-using Profiler.Interfaces;
 using Profiler.Select;
 
 namespace Profiler.Actions
@@ -104,6 +103,20 @@ namespace Profiler.Actions
         {
             Provider.Instance.Displayed = DisplayedOptions.CONSTRUCTION;
             Selection.SelectedStation.Refresh();
+        }
+        /// <summary>
+        /// Selections by a condition or an intersection point come as a SingleSelection: its
+        /// stations become the selected range.
+        /// </summary>
+        private void conditions()
+        {
+            Selection.SetStationsRange(((OtherActionData<SingleSelection>)Data).value);
+            Project.Instance.AddAction(this);
+        }
+        private void intersectionPointselection()
+        {
+            Selection.SetStationsRange(((OtherActionData<SingleSelection>)Data).value);
+            Project.Instance.AddAction(this);
         }
         private void cotr()
         {

@@ -1,6 +1,5 @@
 using System;
 using Profiler.Enums;
-using Profiler.Action;
 using Profiler.Construction;
 using Profiler.Select;
 

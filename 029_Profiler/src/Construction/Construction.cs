@@ -426,7 +426,7 @@ namespace Profiler.Construction
                 double eAngle = AppSettings.GetDoubleFromString(xmlAngle["endAngle"].Value);
                 bool inBool = BoolFromString(xmlAngle["inverted"].Value);
                 param = new ArcAngleParameters(radius, Angle.CreateFromDegrees(sAngle), Angle.CreateFromDegrees(eAngle), number_of_points, 
-                    new Format066Holder.Point2D(0, 0), inBool ? ArcType.MINOR_ARC : ArcType.MAJOR_ARC);
+                    new Format066Holder.Point2D(0, 0), inBool ? ArcType.CONVEX : ArcType.CONCAVE);
             }
 
 

@@ -16,6 +16,7 @@ namespace Profiler.Construction
         public abstract void Draw(IDrawer drawer);
         public abstract void DrawLabel(IDrawer drawer);
         public abstract double GetLenght();
+        public abstract void Refresh();
 
         protected ConstructionObject()
         {

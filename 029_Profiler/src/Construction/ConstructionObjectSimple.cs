@@ -1,8 +1,6 @@
 using Format066Holder;
 using Profiler.Drawing;
 using Profiler.Enums;
-using Profiler.Geo;
-using Profiler.GIS;
 using System;
 using System.Collections.Generic;
 

@@ -539,6 +539,12 @@ namespace Profiler.Construction
             return pl;
         }
 
+        private void editLine(LineData data)
+        {
+            Line l = GetLine(data.Name, data.Side);
+            l.EditLine(data);
+        }
+
         private void editPoint(PointData data)
         {
             Point p = GetPoint(data.Name, data.Side);

@@ -36,5 +36,6 @@ namespace Profiler.Construction
         bool IsArc { get; }
         bool IsIntersectionPoint { get; }
         Point2D Position { get; }
+        void DetachCondition(string cond);
     }
 }

@@ -25,6 +25,13 @@ namespace Profiler.Construction
             Refresh();
         }
 
+        public void EditLine(LineData data)
+        {
+            startPoint = data.StartPoint;
+            endPoint = data.EndPoint;
+            Refresh();
+        }
+
         public override void Refresh()
         {
             Point2D myPoint = myEntry.GetPoint(startPoint, side).Position;

@@ -315,7 +315,7 @@ namespace Profiler.Construction
             }
         }
 
-        internal void DetachCondition(string cond)
+        public void DetachCondition(string cond)
         {
             if (UseCondition)
             {

@@ -1,3 +1,4 @@
+using Format066Holder;
 using Profiler.Drawing;
 using Profiler.Enums;
 using Profiler.Settings;

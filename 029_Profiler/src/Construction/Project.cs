@@ -464,7 +464,7 @@ namespace Profiler.Construction
         /// is set. Once it passes that check, StartCapturingSteps must have opened the writer
         /// first.
         /// </summary>
-        internal void AddAction(Actions.Action action, ID id)
+        internal void AddAction(Actions.Action action, ID id = null)
         {
             if (!Program.TEST_PROJECT)
                 return;

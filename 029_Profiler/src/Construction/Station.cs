@@ -4,12 +4,9 @@ using System.Linq;
 using Format066Holder;
 using Profiler.Drawing;
 using Profiler.Enums;
-using Profiler.GeneralDataProvider;
 using Profiler.Select;
 using Profiler.Settings;
-using Profiler.StormFormat;
 using System.Xml;
-using Profiler.Language_and_Structure;
 
 namespace Profiler.Construction
 {

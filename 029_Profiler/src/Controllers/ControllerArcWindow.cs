@@ -120,7 +120,7 @@ namespace Profiler.Controllers
                        , Angle.CreateFromDegrees(AppSettings.GetDoubleFromString(parameter[1]))
                        , Angle.CreateFromDegrees(AppSettings.GetDoubleFromString(parameter[2]))
                        , Int32.Parse(numberOfPoints), Selection.SelectedStation.GetPointForEdit(fromPoint, side).Position
-                       , isConvex ? ArcType.convex : ArcType.concave);
+                       , isConvex ? ArcType.CONVEX : ArcType.CONCAVE);
             }
             return arc;
         }

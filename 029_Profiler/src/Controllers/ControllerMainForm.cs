@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Format066Holder;
 
 using Profiler.Construction;
-using Profiler.Helper;
 using Profiler.Select;
 using Profiler.Condition;
 using Profiler.Enums;
@@ -2288,7 +2287,7 @@ namespace Profiler.Controllers
         internal void CreateHumus(string offset)
         {
             double val = 0d;
-            if (!AppSettings.CheckDoubleFromString(offset, out val))
+            if (!AppSettings.CheckDoubleFromString(offset, ref val))
                 return;
 
             Actions.Action action = Actions.Action.CreateAction(ActionType.CREATE, ActionCategory.HUMUSLINE, new OtherActionData<double>(val));

@@ -590,7 +590,7 @@ namespace Profiler.Controllers
                 List<Point2D> newPoints = new List<Point2D>(oldPoints.Count);
 
                 // The sign is -1 only for Side.LEFT; every other side keeps X as it is.
-                int multi = id.ObjectSide == Side.LEFT ? -1 : 1;
+                int multi = id.ObjectSide == DisplaySide.LEFT ? -1 : 1;
 
                 if (multi == -1)
                 {

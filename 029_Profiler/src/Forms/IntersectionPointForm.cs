@@ -7,7 +7,6 @@ using Profiler.Controllers;
 using Profiler.Enums;
 using Profiler.IntersectionPoint;
 using Profiler.Language;
-using Profiler.Utils;
 
 namespace Profiler.Forms
 {
@@ -137,7 +136,7 @@ namespace Profiler.Forms
         {
             textBoxName.Text = inputEditData.Name;
             // A duplicate always starts on the Right side, whatever side the source had.
-            if (inputEditData.Side == DisplaySide.Left && !Duplicate)
+            if (inputEditData.Side == DisplaySide.LEFT && !Duplicate)
                 radioButtonLeft.Checked = true;
             else
                 radioButtonRight.Checked = true;
@@ -185,7 +184,7 @@ namespace Profiler.Forms
         private bool Validate()
         {
             return controller.Validate(textBoxName.Text.Trim(),
-                              (radioButtonLeft.Checked ?  DisplaySide.Left : DisplaySide.Right),
+                              (radioButtonLeft.Checked ?  DisplaySide.LEFT : DisplaySide.RIGHT),
                               (string)comboBoxFirstLine.SelectedItem ?? "",
                               (string)comboBoxSecondLine.SelectedItem ?? "");
         }
@@ -193,7 +192,7 @@ namespace Profiler.Forms
         private IntersectionPointData CreateData()
         {
             return controller.CreateData(textBoxName.Text.Trim(),
-                              (radioButtonLeft.Checked ?  DisplaySide.Left : DisplaySide.Right),
+                              (radioButtonLeft.Checked ?  DisplaySide.LEFT : DisplaySide.RIGHT),
                               (string)comboBoxFirstLine.SelectedItem,
                               (string)comboBoxSecondLine.SelectedItem);
         }

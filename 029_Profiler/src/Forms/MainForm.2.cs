@@ -3,14 +3,10 @@ using System.Windows.Forms;
 using System.Reflection;
 using System.Text;
 using Profiler.Forms;
-using Profiler.FileFormats.Cns;
 using Profiler.Construction;
-using Profiler.Exceptions;
 using Profiler.Enums;
-using Profiler.Utils;
 using Profiler.Controllers;
 using Profiler.Settings;
-using Profiler.SeriesData;
 
 namespace Profiler.Forms
 {

@@ -1,6 +1,5 @@
 using MyControl;
 using Profiler.Construction;
-using Profiler.Construction.Objects;
 using Profiler.Controllers;
 using Profiler.Messages;
 using Profiler.Settings;
@@ -15,6 +14,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Key = System.Windows.Input.Key;
 using Keyboard = System.Windows.Input.Keyboard;
+using Point = System.Drawing.Point;
 
 namespace Profiler.Forms
 {

@@ -279,7 +279,7 @@ namespace Profiler.Forms
         private void buttonUpperBorder_Click(object sender, EventArgs e)
         {
             double value = 0;
-            if (AppSettings.CheckDoubleFromString(textBoxValue.Text, out value) == false)
+            if (AppSettings.CheckDoubleFromString(textBoxValue.Text, ref value) == false)
                 value = 0;
             radioButtonDegrees.Checked = true;
             textBoxValue.Text = "90";
@@ -296,7 +296,7 @@ namespace Profiler.Forms
         private void buttonDownBorder_Click(object sender, EventArgs e)
         {
             double value = 0;
-            if (AppSettings.CheckDoubleFromString(textBoxValue.Text, out value) == false)
+            if (AppSettings.CheckDoubleFromString(textBoxValue.Text, ref value) == false)
                 value = 0;
             radioButtonDegrees.Checked = true;
             textBoxValue.Text = "-90";
@@ -314,7 +314,7 @@ namespace Profiler.Forms
         private void radioButtonParameter_CheckedChanged(object sender, EventArgs e)
         {
             double value = 0;
-            if (AppSettings.CheckDoubleFromString(textBoxValue.Text, out value) == false)
+            if (AppSettings.CheckDoubleFromString(textBoxValue.Text, ref value) == false)
                 value = 0;
 
             if (radioButtonSlopePoints.Checked)

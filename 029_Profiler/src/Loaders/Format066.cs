@@ -3,7 +3,6 @@ using Format066Holder;
 using Profiler.Actions;
 using Profiler.Enums;
 using Profiler.Construction;
-using Profiler.GeometricObjects;
 
 namespace Profiler.Loaders
 {

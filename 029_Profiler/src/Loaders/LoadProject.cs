@@ -1,6 +1,5 @@
 using Profiler.Actions;
 using Profiler.Construction;
-using Profiler.GeometricObjects;
 using System;
 
 namespace Profiler.Loaders
@@ -8,8 +7,10 @@ namespace Profiler.Loaders
     /// <summary>
     /// Action type with no members of its own.
     /// </summary>
-    public class LoadProject : Action
+    public class LoadProject : Actions.Action
     {
+        // Projects load through Project.LoadProject; as an action, LOAD_PROJECT is not supported.
+        public override void Execute() { throw new NotSupportedException(); }
     }
 
     public class ProjectLoade : ConstructionLoader

@@ -8,7 +8,6 @@ using Profiler.Construction;
 using System.Drawing.Text;
 using System.Diagnostics;
 using Profiler.Forms;
-using Profiler.Construction.LineElements;
 using Profiler.Enums;
 
 namespace Profiler.PDFSupport
@@ -119,7 +118,7 @@ namespace Profiler.PDFSupport
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
                     // The flag argument true is passed to PdfDocument.
-                    document = new PdfDocument(PaperType.A3, true, UnitOfMeasure.Centimeter, saveFileDialog1.FileName);
+                    document = new PdfDocument(PaperType.A3, true, UnitOfMeasure.Millimeter, saveFileDialog1.FileName);
                     // Debug is switched on for the document.
                     document.Debug = true;
                     Arial = PdfFont.CreatePdfFont(document, "Arial", FontStyle.Regular, false);

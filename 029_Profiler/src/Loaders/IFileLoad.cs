@@ -1,0 +1,9 @@
+namespace Profiler.Loaders
+{
+    /// <summary>
+    /// Common type of the file loaders.
+    /// </summary>
+    public interface IFileLoad
+    {
+    }
+}
