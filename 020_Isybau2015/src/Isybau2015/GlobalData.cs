@@ -15,6 +15,11 @@ namespace Isybau2015
         public static string XMLNamespace { get { return "ns"; } }
 
         /// <summary>
+        /// DWA exchange files carry no XML namespace.
+        /// </summary>
+        public static string dwaNamespace { get { return ""; } }
+
+        /// <summary>
         /// The padding is removed again, so the result is just the plain number; 0 gives "" when
         /// emptyIfDefaultValueOrNull is set.
         /// </summary>

@@ -338,24 +338,24 @@ public class IsybauImport
                 // falls back to 1.
                 diam = 1;
             }
-            shaft.Shape = G305_Aufbauform.R; // default is pull up so its R
+            shaft.Shape = G305_Aufbauform.rund; // default is pull up so its R
         }
         else
         {
             diam = schacht.Aufbau.LaengeAufbau;
             shaft.Material = schacht.Aufbau.MaterialAufbau;
             // An Aufbauform that is null or not R, E or Z keeps the R default.
-            var shape = G305_Aufbauform.R;
+            var shape = G305_Aufbauform.rund;
             switch (schacht.Aufbau?.Aufbauform)
             {
                 case "R":
-                    shape = G305_Aufbauform.R;
+                    shape = G305_Aufbauform.rund;
                     break;
                 case "E":
-                    shape = G305_Aufbauform.E;
+                    shape = G305_Aufbauform.eckig;
                     break;
                 case "Z":
-                    shape = G305_Aufbauform.Z;
+                    shape = G305_Aufbauform.andere;
                     break;
             }
             shaft.Shape = shape;

@@ -28,7 +28,7 @@ namespace BrameFen.SewageElements
         /// <summary>
         /// <see cref="G105_Status"/>
         /// </summary>
-        public G105_Status Status { get; set; } = G105_Status.Planung;
+        public G105_Status Status { get; set; } = G105_Status.geplant;
         /// <summary>
         /// Class constructor
         /// </summary>

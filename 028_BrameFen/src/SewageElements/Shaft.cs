@@ -10,7 +10,7 @@ namespace BrameFen.SewageElements
     /// </summary>
     public class Shaft : SewageElement
     {
-        public G305_Aufbauform Shape { get; set; } = G305_Aufbauform.Rund;
+        public G305_Aufbauform Shape { get; set; } = G305_Aufbauform.rund;
 
         /// <summary>
         /// The setter calls PreSetNewSmp before storing, so inside that hook CenterSMP still

@@ -269,7 +269,7 @@ namespace Inventory.Model.DWA
             var d = new RZustand(rh);
             rh.RZustands.Add(d);
 
-            AuswahlElementQuantifizierung aq1 = AuswahlElementQuantifizierung.Text, aq2 = AuswahlElementQuantifizierung.Text;
+            AuswahlElementQuantifizierung aq1 = AuswahlElementQuantifizierung.QuantifizierungText, aq2 = AuswahlElementQuantifizierung.QuantifizierungText;
             AuswahlElementTimeCode ati = 0;
 
             XmlElement xml = hzNode["HZ001", ns];
@@ -288,7 +288,7 @@ namespace Inventory.Model.DWA
                 if (double.TryParse(xml.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
                     d.Auswahlelement1Numerisch = value;
-                    aq1 = AuswahlElementQuantifizierung.Numerisch;
+                    aq1 = AuswahlElementQuantifizierung.QuantifizierungNumerisch;
                 }
                 else
                     d.Auswahlelement1Numerisch = xml.InnerText;
@@ -302,7 +302,7 @@ namespace Inventory.Model.DWA
                 if (double.TryParse(xml.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
                 {
                     d.Auswahlelement2Numerisch = value;
-                    aq2 = AuswahlElementQuantifizierung.Numerisch;
+                    aq2 = AuswahlElementQuantifizierung.QuantifizierungNumerisch;
                 }
                 else
                     d.Auswahlelement2Numerisch = xml.InnerText;

@@ -151,12 +151,12 @@ namespace Inventory.Model.DWA
 				if (double.TryParse(node.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d))
 				{
 					kz.Auswahlelement1Numerisch = d;
-					aeq = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementQuantifizierung.Numerisch;
+					aeq = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementQuantifizierung.QuantifizierungNumerisch;
 				}
 				else
 				{
 					kz.Auswahlelement1Numerisch = node.InnerText;
-					aeq = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementQuantifizierung.String;
+					aeq = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementQuantifizierung.QuantifizierungText;
 				}
 				kz.SetAuswahlelement1(aeq);
 			}
@@ -166,12 +166,12 @@ namespace Inventory.Model.DWA
 				if (double.TryParse(node.InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out d))
 				{
 					kz.Auswahlelement2Numerisch = d;
-					aeq = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementQuantifizierung.Numerisch;
+					aeq = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementQuantifizierung.QuantifizierungNumerisch;
 				}
 				else
 				{
 					kz.Auswahlelement2Numerisch = node.InnerText;
-					aeq = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementQuantifizierung.String;
+					aeq = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementQuantifizierung.QuantifizierungText;
 				}
 				kz.SetAuswahlelement2(aeq);
 			}
@@ -189,7 +189,7 @@ namespace Inventory.Model.DWA
 				// The colons are removed so the time code is stored as bare digits. Example:
 				// "01:02:03:04" becomes "01020304".
 				kz.AuswahlelementTimecode = String.Concat(node.InnerText.Trim().Split(':'));
-				kz.SetAuswahlelement(Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementTimeCode.HhMmSsFf);
+				kz.SetAuswahlelement(Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knotens.Inspektionsdaten.AuswahlElementTimeCode.Timecode);
 			}
 
 			node = kzElement["KZ014", ns];

@@ -22,16 +22,16 @@ namespace Inventory.View.DataGridViewColumns
             var form = "";
             switch (format)
             {
-                case DateTimeIsybauFormat.dateTime:
+                case DateTimeIsybauFormat.Date:
                     form = "yyyy-MM-dd";
                     break;
-                case DateTimeIsybauFormat.yearMonth:
+                case DateTimeIsybauFormat.YearMonth:
                     form = "yyyy-MM";
                     break;
-                case DateTimeIsybauFormat.year:
+                case DateTimeIsybauFormat.Year:
                     form = "yyyy";
                     break;
-                case DateTimeIsybauFormat.time:
+                case DateTimeIsybauFormat.Time:
                     form = "HH:mm:ss";
                     break;
             }

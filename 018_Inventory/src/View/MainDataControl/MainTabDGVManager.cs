@@ -192,7 +192,7 @@ namespace Inventory.View.MainDataControl
             allColumns.Add(column.Name, DGVColumnFactory.CreateComboBoxColumn(column, G105.Instance));
 
             column = IsybauColumns.StamAbwasserBaujahr;
-            allColumns.Add(column.Name, DGVColumnFactory.CreateCalendarColumn(column, Isybau2015.DateTimeIsybauFormat.DateYearOnly));
+            allColumns.Add(column.Name, DGVColumnFactory.CreateCalendarColumn(column, Isybau2015.DateTimeIsybauFormat.Year));
 
             column = IsybauColumns.StamAbwasserEntwaesse;
             allColumns.Add(column.Name, DGVColumnFactory.CreateComboBoxColumn(column, G101.Instance));

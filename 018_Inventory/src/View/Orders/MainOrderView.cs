@@ -520,7 +520,7 @@ namespace Inventory.View.Orders
 					{
 						// Profilbreite is nullable. Null or zero leaves the diameter empty,
 						// because the lifted comparison is then false.
-						if (kante?.Profil?.Profilbreite > 0) diameter = kante.Profil.Profilbreite.Value.ToString();
+						if (kante?.Profil?.Profilbreite > 0) diameter = kante.Profil.Profilbreite.ToString();
 					}
 					var row = dgvObjects.Rows.Add(new string[]{ ab.Objektbezeichnung, objektType, ab.Entwaesserungsart,
 						material, diameter,  ab.Sanierung?.ArtMassnahme.ToString() ?? ""});

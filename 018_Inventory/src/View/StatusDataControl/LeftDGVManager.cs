@@ -172,7 +172,7 @@ namespace Inventory.View.StatusDataControl
 			allColumns.Add(id.Name, DGVColumnFactory.CreateTextBoxColumn(id));
 
 			id = IsybauColumns.InspizOptInspektionsdatum;
-			allColumns.Add(id.Name, DGVColumnFactory.CreateCalendarColumn(id, DateTimeIsybauFormat.Ymd));
+			allColumns.Add(id.Name, DGVColumnFactory.CreateCalendarColumn(id, DateTimeIsybauFormat.Date));
 
 			id = IsybauColumns.InspizOptInspektionsverfahren;
 			allColumns.Add(id.Name, DGVColumnFactory.CreateComboBoxColumn(id, Isybau2015.ReferenceTables.U.U108.Instance));
@@ -181,7 +181,7 @@ namespace Inventory.View.StatusDataControl
 			allColumns.Add(id.Name, DGVColumnFactory.CreateTextBoxColumn(id));
 
 			id = IsybauColumns.InspizOptUhrzeit;
-			allColumns.Add(id.Name, DGVColumnFactory.CreateCalendarColumn(id, DateTimeIsybauFormat.HourOnly));
+			allColumns.Add(id.Name, DGVColumnFactory.CreateCalendarColumn(id, DateTimeIsybauFormat.Time));
 
 			id = IsybauColumns.InspizOptWetter;
 			allColumns.Add(id.Name, DGVColumnFactory.CreateComboBoxColumn(id, Isybau2015.ReferenceTables.U.U106.Instance));
@@ -268,7 +268,7 @@ namespace Inventory.View.StatusDataControl
 			allColumns.Add(id.Name, DGVColumnFactory.CreateComboBoxColumn(id, Isybau2015.ReferenceTables.U.U112.Instance));
 
 			id = IsybauColumns.RohrBewBewertungsdatum;
-			allColumns.Add(id.Name, DGVColumnFactory.CreateCalendarColumn(id, DateTimeIsybauFormat.Ymd));
+			allColumns.Add(id.Name, DGVColumnFactory.CreateCalendarColumn(id, DateTimeIsybauFormat.Date));
 
 			id = IsybauColumns.RohrBewMassgebenderSchaden;
 			allColumns.Add(id.Name, DGVColumnFactory.CreateTextBoxColumn(id));
@@ -310,7 +310,7 @@ namespace Inventory.View.StatusDataControl
 			allColumns.Add(id.Name, DGVColumnFactory.CreateComboBoxColumn(id, Isybau2015.ReferenceTables.U.U112.Instance));
 
 			id = IsybauColumns.KnotBewBewertungsdatum;
-			allColumns.Add(id.Name, DGVColumnFactory.CreateCalendarColumn(id, DateTimeIsybauFormat.Ymd));
+			allColumns.Add(id.Name, DGVColumnFactory.CreateCalendarColumn(id, DateTimeIsybauFormat.Date));
 
 			id = IsybauColumns.KnotBewMassgebenderSchaden;
 			allColumns.Add(id.Name, DGVColumnFactory.CreateTextBoxColumn(id));

@@ -55,7 +55,7 @@ namespace BrameFen.CADModels.Labels
 
             // Rectangular shafts use their own block definition. Either definition is loaded from
             // the blocks folder only when the drawing does not already contain it.
-            string blockName = shaft.Shape == G305_Aufbauform.ecig ? blockNameRect : BlockName;
+            string blockName = shaft.Shape == G305_Aufbauform.eckig ? blockNameRect : BlockName;
             if (!CADBlockHelper.DoesBlockNameExist(tw,blockName) )
                 CADBlockHelper.LoadBlockFromBlocksFolder(tw.Doc, blockName);
 
@@ -107,7 +107,7 @@ namespace BrameFen.CADModels.Labels
             // A rectangular shaft is aligned to the last segment of its incoming pipe. Without
             // one, it uses the first segment of the outgoing pipe, and with neither it keeps its
             // current rotation. The segment direction is turned by -90 before aligning.
-            if (shaft.Shape == G305_Aufbauform.ecig)
+            if (shaft.Shape == G305_Aufbauform.eckig)
             {
                 PipeSegment adjacentSegment = null;
 

@@ -35,31 +35,31 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
                         break;
                     }
 
-                case (S104_Profiltyp.Rechteckprofil_geschlossen):
+                case (S104_Profiltyp.Rechteckprofil_G):
                     {
                         result = PipeProfile.RectangleClosed;
                         break;
                     }
 
-                case (S104_Profiltyp.Kreisprofil_doppelwandig):
+                case (S104_Profiltyp.Kreisprofil_D):
                     {
                         result = PipeProfile.Ring;
                         break;
                     }
 
-                case (S104_Profiltyp.Rechteckprofil_offen):
+                case (S104_Profiltyp.Rechteckprofil_O):
                     {
                         result = PipeProfile.RectangleOpen;
                         break;
                     }
 
-                case (S104_Profiltyp.Eiprofil_HB_ungleich_32):
+                case (S104_Profiltyp.Eiprofil_U):
                     {
                         result = PipeProfile.EggUnequal;
                         break;
                     }
 
-                case (S104_Profiltyp.Maulprofil_HB_ungleich_1662):
+                case (S104_Profiltyp.Maulprofil_U):
                     {
                         result = PipeProfile.MouthUnequal;
                         break;
@@ -105,7 +105,7 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
                         break;
                     }
 
-                case (S104_Profiltyp.Sonstiges):
+                case (S104_Profiltyp.andereProfilart):
                     {
                         break;
                     }
@@ -149,31 +149,31 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
                         break;
                     }
 
-                case (G205_Profilart.Rechteckprofil_geschlossen):
+                case (G205_Profilart.Rechteckprofil_G):
                     {
                         result = PipeProfile.RectangleClosed;
                         break;
                     }
 
-                case (G205_Profilart.Kreisprofil_doppelwandig):
+                case (G205_Profilart.Kreisprofil_D):
                     {
                         result = PipeProfile.Ring;
                         break;
                     }
 
-                case (G205_Profilart.Rechteckprofil_offen):
+                case (G205_Profilart.Rechteckprofil_O):
                     {
                         result = PipeProfile.RectangleOpen;
                         break;
                     }
 
-                case (G205_Profilart.Eiprofil_HB_ungleich_32):
+                case (G205_Profilart.Eiprofil_U):
                     {
                         result = PipeProfile.EggUnequal;
                         break;
                     }
 
-                case (G205_Profilart.Maulprofil_HB_ungleich_1662):
+                case (G205_Profilart.Maulprofil_U):
                     {
                         result = PipeProfile.MouthUnequal;
                         break;
@@ -207,7 +207,7 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
                         break;
                     }
 
-                case (G205_Profilart.Sonstiges):
+                case (G205_Profilart.andereProfilart):
                     {
                         break;
                     }
@@ -221,7 +221,7 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
         /// </summary>
         public static S104_Profiltyp ToS104(PipeProfile p)
         {
-            S104_Profiltyp result = S104_Profiltyp.Sonstiges;
+            S104_Profiltyp result = S104_Profiltyp.andereProfilart;
             switch (p)
             {
                 case (PipeProfile.Other):
@@ -249,31 +249,31 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
 
                 case (PipeProfile.RectangleClosed):
                     {
-                        result = S104_Profiltyp.Rechteckprofil_geschlossen;
+                        result = S104_Profiltyp.Rechteckprofil_G;
                         break;
                     }
 
                 case (PipeProfile.Ring):
                     {
-                        result = S104_Profiltyp.Kreisprofil_doppelwandig;
+                        result = S104_Profiltyp.Kreisprofil_D;
                         break;
                     }
 
                 case (PipeProfile.RectangleOpen):
                     {
-                        result = S104_Profiltyp.Rechteckprofil_offen;
+                        result = S104_Profiltyp.Rechteckprofil_O;
                         break;
                     }
 
                 case (PipeProfile.EggUnequal):
                     {
-                        result = S104_Profiltyp.Eiprofil_HB_ungleich_32;
+                        result = S104_Profiltyp.Eiprofil_U;
                         break;
                     }
 
                 case (PipeProfile.MouthUnequal):
                     {
-                        result = S104_Profiltyp.Maulprofil_HB_ungleich_1662;
+                        result = S104_Profiltyp.Maulprofil_U;
                         break;
                     }
 
@@ -303,7 +303,7 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
         /// </summary>
         public static G205_Profilart ToG205(PipeProfile p)
         {
-            G205_Profilart result = G205_Profilart.Sonstiges;
+            G205_Profilart result = G205_Profilart.andereProfilart;
             switch (p)
             {
                 case (PipeProfile.Other):
@@ -331,31 +331,31 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
 
                 case (PipeProfile.RectangleClosed):
                     {
-                        result = G205_Profilart.Rechteckprofil_geschlossen;
+                        result = G205_Profilart.Rechteckprofil_G;
                         break;
                     }
 
                 case (PipeProfile.Ring):
                     {
-                        result = G205_Profilart.Kreisprofil_doppelwandig;
+                        result = G205_Profilart.Kreisprofil_D;
                         break;
                     }
 
                 case (PipeProfile.RectangleOpen):
                     {
-                        result = G205_Profilart.Rechteckprofil_offen;
+                        result = G205_Profilart.Rechteckprofil_O;
                         break;
                     }
 
                 case (PipeProfile.EggUnequal):
                     {
-                        result = G205_Profilart.Eiprofil_HB_ungleich_32;
+                        result = G205_Profilart.Eiprofil_U;
                         break;
                     }
 
                 case (PipeProfile.MouthUnequal):
                     {
-                        result = G205_Profilart.Maulprofil_HB_ungleich_1662;
+                        result = G205_Profilart.Maulprofil_U;
                         break;
                     }
 
@@ -430,31 +430,31 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
                         break;
                     }
 
-                case (G205_Profilart.Rechteckprofil_geschlossen):
+                case (G205_Profilart.Rechteckprofil_G):
                     {
                         result = "Rechteckprofil (geschlossen)";
                         break;
                     }
 
-                case (G205_Profilart.Kreisprofil_doppelwandig):
+                case (G205_Profilart.Kreisprofil_D):
                     {
                         result = "Kreisprofil (doppelwandig)";
                         break;
                     }
 
-                case (G205_Profilart.Rechteckprofil_offen):
+                case (G205_Profilart.Rechteckprofil_O):
                     {
                         result = "Rechteckprofil (offen)";
                         break;
                     }
 
-                case (G205_Profilart.Eiprofil_HB_ungleich_32):
+                case (G205_Profilart.Eiprofil_U):
                     {
                         result = "Eiprofil (H/B ungleich 3/2)";
                         break;
                     }
 
-                case (G205_Profilart.Maulprofil_HB_ungleich_1662):
+                case (G205_Profilart.Maulprofil_U):
                     {
                         result = "Maulprofil (H/B ungleich 1.66/2)";
                         break;
@@ -545,31 +545,31 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
                         break;
                     }
 
-                case (G205_Profilart.Rechteckprofil_geschlossen):
+                case (G205_Profilart.Rechteckprofil_G):
                     {
                         result = "RG";
                         break;
                     }
 
-                case (G205_Profilart.Kreisprofil_doppelwandig):
+                case (G205_Profilart.Kreisprofil_D):
                     {
                         result = "DND";
                         break;
                     }
 
-                case (G205_Profilart.Rechteckprofil_offen):
+                case (G205_Profilart.Rechteckprofil_O):
                     {
                         result = "RO";
                         break;
                     }
 
-                case (G205_Profilart.Eiprofil_HB_ungleich_32):
+                case (G205_Profilart.Eiprofil_U):
                     {
                         result = "Ei";
                         break;
                     }
 
-                case (G205_Profilart.Maulprofil_HB_ungleich_1662):
+                case (G205_Profilart.Maulprofil_U):
                     {
                         result = "M";
                         break;

@@ -543,9 +543,9 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
 
 			// These profile types are left out of the choices offered in the UI.
 			List<G205_Profilart> profiles = Enum.GetValues(typeof(G205_Profilart)).Cast<G205_Profilart>().ToList();
-			profiles.Remove(G205_Profilart.AndereProfilart);
-			profiles.Remove(G205_Profilart.Ovalprofil);
-			profiles.Remove(G205_Profilart.Bogenprofil);
+			profiles.Remove(G205_Profilart.andereProfilart);
+			profiles.Remove(G205_Profilart.oval);
+			profiles.Remove(G205_Profilart.Bogenfoermig);
 			PipeProfiles = profiles;
 
 			Entwasserungsart = new List<String>

@@ -15,13 +15,13 @@ namespace BrameFen.Views.MainWindow.Views.ValueConverters
                 value = null;
             }
 
-            var shape = (G305_Aufbauform)(value ?? G305_Aufbauform._0__rund);
+            var shape = (G305_Aufbauform)(value ?? G305_Aufbauform.rund);
             var retval = "";
             switch (shape)
             {
-                case G305_Aufbauform._0__rund: retval = "R - rund"; break;
-                case G305_Aufbauform._1__eckig: retval = "E - eckig"; break;
-                case G305_Aufbauform._2__anderes: retval = "Z - andere"; break;
+                case G305_Aufbauform.rund: retval = "R - rund"; break;
+                case G305_Aufbauform.eckig: retval = "E - eckig"; break;
+                case G305_Aufbauform.andere: retval = "Z - andere"; break;
                 // Any other enum value gives an empty string.
                 default:
                     break;

@@ -56,7 +56,7 @@ namespace CadPlugin.Inventories.DataDrawers.Drawers.Sanierungs
 
             // Only Teilstrecke or Gesamtstrecke measures get an end station and the span line
             // between both stations.
-            var sanierungsUmfang = massnahme.Sanierungsumfang == (int)Isybau2015.Constants.Sanierungsumfang.Teilstrecke || massnahme.Sanierungsumfang == (int)Isybau2015.Constants.Sanierungsumfang.Gesamtstrecke;
+            var sanierungsUmfang = massnahme.Sanierungsumfang == (int)Isybau2015.Isybau2015.ReferenceTableEnums.S102_Sanierungsumfang.Partiell || massnahme.Sanierungsumfang == (int)Isybau2015.Isybau2015.ReferenceTableEnums.S102_Sanierungsumfang.Gesamte;
 
             // Stations are distances from the pipe start along the true 3D direction, not along
             // the plan length.
