@@ -19,12 +19,20 @@ namespace Manager.Properties
             }
         }
 
-        internal static global::System.Drawing.Bitmap active_green_2 => (global::System.Drawing.Bitmap)ResourceManager.GetObject("active_green_2");
+        /// <summary>
+        /// The images are kept as PNG bytes; each access decodes a new Bitmap.
+        /// </summary>
+        private static global::System.Drawing.Bitmap Image(string name)
+        {
+            return new global::System.Drawing.Bitmap(new global::System.IO.MemoryStream((byte[])ResourceManager.GetObject(name)));
+        }
 
-        internal static global::System.Drawing.Bitmap warning => (global::System.Drawing.Bitmap)ResourceManager.GetObject("warning");
+        internal static global::System.Drawing.Bitmap active_green_2 => Image("active_green_2");
 
-        internal static global::System.Drawing.Bitmap error => (global::System.Drawing.Bitmap)ResourceManager.GetObject("error");
+        internal static global::System.Drawing.Bitmap warning => Image("warning");
 
-        internal static global::System.Drawing.Bitmap inactive => (global::System.Drawing.Bitmap)ResourceManager.GetObject("inactive");
+        internal static global::System.Drawing.Bitmap error => Image("error");
+
+        internal static global::System.Drawing.Bitmap inactive => Image("inactive");
     }
 }
