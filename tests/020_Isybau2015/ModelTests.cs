@@ -95,7 +95,7 @@ public class ModelTests
         Assert.Equal("", iab.AnlagentypFormatted);
         iab.Anlagentyp = 3;
         Assert.Equal("3", iab.AnlagentypFormatted);
-        Assert.Equal("42", GlobalData.ToString(42, 6, false));
+        Assert.Equal(("0", "    42"), (GlobalData.ToString(0, 1, true), GlobalData.ToString(42, 6, false)));
         Assert.Equal("", GlobalData.ToString((string)null, 5, emptyIfDefaultValueOrNull: true));
     }
 }

@@ -20,15 +20,16 @@ namespace Isybau2015
         public static string dwaNamespace { get { return ""; } }
 
         /// <summary>
-        /// The padding is removed again, so the result is just the plain number; 0 gives "" when
-        /// emptyIfDefaultValueOrNull is set.
+        /// With trim left on, the padding is removed again, so the result is just the plain number.
+        /// With emptyIfDefaultValueOrNull, 0 gives "" (an unset code).
         /// </summary>
-        public static string ToString(int value, int length, bool emptyIfDefaultValueOrNull = false)
+        public static string ToString(int value, int length, bool trim = true, bool emptyIfDefaultValueOrNull = false)
         {
             if (emptyIfDefaultValueOrNull && value == 0)
                 return "";
             string s = value.ToString().PadLeft(length, PadCharacter);
-            s = s.Trim();
+            if (trim)
+                s = s.Trim();
 
             return s;
         }

@@ -1,7 +1,5 @@
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.KomponentenTypenArts;
 using BrameFen.SewageElements;
 using SewageUtilities.PipeLabels;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.LeitungsTypenArts;
 
 namespace BrameFen.Extensions
 {

@@ -1,6 +1,5 @@
 #region
 
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagen.Geometries;
 
 #endregion
 

@@ -1,4 +1,3 @@
-using Isybau2015.ReferenceTables.G._504;
 using MyLog;
 using System;
 using System.Collections;

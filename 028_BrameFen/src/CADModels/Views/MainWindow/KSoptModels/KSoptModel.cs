@@ -2,10 +2,7 @@ using MyTransaction = Teigha.DatabaseServices.Transaction;
 
 using Autodesk.AutoCAD.ApplicationServices.Core;
 
-using Isybau2015.Dto;
-using Isybau2015.Export;
 using Isybau2015.Isybau2015.ReferenceTableEnums;
-using Isybau2015.XGraphics;
 
 using MyUtilities.TransactionHelper;
 
@@ -36,7 +33,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 
 using static Autodesk.AutoCAD.ApplicationServices.Core.Application;
-using static Isybau2015.Cad.Helper.DrawingObjectCreator;
 
 using MessageBox = System.Windows.MessageBox;
 

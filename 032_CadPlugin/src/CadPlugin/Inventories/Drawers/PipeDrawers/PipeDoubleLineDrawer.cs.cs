@@ -5,8 +5,6 @@ using CadPlugin.Inventories.DataDrawers.Drawers.PipeDrawers;
 using CadPlugin.Inventories.Drawers.Colors;
 using CadPlugin.Inventories.DataDrawers.Drawers.Layers;
 using CadPlugin.Inventories.Pipes;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Bestandteils;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Leitungs;
 using MyLog;
 using MyUtilities.Geometry;
 using MyUtilities.MyHelpers;

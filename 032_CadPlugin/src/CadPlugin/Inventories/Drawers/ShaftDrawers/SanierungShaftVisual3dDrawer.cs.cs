@@ -21,7 +21,6 @@ using Teigha.Geometry;
 using CADCircle = Teigha.DatabaseServices.Circle;
 using CadPlugin.Inventories.Drawers.PipeDrawers.Sanierung;
 using System.ComponentModel.Design;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Verknuepfungsobjektes.MassnahmenVerkn;
 
 namespace CadPlugin.Inventories.Drawers.ShaftDrawers
 {

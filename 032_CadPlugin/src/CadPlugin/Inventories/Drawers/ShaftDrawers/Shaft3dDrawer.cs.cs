@@ -22,7 +22,6 @@ using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwassert
 using CadPlugin.Inventories.Shafts;
 using CadPlugin.Inventories.Drawers.PipeDrawers;
 using CadPlugin.Inventories.Shaft.ShaftDrawers;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Bestandteils;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
 using CadPlugin.Inventories.Damages;
 using Inventory.CAD;

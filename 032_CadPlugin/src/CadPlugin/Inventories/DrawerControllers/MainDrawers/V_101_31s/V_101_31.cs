@@ -7,8 +7,6 @@ using CadPlugin.Common;
 using CadPlugin.Config;
 using CadPlugin.Constants;
 using CadPlugin.Inventories.Drawers;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
 using SharedUtilities;
 using Teigha.DatabaseServices;
 using Punkt = Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens.Punkt;

@@ -4,7 +4,6 @@ using Baulasten2012.DXF.ACAD.Header.Defaults;
 using BaulastenUtils.Source.Utils.RapidOcr;
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
 using Teigha.DatabaseServices;
 using Punkt = Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens.Punkt;
 

@@ -9,8 +9,6 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_01s.Drawers
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schachts;
     using Isybau2015.ReferenceTables.G;
-    using Isybau2015.ReferenceTables.G._601;
-    using Isybau2015.ReferenceTables.G._705;
     using MyLog;
     using System.Collections.Generic;
     using Teigha.Colors;

@@ -9,8 +9,6 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_02s.Drawers
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schachts;
     using Isybau2015.ReferenceTables.G;
-    using Isybau2015.ReferenceTables.G._201;
-    using Isybau2015.ReferenceTables.G._301;
     using MyUtilities.Geometry;
     using System.Collections.Generic;
     using Teigha.Colors;

@@ -9,8 +9,6 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_02s.Drawers
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
     using Isybau2015.ReferenceTables.G;
-    using Isybau2015.ReferenceTables.G._601;
-    using Isybau2015.ReferenceTables.G._705;
     using MyLog;
     using SewageUtilities.Helpers;
     using System.Collections.Generic;

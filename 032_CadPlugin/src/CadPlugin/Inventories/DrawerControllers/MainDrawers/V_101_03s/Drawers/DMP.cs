@@ -11,7 +11,6 @@ using Teigha.Geometry;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schachts;
 using SewageUtilities.Shafts.Utilities.Helpers;
-using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Kantes.Hoehendatens;
 
 namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_03s.Drawers
 {

@@ -4,7 +4,6 @@ using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwassert
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using System.Collections.Generic;
-using Isybau2015.Reversers;
 using CadPlugin.Common;
 
 namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_03s.Drawers

@@ -2,7 +2,6 @@ using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
-using Isybau2015.Reversers;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using System.Collections.Generic;

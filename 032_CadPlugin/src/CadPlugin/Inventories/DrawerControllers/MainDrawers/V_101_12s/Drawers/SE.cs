@@ -5,7 +5,6 @@ using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwassert
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using System.Collections.Generic;
-using Isybau2015.Reversers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
 
 namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_12s.Drawers

@@ -3,7 +3,6 @@ using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwassert
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using System.Collections.Generic;
-using Isybau2015.Reversers;
 using CadPlugin.Inventories.Drawers;
 using CadPlugin.Common;
 
