@@ -26,7 +26,7 @@ namespace Isybau2015.IsybauStructure.DuplicateViews
 
         private string infoText = "", name = "", type = "", subtype = "", date = "";
         public string Info { set { infoText = value; ShowInfo(); } }
-        public new string Name { set { name = value; ShowInfo(); } }
+        string IDuplicateView.Name { set { name = value; ShowInfo(); } }
         public string Type { set { type = value; ShowInfo(); } }
         public string Subtype { set { subtype = value; ShowInfo(); } }
         public string Date { set { date = value; ShowInfo(); } }
