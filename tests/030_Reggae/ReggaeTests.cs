@@ -53,5 +53,15 @@ namespace Tests.Reggae
             // C123Defs writes doubles with seven decimals; they are read back rounded to two.
             Assert.Equal(double.Parse(d.DefaultValue).ToString("0.00"), d.Value);
         }
+
+        [Fact]
+        public void HiddenSettingNeverCountsAsChanged()
+        {
+            FileData data = new ReggaeXml().Load(Definition);
+            SingleProperty hidden = data.GetAllProperties().First(x => !x.Visible && x.Type == SupportedType.Int);
+            hidden.Value = "42";
+            Assert.False(hidden.IsRegistryDifferent);
+            Assert.False(data.HasChanges);
+        }
     }
 }
