@@ -331,7 +331,8 @@ namespace Profiler.Drawing
                 return f;
             }
 
-            return null;
+            // None of the listed families is installed (e.g. under Mono on Linux): the generic sans serif.
+            return new Font(FontFamily.GenericSansSerif, textSize, FontStyle.Regular, GraphicsUnit.Pixel);
         }
 
         // A U X I L I A R Y   C O D E
