@@ -7,5 +7,9 @@ public enum InventoryAction : int
 {
     None,
     DrawData,
-    ClearAllData
+    ClearAllData,
+    /// <summary>
+    /// The plug-in's name for drawing the data handed back by the inventory form.
+    /// </summary>
+    ImportData = DrawData
 }

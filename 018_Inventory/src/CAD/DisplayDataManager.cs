@@ -1,3 +1,4 @@
+using InspizierteAbwassertechnischeAnlagens = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens;
 using MyLog;
 using System.Collections.Generic;
 using System.Linq;
@@ -69,7 +70,7 @@ namespace Inventory.CAD
             {
                 // With SelectedOnly, objects whose Objektbezeichnung is not in selectedObjects are
                 // skipped; otherwise selectedObjects is not consulted.
-                if (selection.Selection == SelectionData.SelectionType.SelectedOnly && !selectedObjects.Contains(item.Objektbezeichnung))
+                if (selection.Selection == ChosenObjects.Selected && !selectedObjects.Contains(item.Objektbezeichnung))
                     continue;
                 switch (item.Objektart)
                 {

@@ -1,5 +1,6 @@
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
+using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs;
 using System;
 using System.Collections.Generic;
 
@@ -12,6 +13,6 @@ namespace Inventory.CAD
     public class ObjectMassnahmes
     {
         public SingleObject Object { get; set; }
-        public List<Sanierungs.Massnahme> Massnahmes { get; private set; } = new List<Sanierungs.Massnahme>();   
+        public List<Massnahme> Massnahmes { get; private set; } = new List<Massnahme>();   
     }
 }

@@ -1,3 +1,4 @@
+using InspizierteAbwassertechnischeAnlagens = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens;
 #region
 
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;

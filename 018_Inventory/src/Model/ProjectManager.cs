@@ -66,7 +66,7 @@ namespace Inventory.Model
                         {
                             id = IsybauLoader.LoadFromXMLFile(filename);
                             if (id != null)
-                                Manager.Instance.IsybauManager.LoadFile(filename, id, new IsybauStructure.IsybauFileDataGroups() { LoadStammData = true, LoadZusData = true });
+                                Manager.Instance.IsybauManager.LoadFile(filename, id, new Isybau2015.IsybauStructure.IsybauFileDataGroups() { LoadStammData = true, LoadZusData = true });
                         }
                     }
                     catch (Exception ex)

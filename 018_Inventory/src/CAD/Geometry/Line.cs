@@ -1,5 +1,6 @@
 #region
 
+using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries;
 
 #endregion
 

@@ -5,13 +5,8 @@ using System.Xml;
 
 using MyLog;
 
-using ZustandsDataLoad2022;
-using ZustandsDataLoad2022.Data;
-using ZustandsDataLoad2022.ZustandsDatenAttachment;
 
 using Isybau2015;
-using ZustandsDataLoad2022.Data.JsonMedia;
-using ZustandsDataLoad2022.ZustandsDatenAttachment.Parsers.DwaAttachmentParsers;
 
 namespace Inventory.Model.DWA
 {

@@ -1,7 +1,6 @@
 using Isybau2015.Identifikations.Datenkollektives;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs;
-using ZustandsDataLoad2022.Data;
 
 namespace Inventory.Model.DWA
 {

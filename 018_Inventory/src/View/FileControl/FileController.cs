@@ -5,7 +5,6 @@ using Isybau2015.IsybauStructure;
 using Isybau2015.Ownerships;
 using Inventory.Model;
 using MyLog;
-using Inventory.Controls;
 
 namespace Inventory.View.FileControl
 {

@@ -6,16 +6,12 @@ using System.Windows.Forms;
 using Inventory.CAD;
 using Inventory.View.DataGridViewColumns;
 using Inventory.View.Orders.SanierungPositionsControls;
-using Inventory.View.Orders.StationsControl;
-using Inventory.View.Orders.StationsControl.Apply;
-using Inventory.View.Maintenance.Jobs;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs;
 using Isybau2015.Isybau2015.Colors;
 using Isybau2015.ReferenceTables;
 using MyUtilities.Forms;
 using Isybau2015;
-using Inventory.Progress;
 using System.Data;
 
 namespace Inventory.View.Orders

@@ -1,8 +1,5 @@
 using Inventory.CAD;
-using Inventory.Helpers;
-using Inventory.View.Orders.ComboBoxStandards;
 using Inventory.View.Orders.DataProviders;
-using Inventory.View.Orders.HelpersAndExtensions;
 using Inventory.View.Orders.Models;
 using Inventory.View.Orders.OrderData;
 using Inventory.View.Orders.SanierungPositionsControls;

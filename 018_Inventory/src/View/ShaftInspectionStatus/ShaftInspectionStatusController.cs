@@ -1,3 +1,4 @@
+using G = Isybau2015.ReferenceTables.G;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.Identifikations.Datenkollektivs.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions;
 using Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 
-using MyUtilities.Extensions;
 
 namespace Inventory.View.StatusDataControl
 {

@@ -13,7 +13,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using static Inventory.View.StatusDataController;
+using static Inventory.View.StatusDataControl.StatusDataController;
 using Inventory.Filters;
 
 namespace Inventory.View.StatusDataControl

@@ -1,5 +1,5 @@
-using Inventory.CAD.CadToInventories.SmallData;
 using Inventory.CAD.Geometry;
+using Point = Inventory.CAD.Geometry.Point;
 using Inventory.Model.Isybau96.IsybauItems;
 
 namespace Inventory.CAD.CadToInventories.Datas

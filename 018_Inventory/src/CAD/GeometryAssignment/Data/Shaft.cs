@@ -1,3 +1,4 @@
+using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Inventory.CAD.Geometry;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries;

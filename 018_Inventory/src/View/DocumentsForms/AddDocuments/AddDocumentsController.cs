@@ -1,7 +1,4 @@
 using Inventory.Model.Documents;
-using MyUtilities.IO;
-using MyUtilities.OpenFileDialogN;
-using MyUtilities.Zip;
 
 namespace Inventory.View.DocumentsForms.AddDocuments
 {

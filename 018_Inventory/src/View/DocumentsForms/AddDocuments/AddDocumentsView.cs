@@ -1,8 +1,5 @@
 using Inventory.Model.Documents;
 using Inventory.Properties;
-using MyUtilities.IO;
-using MyUtilities.OpenFileDialogN;
-using MyUtilities.Zip;
 
 namespace Inventory.View.DocumentsForms.AddDocuments
 {
