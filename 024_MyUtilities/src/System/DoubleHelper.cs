@@ -51,5 +51,15 @@ namespace System
         {
             return double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out _);
         }
+
+        // Parsing in the invariant culture with thousands separators: "1,234.56" is 1234.56.
+        const NumberStyles GroupedNumber = NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite |
+            NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands;
+
+        public static double ParseInvariantDouble(string s) => double.Parse(s, GroupedNumber, CultureInfo.InvariantCulture);
+
+        public static bool IsValidString(string s) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out _);
+
+        public static bool TryParseInvariant(string s, out double d) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out d);
     }
 }

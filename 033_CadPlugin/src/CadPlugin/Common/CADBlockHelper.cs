@@ -23,7 +23,7 @@ namespace CadPlugin.Common
             br.TransformBy(matrix);
         }
 
-        public static bool DoesBlockNameExist(TransactionWrapper tw, string name)
+        public static bool DoesBlockNameExist(this TransactionWrapper tw, string name)
         {
             return tw.BlockTable.Has(name);
         }
@@ -206,7 +206,7 @@ namespace CadPlugin.Common
         }
 
 
-        public static BlockReference? CreateBlockReference(TransactionWrapper tw, string blockName, Teigha.Geometry.Point2d insertionPoint, Dictionary<string, string>? attNameValue = null, Dictionary<string, Color>? attNameColor = null)
+        public static BlockReference? CreateBlockReference(this TransactionWrapper tw, string blockName, Teigha.Geometry.Point2d insertionPoint, Dictionary<string, string>? attNameValue = null, Dictionary<string, Color>? attNameColor = null)
         {
             return CreateBlockReference(tw, tw.BlockTable, tw.ModelSpace, blockName, insertionPoint.GetAs3d(), attNameValue, attNameColor);
         }
@@ -507,7 +507,7 @@ namespace CadPlugin.Common
             return ret;
         }
 
-        public static IEnumerable<ObjectId> GetAllBlocksForName(TransactionWrapper data, string blockName)
+        public static IEnumerable<ObjectId> GetAllBlocksForName(this TransactionWrapper data, string blockName)
         {
             // Yields nothing for an unknown name. Only direct references are returned; nested ones
             // are excluded.

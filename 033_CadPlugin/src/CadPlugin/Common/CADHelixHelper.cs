@@ -5,7 +5,7 @@ using System;
 
 namespace CadPlugin.Common
 {
-	public class CADHelixHelper
+	public static class CADHelixHelper
 	{
 		/// <summary>
 		/// Draws helix using given width variables and returns its id
@@ -35,7 +35,7 @@ namespace CadPlugin.Common
 		/// <param name="end"></param>
 		/// <param name="bulge"></param>
 		/// <returns></returns>
-		public static Helix DrawHelix(TransactionWrapper tw, Point3d start, Point3d end, double bulge)
+		public static Helix DrawHelix(this TransactionWrapper tw, Point3d start, Point3d end, double bulge)
 		{
 			//throw exception when points are the same, because we can't get arc parameters.
 			if (start.GetAs2d().IsEqualTo(end.GetAs2d(), new Tolerance(0, 0.0001)))

@@ -4,6 +4,7 @@ using MyUtilities.Geometry;
 using System;
 using Point3d = Teigha.Geometry.Point3d;
 using Vector3d = Teigha.Geometry.Vector3d;
+using Matrix3d = Teigha.Geometry.Matrix3d;
 using System.Collections.Generic;
 using System.Linq;
 

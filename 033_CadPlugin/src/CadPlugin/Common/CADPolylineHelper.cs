@@ -18,7 +18,7 @@ namespace CadPlugin.Common
         /// Lightweight and 2D polylines come back with Z forced to 0, so their elevation is lost;
         /// 3D polylines keep their Z. Any other entity throws.
         /// </summary>
-        public static List<Point3d> GetPoints(Entity ent, Transaction data)
+        public static List<Point3d> GetPoints(this Entity ent, Transaction data)
         {
             var pts = new List<Point3d>();
 
@@ -40,7 +40,7 @@ namespace CadPlugin.Common
             return pts;
         }
 
-        public static void ReversePoints(Entity ent, Transaction data)
+        public static void ReversePoints(this Entity ent, Transaction data)
         {
             var cur = ent as Curve;
             cur.ReverseCurve();

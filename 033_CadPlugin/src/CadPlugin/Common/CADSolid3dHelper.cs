@@ -15,7 +15,7 @@ namespace CadPlugin.Common
     /// Static helpers that build Solid3d entities in the current transaction by sweeping, lofting
     /// or frustum creation. Helper paths and profiles are erased or disposed once the solid exists.
     /// </summary>
-    public class CADSolid3dHelper
+    public static class CADSolid3dHelper
     {
         /// <summary>
         /// Builds a cylinder whose axis runs from start to end; its length equals the distance
@@ -126,7 +126,7 @@ namespace CadPlugin.Common
         /// Sweeps a single circle of the given diameter along the helix. If the sweep throws, the
         /// user can keep the circle and helix as visible helper geometry.
         /// </summary>
-        public static Solid3d CreateCylinderAlongHelix(TransactionWrapper tw, Helix helix, double diameter)
+        public static Solid3d CreateCylinderAlongHelix(this TransactionWrapper tw, Helix helix, double diameter)
         {
             var sweepBuilder = new SweepOptionsBuilder
             {

@@ -262,7 +262,7 @@ namespace Teigha.DatabaseServices
         {
             string result = null;
             var text = t.Contents.Replace(CADMTextHelper.NewlineCharacter, "\n");
-            var lines = text.Split('\n', StringSplitOptions.None);
+            var lines = text.Split(new[] { '\n' }, StringSplitOptions.None);
 
             if (lineIndex >= 0 && lineIndex < lines.Length)
                 result = lines[lineIndex];

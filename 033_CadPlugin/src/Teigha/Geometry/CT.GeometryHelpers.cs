@@ -18,5 +18,10 @@ namespace Teigha.Geometry
 
         public static Point2d To2d(this Point3d p) => new Point2d(p.X, p.Y);
         public static Vector2d To2d(this Vector3d v) => new Vector2d(v.X, v.Y);
+
+        // The names MyUtilities' own points use, called on CAD points too.
+        public static Point2d GetAs2d(this Point3d p) => p.To2d();
+        public static Point3d GetAs3d(this Point2d p, double z = 0) => p.To3d(z);
+        public static Point3d GetOnZ(this Point3d p, double z = 0) => p.GetWithHeight(z);
     }
 }

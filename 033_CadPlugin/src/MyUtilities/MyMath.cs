@@ -1,0 +1,7 @@
+namespace MyUtilities.MyMath
+{
+    public static class AngleExtensions
+    {
+        public static double DegreesToRadians(this double degrees) => MyUtilities.Helpers.Calculations.DegreesToRadians(degrees);
+    }
+}
