@@ -2,7 +2,6 @@ using System.Diagnostics;
 
 using BlocksAttributes.C123Blocks;
 
-using C123ConstsAndEnums;
 
 using Teigha.DatabaseServices;
 

@@ -1,6 +1,5 @@
 using System.Diagnostics;
 
-using C123ConstsAndEnums;
 
 using Teigha.DatabaseServices;
 

@@ -29,7 +29,7 @@ internal class PluginLoader
         pluginName = "LoaderBricscad";
         string pathPluginsRoot = Assembly.GetExecutingAssembly().Location;
         // Cuts at the last backslash, so it expects a Windows-style path.
-        pathPluginsRoot = pathPluginsRoot.Substring(0, pathPluginsRoot.LastIndexOf('\\'));
+        pathPluginsRoot = Path.GetDirectoryName(pathPluginsRoot);
 
         pathPlugin = Path.Combine(pathPluginsRoot, "Libraries_8");
         pathPluginPlatform = Path.Combine(pathPlugin, platformTrimmed);

@@ -55,7 +55,7 @@ namespace Bricscad.EditorInput
         {
             Application.Output.Write("\n" + o.FullMessage + ": ");
             var line = ReadInput();
-            Application.Output.WriteLine(line ?? "*");
+            Application.Output.Write(line ?? "*");
             return line?.Trim();
         }
         static bool TryNumber(string s, out double d) => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out d);

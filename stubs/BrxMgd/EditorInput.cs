@@ -72,7 +72,7 @@ namespace Bricscad.EditorInput
             for (int i = 0; i < locals.Length; i++) Keywords.Add(i < globals.Length ? globals[i] : locals[i], locals[i], locals[i]);
         }
         internal virtual string DefaultText => null;
-        internal string FullMessage => (Message ?? "").TrimStart('\n') + (AppendKeywordsToMessage ? Keywords.GetDisplayString(true) : "") + (DefaultText != null ? " <" + DefaultText + ">" : "") + (Keywords.Default != null && DefaultText == null ? " <" + Keywords.Default + ">" : "");
+        internal string FullMessage => (Message ?? "").Trim().TrimEnd(':').Trim() + (AppendKeywordsToMessage ? Keywords.GetDisplayString(true) : "") + (DefaultText != null ? " <" + DefaultText + ">" : "") + (Keywords.Default != null && DefaultText == null ? " <" + Keywords.Default + ">" : "");
     }
 
     public class PromptPointOptions : PromptOptions
@@ -138,7 +138,7 @@ namespace Bricscad.EditorInput
         public bool AllowSpaces { get; set; }
         public string DefaultValue { get; set; } = "";
         public bool UseDefaultValue { get; set; }
-        internal override string DefaultText => UseDefaultValue ? DefaultValue : null;
+        internal override string DefaultText => UseDefaultValue && !string.IsNullOrEmpty(DefaultValue) ? DefaultValue : null;
     }
     public class PromptEntityOptions : PromptOptions
     {

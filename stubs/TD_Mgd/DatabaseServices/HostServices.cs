@@ -29,7 +29,7 @@ namespace Teigha.DatabaseServices
             if (string.IsNullOrEmpty(path)) return path;
             foreach (var m in FolderMap)
                 if (path.StartsWith(m.Key, StringComparison.OrdinalIgnoreCase))
-                    return Path.Combine(Path.Combine(SupportFolder, m.Value), path.Substring(m.Key.Length).Replace('\\', Path.DirectorySeparatorChar));
+                    return Path.Combine(Path.Combine(SupportFolder, m.Value), path.Substring(m.Key.Length).TrimStart('\\', '/').Replace('\\', Path.DirectorySeparatorChar));
             if (Path.DirectorySeparatorChar == '\\') return path;
             if (path.Length > 1 && path[1] == ':') path = path.Substring(2);
             return path.Replace('\\', '/');

@@ -15,7 +15,9 @@ namespace Teigha.DatabaseServices
 
     public class Hatch : Entity
     {
-        List<Tuple<HatchLoopTypes, ObjectIdCollection>> loops = new List<Tuple<HatchLoopTypes, ObjectIdCollection>>();
+        /// <summary>A boundary loop: entities, or polyline vertices with bulges.</summary>
+        class Loop { public HatchLoopTypes Type; public ObjectIdCollection Ids = new ObjectIdCollection(); public List<Point2d> Points = new List<Point2d>(); public List<double> Bulges = new List<double>(); }
+        List<Loop> loops = new List<Loop>();
         List<Point3d> evaluated = new List<Point3d>();
         public HatchPatternType PatternType { get; private set; }
         public string PatternName { get; private set; } = "";
@@ -27,17 +29,20 @@ namespace Teigha.DatabaseServices
         public HatchStyle HatchStyle { get; set; }
         public int NumberOfLoops => loops.Count;
         public void SetHatchPattern(HatchPatternType type, string name) { AssertWrite(); PatternType = type; PatternName = name; }
-        public void AppendLoop(HatchLoopTypes type, ObjectIdCollection ids) { AssertWrite(); loops.Add(Tuple.Create(type, new ObjectIdCollection(ids.ToArray()))); }
+        public void AppendLoop(HatchLoopTypes type, ObjectIdCollection ids) { AssertWrite(); loops.Add(new Loop { Type = type, Ids = new ObjectIdCollection(ids.ToArray()) }); }
+        public void AppendLoop(HatchLoopTypes type, Point2dCollection vertices, DoubleCollection bulges) { AssertWrite(); loops.Add(new Loop { Type = type, Points = vertices.ToList(), Bulges = bulges.ToList() }); }
         public void RemoveLoopAt(int index) { AssertWrite(); loops.RemoveAt(index); }
-        public HatchLoopTypes LoopTypeAt(int index) => loops[index].Item1;
-        public ObjectIdCollection GetAssociatedObjectIdsAt(int index) => loops[index].Item2;
-        /// <summary>Takes the boundary points from the loop entities.</summary>
+        public HatchLoopTypes LoopTypeAt(int index) => loops[index].Type;
+        public ObjectIdCollection GetAssociatedObjectIdsAt(int index) => loops[index].Ids;
+        /// <summary>The boundary of a polyline loop, as the vertices it was given.</summary>
+        public Point2dCollection GetLoopVerticesAt(int index) => new Point2dCollection(loops[index].Points.ToArray());
+        /// <summary>Takes the boundary points from the loops.</summary>
         public void EvaluateHatch(bool underEstimateNumLines)
         {
             AssertWrite();
-            evaluated = loops.SelectMany(l => l.Item2).Where(i => !i.IsErased).SelectMany(i => ((Entity)i.Db.Lookup(i.H)).ExtentPoints()).ToList();
+            evaluated = loops.SelectMany(l => l.Ids.Where(i => !i.IsErased).SelectMany(i => ((Entity)i.Db.Lookup(i.H)).ExtentPoints())
+                .Concat(l.Points.Select(p => new Point3d(p.X, p.Y, Elevation)))).ToList();
         }
-        public double Area => loops.SelectMany(l => l.Item2).Select(i => i.Db.Lookup(i.H)).OfType<Curve>().Sum(c => c.Area);
         protected internal override void Transform(Matrix3d m) { evaluated = evaluated.Select(p => p.TransformBy(m)).ToList(); }
         protected internal override IEnumerable<Point3d> ExtentPoints() => evaluated;
         protected internal override void CopyDeep(DBObject source) { loops = loops.ToList(); evaluated = evaluated.ToList(); }

@@ -1,0 +1,70 @@
+// Stand-in for the BricsCAD host: modal dialogs are answered on the command line. The host lists the
+// dialog's named fields, then reads lines "Name=value" (text boxes, check boxes, numbers, lists);
+// an empty line presses OK (the accept button), "*" presses Cancel.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace CadHost
+{
+    public static class Dialogs
+    {
+        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        static string Value(Control c)
+        {
+            switch (c)
+            {
+                case CheckBox b: return b.Checked.ToString();
+                case NumericUpDown n: return n.Value.ToString(CultureInfo.InvariantCulture);
+                case ComboBox cb: return cb.Text;
+                case TextBoxBase t: return t.Text;
+                default: return null;
+            }
+        }
+
+        static bool Set(Control c, string v)
+        {
+            switch (c)
+            {
+                case CheckBox b: b.Checked = v.Equals("true", StringComparison.OrdinalIgnoreCase) || v == "1" || v.Equals("yes", StringComparison.OrdinalIgnoreCase); return true;
+                case NumericUpDown n: n.Value = decimal.Parse(v, CultureInfo.InvariantCulture); return true;
+                case ComboBox cb: cb.Text = v; return true;
+                case TextBoxBase t: t.Text = v; return true;
+                default: return false;
+            }
+        }
+
+        public static DialogResult Answer(Form form)
+        {
+            var fields = All(form).Where(c => !string.IsNullOrEmpty(c.Name) && Value(c) != null).ToList();
+            var ed = Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor;
+            ed.WriteMessage($"\nDialog \"{form.Text}\": " + string.Join(", ", fields.Select(f => f.Name + "=" + Value(f))));
+            while (true)
+            {
+                ed.WriteMessage("\nField=value, Enter for OK, * for Cancel: ");
+                var line = ed.ReadInput();
+                ed.WriteMessage(line ?? "*");
+                if (line == null || line.Trim() == "*") return form.DialogResult = DialogResult.Cancel;
+                line = line.Trim();
+                if (line.Length == 0) break;
+                var eq = line.IndexOf('=');
+                var field = eq < 0 ? null : fields.FirstOrDefault(f => f.Name.Equals(line.Substring(0, eq).Trim(), StringComparison.OrdinalIgnoreCase));
+                try
+                {
+                    if (field == null || !Set(field, line.Substring(eq + 1).Trim())) ed.WriteMessage("\nNo such field.");
+                }
+                catch (Exception e) { ed.WriteMessage("\n" + e.Message); }
+            }
+            if (form.AcceptButton is Button ok)
+            {
+                typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(ok, new object[] { EventArgs.Empty });
+                if (ok.DialogResult != DialogResult.None) form.DialogResult = ok.DialogResult;
+            }
+            return form.DialogResult == DialogResult.None ? form.DialogResult = DialogResult.OK : form.DialogResult;
+        }
+    }
+}
