@@ -87,7 +87,8 @@ namespace Profiler.Forms
                 DataGridView view = sources[i];
                 view.Location = new Point(10 + 230 * i, 40);
                 view.CellPainting += (s, e) => controller.DataGridViewCellPainting(view, e);
-                view.Enter += (s, e) => lastSource = view;
+                view.CellClick += (s, e) => lastSource = view;
+                view.CurrentCellChanged += (s, e) => lastSource = view;
                 view.CellDoubleClick += (s, e) => controller.AddObject(view);
                 Controls.Add(view);
             }
@@ -95,7 +96,7 @@ namespace Profiler.Forms
             DataGridViewPolylineObjects.Size = new Size(230, 150);
             Controls.Add(DataGridViewPolylineObjects);
 
-            AddButton(PolylineFormText.Add, 700, 195, () => { if (lastSource != null) controller.AddObject(lastSource); });
+            AddButton(PolylineFormText.Add, 700, 195, () => { if (lastSource != null) controller.AddObject(lastSource); }).Name = "buttonAddObject";
             AddButton(PolylineFormText.Insert, 780, 195, () => { if (lastSource != null) controller.InsertObject(lastSource); });
             AddButton("X", 860, 195, () => controller.RemoveObject(DataGridViewPolylineObjects));
             AddButton("\u2191", 700, 225, () => controller.MovePolylineObjectUp());
@@ -107,6 +108,7 @@ namespace Profiler.Forms
             Controls.Add(PictureBoxMiddle);
 
             Button ok = AddButton(inputEditData == null ? PolylineFormText.Add : PolylineFormText.Edit, 760, 485, Confirm);
+            ok.Name = "buttonOk";
             Button cancel = AddButton(PolylineFormText.Cancel, 850, 485, Close);
             AcceptButton = ok;
             CancelButton = cancel;

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Format066Holder;
+using Profiler;
+using Profiler.Forms;
+using Xunit;
+
+namespace Tests.Profiler
+{
+    /// <summary>
+    /// Drives the editor as a user would: a timer acts on the window on top, one step at a time.
+    /// </summary>
+    public class ProfilerTests
+    {
+        const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
+        const string Road =
+            "66     10        0 1  -12000  99200   -6000  99700       0  99800    6000  99600\r\n" +
+            "66     20        0 1   -3000  99940       0 100000    3000  99940\r\n" +
+            "66     10    20000 1  -12000  99700   -6000 100200       0 100300    6000 100100\r\n" +
+            "66     20    20000 1   -3000 100440       0 100500    3000 100440\r\n";
+        const string Line21 = "66     21    20000 1   -4998 100360   -3000 100440       0 100500    3000 100440";
+
+        static T Get<T>(object o, string name) =>
+            (T)(o.GetType().GetField(name, Any)?.GetValue(o) ?? o.GetType().GetProperty(name, Any)?.GetValue(o) ?? ((Control)o).Controls.Find(name, true)[0]);
+        static void Click(Form f, string button) => f.BeginInvoke(new Action(() => Get<Button>(f, button).PerformClick()));
+        static bool Is<T>(Form f) => f is T;
+        static void Tab(Form f, string control, string page) => Get<TabControl>(f, control).SelectedTab = Get<TabPage>(f, page);
+
+        static void Run(Action start, params Func<Form, bool>[] steps)
+        {
+            var queue = new Queue<Func<Form, bool>>(steps);
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                if (top == null || queue.Count == 0) return;
+                // A failed shell open of the written PDF is only reported: acknowledge it.
+                if (top.GetType().Name == "MessageBoxForm" && top.Controls.OfType<Button>().Any(b => b.Text == "OK"))
+                    top.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                else if (queue.Peek()(top)) queue.Dequeue();
+            };
+            timer.Start();
+            try { start(); } finally { timer.Dispose(); }
+            Assert.Empty(queue);
+        }
+
+        static bool SingleStation20(Form f)
+        {
+            if (!Is<MainForm>(f)) return false;
+            Get<RadioButton>(f, "radioButtonSingleSelection").Checked = true;
+            TreeView tree = Get<TreeView>(f, "treeViewStations");
+            tree.SelectedNode = tree.Nodes[0].Nodes[1];
+            return true;
+        }
+
+        static Func<Form, bool> SaveAs(string file) => f =>
+        {
+            if (f.GetType().Name != "DialogForm") return false;
+            f.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = file;
+            f.Controls.OfType<Button>().First(b => b.Text == "Save").PerformClick();
+            return true;
+        };
+
+        [Fact]
+        public void LevellineFromPointsIsSavedReopenedAndExported()
+        {
+            string dir = Installation.Make();
+            string road = Path.Combine(dir, "road" + Guid.NewGuid().ToString("N") + ".066");
+            File.WriteAllText(road, Road);
+            string out1 = Path.Combine(dir, "out1.066"), out2 = Path.Combine(dir, "out2.066"), pdf = Path.Combine(dir, "out.pdf");
+            MethodInfo main = typeof(Program).GetMethod("Main", Any);
+
+            Run(() => main.Invoke(null, new object[] { new[] { road } }),
+                SingleStation20,
+                f =>
+                {
+                    Tab(f, "tabControlConstruction", "tabPageConstruction");
+                    Tab(f, "tabControConstruction", "tabPagePoints");
+                    Click(f, "buttonAddPoint");
+                    return true;
+                },
+                f =>
+                {
+                    if (!Is<PointForm>(f)) return false;
+                    Get<TextBox>(f, "textBoxName").Text = "P1";
+                    Get<ComboBox>(f, "comboBoxFromPoint").SelectedItem = "L";
+                    Get<RadioButton>(f, "radioButtonPercent").Checked = true;
+                    Get<TextBox>(f, "textBoxValue").Text = "-4";
+                    Get<TextBox>(f, "textBoxLenght").Text = "2";
+                    Get<Button>(f, "buttonAdd").PerformClick();
+                    return true;
+                },
+                f => { if (!Is<MainForm>(f)) return false; Tab(f, "tabControConstruction", "tabPagePolylines"); Click(f, "buttonAddPolyline"); return true; },
+                f =>
+                {
+                    if (!Is<PolylineForm>(f)) return false;
+                    DataGridView points = Get<DataGridView>(f, "DataGridViewPoints");
+                    foreach (string name in new[] { "P1", "L", "A", "R" })
+                    {
+                        points.CurrentCell = points.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == name).Cells[0];
+                        Get<Button>(f, "buttonAddObject").PerformClick();
+                    }
+                    Get<Button>(f, "buttonOk").PerformClick();
+                    return true;
+                },
+                f => { if (!Is<MainForm>(f)) return false; Click(f, "buttonApplyPolyline"); return true; },
+                f => { Tab(f, "tabControlConstruction", "tabPageLevellines"); Click(f, "buttonExport066File"); return true; },
+                SaveAs(out1),
+                f => { if (!Is<MainForm>(f)) return false; Click(f, "buttonPDFExport"); return true; },
+                f => { if (!Is<SimpleItemsSelection>(f)) return false; f.AcceptButton.PerformClick(); return true; },
+                SaveAs(pdf),
+                f => { if (!Is<MainForm>(f) || !File.Exists(pdf)) return false; Click(f, "buttonImportBCad"); return true; });
+
+            Assert.Contains(Line21, File.ReadAllText(out1));
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+
+            // The project of the first run is offered again; loading it replays the construction.
+            AxesHolder axes = File066.LoadFile(road);
+            bool exported = false;
+            Run(() => exported = Program.TestStartProfilerExternally(Path.GetFileName(road), axes, ProgramType.BRICSCAD),
+                f =>
+                {
+                    if (f.GetType().Name != "MessageBoxForm") return false;
+                    f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick();
+                    return true;
+                },
+                SingleStation20,
+                f => { Click(f, "buttonExport066File"); return true; },
+                SaveAs(out2),
+                f => { if (!Is<MainForm>(f) || !File.Exists(out2)) return false; Click(f, "buttonImportBCad"); return true; });
+
+            Assert.Equal(File.ReadAllText(out1), File.ReadAllText(out2));
+            Assert.True(exported);
+            Level066 level = axes.GetAllAxes()[0].GetStations()[1].GetLevel(21);
+            Assert.Equal(new[] { -4.998, -3, 0, 3 }, level.Points.Select(p => Math.Round(p.X, 3)));
+        }
+    }
+}
