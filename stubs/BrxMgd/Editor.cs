@@ -79,7 +79,7 @@ namespace Bricscad.EditorInput
             if (k != null) return new PromptResult(PromptStatus.Keyword, k.GlobalName);
             handled = false; return null;
         }
-        void Invalid(string what) => Application.Output.Write("\n" + what);
+        void Invalid(string what) => Application.Output.Write("\n" + what.TrimStart('\n'));
 
         public PromptPointResult GetPoint(string message) => GetPoint(new PromptPointOptions(message));
         public PromptPointResult GetPoint(PromptPointOptions o)

@@ -14,7 +14,7 @@ namespace Teigha.DatabaseServices
         public static Database WorkingDatabase { get; set; }
         public static HostApplicationServices Current { get; set; } = new HostApplicationServices();
         /// <summary>Where the stand-in keeps support files and placeholder block drawings.</summary>
-        public static string SupportFolder { get; set; } = Path.Combine(Path.GetDirectoryName(typeof(HostApplicationServices).Assembly.Location), "Support");
+        public static string SupportFolder { get; set; } = Path.Combine(Path.GetDirectoryName(new Uri(typeof(HostApplicationServices).Assembly.CodeBase).LocalPath), "Support");
         /// <summary>Windows folders of the suite and the local folders they stand for.</summary>
         public static List<KeyValuePair<string, string>> FolderMap { get; } = new List<KeyValuePair<string, string>>
         {

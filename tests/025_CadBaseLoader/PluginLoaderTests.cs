@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Bricscad.ApplicationServices;
+using Teigha.Runtime;
+using Xunit;
+
+namespace Tests.CadBaseLoader
+{
+    [Collection("CadHost")]
+    public class PluginLoaderTests
+    {
+        [Fact]
+        public void InitializeLoadsTheMainPluginFromItsLibrariesFolder()
+        {
+            // The add-in in a folder of its own, beside Libraries_8 and Libraries_8/Bricscad, which holds
+            // an (empty) main plug-in LoaderBricscad.dll.
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var platform = Path.Combine(root, "Libraries_8", "Bricscad");
+            Directory.CreateDirectory(platform);
+            var loader = Path.Combine(root, "CadBaseLoader.dll");
+            var testsBin = Path.GetDirectoryName(new Uri(typeof(PluginLoaderTests).Assembly.CodeBase).LocalPath);
+            File.Copy(testsBin.Replace(Path.Combine("tests", "bin"), Path.Combine("025_CadBaseLoader", "bin")) + "/CadBaseLoader.dll", loader);
+            File.Copy(new Uri(typeof(MyLog.MyTraceSource).Assembly.CodeBase).LocalPath, Path.Combine(root, "Libraries_8", "MyLog.dll"));
+            var main = Path.Combine(platform, "LoaderBricscad.dll");
+            var compiled = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
+                new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = main, GenerateInMemory = false }, "public class LoaderBricscadPlugin { }");
+            Assert.Empty(compiled.Errors);
+            Application.DocumentManager.Add("");
+
+            var plugin = (IExtensionApplication)Activator.CreateInstance(Assembly.LoadFrom(loader).GetType("CadBaseLoader.MyPlugin"));
+            plugin.Initialize();
+
+            Assert.Contains(AppDomain.CurrentDomain.GetAssemblies(), a => !a.IsDynamic && string.Equals(Path.GetFullPath(a.Location), Path.GetFullPath(main), StringComparison.Ordinal));
+        }
+    }
+}
