@@ -318,7 +318,11 @@ public class DataGridViewComboBoxCustom : UserControl {
             rect.Y + 1,
             SystemInformation.VerticalScrollBarWidth,
             rect.Height - 2);
-        ComboBoxRenderer.DrawDropDownButton(e.Graphics, scrollRect, stateButton);
+        // Without visual styles (e.g. under Mono) the classic combo button is drawn instead.
+        if (ComboBoxRenderer.IsSupported)
+            ComboBoxRenderer.DrawDropDownButton(e.Graphics, scrollRect, stateButton);
+        else
+            ControlPaint.DrawComboButton(e.Graphics, scrollRect, ButtonState.Normal);
         
         if(!string.IsNullOrEmpty(value)){
             TextRenderingHint hint = e.Graphics.TextRenderingHint;
@@ -356,7 +360,11 @@ public class DataGridViewComboBoxCustom : UserControl {
             1,
             SystemInformation.VerticalScrollBarWidth,
             rect.Height - 2);
-        ComboBoxRenderer.DrawDropDownButton(e.Graphics, scrollRect, stateButton);
+        // Without visual styles (e.g. under Mono) the classic combo button is drawn instead.
+        if (ComboBoxRenderer.IsSupported)
+            ComboBoxRenderer.DrawDropDownButton(e.Graphics, scrollRect, stateButton);
+        else
+            ControlPaint.DrawComboButton(e.Graphics, scrollRect, ButtonState.Normal);
         
         if(!string.IsNullOrEmpty(Value)){
             TextRenderingHint hint = e.Graphics.TextRenderingHint;

@@ -90,7 +90,7 @@ public class MainDataController : IMainData
         if (id?.Datenkollektive?.Stammdatenkollektiv != null)
             view.ComboBoxDataSelection.Items.AddRange(id.Datenkollektive.Stammdatenkollektiv.Select(x => (object)x.Kennung).ToArray());
         if (view.ComboBoxDataSelection.Items.Count > 0)
-            view.ComboBoxDataSelection.SelectedIndex = Math.Max(0, view.ComboBoxDataSelection.Items.IndexOf(selected));
+            view.ComboBoxDataSelection.SelectedIndex = selected == null ? 0 : Math.Max(0, view.ComboBoxDataSelection.Items.IndexOf(selected));
         view.ButtonCreateStatusVisible = DataFilter.Instance.CurrentMainObject == MainObjects.SHAFT;
         pauseEvents = false;
         loadData();
