@@ -71,9 +71,9 @@ public class TransactionWrapper : IDisposable
     /// Creates the entity in model space on the given layer (the current one when null). A higher
     /// priority draws it above entities of lower priority created through this wrapper.
     /// </summary>
-    public T CreateEntity<T>(string layer = null, int priority = 0) where T : Entity
+    public T CreateEntity<T>(string layerName = null, int priority = 0) where T : Entity
     {
-        var entity = Tr.CreateEntity<T>(ModelSpace, layer);
+        var entity = Tr.CreateEntity<T>(ModelSpace, layerName);
         if (priority != 0)
         {
             var above = new List<ObjectId>();

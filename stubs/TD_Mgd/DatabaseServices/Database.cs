@@ -170,7 +170,8 @@ namespace Teigha.DatabaseServices
             objects[h] = o;
             o.OpenState = OpenMode.ForWrite;
             o.IsNewObject = true;
-            TransactionManager.TopTransaction?.Track(o);
+            var top = TransactionManager.TopTransaction;
+            if (top != null) { top.Track(o); top.Created.Add(o); }
             ObjectAppended?.Invoke(this, new ObjectEventArgs(o));
             return o.ObjectId;
         }

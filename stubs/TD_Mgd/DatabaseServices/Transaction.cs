@@ -30,6 +30,8 @@ namespace Teigha.DatabaseServices
     {
         readonly TransactionManager manager;
         readonly List<DBObject> opened = new List<DBObject>();
+        /// <summary>Objects added to the database while this transaction was the top one; an abort removes them.</summary>
+        internal readonly HashSet<DBObject> Created = new HashSet<DBObject>();
         readonly Dictionary<DBObject, Dictionary<FieldInfo, object>> snapshots = new Dictionary<DBObject, Dictionary<FieldInfo, object>>();
         bool done;
         internal Transaction(TransactionManager m) { manager = m; }
@@ -86,7 +88,7 @@ namespace Teigha.DatabaseServices
             foreach (var o in opened.ToList())
             {
                 o.Owners.Remove(this);
-                if (parent != null) { parent.Adopt(o, snapshots.TryGetValue(o, out var s) ? s : null); continue; }
+                if (parent != null) { parent.Adopt(o, snapshots.TryGetValue(o, out var s) ? s : null); if (Created.Contains(o)) parent.Created.Add(o); continue; }
                 if (o.OpenState == OpenMode.ForWrite && o.Db != null)
                 {
                     if (o.ErasedChanged) o.Db.RaiseErased(o, o.IsErased);
@@ -112,7 +114,7 @@ namespace Teigha.DatabaseServices
             foreach (var o in opened.ToList())
             {
                 o.Owners.Remove(this);
-                if (o.IsNewObject && o.Db != null && ParentTransaction() == null) o.Db.Remove(o);
+                if (Created.Contains(o) && o.Db != null) o.Db.Remove(o);
                 if (o.Owners.Count == 0) o.Close();
             }
             End();

@@ -110,6 +110,12 @@ namespace Teigha.DatabaseServices
             pline.AddPoints(points);
         }
 
+        public static void ReplacePoints(this Polyline pline, params PolylineVertex<Point2d>[] vertices)
+        {
+            pline.Reset(false, 0);
+            pline.AddPoints(vertices);
+        }
+
         /// <summary>The vertices of a 2d polyline, opened through the transaction.</summary>
         public static IEnumerable<PolylineVertex<Point2d>> GetVertices(this Polyline2d pline, Transaction tr, bool includeClosingPoint = false)
         {
@@ -148,6 +154,8 @@ namespace Teigha.DatabaseServices
                 tr.GetObjectWrite<PolylineVertex3d>(id).Erase();
             pline.AddPoints(points);
         }
+
+        public static void AddPoints(this Polyline3d pline, params Point3d[] points) => pline.AddPoints((IEnumerable<Point3d>)points);
 
         public static void AddPoints(this Polyline3d pline, IEnumerable<Point3d> points)
         {
