@@ -34,7 +34,7 @@ namespace Teigha.DatabaseServices
             set { AssertWrite(); layer = ((LayerTableRecord)value.Db.Lookup(value.H)).Name; }
         }
         public Color Color { get => color; set { AssertWrite(); color = value; } }
-        public short ColorIndex { get => color.ColorIndex; set { AssertWrite(); color = Color.FromColorIndex(value == 256 ? ColorMethod.ByLayer : value == 0 ? ColorMethod.ByBlock : ColorMethod.ByAci, value); } }
+        public int ColorIndex { get => color.ColorIndex; set { AssertWrite(); color = Color.FromColorIndex(value == 256 ? ColorMethod.ByLayer : value == 0 ? ColorMethod.ByBlock : ColorMethod.ByAci, (short)value); } }
         public string Linetype { get => linetype; set { AssertWrite(); linetype = value; } }
         public ObjectId LinetypeId
         {
@@ -231,6 +231,7 @@ namespace Teigha.DatabaseServices
     public static class EntityIntersections
     {
         /// <summary>Intersections of straight pieces of two curves in the XY plane (arcs are sampled).</summary>
+        public static void IntersectWith(this Entity self, Entity other, Intersect mode, Point3dCollection points, long a, long b) => self.IntersectWith(other, mode, points, IntPtr.Zero, IntPtr.Zero);
         public static void IntersectWith(this Entity self, Entity other, Intersect mode, Point3dCollection points, IntPtr a, IntPtr b)
         {
             if (!(self is Curve c1) || !(other is Curve c2)) return;

@@ -23,6 +23,8 @@ namespace Teigha.DatabaseServices
         public string PatternName { get; private set; } = "";
         public double PatternScale { get; set; } = 1;
         public double PatternAngle { get; set; }
+        public bool PatternDouble { get; set; }
+        public double PatternSpace { get; set; } = 1;
         public double Elevation { get; set; }
         public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public bool Associative { get; set; }

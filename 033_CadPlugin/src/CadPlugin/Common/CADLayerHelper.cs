@@ -46,7 +46,7 @@ public static class CADLayerHelper
     /// Returns false, changing nothing, when a name is given but the layer table lacks it; a null
     /// name always selects layer "0".
     /// </summary>
-    public static bool SetCurrentLayer(Document doc, string? layerName = null)
+    public static bool SetCurrentLayer(this Document doc, string? layerName = null)
     {
         bool hasLayer = false;
         using (TransactionWrapper tr = doc.StartTransaction())
@@ -126,7 +126,7 @@ public static class CADLayerHelper
     /// Returns the id of the named layer and creates it with default properties when it is missing;
     /// the active document is locked, not necessarily the one that owns db.
     /// </summary>
-    public static ObjectId AddLayerIfDoesntExist(Database db, string layer)
+    public static ObjectId AddLayerIfDoesntExist(this Database db, string layer)
     {
         ObjectId result = ObjectId.Null;
         using (Application.DocumentManager.MdiActiveDocument.LockDocument())
@@ -279,7 +279,7 @@ public static class CADLayerHelper
     /// Restores values such as those taken from GetAllLayersData; names that no longer exist are
     /// skipped, and null flags leave that flag unchanged.
     /// </summary>
-    public static void SetLayersData(Document doc, IEnumerable<LayerVisibilityData> data)
+    public static void SetLayersData(this Document doc, IEnumerable<LayerVisibilityData> data)
     {
         using (TransactionWrapper tr = doc.StartTransaction())
         {
@@ -320,7 +320,7 @@ public static class CADLayerHelper
     /// Layer "0" is always skipped and missing names are ignored; all erasures are committed
     /// together at the end.
     /// </summary>
-    public static void DeleteLayers(Database db, params string[] layers)
+    public static void DeleteLayers(this Database db, params string[] layers)
     {
         using (Transaction tr = db.TransactionManager.StartTransaction())
         {

@@ -60,7 +60,7 @@ namespace CadPlugin.Common
         }
 
         /// <summary>Centres the view on the point with the given size; returns the view before.</summary>
-        public static DrawingViewState ZoomTo(Editor ed, MyUtilities.Geometry.Point3d center, double width, double height)
+        public static DrawingViewState ZoomTo(this Editor ed, MyUtilities.Geometry.Point3d center, double width, double height)
         {
             using (var view = ed.GetCurrentView())
             {
@@ -74,7 +74,7 @@ namespace CadPlugin.Common
             }
         }
 
-        public static void SetView(Editor ed, DrawingViewState state)
+        public static void SetView(this Editor ed, DrawingViewState state)
         {
             using (var view = ed.GetCurrentView())
             {

@@ -86,6 +86,9 @@ namespace Teigha.DatabaseServices
         public static void AddPoints(this Polyline pline, params Point2d[] points)
             => pline.AddPoints(points.Select(x => new PolylineVertex<Point2d>(x)));
 
+        public static void AddPoints(this Polyline pline, IEnumerable<Point2d> points)
+            => pline.AddPoints(points.Select(x => new PolylineVertex<Point2d>(x)));
+
         /// <summary>
         /// The vertices with bulges and widths; with includeClosingPoint a closed polyline repeats
         /// its first point at the end.
@@ -109,6 +112,8 @@ namespace Teigha.DatabaseServices
             pline.Reset(false, 0);
             pline.AddPoints(points);
         }
+
+        public static void ReplacePoints(this Polyline pline, IEnumerable<Point2d> points) => pline.ReplacePoints(points.ToArray());
 
         public static void ReplacePoints(this Polyline pline, params PolylineVertex<Point2d>[] vertices)
         {
