@@ -88,7 +88,7 @@ namespace Bricscad.ApplicationServices
         public Document MdiActiveDocument
         {
             get => active;
-            set { active = value; HostApplicationServices.WorkingDatabase = value?.Database; DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(value)); DocumentBecameCurrent?.Invoke(this, new DocumentCollectionEventArgs(value)); }
+            set { DocumentToBeActivated?.Invoke(this, new DocumentCollectionEventArgs(value)); active = value; HostApplicationServices.WorkingDatabase = value?.Database; DocumentActivated?.Invoke(this, new DocumentCollectionEventArgs(value)); DocumentBecameCurrent?.Invoke(this, new DocumentCollectionEventArgs(value)); }
         }
         public Document CurrentDocument => active;
         public int Count => docs.Count;
@@ -121,6 +121,7 @@ namespace Bricscad.ApplicationServices
         public IEnumerator GetEnumerator() => docs.ToList().GetEnumerator();
         public event DocumentCollectionEventHandler DocumentCreated;
         public event DocumentCollectionEventHandler DocumentActivated;
+        public event DocumentCollectionEventHandler DocumentToBeActivated;
         public event DocumentCollectionEventHandler DocumentBecameCurrent;
         public event DocumentCollectionEventHandler DocumentToBeDestroyed;
         public event DocumentCollectionEventHandler DocumentLockModeChanged;
@@ -182,6 +183,7 @@ namespace Bricscad.ApplicationServices
         public static bool? ShowModalWindow(object window) => (bool?)window.GetType().GetMethod("ShowDialog", Type.EmptyTypes)?.Invoke(window, null);
         public static void ShowModelessWindow(object window) => window.GetType().GetMethod("Show", Type.EmptyTypes)?.Invoke(window, null);
         public static bool? ShowModalWindow(object owner, object window) => ShowModalWindow(window);
+        public static void ShowModelessWindow(object owner, object window) => ShowModelessWindow(window);
 
         public static event EventHandler Idle;
         public static event EventHandler QuitWillStart;
