@@ -33,6 +33,24 @@ namespace WELBEBEX
 
 		//---------------------------------------------
 
+		public CRoadAxis()
+		{
+		}
+
+		/// <summary>
+		/// Inserts the axis of the chosen profile into the drawing again (as the administration
+		/// dialog's "insert from profile" does); this object takes the profile's COM objects.
+		/// </summary>
+		internal bool StoreTo(ComManager pComMgr, CAxesListItem pItem)
+		{
+			m_pComMgr = pComMgr;
+			m_pAxData = pComMgr.IAxData;
+			m_pRoadAxis = pComMgr.IRoadAxis;
+			if (!SetActiveAxis(pItem.AxisDataIndex)) return false;
+			Update();
+			return true;
+		}
+
 		public CRoadAxis(
 			I123AxisData pAxData,
 			I123RoadAxis pRoadAxis,

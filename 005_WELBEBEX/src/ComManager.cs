@@ -13,7 +13,7 @@ namespace WELBEBEX
 		/// <summary>
 		/// Registry path for the shared file dialog settings.
 		/// </summary>
-		public static string BRIROLIX_FILE_DLG_REG_KEY = "Software\\talnorio\\File_Dialog";
+		public static string C123_FILE_DLG_REG_KEY = "Software\\talnorio\\File_Dialog";
 		const string OBDEREL_REG_KEY = @"Software\talnorio\GUI";
 
 		public ComManager()

@@ -26,7 +26,7 @@ namespace Interop.C123YardXRXLib
 
     [ComImport, Guid("3B12D92F-2F5B-4FED-8FBA-2C000BC2A530")]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
-    public interface IDrawing
+    public partial interface IDrawing
     {
         // Vtable slots not used by this program
         void ReservedSlot1();

@@ -11,7 +11,7 @@ namespace Interop.C123YardXRXLib {
     [ComImportAttribute()]
     [GuidAttribute("C3211158-4454-46B0-BF6F-345E9E1F54E3")]
     [InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
-    [TypeIdentifierAttribute()]
+    
     public interface I123Sect {
         
         /// <summary>
@@ -56,7 +56,7 @@ namespace Interop.C123YardXRXLib {
         /// reach the wrong native method.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public sealed extern void _VtblGap1_2();
+        void _VtblGap1_2();
 
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace Interop.C123YardXRXLib {
         /// Skips 1 native slot between TailLength's setter and AddNewTerrain2.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public sealed extern void _VtblGap2_1();
+        void _VtblGap2_1();
 
         /// <summary>
         /// Returns the name of the new terrain as a BSTR. Keep it to address the terrain in later
@@ -172,7 +172,7 @@ namespace Interop.C123YardXRXLib {
         /// Skips 1 native slot between AssociatedAxisDescription and AssociatedLSectDescription.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public sealed extern void _VtblGap3_1();
+        void _VtblGap3_1();
 
         [DispIdAttribute(1610678299)]
         string AssociatedLSectDescription {
@@ -195,7 +195,7 @@ namespace Interop.C123YardXRXLib {
         /// Skips 2 native slots after the QSStation setter.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public sealed extern void _VtblGap4_2();
+        void _VtblGap4_2();
 
         /// <summary>
         /// bUp is a COM BOOL. Nonzero moves the row up, 0 moves it down.
@@ -248,7 +248,7 @@ namespace Interop.C123YardXRXLib {
         /// Skips 1 native slot between GetAreas and AddNewArea2.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public sealed extern void _VtblGap5_1();
+        void _VtblGap5_1();
 
         [return: MarshalAsAttribute(UnmanagedType.BStr)]
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.InternalCall)]
@@ -422,7 +422,7 @@ namespace Interop.C123YardXRXLib {
         /// Skips 3 native slots between Erase and CanDuplicateRow.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public sealed extern void _VtblGap6_3();
+        void _VtblGap6_3();
 
         /// <summary>
         /// Returns a COM BOOL. Test it for nonzero rather than for equality with 1.
@@ -439,7 +439,7 @@ namespace Interop.C123YardXRXLib {
         /// members.
         /// </summary>
         [System.Runtime.CompilerServices.SpecialNameAttribute()]
-        public sealed extern void _VtblGap7_14();
+        void _VtblGap7_14();
 
         /// <summary>
         /// int used as a COM BOOL on both get and set.

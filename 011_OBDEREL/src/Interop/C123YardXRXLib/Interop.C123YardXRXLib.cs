@@ -8,7 +8,7 @@ namespace Interop.C123YardXRXLib
     /// Local type-equivalent copy of a host COM interface; member order must match the host vtable
     /// exactly, because calls go by slot, not by name.
     /// </summary>
-    [TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), ComImport, Guid("88E9B9E1-20DC-4D75-9422-38EC1E1CC317")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown), ComImport, Guid("88E9B9E1-20DC-4D75-9422-38EC1E1CC317")]
     public interface I123QSectArea
     {
         [DispId(0x60010000)]
@@ -50,7 +50,7 @@ namespace Interop.C123YardXRXLib
     /// Layout is sequential with 8-byte packing so field offsets match the host's native structure;
     /// field order and types must not change.
     /// </summary>
-    [TypeIdentifier("FD1CCB0B-59E5-43B9-A6E6-0BE0393EE45D", "Interop.C123YardXRXLib.C123COMTerrainVertex"), StructLayout(LayoutKind.Sequential, Pack=8), Guid("898321C3-CE06-4998-A98A-0E3B28BD389E")]
+    [StructLayout(LayoutKind.Sequential, Pack=8), Guid("898321C3-CE06-4998-A98A-0E3B28BD389E")]
     public struct C123COMTerrainVertex
     {
         public double dX;
@@ -76,7 +76,7 @@ namespace Interop.C123YardXRXLib
     /// Local declaration of the host's axis-data interface; the gap members below hold places for
     /// methods not declared here.
     /// </summary>
-    [TypeIdentifier, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), ComImport, Guid("63C043F9-46BE-4950-9F58-741D485044A5")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown), ComImport, Guid("63C043F9-46BE-4950-9F58-741D485044A5")]
     public interface I123AxisData
     {
         /// <summary>
