@@ -132,8 +132,6 @@ namespace Teigha.DatabaseServices
         public CircularArc3d GetArcSegmentAt(int i)
         {
             if (!(Pieces()[i] is ArcPiece a)) throw new Teigha.Runtime.Exception(ErrorStatus.NotApplicable, "segment " + i + " is not an arc");
-            var s = a.Sweep > 0 ? a.Start : a.Start + a.Sweep; var n = a.Sweep > 0 ? Vector3d.ZAxis : Vector3d.ZAxis.Negate();
-            var refv = a.Sweep > 0 ? Vector3d.XAxis : new Vector3d(1, 0, 0);
             return a.Sweep > 0 ? new CircularArc3d(a.Center, Vector3d.ZAxis, Vector3d.XAxis, a.Radius, a.Start, a.Start + a.Sweep)
                                : new CircularArc3d(a.Center, Vector3d.ZAxis.Negate(), Vector3d.XAxis, a.Radius, -a.Start, -a.Start - a.Sweep);
         }
@@ -207,7 +205,7 @@ namespace Teigha.DatabaseServices
         public override void Explode(DBObjectCollection set)
         {
             foreach (var pc in Pieces())
-                if (pc is ArcPiece a) { var s = a.Sweep > 0 ? a.Start : a.Start + a.Sweep; set.Add(new Arc(a.Center, a.Radius, s, s + Math.Abs(a.Sweep)) { }); }
+                if (pc is ArcPiece a) { var s = a.Sweep > 0 ? a.Start : a.Start + a.Sweep; set.Add(new Arc(a.Center, a.Radius, s, s + Math.Abs(a.Sweep))); }
                 else { var l = (LinePiece)pc; set.Add(new Line(l.A, l.B)); }
         }
         protected internal override void Transform(Matrix3d m)
@@ -218,7 +216,7 @@ namespace Teigha.DatabaseServices
                 var v = vs[i]; v.P = new Point2d(p.X, p.Y); vs[i] = v;
             }
             if (vs.Count > 0) elevation = new Point3d(0, 0, elevation).TransformBy(m).Z;
-            if (Math.Abs(m[0, 0] * m[1, 1] - m[0, 1] * m[1, 0]) < 0) for (int i = 0; i < vs.Count; i++) { var v = vs[i]; v.Bulge = -v.Bulge; vs[i] = v; }
+            if (m[0, 0] * m[1, 1] - m[0, 1] * m[1, 0] < 0) for (int i = 0; i < vs.Count; i++) { var v = vs[i]; v.Bulge = -v.Bulge; vs[i] = v; }
         }
         protected internal override void CopyDeep(DBObject source) { vs = new List<V>(vs); }
         public override string Describe() => $"LWPOLYLINE {(closed ? "closed" : "open")}, elevation {elevation:0.####}, length {Length:0.####}, vertices " + string.Join(" ", vs.Select(v => v.P + (v.Bulge != 0 ? "b" + v.Bulge.ToString("0.####", System.Globalization.CultureInfo.InvariantCulture) : "")));
