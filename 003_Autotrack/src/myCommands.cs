@@ -8,8 +8,6 @@ using Autotrack.Models.VehicleModels;
 using Autotrack.Views.VehicleSelectorView;
 using Bricscad.ApplicationServices;
 using MyLog;
-using MyUtilities.DataStructures.ImmutableCollections;
-using MyUtilities.Extensions;
 using MyUtilities.Geometry;
 using System.ComponentModel;
 using System.Drawing;
@@ -21,12 +19,11 @@ using Application = Bricscad.ApplicationServices.Application;
 using Brush = System.Windows.Media.Brush;
 using Color = System.Drawing.Color;
 using ComplexBuilderFactory = Autotrack.Models.ComplexBuilderFactory;
-using LoggingExtensions = MyLog.LoggingExtensions;
-using LongArc = Autotrack.Models.Vehicle.Track.LongArc;
 using Point2d = Teigha.Geometry.Point2d;
 using Polyline = Teigha.DatabaseServices.Polyline;
 using Task = System.Threading.Tasks.Task;
 using Vector2d = Teigha.Geometry.Vector2d;
+using Exception = System.Exception;
 
 namespace Autotrack;
 
@@ -187,7 +184,7 @@ public class myCommands
         var outlineDrawer =
             new Models.Drawing.NonVehicleDrawers.OutlineDrawer(vehicle.First(), calculator);
         var drawer = myPlugin.DI.Get<DrawManager>();
-        drawer.AddDrawers(vehicle, outlineDrawer);
+        drawer.AddDrawers(vehicle, new[] { outlineDrawer });
         var thread = myPlugin.DI.Get<ThreadManager>();
         var steps = 1000;
         var distance = 0.1;

@@ -8,6 +8,7 @@ using MyLog;
 using System.IO;
 using System.Reflection;
 using Teigha.Runtime;
+using Exception = System.Exception;
 
 namespace Autotrack;
 

@@ -1,9 +1,6 @@
-using Autotrack.Lib.VehicleBuilders;
 using Autotrack.Models.Standards;
 using Autotrack.Models.VehicleBuilders;
 using Autotrack.Models.VehicleBuilders.Builders;
-using Autotrack.Utilities;
-using MyPluginManager;
 
 namespace Autotrack.Models;
 

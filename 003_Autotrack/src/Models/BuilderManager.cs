@@ -1,21 +1,11 @@
-using Autotrack.EntityReactors.EntityReactions;
-using Autotrack.Lib.VehicleBuilders;
-using Autotrack.Lib.VehicleBuilders.Builders;
-using Autotrack.Lib.VehicleModels.Complex;
-using Autotrack.Lib.VehicleModels.Trailer;
-using Autotrack.Lib.VehicleModels.Truck;
 using Autotrack.Models.Standards;
 using Autotrack.Models.VehicleBuilders;
 using Autotrack.Models.VehicleBuilders.Builders;
-using Autotrack.Models.VehicleBuilders.ViewModels;
 using Autotrack.Models.VehicleModels;
-using Autotrack.Utilities;
-using Autotrack.ViewModels.ComplexVehicleConstruction;
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
 using Bricscad.Runtime;
 using MyExceptions;
-using MyPluginManager;
 using System.Windows;
 
 namespace Autotrack.Models;

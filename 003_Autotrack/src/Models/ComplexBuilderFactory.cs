@@ -286,7 +286,7 @@ namespace Autotrack.Models
       dManager.AddDrawers(final, lst2);
 
       var fz = myPlugin.DI.Get<GlobalSettings>();
-      if (fz.FillType != VehicleFillType.Default)
+      if (fz.FillType != VehicleFillType.None)
       {
         for (int j = 0; j < final.Count; j++)
         {

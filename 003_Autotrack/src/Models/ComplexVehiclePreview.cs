@@ -21,6 +21,7 @@ namespace Autotrack.Models
     using Point2d = Vector::Point2d;
     using Point3d = Teigha.Geometry.Point3d;
     using Vector3d = Teigha.Geometry.Vector3d;
+    using Matrix3d = Teigha.Geometry.Matrix3d;
 
     public class ComplexVehiclePreview
     {

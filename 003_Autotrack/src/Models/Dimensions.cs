@@ -5,6 +5,7 @@ using System.Reflection;
 
 namespace Autotrack.Models
 {
+#if DUPLICATE // IDimensions is built from IDimensions.cs (the fuller one)
     public interface IDimensions
     {
         double WheelBase { get; }
@@ -21,6 +22,7 @@ namespace Autotrack.Models
         double MaxSteerAngleDeg { get; }
         double AckermannWheelbase { get; }
     }
+#endif
     public class Dimensions : IDimensions
     {
         public virtual double WheelBase { get; set; }  // Wheelbase.

@@ -1,6 +1,5 @@
 using CadPlugin.Common;
 using System;
-using System.Text.Json;
 
 namespace Autotrack.Models
 {

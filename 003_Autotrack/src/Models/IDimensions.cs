@@ -15,7 +15,7 @@ public interface IDimensions
     double RearLength { get; }
     double RearTireLength { get; }
     double RearTireWidth { get; }
-    double MaxWidth { get; }
+    double MaxWidth { get; set; }
     double RearAttachDistance { get; }
 
     /// <summary>
@@ -24,6 +24,7 @@ public interface IDimensions
     double AckermannWheelbase { get; set; }
 
     double MaxSteerAngleDeg { get; }
+    bool IsAttachBehindVehicle { get; }
 
     #endregion properties
 

@@ -1,3 +1,5 @@
+using System.Windows;
+using Bricscad.ApplicationServices;
 using Autotrack.Models;
 using Autotrack.Models.Drawing;
 using Autotrack.Models.OutlineCalculations;
@@ -84,7 +86,7 @@ public class ManualRunner: RunnerBase, IDisposable
 				if (tk.IsCancellationRequested)
 					return;
 
-				if (timing.Speed.IsMoving)
+				if (timing.Speed?.IsMoving == true)
 				{
 					vehicle.Move(timing.MoveDistance);
 

@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-using Autotrack.Views.TracePositionsManagerView;
-using Autotrack.Views.TracePositionsManagerView.Models;
 
 namespace Autotrack.Views;
 

@@ -1,5 +1,4 @@
-using MyUtilities.Extensions;
-using myPlugin = AutotrackPlugin.Plugin;
+using myPlugin = Autotrack.myPlugin;
 using Drawings = Teigha.DatabaseServices;
 using BricscadApp = Bricscad.ApplicationServices;
 using Bricscad.ApplicationServices;

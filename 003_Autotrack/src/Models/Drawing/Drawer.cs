@@ -1,8 +1,7 @@
 using Drawings = Teigha.DatabaseServices;
-using myPlugin = AutotrackPlugin.Plugin;
+using myPlugin = Autotrack.myPlugin;
 using BricscadApp = Bricscad.ApplicationServices;
 using Autotrack.Models.VehicleModels;
-using MyUtilities.Extensions;
 
 namespace Autotrack.Models.Drawing
 {
@@ -22,14 +21,14 @@ namespace Autotrack.Models.Drawing
 
         public abstract IEnumerable<Drawings.ObjectId> GetObjectIds();
 
-        public abstract void Draw(Drawings.TransactionWrapper tw);
+        public abstract void Draw(TransactionWrapper tw);
 
         public abstract void Delete(BricscadApp.Document doc);
 
         /// <summary>
         /// !!return new instance - call .Dispose after usage
         /// </summary>
-        public virtual IEnumerable<Drawings.Entity> GetCopy(Drawings.TransactionWrapper tw)
+        public virtual IEnumerable<Drawings.Entity> GetCopy(TransactionWrapper tw)
         {
             var res = new List<Drawings.Entity>();
             var ids = this.GetObjectIds();

@@ -1,5 +1,5 @@
 using FileFormatException = Autotrack.Exceptions.FileFormatException;
-using myPlugin = AutotrackPlugin.Plugin;
+using myPlugin = Autotrack.myPlugin;
 
 namespace Autotrack.Models.ImportExport
 {

@@ -7,7 +7,6 @@ using Autotrack.Models.VehicleBuilders;
 using Autotrack.Models.Vehicles;
 using Autotrack.Models.VehicleModels;
 using MyUtilities.Geometry;
-using MyUtilities.Settings;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -17,6 +16,9 @@ using System.Windows;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Teigha.Runtime;
+using Point2d = Teigha.Geometry.Point2d;
+using Point3d = Teigha.Geometry.Point3d;
+using Exception = System.Exception;
 
 namespace Autotrack.Models.OutlineCalculations
 {

@@ -69,7 +69,7 @@ namespace Autotrack.Models.PathTracking
             firstVehicle = Vehicle.First();
             // The diagnose flag is read once here; changing the global setting later does not
             // affect an existing tracker.
-            isDebug =  myPlugin.DI.Get<GlobalModels.GlobalSettings>().DIAGNOSE_ON;
+            isDebug =  myPlugin.DI.Get<GlobalSettings>().DIAGNOSE_ON;
         }
 
         /// <summary>

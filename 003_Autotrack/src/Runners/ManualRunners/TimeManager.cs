@@ -1,12 +1,6 @@
-using Autotrack.Lib.CallBack;
-using Autotrack.Lib.OutlineCalculations.Trailer;
-using Autotrack.Lib.VehicleModels.Trailer;
 using Autotrack.Models;
-using Autotrack.Models.Results;
 using Autotrack.Models.VehicleModels;
-using Autotrack.TimerCalls;
 using Bricscad.ApplicationServices;
-using MyPluginManager;
 
 namespace Autotrack.Runners.ManualRunners;
 

@@ -1,3 +1,4 @@
+using Autotrack.Models;
 using Autotrack.Models.Drawing;
 using Autotrack.Models.VehicleBuilders;
 using Autotrack.Models.VehicleModels;

@@ -1,9 +1,7 @@
-using Autotrack.Lib.OutlineCalculations.Trailer;
 using Autotrack.Models;
 using Autotrack.Models.OutlineCalculations;
 using Autotrack.Models.PathTracking;
 using Autotrack.Models.VehicleModels;
-using Autotrack.TimerCalls;
 using Bricscad.ApplicationServices;
 using Teigha.DatabaseServices;
 

@@ -1,6 +1,5 @@
 using Autotrack.Helpers;
 using Autotrack.Models;
-using Autotrack.Models.Converters;
 using Autotrack.Models.Drawing;
 using Autotrack.Models.Drawing.VehicleDrawers;
 using Autotrack.Models.Drawing.NonVehicleDrawers;
@@ -282,7 +281,7 @@ namespace Autotrack.Views.DashboardView
             switch (model.SelectedRunner)
             {
                 case SupportedRunners.Path:
-                    tracker = new Autotrack.Models.PathTracking.FrontAxlePathTracker(model.Vehicle, model.TrackOffset);
+                    tracker = new Autotrack.Models.PathTracking.FrontAxlePathTracker(model.Vehicle, model.TrackOffset, null);
                     runner = new PathRunner(doc, model.Vehicle, outlineCalculator, tracker);
                     break;
                 case SupportedRunners.Manual:

@@ -1,3 +1,5 @@
+using System.Windows;
+using System.Windows.Input;
 using Autotrack.Views.DashboardView.Models;
 
 namespace Autotrack.Views.DashboardView;

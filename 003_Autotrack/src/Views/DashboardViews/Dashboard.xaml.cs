@@ -1,3 +1,5 @@
+using System.Windows;
+using System.Windows.Input;
 using Autotrack.Models;
 using Autotrack.Views.DashboardViews.ValueConverters;
 using System.ComponentModel;

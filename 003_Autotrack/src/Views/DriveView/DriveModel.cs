@@ -1,6 +1,5 @@
 using Autotrack.Helpers;
 using Autotrack.Models;
-using Autotrack.Models.Converters;
 using Autotrack.Models.VehicleModels;
 using Autotrack.Runners;
 using Autotrack.Views;

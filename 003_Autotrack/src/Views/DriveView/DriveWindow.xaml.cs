@@ -1,6 +1,5 @@
 using Autotrack.Helpers;
 using Autotrack.Models;
-using Autotrack.Models.Converters;
 using Autotrack.Models.VehicleModels;
 using Autotrack.Runners;
 using Autotrack.Views;
@@ -15,6 +14,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Teigha.Geometry;
 using Surface = Bricscad.ApplicationServices.Application;
+using Window = System.Windows.Window;
 
 namespace Autotrack.Views.DriveView
 {

@@ -1,5 +1,4 @@
 using Autotrack.Models.VehicleBuilders;
-using Shared;
 using System.ComponentModel;
 
 namespace Autotrack.Views.UserControls;

@@ -1,7 +1,6 @@
 using Autotrack.Models.VehicleBuilders;
 using Autotrack.Models.VehicleBuilders.Builders;
 using Autotrack.WheelCalculations;
-using Shared;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;

@@ -18,6 +18,7 @@ using static Autotrack.Views.VehicleSelectorView.Models.VehicleSelectorModel;
 
 using Bricscad.ApplicationServices;
 using Application = Bricscad.ApplicationServices.Application;
+using Window = System.Windows.Window;
 
 
 namespace Autotrack.Views.VehicleSelectorView;

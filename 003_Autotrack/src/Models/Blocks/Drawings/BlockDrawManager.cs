@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Windows;
 using Teigha.DatabaseServices;
+using Teigha.Geometry;
 
 namespace Autotrack.Models.Blocks.Drawings
 {

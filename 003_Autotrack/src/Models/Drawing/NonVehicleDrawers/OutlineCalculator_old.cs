@@ -11,6 +11,7 @@ using static System.Math;
 using System.Diagnostics;
 using Point2d = Teigha.Geometry.Point2d;
 using Vector2d = Teigha.Geometry.Vector2d;
+using Point3d = Teigha.Geometry.Point3d;
 
 namespace Autotrack.Models.Drawing.NonVehicleDrawers;
 
@@ -127,7 +128,7 @@ internal class OutlineCalculator_old : VehicleDrawers.NonVehicleDrawer
 	{
 	}
 
-	public override void Draw(Teigha.DatabaseServices.TransactionWrapper tw)
+	public override void Draw(TransactionWrapper tw)
 	{
 		var pts = rightSide.PositionSources.Select(x => x.GetPosition(Vehicle)).ToArray();
 

@@ -1,3 +1,7 @@
+using Bricscad.ApplicationServices;
+using Teigha.Colors;
+using Teigha.DatabaseServices;
+using Teigha.Geometry;
 using Autotrack.Models.Drawing.VehicleDrawers;
 
 namespace Autotrack.Models.Drawing.NonVehicleDrawers

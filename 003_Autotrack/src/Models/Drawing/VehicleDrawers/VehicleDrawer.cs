@@ -6,6 +6,8 @@ using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Teigha.GraphicsInterface;
 using MyUtilities.Geometry;
+using Matrix3d = Teigha.Geometry.Matrix3d;
+using Vector3d = Teigha.Geometry.Vector3d;
 
 namespace Autotrack.Models.Drawing.VehicleDrawers {
     /// <summary>
@@ -55,7 +57,7 @@ namespace Autotrack.Models.Drawing.VehicleDrawers {
         /// </summary>
         public void SetChasisHatchColorIndex(Document doc, int index = 256) {
             if(hatchId.IsNull) return;
-            using var scope = doc.StartTransaction(forWrite: true);
+            using var scope = doc.StartTransaction(commitOnDispose: true);
             var hatch = scope.GetObjectWrite<Entity>(hatchId);
             hatch.ColorIndex = index;
         }
@@ -94,7 +96,7 @@ namespace Autotrack.Models.Drawing.VehicleDrawers {
         protected void CreateHatch(TransactionWrapper tw, Polyline chasis) {
             GlobalSettings settings = myPlugin.DI.Get<GlobalSettings>();
             // With NoFill no hatch is made and hatchId stays null, which callers check for.
-            if(settings.FillType != VehicleFillType.NoFill) {
+            if(settings.FillType != VehicleFillType.None) {
                 var hatch = tw.CreateEntity<Hatch>(settings.Layers.Vehicle);
                 switch(settings.FillType) {
                     case VehicleFillType.CustomHatch:

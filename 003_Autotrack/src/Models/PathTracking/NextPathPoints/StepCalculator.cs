@@ -34,7 +34,7 @@ namespace Autotrack.Models.PathTracking.NextPathPoints
         {
             polyline = pl;
             vehicle = frontVehicle;
-            var global = myPlugin.DI.Get<GlobalModels.GlobalSettings>();
+            var global = myPlugin.DI.Get<GlobalSettings>();
             // The step is read once at construction; a later change to the global setting does not
             // affect this calculator.
             Step = global.CurrentMaxStep;

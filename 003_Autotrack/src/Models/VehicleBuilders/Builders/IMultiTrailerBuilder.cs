@@ -1,6 +1,5 @@
 using Autotrack.Models.VehicleBuilders.Builders;
 using Autotrack.Models.Standards;
-using Autotrack.Models.VehicleModels.Trailers;
 using MyUtilities.Geometry;
 
 #nullable enable

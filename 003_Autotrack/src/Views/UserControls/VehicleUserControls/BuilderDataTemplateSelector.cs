@@ -35,43 +35,43 @@ namespace Autotrack.Views.UserControls.VehicleUserControls
       // silently falling back to NoneTemplate.
       switch (className)
       {
-        case nameof(Autotrack.Models.VehicleBuilders.CarBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TruckBuilders.CarBuilder):
           dataTemplate = CarTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.BusBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TruckBuilders.BusBuilder):
           dataTemplate = BusTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.VanBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TruckBuilders.VanBuilder):
           dataTemplate = VanTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.TruckBoxBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TruckBuilders.TruckBoxBuilder):
           dataTemplate = TruckBoxTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.TruckBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TruckBuilders.TruckBuilder):
           dataTemplate = TruckTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.GarbageTruckBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TruckBuilders.GarbageTruckBuilder):
           dataTemplate = GarbageTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.BusTrailerBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TrailerBuilders.BusTrailerBuilder):
           dataTemplate = BusTrailerTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.LongTrailerBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TrailerBuilders.LongTrailerBuilder):
           dataTemplate = LongTrailerTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.SemiTrailerBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TrailerBuilders.SemiTrailerBuilder):
           dataTemplate = SemiTrailerTemplate;
           break;
 
-        case nameof(Autotrack.Models.VehicleBuilders.TrailerBuilder):
+        case nameof(Autotrack.Models.VehicleBuilders.Builders.TrailerBuilders.TrailerBuilder):
           dataTemplate = TrailerTemplate;
           break;
       }

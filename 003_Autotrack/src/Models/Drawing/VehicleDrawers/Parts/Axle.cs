@@ -31,7 +31,7 @@ namespace Autotrack.Models.Drawing.VehicleDrawers.Parts
             this.setup = setup;
             // Only Front1 and RearSingleSteer get steerable wheels. The inner RearDouble pair
             // always gets plain wheels.
-            IsSteerable = setup == AxleWheelSetup.Front1 || setup == AxleWheelSetup.RearSingleSteer;
+            IsSteerable = setup == AxleWheelSetup.FrontSingleSteer || setup == AxleWheelSetup.RearSingleSteer;
             AxleDistance = centerDistance;
         }
 
@@ -48,14 +48,14 @@ namespace Autotrack.Models.Drawing.VehicleDrawers.Parts
 
             switch (setup)
             {
-                case AxleWheelSetup.Front1:
+                case AxleWheelSetup.FrontSingleSteer:
                     axleWidth = Vehicle.Dimensions.FrontAxleWidth;
                     width = Vehicle.Dimensions.FrontTireWidth;
                     side = WheelSide.Front;
                     axlePos = default;
                     break;
                 case AxleWheelSetup.RearSingleSteer:
-                case AxleWheelSetup.RearDual:
+                case AxleWheelSetup.RearSingle:
                 case AxleWheelSetup.RearDouble:
                     axleWidth = Vehicle.Dimensions.RearAxleWidth;
                     width = Vehicle.Dimensions.RearTireWidth;

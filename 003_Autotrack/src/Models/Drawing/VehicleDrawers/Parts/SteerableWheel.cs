@@ -5,6 +5,7 @@ using MyUtilities.Helpers;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Teigha.GraphicsInterface;
+using MyUtilities.MyMath;
 
 namespace Autotrack.Models.Drawing.VehicleDrawers.Parts
 {

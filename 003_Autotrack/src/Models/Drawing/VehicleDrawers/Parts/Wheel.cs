@@ -12,6 +12,7 @@ using Teigha.GraphicsInterface;
 using Point2d = Teigha.Geometry.Point2d;
 using Vector2d = Teigha.Geometry.Vector2d;
 using Vector3d = Teigha.Geometry.Vector3d;
+using Matrix3d = Teigha.Geometry.Matrix3d;
 
 namespace Autotrack.Models.Drawing.VehicleDrawers.Parts
 {
@@ -106,8 +107,8 @@ namespace Autotrack.Models.Drawing.VehicleDrawers.Parts
                 // value leaves the hatch's default pattern.
                 switch (gs.FillType)
                 {
-                    case VehicleFillType.Lines:
-                    case VehicleFillType.Solid:
+                    case VehicleFillType.CustomHatch:
+                    case VehicleFillType.SolidHatch:
                         hatch.SetHatchPattern(HatchPatternType.UserDefined, "_U");
                         hatch.PatternAngle = Math.PI / 2.0;
                         hatch.PatternScale = 1;

@@ -9,6 +9,7 @@ using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Point2d = Teigha.Geometry.Point2d;
 using Vector2d = Teigha.Geometry.Vector2d;
+using MyUtilities.MyMath;
 
 namespace Autotrack.Models.Drawing.VehicleDrawers.Trailers
 {

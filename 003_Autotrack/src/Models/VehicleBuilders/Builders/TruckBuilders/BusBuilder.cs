@@ -1,3 +1,4 @@
+using Autotrack.Helpers;
 using Autotrack.Models.Drawing.VehicleDrawers;
 using Autotrack.Models.Drawing.VehicleDrawers.Trucks;
 using Autotrack.Models.VehicleModels;
@@ -98,7 +99,7 @@ namespace Autotrack.Models.VehicleBuilders.Builders.TruckBuilders
 		public override Vehicle CreateVehicle(Geometry gm, CurrentPosition position)
 		{
 			// position.Dimensions must be a Dimensions, or the cast throws InvalidCastException.
-			return new Truck(position, (Dimensions)position.Dimensions, gm);
+			return new Vehicles.Truck(position, (Dimensions)position.Dimensions, gm);
 		}
 
 		public override IBuilder DeepClone()

@@ -3,7 +3,7 @@ namespace Autotrack.Views.UserControls.VehicleUserControls.TrailerUserControls
     /// <summary>
     /// LongTrailerUserControl.xaml の相互作用ロジック
     /// </summary>
-    public partial class LongTrailerUserControl : Autotrack.Views.UserControls.VehicleChangedBaseUserControl
+    public partial class LongTrailerUserControl : Autotrack.Views.UserControls.VehicleUserControls.VehicleChangedBaseUserControl
     {
         /// <summary>
         /// Hands the base class the outer XAML grid holding the dimension text boxes.
