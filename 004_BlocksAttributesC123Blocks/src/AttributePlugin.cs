@@ -45,7 +45,7 @@ namespace BlocksAttributes
                 return;
             if (e.DBObject is AttributeReference att)
                 modified.Add(att.OwnerId);
-            else if (e.DBObject is BlockReference)
+            else if (C123Block.IsObjectsTypeUsed(e.DBObject))
                 modified.Add(e.DBObject.ObjectId);
         }
 
@@ -55,7 +55,10 @@ namespace BlocksAttributes
                 erased.Add(e.DBObject.ObjectId);
         }
 
-        /// <summary>After a command: refreshes the helpers of changed blocks and deletes those of erased ones.</summary>
+        /// <summary>
+        /// After a command: refreshes the helpers of changed blocks (a changed helper leads back to its
+        /// block) and deletes those of erased blocks.
+        /// </summary>
         private static void UpdateBlocks(Document doc)
         {
             if (modified.Count == 0 && erased.Count == 0)
@@ -68,7 +71,10 @@ namespace BlocksAttributes
                     var data = new TransactionData(doc.Database, tr);
                     foreach (var id in erased.Where(i => i.Database == doc.Database))
                         C123Block.Delete(data, id);
-                    foreach (var id in modified.Where(i => i.Database == doc.Database && !i.IsErased))
+                    var blocks = modified.Where(i => i.Database == doc.Database && !i.IsErased)
+                        .Select(i => C123Block.GetBlockReferenceForObject(data, tr.GetObject(i, OpenMode.ForRead)))
+                        .Where(br => br != null).Select(br => br.ObjectId).Distinct().ToList();
+                    foreach (var id in blocks)
                         C123Block.Load(data, id)?.Refresh();
                     tr.Commit();
                 }
