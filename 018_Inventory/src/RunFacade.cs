@@ -2,6 +2,7 @@ using Inventory.CAD;
 using Inventory.CAD.CadToInventories;
 using Inventory.CAD.CadToInventories.Datas;
 using Inventory.CAD.GeometryAssignment.Data;
+using Inventory.Filters;
 using Inventory.Model;
 
 namespace Inventory;
@@ -28,6 +29,7 @@ public static class RunFacade
         PerformAction = InventoryAction.None;
         CadDrawingData = null;
         Manager.Reset();
+        DataFilter.Clear();
         var form = new FormMain();
         form.AssignGeometry = assignGeometry;
         form.FormClosed += (_, __) =>

@@ -8,10 +8,15 @@ using Inventory.Model.Isybau96;
 using Inventory.View.DataForDisplaySelection;
 using Inventory.View.DWAFormat;
 using Inventory.View.FileExportManager;
+using Inventory.Model;
 using Inventory.View.FileLoadManager;
+using Inventory.View.ShaftInspectionStatus;
+using Inventory.CAD.GeometryAssignment.Data;
 using Isybau2015;
+using Isybau2015.IsybauStructure;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts;
 using Tests;
+using ShaftInspection = Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knoten;
 using Xunit;
 
 public class InventoryTests
@@ -28,7 +33,7 @@ public class InventoryTests
     static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).SingleOrDefault() ?? throw new Exception("no " + name);
 
     /// <summary>Answers the dialogs the program opens: file confirmation, object selection, message boxes.</summary>
-    static Timer AnswerDialogs()
+    static Timer AnswerDialogs(bool yes = false)
     {
         var t = new Timer { Interval = 100 };
         t.Tick += (_, __) =>
@@ -37,7 +42,16 @@ public class InventoryTests
             {
                 if (f is FileLoadConfirm c) ((Button)c.AcceptButton).PerformClick();
                 else if (f is ObjectsSelection s) Find<Button>(s, "buttonSelectedObjects").PerformClick();
-                else if (f.GetType().Name.Contains("MessageBox")) f.Close();
+                else if (f is ShaftStatusView v)
+                {
+                    Find<TextBox>(v, "textBoxComment").Text = "Deckel locker";
+                    Find<Button>(v, "buttonNext").PerformClick();
+                }
+                else if (f.GetType().Name.Contains("MessageBox"))
+                {
+                    var button = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
+                    if (yes && button != null) button.PerformClick(); else f.Close();
+                }
             }
         };
         t.Start();
@@ -53,7 +67,8 @@ public class InventoryTests
         Installation.Make();
         string file = Data("kanal.xml");
         Inventory.Properties.Settings.Default.LastLoadedFiles = new List<string> { file };
-        var form = RunFacade.PrepareForm(null);
+        DataManagerEventArgs assigned = null;
+        var form = RunFacade.PrepareForm(e => assigned = e);
         using var answers = AnswerDialogs();
         string error = null;
         Application.ThreadException += (_, e) => error = e.Exception.ToString();
@@ -71,12 +86,20 @@ public class InventoryTests
         Find<RadioButton>(form, "radioButtonShafts").Checked = true;
         Application.DoEvents();
         Assert.Equal(new[] { "SA", "SB" }, Names(main));
+        main.ClearSelection();
+        main[0, 0].Selected = true;
+        Find<Button>(form, "buttonAssignGeometry").PerformClick();
+        Assert.Equal("SA", assigned.Shafts.Single().Name);
+        Find<Button>(form, "buttonCreateStatus").PerformClick();
         if (Environment.GetEnvironmentVariable("INVENTORY_SCREENSHOT") is string shot)
             System.Diagnostics.Process.Start("import", $"-window root {shot}").WaitForExit();
 
         string exported = Path.Combine(Path.GetDirectoryName(file), "export.xml");
         FileExportController.Export(Inventory.Manager.Instance.IsybauManager.Identifikation, exported);
-        Assert.Equal(3, IsybauLoader.LoadFromXMLFile(exported).Datenkollektive.Stammdatenkollektiv[0].AbwassertechnischeAnlagen.Count);
+        var back = IsybauLoader.LoadFromXMLFile(exported).Datenkollektive;
+        Assert.Equal(3, back.Stammdatenkollektiv[0].AbwassertechnischeAnlagen.Count);
+        var inspection = back.Zustandsdatenkollektiv.SelectMany(z => z.InspizierteAbwassertechnischeAnlagens).Single();
+        Assert.Equal(("SA", "Deckel locker"), (inspection.Objektbezeichnung, ((ShaftInspection)inspection.OptischeInspektion.Auswahlelement).KZustands.Single().Kommentar));
 
         main.ClearSelection();
         main[0, 1].Selected = true;
@@ -132,5 +155,67 @@ public class InventoryTests
         Assert.Equal(new[] { "A1", "A2", "R1" }, stamm.Select(a => a.Objektbezeichnung).OrderBy(n => n));
         var kante = (Kante)stamm.Single(a => a.Objektbezeichnung == "R1").Auswahlelement;
         Assert.Equal(("A1", "A2", 300), (kante.KnotenZulauf, kante.KnotenAblauf, kante.Profil.Profilbreite));
+    }
+
+    static Form ShowWithFile(string file)
+    {
+        var form = RunFacade.PrepareForm(null);
+        form.Show();
+        Application.DoEvents();
+        Inventory.Manager.Instance.IsybauManager.LoadFile(file, null, new IsybauFileDataGroups { StammDataExists = true, LoadStammData = true });
+        Application.DoEvents();
+        return form;
+    }
+
+    [Fact]
+    public void Autosave_IsWrittenOnCloseAndOfferedAtTheNextStart()
+    {
+        Installation.Make();
+        using (AnswerDialogs())
+        {
+            ShowWithFile(Data("kanal.xml")).Close();
+            Application.DoEvents();
+        }
+        Assert.True(File.Exists(ProjectManager.FileInventaryAutosave));
+
+        using (AnswerDialogs(yes: true))
+        {
+            var form = RunFacade.PrepareForm(null);
+            form.Show();
+            Application.DoEvents();
+            Assert.Equal(ProjectManager.FileInventaryAutosave, Inventory.Manager.Instance.IsybauManager.Files.Single().FullFileName);
+            Assert.Equal(3, Inventory.Manager.Instance.IsybauManager.Identifikation.Datenkollektive.Stammdatenkollektiv[0].AbwassertechnischeAnlagen.Count);
+            form.Close();
+        }
+    }
+
+    [Fact]
+    public void ColumnSelection_HidesAColumnAndKeepsTheGroup()
+    {
+        Installation.Make();
+        using var answers = AnswerDialogs();
+        var form = ShowWithFile(Data("kanal.xml"));
+        string column = IsybauColumns.StamAbwasserObjektart.Name;
+        var t = new Timer { Interval = 100 };
+        t.Tick += (_, __) =>
+        {
+            var view = Application.OpenForms.OfType<Inventory.View.DataGridViewColumnReorderingControl.DataGridViewColumnReorderingView>().FirstOrDefault();
+            if (view == null) return;
+            t.Stop();
+            var row = view.DataGridViewMain.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == column);
+            row.Cells[2].Value = false;
+            // what a click on the check box raises
+            typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(view.DataGridViewMain, new object[] { new DataGridViewCellEventArgs(2, row.Index) });
+            view.Controls.OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+        };
+        t.Start();
+        form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>())
+            .SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Name == "mainTabToolStripMenuItem").PerformClick();
+
+        var main = Find<Inventory.View.MainDataControl.MainDataView>(form, "mainDataView").DataGridViewMain;
+        Assert.False(main.Columns[column].Visible);
+        Assert.Contains(column, File.ReadAllText(ProjectManager.FileInventaryColumnGroups));
+        form.Close();
     }
 }

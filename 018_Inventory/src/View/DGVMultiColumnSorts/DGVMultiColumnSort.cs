@@ -26,7 +26,7 @@ namespace Inventory.View.DGVMultiColumnSorts {
 
             foreach (DataGridViewColumn column in dgv.Columns) {
                 // Only columns present at this point get the custom header.
-                column.HeaderCell = new DGVColumnCustomHeader(this);
+                column.HeaderCell = new DGVColumnCustomHeader(this) { Value = column.HeaderText };
             }
 
             dgv.ColumnHeaderMouseClick += Dgv_ColumnHeaderMouseClick;

@@ -17,7 +17,7 @@ namespace Inventory.View.MainDataControl
         public event Action AssignGeometry;
 
         private readonly Label labelCount = new Label { AutoSize = true, Location = new Point(132, 27) };
-        private readonly Button buttonCreateStatus = new Button { Text = "Schachtinspektion", Bounds = new Rectangle(560, 22, 110, 23) };
+        private readonly Button buttonCreateStatus = new Button { Name = "buttonCreateStatus", Text = "Schachtinspektion", Bounds = new Rectangle(560, 22, 110, 23) };
 
         public bool ButtonCreateStatusVisible { set => buttonCreateStatus.Visible = value; }
         public string LabelCount { set => labelCount.Text = value; }
@@ -40,9 +40,9 @@ namespace Inventory.View.MainDataControl
             DataGridViewMain.VirtualMode = true;
             DataGridViewMain.Name = "dataGridViewMain";
 
-            var buttonDocuments = new Button { Text = "Dokumente", Bounds = new Rectangle(676, 22, 75, 23) };
-            var buttonNewOrder = new Button { Text = "Neuer Auftrag", Bounds = new Rectangle(757, 22, 90, 23) };
-            var buttonAssignGeometry = new Button { Text = "Geometrie zuweisen", Bounds = new Rectangle(853, 22, 115, 23) };
+            var buttonDocuments = new Button { Name = "buttonDocuments", Text = "Dokumente", Bounds = new Rectangle(676, 22, 75, 23) };
+            var buttonNewOrder = new Button { Name = "buttonNewOrder", Text = "Neuer Auftrag", Bounds = new Rectangle(757, 22, 90, 23) };
+            var buttonAssignGeometry = new Button { Name = "buttonAssignGeometry", Text = "Geometrie zuweisen", Bounds = new Rectangle(853, 22, 115, 23) };
             buttonCreateStatus.Click += (_, __) => CreateStatus?.Invoke();
             buttonDocuments.Click += (_, __) => StartDocumentsManager?.Invoke();
             buttonNewOrder.Click += (_, __) => CreateNewOrder?.Invoke();
