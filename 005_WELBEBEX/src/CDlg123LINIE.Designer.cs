@@ -193,6 +193,7 @@ namespace WELBEBEX
             this.btnStart.Click += new System.EventHandler(this.btnStart_Click);
             this.btnPickBeginRange.Click += new System.EventHandler(this.btnPickBeginRange_Click);
             this.btnPickEndRange.Click += new System.EventHandler(this.btnPickEndRange_Click);
+            this.cmbLineObject.Items.AddRange(new object[] { "Linien", "Polylinie" });
             this.btnClose.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.AcceptButton = this.btnClose;
             this.CancelButton = this.btnClose;

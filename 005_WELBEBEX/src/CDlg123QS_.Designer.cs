@@ -204,6 +204,13 @@ namespace WELBEBEX
             this.btnPickSurface1.Click += new System.EventHandler(this.btnPickSurface1_Click);
             this.btnSurface1Paralell.Click += new System.EventHandler(this.btnSurface1Paralell_Click);
             this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
+            this.imgLstRowCols.Images.Add(new System.Drawing.Bitmap(16, 16));
+            this.imgLstRowCols.Images.Add(new System.Drawing.Bitmap(16, 16));
+            this.imgLstParalells.Images.Add(new System.Drawing.Bitmap(16, 16));
+            this.imgLstParalells.Images.Add(new System.Drawing.Bitmap(16, 16));
+            this.btnRowCols.ImageList = this.imgLstRowCols;
+            this.btnSurface0Paralell.ImageList = this.imgLstParalells;
+            this.btnSurface1Paralell.ImageList = this.imgLstParalells;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.AcceptButton = this.btnOk;
             this.CancelButton = this.btnCancel;

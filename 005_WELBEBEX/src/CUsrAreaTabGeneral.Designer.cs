@@ -200,6 +200,8 @@ namespace WELBEBEX
             this.btnPickOrigin.Click += new System.EventHandler(this.btnPickOrigin_Click);
             this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
             this.btnMoveFrame.Click += new System.EventHandler(this.btnMoveFrame_Click);
+            this.cmbAreaValueDecimals.Items.AddRange(new object[] { "0", "1", "2", "3", "4", "5", "6" });
+            this.cmbPerimeterValueDecimals.Items.AddRange(new object[] { "0", "1", "2", "3", "4", "5", "6" });
             this.ClientSize = new System.Drawing.Size(590, 338);
             this.Name = "CUsrAreaTabGeneral";
             this.ResumeLayout(false);

@@ -69,6 +69,7 @@ namespace WELBEBEX
             this.btnPickStartIndex.Click += new System.EventHandler(this.btnPickStartIndex_Click);
             this.lstVertices.Enter += new System.EventHandler(this.lstVertices_Enter);
             this.lstVertices.Leave += new System.EventHandler(this.lstVertices_Leave);
+            this.cmbCoordinatesDecimals.Items.AddRange(new object[] { "0", "1", "2", "3", "4", "5", "6" });
             this.ClientSize = new System.Drawing.Size(590, 114);
             this.Name = "CUsrAreaTabVertices";
             this.ResumeLayout(false);

@@ -226,6 +226,11 @@ namespace WELBEBEX
             this.btnHelp.Click += new System.EventHandler(this.btnHelp_Click);
             this.chkAlignRotation.CheckedChanged += new System.EventHandler(this.chkAlignRotation_CheckedChanged);
             this.cmbOffsetType.SelectedIndexChanged += new System.EventHandler(this.cmbOffsetType_SelectedIndexChanged);
+            this.cmbOffsetType.Items.AddRange(new object[] { "<kein>", "Delta X, Y, Z", "Delta Station, Abstand, Z", "Delta Station, Abstand; Neigung" });
+            this.cmbAlignRotation.Items.AddRange(new object[] { "-", "+90°", "+180°", "+270°" });
+            this.cmbPrecision.Items.AddRange(new object[] { "0", "0.0", "0.00", "0.000", "0.0000", "0.00000", "0.000000" });
+            this.cmbSign.Items.AddRange(new object[] { "+", "-" });
+            this.cmbScale.Items.AddRange(new object[] { "%", "‰", "1" });
             this.btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.AcceptButton = this.btnOk;

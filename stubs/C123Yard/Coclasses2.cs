@@ -85,7 +85,9 @@ namespace Interop.C123YardXRXLib
 
     public class Co123QSectMultiInsertClass : IQSectMultiInsert
     {
-        readonly List<(string Description, double Station)> list = new List<(string, double)>();
+        // The application hands the dialog its list with the entry of the current position first; the dialog drops
+        // that entry and sets the whole list again on OK.
+        readonly List<(string Description, double Station)> list = new List<(string, double)> { ("", 0) };
         public int AxisIndex { get; set; } = -1;
         public int Surface0Index { get; set; } = -1;
         public int Surface1Index { get; set; } = -1;
@@ -191,14 +193,15 @@ namespace Interop.C123YardXRXLib
         List<(double[], double[])> segs = new List<(double[], double[])>();
         protected override void ResetSource() { part = element = turn = 0; }
         public void SetSource(int iPart, int iElement, int iTurn) { part = iPart; element = iElement; turn = iTurn; }
-        /// <summary>Numeric attribute of a segment: 2 length 2d, 3 length 3d, 4 slope %, 5 height difference (numAtType).</summary>
+        /// <summary>Numeric attribute of a segment: 2 length 2d, 3 length 3d, 4 slope (times the scale), 5 height difference
+        /// (numAtType); sign 1 negates.</summary>
         public void SetNumericAttr(int iType, string bstrAttr, string bstrPrefix, string bstrSuffix, int iPrecision, int iSign, double dScale, double dCorrection)
             => attrs.Add((bstrAttr, (i, m, e) =>
             {
                 double[] a = segs[i].Item1, b = segs[i].Item2;
                 double dx = b[0] - a[0], dy = b[1] - a[1], dz = b[2] - a[2], l2 = Math.Sqrt(dx * dx + dy * dy);
-                double v = iType == 3 ? Math.Sqrt(l2 * l2 + dz * dz) : iType == 4 ? (l2 == 0 ? 0 : dz / l2 * 100) : iType == 5 ? dz : l2;
-                return Fmt(bstrPrefix, (iSign < 0 ? -1 : 1) * v * (dScale == 0 ? 1 : dScale) + dCorrection, iPrecision, bstrSuffix);
+                double v = iType == 3 ? Math.Sqrt(l2 * l2 + dz * dz) : iType == 4 ? (l2 == 0 ? 0 : dz / l2) * dScale : iType == 5 ? dz : l2;
+                return Fmt(bstrPrefix, (iSign == 1 ? -1 : 1) * v + dCorrection, iPrecision, bstrSuffix);
             }));
         public void SetNumberingAttribute(string bstrAttr, string bstrPrefix, string bstrSuffix, int iStart) => attrs.Add((bstrAttr, (i, a, b) => bstrPrefix + (iStart + i) + bstrSuffix));
         public void SetSpecialAttribute(string bstrAttr, string bstrText) => attrs.Add((bstrAttr, (i, a, b) => bstrText));

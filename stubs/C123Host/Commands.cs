@@ -1,0 +1,138 @@
+// Stand-in for the 123 CAD application: its commands, typed in CadHost. The 123 entry commands create
+// the COM server object directly (no registration) and call its entry point; the dialogs they open
+// are answered on the command line like the host's own (CadHost Dialogs). A few commands make the
+// application's data from entities of the drawing: road axes, surfaces, area proofs.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Bricscad.ApplicationServices;
+using Bricscad.EditorInput;
+using Interop.C123YardXRXLib;
+using Teigha.DatabaseServices;
+using Teigha.Runtime;
+using CadApp = Bricscad.ApplicationServices.Application;
+
+namespace C123Host
+{
+    public class Commands
+    {
+        static Editor Ed => CadApp.DocumentManager.MdiActiveDocument.Editor;
+        static readonly HashSet<Form> answered = new HashSet<Form>();
+
+        /// <summary>Dialogs the COM servers show with ShowDialog are handed to the host's dialog answerer once
+        /// they are up (the modal loop goes idle).</summary>
+        static void OnIdle(object sender, EventArgs e)
+        {
+            var form = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal && !answered.Contains(f));
+            if (form == null || CadApp.DialogHandler == null) return;
+            answered.Add(form);
+            var r = CadApp.DialogHandler(form);
+            if (!form.IsDisposed && form.Visible) form.DialogResult = r == DialogResult.None ? DialogResult.Cancel : r;
+        }
+
+        static void Run(string name, Func<bool> entry)
+        {
+            System.Windows.Forms.Application.Idle += OnIdle;
+            try { Ed.WriteMessage($"\n{name}: {(entry() ? "OK" : "Cancel")}"); }
+            catch (System.Exception ex) { Ed.WriteMessage($"\n{name}: {ex.GetType().Name}: {ex.Message}"); Console.Error.WriteLine(ex); }
+            finally { System.Windows.Forms.Application.Idle -= OnIdle; answered.Clear(); }
+        }
+
+        static double[] Coords(string prompt)
+        {
+            var pts = new List<double>();
+            while (true)
+            {
+                var r = Ed.GetPoint(new PromptPointOptions($"\n{prompt} (Enter to end): ") { AllowNone = true });
+                if (r.Status != PromptStatus.OK) return pts.ToArray();
+                pts.AddRange(new[] { r.Value.X, r.Value.Y, r.Value.Z });
+            }
+        }
+
+        [CommandMethod("123AXOPT")] public void AxOpt() => Run("123AXOPT", () => new CoSELVINOR().Execute123AXOPT());
+        [CommandMethod("123FLAECHEOPT")] public void AreaOpt() => Run("123FLAECHEOPT", () => new CoSELVINOR().Execute123FLAECHEOPT());
+        [CommandMethod("123QS")]
+        public void QSect()
+        {
+            var gui = new CoSELVINOR();
+            Run("123QS", () => gui.Execute123QS() && Inserted(gui));
+        }
+        /// <summary>After OK the application inserts the cross sections the dialog listed.</summary>
+        static bool Inserted(CoSELVINOR gui)
+        {
+            var mgr = (WELBEBEX.ComManager)typeof(CoSELVINOR).GetField("m_pComMgr", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(gui);
+            var mi = (Co123QSectMultiInsertClass)mgr.IQSectMultiInsert;
+            Ed.WriteMessage($"\n{mi.Insert()} cross sections inserted.");
+            return true;
+        }
+        [CommandMethod("123DA66IMPORT")] public void Da66() => Run("123DA66IMPORT", () => new CoSELVINOR().Execute123DA66IMPORT());
+        [CommandMethod("123TXT2DA11")] public void Txt2Da11() => Run("123TXT2DA11", () => new CoSELVINOR().Execute123TXT2DA11());
+        [CommandMethod("123LINIE")] public void Linie() => Run("123LINIE", () => new CoSELVINOR().Execute123LINIE());
+        [CommandMethod("123BLOCKPRUEF")] public void BlockCheck() => Run("123BLOCKPRUEF", () => new CoSELVINOR().Execute123BLOCKPRUEF());
+        [CommandMethod("123AXKOTE")] public void AxKote() { var c = Coords("Geometry point"); Run("123AXKOTE", () => new CoSELVINOR().Execute123AXKOTE(c)); }
+        [CommandMethod("123POLYSEG")] public void PolySeg() { var c = Coords("Polyline point"); Run("123POLYSEG", () => new CoSELVINOR().Execute123POLYSEG(0, c)); }
+        [CommandMethod("123PICKTERRAIN")]
+        public void PickTerrain()
+        {
+            var ls = Ed.GetKeywords("\nLongitudinal section? [Yes/No]", "Yes", "No");
+            string name = null;
+            Run("123PICKTERRAIN", () => new CoSELVINOR().PickSectTerrainLine(ls.StringResult == "Yes", out name));
+            Ed.WriteMessage($"\nTerrain line: {name}");
+        }
+        /// <summary>Axis administration (Dlg123FAXISADMIN): the 123 application opens it with the axis manager.</summary>
+        [CommandMethod("123FAXISADMIN")]
+        public void AxisAdmin()
+        {
+            var mgr = new WELBEBEX.ComManager();
+            mgr.BuildRoadAxesArray();
+            Run("123FAXISADMIN", () => new WELBEBEX.Dlg123FAXISADMIN(mgr).ShowDialog() == DialogResult.OK);
+        }
+
+        /// <summary>Makes a road axis of the 123 drawing from a polyline (name, start station).</summary>
+        [CommandMethod("123AXIS")]
+        public void Axis()
+        {
+            var e = Ed.GetEntity("\nSelect axis polyline: ");
+            if (e.Status != PromptStatus.OK) return;
+            var name = Ed.GetString("\nAxis name: ").StringResult;
+            var sta = Ed.GetDouble(new PromptDoubleOptions("\nStart station <0>: ") { AllowNone = true });
+            var a = new C123Axis { Name = name, Description = name, StartStation = sta.Status == PromptStatus.OK ? sta.Value : 0, SortIndex = C123Yard.Axes.Count };
+            using (var tr = e.ObjectId.Database.TransactionManager.StartTransaction())
+            {
+                var o = tr.GetObject(e.ObjectId, OpenMode.ForRead);
+                if (o is Polyline pl) for (int i = 0; i < pl.NumberOfVertices; i++) { var p = pl.GetPoint3dAt(i); a.Points.Add(new[] { p.X, p.Y, p.Z }); }
+                else if (o is Polyline3d p3) foreach (ObjectId id in p3) { var p = ((PolylineVertex3d)tr.GetObject(id, OpenMode.ForRead)).Position; a.Points.Add(new[] { p.X, p.Y, p.Z }); }
+                tr.Commit();
+            }
+            C123Yard.Axes.Add(a);
+            C123Yard.CurrentAxis = (short)(C123Yard.Axes.Count - 1);
+            Ed.WriteMessage($"\nAxis {C123Yard.CurrentAxis} \"{name}\": {a.StartStation:0.000} - {a.EndStation:0.000}");
+        }
+
+        [CommandMethod("123SURFACE")]
+        public void Surface()
+        {
+            C123Yard.Surfaces.Add(Ed.GetString("\nSurface name: ").StringResult);
+            Ed.WriteMessage($"\nSurface {C123Yard.Surfaces.Count - 1}");
+        }
+
+        /// <summary>Makes an area proof of the 123 drawing from a polyline.</summary>
+        [CommandMethod("123AREA")]
+        public void Area()
+        {
+            var e = Ed.GetEntity("\nSelect area polyline: ");
+            if (e.Status != PromptStatus.OK) return;
+            var p = new C123AreaProofData { Description = Ed.GetString("\nDescription: ").StringResult, SortIndex = C123Yard.AreaProofs.Count };
+            using (var tr = e.ObjectId.Database.TransactionManager.StartTransaction())
+            {
+                var pl = (Polyline)tr.GetObject(e.ObjectId, OpenMode.ForRead);
+                for (int i = 0; i < pl.NumberOfVertices; i++) p.Vertices.Add(new[] { pl.GetPoint2dAt(i).X, pl.GetPoint2dAt(i).Y });
+                tr.Commit();
+            }
+            C123Yard.AreaProofs.Add(p);
+            C123Yard.CurrentAreaProof = C123Yard.AreaProofs.Count - 1;
+            Ed.WriteMessage($"\nArea proof {C123Yard.CurrentAreaProof}: {p.Area:0.000}");
+        }
+    }
+}
