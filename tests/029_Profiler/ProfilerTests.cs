@@ -6,7 +6,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Format066Holder;
 using Profiler;
+using Profiler.Enums;
 using Profiler.Forms;
+using Profiler.Language;
 using Xunit;
 
 namespace Tests.Profiler
@@ -66,6 +68,20 @@ namespace Tests.Profiler
         };
 
         [Fact]
+        public void LanguageFileSetsTheTextsOfTheChosenLanguage()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "language.xml");
+            try
+            {
+                LanguageLoader.LoadLanguageFile(file, Languages.German);
+                Assert.Equal("Höhenlinien", MainFormText.TabLevellines);
+                Assert.Equal("Bedingung hinzufügen", ConditionText.AddCondition);
+            }
+            finally { LanguageLoader.LoadLanguageFile(file, Languages.English); }
+            Assert.Equal("Levellines", MainFormText.TabLevellines);
+        }
+
+        [Fact]
         public void LevellineFromPointsIsSavedReopenedAndExported()
         {
             string dir = Installation.Make();
@@ -116,7 +132,9 @@ namespace Tests.Profiler
                 f => { if (!Is<MainForm>(f) || !File.Exists(pdf)) return false; Click(f, "buttonImportBCad"); return true; });
 
             Assert.Contains(Line21, File.ReadAllText(out1));
-            Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+            string pdfText = File.ReadAllText(pdf);
+            Assert.StartsWith("%PDF", pdfText);
+            Assert.Contains("/MediaBox[0 0 1190.551 841.89]", pdfText); // one A3 landscape sheet
 
             // The project of the first run is offered again; loading it replays the construction.
             AxesHolder axes = File066.LoadFile(road);

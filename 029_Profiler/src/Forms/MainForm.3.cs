@@ -74,6 +74,7 @@ namespace Profiler.Forms
             public delegate bool Callback(int message);
             public event Callback MessageReceived;
             Hashtable interestedMessages = null;
+            internal static Keys LastKey;
             public CaptureTreeViewArrowEvents(IntPtr handle, int[] messages, Callback call)
             {
                 MessageReceived += call;
@@ -85,7 +86,10 @@ namespace Profiler.Forms
             public bool PreFilterMessage(ref Message m)
             {
                 if ((m.HWnd == ownerWindow) && interestedMessages.ContainsKey(m.Msg))
+                {
+                    LastKey = (Keys)(int)m.WParam;
                     return MessageReceived(m.Msg); ;
+                }
 
                 return false;
             }

@@ -12,8 +12,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Key = System.Windows.Input.Key;
-using Keyboard = System.Windows.Input.Keyboard;
 using Point = System.Drawing.Point;
 
 namespace Profiler.Forms
@@ -661,10 +659,10 @@ namespace Profiler.Forms
 
         private bool TreeNodeSelectionChanged(int i)
         {
-            // The WPF Keyboard reads the current key state, because the filter gets only a message
-            // id and not the key.
-            var up = Keyboard.IsKeyDown(Key.Up);
-            var down = Keyboard.IsKeyDown(Key.Down);
+            // The key comes from the filtered message (WPF's Keyboard, used before, is not there
+            // under Mono).
+            var up = CaptureTreeViewArrowEvents.LastKey == Keys.Up;
+            var down = CaptureTreeViewArrowEvents.LastKey == Keys.Down;
 
             if (!up && !down)
                 return false;
