@@ -1,4 +1,3 @@
-using CadPlugin.Inventary.THRDatabase;
 using System;
 
 namespace CadPlugin.Inventories

@@ -3,6 +3,7 @@ using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
 using CadPlugin.Common;
 using CadPlugin.Inventories.DataDrawers;
+using CadPlugin.Inventories.DataDrawers.View.SelectDrawingOption;
 using CadPlugin.Inventories.DataDrawers.Drawers;
 using CadPlugin.Inventories.DataDrawers.Drawers.DamageTextAlignments;
 using CadPlugin.Inventories.DataDrawers.Drawers.DamageTextDrawers;
@@ -33,7 +34,7 @@ using CadPlugin.Inventories.DataDrawers.Drawers.Linetypes;
 using CadPlugin.Inventories.DataDrawers.Drawers.Linetypes.PipeLinetypes;
 using CadPlugin.Inventories.DataDrawers.Drawers.PipeDrawers.Sanierung;
 using CadPlugin.Inventories.DataDrawers.Drawers.Layers;
-using CadPlugin.Inventories.DataDrawers.Drawers.DrawerManagers;
+using StationDamageDrawerManagerTypes = CadPlugin.Inventories.DataDrawers.Drawers.DamageTextAlignments.StationDamageDrawerManagerTypes;
 
 namespace CadPlugin.Inventories
 {
@@ -372,7 +373,7 @@ namespace CadPlugin.Inventories
                         damagesDrawer = new StationDamageDrawerManagerTypes.DamageTextDrawer();
                         break;
                     }
-                case DamageDescriptionDisplayType.ImageParallel:
+                case DamageDescriptionDisplayType.ImageHorizontal:
                 case DamageDescriptionDisplayType.ImagePerpendicular:
                 // Any display type that is not Text falls back to images, with a horizontal
                 // alignment unless ImagePerpendicular is selected.

@@ -140,14 +140,14 @@ namespace CadPlugin.Inventories
         }
     }
 
-    internal class ShaftSewageObjectHelper
+    internal static class ShaftSewageObjectHelper
     {
         /// <summary>
         /// Returns the shaft under a node object, or null when ab, its selection element or the
         /// node's own selection element is missing or of another type.
         /// </summary>
         public static Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schacht
-            GetSchacht(AbwassertechnischeAnlagen ab)
+            GetSchacht(this AbwassertechnischeAnlagen ab)
         {
             if (ab == null) return null;
             if (ab.Auswahlelement == null) return null;

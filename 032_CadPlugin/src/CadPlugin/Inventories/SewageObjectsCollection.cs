@@ -6,7 +6,6 @@ using CadPlugin.Inventories.Pipes;
 using CadPlugin.Inventories.Shafts;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schachts;
 using MyUtilities.Geometry;
-using Inventories.Helpers;
 using System.Linq;
 
 namespace CadPlugin.Inventories

@@ -1,7 +1,5 @@
 using CadPlugin.Common;
 using CadPlugin.SewageHelpers;
-using MyBricsCADLib.GlobalConfig;
-using MyBricsCADLib.Helpers;
 using SewageUtilities.PipeLabels.LabelPositions;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
@@ -81,7 +79,7 @@ public class PipeData
     /// </summary>
     private Point3d _end = default;
 
-    public ILabelPosition LabelPosition { get; set; } = new PipeLabelLine(shouldAlwaysBeReadable: false);
+    public ILabelPosition LabelPosition { get; set; } = new PipeLabelLine(is2d: false);
 
     public LabelTextScale Scale { get; set; } = LabelTextScale.S250;
 

@@ -1,5 +1,4 @@
 using System;
-using System.Buffers.Text;
 using System.Collections.Generic;
 using System.Linq;
 using CadPlugin.Common;
@@ -8,7 +7,6 @@ using MyUtilities.Helpers;
 using Teigha.DatabaseServices;
 using Bricscad.Windows;
 using Teigha.GraphicsInterface;
-using Teigha.GraphicsSystem;
 using SharedUtilities;
 using System.Windows;
 using MyLog;

@@ -6,7 +6,6 @@ using System.Collections.Generic;
 namespace CadPlugin.Inventories.Damages
 {
     using Common;
-    using Inventories.Config;
     using MyUtilities.Geometry;
 
     /// <summary>

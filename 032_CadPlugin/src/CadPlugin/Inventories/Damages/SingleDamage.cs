@@ -1,4 +1,3 @@
 namespace CadPlugin.Inventories.Damages
 {
-    using Inventories.Config;
 }

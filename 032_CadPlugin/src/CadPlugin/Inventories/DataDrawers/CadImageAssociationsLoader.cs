@@ -7,7 +7,6 @@ namespace CadPlugin.Inventories.DataDrawers
 {
     using Common;
     using Inventories;
-    using Inventories.Views.UserControls;
     using System.Windows.Forms;
 
     /// <summary>

@@ -3,16 +3,11 @@ using System.Collections.Generic;
 
 namespace CadPlugin.Inventories.DataDrawers
 {
-    using Autodesk.AutoCAD.ApplicationServices;
-    using Autodesk.AutoCAD.EditorInput;
     using Common;
-    using Drawers.DamageDescriptionAlignments;
+    using Inventories.Drawers.DamageDescriptionAlignments;
     using Teigha.DatabaseServices;
-    using Utility.Autodesk.AutoCAD;
-    using Utility.Colors;
     using MyUtilities.Geometry;
     using Inventories.Colors;
-    using Inventories.Views.UserControls;
 
     /// <summary>
     /// Adapter of CadImageDrawer to enable drawing with text in form of CAD images

@@ -1,11 +1,9 @@
-using Autodesk.AutoCAD.Runtime;
 using System.Collections.Generic;
 using System.IO;
 
 namespace CadPlugin.Inventories.DataDrawers
 {
     using Common;
-    using Inventories.Config;
 
     /// <summary>
     /// It is a singleton class; knows codes and associates image path with it

@@ -12,7 +12,7 @@ namespace CadPlugin.Inventories.DrawerControllers
     /// <summary>
     /// Draws an ISYBAU point of a sewer object as a block reference at the given position.
     /// </summary>
-    internal interface ICustomDrawerPunkt
+    internal interface ICustomDrawerPunkt : ICustomDrawer
     {
         BlockReference Draw(
             TransactionData data,

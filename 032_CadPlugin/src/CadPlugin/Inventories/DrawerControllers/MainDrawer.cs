@@ -3,8 +3,6 @@ using CadPlugin.Inventories.Colors;
 using CadPlugin.Inventories.DataDrawers.Drawers;
 using CadPlugin.Inventories.DataDrawers.Drawers.Layers;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Fittings;
-using CadPlugin.Inventories.Fittings.Blocks;
 using CadPlugin.Inventories.Pipes;
 using Isybau2015;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;

@@ -1,4 +1,3 @@
-using Inventories.PipeDrawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Kantes;
@@ -12,16 +11,11 @@ using CadPlugin.Inventories.DataDrawers.Drawers;
 using CadPlugin.Inventories.DataDrawers.Drawers.Layers;
 using CadPlugin.Inventories.DataDrawers.Drawers.Linetypes;
 using CadPlugin.Inventories.DataDrawers.Drawers.Sanierungs;
-using CadPlugin.Inventories.DataDrawers.Drawers.Symbole;
 using CadPlugin.Inventories.DataDrawers.Damages;
 using CadPlugin.Inventories.Drawers.Colors;
-using CadPlugin.Inventories.DataDrawers.Drawers.PipeDrawers.Colors;
 using CadPlugin.Inventories.Drawers.PipeDrawers;
-using CadPlugin.Inventories.Drawers.PipeDrawers.Sanierung;
 using CadPlugin.Inventories.Linetypes;
 using CadPlugin.Inventories.Pipes;
-using CadPlugin.Inventories.Proposals;
-using CadPlugin.Inventories.Sanierung;
 using CadPlugin.Inventories.Shafts;
 
 namespace CadPlugin.Inventories.Drawers

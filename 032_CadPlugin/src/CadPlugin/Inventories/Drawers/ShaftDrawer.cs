@@ -1,22 +1,16 @@
-using Inventories.ShaftDrawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
 using Isybau2015.ReferenceTables.G;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using CadPlugin.Common;
-using CadPlugin.Common.Trees;
-using CadPlugin.Forms.ModellingControl;
 using CadPlugin.Inventories.DataDrawers.Drawers;
 using CadPlugin.Inventories.DataDrawers.Drawers.Layers;
 using CadPlugin.Inventories.DataDrawers.Drawers.Sanierungs;
-using CadPlugin.Inventories.DataDrawers.Drawers.Symbole;
 using Inventory.CAD;
 using CadPlugin.Inventories.DataDrawers.Damages;
 using CadPlugin.Inventories.Drawers.Colors;
 using CadPlugin.Inventories.Drawers.ShaftDrawers;
-using CadPlugin.Inventories.Proposals;
-using CadPlugin.Inventories.Sanierung;
 using CadPlugin.Inventories.Shafts;
 
 namespace CadPlugin.Inventories.Drawers

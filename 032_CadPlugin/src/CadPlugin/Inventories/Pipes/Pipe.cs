@@ -194,10 +194,10 @@ namespace CadPlugin.Inventories.Pipes
                         DamageClass klasse = z.Klassifizierung != null ? DamageClassConverter.Convert(z.Klassifizierung.MaxSKeAuto) : DamageClass.ClassNotSet;
                         bool isLineDamage = false;
                         double length = 0.3;
-                        if (PipeHelper.IsLineDamageStart(z))
+                        if (Isybau2015.PipeHelper.IsLineDamageStart(z))
                         {
                             isLineDamage = true;
-                            RZustand endOfLineDamage = PipeHelper.FindLineDamageEnd(z, rl.RZustands);
+                            RZustand endOfLineDamage = Isybau2015.PipeHelper.FindLineDamageEnd(z, rl.RZustands);
                             if (endOfLineDamage == null)
                                 MyTraceSource.Warning($"Line damage end not found for pipe {Abwasser.Objektbezeichnung} on station {station.ToString("0.000")} for damage {z.InspektionsKode}");
                             else

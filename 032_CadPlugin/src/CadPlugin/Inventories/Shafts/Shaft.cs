@@ -42,7 +42,7 @@ namespace CadPlugin.Inventories.Shafts
         private DamagesCollection damages { get; set; }
         private List<DamageStation> damageStations { get; set; }
 
-        public Shaft(DataDrawers.SewageObjectsCollection owner, Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagen abwasser, InspizierteAbwassertechnischeAnlagen insp, InspizierteAbwassertechnischeAnlagen inspUp)
+        public Shaft(SewageObjectsCollection owner, Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagen abwasser, InspizierteAbwassertechnischeAnlagen insp, InspizierteAbwassertechnischeAnlagen inspUp)
             : base(owner, abwasser, insp, inspUp)
         {
             damages = new DamagesCollection(this);

@@ -11,7 +11,7 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
         public PipeProfile Profile { get; set; } = PipeProfile.Circle;
         public double Diameter { get; set; }
         public double Height { get; set; }
-        public G200_Kantentyp PipeType { get; set; } = G200_Kantentyp.Undefined;
+        public G200_Kantentyp PipeType { get; set; } = default;
         public double WallThickness { get; set; } = 0.2;
         public double DoublePipeDistance { get; set; } = 1.0;
 

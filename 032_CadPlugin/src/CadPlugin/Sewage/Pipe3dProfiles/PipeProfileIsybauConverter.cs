@@ -95,30 +95,14 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
                         break;
                     }
 
-                case (S104_Profiltyp.Ellipse):
-                    {
-                        break;
-                    }
 
-                case (S104_Profiltyp.Haufwerk):
-                    {
-                        break;
-                    }
 
                 case (S104_Profiltyp.andereProfilart):
                     {
                         break;
                     }
 
-                case (S104_Profiltyp.angepasst):
-                    {
-                        break;
-                    }
 
-                case (S104_Profiltyp.Undefiniert):
-                    {
-                        break;
-                    }
             }
             return result;
         }

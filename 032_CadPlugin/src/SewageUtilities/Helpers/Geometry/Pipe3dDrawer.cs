@@ -226,8 +226,8 @@ public class Pipe3dDrawer
         var middle = new Point3d().TransformBy(wcs2Plane).Add(jointMiddlePointVector.GetNormal().MultiplyBy(jointAdjustAngleM));
 
         var helixType = angle < 0 
-            ? CadPlugin.Common.HelixDirection.DOWN
-            : CadPlugin.Common.HelixDirection.UP;
+            ? CadPlugin.Common.HelixDirection.Clockwise
+            : CadPlugin.Common.HelixDirection.Counterclockwise;
 
         helix = CADHelixHelper.DrawHelixInTurns(tw, helixStart, helixEnd, middle, angleDeg, radius, helixType);
 

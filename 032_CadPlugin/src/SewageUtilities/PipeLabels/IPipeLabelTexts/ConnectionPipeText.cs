@@ -1,4 +1,3 @@
-using BlockAttributes;
 using MyUtilities.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Bricscad.ApplicationServices;
 using CadPlugin.Common;
 using CadPlugin.SewageHelpers;
-using GeometryExtensions;
 using MyLog;
 using SewageUtilities.Helpers;
 using SewageUtilities.Pipes.PipeCreate;
@@ -11,7 +10,6 @@ using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using static SewageUtilities.Pipes.PipeCreate.KDrawLinetypeManager;
-using static Teigha.DatabaseServices.CADPointExtensions;
 
 namespace SewageUtilities.Pipes.PipeCreaters;
 

@@ -6,9 +6,10 @@ using MyUtilities.Geometry;
 using MyUtilities.Helpers;
 using System.Collections.Generic;
 using System.Linq;
-using static CadPlugin.Inventories.View.SelectDrawingOptionsTypes;
+using CadPlugin.Inventories.View.SelectDrawingOptionsTypes;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
+using Matrix3d = Teigha.Geometry.Matrix3d;
 
 namespace CadPlugin.Inventories.DataDrawers.Drawers
 {

@@ -11,15 +11,12 @@ using Entity = Teigha.DatabaseServices.Entity;
 using Teigha.DatabaseServices;
 using CADColor = Teigha.Colors.Color;
 using CADPolyline = Teigha.DatabaseServices.Polyline;
-using CADLeader = Teigha.DatabaseServices.Leader;
 using Teigha.Geometry;
 using Teigha.Runtime;
 using CadPlugin.Inventories.DataDrawers.Drawers.Layers;
-using MyUtilities.MyHelpers;
 using CadPlugin.Inventories.Damages;
 using MyUtilities.Geometry;
 using MyLog;
-using static CadPlugin.Common.CoordinateTransformation.TransformationCAD;
 
 namespace CadPlugin.Inventories.Drawers.PipeDrawers
 {

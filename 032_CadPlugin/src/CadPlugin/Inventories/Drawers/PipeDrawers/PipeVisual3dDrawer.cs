@@ -42,7 +42,7 @@ namespace CadPlugin.Inventories.Drawers.PipeDrawers
         {
             // Full profile is the fallback when the element is not a Kante or reading its profile
             // type fails.
-            var pType = S104_Profiltyp.Vollprofile;
+            var pType = S104_Profiltyp.Kreisprofil;
             var kante = pipe.Abwasser.Auswahlelement as Kante;
             try
             {

@@ -5,7 +5,7 @@ using CadPlugin.Inventories.DataDrawers.Drawers.PipeDrawers.Sanierung;
 using CadPlugin.Inventories.DataDrawers.Drawers.Sanierungs;
 using CadPlugin.Inventories.Drawers.Colors;
 using CadPlugin.Inventories.Pipes;
-using InventoryManager;
+using static CadPlugin.Inventories.InventoryManager;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs;
 using System;
 using System.Collections.Generic;

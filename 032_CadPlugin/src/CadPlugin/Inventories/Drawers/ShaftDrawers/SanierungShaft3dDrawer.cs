@@ -1,11 +1,9 @@
-using Inventories;
+using CadPlugin.Common;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
-using CadPlugin.Common.Trees;
 using CadPlugin.Inventories.DataDrawers.Drawers;
 using CadPlugin.Inventories.DataDrawers.Drawers.PipeDrawers.Sanierung;
 using CadPlugin.Inventories.DataDrawers.Drawers.Sanierungs;
-using CadPlugin.Inventories.DataDrawers.Drawers.Sanierungs.SingleDrawer;
 using Inventory.CAD;
 using CadPlugin.Inventories.DataDrawers.Damages;
 using CadPlugin.Inventories.Drawers.Colors;

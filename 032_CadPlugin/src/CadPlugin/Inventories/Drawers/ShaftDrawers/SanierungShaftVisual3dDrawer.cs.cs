@@ -19,7 +19,6 @@ using CADPolyline = Teigha.DatabaseServices.Polyline;
 using Teigha.Runtime;
 using Teigha.Geometry;
 using CADCircle = Teigha.DatabaseServices.Circle;
-using CadPlugin.Inventories.Drawers.PipeDrawers.Sanierung;
 using System.ComponentModel.Design;
 
 namespace CadPlugin.Inventories.Drawers.ShaftDrawers

@@ -5,13 +5,11 @@ using Teigha.Geometry;
 using CADCircle = Teigha.DatabaseServices.Circle;
 using Teigha.Runtime;
 using CadPlugin.Inventories.Drawers.Colors;
-using CadPlugin.Inventories.Annotations;
 using Inventory;
 using System.Drawing;
 using System.Linq;
 using MyLog;
 using CadPlugin.Inventories.DataDrawers.Drawers.Layers;
-using static CadPlugin.Common.CoordinateTransformation.TransformationCAD;
 using CadPlugin.Common;
 using Entity = Teigha.DatabaseServices.Entity;
 using Polyline = Teigha.DatabaseServices.Polyline;
@@ -21,13 +19,11 @@ using CadPlugin.Inventories.Pipes;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts;
 using CadPlugin.Inventories.Shafts;
 using CadPlugin.Inventories.Drawers.PipeDrawers;
-using CadPlugin.Inventories.Shaft.ShaftDrawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
 using CadPlugin.Inventories.Damages;
 using Inventory.CAD;
 using MyUtilities.Geometry;
 using CadPlugin.Inventories.DataDrawers.Drawers;
-using MyUtilities.MyHelpers;
 
 namespace CadPlugin.Inventories.Drawers.ShaftDrawers
 {

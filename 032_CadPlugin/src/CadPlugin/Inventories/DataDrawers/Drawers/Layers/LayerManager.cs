@@ -243,7 +243,7 @@ internal class LayerManager
 
         switch (ab.Objektart)
         {
-            case Objektart.Kante:
+            case (int)G100_Objektart.Kante:
                 var k = ab.Auswahlelement as Kante;
                 if (k != null)
                 {
@@ -270,7 +270,7 @@ internal class LayerManager
                 }
 
                 break;
-            case Objektart.Knoten:
+            case (int)G100_Objektart.Knoten:
                 var k2 = ab.Auswahlelement as Knoten;
                 if (k2 != null)
                 {
@@ -308,9 +308,9 @@ internal class LayerManager
     {
         switch (ab.Objektart)
         {
-            case Objektart.Kante:
+            case (int)G100_Objektart.Kante:
                 return pipeLayers;
-            case Objektart.Knoten:
+            case (int)G100_Objektart.Knoten:
                 return shaftLayers;
             default:
                 return UnknownLayers;

@@ -9,6 +9,7 @@ using MyUtilities.Geometry;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
+using Matrix3d = Teigha.Geometry.Matrix3d;
 using Point3d = MyUtilities.Geometry.Point3d;
 using Vector3d = MyUtilities.Geometry.Vector3d;
 

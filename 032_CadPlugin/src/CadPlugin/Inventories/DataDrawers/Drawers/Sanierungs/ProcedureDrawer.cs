@@ -12,7 +12,6 @@ using Shaft = CadPlugin.Inventories.Shafts.Shaft;
 using Matrix3d = Teigha.Geometry.Matrix3d;
 using Isybau2015.Isybau2015.Colors;
 using System.Windows.Forms;
-using CadPlugin.Gui;
 
 namespace CadPlugin.Inventories.DataDrawers.Drawers.Sanierungs
 {

@@ -15,7 +15,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_02s
             // Points are drawn with the SMP drawer before the rectangular shaft outline; unlike
             // type 3, no polygon is drawn.
             DrawPointsAsBlockReference(data, obj, blocks, drawer, typeof(Drawers.SMP));
-            drawer.Shaft.DrawShaft(obj, ShaftDrawer.ShaftType.Rectangle);
+            drawer.Shaft.DrawShaft((Shafts.Shaft)obj, ShaftDrawer.ShaftType.Rectangle);
         }
     }
 }

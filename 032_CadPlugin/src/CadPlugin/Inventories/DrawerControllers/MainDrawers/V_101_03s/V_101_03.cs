@@ -16,7 +16,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_03s
             // outline.
             DrawPointsAsBlockReference(data, obj, blocks, drawer, typeof(Drawers.SMP));
             DrawPolygon(data, obj, blocks, drawer);
-            drawer.Shaft.DrawShaft(obj, ShaftDrawer.ShaftType.Circle);
+            drawer.Shaft.DrawShaft((Shafts.Shaft)obj, ShaftDrawer.ShaftType.Circle);
         }
     }
 }

@@ -4,7 +4,6 @@ using CadPlugin.Inventories.Drawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schachts;
-using OdFileTransfer.ServiceClasses;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;

@@ -1,11 +1,4 @@
-using Baulasten2012;
-using Baulasten2012.Datenkollektives.Stammdatenkollektivs;
-using Baulasten2012.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
-using Baulasten2012.DXF.ACAD.Header.Defaults;
-using BaulastenUtils.Source.Utils.RapidOcr;
 using CadPlugin.Common;
-using CadPlugin.Config;
-using CadPlugin.Constants;
 using CadPlugin.Inventories.Drawers;
 using SharedUtilities;
 using Teigha.DatabaseServices;

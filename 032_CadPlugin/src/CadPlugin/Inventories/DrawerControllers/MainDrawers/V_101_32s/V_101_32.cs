@@ -1,13 +1,10 @@
-using Baulasten2012;
-using Baulasten2012.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
 using CadPlugin.Common;
-using CadPlugin.Constants;
 using CadPlugin.Inventories.DrawerControllers;
 using CadPlugin.Inventories.Drawers;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using static CadPlugin.Common.CADBlockHelper;
-using static IO.SewageObjectHelpers;
+using static CadPlugin.Inventories.SewageObjectHelpers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
 

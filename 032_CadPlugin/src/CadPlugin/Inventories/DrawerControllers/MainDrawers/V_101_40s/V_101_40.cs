@@ -1,7 +1,3 @@
-using Baulasten2012;
-using Baulasten2012.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
-using Baulasten2012.DXF.ACAD.Header.Defaults;
-using BaulastenUtils.Source.Utils.RapidOcr;
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
 using Teigha.DatabaseServices;

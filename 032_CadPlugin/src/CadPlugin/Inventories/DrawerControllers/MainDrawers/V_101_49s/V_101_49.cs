@@ -1,6 +1,5 @@
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Fittings;
 using Isybau2015;
 using MyUtilities.Geometry;
 

@@ -1,4 +1,3 @@
-using BlockAttributes;
 
 namespace CadPlugin.Inventories.DataDrawers.Drawers.DamageTextAlignments.StationDamageDrawerManagerTypes
 {

@@ -2,6 +2,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_01s.Drawers
 {
     using Common;
     using Inventories.Drawers;
+    using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
@@ -10,6 +11,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_01s.Drawers
     using System.Collections.Generic;
     using Teigha.DatabaseServices;
     using Teigha.Geometry;
+    using Point3d = Teigha.Geometry.Point3d;
 
     /// <summary>
     /// V_101_10 - DMP

@@ -2,8 +2,8 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_01s.Drawers
 {
     using Common;
     using Inventories.Drawers;
-    using Helpers;
     using Inventories.Shafts;
+    using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
@@ -14,6 +14,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_01s.Drawers
     using Teigha.Colors;
     using Teigha.DatabaseServices;
     using Teigha.Geometry;
+    using Point3d = Teigha.Geometry.Point3d;
     using SewageUtilities.Helpers;
     using MyUtilities.Geometry;
 
@@ -58,7 +59,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_01s.Drawers
             }
 
             double depth = 0;
-            if (ShaftSewageObjectHelper.GetSchachtDepth(abwasser, out depth))
+            if (ShaftSewageObjectHelper.GetSchachtDepth(abwasser, ref depth))
                 attrValues.Add("TIEFE", depth.ToStringInvariant(3));
 
             Schacht shaft = ShaftSewageObjectHelper.GetSchacht(abwasser);

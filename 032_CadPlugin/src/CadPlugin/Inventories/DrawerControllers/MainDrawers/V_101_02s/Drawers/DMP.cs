@@ -4,6 +4,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_02s.Drawers
 {
     using Common;
     using Inventories.Drawers;
+    using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
@@ -14,6 +15,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_02s.Drawers
     using Teigha.Colors;
     using Teigha.DatabaseServices;
     using Teigha.Geometry;
+    using Point3d = Teigha.Geometry.Point3d;
 
     /// <summary>
     /// V_101_10 - DMP

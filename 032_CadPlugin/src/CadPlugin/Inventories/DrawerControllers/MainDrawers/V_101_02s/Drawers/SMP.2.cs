@@ -3,7 +3,6 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_02s.Drawers
     using Common;
     using Inventories.Drawers;
     using global::MyUtilities.Geometry;
-    using Helpers;
     using Inventories.Shafts;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
     using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;

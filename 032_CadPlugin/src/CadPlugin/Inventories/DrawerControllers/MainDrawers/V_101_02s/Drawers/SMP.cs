@@ -6,7 +6,6 @@ using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using System.Collections.Generic;
 using SewageUtilities.Helpers;
-using CadPlugin.Inventories.Heads;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schachts;
 using CadPlugin.Inventories.Shafts;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
@@ -44,7 +43,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_02s.Drawers
             }
             double schachtHeight = 0;
             // The depth is added only when it can be determined.
-            if (ShaftSewageObjectHelper.GetSchachtDepth(abwasser, out schachtHeight))
+            if (ShaftSewageObjectHelper.GetSchachtDepth(abwasser, ref schachtHeight))
                 enhancedAttributes.Add("TIEFE", schachtHeight.ToStringInvariant(3));
             Schacht? schacht = ShaftSewageObjectHelper.GetSchacht(abwasser);
             ShaftSewageObjectHelper.SMPData smpData = ShaftSewageObjectHelper.Get_SMP_Data(schacht);

@@ -10,7 +10,6 @@ using Teigha.Geometry;
 
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schachts;
-using SewageUtilities.Shafts.Utilities.Helpers;
 
 namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_03s.Drawers
 {

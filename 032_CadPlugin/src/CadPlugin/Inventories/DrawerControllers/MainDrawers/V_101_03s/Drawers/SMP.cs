@@ -41,7 +41,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_03s.Drawers
             }
             double schachtHeight = 0;
             // The depth is added only when it can be determined.
-            if (ShaftSewageObjectHelper.GetSchachtDepth(abwasser, out schachtHeight))
+            if (ShaftSewageObjectHelper.GetSchachtDepth(abwasser, ref schachtHeight))
                 enhancedAttributes.Add("TIEFE", schachtHeight.ToStringInvariant(3));
             Schacht? schacht = ShaftSewageObjectHelper.GetSchacht(abwasser);
             ShaftSewageObjectHelper.SMPData smpData = ShaftSewageObjectHelper.Get_SMP_Data(schacht);

@@ -1,10 +1,8 @@
 using CadPlugin.Common;
 using CadPlugin.Inventories.Colors;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Drawers.CustomGeometryDrawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
-using OdFileTransfer.ServiceClasses;
 using System.Collections.Generic;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
@@ -54,7 +52,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_15s.Drawers
             }
 
             // Scaled after creation so the attributes scale too.
-            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke, makeDynamicScaling: false);
+            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke);
 
             // Values remain stored but are hidden.
             CADBlockHelper.MakeAttributesInvisible(blockReferenceGeometry, data.Tr);
@@ -107,7 +105,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_15s.Drawers
             }
 
             // Scaled after creation so the attributes follow.
-            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke, makeDynamicScaling: false);
+            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke);
 
             // Hidden but still stored.
             CADBlockHelper.MakeAttributesInvisible(blockReferenceGeometry, data.Tr);

@@ -1,9 +1,7 @@
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Drawers.CustomGeometryDrawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
-using OdFileTransfer.ServiceClasses;
 using System.Collections.Generic;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
@@ -53,7 +51,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_16s.Drawers
             }
 
             // Scaled after creation so the attributes scale along.
-            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke, makeDynamicScaling: false);
+            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke);
 
             // Values stay stored but are not displayed.
             CADBlockHelper.MakeAttributesInvisible(blockReferenceGeometry, data.Tr);
@@ -104,7 +102,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_16s.Drawers
             }
 
             // Scaled after creation so the attributes follow.
-            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke, makeDynamicScaling: false);
+            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke);
 
             // Hidden but still stored on the reference.
             CADBlockHelper.MakeAttributesInvisible(blockReferenceGeometry, data.Tr);

@@ -1,10 +1,8 @@
 using CadPlugin.Common;
 using CadPlugin.Inventories.Colors;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Drawers.CustomGeometryDrawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
-using OdFileTransfer.ServiceClasses;
 using System.Collections.Generic;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
@@ -53,7 +51,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_17s.Drawers
             }
 
             // Scaled after creation so the attributes scale with the symbol.
-            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke, makeDynamicScaling: false);
+            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke);
 
             // Values remain stored on the reference but are hidden.
             CADBlockHelper.MakeAttributesInvisible(blockReferenceGeometry, data.Tr);
@@ -108,7 +106,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_17s.Drawers
             }
 
             // Scaled after creation so the attributes follow.
-            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke, makeDynamicScaling: false);
+            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke);
 
             // Hidden but still stored, including the coloured BEZEICHNUNG.
             CADBlockHelper.MakeAttributesInvisible(blockReferenceGeometry, data.Tr);

@@ -1,9 +1,7 @@
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Drawers.CustomGeometryDrawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
-using OdFileTransfer.ServiceClasses;
 using System.Collections.Generic;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
@@ -55,7 +53,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_19s.Drawers
             }
 
             // Scaled after creation so the attributes scale with the symbol.
-            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke, makeDynamicScaling: false);
+            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke);
 
             // The values remain on the reference for later reading but are hidden in the drawing.
             CADBlockHelper.MakeAttributesInvisible(blockReferenceGeometry, data.Tr);

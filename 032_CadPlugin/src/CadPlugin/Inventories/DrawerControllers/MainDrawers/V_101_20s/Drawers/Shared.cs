@@ -1,9 +1,7 @@
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Drawers.CustomGeometryDrawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
-using OdFileTransfer.ServiceClasses;
 using System.Collections.Generic;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
@@ -58,7 +56,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_20s.Drawers
 
             // Scaling happens after the block and its attributes exist, so the attributes scale
             // along with the symbol.
-            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke, makeDynamicScaling: false);
+            CADBlockHelper.ScaleBlockReference(data.Tr, blockReferenceGeometry, abdeckungsDicke);
 
             // The attribute values stay stored on the reference but are not shown in the drawing.
             CADBlockHelper.MakeAttributesInvisible(blockReferenceGeometry, data.Tr);

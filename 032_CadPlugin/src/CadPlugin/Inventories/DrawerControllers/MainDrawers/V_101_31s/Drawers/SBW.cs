@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Baulasten2012;
-using Baulasten2012.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
 using Teigha.DatabaseServices;

@@ -1,15 +1,11 @@
 using System.Collections.Generic;
-using BaulastenUtils.Source.Utils.RapidOcr;
-using Baulasten2012;
-using Baulasten2012.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
-using Baulasten2012.DXF.ACAD.Header.Defaults;
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using static CadPlugin.Common.CADBlockHelper;
-using static IO.ShaftSewageObjectHelper;
-using static IO.SewageObjectHelpers;
+using static CadPlugin.Inventories.ShaftSewageObjectHelper;
+using static CadPlugin.Inventories.SewageObjectHelpers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens;
@@ -68,7 +64,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_35s.Drawers
             // The scale is applied after insertion, so it acts on the finished reference together
             // with its attributes.
             ScaleBlockReference(data.Tr, result, defaultScale);
-            MakeAttributesInvisible(result, data.Tr);
+            result.MakeAttributesInvisible(data.Tr);
 
             return result;
         }

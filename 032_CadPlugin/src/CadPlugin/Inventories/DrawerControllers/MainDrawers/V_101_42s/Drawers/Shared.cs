@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Baulasten2012;
-using Baulasten2012.Datenkollektives.Stammdatenkollektivs.Fremdobjektes.Geometries.Geometriedaten;
 using CadPlugin.Common;
 using CadPlugin.Inventories.Drawers;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
@@ -10,8 +8,8 @@ using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwassert
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using static CadPlugin.Common.CADBlockHelper;
-using static IO.SewageObjectHelpers;
-using static IO.ShaftSewageObjectHelper;
+using static CadPlugin.Inventories.SewageObjectHelpers;
+using static CadPlugin.Inventories.ShaftSewageObjectHelper;
 using Punkt = Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens.Punkt;
 
 namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_42s.Drawers
@@ -65,7 +63,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_42s.Drawers
             // The scale is applied after insertion, so it acts on the finished reference together
             // with its attributes.
             ScaleBlockReference(data.Tr, result, defaultScale);
-            MakeAttributesInvisible(result, data.Tr);
+            result.MakeAttributesInvisible(data.Tr);
 
             return result;
         }

@@ -2,7 +2,6 @@ using CadPlugin.Common;
 using CadPlugin.Inventories.DrawerControllers.MainDrawers;
 using CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_50s;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Fittings;
 using Isybau2015;
 using MyUtilities.Geometry;
 using System.Collections.Generic;

@@ -2,8 +2,6 @@ using CadPlugin.Common;
 using CadPlugin.Inventories.DrawerControllers.MainDrawers;
 using CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_51s;
 using CadPlugin.Inventories.Drawers;
-using CadPlugin.Inventories.Fittings;
-using CadPlugin.Inventories.Fittings.Blocks;
 using CadPlugin.Inventories.Pipes;
 using Isybau2015;
 using MyUtilities.Geometry;
