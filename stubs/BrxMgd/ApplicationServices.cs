@@ -37,6 +37,7 @@ namespace Bricscad.ApplicationServices
             Database = db; Name = name; Editor = new Editor(this);
         }
         public Database Database { get; }
+        public TransactionManager TransactionManager => Database.TransactionManager;
         public Editor Editor { get; }
         public string Name { get; internal set; }
         public Window Window { get; } = new Window();

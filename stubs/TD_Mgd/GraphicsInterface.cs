@@ -13,6 +13,17 @@ namespace Teigha.GraphicsInterface
         public virtual bool IsPersistent => !Id.IsNull;
     }
 
+    /// <summary>A text style for measuring texts; LoadStyleRec gives the style flags (none here).</summary>
+    public class TextStyle
+    {
+        public string FileName { get; set; }
+        public string BigFontFileName { get; set; }
+        public double TextSize { get; set; }
+        public double ObliquingAngle { get; set; }
+        public double XScale { get; set; } = 1;
+        public byte LoadStyleRec => 0;
+    }
+
     public class WorldGeometry
     {
         readonly Stack<Matrix3d> transforms = new Stack<Matrix3d>();

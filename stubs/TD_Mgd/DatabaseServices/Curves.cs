@@ -109,6 +109,16 @@ namespace Teigha.DatabaseServices
             vs.Insert(index, new V { P = pt, Bulge = bulge, Sw = startWidth, Ew = endWidth });
         }
         public void RemoveVertexAt(int index) { AssertWrite(); vs.RemoveAt(Idx(index)); }
+        public override void JoinEntities(Entity[] others)
+        {
+            AssertWrite();
+            foreach (var o in others)
+            {
+                if (!(o is Polyline p) || p.vs.Count == 0 || vs.Count == 0 || !p.vs[0].P.IsEqualTo(vs[vs.Count - 1].P)) throw new Teigha.Runtime.Exception(ErrorStatus.InvalidInput, "not joinable");
+                var last = vs[vs.Count - 1]; last.Bulge = p.vs[0].Bulge; last.Ew = p.vs[0].Ew; vs[vs.Count - 1] = last;
+                vs.AddRange(p.vs.Skip(1));
+            }
+        }
         public void Reset(bool reuse, int vertices) { AssertWrite(); if (!reuse) vs.Clear(); else if (vertices < vs.Count) vs.RemoveRange(vertices, vs.Count - vertices); }
         int Idx(int i) { if (i < 0 || i >= vs.Count) throw new Teigha.Runtime.Exception(ErrorStatus.InvalidIndex, "vertex " + i); return i; }
         public Point2d GetPoint2dAt(int i) => vs[Idx(i)].P;

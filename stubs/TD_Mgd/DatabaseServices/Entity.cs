@@ -34,6 +34,7 @@ namespace Teigha.DatabaseServices
             set { AssertWrite(); layer = ((LayerTableRecord)value.Db.Lookup(value.H)).Name; }
         }
         public Color Color { get => color; set { AssertWrite(); color = value; } }
+        public void SetLayerId(ObjectId layerId, bool doSubents) => LayerId = layerId;
         public int ColorIndex { get => color.ColorIndex; set { AssertWrite(); color = Color.FromColorIndex(value == 256 ? ColorMethod.ByLayer : value == 0 ? ColorMethod.ByBlock : ColorMethod.ByAci, (short)value); } }
         public string Linetype { get => linetype; set { AssertWrite(); linetype = value; } }
         public ObjectId LinetypeId
@@ -208,6 +209,8 @@ namespace Teigha.DatabaseServices
         public Vector3d GetSecondDerivative(double p) => new Vector3d();
         public Plane GetPlane() => new Plane(StartPoint, Vector3d.ZAxis);
 
+        /// <summary>Appends curves that continue this one end to start.</summary>
+        public virtual void JoinEntities(Entity[] others) => throw new Teigha.Runtime.Exception(ErrorStatus.NotImplementedYet, "join of " + GetType().Name);
         public virtual void ReverseCurve() => throw new Teigha.Runtime.Exception(ErrorStatus.NotImplementedYet);
         public DBObjectCollection GetSplitCurves(Point3dCollection points)
             => GetSplitCurves(new DoubleCollection(points.Select(GetParameterAtPoint).ToArray()));

@@ -223,6 +223,8 @@ namespace Teigha.DatabaseServices
             AssertWrite(); var r = Math.Max(Math.Max(xRadius, yRadius), topXRadius);
             parts.Clear(); parts.Add(Tuple.Create($"frustum h={height:0.###} r={xRadius:0.###}/{topXRadius:0.###}", new List<Point3d> { new Point3d(-r, -r, -height / 2), new Point3d(r, r, height / 2) }, false));
         }
+        /// <summary>A sphere centred on the origin.</summary>
+        public void CreateSphere(double radius) { AssertWrite(); parts.Clear(); parts.Add(Tuple.Create($"sphere r={radius:0.###}", new List<Point3d> { new Point3d(-radius, -radius, -radius), new Point3d(radius, radius, radius) }, false)); }
         public void CreateBox(double x, double y, double z) { AssertWrite(); parts.Clear(); parts.Add(Tuple.Create("box", new List<Point3d> { new Point3d(-x / 2, -y / 2, -z / 2), new Point3d(x / 2, y / 2, z / 2) }, false)); }
         public void BooleanOperation(BooleanOperationType op, Solid3d other)
         {

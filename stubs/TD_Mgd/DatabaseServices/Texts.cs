@@ -15,6 +15,8 @@ namespace Teigha.DatabaseServices
         public DBPoint() { }
         public DBPoint(Point3d position) { this.position = position; }
         public Point3d Position { get => position; set { AssertWrite(); position = value; } }
+        public double Thickness { get => thickness; set { AssertWrite(); thickness = value; } }
+        double thickness;
         protected internal override void Transform(Matrix3d m) => position = position.TransformBy(m);
         protected internal override IEnumerable<Point3d> ExtentPoints() => new[] { position };
         public override string Describe() => $"POINT at {position}";

@@ -492,7 +492,7 @@ namespace CadPlugin.Common
                 att.TextString = textStr;
             }
         }
-        public static List<Entity> GetBlockDefinitionEntities(Transaction tr, BlockReference br)
+        public static List<Entity> GetBlockDefinitionEntities(this Transaction tr, BlockReference br)
         {
             List<Entity> ret = new List<Entity>();
             var btr = tr.GetObject(br.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;

@@ -115,6 +115,8 @@ namespace Teigha.DatabaseServices
 
         public static void ReplacePoints(this Polyline pline, IEnumerable<Point2d> points) => pline.ReplacePoints(points.ToArray());
 
+        public static void ReplacePoints(this Polyline pline, IEnumerable<PolylineVertex<Point2d>> vertices) => pline.ReplacePoints(vertices.ToArray());
+
         public static void ReplacePoints(this Polyline pline, params PolylineVertex<Point2d>[] vertices)
         {
             pline.Reset(false, 0);
