@@ -82,6 +82,7 @@ public class InventoryTests
         Assert.Null(error);
         var main = Find<Inventory.View.MainDataControl.MainDataView>(form, "mainDataView").DataGridViewMain;
         Assert.Equal(new[] { "HA" }, Names(main));
+        Assert.Equal(3, Find<Inventory.View.GlobalDataControl.GlobalDataView>(form, "globalDataView").DataGridViewMain.RowCount);
 
         Find<RadioButton>(form, "radioButtonShafts").Checked = true;
         Application.DoEvents();
@@ -217,5 +218,69 @@ public class InventoryTests
         Assert.False(main.Columns[column].Visible);
         Assert.Contains(column, File.ReadAllText(ProjectManager.FileInventaryColumnGroups));
         form.Close();
+    }
+
+    [Fact]
+    public void HeaderClicks_SortAscendingThenDescending()
+    {
+        Installation.Make();
+        using var answers = AnswerDialogs();
+        var form = ShowWithFile(Data("kanal.xml"));
+        Find<RadioButton>(form, "radioButtonShafts").Checked = true;
+        var main = Find<Inventory.View.MainDataControl.MainDataView>(form, "mainDataView").DataGridViewMain;
+        var click = typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        int column = main.Columns[IsybauColumns.StamAbwasserObjektbezeichnung.Name].Index;
+        for (int i = 0; i < 2; i++)
+            click.Invoke(main, new object[] { new DataGridViewCellMouseEventArgs(column, -1, 1, 1, new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0)) });
+        Assert.Equal(new[] { "SB", "SA" }, Names(main));
+        form.Close();
+    }
+
+    [Fact]
+    public void Documents_AreListedAndRemovedWithTheirFile()
+    {
+        Installation.Make();
+        var id = IsybauLoader.LoadFromXMLFile(Data("kanal.xml"));
+        var ab = id.Datenkollektive.Stammdatenkollektiv[0].AbwassertechnischeAnlagen.Single(a => a.Objektbezeichnung == "SA");
+        string source = Data("kanal.xml");
+        Inventory.Model.Documents.DirectoryStructure.DocumentsDirectoryBase = Path.GetDirectoryName(source);
+        var document = new Inventory.Model.Documents.FileData { ProjectName = "Inspektion" };
+        document.SetSourceFile(source, "protokoll.xml");
+        Inventory.Model.Documents.DocumentsManager.AddDocuments(ab, document);
+        string stored = Path.Combine(Path.GetDirectoryName(source), ab.Dokuments.Single().Dateiname);
+        Assert.True(File.Exists(stored));
+
+        int listed = -1;
+        var t = new Timer { Interval = 100 };
+        t.Tick += (_, __) =>
+        {
+            var view = Application.OpenForms.OfType<Inventory.View.DocumentsForms.DocumentsView>().FirstOrDefault();
+            if (view == null) return;
+            t.Stop();
+            listed = view.DGVMain.RowCount;
+            view.DGVMain.CurrentCell = view.DGVMain[0, 0];
+            Find<Button>(view, "buttonRemove").PerformClick();
+            view.Close();
+        };
+        t.Start();
+        Inventory.View.DocumentsForms.DocumentsController.Show(ab);
+
+        Assert.Equal(1, listed);
+        Assert.Empty(ab.Dokuments);
+        Assert.False(File.Exists(stored));
+    }
+
+    [Fact]
+    public void PositionsCatalog_ReadsSegmentsPricesAndGroups()
+    {
+        var mgr = Inventory.Positions.ImportXml.LoadFromString(@"<welbebex><Positions><ProjectName>Kanal</ProjectName><Elements>
+  <Segment><Id>01</Id><Title>Reinigung</Title><Children>
+    <Segment><Id>002</Id><Title>Spuelen</Title><PositionData><Description>HD</Description><Quantity>3.5</Quantity><Unit>m</Unit><UnitPrice>12.40</UnitPrice><TotalTax percent=""19"" /></PositionData></Segment>
+  </Children></Segment></Elements>
+  <PositionGroups><Group><Name>Standard</Name><Positions><id>01.002</id></Positions></Group></PositionGroups></Positions></welbebex>");
+        var data = mgr.GetSegmentData("01.002");
+        Assert.Equal(("Spuelen", 3.5, "m", 12.4, 19.0), (data.Title, data.Quantity, data.UnitOfMeasurement, data.UnitPrice, data.VatPercent));
+        Assert.Equal("Kanal", mgr.ProjectName);
+        Assert.Equal("Standard", mgr.Groups.Single().Name);
     }
 }

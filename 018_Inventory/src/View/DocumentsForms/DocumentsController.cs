@@ -42,8 +42,10 @@ internal class DocumentsController
         };
         view.RemoveDocuments += () =>
         {
-            foreach (DataGridViewRow row in view.DGVMain.SelectedRows)
-                DocumentsManager.RemoveDocument(ab, row.Cells[2].Value as string);
+            // Rows of the selected cells (the grid selects cells).
+            var paths = view.DGVMain.SelectedCells.Cast<DataGridViewCell>().Select(c => c.OwningRow.Cells[2].Value as string).Distinct().ToList();
+            foreach (var path in paths)
+                DocumentsManager.RemoveDocument(ab, path);
             fill();
         };
         fill();
