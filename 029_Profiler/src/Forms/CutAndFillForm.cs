@@ -46,7 +46,7 @@ namespace Profiler.Forms
         {
             Instance = this;
             Text = CutAndFillFormText.FormName;
-            ClientSize = new Size(530, 420);
+            ClientSize = new Size(550, 420);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             TextBox[] boxes = { TextBoxFF, TextBoxFC, TextBoxCF, TextBoxCC };
@@ -75,7 +75,7 @@ namespace Profiler.Forms
             DataGridViewRecentConstructions.Columns.Add("file", CutAndFillFormText.DGVFile);
             Controls.Add(DataGridViewRecentConstructions);
             AddButton(CutAndFillFormText.BTOpen, 10, 385, () => controller.OpenFolder());
-            AcceptButton = AddButton(CutAndFillFormText.BTApply, 340, 385, () =>
+            AcceptButton = AddButton(CutAndFillFormText.BTApply, 315, 385, () =>
             {
                 if (!controller.ValidateData(TextBoxFF.Text, TextBoxFC.Text, TextBoxCF.Text, TextBoxCC.Text)) return;
                 returnData = new[] { TextBoxFF.Text, TextBoxFC.Text, TextBoxCF.Text, TextBoxCC.Text, null, null };
@@ -86,7 +86,7 @@ namespace Profiler.Forms
 
         private Button AddButton(string text, int x, int y, System.Action click)
         {
-            var button = new Button() { Text = text, Location = new Point(x, y), Size = new Size(90, 25) };
+            var button = new Button() { Text = text, Location = new Point(x, y), Size = new Size(110, 25) };
             button.Click += (s, e) => click();
             Controls.Add(button);
             return button;

@@ -17,7 +17,7 @@ namespace Profiler.Forms
         private static LineData returnData;
         private readonly TextBox textBoxName = new TextBox() { Location = new Point(110, 10), Width = 150 };
         private readonly RadioButton radioButtonLeft = new RadioButton() { Text = LineFormText.Left, Location = new Point(110, 40), Checked = true, AutoSize = true };
-        private readonly RadioButton radioButtonRight = new RadioButton() { Text = LineFormText.Right, Location = new Point(190, 40), AutoSize = true };
+        private readonly RadioButton radioButtonRight = new RadioButton() { Text = LineFormText.Right, Location = new Point(200, 40), AutoSize = true };
         private readonly ComboBox comboBoxStart = new ComboBox() { Location = new Point(110, 70), Width = 150, DropDownStyle = ComboBoxStyle.DropDownList };
         private readonly ComboBox comboBoxEnd = new ComboBox() { Location = new Point(110, 100), Width = 150, DropDownStyle = ComboBoxStyle.DropDownList };
 
@@ -32,7 +32,7 @@ namespace Profiler.Forms
         private LineForm(ILineData copy)
         {
             Text = LineFormText.AddLine;
-            ClientSize = new Size(280, 170);
+            ClientSize = new Size(300, 170);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             string[] labels = { LineFormText.Name, LineFormText.Side, LineFormText.StartPoint, LineFormText.EndPoint };
