@@ -56,6 +56,7 @@ namespace Teigha.DatabaseServices
         Point3d[] v = new Point3d[4];
         public Face() { }
         public Face(Point3d p0, Point3d p1, Point3d p2, Point3d p3, bool e0, bool e1, bool e2, bool e3) { v = new[] { p0, p1, p2, p3 }; }
+        public Face(Point3d p0, Point3d p1, Point3d p2, bool e0, bool e1, bool e2, bool e3) : this(p0, p1, p2, p2, e0, e1, e2, e3) { }
         public Point3d GetVertexAt(short i) => v[i];
         public void SetVertexAt(short i, Point3d p) { AssertWrite(); v[i] = p; }
         public bool IsEdgeVisibleAt(short i) => true;
@@ -63,6 +64,18 @@ namespace Teigha.DatabaseServices
         protected internal override IEnumerable<Point3d> ExtentPoints() => v;
         protected internal override void CopyDeep(DBObject source) { v = (Point3d[])v.Clone(); }
         public override string Describe() => "3DFACE " + string.Join(" ", v.Select(p => p.ToString()));
+    }
+
+    /// <summary>A 2D solid (SOLID): four corners, filled in the order 0-1-3-2.</summary>
+    public class Solid : Entity
+    {
+        Point3d[] v = new Point3d[4];
+        public Point3d GetPointAt(short i) => v[i];
+        public void SetPointAt(short i, Point3d p) { AssertWrite(); v[i] = p; }
+        protected internal override void Transform(Matrix3d m) { v = v.Select(p => p.TransformBy(m)).ToArray(); }
+        protected internal override IEnumerable<Point3d> ExtentPoints() => v;
+        protected internal override void CopyDeep(DBObject source) { v = (Point3d[])v.Clone(); }
+        public override string Describe() => "SOLID " + string.Join(" ", v.Select(p => p.ToString()));
     }
 
     public class PolyFaceMeshVertex : Entity
