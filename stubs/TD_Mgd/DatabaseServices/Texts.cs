@@ -61,7 +61,7 @@ namespace Teigha.DatabaseServices
             var u = new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0); var v = new Vector3d(-Math.Sin(rotation), Math.Cos(rotation), 0);
             return new[] { position, position.Add(u * w), position.Add(u * w).Add(v * height), position.Add(v * height) };
         }
-        public override string Describe() => $"{DxfNames.Of(GetType())} \"{text}\" at {position}, height {height:0.####}";
+        public override string Describe() => $"{DxfNames.Of(GetType())} \"{text}\" at {position}, height {height:0.####}" + (rotation != 0 ? $", rotation {rotation * 180 / Math.PI:0.##}°" : "");
     }
 
     public class AttributeDefinition : DBText
@@ -143,7 +143,7 @@ namespace Teigha.DatabaseServices
             var ls = Lines;
             for (int i = 0; i < ls.Length; i++) set.Add(new DBText { Position = location.Add(new Vector3d(0, -(i + 1) * height * 1.667 + 0.667 * height, 0)), Height = height, TextString = ls[i], Rotation = rotation });
         }
-        public override string Describe() => $"MTEXT \"{contents}\" at {location}, height {height:0.####}";
+        public override string Describe() => $"MTEXT \"{contents}\" at {location}, height {height:0.####}" + (rotation != 0 ? $", rotation {rotation * 180 / Math.PI:0.##}°" : "");
     }
 
     public class AttributeCollection : IEnumerable<ObjectId>
