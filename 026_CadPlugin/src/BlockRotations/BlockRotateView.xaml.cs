@@ -3,6 +3,7 @@ using Teigha.DatabaseServices;
 using Bricscad.ApplicationServices;
 using System.Configuration.Internal;
 using System.Windows;
+using Window = System.Windows.Window;
 using System.Windows.Controls;
 
 namespace CadPlugin.BlockRotations

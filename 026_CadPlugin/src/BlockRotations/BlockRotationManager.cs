@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Bricscad.ApplicationServices;
-using MyUtilities.Extensions;
 using MyUtilities.Helpers;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;

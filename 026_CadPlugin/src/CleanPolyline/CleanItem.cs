@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
-using MyUtilities.Extensions;
 using MyUtilities.Geometry;
 using System.Diagnostics;
 using CadPlugin.Common;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Line = Teigha.DatabaseServices.Line;
-using MyUtilities.Geometry.Extensions;
+using Point2d = Teigha.Geometry.Point2d;
+using Point3d = Teigha.Geometry.Point3d;
 
 namespace CadPlugin.CleanPolyline
 {

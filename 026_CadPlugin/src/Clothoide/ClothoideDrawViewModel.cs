@@ -1,6 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
-using System.ExceptionServices;
+using System.Runtime.ExceptionServices;
 using System.Runtime.CompilerServices;
 
 using Teigha.DatabaseServices;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Bricscad.ApplicationServices;
 using CadPlugin.Common;
-using CadPlugin.SettingsData;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Teigha.Colors;

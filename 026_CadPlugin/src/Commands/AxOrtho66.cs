@@ -5,7 +5,7 @@ using CadPlugin.Profilers;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Teigha.Runtime;
-using DoubleHelper = global::DoubleHelper;
+using DoubleHelper = System.DoubleHelper;
 
 namespace CadPlugin.Commands
 {

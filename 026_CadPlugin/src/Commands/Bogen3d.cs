@@ -4,6 +4,7 @@ using Bricscad.EditorInput;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using CadPlugin.My;
+using ObjectType = Profiler.Enums.ObjectType;
 
 namespace CadPlugin.Commands
 {

@@ -1,9 +1,5 @@
 using Bricscad.EditorInput;
 using Bricscad.Windows;
-using Cad.ObjectAdapters.Dictionaries;
-using CadPlugin.CommonCommandElement;
-using CadPlugin.Helpers;
-using CadPlugin.ProFiler;
 using MyUtilities.Helpers;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;

@@ -7,5 +7,6 @@ namespace CadPlugin.Common
     {
         public static string Ratio = "Ratio";
         public static string Percent = "Percent";
+        public static string CrownOfTheRoadLabel = "Crown of the road";
     }
 }

@@ -12,7 +12,7 @@ namespace CadPlugin.Common
         public static void ExportNODToFile(Document doc = null, string fileName=null)
         {
             doc = doc ?? Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-            using (Teigha.DatabaseServices.TransactionWrapper tr = doc.StartTransaction())
+            using (TransactionWrapper tr = doc.StartTransaction())
             {
                 // Hands the named object dictionary to Nod.InvokeNew together with the file name,
                 // which may be null.

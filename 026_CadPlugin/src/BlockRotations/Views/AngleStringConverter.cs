@@ -21,7 +21,7 @@ internal class AngleStringConverter : IValueConverter
         var str = (string)value;
         double deg = 0;
         // The parse result is not checked; whatever deg holds afterwards is returned.
-        global::DoubleHelper.TryParseInvariant(str, out deg);
+        System.DoubleHelper.TryParseInvariant(str, out deg);
         return deg;
     }
 }
