@@ -10,6 +10,8 @@ using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs;
 using Isybau2015.Isybau2015.Colors;
 using Isybau2015.ReferenceTables;
+using G = Isybau2015.ReferenceTables.G;
+using S = Isybau2015.ReferenceTables.S;
 using MyUtilities.Forms;
 using Isybau2015;
 using System.Data;
@@ -307,7 +309,7 @@ namespace Inventory.View.Orders
 			};
 			labelOrderName.DataBindings.Add(bindOrderName);
 
-			var bindVerfahrensbezeichnung = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, nameof(Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs.Massnahme.Verfahrenbezeichnung));
+			var bindVerfahrensbezeichnung = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, nameof(MassnahmeFacade.Verfahrenbezeichnung));
 			FormatNullsToNone(bindVerfahrensbezeichnung);
 			comboBoxVerfahren.DataBindings.Add(bindVerfahrensbezeichnung);
 
@@ -329,53 +331,53 @@ namespace Inventory.View.Orders
 			bindlichte2.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxLichte2.DataBindings.Add(bindlichte2);
 
-			var bindProfilkennziffer = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, nameof(Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs.Massnahme.Profilkennziffer));
+			var bindProfilkennziffer = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, nameof(MassnahmeFacade.Profilkennziffer));
 			FormatNullsToNone(bindProfilkennziffer);
 			comboBoxProfilkennziffer.DataBindings.Add(bindProfilkennziffer);
 
-			var bindMassnahmekommentar = BindingHelper.Create("Text", selectedMassnahmeBinding, nameof(Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Sanierungs.Massnahme.MassnahmeKommentar));
+			var bindMassnahmekommentar = BindingHelper.Create("Text", selectedMassnahmeBinding, nameof(MassnahmeFacade.MassnahmeKommentar));
 			bindMassnahmekommentar.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxSanierungKommentar.DataBindings.Add(bindMassnahmekommentar);
 
 			// The dotted path binds to a property of the nested LagedatenFacade of the current
 			// Massnahme.
-			var sti = $"{nameof(IMassnahme.LagedatenFacade)}.";
+			var sti = $"{nameof(MassnahmeFacade.LagedatenFacade)}.";
 
-			var bindsta1 = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(ILagedaten.LagedatenStationierungAnfang));
+			var bindsta1 = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenStationierungAnfang));
 			bindsta1.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxStartStation.DataBindings.Add(bindsta1);
 
-			var bindsta2 = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(ILagedaten.LagedatenStationierungEnde));
+			var bindsta2 = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenStationierungEnde));
 			bindsta2.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxEndStation.DataBindings.Add(bindsta2);
 
-			var bindrichtung = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti + nameof(ILagedaten.LagedatenDokumentationrichtung));
+			var bindrichtung = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenDokumentationrichtung));
 			FormatNullsToNone(bindrichtung);
 			comboBoxDirection.DataBindings.Add(bindrichtung);
 
-			var posVon = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(ILagedaten.LagedatenPositionVon));
+			var posVon = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenPositionVon));
 			posVon.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxPositionFrom.DataBindings.Add(posVon);
 
-			var posBis = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(ILagedaten.LagedatenPositionBis));
+			var posBis = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenPositionBis));
 			posBis.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxPositionTo.DataBindings.Add(posBis);
 
-			var lagekommentar = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(ILagedaten.LagedatenKommentar));
+			var lagekommentar = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenKommentar));
 			lagekommentar.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxLagedatenKommentar.DataBindings.Add(lagekommentar);
 
-			var sti2 = $"{nameof(IMassnahme.MaterialFacade)}.";
+			var sti2 = $"{nameof(MassnahmeFacade.MaterialFacade)}.";
 
-			var material1 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(IMaterial.MaterialPrimaer));
+			var material1 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(Models.MaterialkennwerteFacade.MaterialPrimaer));
 			FormatNullsToNone(material1);
 			comboBoxMaterialPrimaer.DataBindings.Add(material1);
 
-			var material2 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(IMaterial.MaterialVerbund1));
+			var material2 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(Models.MaterialkennwerteFacade.MaterialVerbund1));
 			FormatNullsToNone(material2);
 			comboBoxMaterialVerbund1.DataBindings.Add(material2);
 
-			var material3 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(IMaterial.MaterialVerbund2));
+			var material3 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(Models.MaterialkennwerteFacade.MaterialVerbund2));
 			FormatNullsToNone(material3);
 			comboBoxMaterialVerbund2.DataBindings.Add(material3);
 

@@ -5,6 +5,7 @@ using Inventory.View.Orders.OrderData;
 using Inventory.View.Orders.SanierungPositionsControls;
 using Isybau2015;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
+using Auftrag = Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Auftrag;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Kantes;
