@@ -218,6 +218,15 @@ namespace Teigha.DatabaseServices
         {
             var r = new DBObjectCollection();
             var ps = parameters.Where(p => p > StartParam + 1e-9 && p < EndParam - 1e-9).OrderBy(p => p).Distinct().ToList();
+            if (Closed && ps.Count > 0 && this is Polyline)
+            {
+                // A closed curve is cut into pieces between the split points; the last piece runs on over the seam to the first point.
+                for (int k = 0; k + 1 < ps.Count; k++) r.Add(SubCurve(ps[k], ps[k + 1]));
+                var last = SubCurve(ps[ps.Count - 1], EndParam);
+                last.JoinEntities(new Entity[] { SubCurve(StartParam, ps[0]) });
+                r.Add(last);
+                return r;
+            }
             ps.Insert(0, StartParam); ps.Add(EndParam);
             for (int k = 0; k + 1 < ps.Count; k++) r.Add(SubCurve(ps[k], ps[k + 1]));
             return r;
