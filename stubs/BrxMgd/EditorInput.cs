@@ -204,7 +204,8 @@ namespace Bricscad.EditorInput
         public int Count => ids.Count;
         public SelectedObject this[int i] => new SelectedObject(ids[i], SelectionMethod.NonGraphical, IntPtr.Zero);
         public ObjectId[] GetObjectIds() => ids.ToArray();
-        public IEnumerator GetEnumerator() => ids.Select(i => new SelectedObject(i, SelectionMethod.NonGraphical, IntPtr.Zero)).ToList().GetEnumerator();
+        public IEnumerator<SelectedObject> GetEnumerator() => ids.Select(i => new SelectedObject(i, SelectionMethod.NonGraphical, IntPtr.Zero)).ToList().GetEnumerator();
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     /// <summary>Selection filter: DXF type (0), layer (8), block name (2), colour (62), xdata application (1001), grouped by -4 &lt;OR/&lt;AND/&lt;NOT.</summary>

@@ -78,6 +78,23 @@ namespace Teigha.DatabaseServices
         public override string Describe() => "SOLID " + string.Join(" ", v.Select(p => p.ToString()));
     }
 
+    /// <summary>A subdivision mesh: vertices and a face list (count, then that many vertex indices, per face).</summary>
+    public class SubDMesh : Entity
+    {
+        public Point3dCollection Vertices { get; private set; } = new Point3dCollection();
+        public Int32Collection FaceArray { get; private set; } = new Int32Collection();
+        public int SmoothLevel { get; private set; }
+        public void SetSubDMesh(Point3dCollection vertexArray, Int32Collection indexArray, int smoothLevel)
+        {
+            AssertWrite();
+            Vertices = new Point3dCollection(vertexArray.ToArray()); FaceArray = new Int32Collection(); FaceArray.AddRange(indexArray); SmoothLevel = smoothLevel;
+        }
+        protected internal override void Transform(Matrix3d m) { Vertices = new Point3dCollection(Vertices.Select(p => p.TransformBy(m)).ToArray()); }
+        protected internal override IEnumerable<Point3d> ExtentPoints() => Vertices;
+        protected internal override void CopyDeep(DBObject source) { Vertices = new Point3dCollection(Vertices.ToArray()); var f = new Int32Collection(); f.AddRange(FaceArray); FaceArray = f; }
+        public override string Describe() => $"MESH {Vertices.Count} vertices, faces " + string.Join(" ", FaceArray);
+    }
+
     public class PolyFaceMeshVertex : Entity
     {
         public PolyFaceMeshVertex() { }

@@ -130,6 +130,7 @@ namespace Teigha.Geometry
         public Plane() : this(Point3d.Origin, Vector3d.ZAxis) { }
         public Plane(Point3d origin, Vector3d normal) { PointOnPlane = origin; Normal = normal.GetNormal(); }
         public Plane(Point3d origin, Vector3d u, Vector3d v) : this(origin, u.CrossProduct(v)) { }
+        public Plane(Point3d p1, Point3d p2, Point3d p3) : this(p1, p1.GetVectorTo(p2).CrossProduct(p1.GetVectorTo(p3))) { }
         public Point3d PointOnPlane { get; }
         public Vector3d Normal { get; }
         public double DistanceTo(Point3d p) => Math.Abs(PointOnPlane.GetVectorTo(p).DotProduct(Normal));

@@ -197,6 +197,7 @@ namespace Teigha.Geometry
         public Point3dCollection(Point3d[] pts) : base(pts) { }
     }
 
+    public class Int32Collection : List<int>, IDisposable { public void Dispose() { } }
     public class DoubleCollection : List<double>
     {
         public DoubleCollection() { }
