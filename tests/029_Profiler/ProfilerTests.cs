@@ -70,7 +70,7 @@ namespace Tests.Profiler
         [Fact]
         public void LanguageFileSetsTheTextsOfTheChosenLanguage()
         {
-            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "language.xml");
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../029_Profiler/src/language.xml");
             try
             {
                 LanguageLoader.LoadLanguageFile(file, Languages.German);

@@ -56,7 +56,9 @@ namespace PdfFileWriter
 	{
 		internal readonly XGraphics Graphics;
 		private readonly PdfDocument doc;
-		private readonly XPen pen = new XPen(XColors.Black);
+		private double lineWidth = 1;
+		private double[] dashArray;
+		private double dashPhase;
 
 		public PdfContents(PdfPage page)
 		{
@@ -67,29 +69,33 @@ namespace PdfFileWriter
 
 		public void SetLineWidth(double width)
 		{
-			pen.Width = width * doc.ScaleFactor;
+			lineWidth = width;
 		}
 
 		public void SetDashLine(double[] dashArray, double dashPhase)
 		{
-			// XPen counts the pattern in line widths, PdfFileWriter in units of measure.
-			double w = pen.Width > 0 ? pen.Width : 1;
-			double[] pattern = new double[dashArray.Length];
-			for (int i = 0; i < dashArray.Length; i++) pattern[i] = dashArray[i] * doc.ScaleFactor / w;
-			pen.DashPattern = pattern;
-			pen.DashOffset = dashPhase * doc.ScaleFactor / w;
+			this.dashArray = dashArray;
+			this.dashPhase = dashPhase;
 		}
 
 		public void DrawLine(LineD line)
 		{
-			Graphics.DrawLine(pen, X(line.X1), Y(line.Y1), X(line.X2), Y(line.Y2));
+			DrawLine(line, lineWidth);
 		}
 
 		public void DrawLine(LineD line, double lineWidth)
 		{
-			XPen p = pen.Clone();
-			p.Width = lineWidth * doc.ScaleFactor;
-			Graphics.DrawLine(p, X(line.X1), Y(line.Y1), X(line.X2), Y(line.Y2));
+			double w = lineWidth * doc.ScaleFactor;
+			XPen pen = new XPen(XColors.Black, w);
+			if (dashArray != null)
+			{
+				// XPen counts the pattern in line widths, PdfFileWriter in units of measure.
+				double[] pattern = new double[dashArray.Length];
+				for (int i = 0; i < dashArray.Length; i++) pattern[i] = dashArray[i] * doc.ScaleFactor / w;
+				pen.DashPattern = pattern;
+				pen.DashOffset = dashPhase * doc.ScaleFactor / w;
+			}
+			Graphics.DrawLine(pen, X(line.X1), Y(line.Y1), X(line.X2), Y(line.Y2));
 		}
 
 		/// <summary>
