@@ -76,6 +76,7 @@ namespace CadPlugin.Clothoide
                 c2.TransformBy(finalMatrix);
                 polyBefore.TransformBy(finalMatrix);
                 main.TransformBy(finalMatrix);
+                tr.Commit();
             }
 
             return result;
@@ -104,6 +105,7 @@ namespace CadPlugin.Clothoide
 
                 var circle2 = tr.GetObjectWrite<Circle>(current.Circle2);
                 circle2.Layer = current.LayerName;
+                tr.Commit();
             }
         }
 

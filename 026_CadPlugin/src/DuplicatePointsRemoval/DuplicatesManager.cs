@@ -82,6 +82,7 @@ internal class DuplicatesManager
                         var ent = tr.GetObjectWrite<Entity>(id)!;
                         ent.Erase();
                     }
+                    tr.Commit();
                 }
             }
 
@@ -105,6 +106,7 @@ internal class DuplicatesManager
                     ;
                     afterCount++;
                 }
+                dbtrGeneratePointEntities.Commit();
             }
 
             string msg = $"Punkte extrahiert: {before}\n";

@@ -157,6 +157,9 @@ namespace CadPlugin.Offset3d
         }
 
 
+        // The WPF message box stays in a method of its own, so the offset runs where WPF is absent (Mono).
+        private static void ShowMessage(string text) => MessageBox.Show(text);
+
         // Offsett einer korrekten polylinie
         private static void PerformOffset3d(Options opt)
         {
@@ -203,11 +206,12 @@ namespace CadPlugin.Offset3d
                             $"{source.Count - targetPts.Count}.");
                     }
                     opt.Doc.Editor.WriteMessage("\n");
+                    tw.Commit();
 
 				}
                 catch (Exception ex)
                 {
-                    MessageBox.Show("Erstellen der versetzten Polylinie nicht möglich! \n" + ex.Message);
+                    ShowMessage("Erstellen der versetzten Polylinie nicht möglich! \n" + ex.Message);
 
 
 					throw;

@@ -104,6 +104,7 @@ class Generator
                     }
                 }
             }
+            tw.Commit();
         }
     }
 }

@@ -83,6 +83,7 @@ namespace CadPlugin.Polyred2
                     var pl = tw.CreateEntity<Polyline3d>();
                     pl.AddPoints(points.ToArray());
                 }
+                tw.Commit();
             }
         }
 
