@@ -186,6 +186,7 @@ namespace CadPlugin.CleanPolyline
 
                     result.Items.Add(item);
                 }
+                tr.Commit();
             }
 
             doc.Editor.WriteMessage("\n");

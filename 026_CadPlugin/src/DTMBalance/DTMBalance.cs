@@ -75,6 +75,9 @@ namespace CadPlugin.DTMBalance
         /// <summary>
         /// Get the triangles from the user selection.
         /// </summary>
+        // The WPF message box stays in a method of its own, so the selection runs where WPF is absent (Mono).
+        private static void ShowWarning(string msg) => System.Windows.MessageBox.Show(msg, "", MessageBoxButton.OK, MessageBoxImage.Warning);
+
         private static List<Triangle> GetTriangles(BAS.Document doc)
         {
             List<Triangle> triangles = new List<Triangle>();
@@ -120,7 +123,7 @@ namespace CadPlugin.DTMBalance
             if(triangles.Count == 0)
             {
                 var msg = "No triangles found! \nPlease select Face or DTM";
-                System.Windows.MessageBox.Show(msg, "", MessageBoxButton.OK, MessageBoxImage.Warning);
+                ShowWarning(msg);
                 return null;
             }
             return triangles;
