@@ -36,12 +36,15 @@ namespace Tests.Profiler
         {
             var queue = new Queue<Func<Form, bool>>(steps);
             var timer = new Timer { Interval = 300 };
+            DateTime end = DateTime.Now.AddMinutes(1);
             timer.Tick += (s, e) =>
             {
                 Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
                 if (top == null || queue.Count == 0) return;
+                // A step that never finds its window: close the windows so the run ends and fails.
+                if (DateTime.Now > end) top.Close();
                 // A failed shell open of the written PDF is only reported: acknowledge it.
-                if (top.GetType().Name == "MessageBoxForm" && top.Controls.OfType<Button>().Any(b => b.Text == "OK"))
+                else if (top.GetType().Name == "MessageBoxForm" && top.Controls.OfType<Button>().Any(b => b.Text == "OK"))
                     top.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
                 else if (queue.Peek()(top)) queue.Dequeue();
             };
