@@ -38,5 +38,83 @@ namespace Tests.CadPlugin
             Assert.Contains("Loaded LoaderBricscad", output);
             Assert.Contains("35 TEXT layer 0: TEXT \"hello\" at (5,5,0), height 1, rotation 45°", Listed(output));
         }
+        [Fact]
+        public void BreakPolylineSplitsOpenAndOpensClosedWithAGap()
+        {
+            var listed = Listed(Session("PLINE", "0,0", "10,0", "10,10", "", "123BreakPolyline", "35", "5,0",
+                "PLINE", "0,0", "4,0", "4,4", "0,4", "C", "123BreakPolyline", "38", "4,2", "0.5", "LIST", ""));
+            Assert.Equal(new[] {
+                "36 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 5, vertices (0,0) (5,0)",
+                "37 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 15, vertices (5,0) (10,0) (10,10)",
+                "39 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 15.5, vertices (4,2) (4,4) (0,4) (0,0) (4,0) (4,1.5)" }, listed);
+        }
+
+        [Fact]
+        public void Bogen3dFollowsTheArcAndRisesEvenly()
+        {
+            var listed = Listed(Session("ARC", "0,0", "10", "0", "90", "POINT", "10,0,0", "POINT", "0,10,5", "123Bogen3d", "35", "36", "37", "5", "LIST", ""));
+            Assert.Contains("38 POLYLINE layer 0: POLYLINE (3d) open, length 16.7471, vertices (10,0,0) (8.7758256189,4.794255386,1.25) (5.4030230587,8.4147098481,2.5) (0.7073720167,9.974949866,3.75) (0,10,5)", listed);
+        }
+
+        [Fact]
+        public void BlockExplodeTurnsAttributesIntoTexts()
+        {
+            var listed = Listed(Session("INSERT", "AW_Schacht", "10,10", "", "", "S1", "100.5", "", "", "", "", "", "123BlockExplode", "3E", "Nein", "LIST", ""));
+            Assert.Contains(listed, l => l.StartsWith("3E INSERT") && l.EndsWith("attributes BEZEICHNUNG= DECKELHOEHE= SOHLHOEHE= TIEFE= E= A= DURCHMESSER="));
+            Assert.Contains("46 TEXT layer 0: TEXT \"S1\" at (11.5,10,0), height 0.5", listed);
+            Assert.Contains("47 TEXT layer 0: TEXT \"100.5\" at (11.5,9.4,0), height 0.5", listed);
+        }
+
+        [Fact]
+        public void Offset3dOffsetsToThePickedSideAndRaises()
+        {
+            var listed = Listed(Session("3DPOLY", "0,0,0", "10,0,1", "10,10,2", "", "123Offset3d", "35", "1", "0.5", "5,-5", "LIST", ""));
+            Assert.Contains(listed, l => l.EndsWith("POLYLINE (3d) open, length 22.0907, vertices (0,-1,0.5) (11,-1,1.5) (11,10,2.5)"));
+        }
+
+        [Fact]
+        public void Polyred2ReplacesASplineByPointsAtTheInterval()
+        {
+            var listed = Listed(Session("SPLINE", "0,0,0", "3,0,0", "3,4,1", "", "123Polyred2", "35", "2", "LIST", ""));
+            Assert.Equal(new[] { "36 POLYLINE layer 0: POLYLINE (3d) open, length 6.5373, vertices (0,0,0) (2,0,0) (3,0.9701425001,0.242535625) (3,2.9104275004,0.7276068751) (3,4,1)" }, listed);
+        }
+
+        [Fact]
+        public void CleanPolylineDropsVerticesCloserThanTheDistance()
+        {
+            var listed = Listed(Session("PLINE", "0,0", "1,0", "1.001,0", "2,0", "", "3DPOLY", "0,0,0", "1,0,0", "1.0005,0,0", "2,0,1", "",
+                "123CleanPolyline", "35 36", "0.01", "Ja", "LIST", ""));
+            Assert.Equal(new[] {
+                "35 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 2, vertices (0,0) (1,0) (2,0)",
+                "36 POLYLINE layer 0: POLYLINE (3d) open, length 2.4142, vertices (0,0,0) (1,0,0) (2,0,1)" }, listed);
+        }
+
+        [Fact]
+        public void GeneratedDuplicatePointsAreRemoved()
+        {
+            var output = Session("123PointGeneration", "2", "2", "1", "2", "0,0,0", "LIST", "",
+                "123DuplicatePointsRemoval", "35 36 37 38 39 3A 3B 3C", "Ja", "LIST", "");
+            var second = Listed(output.Substring(output.IndexOf("Punkte entfernt")));
+            Assert.Contains("Total points generated: 8", output);
+            Assert.Equal(8, Listed(output).Count - second.Count);
+            Assert.Equal(new[] { "3D POINT layer 0: POINT at (0,0,0)", "3E POINT layer 0: POINT at (0,1,0)", "3F POINT layer 0: POINT at (1,0,0)", "40 POINT layer 0: POINT at (1,1,0)" }, second);
+        }
+
+        [Fact]
+        public void DTMBalanceDrawsTheBoundaryAtTheBalancedHeight()
+        {
+            var listed = Listed(Session("3DFACE", "0,0,0", "10,0,0", "0,10,10", "", "3DFACE", "10,0,0", "10,10,10", "0,10,10", "", "123DTMBalance", "35 36", "LIST", ""));
+            Assert.Contains("37 LWPOLYLINE layer 0: LWPOLYLINE closed, elevation 5, length 40, vertices (0,0) (10,0) (10,10) (0,10)", listed);
+        }
+
+        [Fact]
+        public void ClothoideIsDrawnBetweenItsTwoCircles()
+        {
+            var listed = Listed(Session("123Clothoide", "200", "100", "50", "LIST", ""));
+            Assert.Equal("35 CIRCLE layer 0: CIRCLE center (6.2522379612,200.0325691133,0), radius 200", listed[0]);
+            Assert.Equal("36 CIRCLE layer 0: CIRCLE center (12.5716174287,100.2625965421,0), radius 100", listed[1]);
+            // From A²/R1 = 12.5 to A²/R2 = 25 along the curve, in 0.5 steps.
+            Assert.StartsWith("38 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 12.5756, vertices (12.5012207583,0.1302174162)", listed[3]);
+        }
     }
 }
