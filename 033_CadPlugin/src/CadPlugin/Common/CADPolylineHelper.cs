@@ -28,11 +28,11 @@ namespace CadPlugin.Common
             }
             else if (ent is Polyline2d pline2d)
             {
-                pts.AddRange(pline2d.GetPoints(data).Select(x => new Point3d(x.X, x.Y, 0)).ToArray());
+                pts.AddRange(CADPolylineExtensions.GetPoints(pline2d, data).Select(x => new Point3d(x.X, x.Y, 0)).ToArray());
             }
             else if (ent is Polyline3d pline3d)
             {
-                pts.AddRange(pline3d.GetPoints(data));
+                pts.AddRange(CADPolylineExtensions.GetPoints(pline3d, data));
             }
             else
                 throw new InvalidCastException("Polyline get points: object is not polyline!");

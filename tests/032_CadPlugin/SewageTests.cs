@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Bricscad.ApplicationServices;
+using CadPlugin.Inventories;
+using CadPlugin.Inventories.GeometryAssignment;
+using CadPlugin.Inventories.GeometryAssignment.Data;
+using Inventory.CAD;
+using Isybau2015;
+using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
+using SewageUtilities.Pipes.PipeCreate;
+using SewageUtilities.Pipes.PipeCreaters;
+using Teigha.DatabaseServices;
+using Teigha.Geometry;
+using Xunit;
+using ComboBox = System.Windows.Forms.ComboBox;
+using DialogResult = System.Windows.Forms.DialogResult;
+
+namespace Tests.SewageUtilities
+{
+    [Collection("CadHost")]
+    public class InventoryDrawingTests
+    {
+        static List<AbwassertechnischeAnlagen> Load(string name) =>
+            IsybauLoader.LoadFromXMLFile(Path.Combine(AppContext.BaseDirectory, "032_CadPlugin", name)).Datenkollektive.Stammdatenkollektiv[0].AbwassertechnischeAnlagen.ToList();
+
+        /// <summary>
+        /// A drawing with the block library loaded (the library folder is a fixed Windows path; here
+        /// the stand-in's placeholder blocks).
+        /// </summary>
+        static Document NewDrawing()
+        {
+            var doc = Application.DocumentManager.Add("");
+            Application.DocumentManager.MdiActiveDocument = doc;
+            var dir = Path.Combine(HostApplicationServices.SupportFolder, "TALNORIO Blöcke") + Path.DirectorySeparatorChar;
+            foreach (var f in Directory.GetFiles(dir, "*.dwg"))
+                CadPlugin.Common.CADBlockHelper.LoadBlockFromOutside(doc.Database, dir, Path.GetFileNameWithoutExtension(f));
+            return doc;
+        }
+
+        static List<Entity> ModelSpace(Document doc)
+        {
+            using (var tw = doc.StartTransaction())
+                return tw.MS.Cast<ObjectId>().Select(id => (Entity)tw.Tr.GetObject(id, OpenMode.ForRead)).ToList();
+        }
+
+        /// <summary>Draws the network with the options dialog answered by the given choice (null = OK as shown).</summary>
+        static List<Entity> Draw(Document doc, string field = null, string choice = null, bool cancel = false)
+        {
+            Application.DialogHandler = f =>
+            {
+                if (field != null) ((ComboBox)f.Controls.Find(field, true).Single()).SelectedItem = choice;
+                return cancel ? DialogResult.Cancel : DialogResult.OK;
+            };
+            try { InventoryManager.DrawData(doc, new DisplayData { DrawGeometry = true, Objects = Load("netz_geo.xml").Select(a => new SingleObject { Abwasser = a }).ToList() }); }
+            finally { Application.DialogHandler = null; }
+            return ModelSpace(doc);
+        }
+
+        static string Attribute(BlockReference br, string tag)
+        {
+            using (var tr = br.Database.TransactionManager.StartTransaction())
+                return br.AttributeCollection.Cast<ObjectId>().Select(id => (AttributeReference)tr.GetObject(id, OpenMode.ForRead)).Single(a => a.Tag == tag).TextString;
+        }
+
+        [Fact]
+        public void DrawToCad_PutsShaftsPipeAndLabelsIntoTheDrawing()
+        {
+            var doc = NewDrawing();
+            var ents = Draw(doc, "ColorOfObjects", "Status");
+
+            var shafts = ents.OfType<BlockReference>().Where(b => b.Name == "RegelSchacht").ToList();
+            Assert.Equal(new[] { "SA", "SB" }, shafts.Select(b => Attribute(b, "BEZEICHNUNG")));
+            Assert.Equal(new[] { "2.000", "2.200" }, shafts.Select(b => Attribute(b, "TIEFE")));
+            Assert.Equal(2, ents.OfType<BlockReference>().Count(b => b.Name == "Schachtdeckel"));
+            var pipe = ents.OfType<Line>().Single();
+            Assert.Equal((new Point3d(100, 200, 0), new Point3d(130, 200, 0)), (pipe.StartPoint, pipe.EndPoint));
+            Assert.Equal("DASHED_21", pipe.Linetype); // KR: rain water
+            Assert.NotEqual("0", pipe.Layer);
+            Assert.Equal("HA", Attribute(ents.OfType<BlockReference>().Single(b => b.Name == "Rohr_Daten"), "NAME"));
+            Assert.Contains(ents.OfType<DBText>(), t => t.TextString.StartsWith("10.0‰"));
+            // Labels are asked for the shaft blocks; the source of each drawn entity is kept.
+            Assert.Equal(shafts.Select(b => b.ObjectId), _TALNORIOAttributes.BlockAttributesFacade.Labels.Skip(_TALNORIOAttributes.BlockAttributesFacade.Labels.Count - 2).Select(l => l.Key));
+            Assert.Contains("line:", InventoryManager.CreatedCADEntities.EntitySources[pipe.Handle.Value]);
+        }
+
+        [Fact]
+        public void DrawToCad_CancelledDialogDrawsNothing_Visual3dDrawsSolids()
+        {
+            var doc = NewDrawing();
+            Assert.Empty(Draw(doc, cancel: true));
+            var ents = Draw(doc, "DrawType", "ViewVisual3d");
+            Assert.NotEmpty(ents.OfType<Solid3d>());
+            Assert.Equal(2, ents.OfType<BlockReference>().Count(b => b.Name == "cylinder"));
+        }
+
+        [Fact]
+        public void GeometryAssignment_PolylineAndBlockUpdateTheInventory()
+        {
+            var doc = NewDrawing();
+            var data = Load("netz_geo.xml");
+            ObjectId plId, brId;
+            using (var tw = doc.StartTransaction(true))
+            {
+                var pl = tw.CreateEntity<Polyline3d>();
+                pl.AddPoints(new Point3d(0, 0, 5), new Point3d(10, 0, 4.9), new Point3d(20, 0, 4.8));
+                plId = pl.ObjectId;
+                brId = tw.CreateEntity<Circle>().ObjectId;
+                tw.Tr.GetObjectWrite<Circle>(brId).Center = new Point3d(50, 60, 3);
+            }
+            var pipe = new PipeAdapter(new Inventory.CAD.GeometryAssignment.Data.Pipe(data.Single(a => a.Objektbezeichnung == "HA")));
+            var shaft = new ShaftAdapter(new Inventory.CAD.GeometryAssignment.Data.Shaft(data.Single(a => a.Objektbezeichnung == "SA")));
+            var input = new Queue<string>(new[] { plId.Handle.ToString(), brId.Handle.ToString() });
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            using (var cad = new CadManager(doc))
+            {
+                Assert.True(cad.AssignPipeEntity(pipe));
+                Assert.True(cad.AssignShaftEntity(shaft));
+                Assert.Equal(new[] { 0d, 10, 20 }, pipe.Pipe.Points.Select(p => p.X));
+                Assert.Equal(10, pipe.Pipe.SlopePermille, 6); // 0.2 m over 20 m plan length
+                cad.ReversePipePoints(pipe);
+            }
+            Assert.Equal(new[] { 20d, 10, 0 }, pipe.Pipe.Points.Select(p => p.X));
+            Assert.Equal((50d, 60d, 3d), (shaft.Shaft.CenterSMP.X, shaft.Shaft.CenterSMP.Y, shaft.Shaft.CenterSMP.Z));
+            Assert.True(pipe.IsCadObjectAssigned && shaft.IsGeometryAssigned);
+        }
+
+        [Fact]
+        public void KDraw_DrawsADesignedPipeWithLabelAndTheFinalLine()
+        {
+            var doc = NewDrawing();
+            using (var tw = doc.StartTransaction(true))
+            {
+                var result = new KDraw().DrawPipe(tw, new KDrawOptions { PipeType = global::SewageUtilities.Pipes.PipeWaterType.MISCHWASSER, PipeMaterial = "PVC", PipeDiameter = 0.3 },
+                    new KDrawDataSinglePipe { StartPipe = new Point3d(0, 0, 10), EndPipe = new Point3d(40, 0, 9.8), StartShaft = new Point3d(-1, 0, 10), EndShaft = new Point3d(41, 0, 9.8) });
+                var ents = result.CreatedObjects.Select(id => tw.Tr.GetObject(id, OpenMode.ForRead)).ToList();
+                var bands = ents.OfType<Polyline>().Where(p => p.Layer == KDrawLayerManager.pipeColoredLayerName).ToList();
+                Assert.Equal(3, bands.Count);
+                Assert.All(bands, p => Assert.Equal(KDrawLayerManager.pipeColoredLayerName, p.Layer));
+                Assert.Contains(bands, p => Math.Abs(p.GetStartWidthAt(0) - 0.2) < 1e-9 && p.GetPoint2dAt(1).GetDistanceTo(new Point2d(40, 0)) < 1e-9);
+                Assert.Contains(bands, p => Math.Abs(Math.Abs(p.GetPoint2dAt(0).Y) - 0.125) < 1e-9); // sides touch the centre band
+                var texts = ents.OfType<DBText>().Select(t => t.TextString).ToList();
+                Assert.Contains(texts, t => t.Contains("PVC"));
+                Assert.Contains(texts, t => t.Contains("42.00")); // plan length between the shafts
+
+                var final = new KDrawDataFinal();
+                final.AddShaft(null, new Point3d(0, 0, 10), new Point3d(1, 0, 10));
+                final.AddShaft(new Point3d(39, 0, 9.8), new Point3d(40, 0, 9.8), null);
+                var p3d = tw.Tr.GetObjectRead<Polyline3d>(new KDraw().DrawFinal(tw, final).CreatedObjects.Single());
+                Assert.Equal(4, p3d.GetPoints(tw.Tr).Count());
+                Assert.Equal(KDrawLayerManager.pipe3dPolyLayerName, p3d.Layer);
+            }
+        }
+    }
+}
