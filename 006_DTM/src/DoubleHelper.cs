@@ -22,7 +22,7 @@ namespace DTM
       return double.Parse(s, CultureInfo.InvariantCulture);
     }
 
-    public static bool TryParseInvariant(string s, out double d)
+    public static bool TryParseInvariant(this string s, out double d)
     {
       // d is 0 when parsing fails.
       d = 0;

@@ -133,12 +133,12 @@ namespace DTM
 
         public void TriangleSlopeMarkingText()
         {
-            _activeDtm.TriangleSlopeMarking(addText: true, colorMark: false);
+            _activeDtm.TriangleSlopeMarking(createText: true, createTriangles: false);
         }
 
         public void TriangleSlopeMarkingColor()
         {
-            _activeDtm.TriangleSlopeMarking(addText: false, colorMark: true);    
+            _activeDtm.TriangleSlopeMarking(createText: false, createTriangles: true);    
         }
         
         public void TriangleMiddleHeightMark(string secondDtm)

@@ -10,7 +10,6 @@ using DTM.DTM.Views.ColorRangesModels;
 using DTM.Draw;
 using DTM.Save;
 using Utility;
-using SyteDex;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using DTM.DTM.Views;
-using DTM.Helpers;
 
 namespace DTM {
     public partial class MarkDialog: Form {

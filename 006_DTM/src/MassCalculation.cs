@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
-using DTM.Utility;
+using Utility;
 using System.Text;
 using Teigha.Colors;
 using TriangleNet.Geometry;

@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using Application = Bricscad.ApplicationServices.Application;
 using Bricscad.ApplicationServices;
 using DTM.DTM.CreateDTM;
 

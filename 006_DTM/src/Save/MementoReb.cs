@@ -7,7 +7,6 @@ using DTM.DTM;
 using Teigha.DatabaseServices;
 using System.Windows.Forms;
 using System.Text;
-using VelvenorSerialization;
 using DTM.DTM.Views;
 
 namespace DTM.Save

@@ -144,7 +144,7 @@ namespace Utility
             return DoLineSegmentsIntersect(p0.X, p0.Y, p1.X, p1.Y, p2.X, p2.Y, p3.X, p3.Y);
         }
 
-        public static bool IsPointInPolygon(List<Point2d> polygon, Point2d testPoint)
+        public static bool IsPointInPolygon(this List<Point2d> polygon, Point2d testPoint)
         {
             bool result = false;
             int j = polygon.Count() - 1;
@@ -172,7 +172,7 @@ namespace Utility
             return (((double)checkPoint.Y - (double)endPoint1.Y) / (double)(checkPoint.X - endPoint1.X)) == ((double)(endPoint2.Y - endPoint1.Y) / (double)(endPoint2.X - endPoint1.X));
         }
 
-        public static bool IsPointOnPolygonBorder(List<Point2d> polygon, Point2d testPoint)
+        public static bool IsPointOnPolygonBorder(this List<Point2d> polygon, Point2d testPoint)
         {
             for (int i = 0; i < polygon.Count(); i++)
             {
@@ -188,7 +188,7 @@ namespace Utility
         /// <summary>
         /// Returns the midpoint od a two given points
         /// </summary>
-        public static Point2d GetMidDistancePoint(Point2d point1, Point2d point2)
+        public static Point2d GetMidDistancePoint(this Point2d point1, Point2d point2)
         {
             return new Point2d((point1.X + point2.X) / 2, (point1.Y + point2.Y) / 2);
         }
@@ -230,7 +230,7 @@ namespace Utility
             return Math.Sqrt(pdX * pdX + pdY * pdY);
         }
 
-        public static double MinDistanceFromPointToPolygonBorder(List<Point2d> polygon, Point2d testPoint)
+        public static double MinDistanceFromPointToPolygonBorder(this List<Point2d> polygon, Point2d testPoint)
         {
             // 99999 is both the start value and the result for an empty polygon, and it caps any
             // larger distance.

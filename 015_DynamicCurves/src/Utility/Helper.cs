@@ -272,7 +272,7 @@ namespace Utility
             return handle;
         }
 
-        public static long DrawPolyline(List<Point3d> points)
+        public static long DrawPolyline(this List<Point3d> points)
         {
             Database currentDb = database;
             using (Transaction currentTransaction = currentDb.TransactionManager.StartTransaction())
@@ -343,6 +343,25 @@ namespace Utility
                 currentTransaction.Commit();
                 return plId.Handle.Value;
             }
+        }
+
+        /// <summary>
+        /// Draws a 3D polyline on the layer (created if missing) in the caller's transaction and space.
+        /// </summary>
+        public static ObjectId DrawPolyline(Transaction transaction, BlockTableRecord space, string layerName, List<Point3d> points)
+        {
+            CreateAndAssignALayer(layerName, Color.FromColorIndex(ColorMethod.ByAci, 7));
+            var polyline = new Polyline3d();
+            polyline.Layer = layerName;
+            space.AppendEntity(polyline);
+            transaction.AddNewlyCreatedDBObject(polyline, true);
+            foreach (var point in points)
+            {
+                var vertex = new PolylineVertex3d(point);
+                polyline.AppendVertex(vertex);
+                transaction.AddNewlyCreatedDBObject(vertex, true);
+            }
+            return polyline.ObjectId;
         }
 
         /// <summary>
@@ -645,6 +664,33 @@ namespace Utility
                 ObjectId txtId = dbText.ObjectId;
                 currentTransaction.Commit();
                 return txtId.Handle.Value;
+            }
+        }
+
+        /// <summary>
+        /// Draws a text in the caller's transaction and space (see DrawText above).
+        /// </summary>
+        public static ObjectId DrawText(Transaction transaction, BlockTableRecord space, string text, Point3d textPoint, Vector2d direVector2D, string layerName, Color color, double textSize)
+        {
+            CreateAndAssignALayer(layerName, color);
+            DBText dbText = new DBText();
+            dbText.Position = textPoint;
+            dbText.Height = textSize;
+            dbText.TextString = text;
+            dbText.Rotation = direVector2D.Angle;
+            dbText.Layer = layerName;
+            space.AppendEntity(dbText);
+            transaction.AddNewlyCreatedDBObject(dbText, true);
+            return dbText.ObjectId;
+        }
+
+        public static void EraseObject(List<ObjectId> objectIds)
+        {
+            using (var transaction = database.TransactionManager.StartTransaction())
+            {
+                foreach (var objectId in objectIds)
+                    transaction.GetObject(objectId, OpenMode.ForWrite).Erase(true);
+                transaction.Commit();
             }
         }
 

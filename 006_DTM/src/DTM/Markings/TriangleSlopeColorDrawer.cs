@@ -1,8 +1,6 @@
-using DebugHelper;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using Entities;
 using Teigha.Runtime;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;

@@ -1,0 +1,48 @@
+using Teigha.Geometry;
+
+namespace Utility
+{
+    /// <summary>
+    /// A line segment kept as its 3D end points, with the 2D forms the plan geometry works on.
+    /// Offsets are positive to the left of the direction start → end.
+    /// </summary>
+    public class LineInfo
+    {
+        public LineInfo(Point3d startPoint, Point3d endPoint)
+        {
+            StartPoint = startPoint;
+            EndPoint = endPoint;
+        }
+
+        public Point3d StartPoint { get; set; }
+        public Point3d EndPoint { get; set; }
+        public Point2d StartPoint2D => new Point2d(StartPoint.X, StartPoint.Y);
+        public Point2d EndPoint2D => new Point2d(EndPoint.X, EndPoint.Y);
+
+        public Vector2d GetVector2d() => EndPoint2D - StartPoint2D;
+        public Vector3d GetVector3d() => EndPoint - StartPoint;
+        public Line2d GetLine2d() => new Line2d(StartPoint2D, EndPoint2D);
+        public Line3d GetLine3d() => new Line3d(StartPoint, EndPoint);
+
+        public LineInfo GetOffsetLineInfo(double offset)
+        {
+            Vector2d v = GetVector2d().GetPerpendicularVector().GetNormal() * offset;
+            return new LineInfo(StartPoint + new Vector3d(v.X, v.Y, 0), EndPoint + new Vector3d(v.X, v.Y, 0));
+        }
+
+        public Line2d GetOffsetLine2d(double offset) => GetOffsetLineInfo(offset).GetLine2d();
+
+        public void SwapPoints()
+        {
+            Point3d start = StartPoint;
+            StartPoint = EndPoint;
+            EndPoint = start;
+        }
+    }
+
+    /// <summary>A 3D line segment (breaklines, triangle edges); the same geometry as <see cref="LineInfo"/>.</summary>
+    public class LineInfo3D : LineInfo
+    {
+        public LineInfo3D(Point3d startPoint, Point3d endPoint) : base(startPoint, endPoint) { }
+    }
+}
