@@ -28,8 +28,13 @@ namespace C123Host
             if (form == null || CadApp.DialogHandler == null) return;
             answered.Add(form);
             var r = CadApp.DialogHandler(form);
+            // Enter presses the dialog's OK button also where the form names no accept button.
+            if (r == DialogResult.OK && form.AcceptButton == null)
+                Controls(form).OfType<Button>().FirstOrDefault(b => b.DialogResult == DialogResult.OK)?.PerformClick();
             if (!form.IsDisposed && form.Visible) form.DialogResult = r == DialogResult.None ? DialogResult.Cancel : r;
         }
+
+        static IEnumerable<Control> Controls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
 
         static void Run(string name, Func<bool> entry)
         {

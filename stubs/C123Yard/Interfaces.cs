@@ -205,6 +205,9 @@ namespace Interop.C123YardXRXLib
         C123COMTerrainVertex this[short iIndex] { get; }
         C123COMTerrainVertex get_Vertex(short iIndex);
         void UpdateVertex3d(short iIndex, double dX, double dY, double dZ);
+        void InsertVertex(object HWnd, short iAfterIndex);
+        void MoveVertexPosition(object HWnd, short iIndex);
+        void DeleteVertex(short iIndex);
         double GetStationAt3d(ref C123COMPoint3d pt);
         double GetStationAsLSStation(double dStation);
     }

@@ -164,6 +164,18 @@ namespace Interop.C123YardXRXLib
         public C123COMTerrainVertex this[short iIndex] => T.Vertices[iIndex];
         public C123COMTerrainVertex get_Vertex(short iIndex) => T.Vertices[iIndex];
         public void UpdateVertex3d(short iIndex, double dX, double dY, double dZ) { var v = T.Vertices[iIndex]; v.dX = dX; v.dY = dY; v.dZ = dZ; T.Vertices[iIndex] = v; }
+        /// <summary>A picked point (section coordinates: station, height) becomes a vertex after iAfterIndex.</summary>
+        public void InsertVertex(object HWnd, short iAfterIndex)
+        {
+            var p = C123Drawing.GetPoint("New vertex (station, height)"); if (p == null) return;
+            T.Vertices.Insert(iAfterIndex + 1, new C123COMTerrainVertex { dStation = p[0], dOwnStation = p[0], dZ = p[1], bReal = 1, bValid = 1, cDescription = "" });
+        }
+        public void MoveVertexPosition(object HWnd, short iIndex)
+        {
+            var p = C123Drawing.GetPoint("Vertex position (station, height)"); if (p == null) return;
+            var v = T.Vertices[iIndex]; v.dStation = p[0]; v.dZ = p[1]; T.Vertices[iIndex] = v;
+        }
+        public void DeleteVertex(short iIndex) => T.Vertices.RemoveAt(iIndex);
         /// <summary>Station of the terrain line point nearest to pt (stations linear between the vertices).</summary>
         public double GetStationAt3d(ref C123COMPoint3d pt)
         {

@@ -1,0 +1,130 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Application = Bricscad.ApplicationServices.Application;
+using Interop.C123YardXRXLib;
+using WELBEBEX;
+using Xunit;
+
+namespace Tests.Welbebex
+{
+    [Collection("CadHost")]
+    public class WelbebexTests
+    {
+        static string Session(params string[] lines)
+        {
+            var input = new Queue<string>(lines);
+            var output = new StringWriter();
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            Application.Output = output;
+            try
+            {
+                CadHost.Host.Start(new[] { typeof(C123Host.Commands).Assembly.Location });
+                CadHost.Host.Run();
+            }
+            finally { Application.Output = Console.Out; }
+            return output.ToString();
+        }
+
+        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+
+        /// <summary>Runs an entry point; act gets its dialog once it is up (the modal loop goes idle).</summary>
+        static bool Modal(Func<bool> entry, Action<Form> act)
+        {
+            bool done = false;
+            EventHandler idle = (s, e) =>
+            {
+                var f = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal);
+                if (done || f == null) return;
+                done = true;
+                act(f);
+            };
+            System.Windows.Forms.Application.Idle += idle;
+            try { return entry(); }
+            finally { System.Windows.Forms.Application.Idle -= idle; }
+        }
+
+        static C123Axis Axis()
+        {
+            C123Yard.Clear();
+            var a = new C123Axis { Name = "A1", Description = "A1", StartStation = 1000 };
+            a.Points.Add(new double[] { 0, 0, 10 });
+            a.Points.Add(new double[] { 100, 0, 12 });
+            a.Widths[0].Add(new C123Vertex { Station = 1000, Value = 3 });
+            a.Widths[0].Add(new C123Vertex { Station = 1100, Value = 3.5 });
+            a.Widths[1].Add(new C123Vertex { Station = 1000, Value = 2.75 });
+            C123Yard.Axes.Add(a);
+            C123Yard.CurrentAxis = 0;
+            return a;
+        }
+
+        [Fact]
+        public void AxisOptionsCommandShowsTheAxisAndStoresTheDescription()
+        {
+            C123Yard.Clear();
+            var output = Session("PLINE", "0,0", "100,0", "200,50", "", "123AXIS", "35", "A1", "1000",
+                "123AXOPT", "txtDescription=Achse Nord", "", "QUIT");
+            Assert.Contains("Dialog \"Achse Optionen - A1\"", output);
+            Assert.Contains("txtVisiEndStation=1211.803", output);
+            Assert.Contains("123AXOPT: OK", output);
+            Assert.Equal("Achse Nord", C123Yard.Axes[0].Description);
+        }
+
+        [Fact]
+        public void ChangedWidthIsStoredInTheAxisOnOk()
+        {
+            var a = Axis();
+            bool ok = Modal(() => new CoSELVINOR().Execute123AXOPT(), f =>
+            {
+                Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabWidth");
+                var widths = Field<CUsrTabWidths>(f, "usrWidths");
+                var list = Field<ListView>(Field<CUsrStationValueList>(widths, "lstLeftWidth"), "listView");
+                Assert.Equal(2, list.Items.Count);
+                list.Items[1].Selected = true;
+                Assert.Equal("1100.000", Field<TextBox>(widths, "txtStation").Text);
+                Field<TextBox>(widths, "txtValue").Text = "4.25";
+                Field<Button>(f, "btnOk").PerformClick();
+            });
+            Assert.True(ok);
+            Assert.Equal(4.25, a.Widths[0][1].Value);
+            Assert.Equal(3, a.Widths[0][0].Value);
+        }
+
+        static object Call(string type, string method, Type[] sig, params object[] args)
+            => typeof(ComManager).Assembly.GetType("WELBEBEX.Export." + type).GetMethod(method, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, sig, null).Invoke(null, args);
+
+        [Fact]
+        public void WidthFileHoldsBothSidesAndReadsBack()
+        {
+            Axis();
+            var axis = new ComManager().SetActiveAxis(0);
+            List<CRoadWidthItem> Items(bool left) => Enumerable.Range(0, axis.RoadWidthVertexCount(left)).Select(i =>
+            {
+                axis.GetRoadWidthVertex(left, (short)i, out double s, out double v, out ERoadWidthConnType t, out bool err);
+                var item = new CRoadWidthItem();
+                item.Set((short)i, s, v, t, err, false);
+                return item;
+            }).ToList();
+            var sig = new[] { typeof(IReadOnlyList<CRoadWidthItem>) };
+            object left = Call("AxisWidthExport", "GetItems", sig, Items(true)), right = Call("AxisWidthExport", "GetItems", sig, Items(false));
+            var columns = Call("AxisWidthExport", "CreateColumns", new[] { left.GetType(), right.GetType() }, left, right);
+            var table = Activator.CreateInstance(typeof(ComManager).Assembly.GetType("WELBEBEX.Export.ExportTable"), columns);
+            var lines = (List<string>)table.GetType().GetMethod("Create").Invoke(table, null);
+            Assert.All(lines.Where(l => l.Length > 0), l => Assert.True(l[0] == '#' || l[0] == 's'));
+            Assert.Equal(2, lines.Count(l => l.StartsWith("s")));
+            Assert.Contains("|", lines.First(l => l.StartsWith("s")));
+
+            string file = Path.GetTempFileName();
+            File.WriteAllLines(file, lines);
+            var back = Call("AxisWidthImport", "Load", new[] { typeof(string) }, file);
+            var l2 = (List<WELBEBEX.Export.StationData>)back.GetType().GetProperty("Left").GetValue(back);
+            var r2 = (List<WELBEBEX.Export.StationData>)back.GetType().GetProperty("Right").GetValue(back);
+            Assert.Equal(new[] { 1000.0, 1100.0 }, l2.Select(d => d.Station));
+            Assert.Equal(new[] { 3.0, 3.5 }, l2.Select(d => d.Value));
+            Assert.Equal(new[] { 2.75 }, r2.Select(d => d.Value));
+        }
+    }
+}
