@@ -20,7 +20,6 @@ namespace Bricscad.EditorInput
         public FullSubentityPath[] GetPickedEntities() => new FullSubentityPath[0];
         public FullSubentityPath[] GetKeyPointEntities() => new FullSubentityPath[0];
     }
-    public struct FullSubentityPath { public ObjectId[] GetObjectIds() => new ObjectId[0]; }
     public class PointMonitorEventArgs : EventArgs
     {
         internal PointMonitorEventArgs(InputPointContext c) { Context = c; }

@@ -1,5 +1,7 @@
 // Stand-in for the BricsCAD .NET API (TD_Mgd, Teigha.Runtime): commands, add-in entry, errors, classes.
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 
 namespace Teigha.Runtime
@@ -55,6 +57,20 @@ namespace Teigha.Runtime
     {
         public virtual RXClass GetRXClass() => RXClass.GetClass(GetType());
         public virtual object Clone() => MemberwiseClone();
+        public static RXClass GetClass(Type t) => RXClass.GetClass(t);
+    }
+
+    /// <summary>Overrules registered on a class take part for its objects while Overruling is on.</summary>
+    public abstract class Overrule : RXObject
+    {
+        static readonly List<KeyValuePair<RXClass, Overrule>> registered = new List<KeyValuePair<RXClass, Overrule>>();
+        public static bool Overruling { get; set; }
+        public static void AddOverrule(RXClass targetClass, Overrule overrule, bool addAtLast)
+            => registered.Insert(addAtLast ? registered.Count : 0, new KeyValuePair<RXClass, Overrule>(targetClass, overrule));
+        public static void RemoveOverrule(RXClass targetClass, Overrule overrule) => registered.RemoveAll(x => x.Key == targetClass && x.Value == overrule);
+        /// <summary>The first overrule of type T registered on the object's class or a base class.</summary>
+        internal static T Find<T>(object o) where T : Overrule
+            => Overruling ? registered.Where(x => x.Value is T && RXClass.GetClass(o.GetType()).IsDerivedFrom(x.Key)).Select(x => (T)x.Value).FirstOrDefault() : null;
     }
 
     public class RXClass

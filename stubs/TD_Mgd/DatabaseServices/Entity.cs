@@ -86,14 +86,24 @@ namespace Teigha.DatabaseServices
 
         public virtual void Explode(DBObjectCollection entitySet) => throw new Teigha.Runtime.Exception(ErrorStatus.NotApplicable, GetType().Name + " cannot be exploded");
         public void ExplodeGeometry(DBObjectCollection entitySet) => Explode(entitySet);
-        public void Highlight() { }
-        public void Unhighlight() { }
+        /// <summary>A highlight overrule registered on the entity's class takes the call.</summary>
+        public void Highlight() { var o = Overrule.Find<HighlightOverrule>(this); if (o != null) o.Highlight(this, default, true); else IsHighlighted = true; }
+        public void Unhighlight() { var o = Overrule.Find<HighlightOverrule>(this); if (o != null) o.Unhighlight(this, default, true); else IsHighlighted = false; }
+        internal bool IsHighlighted { get; set; }
         public void Draw() { }
         public void RecordGraphicsModified(bool setModified) { }
         public void List() => HostApplicationServices.Current?.WriteLine(Describe());
         /// <summary>What LIST prints about the entity's geometry.</summary>
         public virtual string Describe() => GetType().Name;
         protected internal override void CopyDeep(DBObject source) { }
+    }
+
+    public struct FullSubentityPath { public ObjectId[] GetObjectIds() => new ObjectId[0]; }
+
+    public class HighlightOverrule : Overrule
+    {
+        public virtual void Highlight(Entity entity, FullSubentityPath subId, bool highlightAll) => entity.IsHighlighted = true;
+        public virtual void Unhighlight(Entity entity, FullSubentityPath subId, bool highlightAll) => entity.IsHighlighted = false;
     }
 
     /// <summary>One piece of a curve: a straight or circular segment, run by a local parameter 0..1.</summary>
