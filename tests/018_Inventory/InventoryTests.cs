@@ -49,8 +49,8 @@ public class InventoryTests
                 }
                 else if (f.GetType().Name.Contains("MessageBox"))
                 {
-                    var button = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Yes");
-                    if (yes && button != null) button.PerformClick(); else f.Close();
+                    var buttons = f.Controls.OfType<Button>().ToDictionary(b => b.Text.Replace("&", ""));
+                    buttons[yes && buttons.ContainsKey("Yes") ? "Yes" : buttons.ContainsKey("OK") ? "OK" : "No"].PerformClick();
                 }
             }
         };
@@ -111,25 +111,45 @@ public class InventoryTests
         Assert.Equal(new[] { "SB" }, RunFacade.CadDrawingData.Objects.Select(o => o.Abwasser.Objektbezeichnung));
     }
 
+    static void ClickMenu(Form form, string name) =>
+        form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Name == name).PerformClick();
+
     [Fact]
-    public void DwaView_ConvertsAndReportsTheIsybauFile()
+    public void DwaToIsybau_ConvertsAndAddsTheFileToTheRecentList()
     {
         Installation.Make();
         string dwa = Data("netz.dwa.xml");
         string isybau = Path.ChangeExtension(dwa, ".isybau.xml");
-        string created = null;
         using var answers = AnswerDialogs();
-        using var view = new DwaView();
-        view.IsybauXmlFileCreated += f => created = f;
-        view.TextBoxDwa.Text = dwa;
-        view.TextBoxIsybau.Text = isybau;
-        view.Convert();
+        var form = RunFacade.PrepareForm(null);
+        string error = null;
+        Application.ThreadException += (_, e) => error ??= e.Exception.ToString();
+        form.Show();
+        var t = new Timer { Interval = 100 };
+        t.Tick += (_, __) =>
+        {
+            var view = Application.OpenForms.OfType<DwaView>().FirstOrDefault();
+            if (view == null) return;
+            t.Stop();
+            view.TextBoxDwa.Text = dwa;
+            view.TextBoxIsybau.Text = isybau;
+            view.Convert();
+            view.Close();
+        };
+        t.Start();
+        ClickMenu(form, "toolStripMenuItemDwaToIsybau");
 
-        Assert.Equal(isybau, created);
+        Assert.True(File.Exists(isybau));
+        Assert.Null(error);
+        // The recent list is the one in the settings; under Mono the grid's rows are added with
+        // CellValueChanged, which the main form copies into the selected cell, so only its size is checked.
+        Assert.Equal(isybau, Inventory.Properties.Settings.Default.LastLoadedFiles[0]);
+        Assert.Equal(Inventory.Properties.Settings.Default.LastLoadedFiles.Count, Find<DataGridView>(form, "dataGridViewFiles").RowCount);
         var stamm = IsybauLoader.LoadFromXMLFile(isybau).Datenkollektive.Stammdatenkollektiv[0].AbwassertechnischeAnlagen;
         Assert.Equal(new[] { "H7", "K1", "K2" }, stamm.Select(a => a.Objektbezeichnung).OrderBy(n => n));
         var kante = (Kante)stamm.Single(a => a.Objektbezeichnung == "H7").Auswahlelement;
         Assert.Equal(("K1", "K2", 12.5), (kante.KnotenZulauf, kante.KnotenAblauf, kante.Laenge));
+        form.Close();
     }
 
     static string Row(params (int col, string text)[] parts)
