@@ -1,6 +1,7 @@
 // Stand-in for the BricsCAD host: modal dialogs are answered on the command line. The host lists the
-// dialog's named fields, then reads lines "Name=value" (text boxes, check boxes, numbers, lists);
-// an empty line presses OK (the accept button), "*" presses Cancel.
+// dialog's named fields and buttons, then reads lines "Name=value" (text boxes, check boxes, numbers,
+// lists) or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
+// OK (the accept button), "*" presses Cancel.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -43,6 +44,8 @@ namespace CadHost
             var fields = All(form).Where(c => !string.IsNullOrEmpty(c.Name) && Value(c) != null).ToList();
             var ed = Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor;
             ed.WriteMessage($"\nDialog \"{form.Text}\": " + string.Join(", ", fields.Select(f => f.Name + "=" + Value(f))));
+            var buttons = All(form).OfType<Button>().Where(b => !string.IsNullOrEmpty(b.Name) && b != form.AcceptButton && b != form.CancelButton).ToList();
+            if (buttons.Count > 0) ed.WriteMessage("\nButtons: " + string.Join(", ", buttons.Select(b => b.Name)));
             while (true)
             {
                 ed.WriteMessage("\nField=value, Enter for OK, * for Cancel: ");
@@ -52,6 +55,14 @@ namespace CadHost
                 line = line.Trim();
                 if (line.Length == 0) break;
                 var eq = line.IndexOf('=');
+                var button = eq < 0 ? buttons.FirstOrDefault(b => b.Name.Equals(line, StringComparison.OrdinalIgnoreCase)) : null;
+                if (button != null)
+                {
+                    // a button that closes the dialog (sets its result or closes it) ends the answer
+                    typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+                    if (form.IsDisposed || form.DialogResult != DialogResult.None) return form.DialogResult;
+                    continue;
+                }
                 var field = eq < 0 ? null : fields.FirstOrDefault(f => f.Name.Equals(line.Substring(0, eq).Trim(), StringComparison.OrdinalIgnoreCase));
                 try
                 {
