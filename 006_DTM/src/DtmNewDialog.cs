@@ -501,17 +501,17 @@ namespace DTM
                 if (drawType == DrawType.Grid)
                 {
                     GridOptions optionsForm = new GridOptions();
-                    optionsForm.ShowDialog();
+                    Bricscad.ApplicationServices.Application.ShowModalDialog(optionsForm);
                 }
                 if (drawType == DrawType.Isolines)
                 {
                     IsolinesOptions optionsForm = new IsolinesOptions();
-                    optionsForm.ShowDialog();
+                    Bricscad.ApplicationServices.Application.ShowModalDialog(optionsForm);
                 }
                 if (drawType == DrawType.PolyFaceMesh || drawType == DrawType.Faces)
                 {
                     DrawOptions optionsForm = new DrawOptions();
-                    optionsForm.ShowDialog();
+                    Bricscad.ApplicationServices.Application.ShowModalDialog(optionsForm);
                 }
             }
         }
@@ -653,7 +653,7 @@ namespace DTM
             else
             {
                 SlopeDialog slopeDialog = new SlopeDialog();
-                slopeDialog.ShowDialog();
+                Bricscad.ApplicationServices.Application.ShowModalDialog(slopeDialog);
                 if (slopeDialog.Operation == 0) return; //aborted!
 
                 Operation = DtmOperation.CreateSlope;
@@ -670,7 +670,7 @@ namespace DTM
             else
             {
                 IntersectionDialog intersectionDialog = new IntersectionDialog(DtmManager.Instance.ActiveDtm.Name);
-                intersectionDialog.ShowDialog();
+                Bricscad.ApplicationServices.Application.ShowModalDialog(intersectionDialog);
                 // The name of the second surface is read only after the sub-dialog confirms.
                 if (intersectionDialog.Operation == 0) return; //aborted!
                 SecondDtm = intersectionDialog.SelectedDtm;
@@ -687,7 +687,7 @@ namespace DTM
             else
             {
                 MassDialog massDialog = new MassDialog(DtmManager.Instance.ActiveDtm.Name);
-                massDialog.ShowDialog();
+                Bricscad.ApplicationServices.Application.ShowModalDialog(massDialog);
                 if (massDialog.Operation == 0) return; //aborted!
                 SecondDtm = massDialog.SelectedDtm;
                 MassCalculation.FilePath = massDialog.FilePath;
@@ -748,7 +748,7 @@ namespace DTM
             else
             {
                 MarkDialog markDialog = new MarkDialog(DtmManager.Instance.ActiveDtm.Name);
-                markDialog.ShowDialog();
+                Bricscad.ApplicationServices.Application.ShowModalDialog(markDialog);
 
                 // Every listed label type maps to a dialog operation; any other result returns
                 // here and leaves this dialog open.
@@ -798,7 +798,7 @@ namespace DTM
             else
             {
                 DTM.AsciiExportDialog exportDialog = new DTM.AsciiExportDialog(dtm);
-                exportDialog.ShowDialog();
+                Bricscad.ApplicationServices.Application.ShowModalDialog(exportDialog);
             }
         }
     }

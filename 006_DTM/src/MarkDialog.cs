@@ -254,7 +254,7 @@ namespace DTM {
                 return;
             }
             var selectSecondDtm = new SelectSecondDtm();
-            if (selectSecondDtm.ShowDialog() != DialogResult.OK) {
+            if (Bricscad.ApplicationServices.Application.ShowModalDialog(selectSecondDtm) != DialogResult.OK) {
                 return;
             }
             TriangleMiddleHeightSecondDtm = selectSecondDtm.SecondDtmName;

@@ -51,7 +51,7 @@ namespace DTM
         settings = DtmManager.Instance.ExportRebPrepare();
         return settings is not null;
       };
-      dTmForm.ShowDialog();
+      Application.ShowModalDialog(dTmForm);
 
       // Without an active DTM no operation can run, but the stored record is still written so that
       // changes made in the dialog are not lost.
