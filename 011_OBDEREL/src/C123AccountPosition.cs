@@ -154,5 +154,39 @@ namespace OBDEREL
         {
             _itf123AxData.SetAccountPosition(checked((short)_iIndex), this._strPosNr, this._strDescr);
         }
-    }
+    
+        /// <summary>
+        /// Reads account position index of the active axis group with its area types (sign and
+        /// width go to the shared area type objects); false if the position cannot be read.
+        /// </summary>
+        public bool Init(short iIndex, C123Elling elling)
+        {
+            _Elling = elling;
+            _iIndex = iIndex;
+            _itf123AxData = elling._itfAxData;
+            _aAreaTypes.Clear();
+            short iCount;
+            try
+            {
+                _itf123AxData.GetAccountPosition(iIndex, out _strPosNr, out _strDescr, out iCount);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+            for (short i = 0; i < iCount; i++)
+            {
+                _itf123AxData.GetAccountPositionAreaType(iIndex, i, out string strAreaType, out short iSign, out double dWidth);
+                C123AreaType pArea = elling.GetAreaType(strAreaType);
+                if (pArea is null)
+                    continue;
+                pArea._iSign = iSign;
+                pArea._dWidth = dWidth;
+                pArea._pAccountPos = this;
+                pArea._iAccountPosIndex = i;
+                _aAreaTypes.Add(pArea);
+            }
+            return true;
+        }
+}
 }

@@ -239,5 +239,26 @@ namespace OBDEREL
     public void AddVertex()
     {
     }
-	}
+	
+    /// <summary>
+    /// Writes the area type back to the area of this name.
+    /// </summary>
+    public void StoreData(Interop.C123YardXRXLib.I123QSectArea itfArea)
+    {
+      if(!_bReal)
+        return;
+      itfArea.SetActiveArea(_strName);
+      if(Operators.CompareString(itfArea.AreaType, _strType, false) != 0)
+        itfArea.AreaType = _strType;
+    }
+}
+
+  /// <summary>
+  /// Display colour classes of the area preview (indices of DEF.GetColor).
+  /// </summary>
+  internal static class eCls
+  {
+    public const int Cross = Def_Display_Color.CENTER;
+    public const int Err = Def_Display_Color.SELECTED_VERTEX;
+  }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 using System.Diagnostics;
+using System.Collections.Generic;
 using Interop.C123YardXRXLib;
 
 namespace OBDEREL
@@ -156,5 +157,63 @@ namespace OBDEREL
             RebuildAll();
         }
         #endregion C123 Interface
-    }
+    
+        /// <summary>
+        /// Area types of the active axis group: closed areas, borderline areas (REB 21.013) and
+        /// lengths, each with sign +1 and no width until an account position sets them.
+        /// </summary>
+        public void BuildAreaTypes()
+        {
+            _aAreaTypes.Clear();
+            _pActiveArea = null;
+            foreach (string strType in (string[])_itfAxData.GetAreaTypes())
+                _aAreaTypes.Add(new C123AreaType { _strName = strType, _iSign = 1, _bClosed = true });
+            foreach (string strType in (string[])_itfAxData.GetBorderlineAreaTypes())
+                if (GetAreaType(strType) is null)
+                    _aAreaTypes.Add(new C123AreaType { _strName = strType, _iSign = 1, _bClosed = true, _bBorderline = true });
+            foreach (string strType in (string[])_itfAxData.GetLengthTypes())
+                _aAreaTypes.Add(new C123AreaType { _strName = strType, _iSign = 1, _bClosed = false });
+        }
+
+        /// <summary>
+        /// The cross sections of the active axis group and its null sections (one entry per
+        /// station, holding its area types), ordered by station.
+        /// </summary>
+        public void BuildQSects()
+        {
+            _aQSects.Clear();
+            foreach (object oIndex in (Array)_itfAxData.GetAssocQSects())
+            {
+                C123EllingQSect pQSect = new C123EllingQSect();
+                pQSect.Init(this, Convert.ToInt32(oIndex));
+                _aQSects.Add(pQSect);
+            }
+            short iCount = _itfAxData.NullQSectCount;
+            for (short i = 0; i < iCount; i++)
+            {
+                _itfAxData.GetNullQSect2(i, out double dStation, out string strAreaType, out int _, out double dCurve, out double _);
+                C123EllingQSectNull pNull = GetQSectNullAt(dStation);
+                if (pNull is null)
+                {
+                    pNull = new C123EllingQSectNull();
+                    pNull.Init(this, i);
+                    pNull.SetStation(dStation);
+                    pNull.SetCurve(dCurve);
+                    _aQSects.Add(pNull);
+                }
+                C123AreaType pAreaType = GetAreaType(strAreaType);
+                if (pAreaType != null && !pNull.HasArea(strAreaType))
+                {
+                    pNull._hIndex[strAreaType] = (int)i;
+                    pNull.AddAreaType(pAreaType);
+                }
+            }
+            _aQSects.Sort(new StationOrder());
+        }
+
+        private class StationOrder : IComparer
+        {
+            public int Compare(object x, object y) => ((C123EllingQSectBase)x).GetStation().CompareTo(((C123EllingQSectBase)y).GetStation());
+        }
+}
 }

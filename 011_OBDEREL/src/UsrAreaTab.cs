@@ -867,5 +867,147 @@ namespace OBDEREL
 				_Opt.ISect.ZoomExtents();
 			}
 		}
-	}
+	
+		/// <summary>
+		/// Reads the areas and lengths of the active section into containers for the lists and the
+		/// preview (terrain lines are shown as inactive outlines), with their display scale.
+		/// </summary>
+		private void UpdateAreaCollection()
+		{
+			_aliAreas = new ArrayList();
+			foreach (string strArea in (string[])_itfSect.GetAreas())
+				_aliAreas.Add(ReadArea(strArea));
+			foreach (string strTerr in (string[])_itfSect.GetTerrains())
+			{
+				_Opt.ITerr.SetTerrain(strTerr);
+				C123AreaContainer pTerr = new C123AreaContainer { _strName = strTerr, _strType = _Opt.ITerr.Description, _bReal = false, _bClosed = false, _pDisplay = usrAreaDisplay, _iSelectedVert = -1 };
+				pTerr._cActive = DEF.GetColor(Def_Display_Color.TERRA);
+				pTerr._cInactive = DEF.GetColor(Def_Display_Color.TERRA);
+				for (short i = 0; i < _Opt.ITerr.VertexCount; i++)
+				{
+					var v = _Opt.ITerr[i];
+					pTerr._aVerts.Add(v.dStation);
+					pTerr._aVerts.Add(v.dZ);
+					pTerr._aVIndices.Add(i);
+				}
+				if (pTerr._aVIndices.Count > 0)
+					_aliAreas.Add(pTerr);
+			}
+			CheckLastSelectionForValidity();
+			usrAreaDisplay.CalculateDisplayAreas(ref _aliAreas);
+		}
+
+		private C123AreaContainer ReadArea(string strArea)
+		{
+			_itfArea.SetActiveArea(strArea);
+			C123AreaContainer pArea = new C123AreaContainer { _strName = strArea, _strType = _itfArea.AreaType, _bReal = true, _pDisplay = usrAreaDisplay, _iSelectedVert = -1 };
+			pArea._bClosed = _itfArea.IsClosed != 0;
+			pArea._dValue = pArea._bClosed ? _itfArea.Area : _itfArea.Length;
+			pArea._dX = _itfArea.CenterX;
+			pArea._dY = _itfArea.CenterY;
+			pArea._cActive = DEF.GetColor(Def_Display_Color.AREA_ACTIVE);
+			pArea._cInactive = DEF.GetColor(Def_Display_Color.AREA);
+			short nCount = _itfArea.GetVertexCount();
+			for (short i = 0; i < nCount; i++)
+			{
+				_itfArea.GetVertex(i, out double dX, out double dY, out short iNamed);
+				pArea._aVerts.Add(dX);
+				pArea._aVerts.Add(dY);
+				pArea._aVIndices.Add(iNamed);
+			}
+			return pArea;
+		}
+
+		private void AddNewArea()
+		{
+			StoreAreaData();
+			string strName = _itfSect.AddNewArea2();
+			_itfArea.SetActiveArea(strName);
+			_pLastSelection = null;
+			DisplayAreas();
+			_itfSect.Update();
+		}
+
+		private void AddAreaMulti()
+		{
+			C123AreaContainer pSelection = GetActiveArea();
+			if (pSelection == null)
+				return;
+			StoreAreaData();
+			var dlg = new dlgMultiAdd();
+			dlg.AreaCreated += AreaAddedEvent;
+			dlg.InitializeArea(pSelection._strType, ref _Opt, allQSects);
+			dlg.ShowDialog(this);
+			DisplayAreas();
+		}
+
+		private void EraseAreaMulti()
+		{
+			C123AreaContainer pSelection = GetActiveArea();
+			if (pSelection == null)
+				return;
+			StoreAreaData();
+			_itfArea.SetActiveArea(pSelection._strName);
+			var dlg = new dlgMultiAdd();
+			dlg.InitializeAreaRemove(ref _Opt, allQSects, pSelection._strName);
+			dlg.ShowDialog(this);
+			_pLastSelection = null;
+			DisplayAreas();
+		}
+
+		private int SelectedVertex()
+		{
+			return lstAreaVerts.SelectedItems.Count == 1 ? Conversions.ToInteger(lstAreaVerts.SelectedItems[0].Text) : -1;
+		}
+
+		private void AddNewVertex()
+		{
+			C123AreaContainer pSelection = GetActiveArea();
+			if (pSelection == null)
+				return;
+			int iAfter = SelectedVertex();
+			if (iAfter < 0)
+				iAfter = Conversions.ToInteger(pSelection._aVIndices[pSelection._aVIndices.Count - 1]);
+			_itfArea.SetActiveArea(pSelection._strName);
+			_itfArea.InsertVertex(Handle, checked((short)iAfter));
+			DisplayAreas();
+		}
+
+		private void EditVertex()
+		{
+			C123AreaContainer pSelection = GetActiveArea();
+			int iVertex = SelectedVertex();
+			if (pSelection == null || iVertex < 0)
+				return;
+			_itfArea.SetActiveArea(pSelection._strName);
+			_itfArea.MoveVertexPosition(Handle, checked((short)iVertex));
+			DisplayAreas();
+		}
+
+		private void EraseVertex()
+		{
+			C123AreaContainer pSelection = GetActiveArea();
+			int iVertex = SelectedVertex();
+			if (pSelection == null || iVertex < 0)
+				return;
+			_itfArea.SetActiveArea(pSelection._strName);
+			_itfArea.DeleteVertex(checked((short)iVertex));
+			DisplayAreas();
+		}
+
+		/// <summary>
+		/// Writes the areas of the section as a text file (folder kept under File_Dialog Area).
+		/// </summary>
+		private void CreateAreaTextFile()
+		{
+			StoreAreaData();
+			string strKey = C123SECTOPT.C123_FILE_DIALOG_AREA;
+			var defaults = new C123VBDefaults { Key = C123SECTOPT.C123_FILE_DIALOG_REG_KEY };
+			var dlg = new SaveFileDialog { Filter = C123_AREA_TEXT_FILE_FILTER, InitialDirectory = defaults.RegString(ref strKey) };
+			if (dlg.ShowDialog(this) != DialogResult.OK)
+				return;
+			defaults.SetRegString(ref strKey, System.IO.Path.GetDirectoryName(dlg.FileName));
+			_itfSect.CreateAreaTextFile(dlg.FileName);
+		}
+}
 }

@@ -250,5 +250,54 @@ namespace OBDEREL
 			chkRowFrameRight.Enabled = bEnable;
 			lblFrame.Enabled = bEnable;
 		}
-	}
+	
+		/// <summary>
+		/// Shows the selected rows (null or none: all disabled). The title is edited for one row
+		/// only; height, decimals and frame are shown from the first row and written to all.
+		/// </summary>
+		public void DisplayData(ref System.Collections.ArrayList rows)
+		{
+			_strRows = rows;
+			bool bAny = rows != null && rows.Count > 0;
+			EnableTitle(bAny && rows.Count == 1);
+			EnableOthers(bAny);
+			if (!bAny)
+				return;
+			_itfRow.SetTableRow((string)rows[0]);
+			if (rows.Count == 1)
+				txtTitle.Text = _itfRow.Title;
+			txtRowHeight.Text = _itfRow.Height.ToString("#0.00");
+			cmbDecimals.SelectedIndex = System.Math.Min((int)_itfRow.DataPrecision, MAX_PRECISION);
+			short style = _itfRow.Style;
+			bool bAll = (style & BORDER_STYLE_ALL) != 0;
+			chkRowFrameTop.Checked = bAll || (style & BORDER_STYLE_TOP) != 0;
+			chkRowFrameBottom.Checked = bAll || (style & BORDER_STYLE_BOTTOM) != 0;
+			chkRowFrameLeft.Checked = bAll || (style & BORDER_STYLE_LEFT) != 0;
+			chkRowFrameRight.Checked = bAll || (style & BORDER_STYLE_RIGHT) != 0;
+		}
+
+		public void StoreData()
+		{
+			if (_strRows == null || _strRows.Count == 0)
+				return;
+			short style = 0;
+			if (chkRowFrameTop.Checked) style |= BORDER_STYLE_TOP;
+			if (chkRowFrameBottom.Checked) style |= BORDER_STYLE_BOTTOM;
+			if (chkRowFrameLeft.Checked) style |= BORDER_STYLE_LEFT;
+			if (chkRowFrameRight.Checked) style |= BORDER_STYLE_RIGHT;
+			if (style == (BORDER_STYLE_TOP | BORDER_STYLE_BOTTOM | BORDER_STYLE_LEFT | BORDER_STYLE_RIGHT))
+				style = BORDER_STYLE_ALL;
+			foreach (string row in _strRows)
+			{
+				_itfRow.SetTableRow(row);
+				if (_strRows.Count == 1)
+					_itfRow.Title = txtTitle.Text;
+				if (txtRowHeight.Text.Length > 0)
+					_itfRow.Height = System.Convert.ToDouble(txtRowHeight.Text);
+				if (cmbDecimals.SelectedIndex >= 0)
+					_itfRow.DataPrecision = (short)cmbDecimals.SelectedIndex;
+				_itfRow.Style = style;
+			}
+		}
+}
 }

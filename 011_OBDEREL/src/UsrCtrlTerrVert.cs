@@ -580,4 +580,71 @@ public class UsrCtrlTerrVert : UserControl
         double num = Math.Sqrt((p0.dX - p1.dX) * (p0.dX - p1.dX) + (p0.dY - p1.dY) * (p0.dY - p1.dY));
         return (p1.dZ - p0.dZ) / num;
     }
+
+    /// <summary>
+    /// Shows one vertex (index -1: none): description, station, own station, height or x/y/z and
+    /// the slope to the next vertex.
+    /// </summary>
+    public void DisplayVertex(Interop.C123YardXRXLib.C123COMTerrainVertex vertex, short iIndex)
+    {
+        _TerrVertex = vertex;
+        _iVertexIndex = iIndex;
+        _bHasSelection = iIndex >= 0;
+        bool b2d = _Opt.ITerr.ThirdDimension == 0;
+        SetVertexDimension(b2d);
+        _bAllowStationChange = false;
+        _bAllowOwnStationChange = false;
+        EnableControls();
+        if (!_bHasSelection)
+        {
+            return;
+        }
+        _dStation = vertex.dStation;
+        _dOwnStation = vertex.dOwnStation;
+        _dX = vertex.dX;
+        _dY = vertex.dY;
+        _dZ = vertex.dZ;
+        _dHeight = vertex.dZ;
+        txtDescription.Text = vertex.cDescription;
+        txtStation.Text = _dStation.ToString(C123SECTOPT.StationFormat);
+        txtOwnStation.Text = _Opt.ITerr.OwnStation != 0 ? _dOwnStation.ToString(C123SECTOPT.StationFormat) : "";
+        txtHeight.Text = _dHeight.ToString(C123SECTOPT.CoordFormat);
+        txtXCoor.Text = _dX.ToString(C123SECTOPT.CoordFormat);
+        txtYCoor.Text = _dY.ToString(C123SECTOPT.CoordFormat);
+        txtZCoor.Text = _dZ.ToString(C123SECTOPT.CoordFormat);
+        _dSlope = 0;
+        if (iIndex + 1 < _Opt.ITerr.VertexCount)
+        {
+            var next = _Opt.ITerr[checked((short)(iIndex + 1))];
+            double dist = next.dStation - vertex.dStation;
+            if (dist != 0)
+                _dSlope = (next.dZ - vertex.dZ) / dist * 100.0;
+        }
+        txtSlope.Text = _dSlope.ToString("#0.00") + " %";
+        lblMessage.Visible = vertex.bValid == 0 && vertex.bReal != 0;
+    }
+
+    /// <summary>
+    /// Writes the height (2D) or the coordinates (3D) of the shown real vertex back.
+    /// </summary>
+    public void StoreVertex()
+    {
+        if (_iVertexIndex < 0 || !_bHasSelection || _TerrVertex.bReal == 0)
+            return;
+        double x = _TerrVertex.dX, y = _TerrVertex.dY, z;
+        if (_Opt.ITerr.ThirdDimension == 0)
+        {
+            z = Convert.ToDouble(txtHeight.Text);
+        }
+        else
+        {
+            x = Convert.ToDouble(txtXCoor.Text);
+            y = Convert.ToDouble(txtYCoor.Text);
+            z = Convert.ToDouble(txtZCoor.Text);
+        }
+        if (x == _TerrVertex.dX && y == _TerrVertex.dY && z == _TerrVertex.dZ)
+            return;
+        _Opt.ITerr.UpdateVertex3d(_iVertexIndex, x, y, z);
+        _TerrVertex = _Opt.ITerr[_iVertexIndex];
+    }
 }

@@ -864,5 +864,28 @@ namespace OBDEREL
         private Label _lblParallelDA66Code;
         private TextBox _txtParallelDA66Code;
         private ToolTip _ttip;
-    }
+    
+        /// <summary>
+        /// Shows the current terrain line; the check-box handlers work again afterwards.
+        /// </summary>
+        public void DisplayTerrainData()
+        {
+            _bIsUpdating = true;
+            EnableDescription(true);
+            txtDescription.Text = _itfTerr.Description;
+            lblSourceDimension.Text = _itfTerr.ThirdDimension != 0 ? "3D" : "2D";
+            txtDA66Code.Text = _itfTerr.BorderlineNumber;
+            EnableOwnStationCheck(true);
+            DisplayOwnStation();
+            DisplayParallelTerrain();
+            _bIsUpdating = false;
+        }
+
+        private void txtOwnStartStation_TextChanged(object sender, EventArgs e)
+        {
+            if (_bIsUpdating || !txtOwnStartStation.Enabled)
+                return;
+            txtOwnStartStation.BackColor = double.TryParse(txtOwnStartStation.Text, out _) ? SystemColors.Window : Color.LightPink;
+        }
+}
 }

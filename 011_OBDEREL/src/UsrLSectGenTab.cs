@@ -884,4 +884,56 @@ public partial class UsrLSectGenTab : UserControl
 		// matching Visual Basic's True and False.
 		_Opt.ISect.HasAxisDescription = (chkHasDescriptionAxis.Checked ? (-1) : 0);
 	}
+
+	private void LSGradientUpdateUserPoly()
+	{
+		StoreLSGradient();
+		_Opt.ISect.UpdateGradientUserPoly();
+	}
+
+	public void DisplayLSGeneralData()
+	{
+		txtDescription.Text = _Opt.ISect.Description;
+		txtAssociated.Text = _Opt.ISect.AssociatedAxisDescription;
+		txtScaleFactor.Text = _Opt.ISect.ScaleFactor.ToString(C123SECTOPT.ScaleFactorFormat);
+		txtHeightFactor.Text = _Opt.ISect.HeightFactor.ToString(C123SECTOPT.ScaleFactorFormat);
+		cmbScaleValue.Text = Conversions.ToString(_Opt.ISect.ScaleValue);
+		usrRefHeight.DisplayRefHeight();
+		usrVisibiltyMargins.DisplayMargins();
+		usrTableExtensions.DisplayTableExtensions();
+		chkHasDescriptionAxis.Checked = _Opt.ISect.HasAxisDescription != 0;
+		txtAxisDescTextHeight.Text = _Opt.ISect.AxisDescriptionTextHeight.ToString("#0.00");
+		txtAxisDescTextHeight.Enabled = chkHasDescriptionAxis.Checked;
+		bool hasGradient = _Opt.ISect.HasGradient != 0;
+		chkGradientDraw.Enabled = hasGradient;
+		btnGradientUpdateUserPoly.Enabled = hasGradient;
+		_Opt.ISect.GetGradientMarginData(out var bDrawL, out var bDrawR, out var dOffsetL, out var dOffsetR);
+		chkGradientDraw.Checked = _Opt.ISect.DrawGradientChild != 0;
+		chkGradientDrawLeftCloser.Checked = bDrawL != 0;
+		chkGradientDrawRightCloser.Checked = bDrawR != 0;
+		txtGradientLeftPlusLength.Text = dOffsetL.ToString("#0.00");
+		txtGradientRightPlusLength.Text = dOffsetR.ToString("#0.00");
+		LSGradientToggleGradientControls(hasGradient && chkGradientDraw.Checked);
+	}
+
+	private void StoreLSGradient()
+	{
+		_Opt.ISect.DrawGradientChild = chkGradientDraw.Checked ? (-1) : 0;
+		_Opt.ISect.SetGradientMarginData(chkGradientDrawLeftCloser.Checked ? (-1) : 0, chkGradientDrawRightCloser.Checked ? (-1) : 0, Convert.ToDouble(txtGradientLeftPlusLength.Text), Convert.ToDouble(txtGradientRightPlusLength.Text));
+	}
+
+	public void StoreLSGeneralData()
+	{
+		_Opt.ISect.Description = txtDescription.Text;
+		_Opt.ISect.ScaleFactor = Convert.ToDouble(txtScaleFactor.Text);
+		_Opt.ISect.HeightFactor = Convert.ToDouble(txtHeightFactor.Text);
+		_Opt.ISect.ScaleValue = Convert.ToDouble(cmbScaleValue.Text);
+		usrRefHeight.StoreRefHeight();
+		usrVisibiltyMargins.StoreMargins();
+		usrTableExtensions.StoreTableExtensions();
+		if (_Opt.ISect.HasGradient != 0)
+		{
+			StoreLSGradient();
+		}
+	}
 }

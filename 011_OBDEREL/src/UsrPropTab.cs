@@ -1101,5 +1101,138 @@ namespace OBDEREL
 		private void chkDrawAtAxis_CheckedChanged(object sender, EventArgs e)
 		{
 		}
-	}
+	
+		public string GetHeightRefText(string strHeightRef)
+		{
+			switch (strHeightRef)
+			{
+				case C123_SCPHR_GRADIENT: return C123_SCP_GRADIENT_TEXT;
+				case C123_SCPHR_MAXIMUM: return C123_SCP_MAXIMUM_TEXT;
+				case C123_SCPHR_USER_DEF: return C123_SCP_USER_DEF_TEXT;
+			}
+			_itfTerr.SetTerrain(strHeightRef);
+			return _itfTerr.Description;
+		}
+
+		public void DisplayProps()
+		{
+			short shRules = _itfSect.PropDrawRules;
+			chkPropsRegular.Checked = (shRules & C123_SECT_PROP_DRAW_REGULAR) != 0;
+			chkPropAtStartVisible.Checked = (shRules & C123_SECT_PROP_DRAW_START_VISIBLE) != 0;
+			chkPropAtEndVisible.Checked = (shRules & C123_SECT_PROP_DRAW_END_VISIBLE) != 0;
+			chkPropAtTerrainEdges.Checked = (shRules & C123_SECT_PROP_DRAW_TERRAIN_EDGES) != 0;
+			chkPropsAtQSects.Visible = _Opt.IsLSect;
+			chkPropsAtQSects.Checked = _Opt.IsLSect && (shRules & C123_SECT_PROP_DRAW_QSECT) != 0;
+			cmbRegPropDist.Text = _itfSect.PropRegularDistance.ToString("#0.00");
+			cmbRegPropDist.Enabled = chkPropsRegular.Checked;
+			lstPropsAtTerrVertices.Items.Clear();
+			foreach (string strTerr in (string[])_itfSect.GetTerrains())
+			{
+				_itfTerr.SetTerrain(strTerr);
+				ListViewItem Lvi = new ListViewItem(_itfTerr.Description.Length > 0 ? _itfTerr.Description : strTerr);
+				Lvi.Tag = strTerr;
+				Lvi.Checked = _itfTerr.DrawPropsAtVertices != 0;
+				lstPropsAtTerrVertices.Items.Add(Lvi);
+			}
+			cmbHeightReference.Items.Clear();
+			foreach (string strRef in (string[])_itfSect.GetCustomPropReferences())
+				cmbHeightReference.Items.Add(new HeightRefsComboBoxItem { _strName = strRef, _strDescr = GetHeightRefText(strRef) });
+			DisplayCustomProps(null);
+		}
+
+		/// <summary>
+		/// Lists the custom props of the section by station and selects the named one (none: the
+		/// first).
+		/// </summary>
+		private void DisplayCustomProps(string strSelName)
+		{
+			_pCurrentCustomProp = null;
+			lstCustomProps.Items.Clear();
+			foreach (string strProp in (string[])_itfSect.GetCustomProps())
+			{
+				_itfProp.SetProp(strProp);
+				SectCustomPropItem item = new SectCustomPropItem { _pPropTab = this, _strName = strProp, _dStation = _itfProp.Station };
+				item.HeightRef = _itfProp.HeightReference;
+				item.Text = item.ToString();
+				item.SubItems.Add(item.HeightRefText);
+				lstCustomProps.Items.Add(item);
+				item.Selected = strProp == strSelName;
+			}
+			if (strSelName == null && lstCustomProps.Items.Count > 0)
+				lstCustomProps.Items[0].Selected = true;
+			DisplayCustomPropDetails();
+		}
+
+		private void DisplayCustomPropDetails()
+		{
+			_pCurrentCustomProp = lstCustomProps.SelectedItems.Count == 1 ? (SectCustomPropItem)lstCustomProps.SelectedItems[0] : null;
+			bool bEnable = _pCurrentCustomProp != null;
+			lblStation.Enabled = bEnable;
+			txtStation.Enabled = bEnable;
+			lblDescription.Enabled = bEnable;
+			txtDescription.Enabled = bEnable;
+			lblHeightReference.Enabled = bEnable;
+			cmbHeightReference.Enabled = bEnable;
+			chkDrawAtAxis.Enabled = bEnable;
+			btnPickCoords.Enabled = bEnable;
+			btnCustomPropRemove.Enabled = bEnable;
+			if (!bEnable)
+			{
+				txtStation.Text = "";
+				txtDescription.Text = "";
+				txtHeight.Text = "";
+				txtHeight.Enabled = false;
+				cmbHeightReference.SelectedIndex = -1;
+				return;
+			}
+			_itfProp.SetProp(_pCurrentCustomProp._strName);
+			txtStation.Text = _itfProp.Station.ToString(C123SECTOPT.StationFormat);
+			txtDescription.Text = _itfProp.Description;
+			txtHeight.Text = _itfProp.Height.ToString(C123SECTOPT.CoordFormat);
+			chkDrawAtAxis.Checked = _itfProp.DrawAtAxis != 0;
+			cmbHeightReference.SelectedIndex = -1;
+			foreach (HeightRefsComboBoxItem item in cmbHeightReference.Items)
+				if (item._strName == _pCurrentCustomProp.HeightRef)
+					cmbHeightReference.SelectedItem = item;
+			txtHeight.Enabled = _pCurrentCustomProp.HeightRef == C123_SCPHR_USER_DEF;
+		}
+
+		private void StoreCustomPropDetails()
+		{
+			if (_pCurrentCustomProp == null)
+				return;
+			_itfProp.SetProp(_pCurrentCustomProp._strName);
+			_itfProp.Station = Conversions.ToDouble(txtStation.Text);
+			_itfProp.Description = txtDescription.Text;
+			_itfProp.DrawAtAxis = chkDrawAtAxis.Checked ? 1 : 0;
+			if (cmbHeightReference.SelectedItem is HeightRefsComboBoxItem item)
+			{
+				_itfProp.HeightReference = item._strName;
+				_pCurrentCustomProp.HeightRef = item._strName;
+			}
+			if (txtHeight.Enabled)
+				_itfProp.Height = Conversions.ToDouble(txtHeight.Text);
+			_pCurrentCustomProp._dStation = _itfProp.Station;
+			_pCurrentCustomProp.Text = _pCurrentCustomProp.ToString();
+		}
+
+		/// <summary>
+		/// Adds a custom prop at a station picked in the drawing and selects it.
+		/// </summary>
+		private void AddCustomProp()
+		{
+			double dStation = _itfSect.SelectStation(Handle, _itfSect.VisibleStartStation, 0);
+			string strName = _itfSect.AddCustomProp(dStation);
+			DisplayCustomProps(strName);
+		}
+
+		private void SelectStation()
+		{
+			if (_pCurrentCustomProp == null)
+				return;
+			double dStation = _itfSect.SelectStation(Handle, _pCurrentCustomProp._dStation, 1);
+			txtStation.Text = dStation.ToString(C123SECTOPT.StationFormat);
+			StoreCustomPropDetails();
+		}
+}
 }

@@ -873,5 +873,37 @@ namespace OBDEREL
 			public short m_iType;
 			public double m_dParam;
 		}
-	}
+	
+		private void DisplayAssociation()
+		{
+			this.txtAssociated.Text = this._itfSect.AssociatedLSectDescription;
+			this.lblAssociatedAxis.Text = this._itfSect.AssociatedAxisDescription;
+		}
+
+		/// <summary>
+		/// Writes the general data back: description, station and curve (when they may change),
+		/// factors, scale, reference height, margins, table extensions and the draw settings of the
+		/// longitudinal-section terrains.
+		/// </summary>
+		public void StoreQSGeneralData()
+		{
+			this._itfSect.Description = this.txtDescription.Text;
+			if (this._bEnableQSChangeStation)
+			{
+				this._itfSect.QSStation = Convert.ToDouble(this.txtStation.Text);
+				this._itfSect.Curve = Convert.ToDouble(this.txtCurve.Text);
+			}
+			this._itfSect.ScaleFactor = Convert.ToDouble(this.txtScaleFactor.Text);
+			this._itfSect.HeightFactor = Convert.ToDouble(this.txtHeightFactor.Text);
+			this._itfSect.ScaleValue = Convert.ToDouble(this.cmbScaleValue.Text);
+			this.usrRefHeight.StoreRefHeight();
+			this.usrVisibiltyMargins.StoreMargins();
+			this.usrTableExtensions.StoreTableExtensions();
+			this.QSStoreLastSelectedLSectTerrain();
+			foreach (C123QSectLSectTerrainListboxItem item in this.lstQSectLSectTerrains.Items)
+			{
+				this._itfSect.SetQSectLSectTerrain(item.m_iLSectIndex, item.m_sTerrName, item.Checked ? 1 : 0, item.m_iType, item.m_dParam);
+			}
+		}
+}
 }

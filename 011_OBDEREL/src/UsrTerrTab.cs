@@ -1022,7 +1022,7 @@ namespace OBDEREL
         void Button066_Click(object sender, EventArgs e)
         {
             var loader = new Load066();
-            var stations = loader.d();
+            var stations = loader.Load();
             if (stations == null)
             {
                 return;
@@ -1036,8 +1036,8 @@ namespace OBDEREL
                 // stations in meters.
                 var stationInMeter = station.Station / 1000.0;
                 bool stationInTerrainFound = false;
-                C123COMTerrainVertex stationTerrain = null;
-                for (int i = 0; i <= terrainCount; i++)
+                C123COMTerrainVertex stationTerrain = default;
+                for (int i = 0; i < terrainCount; i++)
                 {
                     var terrPoint = _Opt.ITerr[(short)i];
                     // Stations count as equal within 0.00001, which absorbs rounding from the unit
@@ -1082,6 +1082,115 @@ namespace OBDEREL
                 return _strDescr;
             }
         }
-    }
+    
+        /// <summary>
+        /// Rebuilds the terrain list and shows the current terrain and its vertices; sects (when
+        /// given) are the sections of the dialog, for adding and erasing on several at once.
+        /// </summary>
+        public void UpdateData(System.Collections.Generic.IEnumerable<dlgSectOpt.ListBoxSectItem> sects)
+        {
+            if (sects is not null)
+                allQSects = sects;
+            RebuildTerrainListBox(lstTerrains.SelectedItem is TerrainListBoxItem it ? it._strName : _sCurrentTerrain);
+            _itfTerr.SetTerrain(_sCurrentTerrain);
+            usrCtrlTerrain.DisplayTerrainData();
+            UpdateVertexList();
+            _bIsUpdating = false;
+        }
+
+        public void StoreData()
+        {
+            if (_sCurrentTerrain is null)
+                return;
+            _itfTerr.SetTerrain(_sCurrentTerrain);
+            usrCtrlTerrain.StoreTerrainData();
+            StoreSelectedVertex();
+        }
+
+        void AddTerrain()
+        {
+            StoreData();
+            string sNew = _itfSect.AddNewTerrain2();
+            RebuildTerrainListBox(sNew);
+            UpdateData(null);
+        }
+
+        void AddTerrainMulti()
+        {
+            StoreData();
+            var dlg = new dlgMultiAdd();
+            dlg.InitializeTerrainAdd(ref _Opt, allQSects);
+            dlg.ShowDialog(this);
+            UpdateData(null);
+        }
+
+        void ButtonDeleteMulti_Click(object sender, EventArgs e)
+        {
+            StoreData();
+            var dlg = new dlgMultiAdd();
+            dlg.InitializeTerrainRemove(ref _Opt, allQSects, _sCurrentTerrain);
+            dlg.ShowDialog(this);
+            _sCurrentTerrain = "TERR_0";
+            UpdateData(null);
+        }
+
+        void btnErase_Click(object sender, EventArgs e)
+        {
+            if (Operators.CompareString(_sCurrentTerrain, "TERR_0", false) == 0)
+                return;
+            _itfSect.RemoveTerrain(_sCurrentTerrain);
+            _sCurrentTerrain = "TERR_0";
+            lstTerrains.SelectedIndex = -1;
+            UpdateData(null);
+        }
+
+        void AddVertex()
+        {
+            StoreSelectedVertex();
+            _itfTerr.InsertVertex(Handle, checked((short)GetSelectedVertexIndex()));
+            UpdateData(null);
+        }
+
+        void RemoveVertex()
+        {
+            int iIndex = GetSelectedVertexIndex();
+            if (iIndex < 0)
+                return;
+            _itfTerr.DeleteVertex(checked((short)iIndex));
+            UpdateData(null);
+        }
+
+        void ChangeVertexPositionTroughPick()
+        {
+            int iIndex = GetSelectedVertexIndex();
+            if (iIndex < 0)
+                return;
+            _itfTerr.MoveVertexPosition(Handle, checked((short)iIndex));
+            UpdateData(null);
+        }
+
+        /// <summary>
+        /// Writes the vertices of the current terrain as text: station, height, x, y, description.
+        /// </summary>
+        void btnTerrExport_Click(object sender, EventArgs e)
+        {
+            StoreData();
+            string strKey = C123SECTOPT.C123_FILE_DIALOG_TERRAIN;
+            var dlg = new SaveFileDialog { Filter = C123_TERRAIN_TEXT_FILE_FILTER };
+            var defaults = new C123VBDefaults { Key = C123SECTOPT.C123_FILE_DIALOG_REG_KEY };
+            dlg.InitialDirectory = defaults.RegString(ref strKey);
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            defaults.SetRegString(ref strKey, System.IO.Path.GetDirectoryName(dlg.FileName));
+            using (var w = new System.IO.StreamWriter(dlg.FileName))
+            {
+                for (short i = 0; i < _itfTerr.VertexCount; i++)
+                {
+                    var v = _itfTerr[i];
+                    w.WriteLine(v.dStation.ToString(C123SECTOPT.StationFormat) + "\t" + v.dZ.ToString(C123SECTOPT.CoordFormat) + "\t" + v.dX.ToString(C123SECTOPT.CoordFormat) + "\t" + v.dY.ToString(C123SECTOPT.CoordFormat) + "\t" + v.cDescription);
+                }
+            }
+        }
+}
 
 }

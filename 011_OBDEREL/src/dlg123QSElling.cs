@@ -693,5 +693,147 @@ namespace OBDEREL
             lstAreaTypes.SelectedItem = dlg.AreaType;
         }
 
-    }
+    
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            ttip = new System.Windows.Forms.ToolTip(components);
+            Label1 = new System.Windows.Forms.Label { Text = "Achsgruppe", Location = new Point(8, 8), Size = new Size(100, 20) };
+            cmbAxisGroups = new System.Windows.Forms.ComboBox { Name = "cmbAxisGroups", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(110, 6), Size = new Size(260, 21) };
+            Label3 = new System.Windows.Forms.Label { Text = "Flächenarten", Location = new Point(8, 36), Size = new Size(100, 20) };
+            lstAreaTypes = new System.Windows.Forms.ListBox { Name = "lstAreaTypes", Location = new Point(8, 58), Size = new Size(200, 120) };
+            lblAreaTypeDescription = new System.Windows.Forms.Label { Name = "lblAreaTypeDescription", Location = new Point(220, 58), Size = new Size(250, 20) };
+            chkNegative = new System.Windows.Forms.CheckBox { Name = "chkNegative", Text = "Negativ", Location = new Point(220, 82), Size = new Size(120, 20) };
+            Label4 = new System.Windows.Forms.Label { Text = "Breite", Location = new Point(220, 108), Size = new Size(80, 20) };
+            txtLengthWidth = new System.Windows.Forms.TextBox { Name = "txtLengthWidth", Location = new Point(300, 106), Size = new Size(80, 20) };
+            Label2 = new System.Windows.Forms.Label { Text = "Position", Location = new Point(220, 134), Size = new Size(80, 20) };
+            cmbAreaPosition = new System.Windows.Forms.ComboBox { Name = "cmbAreaPosition", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(300, 132), Size = new Size(200, 21) };
+            btnNewREB21013 = new System.Windows.Forms.Button { Text = "Neu 21.013", Location = new Point(8, 184), Size = new Size(90, 23) };
+            btnEditREB21013 = new System.Windows.Forms.Button { Text = "Bearbeiten", Location = new Point(104, 184), Size = new Size(90, 23) };
+            btnDeleteREB21013 = new System.Windows.Forms.Button { Text = "Löschen", Location = new Point(200, 184), Size = new Size(90, 23) };
+            hdrInclude = new System.Windows.Forms.ColumnHeader { Text = "", Width = 24 };
+            hdrQSect = new System.Windows.Forms.ColumnHeader { Text = "Querschnitt", Width = 100 };
+            hdrStation = new System.Windows.Forms.ColumnHeader { Text = "Station", Width = 80 };
+            hdrAreaSize = new System.Windows.Forms.ColumnHeader { Text = "Fläche", Width = 70 };
+            hdrDistance = new System.Windows.Forms.ColumnHeader { Text = "Schwerpunktabstand", Width = 80 };
+            hdrRadius = new System.Windows.Forms.ColumnHeader { Text = "Radius", Width = 70 };
+            hdrCorrection = new System.Windows.Forms.ColumnHeader { Text = "Korrektur", Width = 80 };
+            hdrSingleVol = new System.Windows.Forms.ColumnHeader { Text = "Einzelmasse", Width = 80 };
+            hdrTotalVol = new System.Windows.Forms.ColumnHeader { Text = "Gesamtmasse", Width = 80 };
+            lstQSectAreas = new System.Windows.Forms.ListView { Name = "lstQSectAreas", CheckBoxes = true, FullRowSelect = true, View = View.Details, Location = new Point(8, 214), Size = new Size(680, 250) };
+            lstQSectAreas.Columns.AddRange(new ColumnHeader[] { hdrInclude, hdrQSect, hdrStation, hdrAreaSize, hdrDistance, hdrRadius, hdrCorrection, hdrSingleVol, hdrTotalVol });
+            btnNullQSectsEdit = new System.Windows.Forms.Button { Text = "Nullprofile", Location = new Point(8, 472), Size = new Size(100, 23) };
+            btnSummery = new System.Windows.Forms.Button { Text = "Positionen", Location = new Point(114, 472), Size = new Size(100, 23) };
+            btnOk = new System.Windows.Forms.Button { Name = "btnOk", Text = "OK", DialogResult = DialogResult.OK, Location = new Point(508, 472), Size = new Size(86, 23) };
+            btnHelp = new System.Windows.Forms.Button { Text = "Hilfe", Location = new Point(602, 472), Size = new Size(86, 23) };
+            Controls.AddRange(new Control[] { Label1, cmbAxisGroups, Label3, lstAreaTypes, lblAreaTypeDescription, chkNegative, Label4, txtLengthWidth, Label2, cmbAreaPosition, btnNewREB21013, btnEditREB21013, btnDeleteREB21013, lstQSectAreas, btnNullQSectsEdit, btnSummery, btnOk, btnHelp });
+            AcceptButton = btnOk;
+            ClientSize = new Size(700, 505);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            Name = "dlg123QSElling";
+            Text = "Massenermittlung Querprofile";
+        }
+
+        private void dlg123QSElling_Load(object sender, System.EventArgs e)
+        {
+            _Elling = new C123Elling();
+            _itf123AxData = _Elling._itfAxData;
+            RestoreLocation();
+            _bIsUpdating = true;
+            cmbAxisGroups.Items.Clear();
+            foreach (object oIndex in (Array)_itf123AxData.GetValidObjects())
+            {
+                int iIndex = Convert.ToInt32(oIndex);
+                _itf123AxData.SetActive(checked((short)iIndex));
+                cmbAxisGroups.Items.Add(new C123AxDataCmbItem { m_iIndex = iIndex, m_sDescription = _itf123AxData.GroupDescription });
+            }
+            _bIsUpdating = false;
+            if (cmbAxisGroups.Items.Count > 0)
+                cmbAxisGroups.SelectedIndex = 0;
+        }
+
+        /// <summary>
+        /// Shows the selected area type: kind, sign, width, account position and the rows of the
+        /// sections (sections without the type greyed), then the volumes.
+        /// </summary>
+        private void UpdateDisplay()
+        {
+            bool bUpdating = _bIsUpdating;
+            _bIsUpdating = true;
+            lstQSectAreas.Items.Clear();
+            _Elling._pActiveArea = lstAreaTypes.SelectedIndex < 0 ? null : _Elling.GetAreaType(Conversions.ToString(lstAreaTypes.SelectedItem));
+            C123AreaType pAreaType = _Elling._pActiveArea;
+            bool bActive = pAreaType != null;
+            chkNegative.Enabled = bActive;
+            txtLengthWidth.Enabled = bActive;
+            cmbAreaPosition.Enabled = bActive;
+            btnEditREB21013.Enabled = bActive && pAreaType._bBorderline;
+            btnDeleteREB21013.Enabled = bActive && pAreaType._bBorderline;
+            if (bActive)
+            {
+                lblAreaTypeDescription.Text = pAreaType._bBorderline ? AREATYPE_DESCR_BORDERLINE : pAreaType._bClosed ? AREATYPE_DESCR_AREA : AREATYPE_DESCR_LENGTH;
+                chkNegative.Checked = pAreaType._iSign < 0;
+                txtLengthWidth.Text = pAreaType._dWidth.ToString("#0.000");
+                C123AccountPosition pPos = _Elling.GetAccountPosFromArea(pAreaType._strName);
+                cmbAreaPosition.SelectedIndex = pPos is null ? 0 : _Elling._aAccountPos.IndexOf(pPos) + 1;
+                UpdateColHeaders(pAreaType._bClosed);
+                foreach (C123EllingQSectBase pQSect in _Elling._aQSects)
+                {
+                    ListViewItem item = new ListViewItem();
+                    if (pQSect.HasArea(pAreaType._strName))
+                        pQSect.Build(item);
+                    else
+                    {
+                        item.Tag = pQSect;
+                        item.ForeColor = SystemColors.GrayText;
+                        item.SubItems.Add(pQSect.GetName());
+                        item.SubItems.Add(pQSect.GetStation().ToString("#0.000"));
+                        for (int i = 3; i <= C123EllingQSectBase.COL_TOTAL_VOL; i++)
+                            item.SubItems.Add("");
+                    }
+                    lstQSectAreas.Items.Add(item);
+                }
+                CalculateResults();
+            }
+            else
+                lblAreaTypeDescription.Text = "";
+            _bIsUpdating = bUpdating;
+        }
+
+        /// <summary>
+        /// Writes sign, width and account position of the shown area type back.
+        /// </summary>
+        private void StoreAreaType()
+        {
+            C123AreaType pAreaType = _Elling?._pActiveArea;
+            if (pAreaType is null)
+                return;
+            pAreaType._iSign = (short)(chkNegative.Checked ? -1 : 1);
+            if (txtLengthWidth.Text.Length > 0)
+                pAreaType._dWidth = Conversions.ToDouble(txtLengthWidth.Text);
+            C123AccountPosition pOld = _Elling.GetAccountPosFromArea(pAreaType._strName);
+            C123AccountPosition pNew = cmbAreaPosition.SelectedIndex > 0 ? (C123AccountPosition)cmbAreaPosition.SelectedItem : null;
+            if (pOld != pNew)
+            {
+                pOld?.RemoveAreaType(pAreaType._strName);
+                if (pNew != null)
+                {
+                    pNew.AddAreaType(pAreaType._strName);
+                    pAreaType._pAccountPos = pNew;
+                }
+                else
+                    pAreaType._pAccountPos = null;
+            }
+            pNew?.StoreData(pAreaType._strName);
+        }
+
+        private void btnDeleteREB21013_Click(object sender, System.EventArgs e)
+        {
+            string strType = Conversions.ToString(lstAreaTypes.SelectedItem);
+            if (string.IsNullOrEmpty(strType))
+                return;
+            _itf123AxData.RemoveBorderlineAreaType(strType);
+            cmbAxisGroups_SelectedValueChanged(sender, e);
+        }
+}
 }

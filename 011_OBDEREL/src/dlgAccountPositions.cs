@@ -535,5 +535,96 @@ namespace OBDEREL
         private void btnGAEB_Click(object sender, EventArgs e)
         {
         }
-    }
+    
+        private void InitializeComponent()
+        {
+            components = new System.ComponentModel.Container();
+            ttip = new System.Windows.Forms.ToolTip(components);
+            SaveFileDialog1 = new System.Windows.Forms.SaveFileDialog();
+            ColumnHeader1 = new ColumnHeader { Text = "Position", Width = 90 };
+            ColumnHeader2 = new ColumnHeader { Text = "Beschreibung / Flächenart", Width = 200 };
+            ColumnHeader3 = new ColumnHeader { Text = "", Width = 30 };
+            ColumnHeader4 = new ColumnHeader { Text = "Menge", Width = 100 };
+            lstAccountPos = new ListView { Name = "lstAccountPos", FullRowSelect = true, MultiSelect = false, View = View.Details, Location = new System.Drawing.Point(8, 8), Size = new System.Drawing.Size(440, 300) };
+            lstAccountPos.Columns.AddRange(new ColumnHeader[] { ColumnHeader1, ColumnHeader2, ColumnHeader3, ColumnHeader4 });
+            btnNew = new Button { Text = "Neu", Location = new System.Drawing.Point(456, 8), Size = new System.Drawing.Size(100, 23) };
+            btnEdit = new Button { Text = "Bearbeiten", Location = new System.Drawing.Point(456, 36), Size = new System.Drawing.Size(100, 23) };
+            btnDelete = new Button { Text = "Löschen", Location = new System.Drawing.Point(456, 64), Size = new System.Drawing.Size(100, 23) };
+            btnREB21003 = new Button { Text = "REB 21.003", Location = new System.Drawing.Point(456, 120), Size = new System.Drawing.Size(100, 23) };
+            btnExportDA11 = new Button { Text = "DA11", Location = new System.Drawing.Point(456, 148), Size = new System.Drawing.Size(100, 23) };
+            btnGAEB = new Button { Text = "GAEB", Location = new System.Drawing.Point(456, 176), Size = new System.Drawing.Size(100, 23) };
+            btnOk = new Button { Name = "btnOk", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(456, 285), Size = new System.Drawing.Size(100, 23) };
+            Controls.AddRange(new Control[] { lstAccountPos, btnNew, btnEdit, btnDelete, btnREB21003, btnExportDA11, btnGAEB, btnOk });
+            AcceptButton = btnOk;
+            ClientSize = new System.Drawing.Size(564, 316);
+            Name = "dlgAccountPositions";
+            Text = "Abrechnungspositionen";
+        }
+
+        private C123AccountPosition SelectedPosition()
+        {
+            return lstAccountPos.SelectedItems.Count == 1 ? lstAccountPos.SelectedItems[0].Tag as C123AccountPosition : null;
+        }
+
+        private void lstAccountPos_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            bool bPos = SelectedPosition() != null;
+            btnEdit.Enabled = bPos;
+            btnDelete.Enabled = bPos;
+        }
+
+        private void btnEdit_Click(object sender, EventArgs e)
+        {
+            C123AccountPosition pPos = SelectedPosition();
+            if (pPos is null)
+                return;
+            var dlg = new dlgAccountEdit();
+            if (dlg.Execute(ref pPos._strPosNr, ref pPos._strDescr))
+            {
+                pPos.StorePosNrDescr();
+                UpdateDisplay();
+            }
+        }
+
+        private void btnDelete_Click(object sender, EventArgs e)
+        {
+            C123AccountPosition pPos = SelectedPosition();
+            if (pPos is null)
+                return;
+            _Elling.DeleteAccountPosition(ref pPos);
+            UpdateDisplay();
+        }
+
+        /// <summary>
+        /// Asks for the file (folder kept under File_Dialog REB21xxx) and has the application
+        /// write it.
+        /// </summary>
+        private string AskFile(string strExt, string strFilter, string strTitle, string strFileName, string strKey)
+        {
+            var defaults = new C123VBDefaults { Key = C123SECTOPT.C123_FILE_DIALOG_REG_KEY };
+            SaveFileDialog1.DefaultExt = strExt;
+            SaveFileDialog1.Filter = strFilter;
+            SaveFileDialog1.Title = strTitle;
+            SaveFileDialog1.FileName = strFileName;
+            SaveFileDialog1.InitialDirectory = defaults.RegString(ref strKey);
+            if (SaveFileDialog1.ShowDialog(this) != DialogResult.OK)
+                return null;
+            defaults.SetRegString(ref strKey, System.IO.Path.GetDirectoryName(SaveFileDialog1.FileName));
+            return SaveFileDialog1.FileName;
+        }
+
+        private void btnREB21003_Click(object sender, EventArgs e)
+        {
+            string strFile = AskFile(C123_REB_21003_EXT, C123_REB_21003_FILTER, C123_REB_21003_TITLE, C123_REB_21003_FILENAME, C123SECTOPT.C123_FILE_DIALOG_REB21xxx);
+            if (strFile != null)
+                _itf123AxData.CreateREB21003(strFile);
+        }
+
+        private void btnExportDA11_Click(object sender, EventArgs e)
+        {
+            string strFile = AskFile(C123_REB_23003_EXT, C123_REB_23003_FILTER, C123_REB_23003_TITLE, C123_REB_23003_FILENAME, C123SECTOPT.C123_FILE_DIALOG_DA11);
+            if (strFile != null)
+                _itf123AxData.CreateREB23003(strFile);
+        }
+}
 }

@@ -208,5 +208,80 @@ namespace OBDEREL
             }
             DialogResult = DialogResult.Cancel;
         }
-    }
+    
+        /// <summary>
+        /// Runs one step per selected cross section with that section active; stops at a cancel and
+        /// makes the section active on entry active again.
+        /// </summary>
+        private void ForEachSelected(Action step)
+        {
+            _Opt.ISect.GetCurrentSectInfo(out short iCurrent, out int _);
+            processing = true;
+            try
+            {
+                foreach (dlgSectOpt.ListBoxSectItem item in ListBoxProfiles.SelectedItems.Cast<dlgSectOpt.ListBoxSectItem>().ToList())
+                {
+                    Application.DoEvents();
+                    if (cancelRequested)
+                        break;
+                    _Opt.ISect.SetActiveQSect(checked((short)item._iIndex));
+                    LabelCurrentQS.Text = item._strDescr;
+                    step();
+                }
+            }
+            finally
+            {
+                processing = false;
+                _Opt.ISect.SetActiveQSect(iCurrent);
+            }
+        }
+
+        private void ProcessTerrainsAdd()
+        {
+            ForEachSelected(() =>
+            {
+                string name = _Opt.ISect.AddNewTerrain2();
+                _Opt.ISect.SetTerrainDescription(name, TextBoxName.Text);
+                _Opt.ITerr.SetTerrain(name);
+                _Opt.ITerr.BorderlineNumber = TextBoxLevelline.Text;
+            });
+        }
+
+        private void ProcessTerrainsRemove()
+        {
+            ForEachSelected(() =>
+            {
+                foreach (string terr in (string[])_Opt.ISect.GetTerrains())
+                {
+                    _Opt.ITerr.SetTerrain(terr);
+                    if (terr != "TERR_0" && (terr == (string)TextBoxName.Tag || _Opt.ITerr.Description == TextBoxName.Text))
+                    {
+                        _Opt.ISect.RemoveTerrain(terr);
+                        break;
+                    }
+                }
+            });
+        }
+
+        private void ProcessAreas()
+        {
+            ForEachSelected(() =>
+            {
+                string name = _Opt.ISect.AddNewArea2();
+                _Opt.IArea.SetActiveArea(name);
+                _Opt.IArea.AreaType = TextBoxName.Text;
+                AreaCreated?.Invoke();
+            });
+        }
+
+        private void ProcessAreasRemove()
+        {
+            ForEachSelected(() =>
+            {
+                string name = _Opt.ISect.GetAreaOfType(TextBoxName.Text);
+                if (name.Length > 0)
+                    _Opt.ISect.RemoveArea(name);
+            });
+        }
+}
 }

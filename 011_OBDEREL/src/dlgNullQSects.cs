@@ -122,5 +122,88 @@ namespace OBDEREL
                 ShowDetails();
             }
         }
-    }
+    
+        private C123EllingQSectNull SelectedNullQSect()
+        {
+            TreeNode node = trvNullQSects.SelectedNode;
+            if (node is null)
+                return null;
+            if (node.Parent != null)
+                node = node.Parent;
+            return node.Tag as C123EllingQSectNull;
+        }
+
+        /// <summary>
+        /// Shows station, curve and centre distance of the selected null section (of its selected
+        /// area type, else its first).
+        /// </summary>
+        private void ShowDetails()
+        {
+            C123EllingQSectNull pNull = SelectedNullQSect();
+            btnDelete.Enabled = pNull != null;
+            btnApply.Enabled = pNull != null;
+            if (pNull is null)
+            {
+                txtCurve.Text = "";
+                txtCenterX.Text = "";
+                return;
+            }
+            C123AreaType pAreaType = trvNullQSects.SelectedNode.Tag as C123AreaType ?? (C123AreaType)pNull._aAreaTypes[0];
+            cmbAreaTypes.Text = pAreaType._strName;
+            txtStation.Text = pNull.GetStation().ToString("#0.000");
+            txtCurve.Text = pNull.GetCurve().ToString("#0.00000");
+            txtCenterX.Text = pNull.GetCenterX(pAreaType._strName).ToString("#0.000");
+        }
+
+        /// <summary>
+        /// Writes the station, curve and centre distance shown back to the selected null section;
+        /// false when a value is not a number.
+        /// </summary>
+        private bool StoreCurrent()
+        {
+            C123EllingQSectNull pNull = SelectedNullQSect();
+            if (pNull is null)
+                return false;
+            if (!double.TryParse(txtStation.Text, out double dStation) || !double.TryParse(txtCurve.Text, out double dCurve) || !double.TryParse(txtCenterX.Text, out double dCenterX))
+            {
+                Interaction.MsgBox("Ungültige Zahl.", MsgBoxStyle.Exclamation, null);
+                return false;
+            }
+            string strAreaType = trvNullQSects.SelectedNode.Tag is C123AreaType pArea ? pArea._strName : ((C123AreaType)pNull._aAreaTypes[0])._strName;
+            pNull.SetStation(dStation);
+            pNull.SetCurve(dCurve);
+            pNull.SetCenterX(strAreaType, dCenterX);
+            return true;
+        }
+
+        private void btnNew_Click(object sender, EventArgs e)
+        {
+            if (!double.TryParse(txtStation.Text, out double dStation) || cmbAreaTypes.SelectedIndex < 0)
+                return;
+            _itfAxData.AddNullQSect(dStation, cmbAreaTypes.Text);
+            _Elling.RebuildAll();
+            ShowNullQSects();
+            ShowDetails();
+        }
+
+        /// <summary>
+        /// Deletes the selected null section with all its area types.
+        /// </summary>
+        private void btnDelete_Click(object sender, EventArgs e)
+        {
+            C123EllingQSectNull pNull = SelectedNullQSect();
+            if (pNull is null)
+                return;
+            var aIndices = new System.Collections.Generic.List<int>();
+            foreach (object o in pNull._hIndex.Values)
+                aIndices.Add(Conversions.ToInteger(o));
+            aIndices.Sort();
+            aIndices.Reverse();
+            foreach (int i in aIndices)
+                _itfAxData.DeleteNullQSect(checked((short)i));
+            _Elling.RebuildAll();
+            ShowNullQSects();
+            ShowDetails();
+        }
+}
 }

@@ -427,5 +427,53 @@ namespace OBDEREL
       _Opt.IApp.CallHelp(110);
     }
   #endregion
-  }
+  
+    /// <summary>
+    /// Shows the area type (new: empty) and its four borderline numbers, chosen from the
+    /// borderline numbers of the terrain lines ("--": none).
+    /// </summary>
+    private void DisplayData()
+    {
+      string[] aNumbers = (string[])_itfAxData.GetBorderlineNumbers();
+      string strUpper = "", strLower = "", strLeft = "", strRight = "";
+      if (_strAreaType.Length > 0)
+        _itfAxData.GetBorderlineAreaTypeNumbers(_strAreaType, out strUpper, out strLower, out strLeft, out strRight);
+      txtDescription.Text = _strAreaType;
+      C123ComboBox[] aCombos = { cmbUpperBorder, cmbLowerBorder, cmbLeftBorder, cmbRightBorder };
+      string[] aValues = { strUpper, strLower, strLeft, strRight };
+      for (int i = 0; i < aCombos.Length; i++)
+      {
+        aCombos[i].Items.Clear();
+        aCombos[i].Items.Add(C123_NO_BORDER);
+        aCombos[i].Items.AddRange(aNumbers);
+        aCombos[i].Text = aValues[i].Length > 0 ? aValues[i] : C123_NO_BORDER;
+      }
+    }
+
+    private static string Border(ComboBox cmb)
+    {
+      return cmb.Text == C123_NO_BORDER ? "" : cmb.Text;
+    }
+
+    /// <summary>
+    /// Creates or renames the area type and stores its borderline numbers.
+    /// </summary>
+    private void btnOk_Click(object sender, EventArgs e)
+    {
+      string strNew = txtDescription.Text.Trim();
+      if (strNew.Length == 0)
+      {
+        DialogResult = DialogResult.None;
+        return;
+      }
+      if (_strAreaType.Length == 0)
+        _itfAxData.AddBorderlineAreaType(strNew);
+      else if (strNew != _strAreaType)
+        _itfAxData.RenameBorderlineAreaType(_strAreaType, strNew);
+      _strAreaType = strNew;
+      _itfAxData.SetBorderlineAreaTypeNumbers(strNew, Border(cmbUpperBorder), Border(cmbLowerBorder), Border(cmbLeftBorder), Border(cmbRightBorder));
+      _itfAxData.CheckAllQSectsWithBorderline(strNew);
+      DialogResult = DialogResult.OK;
+    }
+}
 }

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using OBDEREL.Interop.C123YardXRXLib;
+using Interop.C123YardXRXLib;
 using Microsoft.VisualBasic;
 
 namespace OBDEREL;
@@ -420,6 +420,67 @@ public partial class dlgSectOpt : Form
 		if (AutoZoom)
 		{
 			_Opt.ISect.ZoomExtents();
+		}
+	}
+
+	/// <summary>
+	/// Makes the section selected in the list the active one.
+	/// </summary>
+	private void SetSectionToSelected()
+	{
+		ListBoxSectItem listBoxSectItem = (ListBoxSectItem)lstSections.SelectedItem;
+		if (listBoxSectItem == null)
+		{
+			return;
+		}
+		if (_Opt.IsLSect)
+		{
+			_Opt.ISect.SetActiveLSect(checked((short)listBoxSectItem._iIndex));
+		}
+		else if (_Opt.IsQSect)
+		{
+			_Opt.ISect.SetActiveQSect(checked((short)listBoxSectItem._iIndex));
+		}
+	}
+
+	/// <summary>
+	/// Steps to the previous or next section of the list (no wrap) and makes it active.
+	/// </summary>
+	private void BrowseSections(bool Back)
+	{
+		int num = lstSections.SelectedIndex + (Back ? (-1) : 1);
+		if (num < 0 || num >= lstSections.Items.Count)
+		{
+			return;
+		}
+		_bUpdating = true;
+		lstSections.SelectedIndex = num;
+		_bUpdating = false;
+		SetSectionToSelected();
+		tryAutoZoom();
+	}
+
+	private void DisplayGeneral()
+	{
+		if (_Opt.IsQSect)
+		{
+			((UsrQSectGenTab)usrGenTab).DisplayQSGeneralData();
+		}
+		else if (_Opt.IsLSect)
+		{
+			((UsrLSectGenTab)usrGenTab).DisplayLSGeneralData();
+		}
+	}
+
+	private void StoreGeneral()
+	{
+		if (_Opt.IsQSect)
+		{
+			((UsrQSectGenTab)usrGenTab).StoreQSGeneralData();
+		}
+		else if (_Opt.IsLSect)
+		{
+			((UsrLSectGenTab)usrGenTab).StoreLSGeneralData();
 		}
 	}
 }

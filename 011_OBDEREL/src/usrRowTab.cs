@@ -403,5 +403,54 @@ namespace OBDEREL
         {
             ListBoxMultiProfiles.Enabled = CheckBoxApplyToMulti.Checked;
         }
-    }
+    
+        /// <summary>
+        /// Fills the visible and hidden row lists of the active section (sects, when given: the
+        /// sections offered for changing several at once) and selects the last selected row again.
+        /// </summary>
+        public void UpdateData(System.Collections.Generic.IEnumerable<ListBoxSectItem> sects)
+        {
+            if (sects != null && _Opt.IsQSect)
+            {
+                ListBoxMultiProfiles.Items.Clear();
+                ListBoxMultiProfiles.Items.AddRange(sects.Cast<object>().ToArray());
+            }
+            string strLast = _strLastSelName;
+            lstVisibleRows.Items.Clear();
+            lstOtherRows.Items.Clear();
+            int iVisible = 0;
+            foreach (string strRow in (string[])_itfSect.GetTableRows())
+            {
+                _itfRow.SetTableRow(strRow);
+                var item = new SectRow { Text = _itfRow.Title.Length > 0 ? _itfRow.Title : _itfRow.Description, _strName = strRow };
+                if (_itfRow.Draw != 0)
+                {
+                    item._iRowIndex = iVisible++;
+                    lstVisibleRows.Items.Add(item);
+                    item.Selected = strRow == strLast;
+                }
+                else
+                    lstOtherRows.Items.Add(item);
+            }
+            UpdateVisibleRowSelection();
+        }
+
+        /// <summary>
+        /// Writes the data of the selected row to a text file (folder kept under File_Dialog RowData).
+        /// </summary>
+        private void btnRowSave_Click(object sender, EventArgs e)
+        {
+            string strRow = UpdateVisibleRowSelection();
+            if (string.IsNullOrEmpty(strRow))
+                return;
+            string strKey = C123SECTOPT.C123_FILE_DIALOG_ROW_DATA;
+            var defaults = new C123VBDefaults { Key = C123SECTOPT.C123_FILE_DIALOG_REG_KEY };
+            var dlg = new SaveFileDialog { Filter = C123_ROW_TEXT_FILE_FILTER, InitialDirectory = defaults.RegString(ref strKey) };
+            if (dlg.ShowDialog(this) != DialogResult.OK)
+                return;
+            defaults.SetRegString(ref strKey, System.IO.Path.GetDirectoryName(dlg.FileName));
+            _itfRow.SetTableRow(strRow);
+            _itfRow.ExportRowData(dlg.FileName);
+        }
+}
 }

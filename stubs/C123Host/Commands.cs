@@ -94,6 +94,39 @@ namespace C123Host
             Run("123FAXISADMIN", () => new WELBEBEX.Dlg123FAXISADMIN(mgr).ShowDialog() == DialogResult.OK);
         }
 
+        [CommandMethod("123LSOPT")] public void LsOpt() => Run("123LSOPT", () => new OBDEREL.Co123GUI().Execute123LSOPT());
+        [CommandMethod("123QSOPT")] public void QsOpt() => Run("123QSOPT", () => new OBDEREL.Co123GUI().Execute123QSOPT());
+        [CommandMethod("123QSELLING")] public void QsElling() => Run("123QSELLING", () => new OBDEREL.Co123GUI().Execute123QSELLING());
+
+        /// <summary>Makes a section of the 123 drawing: longitudinal (along an axis) or cross (at a station of the
+        /// active axis), with its ground line TERR_0 from a polyline in section coordinates (station, height).</summary>
+        [CommandMethod("123SECTION")]
+        public void Section()
+        {
+            bool ls = Ed.GetKeywords("\nSection [Longitudinal/Cross]", "Longitudinal", "Cross").StringResult == "Longitudinal";
+            var s = new C123Section { IsLSect = ls, AxisIndex = C123Yard.CurrentAxis, Description = Ed.GetString("\nDescription: ").StringResult };
+            if (!ls) s.QSStation = Ed.GetDouble("\nStation: ").Value;
+            var e = Ed.GetEntity("\nGround line polyline: ");
+            var ground = new C123Terrain { Name = "TERR_0", Description = "Gelände" };
+            if (e.Status == PromptStatus.OK)
+                using (var tr = e.ObjectId.Database.TransactionManager.StartTransaction())
+                {
+                    var pl = (Polyline)tr.GetObject(e.ObjectId, OpenMode.ForRead);
+                    for (int i = 0; i < pl.NumberOfVertices; i++)
+                    {
+                        var p = pl.GetPoint2dAt(i);
+                        ground.Vertices.Add(new C123COMTerrainVertex { dStation = p.X, dOwnStation = p.X, dX = p.X, dZ = p.Y, bReal = 1, bValid = 1, cDescription = "" });
+                    }
+                    tr.Commit();
+                }
+            s.Terrains.Add(ground);
+            s.Rows.Add(new C123Row { Name = "ROW_0", Title = "Geländehöhen", Description = "Geländehöhen", TypeInt = (short)dsMCSectionRowTypeEnum.ssMCSectionRowSurface });
+            s.Rows.Add(new C123Row { Name = "ROW_1", Title = "Stationen", Description = "Stationen", TypeInt = (short)dsMCSectionRowTypeEnum.ssMCSectionRowFixed });
+            C123Yard.Sections.Add(s);
+            C123Yard.CurrentSection = C123Yard.Sections.Count - 1;
+            Ed.WriteMessage($"\n{(ls ? "Longitudinal" : "Cross")} section {C123Yard.IndexOf(s)} \"{s.Description}\", {ground.Vertices.Count} ground vertices");
+        }
+
         /// <summary>Makes a road axis of the 123 drawing from a polyline (name, start station).</summary>
         [CommandMethod("123AXIS")]
         public void Axis()

@@ -212,7 +212,15 @@ namespace Interop.C123YardXRXLib
         double GetStationAsLSStation(double dStation);
     }
 
-    public interface I123SectProp { }
+    public interface I123SectProp
+    {
+        void SetProp(string bstrName);
+        double Station { get; set; }
+        string Description { get; set; }
+        string HeightReference { get; set; }
+        double Height { get; set; }
+        int DrawAtAxis { get; set; }
+    }
 
     [ComImport, Guid("BABDEA21-E9E4-4752-85F5-03D78F395E4A"), CoClass(typeof(Co123AppClass))] public interface Co123App : ICo123App { }
     [ComImport, Guid("3B12D92F-2F5B-4FED-8FBA-2C000BC2A530"), CoClass(typeof(CoDwgClass))] public interface CoDwg : IDrawing { }

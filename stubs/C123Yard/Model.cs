@@ -127,6 +127,8 @@ namespace Interop.C123YardXRXLib
         public short[] Reasons = new short[8];
     }
 
+    public class C123Prop { public string Name, Description = "", HeightReference = "*GRADIENT"; public double Station, Height; public int DrawAtAxis; }
+
     public class C123Area
     {
         public string Name, AreaType = "";
@@ -174,7 +176,7 @@ namespace Interop.C123YardXRXLib
         public List<C123Terrain> Terrains = new List<C123Terrain>();
         public List<C123Row> Rows = new List<C123Row>();
         public List<C123Area> Areas = new List<C123Area>();
-        public List<(string Name, double Station)> Props = new List<(string, double)>();
+        public List<C123Prop> Props = new List<C123Prop>();
         public List<(short LSect, string Terrain, int Draw, short Type, double Param)> LSectTerrains = new List<(short, string, int, short, double)>();
     }
 

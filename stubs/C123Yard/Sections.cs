@@ -60,7 +60,7 @@ namespace Interop.C123YardXRXLib
         public string AddCustomProp(double dStation)
         {
             string n = "PROP_" + Next(S.Props.Select(p => p.Name), "PROP_");
-            S.Props.Add((n, dStation));
+            S.Props.Add(new C123Prop { Name = n, Station = dStation });
             return n;
         }
         public double SelectStation(object HWnd, double dOldStation, int bShowRubber)
@@ -222,7 +222,17 @@ namespace Interop.C123YardXRXLib
         public void SetHeightDiffDetails(short iSign, double dCorrectionValue) { R.Sign = iSign; R.Correction = dCorrectionValue; }
     }
 
-    public class Co123SectPropClass : Co123SectProp { }
+    public class Co123SectPropClass : Co123SectProp
+    {
+        string name;
+        C123Prop P => C123Yard.Section?.Props.FirstOrDefault(p => p.Name == name) ?? throw new InvalidOperationException("No such prop: " + name);
+        public void SetProp(string bstrName) { name = bstrName; _ = P; }
+        public double Station { get => P.Station; set => P.Station = value; }
+        public string Description { get => P.Description; set => P.Description = value; }
+        public string HeightReference { get => P.HeightReference; set => P.HeightReference = value; }
+        public double Height { get => P.Height; set => P.Height = value; }
+        public int DrawAtAxis { get => P.DrawAtAxis; set => P.DrawAtAxis = value; }
+    }
 
     public class Co123QSectAreaClass : Co123QSectArea
     {
