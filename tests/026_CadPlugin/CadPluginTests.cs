@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Bricscad.ApplicationServices;
+using Teigha.DatabaseServices;
 using Xunit;
 
 namespace Tests.CadPlugin
@@ -10,11 +11,18 @@ namespace Tests.CadPlugin
     public class CadPluginTests
     {
         /// <summary>Runs a typed session of the command line with the plug-in loaded; returns what it printed.</summary>
-        internal static string Session(params string[] lines)
+        internal static string Session(params string[] lines) => Session(null, lines);
+
+        /// <summary>A line "@" in the input runs the given action on the active drawing (what no command draws) and is skipped.</summary>
+        internal static string Session(System.Action<Database> at, params string[] lines)
         {
             var input = new Queue<string>(lines.Concat(new[] { "QUIT" }));
             var output = new StringWriter();
-            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            Application.ReadLine = () =>
+            {
+                if (input.Count > 0 && input.Peek() == "@") { input.Dequeue(); at(Application.DocumentManager.MdiActiveDocument.Database); }
+                return input.Count > 0 ? input.Dequeue() : null;
+            };
             Application.Output = output;
             try
             {
@@ -115,6 +123,54 @@ namespace Tests.CadPlugin
             Assert.Equal("36 CIRCLE layer 0: CIRCLE center (12.5716174287,100.2625965421,0), radius 100", listed[1]);
             // From A²/R1 = 12.5 to A²/R2 = 25 along the curve, in 0.5 steps.
             Assert.StartsWith("38 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 12.5756, vertices (12.5012207583,0.1302174162)", listed[3]);
+        }
+        [Fact]
+        public void QSectionsConnectJoinsTheSidesOfTheCrossSections()
+        {
+            var listed = Listed(Session("PLINE", "0,0", "20,0", "", "3DPOLY", "5,-3,1", "5,0,2", "5,3,1", "", "3DPOLY", "15,-3,1.5", "15,0,2.5", "15,3,1.5", "",
+                "123QSectionsConnect", "35", "36", "LIST", ""));
+            Assert.Equal(new[] {
+                "3F POLYLINE layer 123QS_connection: POLYLINE (3d) open, length 10.0125, vertices (5,3,1) (15,3,1.5)",
+                "42 POLYLINE layer 123QS_connection: POLYLINE (3d) open, length 10.0125, vertices (5,-3,1) (15,-3,1.5)" }, listed.Skip(3));
+        }
+
+        /// <summary>Gives entity 35 an extension dictionary with an Xrecord, and the drawing a dictionary in its NOD.</summary>
+        static void AddDictionaries(Database db)
+        {
+            using (var tr = db.TransactionManager.StartTransaction())
+            {
+                var line = (Entity)tr.GetObject(db.GetObjectId(false, new Handle(0x35), 0), OpenMode.ForWrite);
+                line.CreateExtensionDictionary();
+                var ext = (DBDictionary)tr.GetObject(line.ExtensionDictionary, OpenMode.ForWrite);
+                var rec = new Xrecord { Data = new ResultBuffer(new TypedValue((int)DxfCode.Text, "abc"), new TypedValue((int)DxfCode.Int32, 7)) };
+                ext.SetAt("DATA", rec);
+                tr.AddNewlyCreatedDBObject(rec, true);
+                line.XData = new ResultBuffer(new TypedValue((int)DxfCode.ExtendedDataRegAppName, "ACAD"), new TypedValue((int)DxfCode.ExtendedDataAsciiString, "x1"));
+                var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForWrite);
+                var inner = new DBDictionary();
+                nod.SetAt("C123_TEST", inner);
+                tr.AddNewlyCreatedDBObject(inner, true);
+                var rec2 = new Xrecord { Data = new ResultBuffer(new TypedValue((int)DxfCode.Real, 1.5)) };
+                inner.SetAt("VALUE", rec2);
+                tr.AddNewlyCreatedDBObject(rec2, true);
+                tr.Commit();
+            }
+        }
+
+        [Fact]
+        public void DictionaryDumpsShowTheExtensionDictionaryAndTheNod()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            var output = Session(AddDictionaries, "LINE", "0,0", "1,1", "", "@", "123ExtensionDictionary", "35", "123ExtensionDic", "35", "123NODExport");
+            Assert.Contains("Handle: 53\n[ (1 (Text) : abc ][ (90 (Int32) : 7 ]\nitem (ExtendedDataRegAppName) : ACAD\nitem (ExtendedDataAsciiString) : x1\n", output);
+            var home = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
+            // The dump is written; opening it needs a shell handler this machine lacks.
+            var ext = File.ReadAllText(Path.Combine(home, "extensionDic.xml"));
+            Assert.Contains("<DATA>", ext);
+            Assert.Contains("<entry type=\"90:Int32\">7</entry>", ext);
+            var nod = File.ReadAllText(Path.Combine(home, "nod.xml"));
+            Assert.Contains("<entry name=\"C123_TEST\" type=\"DBDictionary\">", nod);
+            Assert.Matches("<entry name=\"VALUE\" type=\"Xrecord\">\\s*<value type=\"40:\\w+\">1.5</value>", nod);
         }
     }
 }
