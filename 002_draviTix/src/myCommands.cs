@@ -7,7 +7,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.IO;
 using System.Data;
-using Teigha.LayerManager;
 using Teigha.Colors;
 using Teigha.Geometry;
 using Teigha.DatabaseServices;
@@ -17,12 +16,10 @@ using dwg = Teigha.DatabaseServices;
 using System.Drawing;
 using _draviTix.Views;
 using Window = System.Windows.Window;
-using System.Reflection.PortableExecutable;
 using System.Reflection;
 using System.IO.Compression;
 using _draviTix.Models.IO;
 using _draviTix.Models.NAS;
-using MyUtilities.General;
 using static _draviTix.myCommands;
 using System.Diagnostics;
 using CadGeoms = SharedUtilities.Geometry.PointCheck;
@@ -32,9 +29,10 @@ using _draviTix.Models.DrawingData;
 using _draviTix.Models.NAS.Models.Core;
 using MyLog;
 using _draviTix.Models.NAS.Models;
-using _draviTix.Models.Common;
-using MyUtilities.Mapping;
 using _draviTix.ViewModel.NASConnectionModels;
+
+[assembly: CommandClass(typeof(_draviTix.MyCommands))]
+[assembly: ExtensionApplication(typeof(_draviTix.MyPlugin))]
 
 namespace _draviTix
 {
@@ -88,6 +86,22 @@ namespace _draviTix
             return layerList;
         }
 
+
+        /// <summary>
+        /// Puts the text on the clipboard; false when the clipboard cannot be reached.
+        /// </summary>
+        public static bool CopyToClipboard(string text)
+        {
+            try
+            {
+                System.Windows.Forms.Clipboard.SetText(text);
+                return true;
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+        }
 
         /// <summary>
         /// Loops until the point prompt is not OK. Each pick reports inside or outside and updates

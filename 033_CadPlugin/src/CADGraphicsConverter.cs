@@ -40,4 +40,7 @@ public static class CADGraphicsConverter
     {
         return new Teigha.Geometry.Vector3d(v.X, v.Y, v.Z);
     }
+
+    /// <summary>Distance from a point to a host point.</summary>
+    public static double GetDistanceTo(this Point3d p, Teigha.Geometry.Point3d q) => p.GetDistanceTo(q.FromCADPoint());
 }

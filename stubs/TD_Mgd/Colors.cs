@@ -65,7 +65,7 @@ namespace Teigha.Colors
         public byte Blue { get; }
     }
 
-    public class Transparency
+    public struct Transparency
     {
         public Transparency(byte alpha) { Alpha = alpha; }
         public byte Alpha { get; }

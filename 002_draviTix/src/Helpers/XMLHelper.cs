@@ -2,12 +2,12 @@ using System.Xml;
 
 namespace _draviTix.Helpers
 {
-    internal class XMLHelper
+    internal static class XMLHelper
     {
         /// <summary>
         /// Рекурсивное нахождение тегов по имени в иерархии xml
         /// </summary>
-        public static List<XmlNode> FindNodes(XmlNode node, string nodeName, int maximumResults = 1)
+        public static List<XmlNode> FindNodes(this XmlNode node, string nodeName, int maximumResults = 1)
         {
             List<XmlNode> result = new List<XmlNode>();
             // Matching uses LocalName, so namespace prefixes are ignored; results come in document
@@ -19,7 +19,7 @@ namespace _draviTix.Helpers
         /// <summary>
         /// Рекурсивное нахождение тегов по имени в иерархии xml to order breadth first
         /// </summary>
-        public static List<XmlNode> FindNodesByLevels(XmlNode node, string nodeName, int maximumResults = 1)
+        public static List<XmlNode> FindNodesByLevels(this XmlNode node, string nodeName, int maximumResults = 1)
         {
             List<XmlNode> result = new List<XmlNode>();
             var visitor = new ByBreadthVisitor<XmlNode>();

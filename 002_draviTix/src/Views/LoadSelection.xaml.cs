@@ -10,7 +10,7 @@ namespace _draviTix.Views
     /// <summary>
     /// Interaction logic for LoadSelection.xaml
     /// </summary>
-    public partial class LoadSelection : Window, IComponentConnector, IStyleConnector
+    public partial class LoadSelection : System.Windows.Window
     {
         public LoadSelection()
         {

@@ -8,7 +8,7 @@ namespace _draviTix.Views
     /// <summary>
     /// Interaction logic for MainView.xaml
     /// </summary>
-    public partial class MainView : Window, IComponentConnector
+    public partial class MainView : Window
     {
         /// <summary>
         /// No logic here. All content comes from the XAML.

@@ -46,6 +46,7 @@ namespace Teigha.DatabaseServices
         public LineWeight LineWeight { get => lineWeight; set { AssertWrite(); lineWeight = value; } }
         public bool Visible { get => visible; set { AssertWrite(); visible = value; } }
         public Transparency Transparency { get; set; }
+        public HyperLinkCollection Hyperlinks { get; } = new HyperLinkCollection();
         public string PlotStyleName { get; set; } = "ByLayer";
         public ObjectId BlockId => OwnerId;
         public string BlockName => Db?.Lookup(OwnerId.H) is BlockTableRecord b ? b.Name : "";
@@ -97,6 +98,14 @@ namespace Teigha.DatabaseServices
         public virtual string Describe() => GetType().Name;
         protected internal override void CopyDeep(DBObject source) { }
     }
+
+    public class HyperLink
+    {
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string SubLocation { get; set; }
+    }
+    public class HyperLinkCollection : System.Collections.ObjectModel.Collection<HyperLink> { }
 
     public struct FullSubentityPath { public ObjectId[] GetObjectIds() => new ObjectId[0]; }
 

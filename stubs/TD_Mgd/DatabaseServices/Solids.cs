@@ -38,6 +38,16 @@ namespace Teigha.DatabaseServices
         public ObjectIdCollection GetAssociatedObjectIdsAt(int index) => loops[index].Ids;
         /// <summary>The boundary of a polyline loop, as the vertices it was given.</summary>
         public Point2dCollection GetLoopVerticesAt(int index) => new Point2dCollection(loops[index].Points.ToArray());
+        /// <summary>Outer loops (the first, external, outermost) add their area, the others cut it out.</summary>
+        public double Area => Math.Abs(loops.Select((l, i) => (i == 0 || (l.Type & (HatchLoopTypes.External | HatchLoopTypes.Outermost)) != 0 ? 1 : -1) * LoopArea(l)).Sum());
+        static double LoopArea(Loop l)
+        {
+            if (l.Ids.Count > 0) return l.Ids.Where(i => !i.IsErased).Sum(i => i.Db.Lookup(i.H) is Curve c ? c.Area : 0);
+            var pl = new Polyline();
+            for (int i = 0; i < l.Points.Count; i++) pl.AddVertexAt(i, l.Points[i], i < l.Bulges.Count ? l.Bulges[i] : 0, 0, 0);
+            pl.Closed = true;
+            return pl.Area;
+        }
         /// <summary>Takes the boundary points from the loops.</summary>
         public void EvaluateHatch(bool underEstimateNumLines)
         {

@@ -119,6 +119,7 @@ namespace Teigha.DatabaseServices
         public Vector3d Normal { get; set; } = Vector3d.ZAxis;
         public Vector3d Direction { get => new Vector3d(Math.Cos(rotation), Math.Sin(rotation), 0); set { AssertWrite(); rotation = Math.Atan2(value.Y, value.X); } }
         public bool BackgroundFill { get; set; }
+        public bool ShowBorders { get; set; }
         public bool UseBackgroundColor { get; set; }
         public Teigha.Colors.Color BackgroundFillColor { get; set; }
         public double BackgroundScaleFactor { get; set; } = 1.5;

@@ -1,6 +1,4 @@
 using _draviTix.Models.NAS.Models.Core;
-using MyLog.Helpers;
-using MyUtilities.Extensions;
 using Teigha.DatabaseServices;
 
 namespace _draviTix.Models.DrawingData

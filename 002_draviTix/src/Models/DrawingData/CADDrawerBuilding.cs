@@ -76,7 +76,8 @@ namespace _draviTix.Models.DrawingData
         /// </summary>
         public void DrawText(CreatedEntitiesCollection collection, bool debug = false)
         {
-            var success = building.Source.GetNumber(out string houseNumber, out string parcelNumber, out MyUtilities.Geometry.Point3d? middlePoint, out double angle);
+            string houseNumber = null, parcelNumber = null; MyUtilities.Geometry.Point3d? middlePoint = null; double angle = 0;
+            var success = building.Source.GetNumber(ref houseNumber, ref parcelNumber, ref middlePoint, ref angle);
             if (success == false) return;
             // Without a stored label point, the label goes 0.15 units from the outline's first
             // vertex toward the point halfway along its length. Example: first point (0,0) and

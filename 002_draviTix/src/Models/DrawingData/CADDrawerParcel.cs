@@ -80,7 +80,8 @@ namespace _draviTix.Models.DrawingData
         {
             // The first out value is the parcel number, the second the description; a failed
             // lookup draws no text.
-            var success = this.parcel.Source.GetNumber(out string first, out string second, out MyUtilities.Geometry.Point3d? middlePoint);
+            string first = null, second = null; MyUtilities.Geometry.Point3d? middlePoint = null;
+            var success = this.parcel.Source.GetNumber(ref first, ref second, ref middlePoint);
             if(success == false) return;
             if(middlePoint == null)
             {
@@ -106,7 +107,7 @@ namespace _draviTix.Models.DrawingData
 
             // Reading GeometricExtents requires the text to be already placed in the database,
             // which CreateEntity does.
-            var textNumberBounds = textNumber.GeometricExtents.ToRectangle();
+            var textNumberBounds = textNumber.GeometricExtents;
 
             var description = second;
             bool hasDescription = !string.IsNullOrEmpty(description);

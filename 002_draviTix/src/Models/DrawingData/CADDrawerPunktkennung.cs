@@ -1,10 +1,7 @@
 using _draviTix.Models.IO.NASSectionLoaders;
 using _draviTix.Models.NAS;
-using _draviTix.Models.NAS.Interfaces;
 using _draviTix.Views;
 using MyLog;
-using MyLog.Helpers;
-using MyUtilities.Extensions;
 using System.Windows;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;

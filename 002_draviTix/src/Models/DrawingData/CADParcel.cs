@@ -1,7 +1,4 @@
 using _draviTix.Models.NAS.Models.Core;
-using _draviTix.Models.NAS.Models.NP;
-using MyLog.Helpers;
-using MyUtilities.Extensions;
 using Teigha.DatabaseServices;
 
 namespace _draviTix.Models.DrawingData

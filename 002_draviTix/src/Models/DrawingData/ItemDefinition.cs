@@ -67,18 +67,18 @@ namespace _draviTix.Models.DrawingData
 
         /// <summary>
         /// If layerName is omitted, the type name is used. HasHatch depends only on whether
-        /// hatchColor was passed, because a supplied Color.Black still counts as a hatch.
+        /// fillColor was passed, because a supplied Color.Black still counts as a hatch.
         /// </summary>
         public ItemDefinition(string name, string layerName = null,
-            Color? hatchColor = null, Color? color = null, double? transparency = null)
+            Color? fillColor = null, Color? color = null, double? hatchTransparency = null)
         {
             var tmpName = name;
             var tmpLayer = layerName ?? name;
-            var tmpHatchColor = hatchColor ?? Color.Black;
+            var tmpHatchColor = fillColor ?? Color.Black;
             var tmpColor = color ?? Color.Black;
 
             // Transparency defaults to 0 when it is not given.
-            Initialize(tmpName, tmpLayer, tmpHatchColor, tmpColor, transparency ?? 0, hatchColor.HasValue);
+            Initialize(tmpName, tmpLayer, tmpHatchColor, tmpColor, hatchTransparency ?? 0, fillColor.HasValue);
         }
 
         protected void Initialize(string name, string layerName, Color hatchColor, Color color, double transparency, bool hasHatch)

@@ -50,7 +50,8 @@ namespace Teigha.DatabaseServices
             TopMiddle,
             RightMiddle,
             BottomMiddle,
-            LeftMiddle
+            LeftMiddle,
+            MiddleCenter
         }
 
         /// <summary>
@@ -79,6 +80,7 @@ namespace Teigha.DatabaseServices
                     // Deltas e.g. for differently sized font
                     case TextAlignment.TopMiddle:
                     case TextAlignment.BottomMiddle:
+                    case TextAlignment.MiddleCenter:
                         delta = desiredDelta + (width / 2);
                         break;
 
@@ -118,6 +120,7 @@ namespace Teigha.DatabaseServices
                 // Deltas e.g. for differently sized font
                 case TextAlignment.TopMiddle:
                 case TextAlignment.BottomMiddle:
+                case TextAlignment.MiddleCenter:
                     delta = (totalWidths / 2);
                     break;
 
@@ -245,6 +248,9 @@ namespace Teigha.DatabaseServices
                     break;
                 case TextAlignment.LeftMiddle:
                     v = new Vector2d(0, -halfH);
+                    break;
+                case TextAlignment.MiddleCenter:
+                    v = new Vector2d(halfW, -halfH);
                     break;
             }
 

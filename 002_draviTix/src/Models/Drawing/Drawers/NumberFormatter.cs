@@ -1,4 +1,3 @@
-using _draviTix.Models.NAS.Models.NonDrawables.AX_Parcel;
 using System;
 using System.Linq;
 

@@ -153,7 +153,7 @@ namespace _draviTix.Models.Drawing.Drawers
 
             // The recursion has no visited set, so it relies on OutputNodes containing no cycles
             // that lack a marking.
-            foreach (var (_, (item, _)) in node.OutputNodes)
+            foreach (var item in node.OutputNodes.Select(x => x.Value.Item1))
             {
                 var fromOutputNode = SearchVermarkung(item);
                 if (fromOutputNode != null)

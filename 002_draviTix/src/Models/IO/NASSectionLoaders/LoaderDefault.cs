@@ -6,11 +6,7 @@ using _draviTix.Models.NAS;
 using _draviTix.Models.NAS.Models.Core;
 using _draviTix.Helpers;
 using _draviTix.Models.NAS.Models.Geometry.PolylineSegments;
-using _draviTix.Models.NAS.Models.NonDrawables.AX_Buildings;
-using _draviTix.Models.NAS.Models.NonDrawables.AX_Parcel;
 using _draviTix.Models.NAS.Models.NonDrawables.Core;
-using _draviTix.Models.NAS.Models.NonDrawables.LS_Land;
-using _draviTix.Utils;
 using System.Xml;
 using Bricscad.ApplicationServices;
 using _draviTix.Models.IO.NASSectionLoaders.Loaders;
@@ -127,14 +123,12 @@ namespace _draviTix.Models.IO.NASSectionLoaders
             // throws.
             switch (connType)
             {
-                case ConnectionType.None:
+                case ConnectionType.unknown:
                     break;
 
-                case ConnectionType.IstGebucht:
-                case ConnectionType.ZeigtAuf:
-                case ConnectionType.BeginntAn:
-                case ConnectionType.EndetAn:
-                case ConnectionType.IstTeilVon:
+                case ConnectionType.istGebucht:
+                case ConnectionType.zeigtAuf:
+                case ConnectionType.istTeilVon:
                     var fType = connType.ToString();
                     // The search runs through all depths below root, so references held by nested
                     // elements are collected for this owner too.

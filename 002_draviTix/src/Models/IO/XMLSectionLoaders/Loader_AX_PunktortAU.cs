@@ -6,7 +6,6 @@ using _draviTix.Models.NAS.Models.Core;
 using _draviTix.Helpers;
 using DO = _draviTix.Models.NAS.Models.Drawables;
 using NODRAW = _draviTix.Models.NAS.Models.NonDrawables;
-using LO = _draviTix.Models.NAS.Models.Labels;
 using System.Xml;
 using SharedUtilities.Geometry;
 using _draviTix.Models.NAS.Models.Geometry;

@@ -5,7 +5,6 @@ using _draviTix.Models.NAS.Models;
 using _draviTix.Models.NAS.Models.Core;
 using DO = _draviTix.Models.NAS.Models.Drawables;
 using NODRAW = _draviTix.Models.NAS.Models.NonDrawables;
-using LO = _draviTix.Models.NAS.Models.Labels;
 using System.Xml;
 
 namespace _draviTix.Models.IO.XMLSectionLoaders

@@ -5,7 +5,6 @@ using _draviTix.Models.NAS.Models;
 using _draviTix.Models.NAS.Models.Core;
 using _draviTix.Helpers;
 using DO = _draviTix.Models.NAS.Models.Drawables;
-using LO = _draviTix.Models.NAS.Models.Labels;
 using System.Xml;
 
 namespace _draviTix.Models.IO.XMLSectionLoaders
