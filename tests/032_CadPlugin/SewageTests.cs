@@ -53,7 +53,8 @@ namespace Tests.SewageUtilities
                 if (field != null) ((ComboBox)f.Controls.Find(field, true).Single()).SelectedItem = choice;
                 return cancel ? DialogResult.Cancel : DialogResult.OK;
             };
-            try { InventoryManager.DrawData(doc, new DisplayData { DrawGeometry = true, Objects = Load("netz_geo.xml").Select(a => new SingleObject { Abwasser = a }).ToList() }); }
+            var objects = Load("netz_geo.xml").Select(a => { var o = new SingleObject(); o.UpdateAbwasser(a); return o; }).ToList();
+            try { InventoryManager.DrawData(doc, new DisplayData { DrawGeometry = true, DrawDamages = true, Objects = objects }); }
             finally { Application.DialogHandler = null; }
             return ModelSpace(doc);
         }
@@ -74,12 +75,15 @@ namespace Tests.SewageUtilities
             Assert.Equal(new[] { "SA", "SB" }, shafts.Select(b => Attribute(b, "BEZEICHNUNG")));
             Assert.Equal(new[] { "2.000", "2.200" }, shafts.Select(b => Attribute(b, "TIEFE")));
             Assert.Equal(2, ents.OfType<BlockReference>().Count(b => b.Name == "Schachtdeckel"));
-            var pipe = ents.OfType<Line>().Single();
+            var pipe = ents.OfType<Line>().Single(l => l.Length == 30);
             Assert.Equal((new Point3d(100, 200, 0), new Point3d(130, 200, 0)), (pipe.StartPoint, pipe.EndPoint));
             Assert.Equal("DASHED_21", pipe.Linetype); // KR: rain water
             Assert.NotEqual("0", pipe.Layer);
             Assert.Equal("HA", Attribute(ents.OfType<BlockReference>().Single(b => b.Name == "Rohr_Daten"), "NAME"));
-            Assert.Contains(ents.OfType<DBText>(), t => t.TextString.StartsWith("10.0‰"));
+            Assert.Contains(ents.OfType<DBText>(), t => t.TextString.StartsWith("10.0‰") && t.Layer == "123_RW_Haltung_label");
+            Assert.Equal(("123_SW_Schacht", "123_RW_Haltung"), (shafts[0].Layer, pipe.Layer));
+            // The damage of the inspection: code, station and class beside the pipe.
+            Assert.Equal(new[] { "BAB", "12.30", "3" }, ents.OfType<MText>().Where(t => t.Layer == "123_Kanal_Zustand").Select(t => t.Contents.Trim()));
             // Labels are asked for the shaft blocks; the source of each drawn entity is kept.
             Assert.Equal(shafts.Select(b => b.ObjectId), _TALNORIOAttributes.BlockAttributesFacade.Labels.Skip(_TALNORIOAttributes.BlockAttributesFacade.Labels.Count - 2).Select(l => l.Key));
             Assert.Contains("line:", InventoryManager.CreatedCADEntities.EntitySources[pipe.Handle.Value]);
@@ -93,6 +97,25 @@ namespace Tests.SewageUtilities
             var ents = Draw(doc, "DrawType", "ViewVisual3d");
             Assert.NotEmpty(ents.OfType<Solid3d>());
             Assert.Equal(2, ents.OfType<BlockReference>().Count(b => b.Name == "cylinder"));
+        }
+
+        [Fact]
+        public void DamageIcons_AreReadFromTheDefinitionFilesAndPlacedAtTheStation()
+        {
+            var result = Isolated.Run(() =>
+            {
+                string icons = Path.Combine(Installation.Make(), "install", "Support", "SewageIcons");
+                foreach (var (dir, line) in new[] { ("PipeDamages", "default_pipe;pipe.png"), ("ShaftDamages", "default_shaft;shaft.png") })
+                {
+                    Directory.CreateDirectory(Path.Combine(icons, dir));
+                    File.WriteAllLines(Path.Combine(icons, dir, "definition.txt"), new[] { "# code;file", "BAB;bab.png", line });
+                    foreach (var png in new[] { "bab.png", line.Split(';')[1] })
+                        using (var bmp = new System.Drawing.Bitmap(4, 4)) bmp.Save(Path.Combine(icons, dir, png));
+                }
+                var ents = Draw(NewDrawing(), "DamageDisplayType", "ImageHorizontal");
+                Isolated.Return(string.Join(",", ents.OfType<RasterImage>().Select(i => i.Layer)));
+            });
+            Assert.Equal("123_Kanal_Zustand", result);
         }
 
         [Fact]
