@@ -23,6 +23,7 @@ namespace CadHost
                 case NumericUpDown n: return n.Value.ToString(CultureInfo.InvariantCulture);
                 case ComboBox cb: return cb.Text;
                 case TextBoxBase t: return t.Text;
+                case ListBox l: return string.Join(";", l.SelectedItems.Cast<object>());
                 default: return null;
             }
         }
@@ -35,6 +36,10 @@ namespace CadHost
                 case NumericUpDown n: n.Value = decimal.Parse(v, CultureInfo.InvariantCulture); return true;
                 case ComboBox cb: cb.Text = v; return true;
                 case TextBoxBase t: t.Text = v; return true;
+                case ListBox l:
+                    l.ClearSelected();
+                    foreach (var item in v.Split(';')) l.SetSelected(l.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(item.Trim()), true);
+                    return true;
                 default: return false;
             }
         }
@@ -46,6 +51,8 @@ namespace CadHost
             ed.WriteMessage($"\nDialog \"{form.Text}\": " + string.Join(", ", fields.Select(f => f.Name + "=" + Value(f))));
             var buttons = All(form).OfType<Button>().Where(b => !string.IsNullOrEmpty(b.Name) && b != form.AcceptButton && b != form.CancelButton).ToList();
             if (buttons.Count > 0) ed.WriteMessage("\nButtons: " + string.Join(", ", buttons.Select(b => b.Name)));
+            bool closed = false;
+            form.FormClosing += (s, e) => closed = true;
             while (true)
             {
                 ed.WriteMessage("\nField=value, Enter for OK, * for Cancel: ");
@@ -60,7 +67,7 @@ namespace CadHost
                 {
                     // a button that closes the dialog (sets its result or closes it) ends the answer
                     typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
-                    if (form.IsDisposed || form.DialogResult != DialogResult.None) return form.DialogResult;
+                    if (form.IsDisposed || closed || form.DialogResult != DialogResult.None) return form.DialogResult;
                     continue;
                 }
                 var field = eq < 0 ? null : fields.FirstOrDefault(f => f.Name.Equals(line.Substring(0, eq).Trim(), StringComparison.OrdinalIgnoreCase));
@@ -76,6 +83,34 @@ namespace CadHost
                 if (ok.DialogResult != DialogResult.None) form.DialogResult = ok.DialogResult;
             }
             return form.DialogResult == DialogResult.None ? form.DialogResult = DialogResult.OK : form.DialogResult;
+        }
+
+        static readonly HashSet<Form> shownModal = new HashSet<Form>();
+
+        /// <summary>
+        /// Forms the code shows itself with ShowDialog are answered the same way, from the idle time of
+        /// their message loop; a file dialog asks for the file name ("*" cancels).
+        /// </summary>
+        public static void AnswerModal(object sender, EventArgs e)
+        {
+            var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+            if (form == null || !shownModal.Add(form)) return;
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            if (form.GetType().GetField("owner", any)?.GetValue(form) is FileDialog fd)
+            {
+                var ed = Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor;
+                ed.WriteMessage($"\nFile dialog \"{fd.Title}\": file name: ");
+                var line = ed.ReadInput();
+                ed.WriteMessage(line ?? "*");
+                if (line == null || line.Trim() == "*") { form.DialogResult = DialogResult.Cancel; return; }
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(fd)).Text = line.Trim();
+                ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(fd)).PerformClick();
+            }
+            else
+            {
+                var result = Answer(form);
+                if (!form.IsDisposed) form.DialogResult = result;
+            }
         }
     }
 }
