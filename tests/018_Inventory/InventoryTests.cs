@@ -93,7 +93,13 @@ public class InventoryTests
         Assert.Equal("SA", assigned.Shafts.Single().Name);
         Find<Button>(form, "buttonCreateStatus").PerformClick();
         if (Environment.GetEnvironmentVariable("INVENTORY_SCREENSHOT") is string shot)
-            System.Diagnostics.Process.Start("import", $"-window root {shot}").WaitForExit();
+            foreach (var tab in new[] { "tabPageMainData", "tabPageGlobal" })
+            {
+                Find<TabControl>(form, "tabControl").SelectedTab = Find<TabPage>(form, tab);
+                Application.DoEvents();
+                System.Diagnostics.Process.Start("import", $"-window root {shot}-{tab}.png").WaitForExit();
+            }
+        Find<TabControl>(form, "tabControl").SelectedTab = Find<TabPage>(form, "tabPageMainData");
 
         string exported = Path.Combine(Path.GetDirectoryName(file), "export.xml");
         FileExportController.Export(Inventory.Manager.Instance.IsybauManager.Identifikation, exported);
