@@ -9,6 +9,9 @@ using CadPlugin.Inventories.GeometryAssignment.Data;
 using Inventory.CAD;
 using Isybau2015;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
+using CadPlugin.Sewage.Pipe3dProfiles;
+using CadPlugin.Sewage.Pipe3dProfiles.PipeProfileCreators;
+using Isybau2015.Isybau2015.ReferenceTableEnums;
 using SewageUtilities.Pipes.PipeCreate;
 using SewageUtilities.Pipes.PipeCreaters;
 using Teigha.DatabaseServices;
@@ -147,6 +150,20 @@ namespace Tests.SewageUtilities
             Assert.Equal(new[] { 20d, 10, 0 }, pipe.Pipe.Points.Select(p => p.X));
             Assert.Equal((50d, 60d, 3d), (shaft.Shaft.CenterSMP.X, shaft.Shaft.CenterSMP.Y, shaft.Shaft.CenterSMP.Z));
             Assert.True(pipe.IsCadObjectAssigned && shaft.IsGeometryAssigned);
+        }
+
+        [Fact]
+        public void Profiles_IsybauTypesPickTheirCreator_OthersFallBackToCircle()
+        {
+            Assert.Same(PipeProfileEgg.Instance, Pipe3dProfileManager.GetProfile(S104_Profiltyp.Eiprofil));
+            Assert.Same(PipeProfileRectangleOpen.Instance, Pipe3dProfileManager.GetProfile(S104_Profiltyp.Rechteckprofil_O));
+            Assert.Same(PipeProfileCircle.Instance, Pipe3dProfileManager.GetProfile(S104_Profiltyp.oval));
+            using (var c = new CadPlugin.Common.ComplexSolidEntitiesCollection())
+            {
+                Assert.True(PipeProfileEgg.Instance.CreateEntityBase(new PipeParameters(0.3), c));
+                Assert.NotEmpty(c);
+            }
+            Assert.True(PipeProfileEgg.Instance.GetBaseTotalWidth(new PipeParameters(0.3)) > 0.3); // outer wall around the egg
         }
 
         [Fact]

@@ -1,13 +1,13 @@
 using System;
 using System.Windows.Forms;
 
-namespace CadPlugin.Inventories.CadToInventories.DataFetch.DataViews;
+namespace CadPlugin.Inventories.GeometryAssignment.DataFetch.DataViews;
 
 /// <summary>
 /// Form view for reading pipe diameter, material and slope; each event asks the presenter to run
 /// that action.
 /// </summary>
-internal interface IPipeDataParserView
+public interface IPipeDataParserView
 {
     event Action SelectDiameter;
     event Action SelectMaterial;
