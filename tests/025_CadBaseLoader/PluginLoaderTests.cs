@@ -14,6 +14,13 @@ namespace Tests.CadBaseLoader
         [Fact]
         public void InitializeLoadsTheMainPluginFromItsLibrariesFolder()
         {
+            // In a domain of its own: the empty LoaderBricscad.dll must not stand in for the real one
+            // in the tests of 026.
+            Assert.Equal("loaded", Isolated.Run(LoadInOwnDomain));
+        }
+
+        static void LoadInOwnDomain()
+        {
             // The add-in in a folder of its own, beside Libraries_8 and Libraries_8/Bricscad, which holds
             // an (empty) main plug-in LoaderBricscad.dll.
             var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -26,13 +33,14 @@ namespace Tests.CadBaseLoader
             var main = Path.Combine(platform, "LoaderBricscad.dll");
             var compiled = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
                 new System.CodeDom.Compiler.CompilerParameters { OutputAssembly = main, GenerateInMemory = false }, "public class LoaderBricscadPlugin { }");
-            Assert.Empty(compiled.Errors);
+            if (compiled.Errors.Count > 0) throw new InvalidOperationException(compiled.Errors[0].ToString());
             Application.DocumentManager.Add("");
 
             var plugin = (IExtensionApplication)Activator.CreateInstance(Assembly.LoadFrom(loader).GetType("CadBaseLoader.MyPlugin"));
             plugin.Initialize();
 
-            Assert.Contains(AppDomain.CurrentDomain.GetAssemblies(), a => !a.IsDynamic && string.Equals(Path.GetFullPath(a.Location), Path.GetFullPath(main), StringComparison.Ordinal));
+            bool loaded = AppDomain.CurrentDomain.GetAssemblies().Any(a => !a.IsDynamic && string.Equals(Path.GetFullPath(a.Location), Path.GetFullPath(main), StringComparison.Ordinal));
+            Isolated.Return(loaded ? "loaded" : "not loaded");
         }
     }
 }
