@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 namespace _123ASCII;
 
 public partial class LayerName : Form

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Globalization;
 
 namespace _123ASCII;

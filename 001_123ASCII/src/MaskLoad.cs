@@ -147,6 +147,8 @@ namespace _123ASCII
                         // Cleared so the file's groups replace the defaults instead of adding to
                         // them.
                         mask.LineConnectionSettings.GroupsLayers.Clear();
+                        // MaskSave writes linegroups only for masks that draw lines on the groups' layers.
+                        mask.LineConnectionSettings.DrawOnSingleLayer = false;
 
                         foreach (XmlElement linegroupSubnode in linegroupsElement.ChildNodes)
                         {

@@ -1,6 +1,5 @@
 using GlobalConfig;
 using Newtonsoft.Json;
-using _123ASCII.Blocks;
 using _123ASCII.ASCII;
 using System.IO.Ports;
 using static System.Windows.Forms.VisualStyles.VisualStyleElement.ListView;

@@ -183,7 +183,7 @@ namespace _123ASCII.Views.FilePreparationModels
 
             int[] currentIndexes = null;
             // Parses the ", "-separated form written below, e.g. "0, 3, 10".
-            if(!string.IsNullOrEmpty(model.CustomFormat)) currentIndexes = model.CustomFormat.Trim().Split(", ").Select(x => int.Parse(x)).ToArray();
+            if(!string.IsNullOrEmpty(model.CustomFormat)) currentIndexes = model.CustomFormat.Trim().Split(new[] { ", " }, StringSplitOptions.None).Select(x => int.Parse(x)).ToArray();
 
             int[] indexes = controller.Start(firstRow, currentIndexes);
             // Cancel keeps the current format. New indexes take effect only on the next apply.
