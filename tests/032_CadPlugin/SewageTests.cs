@@ -192,5 +192,30 @@ namespace Tests.SewageUtilities
                 Assert.Equal(KDrawLayerManager.pipe3dPolyLayerName, p3d.Layer);
             }
         }
+
+        [Fact]
+        public void LabelOnAnArc_RunsAlongTheBendInEitherDirection()
+        {
+            var ccw = new global::SewageUtilities.PipeLabels.LabelPositions.PipeLabelArc(new Point3d(5, 0, 10), new Point3d(-5, 0, 8), new Point3d(0, 5, 0), false);
+            Assert.True(ccw.PositionFromParameter(0.5).IsEqualTo(new Point3d(0, 5, 9), new Tolerance(1e-9, 1e-9)));
+            var cw = new global::SewageUtilities.PipeLabels.LabelPositions.PipeLabelArc(new Point3d(-5, 0, 10), new Point3d(5, 0, 8), new Point3d(0, 5, 0), true);
+            Assert.True(cw.PositionFromParameter(0.25).IsEqualTo(new Point3d(-5 * Math.Cos(Math.PI / 4), 5 * Math.Sin(Math.PI / 4), 0), new Tolerance(1e-9, 1e-9)));
+        }
+
+        [Fact]
+        public void Pipe3d_SegmentsAndABendJointBecomeSolids()
+        {
+            var doc = NewDrawing();
+            using (var tw = doc.StartTransaction(true))
+            using (var profile = new CadPlugin.Common.ComplexSolidEntitiesCollection())
+            {
+                PipeProfileCircle.Instance.CreateEntityBase(new PipeParameters(0.3), profile);
+                var solids = global::SewageUtilities.Geometry.Pipe3dVisualDrawer.DrawPipeSegments(tw, 0.3, profile,
+                    new global::SewageUtilities.Geometry.Pipe3dVisualDrawer.PipeVertex(new Point3d(0, 0, 0)),
+                    new global::SewageUtilities.Geometry.Pipe3dVisualDrawer.PipeVertex(new Point3d(10, 0, 0)),
+                    new global::SewageUtilities.Geometry.Pipe3dVisualDrawer.PipeVertex(new Point3d(10, 10, 0))).ToList();
+                Assert.Equal(3, solids.Count); // two straight segments and the joint of the bend
+            }
+        }
     }
 }
