@@ -145,10 +145,17 @@ namespace Tests.SewageUtilities
                 Assert.True(cad.AssignShaftEntity(shaft));
                 Assert.Equal(new[] { 0d, 10, 20 }, pipe.Pipe.Points.Select(p => p.X));
                 Assert.Equal(10, pipe.Pipe.SlopePermille, 6); // 0.2 m over 20 m plan length
+                Assert.Equal((50d, 60d, 3d), (shaft.Shaft.CenterSMP.X, shaft.Shaft.CenterSMP.Y, shaft.Shaft.CenterSMP.Z));
                 cad.ReversePipePoints(pipe);
+                // Moving the linked circle moves the shaft (the observer passes the change on).
+                ShaftAdapter updated = null;
+                cad.ShaftUpdated += s => updated = s;
+                using (var tw = doc.StartTransaction(true))
+                    tw.Tr.GetObjectWrite<Circle>(brId).Center = new Point3d(51, 60, 3);
+                Assert.Same(shaft, updated);
             }
+            Assert.Equal(51, shaft.Shaft.CenterSMP.X);
             Assert.Equal(new[] { 20d, 10, 0 }, pipe.Pipe.Points.Select(p => p.X));
-            Assert.Equal((50d, 60d, 3d), (shaft.Shaft.CenterSMP.X, shaft.Shaft.CenterSMP.Y, shaft.Shaft.CenterSMP.Z));
             Assert.True(pipe.IsCadObjectAssigned && shaft.IsGeometryAssigned);
         }
 

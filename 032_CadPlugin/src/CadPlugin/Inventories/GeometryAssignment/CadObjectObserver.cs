@@ -25,11 +25,12 @@ namespace CadPlugin.Inventories.GeometryAssignment
         
 
         /// <summary>
-        /// Runs for every modified object in the database. The handler body is empty, so
-        /// ObjectModified is never raised from here.
+        /// Runs for every modified object in the database; an object linked to an adapter is
+        /// passed on to ObjectModified with its adapter.
         /// </summary>
         private void Db_ObjectModified(object sender, ObjectEventArgs e)
         {
+            if (observers.TryGetValue(e.DBObject.ObjectId, out var adapter)) ObjectModified?.Invoke(e.DBObject, adapter);
         }
         /// <summary>
         /// Null ids are ignored; adding an id again replaces its adapter.
