@@ -293,6 +293,8 @@ namespace Inventory
             dgv.SelectionChanged += dgv_SelectionChanged;
             dgv.CellValueChanged += dgv_CellValueChanged;
             dgv.KeyDown += dgv_KeyDown;
+            // F1 shows the column help of the grid the user is in.
+            dgv.Enter += (_, __) => columnHelpManager.SetSource(dgv);
         }
 
         private void dgv_KeyDown(object sender, KeyEventArgs e)

@@ -309,4 +309,23 @@ public class InventoryTests
         Assert.Equal("Kanal", mgr.ProjectName);
         Assert.Equal("Standard", mgr.Groups.Single().Name);
     }
+
+    [Fact]
+    public void F1_TogglesTheColumnHelpOfTheGridInUse()
+    {
+        Installation.Make();
+        using var answers = AnswerDialogs();
+        var form = ShowWithFile(Data("kanal.xml"));
+        var main = Find<Inventory.View.MainDataControl.MainDataView>(form, "mainDataView").DataGridViewMain;
+        typeof(Control).GetMethod("OnEnter", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(main, new object[] { EventArgs.Empty });
+        var help = (IMessageFilter)typeof(FormMain).GetField("columnHelpManager", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form);
+        var f1 = Message.Create(IntPtr.Zero, 0x0101, (IntPtr)Keys.F1, IntPtr.Zero);
+
+        Assert.True(help.PreFilterMessage(ref f1));
+        Assert.Single(Application.OpenForms.OfType<Inventory.View.ColumnNameHelp.HelpFormPictureBox>());
+        help.PreFilterMessage(ref f1);
+        Application.DoEvents();
+        Assert.Empty(Application.OpenForms.OfType<Inventory.View.ColumnNameHelp.HelpFormPictureBox>());
+        form.Close();
+    }
 }
