@@ -172,5 +172,77 @@ namespace Tests.CadPlugin
             Assert.Contains("<entry name=\"C123_TEST\" type=\"DBDictionary\">", nod);
             Assert.Matches("<entry name=\"VALUE\" type=\"Xrecord\">\\s*<value type=\"40:\\w+\">1.5</value>", nod);
         }
+        [Fact]
+        public void SpecialAsciiLoaderDrawsTheGridAndHidesFlatAndEmptyCells()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".asc");
+            File.WriteAllText(file, "ncols 3\nnrows 3\nxllcorner 100\nyllcorner 200\ncellsize 1\nNODATA_value -9999\n10 10 10\n10 10.05 10\n10 10 -9999\n");
+            var output = Session("123SpecialAsciiLoader", file, "0.1", "LIST", "");
+            Assert.Contains("Total points created: 7 \nTotal points skipped: 2 \nTotal points found: 9", output);
+            var listed = Listed(output);
+            Assert.Equal(9, listed.Count);
+            Assert.Contains("37 POINT layer reducted_0.100: POINT at (100,200,10)", listed);
+            Assert.Contains("39 POINT layer reducted_0.100_skipped_points: POINT at (102,200,-9999)", listed);
+            Assert.Contains("3B POINT layer reducted_0.100_skipped_points: POINT at (101,201,10.05)", listed);
+        }
+
+        [Fact]
+        public void AxOrtho66DrawsTheChosenLevelAcrossTheAxisAtEachStation()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".066");
+            File.WriteAllLines(file, new[] {
+                "66     01        001   -5000 100000       0 101000    5000 100000",
+                "66     01    1000001   -5000 100500       0 101500    5000 100500",
+                "66     02    1000001   -2000  99000    2000  99000" });
+            var listed = Listed(Session("PLINE", "0,0", "20,0", "", "123AxOrtho66", "35", file, "listBoxLevellines=1", "button1", "LIST", ""));
+            Assert.Equal(new[] {
+                "36 POLYLINE layer 0: POLYLINE (3d) open, length 10.198, vertices (0,5,100) (0,0,101) (0,-5,100)",
+                "3A POLYLINE layer 0: POLYLINE (3d) open, length 10.198, vertices (10,5,100.5) (10,0,101.5) (10,-5,100.5)" }, listed.Skip(1));
+        }
+
+        /// <summary>What the 123 application keeps for one axis (1) with a levelline (5) and one cross section whose marker is circle 35 and levelline polyline 36.</summary>
+        static void AddSectionData(Database db)
+        {
+            using (var tr = db.TransactionManager.StartTransaction())
+            {
+                DBDictionary Dict(DBDictionary parent, string key)
+                {
+                    var d = new DBDictionary();
+                    parent.SetAt(key, d);
+                    tr.AddNewlyCreatedDBObject(d, true);
+                    return d;
+                }
+                void Rec(DBDictionary parent, string key, params TypedValue[] values)
+                {
+                    var x = new Xrecord { Data = new ResultBuffer(values) };
+                    parent.SetAt(key, x);
+                    tr.AddNewlyCreatedDBObject(x, true);
+                }
+                TypedValue Text(string v) => new TypedValue((int)DxfCode.Text, v);
+                var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForWrite);
+                Rec(Dict(Dict(nod, "C123_AXIS"), "1"), "DATA", Text(""), Text(""), Text("Achse 1"));
+                Rec(Dict(Dict(Dict(nod, "C123_AXIS_DATA"), "1"), "PROFILER_DATA"), "5",
+                    new TypedValue((int)DxfCode.Bool, false), Text("Percent"), new TypedValue((int)DxfCode.Real, 0.5), Text("Gelaende"));
+                var section = Dict(Dict(nod, "C123_QSECT"), "1");
+                Rec(section, "SECT_DATA", new TypedValue((int)DxfCode.Int16, (short)1));
+                Rec(section, "MORE", new TypedValue((int)DxfCode.Real, 20.0));
+                Rec(section, "START_POS_MARKER", Text("35"));
+                Rec(Dict(section, "PROFILER_POLYLINES"), "5", Text("36"), Text(""), Text(""));
+                tr.Commit();
+            }
+        }
+
+        [Fact]
+        public void SlopeLabelsAreShownRefreshedAndCleared()
+        {
+            var output = Session(AddSectionData, "CIRCLE", "20,0", "0.5", "PLINE", "0,0", "10,1", "", "@",
+                "123Labels", "A1L5Display=True", "", "LIST", "", "123LabelsRefresh", "LIST", "", "123LabelsClear", "LIST", "");
+            Assert.Contains("Dialog \"Beschriftung Neigungen\": RatioDecimals=2, PercentDecimals=2, A1L-1Display=False, A1L-1Type=RATIO, A1L-1TextSize=0.2, A1L5Display=False, A1L5Type=PERCENT, A1L5TextSize=0.5", output);
+            var lists = output.Split(new[] { "Command: LIST" }, System.StringSplitOptions.None).Skip(1).Select(Listed).ToList();
+            Assert.Contains("49 MTEXT layer 123_QSchnitt_Neigungs_Beschriftung: MTEXT \"\" at (0,0,0), height 2.5", lists[0]);
+            // 10 % rising away from the section centre (the marker less MORE), above the middle of the segment.
+            Assert.Contains("49 MTEXT layer 123_QSchnitt_Neigungs_Beschriftung: MTEXT \"↑  10.00 % \" at (2.7561911361,0.8283622728,0), height 0.5, rotation 5.71°", lists[1]);
+            Assert.DoesNotContain(lists[2], l => l.Contains("MTEXT"));
+        }
     }
 }
