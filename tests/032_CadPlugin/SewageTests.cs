@@ -138,8 +138,10 @@ namespace Tests.SewageUtilities
             var pipe = new PipeAdapter(new Inventory.CAD.GeometryAssignment.Data.Pipe(data.Single(a => a.Objektbezeichnung == "HA")));
             var shaft = new ShaftAdapter(new Inventory.CAD.GeometryAssignment.Data.Shaft(data.Single(a => a.Objektbezeichnung == "SA")));
             var input = new Queue<string>(new[] { plId.Handle.ToString(), brId.Handle.ToString() });
+            var readLine = Application.ReadLine;
             Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
             using (var cad = new CadManager(doc))
+            try
             {
                 Assert.True(cad.AssignPipeEntity(pipe));
                 Assert.True(cad.AssignShaftEntity(shaft));
@@ -154,6 +156,7 @@ namespace Tests.SewageUtilities
                     tw.Tr.GetObjectWrite<Circle>(brId).Center = new Point3d(51, 60, 3);
                 Assert.Same(shaft, updated);
             }
+            finally { Application.ReadLine = readLine; }
             Assert.Equal(51, shaft.Shaft.CenterSMP.X);
             Assert.Equal(new[] { 20d, 10, 0 }, pipe.Pipe.Points.Select(p => p.X));
             Assert.True(pipe.IsCadObjectAssigned && shaft.IsGeometryAssigned);
