@@ -36,9 +36,12 @@ namespace C123Host
 
         static IEnumerable<Control> Controls(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x)));
 
+        /// <summary>True where the host itself answers the dialogs that code shows with ShowDialog.</summary>
+        static bool HostAnswersModal => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("CadHost.Dialogs")).FirstOrDefault(t => t != null)?.GetMethod("AnswerModal") != null;
+
         static void Run(string name, Func<bool> entry)
         {
-            System.Windows.Forms.Application.Idle += OnIdle;
+            if (!HostAnswersModal) System.Windows.Forms.Application.Idle += OnIdle;
             try { Ed.WriteMessage($"\n{name}: {(entry() ? "OK" : "Cancel")}"); }
             catch (System.Exception ex) { Ed.WriteMessage($"\n{name}: {ex.GetType().Name}: {ex.Message}"); Console.Error.WriteLine(ex); }
             finally { System.Windows.Forms.Application.Idle -= OnIdle; answered.Clear(); }

@@ -31,20 +31,27 @@ namespace Tests.Welbebex
 
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 
-        /// <summary>Runs an entry point; act gets its dialog once it is up (the modal loop goes idle).</summary>
-        static bool Modal(Func<bool> entry, Action<Form> act)
+        /// <summary>Runs an entry point; act gets each dialog that comes up, with its depth (0 = the entry's).</summary>
+        static bool Modal(Func<bool> entry, Action<Form, int> act)
         {
-            bool done = false;
+            var seen = new HashSet<Form>();
             EventHandler idle = (s, e) =>
             {
                 var f = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Visible && x.Modal);
-                if (done || f == null) return;
-                done = true;
-                act(f);
+                if (f == null || !seen.Add(f)) return;
+                act(f, seen.Count - 1);
             };
+            // the test answers the dialogs itself, not the host's command line
+            var host = typeof(CadHost.Host).Assembly.GetType("CadHost.Dialogs").GetMethod("AnswerModal");
+            var hostIdle = host == null ? null : (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), host);
+            if (hostIdle != null) System.Windows.Forms.Application.Idle -= hostIdle;
             System.Windows.Forms.Application.Idle += idle;
             try { return entry(); }
-            finally { System.Windows.Forms.Application.Idle -= idle; }
+            finally
+            {
+                System.Windows.Forms.Application.Idle -= idle;
+                if (hostIdle != null && CadHost.Host.Commands.Any()) System.Windows.Forms.Application.Idle += hostIdle;
+            }
         }
 
         static C123Axis Axis()
@@ -66,7 +73,7 @@ namespace Tests.Welbebex
         {
             C123Yard.Clear();
             var output = Session("PLINE", "0,0", "100,0", "200,50", "", "123AXIS", "35", "A1", "1000",
-                "123AXOPT", "txtDescription=Achse Nord", "", "QUIT");
+                "123AXOPT", "txtDescription=Achse Nord", "btnOk", "", "QUIT");
             Assert.Contains("Dialog \"Achse Optionen - A1\"", output);
             Assert.Contains("txtVisiEndStation=1211.803", output);
             Assert.Contains("123AXOPT: OK", output);
@@ -77,7 +84,7 @@ namespace Tests.Welbebex
         public void ChangedWidthIsStoredInTheAxisOnOk()
         {
             var a = Axis();
-            bool ok = Modal(() => new CoSELVINOR().Execute123AXOPT(), f =>
+            bool ok = Modal(() => new CoSELVINOR().Execute123AXOPT(), (f, depth) =>
             {
                 Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabWidth");
                 var widths = Field<CUsrTabWidths>(f, "usrWidths");
@@ -125,6 +132,47 @@ namespace Tests.Welbebex
             Assert.Equal(new[] { 1000.0, 1100.0 }, l2.Select(d => d.Station));
             Assert.Equal(new[] { 3.0, 3.5 }, l2.Select(d => d.Value));
             Assert.Equal(new[] { 2.75 }, r2.Select(d => d.Value));
+        }
+
+        [Fact]
+        public void TextColumnsBecomeDa11RecordsSummedPerPosition()
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            string dir = Path.Combine(Path.GetTempPath(), "da11-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string input = Path.Combine(dir, "Mengen.txt"), output = Path.Combine(dir, "Mengen.d11");
+            File.WriteAllText(input, "Pos Menge Faktor\n01.01 2.5 2\n01.02 1.25\n01.01 1\n");
+            using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\talnorio\REB"))
+                key.SetValue("Int_DA11_Start_With_Page_Number", 4);
+            bool ok = Modal(() => new CoSELVINOR().Execute123TXT2DA11(), (f, depth) =>
+            {
+                if (f.GetType().GetField("owner", any)?.GetValue(f) is FileDialog fd)
+                {
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(fd)).Text = output;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(fd)).PerformClick();
+                }
+                else if (depth > 0)
+                    f.DialogResult = DialogResult.OK;
+                else
+                {
+                    f.GetType().GetField("m_strFileIn", any).SetValue(f, input);
+                    Field<RichTextBox>(f, "rtbInput").Text = File.ReadAllText(input);
+                    Field<CheckBox>(f, "chkIgnoreFirstLine").Checked = true;
+                    Field<ComboBox>(f, "cmbPosColumn").SelectedIndex = 0;
+                    Field<ComboBox>(f, "cmbValueColumn").SelectedIndex = 1;
+                    Field<ComboBox>(f, "cmbFactorColumn").SelectedIndex = 2;
+                    f.GetType().GetMethod("btnSave_Click", any).Invoke(f, new object[] { null, EventArgs.Empty });
+                    f.DialogResult = DialogResult.OK;
+                }
+            });
+            Assert.True(ok);
+            var lines = File.ReadAllLines(output).OrderBy(l => l).ToList();
+            Assert.Equal(2, lines.Count);
+            Assert.StartsWith("11   01.01  Z                       6000=", lines[0]);
+            Assert.StartsWith("11   01.02  Z                       1250=", lines[1]);
+            Assert.All(lines, l => Assert.Contains("=                            0005", l));
+            using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\talnorio\REB"))
+                Assert.Equal(5, Convert.ToInt32(key.GetValue("Int_DA11_Start_With_Page_Number")));
         }
     }
 }
