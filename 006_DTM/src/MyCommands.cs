@@ -193,6 +193,7 @@ namespace DTM
       }
     }
 
+    [CommandMethod("DrapeCommand")]
     public void DrapeCommand()
     {
       Editor editorIn = Application.DocumentManager.MdiActiveDocument.Editor;

@@ -244,7 +244,7 @@ namespace DTM.Save
 			}
 			catch
 			{
-				MessageBox.Show("Unable to load LandXML.", "", MessageBoxButton.OK, MessageBoxImage.Error);
+				System.Windows.Forms.MessageBox.Show("Unable to load LandXML.", "", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
 			}
 		}
 	}

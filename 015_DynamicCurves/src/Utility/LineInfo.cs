@@ -4,7 +4,8 @@ namespace Utility
 {
     /// <summary>
     /// A line segment kept as its 3D end points, with the 2D forms the plan geometry works on.
-    /// Offsets are positive to the left of the direction start → end.
+    /// Its vectors point from the end point to the start point (the callers build "P1 - P0" as
+    /// new LineInfo(P1, P0)); offsets go along the vector's perpendicular (to its left).
     /// </summary>
     public class LineInfo
     {
@@ -19,8 +20,8 @@ namespace Utility
         public Point2d StartPoint2D => new Point2d(StartPoint.X, StartPoint.Y);
         public Point2d EndPoint2D => new Point2d(EndPoint.X, EndPoint.Y);
 
-        public Vector2d GetVector2d() => EndPoint2D - StartPoint2D;
-        public Vector3d GetVector3d() => EndPoint - StartPoint;
+        public Vector2d GetVector2d() => StartPoint2D - EndPoint2D;
+        public Vector3d GetVector3d() => StartPoint - EndPoint;
         public Line2d GetLine2d() => new Line2d(StartPoint2D, EndPoint2D);
         public Line3d GetLine3d() => new Line3d(StartPoint, EndPoint);
 

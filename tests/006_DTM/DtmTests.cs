@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Bricscad.ApplicationServices;
+using DTM;
+using Teigha.Runtime;
+using Xunit;
+
+namespace Tests.DTM
+{
+    /// <summary>The DTM dialog's entry as 026 calls it behind its activation check (the check itself is 026's).</summary>
+    public static class DtmEntry
+    {
+        [CommandMethod("DTMTEST")]
+        public static void Dtm() => new MyCommands().CommandDtm();
+    }
+
+    [Collection("CadHost")]
+    public class DtmTests
+    {
+        /// <summary>A typed CadHost session with 006 loaded (and the entry above); returns what it printed.</summary>
+        static string Session(params string[] lines)
+        {
+            var input = new Queue<string>(lines.Concat(new[] { "QUIT" }));
+            var output = new StringWriter();
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            Application.Output = output;
+            try
+            {
+                CadHost.Host.Start(new[] { typeof(MyCommands).Assembly.Location, typeof(DtmEntry).Assembly.Location });
+                CadHost.Host.Run();
+            }
+            finally
+            {
+                Application.Output = System.Console.Out;
+            }
+            return output.ToString().Replace("\r", "");
+        }
+
+        static List<string> Listed(string output) => output.Split('\n').Where(l => l.Contains(" layer ")).ToList();
+
+        // terrain 1: four corners, a summit (handles 35..39) and a breakline (3A) through it
+        static readonly string[] Terrain = { "POINT", "0,0,10", "POINT", "10,0,12", "POINT", "10,10,14", "POINT", "0,10,11", "POINT", "5,5,20", "3DPOLY", "2,2,15", "8,8,15", "" };
+
+        [Fact]
+        public void DtmTriangulatesDrawsFacesAndIsolines()
+        {
+            var output = Session(Terrain.Concat(new[] { "DTMTEST", "selectPointsBtn", "35 36 37 38 39", "selectBreaklinesBtn", "3A", "triangulateBtn",
+                "selectDrawCB=3D-Flächen", "drawBtn", "selectDrawCB=Höhenschichten", "drawBtn", "", "LIST", "" }).ToArray());
+            var listed = Listed(output);
+            // 7 vertices (the breakline is split at the summit), 4 on the hull: 2*7-4-2 = 8 triangles, none across the breakline
+            Assert.Equal(8, listed.Count(l => l.Contains("3DFACE layer 123_DGM_Gelände_dtm1")));
+            Assert.Contains(listed, l => l.Contains("3DFACE (5,5,20) (2,2,15) (10,0,12)"));
+            Assert.DoesNotContain(listed, l => l.Contains("3DFACE") && l.Contains("(0,0,10)") && l.Contains("(10,10,14)"));
+            // main isoline 15 runs along the breakline; secondary 19 rings the summit
+            Assert.Contains(listed, l => l.Contains("layer 123_DGM_Isolinien_I: LWPOLYLINE open, elevation 15") && l.Contains("(8,8)") && l.Contains("(2,2)"));
+            Assert.Contains(listed, l => l.Contains("layer 123_DGM_Isolinien_II: LWPOLYLINE open, elevation 19, length 3.5381"));
+        }
+
+        [Fact]
+        public void MassesAgainstASecondTerrainWithReport()
+        {
+            var report = Path.Combine(Path.GetTempPath(), "dtm mass report.txt");
+            File.Delete(report);
+            var output = Session(Terrain.Concat(new[] { "POINT", "0,0,5", "POINT", "10,0,5", "POINT", "10,10,5", "POINT", "0,10,5",
+                "DTMTEST", "selectPointsBtn", "35 36 37 38 39", "selectBreaklinesBtn", "3A", "triangulateBtn",
+                "dtmNameTB=T2", "createDtmBtn", "selectPointsBtn", "3D 3E 3F 40", "triangulateBtn", "",
+                "DTMTEST", "selectDtmCB=dtm1", "massCalculationBtn", "reportCB=True", "selectFileBtn", report, "okBtn", "20,0" }).ToArray());
+            // the drawing keeps both terrains (NOD 123DTM): the second run lists them
+            Assert.Contains("selectDtmCB=T2", output);
+            // volume of terrain 1 above the plane z = 5, triangle by triangle: 2830/3
+            Assert.Contains("Auftragsvolumen: 943.333333333333", output);
+            Assert.Contains("Abtragsvolumen: 0\n", output);
+            var text = File.ReadAllText(report);
+            Assert.Contains("Horizont: dtm1", text);
+            Assert.Contains("\tT2", text);
+            Assert.Contains("2000004", text);
+        }
+
+        [Fact]
+        public void LandXmlAndRebWrittenAndReadBackGiveTheSameTerrain()
+        {
+            var xml = Path.Combine(Path.GetTempPath(), "dtm.xml");
+            var reb = Path.Combine(Path.GetTempPath(), "dtm.reb");
+            Session(Terrain.Concat(new[] { "DTMTEST", "selectPointsBtn", "35 36 37 38 39", "selectBreaklinesBtn", "3A", "triangulateBtn", "exportXmlBtn", xml,
+                "DTMTEST", "exportRebBtn", "", reb,
+                "DTMTEST", "importXmlBtn", xml, "DTMTEST", "importRebBtn", reb }).ToArray());
+            var dtms = DtmManager.Instance.GetDtmListInfo();
+            string Triangles(string name)
+            {
+                DtmManager.Instance.SelectActiveDtm(dtms.FindIndex(d => d.Name == name));
+                var d = DtmManager.Instance.ActiveDtm;
+                var pts = d.Triangles.Values.Select(t => string.Join(" ", new[] { t.Point0, t.Point1, t.Point2 }.Select(p => p.ToString()).OrderBy(s => s)));
+                return string.Join("\n", pts.OrderBy(s => s));
+            }
+            var original = Triangles("dtm1");
+            Assert.Equal(8, original.Split('\n').Length);
+            // each import makes its own terrain: the XML one under the surface's name made unique, the REB one "import 1"
+            Assert.Equal(original, Triangles("dtm1_1"));
+            Assert.Equal(original, Triangles("import 1"));
+        }
+
+        [Fact]
+        public void OutlineOfFacesAndMeshAndHeightFlatten()
+        {
+            var output = Session(
+                "3DFACE", "0,0,1", "10,0,2", "10,10,3", "", "3DFACE", "0,0,1", "10,10,3", "0,10,4", "",
+                "123Outline3dFaces", "35 36",
+                "123EntityHeightFlatten", "35", "No", "MAX",
+                "123EntityHeightFlatten", "36", "Yes", "7.5",
+                "LIST", "");
+            var listed = Listed(output);
+            // the outline is drawn open (no segment back to the start), along the four outer edges
+            Assert.Contains("37 POLYLINE layer 0: POLYLINE (3d) open, length 30.1496, vertices (0,0,1) (10,0,2) (10,10,3) (0,10,4)", listed);
+            Assert.Contains("35 3DFACE layer 0: 3DFACE (0,0,3) (10,0,3) (10,10,3) (10,10,3)", listed);
+            Assert.Contains("36 3DFACE layer 0: 3DFACE (0,0,1) (10,10,3) (0,10,4) (0,10,4)", listed);
+            Assert.Contains(listed, l => l.EndsWith("3DFACE (0,0,7.5) (10,10,7.5) (0,10,7.5) (0,10,7.5)"));
+        }
+    }
+}
