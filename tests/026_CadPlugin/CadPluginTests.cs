@@ -244,5 +244,13 @@ namespace Tests.CadPlugin
             Assert.Contains("49 MTEXT layer 123_QSchnitt_Neigungs_Beschriftung: MTEXT \"↑  10.00 % \" at (2.7561911361,0.8283622728,0), height 0.5, rotation 5.71°", lists[1]);
             Assert.DoesNotContain(lists[2], l => l.Contains("MTEXT"));
         }
+        [Fact]
+        public void SewagePipeIsAHollowSolidAlongThePolyline()
+        {
+            var listed = Listed(Session("PLINE", "0,0", "10,0", "", "123SewagePipe", "35", "", "0.6", "LIST", ""));
+            // Outer cylinder along the path, ends trimmed, the inner cylinder (0.6 - 2 × 0.05) taken out last.
+            Assert.Contains(listed, l => l.StartsWith("36 3DSOLID layer 0: 3DSOLID sweep of Circle along Polyline (length 10);")
+                && l.EndsWith("minus sweep of Circle along Polyline (length 10), extents (-0.32,-0.325,-0.325) - (10.375,0.325,0.325)"));
+        }
     }
 }
