@@ -101,6 +101,25 @@ namespace Tests.DTM
         }
 
         [Fact]
+        public void MeshOutlineTerrainIntersectionAndDrape()
+        {
+            // a plane at z = 13 (35..38), terrain 1 (39..3D, breakline 3E) and a line to drape (41)
+            var output = Session(new[] { "POINT", "0,0,13", "POINT", "10,0,13", "POINT", "10,10,13", "POINT", "0,10,13" }.Concat(Terrain).Concat(new[] {
+                "LINE", "1,5", "9,5", "",
+                "DTMTEST", "selectPointsBtn", "39 3A 3B 3C 3D", "selectBreaklinesBtn", "3E", "triangulateBtn", "drawBtn", "",
+                "123OutlineMesh", "42",
+                "DTMTEST", "dtmNameTB=T2", "createDtmBtn", "selectPointsBtn", "35 36 37 38", "triangulateBtn", "selectDtmCB=dtm1", "intersectTerrainBtn", "",
+                "DTMTEST", "drapeBtn", "41", "LIST", "" }).ToArray());
+            var listed = Listed(output);
+            Assert.Contains("54 POLYLINE layer 0: POLYLINE (3d) open, length 30.6882, vertices (10,10,14) (0,10,11) (0,0,10) (10,0,12)", listed);
+            // the intersection with the plane is the 13 m contour
+            Assert.Contains(listed, l => l.Contains("layer 123_Gelände_Schnittlinien_(dtm1_T2)") && l.Contains("(1.2,1.2,13) (1,6,13) (1.1111111111,8.8888888889,13) (4,9,13)"));
+            // the line takes the terrain's heights where it crosses the edges, over the summit
+            Assert.Contains(listed, l => l.Contains("layer 123_DGM_Projeziert: POLYLINE (3d) open") && l.Contains("(1,5,12.9) (1.25,5,13.5) (5,5,20)") && l.EndsWith("(8.75,5,13.875) (9,5,13.7)"));
+            Assert.DoesNotContain(listed, l => l.StartsWith("41 LINE"));
+        }
+
+        [Fact]
         public void OutlineOfFacesAndMeshAndHeightFlatten()
         {
             var output = Session(
