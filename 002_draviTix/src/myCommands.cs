@@ -120,6 +120,7 @@ namespace _draviTix
             {
                 var line = tw.CreateEntity<Polyline>();
                 previewLineId = line.Id;
+                tw.Commit();
             }
 
             while (true)
@@ -157,6 +158,7 @@ namespace _draviTix
                                 new PolylineVertex<Point2d>(result.ClosestPoint.To2d())
                             );
                     }
+                    tw.Commit();
                 }
             }
         }
@@ -318,13 +320,12 @@ namespace _draviTix
             if (WriteLog) Doc.Editor.WriteMessage("NAS loading finished.\n");
 
             // Error nodes are only shown to the user. The data is still passed on to drawing.
-            var errorList = data.Nodes.OfType<ErrorNode>().ToList();
+            var errorList = data.Errors;
             if (errorList.Any())
             {
                 // Handle exceptions
                 string errorText = string.Join("\r\n", errorList.Select(x => x.ErrorMessage));
-                Window errorWin = new _draviTix.Views.ShowErrors(errorText);
-                Application.ShowModalWindow(errorWin);
+                ShowErrors(errorText);
             }
 
             if (WriteLog) Doc.Editor.WriteMessage("Start NAS drawing...\n");
@@ -418,6 +419,7 @@ namespace _draviTix
                 link.Description = "TALNORIO on map (double click)";
                 link.Name = umrechnerMap;
                 text.Hyperlinks.Add(link);
+                tw.Commit();
             }
 
             // This stream is read twice: the declaration first, then a rewind and the full load
@@ -446,13 +448,12 @@ namespace _draviTix
             fileStream.Seek(0, SeekOrigin.Begin);
             var data = await XMLLoader.LoadNASData(fileStream);
 
-            var errorList = data.Nodes.OfType<ErrorNode>().ToList();
+            var errorList = data.Errors;
             if (errorList.Any())
             {
                 // Handle exceptions
                 string errorText = string.Join("\r\n", errorList.Select(x => x.ErrorMessage));
-                Window errorWin = new _draviTix.Views.ShowErrors(errorText);
-                Application.ShowModalWindow(errorWin);
+                ShowErrors(errorText);
             }
 
             DrawService mgr = new DrawService();
@@ -467,6 +468,13 @@ namespace _draviTix
             Doc.Editor.WriteMessage($"{message}\n");
             Doc.Editor.WriteMessage($"{googleMap}\n");
             Doc.Editor.WriteMessage($"{umrechnerMap}\n");
+        }
+
+        // The WPF error window stays in a method of its own, so the loads run where WPF is absent (Mono).
+        private static void ShowErrors(string errorText)
+        {
+            Window errorWin = new _draviTix.Views.ShowErrors(errorText);
+            Application.ShowModalWindow(errorWin);
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ namespace _draviTix.CADHelpers
             DrawOrderTable table = tw.GetObjectWrite<DrawOrderTable>(tw.MS.DrawOrderTableId);
             ObjectIdCollection ids = new ObjectIdCollection(id.ToArray());
             table.MoveToBottom(ids);
+            tw.Commit();
         }
 
         public static void MoveToTop(Document doc, IEnumerable<ObjectId> id)
@@ -24,6 +25,7 @@ namespace _draviTix.CADHelpers
             DrawOrderTable table = tw.GetObjectWrite<DrawOrderTable>(tw.MS.DrawOrderTableId);
             ObjectIdCollection ids = new ObjectIdCollection(id.ToArray());
             table.MoveToTop(ids);
+            tw.Commit();
         }
 
         /// <summary>
@@ -48,6 +50,7 @@ namespace _draviTix.CADHelpers
                 else table.MoveBelow(new ObjectIdCollection(current.ToArray()), previousFirstObject);
                 previousFirstObject = current.First();
             }
+            tw.Commit();
         }
 
         /// <summary>
@@ -72,6 +75,7 @@ namespace _draviTix.CADHelpers
                     table.MoveBelow(new ObjectIdCollection(current), previousFirstObject);          
                 previousFirstObject = current[0];
             }
+            tw.Commit();
         }
     }
 }

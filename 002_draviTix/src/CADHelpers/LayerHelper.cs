@@ -54,6 +54,7 @@ namespace _draviTix.CADHelpers
         {
             using TransactionWrapper tw = doc.StartTransaction();
             SetLayerProperties(tw, properties);
+            tw.Commit();
         }
 
         public static void SetLayerProperties(TransactionWrapper tw, LayerProperties properties)

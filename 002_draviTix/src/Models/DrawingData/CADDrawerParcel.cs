@@ -179,6 +179,7 @@ namespace _draviTix.Models.DrawingData
             {
                 textNumber.SaveExtensionDataObjectId(tw, hatch.Id, "TALNORIO_PolylineId");
                 hatch.SaveExtensionDataObjectId(tw, this.textNumber.Id, "TALNORIO_TextId");
+                hatch.SaveExtensionDataString(tw, "TALNORIO_Number", first);
             }
 
             // The array skips a null hatch and the description parts that were dropped when there

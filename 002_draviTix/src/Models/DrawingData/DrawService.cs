@@ -256,6 +256,7 @@ internal class DrawService
         };
 
         draw.AddRange(collection.GetHatchesTopDown().ToList());
+        DrawOrderHelper.OrderFromTop(doc, draw);
         doc.Editor.WriteMessage("NAS drawer: done\n");
     }
 

@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using _draviTix;
+using _draviTix.Models;
+using _draviTix.Models.DrawingData;
+using _draviTix.Models.IO;
+using _draviTix.Models.NAS.Models;
+using _draviTix.Models.NAS.Models.Core;
+using _draviTix.ViewModel;
+using _draviTix.ViewModel.NASTypeViewChainModels;
+using Bricscad.ApplicationServices;
+using Teigha.DatabaseServices;
+using Teigha.Runtime;
+using Xunit;
+
+namespace Tests.DraviTix
+{
+    [Collection("CadHost")]
+    public class DraviTixTests
+    {
+        /// <summary>A command-line session with 002 loaded; "@" runs the entry point (with the placeholder NAS_Block of the
+        /// block library in the drawing) and waits until it prints "done".</summary>
+        static string Session(System.Action run, string done, params string[] lines)
+        {
+            var input = new Queue<string>(lines.Concat(new[] { "QUIT" }));
+            var output = new StringWriter();
+            Application.ReadLine = () =>
+            {
+                if (input.Count > 0 && input.Peek() == "@")
+                {
+                    input.Dequeue();
+                    var dir = Path.Combine(HostApplicationServices.SupportFolder, "TALNORIO Blöcke") + Path.DirectorySeparatorChar;
+                    CadPlugin.Common.CADBlockHelper.LoadBlockFromOutside(Application.DocumentManager.MdiActiveDocument.Database, dir, "NAS_Block");
+                    run();
+                    for (int i = 0; i < 200 && !output.ToString().Contains(done); i++) Thread.Sleep(100);
+                }
+                return input.Count > 0 ? input.Dequeue() : null;
+            };
+            Application.Output = output;
+            try
+            {
+                CadHost.Host.Start(new[] { typeof(MyCommands).Assembly.Location });
+                CadHost.Host.Run();
+            }
+            finally { Application.Output = System.Console.Out; }
+            return output.ToString().Replace("\r", "");
+        }
+
+        static string Sample()
+        {
+            using (var s = typeof(MyCommands).Assembly.GetManifestResourceStream("_draviTix.Resources.Test_NAS.xml"))
+                return new StreamReader(s).ReadToEnd();
+        }
+
+        static LoadedNAS Load(string xml) => XMLLoader.LoadNASData(new MemoryStream(Encoding.UTF8.GetBytes(xml))).Result;
+
+        [Fact]
+        public void DefaultSampleLoadsAndDraws()
+        {
+            var output = Session(MyCommands.NASLoadDefault, "google.com/maps", "@", "", "LIST", "");
+            Assert.Contains("MTEXT layer 0: MTEXT \"Alkis NAS: DEMO\"", output);
+            Assert.Matches(@"HATCH layer 123_NAS_AX_Flurstueck_SolidSchraffur: .*\n  TALNORIO_TextId = \w+\n  TALNORIO_Number = 13", output);
+            Assert.Matches("MTEXT layer 123_NAS_AX_Flurstueck_Nummer: MTEXT \"12\".*\n  TALNORIO_TextType = ParcelNumber", output);
+            Assert.Contains("LWPOLYLINE layer 123_NAS_AX_Gebaeude:", output);
+            Assert.Matches("MTEXT layer 123_NAS_AX_Gebaeude_Text: MTEXT \"7\"", output);
+            Assert.Contains("INSERT layer 123_NAS_AX_PunktortAU: INSERT NAS_Block at (444820,5547420,0), rotation 0°, scale 1, attributes GML:ID=DEPO0001 LAGEGENAUIGKEIT=2000", output);
+            Assert.Contains("MTEXT layer 123_NAS_AX_Grenzpunkt: MTEXT \"\\Q20;560001\" at (444820,5547420,0)", output);
+        }
+
+        /// <summary>LoadParcels: its file and type dialogs are WinForms/WPF; the steps after them run as the command runs them.</summary>
+        [Fact]
+        public void FileWithDeclarationLoadsThroughTheSelectionAndDraws()
+        {
+            var xml = Sample().Replace("<enthaelt>", "<erlaeuterung>&lt;IB_Protokoll&gt;&lt;objektmenge objektart=\"AX_Bauteil\"&gt;&lt;objektanzahl&gt;0&lt;/objektanzahl&gt;&lt;/objektmenge&gt;"
+                + "&lt;objektmenge objektart=\"XY_Unbekannt\"&gt;&lt;objektanzahl&gt;3&lt;/objektanzahl&gt;&lt;/objektmenge&gt;"
+                + "&lt;objektmenge objektart=\"AX_Flurstueck\"&gt;&lt;objektanzahl&gt;2&lt;/objektanzahl&gt;&lt;/objektmenge&gt;&lt;/IB_Protokoll&gt;</erlaeuterung><enthaelt>");
+            var stream = new MemoryStream(Encoding.UTF8.GetBytes(xml));
+            var selection = new LoadSelectionViewModel(XMLDeclarationLoader.LoadDeclaration(stream));
+            Assert.Equal(new[] { "AX_Flurstueck:2", "XY_Unbekannt:3" }, selection.Items.Select(i => i.XmlName + ":" + i.Count));
+
+            var output = Session(() =>
+            {
+                var data = XMLLoader.LoadNASData(stream).Result;
+                var draw = new DrawService();
+                draw.LoadFrom(data, NASDefinitionManager.Instance.Order);
+                draw.DrawData(Application.DocumentManager.MdiActiveDocument);
+            }, "NAS drawer: done", "@", "LIST", "");
+            Assert.Equal(2, Regex.Matches(output, "MTEXT layer 123_NAS_AX_Flurstueck_Nummer").Count);
+            Assert.Contains("MTEXT layer 123_NAS_AX_Gebaeude_Text: MTEXT \"7\"", output);
+        }
+
+        [Fact]
+        public void BrokenMemberBecomesAnErrorAndTheRestLoads()
+        {
+            var data = Load(Sample().Replace("444840 5547440 444820 5547440", "444840 5547440 -444820 5547440"));
+            Assert.Single(data.Errors);
+            Assert.Single(data.Nodes.OfType<NAS_Flurstueck>());
+            Assert.Single(data.Nodes.OfType<NAS_Gebaude>());
+        }
+
+        /// <summary>1234NASConnections: the chains behind the type-chain view.</summary>
+        [Fact]
+        public void ConnectionChainsGroupTheLinksByType()
+        {
+            var chains = new LoadedNASConnectionChains();
+            chains.Initialize(Load(Sample()));
+            var view = new NASTypeChainViewModel(NASTypeChainProcessor.Process(chains));
+            var building = view.Groups.Single(g => g.GroupName == "AX_Gebaeude");
+            Assert.Contains(building.Inputs.SelectMany(i => i.Items), n => n is NAS_AP_PTO);
+            Assert.Contains(building.Outputs.SelectMany(i => i.Items), n => n is NAS_AX_LagebezeichnungMitHausnummer);
+        }
+
+        /// <summary>MarkParcelFromText: the host highlights what the cursor is on; the overrule reports it (hatches flagged).</summary>
+        [Fact]
+        public void HighlightOverruleReportsEntitiesAndFlagsHatches()
+        {
+            var reported = new List<string>();
+            Session(() =>
+            {
+                MyCommands.NASLoadDefault();
+                Thread.Sleep(4000);
+                var overrule = new ParcelHighlightOverrule();
+                overrule.Highlighted += e => reported.Add(e.SourceObjectId.GetObject(OpenMode.ForRead).GetType().Name + (e.IsHighlighted ? " hatch" : ""));
+                Overrule.AddOverrule(RXObject.GetClass(typeof(Entity)), overrule, false);
+                Overrule.Overruling = true;
+                var db = Application.DocumentManager.MdiActiveDocument.Database;
+                using (var tr = db.TransactionManager.StartTransaction())
+                {
+                    var ms = (BlockTableRecord)tr.GetObject(((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead))[BlockTableRecord.ModelSpace], OpenMode.ForRead);
+                    var all = ms.Cast<ObjectId>().Select(id => (Entity)tr.GetObject(id, OpenMode.ForRead)).ToList();
+                    all.OfType<Hatch>().First().Highlight();
+                    all.OfType<MText>().First(t => t.Contents == "12").Highlight();
+                }
+                Overrule.RemoveOverrule(RXObject.GetClass(typeof(Entity)), overrule);
+                Overrule.Overruling = false;
+            }, "google.com/maps", "@");
+            Assert.Equal(new[] { "Hatch hatch", "MText" }, reported);
+        }
+    }
+}
