@@ -96,7 +96,7 @@ namespace OBDEREL
 
                 if (line.Length >= 64)
                 {
-                    strX = line.Substring(51, 7);
+                    strX = line.Substring(52, 7);
                     strY = line.Substring(59, 7);
                     point = new LevelPoint();
                     point.X = int.Parse(strX) / 1000d;
@@ -106,7 +106,7 @@ namespace OBDEREL
 
                 if (line.Length >= 79)
                 {
-                    strX = line.Substring(66, 7);
+                    strX = line.Substring(67, 7);
                     strY = line.Substring(74, 7);
                     point = new LevelPoint();
                     point.X = int.Parse(strX) / 1000d;

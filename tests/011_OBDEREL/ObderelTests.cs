@@ -103,5 +103,33 @@ namespace Tests.Obderel
             Assert.Equal("110.00", total);
             Assert.Equal(("Abtrag", (short)-1, 0.0), a.AccountPositions[0].AreaTypes.Single());
         }
+
+        [Fact]
+        public void LevelLinesOfA066FileAreReadWithAllFourPointsOfARecord()
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            string P(double x, double y) => ((int)Math.Round(x * 1000)).ToString("D7") + ((int)Math.Round(y * 1000)).ToString("D7") + " ";
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".066");
+            File.WriteAllLines(file, new[]
+            {
+                "00 Kopf",
+                "66  000001 00010000   " + P(1.5, 100.25) + P(2, 100.5) + P(3.125, 101) + P(4, 99.75),
+                "66  000001 00010000   " + P(5, 98),
+                "66  000002 00020000   " + P(0.75, 97.5),
+            });
+            List<Station066> stations = null;
+            Modal(() => { stations = new Load066().Load()?.ToList(); return true; }, (f, depth) =>
+            {
+                var fd = (FileDialog)f.GetType().GetField("owner", any).GetValue(f);
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(fd)).Text = file;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(fd)).PerformClick();
+            });
+            Assert.Equal(new[] { 10000, 20000 }, stations.Select(s => s.Station));
+            var line = stations[0].Levellines.Single();
+            Assert.Equal(1, line.LineNumber);
+            Assert.Equal(new[] { 1.5, 2, 3.125, 4, 5 }, line.Points.Select(p => p.X));
+            Assert.Equal(new[] { 100.25, 100.5, 101, 99.75, 98 }, line.Points.Select(p => p.Y));
+            Assert.Equal(0.75, stations[1].Levellines[0].Points[0].X);
+        }
     }
 }
