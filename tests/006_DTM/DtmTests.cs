@@ -58,6 +58,18 @@ namespace Tests.DTM
         }
 
         [Fact]
+        public void AsciiExportAndLabels()
+        {
+            var xyz = Path.Combine(Path.GetTempPath(), "dtm.xyz");
+            var listed = Listed(Session(Terrain.Concat(new[] { "DTMTEST", "selectPointsBtn", "35 36 37 38 39", "selectBreaklinesBtn", "3A", "triangulateBtn",
+                "buttonExportAscii", "buttonOk", xyz, "", "DTMTEST", "markBtn", "pointNumberingBtn", "DTMTEST", "markBtn", "triangleAreaBtn", "LIST", "" }).ToArray()));
+            Assert.Equal(" 5.000  5.000 20.000", File.ReadAllLines(xyz)[4]);
+            Assert.Contains("45 TEXT layer 123_DGM_InfoTXT_PunktName_dtm1: TEXT \"7\" at (8.2,8.2,15), height 1", listed);
+            // 3D area of the face (2,2,15) (0,0,10) (10,0,12): |(-4,-46,20)| / 2
+            Assert.Contains("49 TEXT layer 123_DGM_InfoTXT_DreiecksFlaeche_dtm1: TEXT \"25.159\" at (5.5,0.5,12.25), height 1", listed);
+        }
+
+        [Fact]
         public void MassesAgainstASecondTerrainWithReport()
         {
             var report = Path.Combine(Path.GetTempPath(), "dtm mass report.txt");
@@ -117,6 +129,13 @@ namespace Tests.DTM
             // the line takes the terrain's heights where it crosses the edges, over the summit
             Assert.Contains(listed, l => l.Contains("layer 123_DGM_Projeziert: POLYLINE (3d) open") && l.Contains("(1,5,12.9) (1.25,5,13.5) (5,5,20)") && l.EndsWith("(8.75,5,13.875) (9,5,13.7)"));
             Assert.DoesNotContain(listed, l => l.StartsWith("41 LINE"));
+        }
+
+        [Fact]
+        public void QuickDrapeTakesTheBreaklineHeightWhereTheLineCrossesIt()
+        {
+            var listed = Listed(Session("3DPOLY", "0,0,10", "10,0,20", "", "LINE", "5,-5", "5,5", "", "DrapeCommand", "35", "38", "LIST", ""));
+            Assert.Contains("39 POLYLINE layer 123_DGM_Projeziert: POLYLINE (3d) open, length 0, vertices (5,0,15)", listed);
         }
 
         [Fact]
