@@ -174,5 +174,26 @@ namespace Tests.Welbebex
             using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\talnorio\REB"))
                 Assert.Equal(5, Convert.ToInt32(key.GetValue("Int_DA11_Start_With_Page_Number")));
         }
+
+        [Fact]
+        public void AxisAdministrationListsTheAppletsAndDeletesOne()
+        {
+            var a = Axis();
+            a.Applets.AddRange(new[] { "Teil 1", "Teil 2" });
+            var mgr = new ComManager();
+            mgr.BuildRoadAxesArray();
+            List<string> shown = null;
+            Modal(() => new Dlg123FAXISADMIN(mgr).ShowDialog() == DialogResult.OK, (f, depth) =>
+            {
+                if (depth > 0) { f.DialogResult = DialogResult.OK; return; }
+                var applets = Field<ListBox>(f, "lstAxes");
+                shown = applets.Items.Cast<object>().Select(o => o.ToString()).ToList();
+                applets.SelectedIndex = 1;
+                Field<Button>(f, "btnAppletDelete").PerformClick();
+                f.DialogResult = DialogResult.OK;
+            });
+            Assert.Equal(new[] { "Teil 1", "Teil 2" }, shown);
+            Assert.Equal(new[] { "Teil 1" }, a.Applets);
+        }
     }
 }
