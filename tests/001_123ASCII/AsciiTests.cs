@@ -61,18 +61,29 @@ namespace Tests.Ascii
             return dir + "mask.xml";
         }
 
-        /// <summary>Shows a dialog and presses, on the topmost open form, the first of the buttons it has; message boxes are collected and closed.</summary>
-        static T Drive<T>(Func<T> show, List<string> messages, params string[] buttons)
+        /// <summary>Shows a dialog; each step waits for its form on top, sets one field (text or list item) and presses a button (\"-\": none). Other forms (message boxes) are collected and closed.</summary>
+        static T Drive<T>(Func<T> show, List<string> messages, params string[] steps)
         {
+            var queue = new Queue<string[]>(steps.Select(x => x.Split('|')));
             using (var timer = new Timer { Interval = 200 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    var form = Application.OpenForms.Cast<Form>().LastOrDefault();
-                    var button = buttons.Select(b => form?.Controls.Find(b, true).FirstOrDefault()).FirstOrDefault(b => b != null) as Button;
+                    var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+                    if (form == null || queue.Count == 0) return;
+                    var step = queue.Peek();
+                    if (form.GetType().Name != step[0])
+                    {
+                        if (!steps.Any(x => x.StartsWith(form.GetType().Name + "|"))) { messages.Add(string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text))); form.Close(); }
+                        return;
+                    }
+                    queue.Dequeue();
+                    if (step.Length > 2 && form.Controls.Find(step[2], true)[0] is ComboBox combo) combo.SelectedItem = step[3];
+                    else if (step.Length > 2) form.Controls.Find(step[2], true)[0].Text = step[3];
                     // Clicked after the tick returns: the timer does not tick again while its handler runs.
-                    if (button != null) form.BeginInvoke((Action)button.PerformClick);
-                    else if (form != null) { messages.Add(string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text))); form.Close(); }
+                    // "!" ends the dialog: its buttons only hide it, which does not end a modal loop under Mono.
+                    if (step[1] == "!") form.DialogResult = DialogResult.Cancel;
+                    else if (step[1] != "-") form.BeginInvoke((Action)((Button)form.Controls.Find(step[1], true)[0]).PerformClick);
                 };
                 timer.Start();
                 return show();
@@ -95,7 +106,7 @@ namespace Tests.Ascii
             FileHandler.Instance.SetLastUsedMaskFile(mask);
             var messages = new List<string>();
             // Step 2: Load opens the mask manager with the last mask, OK hands the mask over.
-            Program.MyMaskController = Drive(MainWindow.ChooseMask, messages, "buttonOk", "buttonLoad");
+            Program.MyMaskController = Drive(MainWindow.ChooseMask, messages, "MainWindow|buttonLoad", "MaskManager|buttonOk");
             ColumnDecimalRounding.ApplyDecimalPlaces(ascii, Program.MyMaskController);
 
             Assert.Empty(messages);
@@ -108,6 +119,32 @@ namespace Tests.Ascii
             Assert.Null(ascii.LineData[6]);
             Assert.Equal("11.3", ascii.GetTable()[7][3]);
             Assert.Equal(dir + "Marker.dwg", ((SingleBlockBCAD)Program.MyManager.GetSingleBlock("Marker.dwg")).FullBlockPath);
+        }
+
+        [Fact]
+        public void NewLayerAndLineConnectionsAreSetInTheMaskManager()
+        {
+            string dir = NewFolder();
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(dir + "points.txt", Coordinates);
+            var ascii = new _123ASCIIController();
+            ascii.LoadNewSourceFile(dir + "points.txt");
+            ascii.FormatSourceFile(new PatternColumnFormat(ColumnDivider.BlankSpace, "", "#", false));
+            Program.LineTypes = new List<string> { "Continuous", "Dashed" };
+            var mask = new MaskController();
+            mask.SetNewMultipleGroups(ascii.GetGroupsOnColumn(4), 4);
+            var messages = new List<string>();
+            var result = Drive(() => MaskManager.ShowMaskManager(new List<string> { "0" }, ascii, mask), messages,
+                "MaskManager|buttonNewLayer", "LayerName|buttonAdd|textBoxLayerName|Linien", "LayerName|buttonClose",
+                "MaskManager|buttonLineConnection", "LineConnectionDialog|-|comboBoxConnectionDefinitionColumn|Column 5",
+                "LineConnectionDialog|!|comboBoxLayers|Linien", "MaskManager|buttonOk");
+
+            Assert.Empty(messages);
+            Assert.Same(mask, result);
+            Assert.Equal("Linien", mask.LineConnectionSettings.Layer);
+            Assert.Equal("Continuous", mask.LineConnectionSettings.Linetype);
+            Assert.Equal("0", mask.LineConnectionSettings.GroupsLayers["BAUM"]);
+            Assert.Equal(new[] { "2-3 KANTE", "3-4 KANTE", "8-7 BAUM" }, ascii.LineData.GetAllLines().Select(l => $"{l.Point1Index}-{l.Point2Index} {l.GroupName}"));
         }
 
         [Fact]
