@@ -93,7 +93,7 @@ public static class CADLayerHelper
     /// Lists every layer name in table order; the transaction is only read from and is never
     /// committed.
     /// </summary>
-    public static List<string> GetLayers(Document doc)
+    public static List<string> GetLayers(this Document doc)
     {
         List<string> layers = new();
         Document doc1 = doc;

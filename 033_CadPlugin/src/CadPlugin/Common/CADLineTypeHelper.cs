@@ -18,7 +18,7 @@ namespace CadPlugin.Common;
 /// </summary>
 public static class CADLineTypeHelper
 {
-    public static List<string> GetLineTypes(Document doc = null)
+    public static List<string> GetLineTypes(this Document doc)
     {
         if (doc == null)
             doc = Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
@@ -49,7 +49,7 @@ public static class CADLineTypeHelper
     /// Loads the line type from iso.lin, then default.lin, when it is not in the table, and falls
     /// back to "Continuous" when neither load succeeds.
     /// </summary>
-    public static ObjectId GetLineTypeId(Database db, string name)
+    public static ObjectId GetLineTypeId(this Database db, string name)
     {
         ObjectId result = ObjectId.Null;
         using (Transaction tr = db.TransactionManager.StartTransaction())
