@@ -140,50 +140,78 @@ namespace Interop.C123YardXRXLib
         public void SetOffset(int iType, double d1, double d2, double d3) { offsetType = iType; off1 = d1; off2 = d2; off3 = d3; }
         public void SetRotation(double dRotation) => rotation = dRotation;
         protected static string Fmt(string prefix, double v, int prec, string suffix) => prefix + v.ToString("F" + prec, CultureInfo.InvariantCulture) + suffix;
-        /// <summary>Inserts one labelled block per place (point, direction point).</summary>
+        /// <summary>Inserts one labelled block per place (point, direction point), turned by the rotation (radians).</summary>
         protected int Place(List<(double[] At, double[] Next)> places)
         {
             int n = 0;
             foreach (var p in places)
             {
-                double ang = Math.Atan2(p.Next[1] - p.At[1], p.Next[0] - p.At[0]) + rotation * Math.PI / 180;
-                double[] at = { p.At[0] + off1 * Math.Cos(ang) - off2 * Math.Sin(ang), p.At[1] + off1 * Math.Sin(ang) + off2 * Math.Cos(ang), (p.At.Length > 2 ? p.At[2] : 0) + off3 };
-                C123Drawing.InsertBlock(block, at, ang, attrs.ToDictionary(a => a.Attr, a => a.Value(n, p.At, p.Next)));
-                n++;
+                double ang = Math.Atan2(p.Next[1] - p.At[1], p.Next[0] - p.At[0]) + rotation;
+                double dir = ang - rotation, z = p.At.Length > 2 ? p.At[2] : 0;
+                // offset types: 1 dx, dy, dz; 2 along, across, dz; 3 along, across, slope
+                double[] at = offsetType == 1 ? new[] { p.At[0] + off1, p.At[1] + off2, z + off3 }
+                    : offsetType == 0 ? new[] { p.At[0], p.At[1], z }
+                    : new[] { p.At[0] + off1 * Math.Cos(dir) - off2 * Math.Sin(dir), p.At[1] + off1 * Math.Sin(dir) + off2 * Math.Cos(dir), z + (offsetType == 3 ? Math.Abs(off2) * off3 : off3) };
+                PlaceOne(at, ang, p.Next, n++);
             }
             return n;
         }
+        protected void PlaceOne(double[] at, double angle, double[] other, int i)
+            => C123Drawing.InsertBlock(block, at, angle, attrs.ToDictionary(a => a.Attr, a => a.Value(i, at, other)));
     }
 
     public class Co123AxisKoteClass : C123Labeller, IAxisKote
     {
         int axis = -1, align; double[] geometry = new double[0]; double spanStart = double.MinValue, spanEnd = double.MaxValue;
-        Func<C123Axis, List<double>> stations;
-        protected override void ResetSource() { axis = -1; geometry = new double[0]; spanStart = double.MinValue; spanEnd = double.MaxValue; stations = null; }
+        readonly List<Func<C123Axis, List<double>>> sources = new List<Func<C123Axis, List<double>>>();
+        protected override void ResetSource() { axis = -1; geometry = new double[0]; spanStart = double.MinValue; spanEnd = double.MaxValue; sources.Clear(); }
         public void SetAxisIndex(int iIndex) => axis = iIndex;
         public void SetGeometry(double[] arCoords) => geometry = arCoords ?? new double[0];
-        /// <summary>Numeric attribute types as in the dialog: 0 station, 1 height, 2 x, 3 y, others the width left/right.</summary>
+        /// <summary>Numeric attributes by the dialog's type codes: 2 x, 3 y, 4 road height, 5 station, 6 axis distance,
+        /// 7/10 height over the axis, 9 label height, 11 road width, 12 edge height over the axis (cross slope).</summary>
         public void SetNumericAttr(int iType, string bstrAttr, string bstrPrefix, string bstrSuffix, int iPrecision)
-            => attrs.Add((bstrAttr, (i, at, next) => Fmt(bstrPrefix, iType == 0 ? at[3] : iType == 1 ? at[2] : iType == 2 ? at[0] : iType == 3 ? at[1] : Axis.WidthAt(iType == 4 ? 0 : 1, at[3]), iPrecision, bstrSuffix)));
+            => attrs.Add((bstrAttr, (i, at, axisPt) =>
+            {
+                int side = at[4] >= 0 ? 0 : 1;
+                double w = Axis.WidthAt(side, at[3]);
+                double v = iType == 2 ? at[0] : iType == 3 ? at[1] : iType == 4 ? axisPt[2] : iType == 5 ? at[3] : iType == 6 ? Math.Abs(at[4])
+                    : iType == 9 ? at[2] : iType == 11 ? w : iType == 12 ? w * SlopeAt(Axis.Slopes[side], at[3]) / 100 : at[2] - axisPt[2];
+                return Fmt(bstrPrefix, v, iPrecision, bstrSuffix);
+            }));
+        static double SlopeAt(List<C123Vertex> l, double sta) => l.Count == 0 ? 0 : l.LastOrDefault(v => v.Station <= sta + 1e-9)?.Value ?? l[0].Value;
         public void SetDescrAttribute(string bstrAttr, string bstrPrefix, string bstrSuffix, int iStart) => attrs.Add((bstrAttr, (i, a, b) => bstrPrefix + (iStart + i) + bstrSuffix));
         public void SetActiveSpan(double dStart, double dEnd) { spanStart = dStart; spanEnd = dEnd; }
         public void SetAlignToRoadHeight(int bAlign) => align = bAlign;
         C123Axis Axis => C123Yard.Axes[axis];
         List<double> Geo() => Enumerable.Range(0, geometry.Length / 3).Select(i => Axis.StationOf(geometry[3 * i], geometry[3 * i + 1], out _)).ToList();
-        public void UseGeometryVertices() => stations = a => Geo();
-        public void UseGeometryInterval(double dInterval) => stations = a => { var g = Geo(); return Every(g.Count == 0 ? 0 : g.Min(), g.Count == 0 ? -1 : g.Max(), dInterval); };
-        public void UseAxisInterval(double dInterval) => stations = a => Every(a.StartStation, a.EndStation, dInterval);
-        public void UseAxisPoints() => stations = a => { var l = new List<double> { a.StartStation }; double s = a.StartStation; for (int i = 1; i < a.Points.Count; i++) { s += Math.Sqrt(Math.Pow(a.Points[i][0] - a.Points[i - 1][0], 2) + Math.Pow(a.Points[i][1] - a.Points[i - 1][1], 2)); l.Add(s); } return l; };
-        public void UseQSects() => stations = a => C123Yard.Sections.Where(s => !s.IsLSect && s.AxisIndex == axis).Select(s => s.QSStation).ToList();
+        public void UseGeometryVertices() => sources.Add(a => Geo());
+        public void UseGeometryInterval(double dInterval) => sources.Add(a => { var g = Geo(); return Every(g.Count == 0 ? 0 : g.Min(), g.Count == 0 ? -1 : g.Max(), dInterval); });
+        public void UseAxisInterval(double dInterval) => sources.Add(a => Every(a.StartStation, a.EndStation, dInterval));
+        public void UseAxisPoints() => sources.Add(a => a.Points.Select(p => a.StationOf(p[0], p[1], out _)).ToList());
+        public void UseQSects() => sources.Add(a => C123Yard.Sections.Where(s => !s.IsLSect && s.AxisIndex == axis).Select(s => s.QSStation).ToList());
         public void UseGradientPoints() => UseAxisPoints();
-        public void UseAxisStations() => stations = a => a.Widths.SelectMany(w => w).Select(v => v.Station).Distinct().OrderBy(s => s).ToList();
+        public void UseAxisStations() => sources.Add(a => a.Widths.SelectMany(w => w).Select(v => v.Station).ToList());
         static List<double> Every(double from, double to, double step) { var l = new List<double>(); if (step > 0) for (double s = from; s <= to + 1e-9; s += step) l.Add(s); return l; }
+
+        /// <summary>One label per station of the chosen sources inside the span, placed by the offset type (1 dx, dy, dz;
+        /// 2 station, distance, dz; 3 station, distance, slope) on the axis (its height unless aligned otherwise).</summary>
         public int Go()
         {
             var a = Axis;
-            var places = stations(a).Where(s => s >= spanStart - 1e-9 && s <= spanEnd + 1e-9 && s >= a.StartStation - 1e-9 && s <= a.EndStation + 1e-9)
-                .Select(s => { var p = a.At(s); var q = a.At(s + 0.01 > a.EndStation ? s : s + 0.01); if (s + 0.01 > a.EndStation) { var r = a.At(s - 0.01); q = new[] { 2 * p[0] - r[0], 2 * p[1] - r[1], p[2] }; } return (new[] { p[0], p[1], align == 0 ? p[2] : 0, s }, q); }).ToList();
-            return Place(places);
+            var stations = sources.SelectMany(f => f(a)).Select(s => Math.Round(s, 6)).Distinct().OrderBy(s => s)
+                .Where(s => s >= spanStart - 1e-9 && s <= spanEnd + 1e-9 && s >= a.StartStation - 1e-9 && s <= a.EndStation + 1e-9).ToList();
+            int n = 0;
+            foreach (var s0 in stations)
+            {
+                double s = offsetType >= 2 ? s0 + off1 : s0;
+                var p = a.At(s); var q = a.At(Math.Min(s + 0.01, a.EndStation)); var o = a.At(Math.Max(s - 0.01, a.StartStation));
+                double dx = q[0] - o[0], dy = q[1] - o[1], l = Math.Sqrt(dx * dx + dy * dy), ang = Math.Atan2(dy, dx);
+                double z = align == 0 ? p[2] : 0, dist = offsetType >= 2 ? off2 : 0;
+                double[] at = offsetType == 1 ? new[] { p[0] + off1, p[1] + off2, z + off3, s, 0 }
+                    : new[] { p[0] - dy / l * dist, p[1] + dx / l * dist, z + (offsetType == 2 ? off3 : offsetType == 3 ? Math.Abs(dist) * off3 : 0), s, dist };
+                PlaceOne(at, ang + rotation, p, n++);
+            }
+            return n;
         }
     }
 
