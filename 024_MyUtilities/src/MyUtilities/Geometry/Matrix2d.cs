@@ -101,21 +101,21 @@ namespace MyUtilities.Geometry
         /// </summary>
         public static Matrix2d CreateRotation(double angleDeg)
         {
-            Matrix m = new Matrix();
+            Matrix m = Matrix.Identity; // the same as new Matrix() on .NET; Mono gives zeros there
             m.Rotate(angleDeg);
             return new Matrix2d(m);
         }
 
         public static Matrix2d CreateTranslation(Vector2d offset)
         {
-            Matrix m = new Matrix();
+            Matrix m = Matrix.Identity; // the same as new Matrix() on .NET; Mono gives zeros there
             m.Translate(offset.X, offset.Y);
             return new Matrix2d(m);
         }
 
         public static Matrix2d CreateScale(Vector2d scaling)
         {
-            Matrix m = new Matrix();
+            Matrix m = Matrix.Identity; // the same as new Matrix() on .NET; Mono gives zeros there
             m.Scale(scaling.X, scaling.Y);
             return new Matrix2d(m);
         }

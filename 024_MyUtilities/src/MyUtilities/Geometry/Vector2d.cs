@@ -74,13 +74,16 @@ namespace MyUtilities.Geometry
         /// </summary>
         public double GetAngleDeg(Vector2d endVector)
         {
-            return Vector.AngleBetween(this.source, endVector.source);
+            return angleBetween(this.source, endVector.source);
         }
         public double GetAngleRad(Vector2d endVector)
         {
-            double angleDeg = Vector.AngleBetween(this.source, endVector.source);
+            double angleDeg = angleBetween(this.source, endVector.source);
             return Calculations.DegreesToRadians(angleDeg);
         }
+        // The signed angle of WPF Vector.AngleBetween (-180..180 degrees, counterclockwise positive);
+        // Mono's WindowsBase returns the unsigned one.
+        private static double angleBetween(Vector a, Vector b) => Math.Atan2(a.X * b.Y - b.X * a.Y, a.X * b.X + a.Y * b.Y) * (180 / Math.PI);
         public Point2d GetAsPoint()
         {
             return new Point2d(this.X, this.Y);
