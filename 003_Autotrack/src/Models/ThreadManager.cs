@@ -61,8 +61,14 @@ namespace Autotrack.Models
             // ansonsten versuche invoke
             try
             {
-                var res = uiDispatcher.Invoke<T>(a);
+                var res = invoke(a);
                 return res;
+            }
+            catch (System.MissingMethodException)
+            {
+                // This runtime's dispatcher has no Invoke (Mono's WindowsBase): the call runs here,
+                // one at a time, as it would on the UI thread.
+                lock (uiDispatcher) return a();
             }
             catch(System.Exception e)        // nur Debugmeldung
             {
@@ -72,6 +78,10 @@ namespace Autotrack.Models
 
             return default(T);
         }
+        // Kept apart so that RunOnUiThread compiles where the dispatcher has no Invoke (Mono's
+        // WindowsBase); there the call throws and is reported like any failed invoke.
+        private T invoke<T>(System.Func<T> a) => uiDispatcher.Invoke<T>(a);
+
         public async Task RunOnUiThreadAsync(System.Action a)
         {
             // falls aufrufer in UI Thread liegt, führe aus und Zurück

@@ -106,6 +106,11 @@ namespace Autotrack.Models.OutlineCalculations
                 throw;
             }
         }
+        // The WPF message boxes stay out of innerCalculate, so that it also compiles where
+        // PresentationFramework is missing (Mono); there only the message itself fails.
+        private static void showMessage(string message) => MessageBox.Show(message);
+        private static void showWarning(string message, string caption) => MessageBox.Show(message, caption, MessageBoxButton.OK, MessageBoxImage.Warning);
+
         private void innerCalculate()
         {
             GetCurrentLayoutPoints(out var leftPoints, out var rightPoints);
@@ -123,7 +128,7 @@ namespace Autotrack.Models.OutlineCalculations
                 string message = string.Format("Layout point count increased drastically L/R={0}/{1}\n" +
                                                "Outline at this position may not match vehicle movement",
                     leftPoints.Count, rightPoints.Count);
-                MessageBox.Show(message, "Outline error", MessageBoxButton.OK, MessageBoxImage.Warning);
+                showWarning(message, "Outline error");
                 MyLog.MyTraceSource.Error(message);
                 if (DebugEnabled) CalculationFinished?.Invoke(new OutlineCalculatedEventArgs());
                 return;
@@ -146,7 +151,7 @@ namespace Autotrack.Models.OutlineCalculations
                 {
                     string message = $"Outline (left) calculation problem.\r\n" +
                         $"Outline could be wrong at current position.";
-                    MessageBox.Show(message);
+                    showMessage(message);
                     message = $"Left outline current points are out of range {leftSideData.LastTestPoints.Count}!\r\n";
                     MyLog.MyTraceSource.Error(message);
                     leftSideData.LastTestPoints = leftPoints;
@@ -155,7 +160,7 @@ namespace Autotrack.Models.OutlineCalculations
                 {
                     string message = $"Outline (right) calculation problem.\r\n" +
                         $"Outline could be wrong at current position.";
-                    MessageBox.Show(message);
+                    showMessage(message);
                     message = $"Right outline current points are out of range {rightSideData.LastTestPoints.Count}!\r\n";
                     MyLog.MyTraceSource.Error(message);
                     rightSideData.LastTestPoints = rightPoints;

@@ -22,7 +22,7 @@ namespace Autotrack.Models.VehicleBuilders
 		/// Setter is here only for <see cref="Serializer"/>, don't use this.
 		/// </summary>
 		[JsonIgnore]
-		public int Id { get; set; }
+		public int Id { get; set; } = UnsetId;
 
 		[JsonIgnore]
 		public bool IsStandardVehicle { get; set; } = false;

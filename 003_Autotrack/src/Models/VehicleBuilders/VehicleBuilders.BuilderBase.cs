@@ -53,6 +53,19 @@ namespace Autotrack.Models.VehicleBuilders
 		public Dimensions Dimensions { get; set; }
 
 		/// <summary>
+		/// One front axle, no rear axles, default dimensions and the default geometry; each builder
+		/// gets the next id.
+		/// </summary>
+		protected BuilderBase()
+		{
+			Id = (++id).ToString();
+			rearAxles = new List<RearAxleType>();
+			Dimensions = new Dimensions();
+			FrontAxlesCount = 1;
+			_Geometry = GetDefaultGeometry();
+		}
+
+		/// <summary>
 		/// Geometry of the vehicle (shape).
 		/// </summary>
 		[JsonIgnore]

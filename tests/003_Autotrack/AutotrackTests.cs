@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Autotrack;
+using Autotrack.Helpers;
+using Autotrack.Models;
+using Autotrack.Models.Drawing;
+using Autotrack.Models.Drawing.NonVehicleDrawers;
+using Autotrack.Models.OutlineCalculations;
+using Autotrack.Models.PathTracking;
+using Autotrack.Runners;
+using Bricscad.ApplicationServices;
+using Xunit;
+
+namespace Tests.Autotrack
+{
+    [Collection("CadHost")]
+    public class AutotrackTests
+    {
+        static readonly Queue<string> input = new Queue<string>();
+
+        /// <summary>A typed command-line session with the plug-in loaded; returns what it printed.</summary>
+        static string Session(params string[] lines)
+        {
+            Installation.Make();
+            foreach (var l in lines) input.Enqueue(l);
+            var output = new StringWriter();
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            Application.Output = output;
+            try
+            {
+                CadHost.Host.Start(new[] { typeof(myPlugin).Assembly.Location });
+                CadHost.Host.Run();
+            }
+            finally { Application.Output = System.Console.Out; }
+            return output.ToString().Replace("\r", "");
+        }
+
+        static List<string> Listed(params string[] answers)
+        {
+            var output = new StringWriter();
+            Application.Output = output;
+            foreach (var l in answers) input.Enqueue(l);
+            try { CadHost.Host.Execute(Application.DocumentManager.MdiActiveDocument, "LIST"); }
+            finally { Application.Output = System.Console.Out; }
+            return output.ToString().Split('\n').Where(l => l.Contains(" layer ")).ToList();
+        }
+
+        [Fact]
+        public void PluginLoadsAndRegistersItsSixCommands()
+        {
+            Session("QUIT");
+            Assert.NotNull(ThreadManager.Manager);
+            foreach (var c in new[] { "123DCNeu", "123DCNeuDefault", "VehicleSelectorDiagnose", "OutlineDebug", "OutlineDebugContinue", "OutlineDebugStop" })
+                Assert.Contains(c, CadHost.Host.Commands);
+        }
+
+        [Fact]
+        public void TruckWithSemiTrailerDrivenAlongADrawnPolylineDrawsItsSweptPath()
+        {
+            var listed = Isolated.Run(Drive).Split('\n');
+            Assert.Contains(listed, l => l.Contains("layer 123_Track_Konstruktion: LWPOLYLINE"));
+            Assert.Contains(listed, l => l.Contains("layer 123_Track_Fahrzeug"));
+        }
+
+        static void Drive()
+        {
+            Session("PLINE", "0,0", "10,30", "30,45", "", "QUIT");
+            var doc = Application.DocumentManager.MdiActiveDocument;
+            var path = Listed("").Single();
+            myPlugin.InitializeFor(doc);
+            // What the dashboard controller does under its windows: place, draw, outline, then the path run.
+            myPlugin.DI.Get<GlobalSettings>().Layers.InitializeLayers(doc);
+            var builder = myPlugin.DI.Get<BuilderManager>().CustomBuilders.First(b => b.Name == "Sattelzug");
+            foreach (var l in new[] { "0,0", "0,-5", "0,-12" }) input.Enqueue(l);
+            var offset = ComplexVehiclePositionSelection.GetPosition(doc, builder.TrailerBuilders.Count + 1);
+            var vehicle = myPlugin.DI.Get<ComplexBuilderFactory>().CreateInstance(builder, CADGraphicsConverter.FromCADPoint(offset.Start), offset.Directions.Select(CADGraphicsConverter.FromCADVector).ToArray());
+            var drawManager = myPlugin.DI.Get<DrawManager>();
+            drawManager.Draw(vehicle, DrawParts.All);
+            var calculator = new OutlineCalculator(vehicle);
+            drawManager.AddDrawers(vehicle, new[] { new OutlineDrawer(vehicle.FrontVehicle, calculator) });
+            vehicle.Speed = new Speed(1, SpeedUnit.MS);
+            var runner = new PathRunner(doc, vehicle, calculator, new FrontAxlePathTracker(vehicle, 0, null));
+            runner.SpeedData.FastCalculation = true;
+            input.Enqueue(path.Split(' ')[0]);
+            input.Enqueue("");
+            var run = runner.Start();
+            Assert.True(run.Wait(60000));
+            Assert.True(vehicle.FrontVehicle.Position.FrontPoint.GetAsPoint3d().GetDistanceTo(new global::MyUtilities.Geometry.Point3d(30, 45, 0)) < 0.5);
+            Isolated.Return(string.Join("\n", Listed("")));
+        }
+    }
+}
