@@ -38,7 +38,8 @@ namespace Tests.DraviTix
                     run();
                     for (int i = 0; i < 200 && !output.ToString().Contains(done); i++) Thread.Sleep(100);
                 }
-                return input.Count > 0 ? input.Dequeue() : null;
+                var line = input.Count > 0 ? input.Dequeue() : null;
+                return line == "{last}" ? Last().ToString() : line;
             };
             Application.Output = output;
             try
@@ -48,6 +49,14 @@ namespace Tests.DraviTix
             }
             finally { Application.Output = System.Console.Out; }
             return output.ToString().Replace("\r", "");
+        }
+
+        /// <summary>The handle of the last entity in the drawing.</summary>
+        static Handle Last()
+        {
+            var db = Application.DocumentManager.MdiActiveDocument.Database;
+            using (var tr = db.TransactionManager.StartTransaction())
+                return ((BlockTableRecord)tr.GetObject(((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead))[BlockTableRecord.ModelSpace], OpenMode.ForRead)).Cast<ObjectId>().Last().Handle;
         }
 
         static string Sample()
@@ -91,6 +100,16 @@ namespace Tests.DraviTix
             }, "NAS drawer: done", "@", "LIST", "");
             Assert.Equal(2, Regex.Matches(output, "MTEXT layer 123_NAS_AX_Flurstueck_Nummer").Count);
             Assert.Contains("MTEXT layer 123_NAS_AX_Gebaeude_Text: MTEXT \"7\"", output);
+        }
+
+        [Fact]
+        public void CheckPointTellsInsideFromOutside()
+        {
+            var output = Session(() => new MyCommands().CheckPoint(), "Outside", "PLINE", "0,0", "10,0", "10,10", "0,10", "C", "@",
+                "{last}", "5,5", "20,5", "*", "LIST", "");
+            Assert.Contains("5,5Inside", output);
+            Assert.Contains("20,5Outside", output);
+            Assert.Contains("vertices (20,5)b4 (10,5)", output);
         }
 
         [Fact]
