@@ -148,6 +148,28 @@ namespace Tests.Ascii
         }
 
         [Fact]
+        public void WrongConnectionColumnKeepsTheMaskManagerOpen()
+        {
+            string dir = NewFolder();
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(dir + "points.txt", Coordinates);
+            var ascii = new _123ASCIIController();
+            ascii.LoadNewSourceFile(dir + "points.txt");
+            ascii.FormatSourceFile(new PatternColumnFormat(ColumnDivider.BlankSpace, "", "#", false));
+            Program.LineTypes = new List<string> { "Continuous" };
+            var mask = new MaskController();
+            mask.SetNewMultipleGroups(ascii.GetGroupsOnColumn(4), 4);
+            var messages = new List<string>();
+            // The code column holds no connection markers: OK reports it and the editor stays open until cancelled.
+            var result = Drive(() => MaskManager.ShowMaskManager(new List<string> { "0" }, ascii, mask), messages, "MaskManager|buttonLineConnection",
+                "LineConnectionDialog|!|comboBoxConnectionDefinitionColumn|Column 4", "MaskManager|buttonOk", "MaskManager|buttonCancel");
+
+            Assert.Null(result);
+            Assert.Single(messages);
+            Assert.Empty(ascii.LineData.GetAllLines());
+        }
+
+        [Fact]
         public void MaskSavedAndLoadedIsTheSame()
         {
             string dir = NewFolder();
