@@ -194,7 +194,8 @@ namespace Tests.CadPlugin
                 "66     01        001   -5000 100000       0 101000    5000 100000",
                 "66     01    1000001   -5000 100500       0 101500    5000 100500",
                 "66     02    1000001   -2000  99000    2000  99000" });
-            var listed = Listed(Session("PLINE", "0,0", "20,0", "", "123AxOrtho66", "35", file, "listBoxLevellines=1", "button1", "LIST", ""));
+            var o = Session("PLINE", "0,0", "20,0", "", "123AxOrtho66", "35", file, "listBoxLevellines=1", "button1", "LIST", "");
+            var listed = Listed(o);
             Assert.Equal(new[] {
                 "36 POLYLINE layer 0: POLYLINE (3d) open, length 10.198, vertices (0,5,100) (0,0,101) (0,-5,100)",
                 "3A POLYLINE layer 0: POLYLINE (3d) open, length 10.198, vertices (10,5,100.5) (10,0,101.5) (10,-5,100.5)" }, listed.Skip(1));

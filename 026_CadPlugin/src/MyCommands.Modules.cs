@@ -1,0 +1,71 @@
+using Bricscad.ApplicationServices;
+using CadPlugin.Commands;
+using Teigha.Runtime;
+
+namespace CadPlugin
+{
+    /// <summary>
+    /// Commands of the jobs whose modules are not built yet (001, 002, 007, 028, 032 and the
+    /// toolbar, point reduction and position subsystems); this part joins the build with them.
+    /// "123Inventary", "123DC" and "123DTM_NEW" are not here: myPlugin.cs compiles them at run time.
+    /// </summary>
+    public partial class MyCommands
+    {
+        [CommandMethod("123Ascii")]
+        public static void Ascii() => Commands.Ascii.Invoke(Doc);
+
+        [CommandMethod("123AlkisNAS")]
+        public static void AlkisNAS() => new Commands.AlkisNAS().RunActivated(Doc);
+
+        [CommandMethod("123AlkisNASFree")]
+        public static void AlkisNASFree() => new Commands.AlkisNAS().RunFree(Doc);
+
+        [CommandMethod("123AlkisNASTrack")]
+        public static void AlkisNASTrack() => new Commands.AlkisNAS().RunTrack(Doc);
+
+        [CommandMethod("123Ksopt")]
+        public static void Ksopt() => KsoptCommands.StartKSoptNew(Doc);
+
+        [CommandMethod("123KsoptFromBlocks")]
+        public static void KsoptFromBlocks() => KsoptCommands.StartKSoptNewFromBlocks(Doc);
+
+        [CommandMethod("123KsoptEdit")]
+        public static void KsoptEdit() => KsoptCommands.StartKSoptEdit(Doc);
+
+        [CommandMethod("123KsoptLoadIsybau")]
+        public static void KsoptLoadIsybau() => KsoptCommands.CommandKSOPT_LoadIsybau();
+
+        [CommandMethod("123KsoptCreatePath")]
+        public static void KsoptCreatePath() => KsoptCommands.CommandKSOPT_CreatePath();
+
+        [CommandMethod("123KsoptSaveIsybau")]
+        public static void KsoptSaveIsybau() => KsoptCommands.CommandKSOPT_SaveIsybau();
+
+        [CommandMethod("123KsoptRefreshAllLS")]
+        public static void KsoptRefreshAllLS() => KsoptCommands.RefreshAllLS();
+
+        [CommandMethod("123CadToInventory")]
+        public static void CadToInventory() => Commands.CadToInventory.Invoke(Doc);
+
+        [CommandMethod("123CheckEntityCreator")]
+        public static void CheckEntityCreator() => Commands.CheckEntityCreator.Start();
+
+        [CommandMethod("123Attr")]
+        public static void Attr() => Commands.Attr.Start(Doc);
+
+        [CommandMethod("123BlockExport")]
+        public static void BlockExport() => Commands.BlockExport.InvokeNew(Doc);
+
+        [CommandMethod("123BlockAttributeManager")]
+        public static void BlockAttributeManager() => Commands.BlockAttributeManager.Invoke(Doc);
+
+        [CommandMethod("123PointReduction")]
+        public static void PointReduction() => CadPlugin.PointReduction.PointReductionCommand.Run(Doc);
+
+        [CommandMethod("123PositionMaker")]
+        public static void PositionMaker() => CadPlugin.PositionMaker.Models.CadInterface.CadPositionManager.Start(Doc);
+
+        [CommandMethod("123HatchToolbar")]
+        public static void HatchToolbarShow() => HatchToolbar.ToolbarShow();
+    }
+}
