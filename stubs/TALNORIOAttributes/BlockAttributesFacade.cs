@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using Bricscad.ApplicationServices;
+using Teigha.Geometry;
 using Teigha.DatabaseServices;
 
 namespace _TALNORIOAttributes
@@ -14,6 +15,9 @@ namespace _TALNORIOAttributes
         None = 0,
         ColorType = 1,
         LabelType = 2,
+        BlockName = 4,
+        Height = 8,
+        Measure = 16,
     }
 
     public static class BlockAttributesFacade
@@ -33,6 +37,38 @@ namespace _TALNORIOAttributes
                 }
                 tr.Commit();
             }
+        }
+
+        /// <summary>The block reference of a picked attribute (its owner); null for anything else.</summary>
+        public static ObjectId? GetBlockReferenceForObject(Document doc, Database db, ObjectId id)
+        {
+            using (var tr = db.TransactionManager.StartTransaction())
+                return tr.GetObject(id, OpenMode.ForRead) is AttributeReference ar && tr.GetObject(ar.OwnerId, OpenMode.ForRead) is BlockReference ? ar.OwnerId : (ObjectId?)null;
+        }
+
+        /// <summary>
+        /// Per block, the box around its attribute texts (the block itself when it has none),
+        /// enlarged by the padding on every side.
+        /// </summary>
+        public static List<Tuple<BlockReference, Rectangle3d>> GetBoundingBoxVertices(Transaction tr, List<BlockReference> brs, double padding)
+        {
+            var result = new List<Tuple<BlockReference, Rectangle3d>>();
+            foreach (var br in brs)
+            {
+                Extents3d? box = null;
+                foreach (ObjectId id in br.AttributeCollection)
+                {
+                    var e = ((Entity)tr.GetObject(id, OpenMode.ForRead)).Bounds;
+                    if (e == null) continue;
+                    var b = box ?? e.Value;
+                    b.AddExtents(e.Value);
+                    box = b;
+                }
+                var x = box ?? br.GeometricExtents;
+                double x0 = x.MinPoint.X - padding, y0 = x.MinPoint.Y - padding, x1 = x.MaxPoint.X + padding, y1 = x.MaxPoint.Y + padding, z = x.MinPoint.Z;
+                result.Add(Tuple.Create(br, new Rectangle3d(new Point3d(x0, y1, z), new Point3d(x1, y1, z), new Point3d(x0, y0, z), new Point3d(x1, y0, z))));
+            }
+            return result;
         }
     }
 }

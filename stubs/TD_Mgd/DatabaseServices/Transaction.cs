@@ -73,9 +73,9 @@ namespace Teigha.DatabaseServices
             return v;
         }
 
-        public void AddNewlyCreatedDBObject(DBObject o, bool add)
+        public void AddNewlyCreatedDBObject(DBObject o, bool addToTransaction)
         {
-            if (!add) return;
+            if (!addToTransaction) return;
             if (o.Db == null) throw new Teigha.Runtime.Exception(ErrorStatus.NotInDatabase);
             Track(o);
         }
