@@ -5,7 +5,7 @@ using Bricscad.ApplicationServices;
 using Teigha.DatabaseServices;
 using Xunit;
 
-namespace Tests.CadPlugin
+namespace Tests.LoaderBricscad
 {
     [Collection("CadHost")]
     public class CadPluginTests
