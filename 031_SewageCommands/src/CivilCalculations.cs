@@ -4,7 +4,6 @@ using System.Linq;
 using Teigha.DatabaseServices;
 using Teigha.Colors;
 using Teigha.Geometry;
-using System.Text.Json.Serialization;
 
 
 namespace SewageCommands

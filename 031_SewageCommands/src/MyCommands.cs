@@ -16,7 +16,6 @@ using DataTable = System.Data.DataTable;
 using DBObject = Teigha.DatabaseServices.DBObject;
 using OpenMode = Teigha.DatabaseServices.OpenMode;
 using Point3d = Teigha.Geometry.Point3d;
-using SewageUtilities.Common;
 using SewageCommands.Rename;
 using SewageCommands.Test;
 

@@ -5,9 +5,7 @@ using Teigha.Geometry;
 using Bricscad.Runtime;
 using Bricscad.EditorInput;
 using Bricscad.ApplicationServices;
-using MyUtilities.Extensions;
-using MyBlocksUtilities.BlockReferenceHelpers;
-using static Extensions;
+using static SewageCommands.Extensions;
 
 namespace SewageCommands.Attributes;
 public class AttributesManager

@@ -1,9 +1,7 @@
 using System.Globalization;
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
-using MyExtensions;
 using MyLog;
-using MyUtilities.Data;
 using SewageCommands.CreatePipe.Selections;
 using SewageUtilities.Pipes;
 using SewageUtilities.Pipes.PipeCreate;

@@ -1,13 +1,10 @@
-using MyExtensions;
 using MyLog;
-using MyUtilities.Data;
 using SewageCommands.CreatePipe.Selections;
 using SewageUtilities.PipeLabels;
 using SewageUtilities.Pipes;
 using SewageUtilities.Pipes.PipeCreate;
 using SewageUtilities.Pipes.PipeCreaters;
 using Teigha.Geometry;
-using Font = Teigha.GraphicsInterface.Font;
 
 namespace SewageCommands.CreatePipe;
 
@@ -28,13 +25,13 @@ internal class PipeDrawer
         switch (opts_.SelectedPipeType)
         {
             case PipeType.REGENWASSER:
-                pipeWaterType = PipeWaterType.Regenwasser;
+                pipeWaterType = PipeWaterType.REGENWASSER;
                 break;
             case PipeType.SCHMUTZWASSER:
-                pipeWaterType = PipeWaterType.Schmutzwasser;
+                pipeWaterType = PipeWaterType.SCHMUTZWASSER;
                 break;
             case PipeType.MISCHWASSER:
-                pipeWaterType = PipeWaterType.Mischwasser;
+                pipeWaterType = PipeWaterType.MISCHWASSER;
                 break;
             // Any pipe type outside the three handled values throws here, before anything is
             // drawn.
@@ -47,7 +44,7 @@ internal class PipeDrawer
             PipeDiameter = opts_.SelectedDiameterMM / 1000d,
             PipeMaterial = opts_.SelectedMaterial,
             PipePressure = opts_.SelectedPipePressure,
-            PipeSystem = opts_.PipeSystem == PipeSystem.Druckleitung ? PipePressureSystem.Druckleitung : PipePressureSystem.Normalleitung
+            PipeSystem = opts_.PipeSystem == PipeSystem.Druckleitung ? PipePressureSystem.Druckleitung : PipePressureSystem.Freispiegelleitung
         };
 
         var data = new KDrawDataSinglePipe();

@@ -1,4 +1,3 @@
-using Autodesk.AutoCAD.Internal;
 using SewageCommands.CreateShaftBlock.AttributeForm;
 using SewageCommands.Properties;
 using System;

@@ -1,5 +1,5 @@
 using Bricscad.EditorInput;
-using static MyLog;
+using MyLog;
 
 namespace SewageCommands.CreatePipe.Selections;
 /// <summary>

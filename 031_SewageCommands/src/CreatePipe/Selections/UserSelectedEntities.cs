@@ -1,11 +1,9 @@
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
-using SewageCommands.LoadAndRegister;
 using Teigha.DatabaseServices;
-using static MyCommands;
-using static MyExceptions;
-using static MyLog;
-using static SewageCommands.CreatePipe.CommandsCreatePipe;
+using static SewageCommands.MyCommands;
+using MyExceptions;
+using MyLog;
 
 namespace SewageCommands.CreatePipe.Selections;
 /// <summary>
