@@ -78,6 +78,7 @@ namespace SewageCommands
 
         static string shaftBlock = "SW_Schacht";
 
+        [CommandMethod("scaleSymbol")]
         public static void scaleSymbol()
         {
 
@@ -147,11 +148,13 @@ namespace SewageCommands
             }
         }
 
+        [CommandMethod("ShaftRename")]
         public static void ShaftRename()
         {
             RenameManager.Run(Application.DocumentManager.MdiActiveDocument);
         }
 
+        [CommandMethod("123CREATESHAFT")]
         public static void CreateShaft()
         {
             try
@@ -421,6 +424,7 @@ namespace SewageCommands
         }
 
 
+        [CommandMethod("123CREATEPIPE")]
         public static void CreatePipe()
         {
 
@@ -444,6 +448,7 @@ namespace SewageCommands
             }
         }
 
+        [CommandMethod("123KBLOCK")]
         public static void CreatePolylineBlocks()
         {
             //Get the current document and database and editor
