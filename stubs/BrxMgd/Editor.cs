@@ -306,6 +306,8 @@ namespace Bricscad.EditorInput
         public ViewTableRecord GetCurrentView() => new ViewTableRecord { Width = view.Width, Height = view.Height, CenterPoint = view.CenterPoint, Target = view.Target, ViewDirection = view.ViewDirection, ViewTwist = view.ViewTwist };
         public void SetCurrentView(ViewTableRecord v) => view = new ViewTableRecord { Width = v.Width, Height = v.Height, CenterPoint = v.CenterPoint, Target = v.Target, ViewDirection = v.ViewDirection, ViewTwist = v.ViewTwist };
         public void Regen() { }
+        /// <summary>A temporary vector on screen: the console host has no screen, nothing is kept.</summary>
+        public void DrawVector(Point3d from, Point3d to, int color, bool drawHighlighted) { }
         public void UpdateScreen() { }
         public void UpdateTiledViewportsFromDatabase() { }
         public void UpdateTiledViewportsInDatabase() { }

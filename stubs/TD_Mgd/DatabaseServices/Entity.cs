@@ -85,6 +85,8 @@ namespace Teigha.DatabaseServices
             return pts.Count > 0;
         }
 
+        public void IntersectWith(Entity other, Intersect mode, Point3dCollection points, IntPtr a, IntPtr b) => EntityIntersections.Intersect(this, other, mode, null, points);
+        public void IntersectWith(Entity other, Intersect mode, Plane projectionPlane, Point3dCollection points, IntPtr a, IntPtr b) => EntityIntersections.Intersect(this, other, mode, projectionPlane, points);
         public virtual void Explode(DBObjectCollection entitySet) => throw new Teigha.Runtime.Exception(ErrorStatus.NotApplicable, GetType().Name + " cannot be exploded");
         public void ExplodeGeometry(DBObjectCollection entitySet) => Explode(entitySet);
         /// <summary>A highlight overrule registered on the entity's class takes the call.</summary>
@@ -263,17 +265,31 @@ namespace Teigha.DatabaseServices
     {
         /// <summary>Intersections of straight pieces of two curves in the XY plane (arcs are sampled).</summary>
         public static void IntersectWith(this Entity self, Entity other, Intersect mode, Point3dCollection points, long a, long b) => self.IntersectWith(other, mode, points, IntPtr.Zero, IntPtr.Zero);
-        public static void IntersectWith(this Entity self, Entity other, Intersect mode, Point3dCollection points, IntPtr a, IntPtr b)
+        public static void IntersectWith(this Entity self, Entity other, Intersect mode, Point3dCollection points, IntPtr a, IntPtr b) => Intersect(self, other, mode, null, points);
+
+        /// <summary>Intersections of the straight pieces (arcs sampled) seen along the plane's normal (XY without a plane);
+        /// the points lie on self. Extending modes prolong the first and last piece of that operand.</summary>
+        internal static void Intersect(Entity self, Entity other, Intersect mode, Plane plane, Point3dCollection points)
         {
             if (!(self is Curve c1) || !(other is Curve c2)) return;
             var s1 = c1.Sample().Concat(new[] { c1.EndPoint }).ToList(); var s2 = c2.Sample().Concat(new[] { c2.EndPoint }).ToList();
+            var n = plane?.Normal ?? Vector3d.ZAxis; var u = n.CrossProduct(Vector3d.XAxis);
+            if (u.Length < 1e-9) u = n.CrossProduct(Vector3d.YAxis);
+            var v = n.CrossProduct(u);
+            Func<Vector3d, Vector3d, double> cross = (x, y) => x.DotProduct(u) * y.DotProduct(v) - x.DotProduct(v) * y.DotProduct(u);
+            bool ext1 = mode == Teigha.DatabaseServices.Intersect.ExtendThis || mode == Teigha.DatabaseServices.Intersect.ExtendBoth;
+            bool ext2 = mode == Teigha.DatabaseServices.Intersect.ExtendArgument || mode == Teigha.DatabaseServices.Intersect.ExtendBoth;
+            Func<double, bool, bool, bool> within = (t, first, last) => (t >= -1e-9 || first) && (t <= 1 + 1e-9 || last);
             for (int i = 0; i + 1 < s1.Count; i++)
                 for (int j = 0; j + 1 < s2.Count; j++)
                 {
-                    var x = new LineSegment2d(new Point2d(s1[i].X, s1[i].Y), new Point2d(s1[i + 1].X, s1[i + 1].Y)).IntersectWith(new LineSegment2d(new Point2d(s2[j].X, s2[j].Y), new Point2d(s2[j + 1].X, s2[j + 1].Y)));
-                    if (x.Length == 0) continue;
-                    var p = new Point3d(x[0].X, x[0].Y, s1[i].Z);
-                    if (!points.Any(q => q.IsEqualTo(p, new Tolerance(1e-9, 1e-6)))) points.Add(p);
+                    Vector3d r = s1[i].GetVectorTo(s1[i + 1]), q = s2[j].GetVectorTo(s2[j + 1]), d = s1[i].GetVectorTo(s2[j]);
+                    var den = cross(r, q);
+                    if (Math.Abs(den) < 1e-12) continue;
+                    double t = cross(d, q) / den, w = cross(d, r) / den;
+                    if (!within(t, ext1 && i == 0, ext1 && i + 2 == s1.Count) || !within(w, ext2 && j == 0, ext2 && j + 2 == s2.Count)) continue;
+                    var p = s1[i] + r * t;
+                    if (!points.Cast<Point3d>().Any(x => x.IsEqualTo(p, new Tolerance(1e-9, 1e-6)))) points.Add(p);
                 }
         }
     }
