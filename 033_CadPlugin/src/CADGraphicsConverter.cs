@@ -43,4 +43,6 @@ public static class CADGraphicsConverter
 
     /// <summary>Distance from a point to a host point.</summary>
     public static double GetDistanceTo(this Point3d p, Teigha.Geometry.Point3d q) => p.GetDistanceTo(q.FromCADPoint());
+    /// <summary>Distance from a host point to a point.</summary>
+    public static double GetDistanceTo(this Teigha.Geometry.Point3d p, Point3d q) => p.FromCADPoint().GetDistanceTo(q);
 }
