@@ -125,12 +125,17 @@ namespace Tests.DraviTix
         [Fact]
         public void ConnectionChainsGroupTheLinksByType()
         {
+            var data = Load(Sample());
             var chains = new LoadedNASConnectionChains();
-            chains.Initialize(Load(Sample()));
+            chains.Initialize(data);
             var view = new NASTypeChainViewModel(NASTypeChainProcessor.Process(chains));
             var building = view.Groups.Single(g => g.GroupName == "AX_Gebaeude");
             Assert.Contains(building.Inputs.SelectMany(i => i.Items), n => n is NAS_AP_PTO);
             Assert.Contains(building.Outputs.SelectMany(i => i.Items), n => n is NAS_AX_LagebezeichnungMitHausnummer);
+
+            var search = new _draviTix.ViewModel.PropertySearchModels.PropertySearchViewModel(data) { SearchTerm = "PUNKTKENN" };
+            var found = Assert.Single(search.Groups);
+            Assert.Equal(new[] { "DEGP0001", "DEGP0002" }, found.Nodes.Select(n => n.Id).OrderBy(x => x));
         }
 
         /// <summary>MarkParcelFromText: the host highlights what the cursor is on; the overrule reports it (hatches flagged).</summary>
