@@ -253,6 +253,7 @@ namespace SewageCommands.KBlock
                     //align smp atributes
                     UpdateSMPShaftBlockValues(tw, smpReference, shaft);
                 }
+                tw.Commit();
             }
         }
         /// <summary>

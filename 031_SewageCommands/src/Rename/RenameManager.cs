@@ -174,6 +174,7 @@ namespace SewageCommands.Rename
                     }
 
                 }
+                tw.Commit();
             }
         }
 
