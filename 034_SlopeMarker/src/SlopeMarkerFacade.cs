@@ -3,6 +3,7 @@ using SlopeMarker.Markings.Services;
 using SlopeMarker.ViewModels;
 using SlopeMarker.Views;
 using System;
+using Bricscad.ApplicationServices;
 using Teigha.DatabaseServices;
 using Application = Bricscad.ApplicationServices.Application;
 

@@ -5,6 +5,8 @@ using System.Diagnostics;
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
 
+using Teigha.DatabaseServices;
+using Teigha.Geometry;
 using LteDb = Teigha.DatabaseServices;
 using LteGi = Teigha.GraphicsInterface;
 using LteGe = Teigha.Geometry;
@@ -45,6 +47,7 @@ namespace SlopeMarker
 
 
 
+        [Teigha.Runtime.CommandMethod("Command_AdjustTest")]
         public void Command_AdjustTest()
         {
             var doc = Application.DocumentManager.MdiActiveDocument;
@@ -62,6 +65,7 @@ namespace SlopeMarker
 
 
 
+        [Teigha.Runtime.CommandMethod("Command_JigTest")]
         public void Command_JigTest()
         {
             // The vector from the origin to (2,2,0) is shown as a temporary on-screen marker and
@@ -105,6 +109,7 @@ namespace SlopeMarker
 
         }
 
+        [Teigha.Runtime.CommandMethod("Command_Break")]
         public void Command_Break()
         {
             var doc = Application.DocumentManager.MdiActiveDocument;
@@ -149,11 +154,13 @@ namespace SlopeMarker
             }
         }
 
+        [Teigha.Runtime.CommandMethod("Command_GUI")]
         public void Command_GUI()
         {
             SlopeMarkerFacade.StartGui(doc);
         }
 
+        [Teigha.Runtime.CommandMethod("Command_GUIFor")]
         public void Command_GUIFor()
         {
             LteDb.ObjectId lId, rId;
@@ -185,6 +192,7 @@ namespace SlopeMarker
 
         }
 
+        [Teigha.Runtime.CommandMethod("SlopeMarkerMain")]
         public void SlopeMarkerMain()
         {
             // The chain is cleared before adding, so running the command again does not stack a
@@ -195,6 +203,7 @@ namespace SlopeMarker
         }
 
 
+        [Teigha.Runtime.CommandMethod("Command_SlopeMarker")]
         public void Command_SlopeMarker()
         {
             var doc = Application.DocumentManager.MdiActiveDocument;
@@ -213,15 +222,15 @@ namespace SlopeMarker
 
                 HeightComparer comparer;
 
-                // The 2d comparer is picked only when both picks are Polyline3d. In every other
-                // case the default comparer is used.
+                // Two Polyline3d compare their heights; in every other case the first pick counts
+                // as the higher one.
                 if (polyline is LteDb.Polyline3d pl3d && polyline2 is LteDb.Polyline3d pl1d)
                 {
-                    comparer = new HeightComparer2d(polyline);
+                    comparer = new HeightComparer();
                 }
                 else
                 {
-                    comparer = new HeightComparer();
+                    comparer = new HeightComparer2d(polyline);
                 }
 
                 
@@ -229,6 +238,7 @@ namespace SlopeMarker
             }
         }
 
+        [Teigha.Runtime.CommandMethod("Command_SlopeMarkerNew")]
         public void Command_SlopeMarkerNew()
         {
             var doc = Application.DocumentManager.MdiActiveDocument;
@@ -302,6 +312,7 @@ namespace SlopeMarker
 
 
 
+        [Teigha.Runtime.CommandMethod("Command_SlopeMarkerDefault")]
         public void Command_SlopeMarkerDefault()
         {
             var doc = Application.DocumentManager.MdiActiveDocument;
@@ -391,6 +402,7 @@ namespace SlopeMarker
         }
 
 
+        [Teigha.Runtime.CommandMethod("PrintPoly")]
         public void PrintPoly()
         {
             Editor edtr = doc.Editor;
@@ -463,6 +475,7 @@ namespace SlopeMarker
             edtr.WriteMessage("Done.\n");
         }
 
+        [Teigha.Runtime.CommandMethod("Intersection3d")]
         public void Intersection3d()
         {
             var options = new PromptEntityOptions("Select polyline3d 1:\n");
@@ -500,6 +513,7 @@ namespace SlopeMarker
         }
 
 
+        [Teigha.Runtime.CommandMethod("Intersection3dLines")]
         public void Intersection3dLines()
         {
             Editor edtr = doc.Editor;
@@ -627,7 +641,7 @@ namespace SlopeMarker
         /// <param name="splitPoint">Point to break at.</param>
         /// <param name="tw">Transaction wrapper to append new curves to.</param>
         /// <param name="polyline">Curve to break.</param>
-        private static void Split<T>(ref LteGe.Point3d splitPoint, LteDb.TransactionWrapper tw, ref LteDb.Curve polyline) where T : LteDb.Curve
+        private static void Split<T>(ref LteGe.Point3d splitPoint, TransactionWrapper tw, ref LteDb.Curve polyline) where T : LteDb.Curve
         {
             var splits = polyline.GetSplitCurves(new LteGe.Point3dCollection(new LteGe.Point3d[] { splitPoint }));
             var curveList = splits.Cast<LteDb.Curve>().ToList();

@@ -2,7 +2,6 @@ using SlopeMarker.Markings.Models;
 
 using Bricscad.ApplicationServices;
 
-using SlopeMarker.Common;
 using SlopeMarker.Markings.Extensions;
 using SlopeMarker.Markings.Models.Core;
 

@@ -1,6 +1,5 @@
 using CadPlugin.Common;
 
-using SlopeMarker.Common;
 using SlopeMarker.Markings.Models;
 
 

@@ -1,7 +1,6 @@
 using Bricscad.ApplicationServices;
 using SlopeMarker.Marking.Services;
 using SlopeMarker.Samples;
-using SlopeMarker.Samples.Create.Services;
 
 using Teigha.DatabaseServices;
 using Teigha.Geometry;

@@ -1,9 +1,6 @@
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
 using CadPlugin.Common;
-using CadPlugin.Common.Backup;
-using CADConfig;
-using CADConfig.Shared.Models;
 using System;
 using SlopeMarker.ViewModels.SlopeViews;
 using SlopeMarker.Markings.Services;

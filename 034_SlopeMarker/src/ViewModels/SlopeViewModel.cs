@@ -1,11 +1,9 @@
 using SlopeMarker.Markings.Models;
 using System.Collections.Generic;
 using System.Linq;
-using SlopeMarker.ViewModels.Interfaces;
 using System.Windows.Input;
 using SlopeMarker.Markings.Services;
 using Teigha.DatabaseServices;
-using CADConfig;
 
 namespace SlopeMarker.ViewModels
 {

@@ -24,7 +24,7 @@ internal class IntersectionCalculator : IDisposable
 
     private Geom.Plane intersectionPlane = new Geom.Plane(Geom.Point3d.Origin, Geom.Vector3d.ZAxis);
 
-    private Database.TransactionWrapper tw;
+    private TransactionWrapper tw;
 
     private Database.Line tempLine;
 
@@ -33,7 +33,7 @@ internal class IntersectionCalculator : IDisposable
     /// </summary>
     private double lastDistanceOther = 0;
 
-    public IntersectionCalculator(Database.TransactionWrapper tw, IPlSection source, IPlSection other, ISideManager sideManager)
+    public IntersectionCalculator(TransactionWrapper tw, IPlSection source, IPlSection other, ISideManager sideManager)
     {
         this.source = source;
         this.other = other;

@@ -16,11 +16,11 @@ internal class LineDrawerService
 {
 	private const string DebugLayer = "123_debug_line_draw";
 
-	private Database.TransactionWrapper _tw;
+	private TransactionWrapper _tw;
 	private SectionEntities sectionEntities;
 	private MarkConfiguration config;
 
-	public LineDrawerService(Database.TransactionWrapper tw, MarkConfiguration config, SectionEntities sectionEntities)
+	public LineDrawerService(TransactionWrapper tw, MarkConfiguration config, SectionEntities sectionEntities)
 	{
 		_tw = tw;
 		this.config = config;

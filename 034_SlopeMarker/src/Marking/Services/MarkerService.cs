@@ -12,7 +12,7 @@ namespace SlopeMarker.Marking.Services;
 
 internal class MarkerService
 {
-	public static SlopeSectionsManager Execute(Database.TransactionWrapper tw, Database.Polyline2d c1, Database.Polyline2d c2, MarkConfiguration config, ISideManager sideManager)
+	public static SlopeSectionsManager Execute(TransactionWrapper tw, Database.Polyline2d c1, Database.Polyline2d c2, MarkConfiguration config, ISideManager sideManager)
 	{
 		// Each overload picks the section type that fits the polyline type. The 3d case uses the
 		// parameter mapping.
@@ -22,7 +22,7 @@ internal class MarkerService
 		return ProcessSections(tw, config, sections, heightManager, sideManager);
 	}
 
-	public static SlopeSectionsManager Execute(Database.TransactionWrapper tw, Database.Polyline c1, Database.Polyline c2, MarkConfiguration config, ISideManager sideManager)
+	public static SlopeSectionsManager Execute(TransactionWrapper tw, Database.Polyline c1, Database.Polyline c2, MarkConfiguration config, ISideManager sideManager)
 	{
 		var sections = new SectionBuilder().CreateSections<PlSection2d<Database.Polyline>>(tw, c1, c2);
 		var heightManager = new HeightManager2d(c1.Id, c2.Id);
@@ -30,7 +30,7 @@ internal class MarkerService
 		return ProcessSections(tw, config, sections, heightManager, sideManager);
 	}
 
-	public static SlopeSectionsManager Execute(Database.TransactionWrapper tw, Database.Polyline3d c1, Database.Polyline3d c2, MarkConfiguration config, ISideManager sideManager)
+	public static SlopeSectionsManager Execute(TransactionWrapper tw, Database.Polyline3d c1, Database.Polyline3d c2, MarkConfiguration config, ISideManager sideManager)
 	{
 		var sections = new SectionBuilder().CreateSections<PlSection3dParam>(tw, c1, c2);
 		var heightManager = new HeightManager3d();
@@ -38,7 +38,7 @@ internal class MarkerService
 		return ProcessSections(tw, config, sections, heightManager, sideManager);
 	}
 
-	private static SlopeSectionsManager ProcessSections(Database.TransactionWrapper tw, MarkConfiguration config, List<SlopeSection> sections, IHeightManager heightManager, ISideManager sideManager)
+	private static SlopeSectionsManager ProcessSections(TransactionWrapper tw, MarkConfiguration config, List<SlopeSection> sections, IHeightManager heightManager, ISideManager sideManager)
 	{
 		var wrapper_manager = new SlopeSectionsManager(tw, config, sections);
 

@@ -2,7 +2,6 @@ using Teigha.Geometry;
 using Teigha.DatabaseServices;
 using CadPlugin.Common;
 using SlopeMarker.Marking.PointProcessors;
-using SlopeMarker.Marking.Models.Calculations.Core;
 using System.Collections;
 using System.Drawing;
 using SlopeMarker.Marking.Models;

@@ -1,7 +1,6 @@
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 
-using CADGraphicsConverter = SharedUtilities.Converters.GraphicsConverter;
 
 using SlopeMarker.Markings.Extensions;
 using SlopeMarker.Markings.Models;

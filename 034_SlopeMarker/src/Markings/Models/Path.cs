@@ -1,5 +1,4 @@
 using SlopeMarker.Markings.Models.Core;
-using SlopeMarker.Utilities;
 using System.Collections.Generic;
 
 namespace SlopeMarker.Markings.Models;

@@ -1,6 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Toolbox = SharedUtilities.Toolbox;
-using Utils = MyUtilities.Utils;
 using Teigha.Geometry;
 using Bricscad.ApplicationServices;
 using Teigha.DatabaseServices;

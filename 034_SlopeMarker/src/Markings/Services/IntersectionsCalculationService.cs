@@ -1,6 +1,5 @@
 using SlopeMarker.Markings.Calculations;
 
-using SlopeMarker.Common;
 using SlopeMarker.Markings.Extensions;
 using SlopeMarker.Markings.Models;
 using SlopeMarker.Markings.Models.Calculations;

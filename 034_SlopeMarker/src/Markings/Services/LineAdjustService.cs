@@ -1,4 +1,5 @@
 using SlopeMarker.Markings.Models;
+using SlopeMarker.Markings.Extensions;
 using SlopeMarker.Markings.Models.Calculations;
 using SlopeMarker.Markings.Models.Core;
 

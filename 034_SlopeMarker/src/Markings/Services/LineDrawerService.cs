@@ -1,5 +1,3 @@
-using SlopeMarker.Common;
-using SlopeMarker.Markings.Helpers;
 using SlopeMarker.Markings.Models;
 using SlopeMarker.Markings.Models.Calculations;
 
@@ -8,7 +6,7 @@ using System.Windows.Media;
 using Colors = Teigha.Colors;
 using Teigha.DatabaseServices;
 using CadPlugin.Common;
-using CADVectorExtensions = Teigha.Geometry.CADVectorExtensions;
+using Teigha.Geometry;
 
 namespace SlopeMarker.Markings.Services
 {

@@ -1,8 +1,6 @@
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
 using Newtonsoft.Json;
-using SlopeMarker.Database;
-using SlopeMarker.Extensions.DB;
 using SlopeMarker.Markings.Calculations;
 using SlopeMarker.Markings.Models;
 using SlopeMarker.Markings.Models.Calculations;
@@ -11,8 +9,6 @@ using SlopeMarker.Markings.Models.PlSections;
 using SlopeMarker.Markings.Services;
 using SlopeMarker.Markings.Services.PostProcessors;
 using SlopeMarker.Models;
-using SlopeMarker.Settings.Views;
-using SlopeMarker.Utilities;
 using SlopeMarker.ViewModels;
 using SlopeMarker.ViewModels.AdjustPolylines;
 using SlopeMarker.Views;
@@ -60,7 +56,7 @@ internal class MainService
 	{
 		// The source object may swap or replace the ids while the window is open, so the ids are
 		// read back from it afterwards.
-		var source = SlopeView.AdjustPolylinesSource.Create(
+		var source = ViewModels.SlopeView.AdjustPolylinesSource.Create(
 			doc,
 			leftId,
 			rightId);

@@ -2,7 +2,6 @@ using SlopeMarker.Markings.Models;
 using SlopeMarker.Markings.Models.Core;
 using SlopeMarker.Markings.Models.PlSections;
 using SlopeMarker.Markings.Models.PlSections.Core;
-using SlopeMarker.Utilities;
 using System.Collections.Generic;
 using System.Linq;
 using Teigha.DatabaseServices;

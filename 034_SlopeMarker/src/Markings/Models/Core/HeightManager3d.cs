@@ -1,8 +1,6 @@
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using SlopeMarker.Markings.Models.Core;
-using Utils = MyUtilities.Utils;
-using PolylineSection = System.Tuple<SlopeMarker.Markings.Models.Core.IPlSectionContainer, int>;
 
 namespace SlopeMarker.Markings.Models.Core;
 /// <summary>

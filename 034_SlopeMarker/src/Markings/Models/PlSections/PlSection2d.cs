@@ -2,8 +2,6 @@ using Teigha.DatabaseServices;
 using Teigha.Geometry;
 
 using SlopeMarker.Markings.Exceptions;
-using Toolbox = SharedUtilities.Toolbox;
-using Utils = MyUtilities.Utils;
 using SlopeMarker.Markings.Models.Core;
 using SlopeMarker.Markings.Models.PlSections.Core;
 

@@ -6,8 +6,6 @@ using SlopeMarker.Markings.Models.PlSections.Core;
 using SlopeMarker.Markings.Models.Core;
 using SlopeMarker.Markings.Exceptions;
 
-using Toolbox = SharedUtilities.Toolbox;
-using Utils = MyUtilities.Utils;
 
 using Polyline3d = Teigha.DatabaseServices.Polyline3d;
 

@@ -1,7 +1,5 @@
 using Bricscad.ApplicationServices;
 using Newtonsoft.Json;
-using SlopeMarker.Database;
-using SlopeMarker.Extensions.DB;
 using SlopeMarker.Markings.Models;
 using SlopeMarker.Markings.Models.Calculations;
 using SlopeMarker.Markings.Models.Core;

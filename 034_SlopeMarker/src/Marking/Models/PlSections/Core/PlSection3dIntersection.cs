@@ -1,4 +1,3 @@
-using SlopeMarker.Marking.Commands;
 using System.Linq;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
@@ -18,7 +17,7 @@ internal class PlSection3dIntersection : PlSection
     /// The section needs the transaction after construction to create, erase and open helper
     /// entities.
     /// </summary>
-    private CADAux.TransactionWrapper tw;
+    private TransactionWrapper tw;
 
     private CADAux.Polyline3d pl;
 
@@ -30,7 +29,7 @@ internal class PlSection3dIntersection : PlSection
 
     private CADGeom.Point3dCollection tempCollection = new CADGeom.Point3dCollection();
 
-    public PlSection3dIntersection(CADAux.TransactionWrapper tw, CADAux.ObjectId plId, CADGeom.Point3d startPoint, CADGeom.Point3d endPoint, int sectionIndex) : base(sectionIndex, startPoint, endPoint)
+    public PlSection3dIntersection(TransactionWrapper tw, CADAux.ObjectId plId, CADGeom.Point3d startPoint, CADGeom.Point3d endPoint, int sectionIndex) : base(sectionIndex, startPoint, endPoint)
     {
         this.tw = tw;
         this.pl = tw.GetObjectRead<CADAux.Polyline3d>(plId);

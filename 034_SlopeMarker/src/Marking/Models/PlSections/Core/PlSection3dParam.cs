@@ -1,4 +1,3 @@
-using SlopeMarker.Marking.Commands;
 using System.Linq;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
@@ -13,7 +12,7 @@ namespace SlopeMarker.Marking.Models.PlSections.Core;
 /// </summary>
 internal class PlSection3dParam : PlSection
 {
-    private CADAux.TransactionWrapper tw;
+    private TransactionWrapper tw;
 
     private CADAux.Polyline3d pl;
 
@@ -24,7 +23,7 @@ internal class PlSection3dParam : PlSection
     /// </summary>
     public override CADAux.ObjectId SourceId => pl.Id;
 
-    public PlSection3dParam(CADAux.TransactionWrapper tw, CADAux.ObjectId plId, CADGeom.Point3d startPoint, CADGeom.Point3d endPoint, int sectionIndex) : base(sectionIndex, startPoint, endPoint)
+    public PlSection3dParam(TransactionWrapper tw, CADAux.ObjectId plId, CADGeom.Point3d startPoint, CADGeom.Point3d endPoint, int sectionIndex) : base(sectionIndex, startPoint, endPoint)
     {
         this.tw = tw;
         this.pl = tw.GetObjectRead<CADAux.Polyline3d>(plId);

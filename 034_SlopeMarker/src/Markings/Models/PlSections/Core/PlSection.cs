@@ -3,8 +3,6 @@ using Teigha.Geometry;
 
 using SlopeMarker.Markings.Models.Core;
 
-using Toolbox = SharedUtilities.Toolbox;
-using Utils = MyUtilities.Utils;
 using SlopeMarker.Markings.Exceptions;
 
 namespace SlopeMarker.Markings.Models.PlSections.Core;
