@@ -21,7 +21,7 @@ using Xunit;
 
 public class InventoryTests
 {
-    static string Data(string name)
+    internal static string Data(string name)
     {
         string dir = Path.Combine(Path.GetTempPath(), "inv018_" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
@@ -30,7 +30,7 @@ public class InventoryTests
         return target;
     }
 
-    static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).SingleOrDefault() ?? throw new Exception("no " + name);
+    internal static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).SingleOrDefault() ?? throw new Exception("no " + name);
 
     /// <summary>Answers the dialogs the program opens: file confirmation, object selection, message boxes.</summary>
     static Timer AnswerDialogs(bool yes = false)

@@ -1,6 +1,9 @@
 using Inventory.CAD.GeometryAssignment.Data;
 using Inventory.Filters;
+using Inventory.CAD;
 using Inventory.View.DocumentsForms;
+using Inventory.View.Orders;
+using Inventory.View.Orders.ObjectsSelection;
 using Inventory.View.ShaftInspectionStatus;
 using Inventory.View.StatusDataControl;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
@@ -57,6 +60,16 @@ public class MainDataController : IMainData
         {
             var ab = GetFirstSelectedMainObject();
             if (ab != null) DocumentsController.Show(ab);
+        };
+        // A new order: the dialog offers the selected objects and lets them go into an existing order.
+        view.CreateNewOrder += () =>
+        {
+            var stamm = _manager.IsybauManager.Identifikation?.Datenkollektive?.Stammdatenkollektiv.FirstOrDefault(x => x.Kennung == view.ComboBoxDataSelection.SelectedItem as string);
+            if (stamm == null) return;
+            var result = ObjectSelectionController.SelectObjectsForOrder(stamm, GetAllSelectedMainObjects().Select(x => { var so = new SingleObject(); so.UpdateAbwasser(x, true); return so; }).ToList());
+            if (result == null) return;
+            if (result.CreateNewOrder) MainOrderViewController.Start(stamm, result.Objects);
+            else MainOrderViewController.StartWithExistingOrder(result.SelectedOrder, result.Objects);
         };
         view.AssignGeometry += () =>
         {

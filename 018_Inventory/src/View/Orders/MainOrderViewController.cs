@@ -611,7 +611,7 @@ namespace Inventory.View.Orders
                 RZustand selectedPipeStation = arg.SelectedStations.First() as RZustand;
                 KZustand selectedShaftStation = arg.SelectedStations.First() as KZustand;
 
-                IAbwassertechnischeAnlagen parentObject = null;
+                InspizierteAbwassertechnischeAnlagen parentObject = null;
                 if (selectedPipeStation != null)
                 {
                     parentObject = selectedPipeStation.Parent.Parent.Parent;
@@ -798,7 +798,7 @@ namespace Inventory.View.Orders
             }
 
             var opt = iaa.OptischeInspektion;
-            var r = opt.Auswahlelement as Knoten;
+            var r = opt.Auswahlelement as Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Knoten;
 
             foreach (var item in r.KZustands)
             {

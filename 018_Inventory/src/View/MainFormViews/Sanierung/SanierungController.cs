@@ -1,11 +1,16 @@
 using System.Linq;
 using System.Windows.Forms;
+using Inventory.CAD;
+using Inventory.View.Orders;
+using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
+using Isybau2015.Isybau2015.Sanierungs;
 
 namespace Inventory.View.MainFormViews.Sanierung
 {
     /// <summary>
     /// Tab Aufträge: lists the orders of the chosen master data set, again whenever the data or
-    /// the orders change. (Edit, delete and draw of an order belong to the order editor.)
+    /// the orders change; its buttons open the order editor, delete the order with its measures and
+    /// positions, or hand the order's objects and measures to the drawing.
     /// </summary>
     public class SanierungController
     {
@@ -24,6 +29,26 @@ namespace Inventory.View.MainFormViews.Sanierung
             dgv.Columns.Add(new DataGridViewButtonColumn { Name = view.DeleteColumnName, Text = "Delete", UseColumnTextForButtonValue = true });
             dgv.Columns.Add(new DataGridViewButtonColumn { Name = view.DrawToCadColumnName, Text = "Draw to CAD", UseColumnTextForButtonValue = true });
 
+            dgv.CellContentClick += (_, e) =>
+            {
+                if (e.RowIndex < 0 || dgv.Rows[e.RowIndex].Tag is not Auftrag order) return;
+                var column = dgv.Columns[e.ColumnIndex].Name;
+                if (column == view.EditColumnName)
+                    MainOrderViewController.StartWithExistingOrder(order);
+                else if (column == view.DeleteColumnName)
+                {
+                    SanierungHelper.DeleteOrder(order);
+                    _manager.IsybauManager.InvokeSanierungChanged();
+                }
+                else if (column == view.DrawToCadColumnName)
+                {
+                    var objects = order.Parent.AbwassertechnischeAnlagen
+                        .Where(x => x.Sanierung?.Massnahmes.Any(m => m.Auftragskennung == order.Auftragskennung) == true)
+                        .Select(x => { var so = new SingleObject(); so.UpdateAbwasser(x, true); return so; }).ToList();
+                    RunFacade.SetDrawingData(new DisplayData { OrderStammdaten = new OrderFacade(order), Objects = objects });
+                    ((Control)view).FindForm()?.Close();
+                }
+            };
             view.Stammdaten.SelectedIndexChanged += (_, __) => fillOrders();
             _manager.StructureChanged += fillStammdaten;
             _manager.IsybauManager.SanierungOrderChanged += fillOrders;
