@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Bricscad.ApplicationServices;
+using Teigha.DatabaseServices;
+using Xunit;
+
+namespace Tests.SewageCommands
+{
+    [Collection("CadHost")]
+    public class SewageCommandsTests
+    {
+        static readonly Queue<string> input = new Queue<string>();
+
+        /// <summary>A typed CadHost session with 031 loaded, in a new drawing; returns what it printed.</summary>
+        static string Session(params string[] lines)
+        {
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            CadHost.Host.Start(new[] { typeof(global::SewageCommands.MyCommands).Assembly.Location });
+            return Typed(lines);
+        }
+
+        /// <summary>Goes on typing in the same drawing.</summary>
+        static string Typed(params string[] lines)
+        {
+            foreach (var l in lines) input.Enqueue(l);
+            var output = new StringWriter();
+            Application.Output = output;
+            try { CadHost.Host.Run(); }
+            finally { Application.Output = System.Console.Out; }
+            return output.ToString().Replace("\r", "");
+        }
+
+        /// <summary>INSERT of a library block, attributes answered in order (the rest left empty).</summary>
+        static IEnumerable<string> Insert(string block, string at, int attributes, params string[] values) =>
+            new[] { "INSERT", block, at, "", "" }.Concat(Enumerable.Range(0, attributes).Select(i => i < values.Length ? values[i] : ""));
+
+        static string Handle(int n) => ModelSpace().ElementAt(n).Handle.ToString();
+
+        static List<Entity> ModelSpace()
+        {
+            var db = Application.DocumentManager.MdiActiveDocument.Database;
+            using (var tr = db.TransactionManager.StartTransaction())
+                return ((BlockTableRecord)tr.GetObject(((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead))[BlockTableRecord.ModelSpace], OpenMode.ForRead))
+                    .Cast<ObjectId>().Select(id => (Entity)tr.GetObject(id, OpenMode.ForRead)).ToList();
+        }
+
+        static Dictionary<string, AttributeReference> Attributes(BlockReference br)
+        {
+            using (var tr = br.Database.TransactionManager.StartTransaction())
+                return br.AttributeCollection.Cast<ObjectId>().Select(id => (AttributeReference)tr.GetObject(id, OpenMode.ForRead)).ToDictionary(a => a.Tag);
+        }
+
+        [Fact]
+        public void CreatePipeDrawsThePipeWithLabelsAndReportsTheLengths()
+        {
+            Session(Insert("SW_Schacht", "0,0,100", 4, "S1").Concat(Insert("SW_Schacht", "20,0,99", 4, "S2")).Concat(new[] { "QUIT" }).ToArray());
+            var start = Handle(0); var end = Handle(1);
+            var output = Typed("123CREATEPIPE", "Nein", "Freispiegelleitung", start, end, "Regenwasser", "300", "PVC", "*", "QUIT");
+            Assert.Contains("Gesamt-Rohre: 1", output);
+            Assert.Contains("Gesamt-Länge in 3D: 20.02m", output);
+            Assert.Contains("Gesamt-Länge in 2D: 20.00m", output);
+            var texts = ModelSpace().OfType<DBText>().Select(t => t.TextString).ToList();
+            Assert.Contains("300 ", texts);
+            Assert.Contains("PVC  - ", texts);
+            Assert.Contains("50.0‰", texts);
+            Assert.Equal(3, ModelSpace().OfType<Polyline>().Count(p => p.Layer == "123_KDraw_LinienTyp_Farbe"));
+        }
+
+        [Fact]
+        public void CreatePipeCancelledInTheFirstPassDrawsNothing()
+        {
+            Session(Insert("SW_Schacht", "0,0,100", 4, "S1").Concat(new[] { "QUIT" }).ToArray());
+            var output = Typed("123CREATEPIPE", "Ja", "Druckleitung", "*", "QUIT");
+            Assert.Contains("Canceled!", output);
+            Assert.Single(ModelSpace());
+        }
+
+        [Fact]
+        public void KBlockInsertsShaftPointBlocksAlongThe3dPolylines()
+        {
+            var blocks = new[] { ("Schacht_SMP", 19), ("Schacht_SMP2", 2), ("Schacht_DMP", 2), ("Schacht_RAP_A", 4), ("Schacht_RAP_E", 4), ("Schacht_Abdeckung", 1) };
+            Session(blocks.SelectMany((b, i) => Insert(b.Item1, $"100,{100 + 10 * i},0", b.Item2))
+                .Concat(new[] { "3DPOLY", "0,0,100", "10,0,99", "20,0,98", "", "3DPOLY", "0,0,102", "10,0,101", "20,0,100", "", "QUIT" }).ToArray());
+            var smp = Handle(6); var dmp = Handle(7);
+            Typed("123KBLOCK", smp, dmp, "1", "5", "QUIT");
+            var placed = ModelSpace().OfType<BlockReference>().Skip(6).ToList();
+            Assert.Equal(new[] { "Schacht_SMP", "Schacht_DMP", "Schacht_SMP", "Schacht_DMP", "Schacht_SMP", "Schacht_DMP" }, placed.Select(b => b.Name));
+            var second = Attributes(placed[2]);
+            Assert.Equal("6", second["BEZEICHNUNG"].TextString);
+            Assert.Equal("99.00 m", second["HOEHE"].TextString);
+            Assert.Equal("101.00", second["OFG"].TextString);
+            Assert.Equal("2000", second["G-HOEHE-MM"].TextString);
+            Assert.Equal("123_KBlock_Schacht_DMP", placed[3].Layer);
+        }
+
+        [Fact]
+        public void ScaleSymbolScalesTheBlockAndKeepsItsAttributes()
+        {
+            Session(Insert("SW_Schacht", "10,10,0", 4, "S1", "100.5").Concat(new[] { "QUIT" }).ToArray());
+            var br = (BlockReference)ModelSpace()[0];
+            var before = Attributes(br).Values.Select(a => (a.Tag, a.Height, a.Position, a.TextString)).ToList();
+            Typed("scaleSymbol", br.Handle.ToString(), "2", "QUIT");
+            br = (BlockReference)ModelSpace()[0];
+            Assert.Equal(2, br.ScaleFactors.X, 6);
+            Assert.Equal(before, Attributes(br).Values.Select(a => (a.Tag, a.Height, a.Position, a.TextString)));
+        }
+    }
+}
