@@ -7,6 +7,7 @@ using Autotrack.Helpers;
 using Autotrack.Models;
 using Autotrack.Models.Drawing;
 using Autotrack.Models.Drawing.NonVehicleDrawers;
+using Autotrack.Models.ImportExport;
 using Autotrack.Models.OutlineCalculations;
 using Autotrack.Models.PathTracking;
 using Autotrack.Runners;
@@ -24,15 +25,18 @@ namespace Tests.Autotrack
         static string Session(params string[] lines)
         {
             Installation.Make();
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            CadHost.Host.Start(new[] { typeof(myPlugin).Assembly.Location });
+            return Typed(lines);
+        }
+
+        /// <summary>Goes on with the command line of the session.</summary>
+        static string Typed(params string[] lines)
+        {
             foreach (var l in lines) input.Enqueue(l);
             var output = new StringWriter();
-            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
             Application.Output = output;
-            try
-            {
-                CadHost.Host.Start(new[] { typeof(myPlugin).Assembly.Location });
-                CadHost.Host.Run();
-            }
+            try { CadHost.Host.Run(); }
             finally { Application.Output = System.Console.Out; }
             return output.ToString().Replace("\r", "");
         }
@@ -89,6 +93,52 @@ namespace Tests.Autotrack
             Assert.True(run.Wait(60000));
             Assert.True(vehicle.FrontVehicle.Position.FrontPoint.GetAsPoint3d().GetDistanceTo(new global::MyUtilities.Geometry.Point3d(30, 45, 0)) < 0.5);
             Isolated.Return(string.Join("\n", Listed("")));
+        }
+
+        [Fact]
+        public void OutlineDebugStepsTheDefaultVehicleAndStops()
+        {
+            var listed = Isolated.Run(OutlineDebug).Split('\n');
+            Assert.Contains("Command: OutlineDebugStop", listed);
+            Assert.Contains(listed, l => l.Contains("layer 123_Track_Fahrzeug: LWPOLYLINE closed"));
+            Assert.Contains(listed, l => l.Contains("layer 123_Track_Konstruktion: LWPOLYLINE"));
+        }
+
+        static void OutlineDebug()
+        {
+            Session("QUIT");
+            myPlugin.InitializeFor(Application.DocumentManager.MdiActiveDocument);
+            var output = Typed("OutlineDebug", "OutlineDebugStop", "QUIT");
+            Isolated.Return(output + "\n" + string.Join("\n", Listed("")));
+        }
+
+        [Fact]
+        public void ExportedVehiclesImportAgainAsTheSame() => Isolated.Run(ExportImport);
+
+        static void ExportImport()
+        {
+            Session("QUIT");
+            myPlugin.InitializeFor(Application.DocumentManager.MdiActiveDocument);
+            var mgr = myPlugin.DI.Get<BuilderManager>();
+            var copy = mgr.Duplicate(mgr.CustomBuilders.First(b => b.Name == "Sattelzug"));
+            copy.TruckBuilder.Dimensions.WheelBase = 4.2;
+            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "Last Vehicles.123vh");
+            new BuilderManagerExport().Export(file, mgr);
+            Assert.Equal(new[] { "##START##" }, File.ReadLines(file).Where(l => l.StartsWith("#")));
+            var imported = new BuilderManager();
+            Assert.True(new BuilderManagerExport().Import(file, imported));
+            var back = imported.CustomBuilders.Single();
+            Assert.Equal((copy.Name, copy.TruckBuilder.GetType(), 100), (back.Name, back.TruckBuilder.GetType(), back.Id));
+            Assert.Equal(copy.TruckBuilder.Dimensions, back.TruckBuilder.Dimensions);
+            Assert.Equal(copy.TrailerBuilders.Select(t => t.Dimensions), back.TrailerBuilders.Select(t => t.Dimensions));
+            Assert.Throws<global::Autotrack.Exceptions.FileFormatException>(() => new BuilderManagerExport().Import(Write("Version:0.1\n##START##\n"), imported));
+        }
+
+        static string Write(string content)
+        {
+            var f = Path.GetTempFileName();
+            File.WriteAllText(f, content);
+            return f;
         }
     }
 }

@@ -53,13 +53,13 @@ namespace Autotrack.Models.VehicleBuilders
 		public Dimensions Dimensions { get; set; }
 
 		/// <summary>
-		/// One front axle, no rear axles, default dimensions and the default geometry; each builder
+		/// One front and one plain rear axle, default dimensions and the default geometry; each builder
 		/// gets the next id.
 		/// </summary>
 		protected BuilderBase()
 		{
 			Id = (++id).ToString();
-			rearAxles = new List<RearAxleType>();
+			rearAxles = new List<RearAxleType> { RearAxleType.SingleWheel };
 			Dimensions = new Dimensions();
 			FrontAxlesCount = 1;
 			_Geometry = GetDefaultGeometry();
