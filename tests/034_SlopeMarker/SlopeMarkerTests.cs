@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Bricscad.ApplicationServices;
+using SlopeMarker.ViewModels.AdjustPolylines;
+using SlopeMarker.ViewModels.SlopeView;
+using Teigha.DatabaseServices;
+using Teigha.Geometry;
 using Xunit;
 
 namespace Tests.SlopeMarker
@@ -38,6 +42,46 @@ namespace Tests.SlopeMarker
             Assert.Contains(full, l => l.Contains("from (2,3,0) to (2,0,0), length 3"));
             Assert.Contains(full, l => l.Contains("from (3,3,0) to (3,1.5,0), length 1.5"));
             Assert.Equal(5, listed.Count(l => l.Contains("layer 1234_Lines_short:")));
+        }
+
+        [Fact]
+        public void ThreeDimensionalEdgesGetMarksDownToTheLowerEdgeInSpace()
+        {
+            // bottom 35 (z 0), top 38 (z 5); the top is the left edge walking along +x
+            var listed = Session("3DPOLY", "0,0,0", "10,0,0", "", "3DPOLY", "0,3,5", "10,3,5", "", "Command_SlopeMarkerNew", "35", "38", "right");
+            var marks = listed.Where(l => l.Contains("LINE layer 123_ShortLine:")).ToList();
+            Assert.Equal(10, marks.Count);
+            Assert.Contains(marks, l => l.Contains("from (2,3,5) to (2,0,0), length 5.831"));
+            Assert.Contains(marks, l => l.Contains("from (3,3,5) to (3,1.5,2.5), length 2.9155"));
+        }
+
+        [Fact]
+        public void SampleGroupsLoadDrawInColumnsAndGetMarked()
+        {
+            var listed = Session("Command_SlopeMarkerDefault");
+            // one framed cell per embedded group, the 3D group in the second column
+            Assert.Contains(listed, l => l.Contains("TEXT \"Open.Straight2d\" at (0,-9.064,0)"));
+            Assert.Contains(listed, l => l.Contains("TEXT \"Open3d.Straight3d\" at (14.3,-0.264,0)"));
+            Assert.Equal(2, listed.Count(l => l.Contains("POLYLINE (3d)")));
+            Assert.Contains(listed, l => l.Contains("layer 1234_Lines: LINE from (2.15,-11.7,0) to (2.15,-14.7,0), length 3"));
+        }
+
+        [Fact]
+        public void AdjustDialogModelSwapsTheSides()
+        {
+            var doc = Application.DocumentManager.Add("");
+            ObjectId a, b;
+            using (var tw = doc.StartTransaction(true))
+            {
+                a = tw.CreateEntity<Polyline>().Id;
+                b = tw.CreateEntity<Polyline>().Id;
+                tw.GetObjectWrite<Polyline>(a).AddPoints(new Point2d(0, 0), new Point2d(5, 0));
+                tw.GetObjectWrite<Polyline>(b).AddPoints(new Point2d(0, 2), new Point2d(5, 2));
+            }
+            var source = AdjustPolylinesSource.Create(doc, a, b);
+            using (var vm = new AdjustPolylinesViewModel(source, doc))
+                vm.SwitchLeftRight.Execute(null);
+            Assert.Equal(new[] { b, a }, new[] { source.LeftId, source.RightId });
         }
     }
 }

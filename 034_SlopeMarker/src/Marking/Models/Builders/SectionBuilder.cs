@@ -43,7 +43,7 @@ internal class SectionBuilder : ISectionBuilder
 			var section2 = (T)System.Activator.CreateInstance(
 				typeof(T),
 				args: [tw, pl2.Id, pl2Start, intersection2, sections.Count]);
-			var section = new SlopeSection();
+			var section = new SlopeSection { Higher = section1, Lower = section2 };
 			sections.Add(section);
 			pl1Start = intersection1;
 			pl2Start = intersection2;
