@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Bricscad.ApplicationServices;
 using DTM;
 using Teigha.Runtime;
@@ -27,7 +28,8 @@ namespace Tests.DTM
             Application.Output = output;
             try
             {
-                CadHost.Host.Start(new[] { typeof(MyCommands).Assembly.Location, typeof(DtmEntry).Assembly.Location });
+                CadHost.Host.Start(new[] { typeof(MyCommands).Assembly.Location });
+                typeof(CadHost.Host).GetMethod("Register", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { typeof(DtmEntry) });
                 CadHost.Host.Run();
             }
             finally
@@ -64,9 +66,19 @@ namespace Tests.DTM
             var listed = Listed(Session(Terrain.Concat(new[] { "DTMTEST", "selectPointsBtn", "35 36 37 38 39", "selectBreaklinesBtn", "3A", "triangulateBtn",
                 "buttonExportAscii", "buttonOk", xyz, "", "DTMTEST", "markBtn", "pointNumberingBtn", "DTMTEST", "markBtn", "triangleAreaBtn", "LIST", "" }).ToArray()));
             Assert.Equal(" 5.000  5.000 20.000", File.ReadAllLines(xyz)[4]);
-            Assert.Contains("45 TEXT layer 123_DGM_InfoTXT_PunktName_dtm1: TEXT \"7\" at (8.2,8.2,15), height 1", listed);
+            Assert.Contains(listed, l => l.EndsWith(" TEXT layer 123_DGM_InfoTXT_PunktName_dtm1: TEXT \"7\" at (8.2,8.2,15), height 1"));
             // 3D area of the face (2,2,15) (0,0,10) (10,0,12): |(-4,-46,20)| / 2
-            Assert.Contains("49 TEXT layer 123_DGM_InfoTXT_DreiecksFlaeche_dtm1: TEXT \"25.159\" at (5.5,0.5,12.25), height 1", listed);
+            Assert.Contains(listed, l => l.EndsWith(" TEXT layer 123_DGM_InfoTXT_DreiecksFlaeche_dtm1: TEXT \"25.159\" at (5.5,0.5,12.25), height 1"));
+        }
+
+        [Fact]
+        public void SlopeOfAnOpenPolylineMeetsTheTerrain()
+        {
+            // a level line at 21 m above the terrain (3D); fill slope 45° on its left side
+            var listed = Listed(Session(Terrain.Concat(new[] { "3DPOLY", "3,3,21", "7,3,21", "",
+                "DTMTEST", "selectPointsBtn", "35 36 37 38 39", "selectBreaklinesBtn", "3A", "triangulateBtn", "slopeBtn", "selectPolylineBtn", "3D", "", "LIST", "" }).ToArray()));
+            // 1.625 m to the side and 1.625 m down, on the breakline (2,2,15)-(5,5,20)
+            Assert.Contains(listed, l => l.Contains("layer torvolio_DGM_Damm: POLYLINE (3d) open") && l.Contains("(3.75,6.25,17.75) (4.625,4.625,19.375)"));
         }
 
         [Fact]
