@@ -15,6 +15,7 @@ namespace Tests.SewageCommands
         /// <summary>A typed CadHost session with 031 loaded, in a new drawing; returns what it printed.</summary>
         static string Session(params string[] lines)
         {
+            input.Clear();
             Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
             CadHost.Host.Start(new[] { typeof(global::SewageCommands.MyCommands).Assembly.Location });
             return Typed(lines);
@@ -92,6 +93,27 @@ namespace Tests.SewageCommands
             Assert.Equal("101.00", second["OFG"].TextString);
             Assert.Equal("2000", second["G-HOEHE-MM"].TextString);
             Assert.Equal("123_KBlock_Schacht_DMP", placed[3].Layer);
+        }
+
+        [Fact]
+        public void CreateShaftBuildsTheShaftBlockWithCoverAndAttributesFromTheGroup()
+        {
+            Session(Insert("RW_Schacht", "11,10,98", 4, "S1-1").Concat(Insert("RW_Schacht", "9,10,98.2", 4, "S1-2")).Concat(Insert("MW_Schacht", "10,11,98.1", 4, "S1-3"))
+                .Concat(Insert("SW_Schacht", "10,10,100", 4, "S1-4")).Concat(Insert("RegelSchacht", "50,50,0", 16)).Concat(Insert("Schachtdeckel", "60,50,0", 16))
+                .Concat(Insert("Schacht_Abdeckung", "70,50,0", 1)).Concat(new[] { "QUIT" }).ToArray());
+            var picked = string.Join(" ", Enumerable.Range(0, 4).Select(Handle));
+            var output = Typed("123CREATESHAFT", picked, "checkBoxBauwerk=False", "comboBoxPipeIn=RW_Schacht", "comboBoxPipeOut=MW_Schacht", "comboBoxCoverT=SW_Schacht",
+                "comboBoxShaftT=RegelSchacht", "comboBoxCoverS=Schachtdeckel", "", "QUIT");
+            Assert.Contains("Schacht-Blöcke erstellt: 1", output);
+            var shaft = ModelSpace().OfType<BlockReference>().Single(b => b.Layer == "123_KSNeu");
+            Assert.Equal("RegelSchacht", shaft.Name);
+            Assert.Equal(10, shaft.Position.X, 6);
+            Assert.Equal(10, shaft.Position.Y, 6);
+            var a = Attributes(shaft);
+            Assert.Equal(new[] { "S1", "100", "98", "2" }, new[] { "BEZEICHNUNG", "DECKELHOEHE", "SOHLHOEHE", "TIEFE" }.Select(t => a[t].TextString));
+            var cover = ModelSpace().OfType<BlockReference>().Single(b => b.Layer == "123_KSNeu_Schacht_Abdeckung");
+            Assert.Equal("S1", Attributes(cover)["BEZEICHNUNG"].TextString);
+            Assert.Contains("Label (BlockName, Height, Measure) for block RegelSchacht", output);
         }
 
         [Fact]
