@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Bricscad.ApplicationServices;
+using SlopeMarker.Markings.Models;
 using SlopeMarker.ViewModels.AdjustPolylines;
 using SlopeMarker.ViewModels.SlopeView;
 using Teigha.DatabaseServices;
@@ -82,6 +83,31 @@ namespace Tests.SlopeMarker
             using (var vm = new AdjustPolylinesViewModel(source, doc))
                 vm.SwitchLeftRight.Execute(null);
             Assert.Equal(new[] { b, a }, new[] { source.LeftId, source.RightId });
+        }
+
+        [Fact]
+        public void NewEngineMarksTheDialogsEdgesFromTheChosenSide()
+        {
+            var doc = Application.DocumentManager.Add("");
+            ObjectId top, bottom;
+            using (var tw = doc.StartTransaction(true))
+            {
+                top = tw.CreateEntity<Polyline>().Id;
+                bottom = tw.CreateEntity<Polyline>().Id;
+                tw.GetObjectWrite<Polyline>(top).AddPoints(new Point2d(0, 3), new Point2d(10, 3));
+                tw.GetObjectWrite<Polyline>(bottom).AddPoints(new Point2d(0, 0), new Point2d(10, 0));
+            }
+            // the dialog's calculate step: MainService.Draw with the picked edges, after the adjust dialog
+            var draw = typeof(PathConfig).Assembly.GetType("SlopeMarker.Markings.Services.MainService").GetMethods()
+                .Single(m => m.Name == "Draw" && m.GetParameters().Length == 8);
+            draw.Invoke(null, new object[] { doc, top, bottom, new PathConfig(), PathSectionSide.Left, PathSectionSide.Left, null, false });
+            using (var tw = doc.StartTransaction())
+            {
+                var marks = tw.MS.Cast<ObjectId>().Select(id => tw.GetObjectRead<Entity>(id)).OfType<Line>().Where(l => l.Layer == new PathConfig().LayerShortLine).ToList();
+                Assert.Equal(10, marks.Count);
+                Assert.Contains(marks, l => l.StartPoint == new Point3d(2, 3, 0) && l.EndPoint == new Point3d(2, 0, 0));
+                Assert.Contains(marks, l => l.StartPoint == new Point3d(3, 3, 0) && l.EndPoint == new Point3d(3, 1.5, 0));
+            }
         }
     }
 }

@@ -61,7 +61,7 @@ namespace SlopeMarker.ViewModels
             if (!model.IsCalculated || !model.CutFillDraw)
                 return;
 
-            using (var tr = doc.StartTransaction())
+            using (var tr = doc.StartTransaction(true))
             {
                 // Opened for write even though only split or cloned copies are changed.
                 var leftCurve = tr.GetObjectWrite<Curve>(model.SelectedLeft.PolylineId);
@@ -164,7 +164,7 @@ namespace SlopeMarker.ViewModels
         {
             if (coloredSections.Any())
             {
-                using (var tr = doc.StartTransaction())
+                using (var tr = doc.StartTransaction(true))
                 {
                     foreach (var section in coloredSections)
                     {

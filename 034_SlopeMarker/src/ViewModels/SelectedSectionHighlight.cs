@@ -59,7 +59,7 @@ namespace SlopeMarker.ViewModels
         /// </summary>
         private void CreateOrUpdate(SectionViewModel m)
         {
-            using (var tr = doc.StartTransaction())
+            using (var tr = doc.StartTransaction(true))
             {
                 ClearAll(tr);
 
@@ -88,7 +88,7 @@ namespace SlopeMarker.ViewModels
 
         public void ClearAll()
         {
-            using (var tr = doc.StartTransaction())
+            using (var tr = doc.StartTransaction(true))
             {
                 ClearAll(tr);
             }

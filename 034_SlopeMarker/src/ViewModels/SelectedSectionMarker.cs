@@ -47,7 +47,7 @@ namespace SlopeMarker.ViewModels
 
         private void CreateOrUpdate(SectionViewModel m)
         {
-            using (var tr = doc.StartTransaction())
+            using (var tr = doc.StartTransaction(true))
             {
                 if (m == null)
                 {
@@ -102,7 +102,7 @@ namespace SlopeMarker.ViewModels
 
         public void ClearAll()
         {
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 ClearAll(tw);
             }

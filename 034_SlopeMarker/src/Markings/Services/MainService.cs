@@ -38,7 +38,7 @@ internal class MainService
 	/// </summary>
 	private static (ObjectId, ObjectId) Clone(Document doc, ObjectId id1, ObjectId id2)
 	{
-		using TransactionWrapper tw = doc.StartTransaction();
+		using TransactionWrapper tw = doc.StartTransaction(true);
 		Curve? pl1 = tw.GetObjectWrite<Curve>(id1, false);
 		Curve? pl2 = tw.GetObjectWrite<Curve>(id2, false);
 		Curve? plClone1 = (Curve)pl1.Clone();
@@ -156,7 +156,7 @@ internal class MainService
 		DrawFilter? filter = null,
 		bool drawOnHeight0 = false)
 	{
-		using TransactionWrapper tw = doc.StartTransaction();
+		using TransactionWrapper tw = doc.StartTransaction(true);
 		var builderService = new SectionBuilderService();
 		
 		Curve? left = tw.GetObjectRead<Curve>(leftId);
@@ -233,7 +233,7 @@ internal class MainService
 		// A new DrawFilter has no entries and so draws every section and point.
 		filter = filter ?? new DrawFilter();
 
-		using TransactionWrapper tw = doc.StartTransaction();
+		using TransactionWrapper tw = doc.StartTransaction(true);
 		using var tokenRedraw = section.TransactionManager.GetToken(tw);
 		{
 			var calcService = new IntersectionsCalculationService();

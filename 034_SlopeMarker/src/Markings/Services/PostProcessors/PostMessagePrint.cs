@@ -30,7 +30,7 @@ internal class PostMessagePrint : IPostProcessorService
 
     public void Apply(PathSection section, IEnumerable<LinePointResult> results, SectionEntities sectionEntities)
     {
-        using TransactionWrapper tw = doc.StartTransaction();
+        using TransactionWrapper tw = doc.StartTransaction(true);
         foreach (var result in results)
         {
             Apply(tw, result.SourcePoint, sectionEntities, $"[Source pt] Section {section.Index}, point {result.PointIndex}");
