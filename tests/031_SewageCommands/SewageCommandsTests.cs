@@ -117,6 +117,17 @@ namespace Tests.SewageCommands
         }
 
         [Fact]
+        public void TestLinetypeDrawsOneLineInEachNewLinetype()
+        {
+            Session("123TestLinetype", "QUIT");
+            var lines = ModelSpace().OfType<Line>().ToList();
+            Assert.Equal(new[] { 0, -0.3, -0.6 }, lines.Select(l => System.Math.Round(l.StartPoint.Y, 6)));
+            using (var tr = lines[0].Database.TransactionManager.StartTransaction())
+                Assert.All(lines, l => Assert.Equal(3, ((LinetypeTableRecord)tr.GetObject(l.LinetypeId, OpenMode.ForRead)).NumDashes));
+            Assert.Equal(3, lines.Select(l => l.Linetype).Distinct().Count(n => n.StartsWith("Line_")));
+        }
+
+        [Fact]
         public void ScaleSymbolScalesTheBlockAndKeepsItsAttributes()
         {
             Session(Insert("SW_Schacht", "10,10,0", 4, "S1", "100.5").Concat(new[] { "QUIT" }).ToArray());
