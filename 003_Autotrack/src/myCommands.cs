@@ -108,7 +108,13 @@ public class myCommands
         // from them.
         if (tryStart123Track() is false) return;
         if (diagnose) initializeDiagnose();
+        showSelector();
+    }
 
+    // The selector window is opened in its own method, so that the session above is started
+    // also where WPF types cannot load (Mono); there only this method fails.
+    private void showSelector()
+    {
         controller = new VehicleSelectorController(doc);
         controller.Show();
         // Closing, not Closed, clears the flag, so a new session can start while the window is
@@ -128,7 +134,7 @@ public class myCommands
         if (is123TrackStarted)
         {
             var msg = $"123TRACK ist in weiterer Zeichnung ({doc.Name}) geöffnet. !\n Bitte schließen Sie diese.";
-            MessageBox.Show(msg);
+            showMessage(msg);
             return false;
         }
 
@@ -138,6 +144,9 @@ public class myCommands
         myPlugin.InitializeFor(doc);
         return true;
     }
+
+    // Kept apart for the same reason as showSelector (WPF message box).
+    private static void showMessage(string msg) => MessageBox.Show(msg);
 
     private void stop123Track()
     {

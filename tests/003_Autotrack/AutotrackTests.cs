@@ -106,9 +106,8 @@ namespace Tests.Autotrack
 
         static void OutlineDebug()
         {
-            Session("QUIT");
-            myPlugin.InitializeFor(Application.DocumentManager.MdiActiveDocument);
-            var output = Typed("OutlineDebug", "OutlineDebugStop", "QUIT");
+            // The start command sets up the session and stops at its (WPF) selector window.
+            var output = Session("123DCNeu", "OutlineDebug", "OutlineDebugStop", "QUIT");
             Isolated.Return(output + "\n" + string.Join("\n", Listed("")));
         }
 
