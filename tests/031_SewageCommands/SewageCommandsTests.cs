@@ -128,6 +128,17 @@ namespace Tests.SewageCommands
         }
 
         [Fact]
+        public void ShaftNameChoicesAreKeptForTheNextRename()
+        {
+            var model = new global::SewageCommands.ShaftRename.Views.ShaftNameModel { Step = 0, UsePadding = true, DigitsNr = 4 };
+            model.NameParts.Single(p => p.Name == "StreetId").Value = "HS";
+            model.Save();
+            var next = new global::SewageCommands.ShaftRename.Views.ShaftNameModel();
+            Assert.Equal((1, true, 4), (next.Step, next.UsePadding, next.DigitsNr));
+            Assert.Equal("HS", next.NameParts.Single(p => p.Name == "StreetId").Value);
+        }
+
+        [Fact]
         public void ScaleSymbolScalesTheBlockAndKeepsItsAttributes()
         {
             Session(Insert("SW_Schacht", "10,10,0", 4, "S1", "100.5").Concat(new[] { "QUIT" }).ToArray());
