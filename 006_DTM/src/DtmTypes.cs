@@ -126,7 +126,7 @@ namespace DTM.Save
     }
 }
 
-namespace Calculations
+namespace DTM.Calculations
 {
     /// <summary>A slope: Value = |Δz| / plan length, ValuePercent the same in %.</summary>
     public class Slope
