@@ -1,9 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Bricscad.ApplicationServices;
 using SlopeMarker.Markings.Models;
+using SlopeMarker.Markings.Services;
+using SlopeMarker.ViewModels;
 using SlopeMarker.ViewModels.AdjustPolylines;
+using SlopeMarker.ViewModels.SlopeViews;
 using SlopeMarker.ViewModels.SlopeView;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
@@ -31,6 +35,19 @@ namespace Tests.SlopeMarker
                 Application.Output = System.Console.Out;
             }
             return output.ToString().Replace("\r", "").Split('\n').Where(l => l.Contains(" layer ")).ToList();
+        }
+
+        /// <summary>Top edge y=3 and bottom edge y=0, both 10 long.</summary>
+        static (ObjectId, ObjectId) TwoEdges(Document doc)
+        {
+            using (var tw = doc.StartTransaction(true))
+            {
+                var top = tw.CreateEntity<Polyline>();
+                var bottom = tw.CreateEntity<Polyline>();
+                top.AddPoints(new Point2d(0, 3), new Point2d(10, 3));
+                bottom.AddPoints(new Point2d(0, 0), new Point2d(10, 0));
+                return (top.Id, bottom.Id);
+            }
         }
 
         [Fact]
@@ -89,18 +106,9 @@ namespace Tests.SlopeMarker
         public void NewEngineMarksTheDialogsEdgesFromTheChosenSide()
         {
             var doc = Application.DocumentManager.Add("");
-            ObjectId top, bottom;
-            using (var tw = doc.StartTransaction(true))
-            {
-                top = tw.CreateEntity<Polyline>().Id;
-                bottom = tw.CreateEntity<Polyline>().Id;
-                tw.GetObjectWrite<Polyline>(top).AddPoints(new Point2d(0, 3), new Point2d(10, 3));
-                tw.GetObjectWrite<Polyline>(bottom).AddPoints(new Point2d(0, 0), new Point2d(10, 0));
-            }
+            var (top, bottom) = TwoEdges(doc);
             // the dialog's calculate step: MainService.Draw with the picked edges, after the adjust dialog
-            var draw = typeof(PathConfig).Assembly.GetType("SlopeMarker.Markings.Services.MainService").GetMethods()
-                .Single(m => m.Name == "Draw" && m.GetParameters().Length == 8);
-            draw.Invoke(null, new object[] { doc, top, bottom, new PathConfig(), PathSectionSide.Left, PathSectionSide.Left, null, false });
+            MainService.Draw(doc, top, bottom, new PathConfig(), PathSectionSide.Left, PathSectionSide.Left);
             using (var tw = doc.StartTransaction())
             {
                 var marks = tw.MS.Cast<ObjectId>().Select(id => tw.GetObjectRead<Entity>(id)).OfType<Line>().Where(l => l.Layer == new PathConfig().LayerShortLine).ToList();
@@ -108,6 +116,30 @@ namespace Tests.SlopeMarker
                 Assert.Contains(marks, l => l.StartPoint == new Point3d(2, 3, 0) && l.EndPoint == new Point3d(2, 0, 0));
                 Assert.Contains(marks, l => l.StartPoint == new Point3d(3, 3, 0) && l.EndPoint == new Point3d(3, 1.5, 0));
             }
+        }
+
+        class Navigation : ISlopeViewNavigation { public void Close() { } public void CloseAndOpen() { } }
+
+        [Fact]
+        public void DialogCalculatesSectionsAndColoursCutFillUntilSwitchedOff()
+        {
+            var doc = Application.DocumentManager.Add("");
+            var (top, bottom) = TwoEdges(doc);
+            var model = new SlopeViewModel();
+            var commands = new SlopeViewCommands(doc, new Navigation());
+            model.InitializeCommands(commands);
+            Assert.True(commands.InitializeAndOptionallySelectPolylines(model, new PreselectedPolylines(top, bottom, false, true)));
+            model.CommandCalculate.Execute(null);
+            Assert.Single(model.Sections);
+            Func<int> coloured = () =>
+            {
+                using (var tw = doc.StartTransaction())
+                    return tw.MS.Cast<ObjectId>().Select(id => tw.GetObjectRead<Entity>(id)).Count(e => e is Polyline && e.LineWeight == LineWeight.LineWeight030);
+            };
+            model.CutFillDraw = true;
+            Assert.Equal(2, coloured());
+            model.CutFillDraw = false;
+            Assert.Equal(0, coloured());
         }
     }
 }

@@ -128,6 +128,7 @@ namespace SlopeMarker.ViewModels
                     r.LineWeight = LineWeight.LineWeight030;
                     l.Layer = model.CalculationConfig.LayerShortLine;
                     r.Layer = model.CalculationConfig.LayerShortLine;
+                    coloredSections.Add(new ColoredSection { LeftPl = l.Id, RightPl = r.Id, Higher = points[i].Higher });
                 }
             }
         }
@@ -172,6 +173,7 @@ namespace SlopeMarker.ViewModels
                         tr.GetObjectWrite<Entity>(section.RightPl).Erase();
                     }
                 }
+                coloredSections.Clear();
             }
         }
 

@@ -37,6 +37,7 @@ namespace SlopeMarker.ViewModels
         {
             this.model = model;
             highlightMarker = new SelectedSectionHighlight(model, doc);
+            selectionMarker = new SelectedSectionMarker(model, doc);
             cutFillDrawManager = new CutFillDrawManager(doc, model);
         }
 
