@@ -63,6 +63,7 @@ namespace Tests.DTM
         public void AsciiExportAndLabels()
         {
             var xyz = Path.Combine(Path.GetTempPath(), "dtm.xyz");
+            File.Delete(xyz);
             var listed = Listed(Session(Terrain.Concat(new[] { "DTMTEST", "selectPointsBtn", "35 36 37 38 39", "selectBreaklinesBtn", "3A", "triangulateBtn",
                 "buttonExportAscii", "buttonOk", xyz, "", "DTMTEST", "markBtn", "pointNumberingBtn", "DTMTEST", "markBtn", "triangleAreaBtn", "LIST", "" }).ToArray()));
             Assert.Equal(" 5.000  5.000 20.000", File.ReadAllLines(xyz)[4]);
@@ -106,6 +107,8 @@ namespace Tests.DTM
         {
             var xml = Path.Combine(Path.GetTempPath(), "dtm.xml");
             var reb = Path.Combine(Path.GetTempPath(), "dtm.reb");
+            File.Delete(xml);
+            File.Delete(reb);
             Session(Terrain.Concat(new[] { "DTMTEST", "selectPointsBtn", "35 36 37 38 39", "selectBreaklinesBtn", "3A", "triangulateBtn", "exportXmlBtn", xml,
                 "DTMTEST", "exportRebBtn", "", reb,
                 "DTMTEST", "importXmlBtn", xml, "DTMTEST", "importRebBtn", reb }).ToArray());
