@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Bricscad.ApplicationServices;
+using SewageCommands.KBlock;
 using Teigha.DatabaseServices;
+using Teigha.Geometry;
 using Xunit;
 
 namespace Tests.SewageCommands
@@ -93,6 +95,23 @@ namespace Tests.SewageCommands
             Assert.Equal("101.00", second["OFG"].TextString);
             Assert.Equal("2000", second["G-HOEHE-MM"].TextString);
             Assert.Equal("123_KBlock_Schacht_DMP", placed[3].Layer);
+        }
+
+        [Fact]
+        public void DrawBlocksAsTheNetworkCallsItWritesInletValuesOntoTheShaftPoint()
+        {
+            var blocks = new[] { ("Schacht_SMP", 19), ("Schacht_SMP2", 2), ("Schacht_DMP", 2), ("Schacht_RAP_A", 4), ("Schacht_RAP_E", 4), ("Schacht_Abdeckung", 1) };
+            Session(blocks.SelectMany((b, i) => Insert(b.Item1, $"100,{100 + 10 * i},0", b.Item2)).Concat(new[] { "QUIT" }).ToArray());
+            var shaft = new ShaftPoints { SMP = new Point3d(0, 0, 100), RAPout = new Point3d(1, 0, 100), RAPOutDiameter = 0.3, CreateBlock_SMP = true, CreateBlock_RAPout = true };
+            shaft.PipeIns.Add(new ShaftPipeIn { Point = new Point3d(0, 1, 100.25), Diameter = 0.2, CreateBlock = true });
+            var data = new BlockCreationData { Name = new BlockNameData { StartIndex = 1, Prefix = "SH" } };
+            data.Shafts.Add(shaft);
+            CommandKBlock.DrawBlocks(Application.DocumentManager.MdiActiveDocument, data, new KBlockLayerNames { SMP = "N_SMP", RAP = "N_RAP" });
+            var placed = ModelSpace().OfType<BlockReference>().Skip(6).ToList();
+            Assert.Equal(new[] { "Schacht_SMP:N_SMP", "Schacht_RAP_A:N_RAP", "Schacht_RAP_E:N_RAP" }, placed.Select(b => b.Name + ":" + b.Layer));
+            var smp = Attributes(placed[0]);
+            Assert.Equal(new[] { "SH1", "100.00", "300", "200", "100.25", "270.00" }, new[] { "BEZEICHNUNG", "A-HOEHE", "A-DN", "E1-DN", "E1-HOEHE", "E1-WINKEL" }.Select(t => smp[t].TextString));
+            Assert.Equal("270.00", Attributes(placed[2])["WINKEL"].TextString);
         }
 
         [Fact]
