@@ -187,8 +187,7 @@ namespace _draviTix
             {
                 NASFileDeclaration declaration = XMLDeclarationLoader.LoadDeclaration(fileStream);
 
-                var loadSelectionController = new LoadSelectionController();
-                bool? dialogResult = Application.ShowModalWindow(loadSelectionController.CreateView(declaration));
+                bool? dialogResult = ShowLoadSelection(declaration);
                 if (dialogResult != true)
                 {
                     Doc.Editor.WriteMessage($"Canceled.\n");
@@ -301,8 +300,7 @@ namespace _draviTix
                 // Switched on whenever the file yields a declaration.
                 NASDefinitionManager.Instance.SetOverrideDrawAll(declaration != null);
 
-                var loadSelectionController = new LoadSelectionController();
-                bool? dialogResult = Application.ShowModalWindow(loadSelectionController.CreateView(declaration));
+                bool? dialogResult = ShowLoadSelection(declaration);
                 if (dialogResult != true)
                 {
                     Doc.Editor.WriteMessage($"Canceled.\n");
@@ -392,6 +390,16 @@ namespace _draviTix
         /// Demo command: draws a marker circle and labels at the fixed position, then loads the
         /// embedded test file through the same dialog and draw path as a normal load.
         /// </summary>
+        /// <summary>
+        /// The WPF selection dialog sits in a method of its own, so the loads run where WPF is
+        /// absent (Mono) as long as a file has no declaration.
+        /// </summary>
+        private static bool? ShowLoadSelection(NASFileDeclaration declaration)
+        {
+            var loadSelectionController = new LoadSelectionController();
+            return Application.ShowModalWindow(loadSelectionController.CreateView(declaration));
+        }
+
         public static async void NASLoadDefault()
         {
             string umrechnerMap = "https://www.koordinaten-umrechner.de/decimal/50.076547,8.228545?karte=OpenStreetMap&zoom=18";
@@ -436,8 +444,7 @@ namespace _draviTix
                     return;
                 }
 
-                var loadSelectionController = new LoadSelectionController();
-                bool? dialogResult = Application.ShowModalWindow(loadSelectionController.CreateView(declaration));
+                bool? dialogResult = ShowLoadSelection(declaration);
                 if (dialogResult != true)
                 {
                     Doc.Editor.WriteMessage($"Canceled.\n");

@@ -5,24 +5,12 @@ using Teigha.Runtime;
 namespace CadPlugin
 {
     /// <summary>
-    /// Commands of the jobs whose modules are not built yet (001, 002, 007, 028, 032 and the
+    /// Commands of the jobs whose modules are not built yet (007, 028, 032 and the
     /// toolbar, point reduction and position subsystems); this part joins the build with them.
     /// "123Inventary", "123DC" and "123DTM_NEW" are not here: myPlugin.cs compiles them at run time.
     /// </summary>
     public partial class MyCommands
     {
-        [CommandMethod("123Ascii")]
-        public static void Ascii() => Commands.Ascii.Invoke(Doc);
-
-        [CommandMethod("123AlkisNAS")]
-        public static void AlkisNAS() => new Commands.AlkisNAS().RunActivated(Doc);
-
-        [CommandMethod("123AlkisNASFree")]
-        public static void AlkisNASFree() => new Commands.AlkisNAS().RunFree(Doc);
-
-        [CommandMethod("123AlkisNASTrack")]
-        public static void AlkisNASTrack() => new Commands.AlkisNAS().RunTrack(Doc);
-
         [CommandMethod("123Ksopt")]
         public static void Ksopt() => KsoptCommands.StartKSoptNew(Doc);
 

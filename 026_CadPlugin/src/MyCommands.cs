@@ -16,6 +16,18 @@ namespace CadPlugin
     {
         static Document Doc => Application.DocumentManager.MdiActiveDocument;
 
+        [CommandMethod("123Ascii")]
+        public static void Ascii() => Commands.Ascii.Invoke(Doc);
+
+        [CommandMethod("123AlkisNAS")]
+        public static void AlkisNAS() => new Commands.AlkisNAS().RunActivated(Doc);
+
+        [CommandMethod("123AlkisNASFree")]
+        public static void AlkisNASFree() => new Commands.AlkisNAS().RunFree(Doc);
+
+        [CommandMethod("123AlkisNASTrack")]
+        public static void AlkisNASTrack() => new Commands.AlkisNAS().RunTrack(Doc);
+
         [CommandMethod("123Align")]
         public static void Align() => Commands.Align.Invoke(Doc);
 

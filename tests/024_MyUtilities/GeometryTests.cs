@@ -40,10 +40,10 @@ namespace Tests.MyUtilities
         [Fact]
         public void CalculationsGiveArcCentreSlopeAndPlaneHeight()
         {
-            Point2d c = Calculations.GetArcCenter(new Point2d(2, 0), new Point2d(0, 2), new Point2d(-2, 0));
+            Point2d c = global::MyUtilities.Helpers.Calculations.GetArcCenter(new Point2d(2, 0), new Point2d(0, 2), new Point2d(-2, 0));
             Assert.Equal(new Point2d(0, 0), c);
             Assert.Equal(0.5, new Vector3d(3, 4, -2.5).GetSlope(), 9);
-            double h = Calculations.PointHeightInPlane(new Point3d(0, 0, 0), new Point3d(10, 0, 10), new Point3d(0, 10, 0), new Point2d(5, 5));
+            double h = global::MyUtilities.Helpers.Calculations.PointHeightInPlane(new Point3d(0, 0, 0), new Point3d(10, 0, 10), new Point3d(0, 10, 0), new Point2d(5, 5));
             Assert.Equal(5, h, 9);
         }
 

@@ -4,7 +4,6 @@ using Bricscad.EditorInput;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using BlockReference = Teigha.DatabaseServices.BlockReference;
-using Trace = MyLog.Trace;
 
 namespace CadPlugin.Commands
 {
@@ -15,17 +14,17 @@ namespace CadPlugin.Commands
     {
         public void RunActivated(Document doc)
         {
-            MyCommands.LoadParcels(doc);
+            _draviTix.MyCommands.LoadParcels(doc);
         }
 
         public void RunFree(Document doc)
         {
-            MyCommands.NASLoadDefault(); //_draviTix.MyCommands
+            _draviTix.MyCommands.NASLoadDefault(); //_draviTix.MyCommands
         }
 
         public void RunTrack(Document doc)
         {
-            MyCommands.MarkParcelFromText(doc); //_draviTix.MyCommands
+            _draviTix.MyCommands.MarkParcelFromText(doc); //_draviTix.MyCommands
         }
     }
 }

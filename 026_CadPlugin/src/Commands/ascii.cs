@@ -53,7 +53,7 @@ namespace CadPlugin.Commands
 				int createdGeometries = 0;
 
 				document.LockDocument();
-				if (maskController.Type == MaskType.PointCoordinates)
+				if (maskController.Type == MaskType.POINT)
 				{
 					Document doc = document;
 					Database db = doc.Database;
@@ -113,7 +113,7 @@ namespace CadPlugin.Commands
 				}
 				else
 				{
-					if (maskController.GroupBlock == BlockGoup.NoneBlock)
+					if (maskController.GroupBlock == BlockGoup.SINGLE)
 					{
 						Group customgroup = maskController.SingleGroup;
 						// The dialog shows the default layer as "Layer 0", but in the drawing that
@@ -481,7 +481,7 @@ namespace CadPlugin.Commands
 				}
                 
 				#region draw points
-				if (maskController.Type == MaskType.PointCoordinates)
+				if (maskController.Type == MaskType.POINT)
 				{
 					using (Transaction transaction = db.TransactionManager.StartTransaction())
 					{
@@ -509,7 +509,7 @@ namespace CadPlugin.Commands
 				}
 				else //block
 				{
-					if (maskController.GroupBlock == BlockGoup.NoneBlock)
+					if (maskController.GroupBlock == BlockGoup.SINGLE)
 					{
 						// block without varieties
 						Group customgroup = maskController.SingleGroup;
@@ -558,7 +558,7 @@ namespace CadPlugin.Commands
 	                                    double angle = al.Angle; //angle of the line at 0 axis
 	                                    Matrix3d mt = blockReference.BlockTransform;
 	                                    //create rotation matrix around the insertion point
-		                                if (insertPointsForBlocksDirection[index1] == BlockDirection.RIGHT) angle += Math.PI; // turn by half a circle
+		                                if (insertPointsForBlocksDirection[index1] == BlockDirection.FROM_POINT_2) angle += Math.PI; // turn by half a circle
 	                                    // The rotation is about the Z axis through the insertion
 	                                    // point, so the block turns in place rather than moving.
 	                                    Matrix3d matrix = Matrix3d.Rotation(angle, new Vector3d(0, 0, 1), pt3);
@@ -628,7 +628,7 @@ namespace CadPlugin.Commands
 	                                    double angle = al.Angle; //angle of the line at 0 axis
 	                                    Matrix3d mt = blockReference.BlockTransform;
 	                                    //create rotation matrix around the insertion point
-	                                    if (insertPointsForBlocksDirection[index1] == BlockDirection.RIGHT) angle += Math.PI; // turn by half a circle
+	                                    if (insertPointsForBlocksDirection[index1] == BlockDirection.FROM_POINT_2) angle += Math.PI; // turn by half a circle
 	                                    Matrix3d matrix = Matrix3d.Rotation(angle, new Vector3d(0, 0, 1), pt3);
 
 	                                    //transform block by rotaion matrix
