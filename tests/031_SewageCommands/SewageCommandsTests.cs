@@ -71,6 +71,20 @@ namespace Tests.SewageCommands
         }
 
         [Fact]
+        public void PressurePipeWithInnerSlopeRunsThroughTheConnectionPoints()
+        {
+            Session(Insert("SW_Schacht", "0,0,101", 4, "S1").Concat(Insert("Schacht_RAP_A", "0.5,0,100", 4)).Concat(Insert("Schacht_RAP_E", "19.5,0,99.5", 4))
+                .Concat(Insert("SW_Schacht", "20,0,100.5", 4, "S2")).Concat(new[] { "QUIT" }).ToArray());
+            var picked = Enumerable.Range(0, 4).Select(Handle).ToArray();
+            var output = Typed(new[] { "123CREATEPIPE", "Ja", "Druckleitung" }.Concat(picked).Concat(new[] { "2.5", "Schmutzwasser", "250", "PE", "*", "QUIT" }).ToArray());
+            Assert.Contains("Gesamt-Länge in 3D: 20.01m", output);
+            Assert.Contains("Gesamt-Länge in 2D: 19.00m", output);
+            Assert.Contains("PN 2.5 - ", ModelSpace().OfType<DBText>().Select(t => t.TextString));
+            using (var tr = Application.DocumentManager.MdiActiveDocument.Database.TransactionManager.StartTransaction())
+                Assert.Equal(new[] { 101, 100, 99.5, 100.5 }, ModelSpace().OfType<Polyline3d>().Last().Cast<ObjectId>().Select(id => ((PolylineVertex3d)tr.GetObject(id, OpenMode.ForRead)).Position.Z));
+        }
+
+        [Fact]
         public void CreatePipeCancelledInTheFirstPassDrawsNothing()
         {
             Session(Insert("SW_Schacht", "0,0,100", 4, "S1").Concat(new[] { "QUIT" }).ToArray());
