@@ -23,7 +23,7 @@ namespace CadHost
                 case NumericUpDown n: return n.Value.ToString(CultureInfo.InvariantCulture);
                 case ComboBox cb: return cb.Text;
                 case TextBoxBase t: return t.Text;
-                case ListBox l: return string.Join(";", l.SelectedItems.Cast<object>());
+                case ListBox l: return string.Join(";", l.SelectedItems.Cast<object>().Select(l.GetItemText));
                 default: return null;
             }
         }
@@ -38,7 +38,7 @@ namespace CadHost
                 case TextBoxBase t: t.Text = v; return true;
                 case ListBox l:
                     l.ClearSelected();
-                    foreach (var item in v.Split(';')) l.SetSelected(l.Items.Cast<object>().Select(i => i.ToString()).ToList().IndexOf(item.Trim()), true);
+                    foreach (var item in v.Split(';')) l.SetSelected(l.Items.Cast<object>().Select(l.GetItemText).ToList().IndexOf(item.Trim()), true);
                     return true;
                 default: return false;
             }
