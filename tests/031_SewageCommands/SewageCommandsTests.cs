@@ -136,14 +136,15 @@ namespace Tests.SewageCommands
                 .Concat(Insert("Schacht_Abdeckung", "70,50,0", 1)).Concat(new[] { "QUIT" }).ToArray());
             var picked = string.Join(" ", Enumerable.Range(0, 4).Select(Handle));
             var output = Typed("123CREATESHAFT", picked, "checkBoxBauwerk=False", "comboBoxPipeIn=RW_Schacht", "comboBoxPipeOut=MW_Schacht", "comboBoxCoverT=SW_Schacht",
-                "comboBoxShaftT=RegelSchacht", "comboBoxCoverS=Schachtdeckel", "", "QUIT");
+                "comboBoxShaftT=RegelSchacht", "comboBoxCoverS=Schachtdeckel",
+                "buttonPAttributesShaft", "listBoxAttributes=TIEFE", "textBoxPrefix=T=", "textBoxSuffix=m", "", "", "QUIT");
             Assert.Contains("Schacht-Blöcke erstellt: 1", output);
             var shaft = ModelSpace().OfType<BlockReference>().Single(b => b.Layer == "123_KSNeu");
             Assert.Equal("RegelSchacht", shaft.Name);
             Assert.Equal(10, shaft.Position.X, 6);
             Assert.Equal(10, shaft.Position.Y, 6);
             var a = Attributes(shaft);
-            Assert.Equal(new[] { "S1", "100", "98", "2" }, new[] { "BEZEICHNUNG", "DECKELHOEHE", "SOHLHOEHE", "TIEFE" }.Select(t => a[t].TextString));
+            Assert.Equal(new[] { "S1", "100", "98", "T=2m" }, new[] { "BEZEICHNUNG", "DECKELHOEHE", "SOHLHOEHE", "TIEFE" }.Select(t => a[t].TextString));
             var cover = ModelSpace().OfType<BlockReference>().Single(b => b.Layer == "123_KSNeu_Schacht_Abdeckung");
             Assert.Equal("S1", Attributes(cover)["BEZEICHNUNG"].TextString);
             Assert.Contains("Label (BlockName, Height, Measure) for block RegelSchacht", output);
