@@ -125,7 +125,7 @@ namespace Tests.SlopeMarker
         {
             var doc = Application.DocumentManager.Add("");
             var (top, bottom) = TwoEdges(doc);
-            var model = new SlopeViewModel();
+            var model = new SlopeViewModel(new PathConfig());
             var commands = new SlopeViewCommands(doc, new Navigation());
             model.InitializeCommands(commands);
             Assert.True(commands.InitializeAndOptionallySelectPolylines(model, new PreselectedPolylines(top, bottom, false, true)));
