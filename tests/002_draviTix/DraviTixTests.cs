@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -93,7 +94,7 @@ namespace Tests.DraviTix
 
             var output = Session(() =>
             {
-                var data = XMLLoader.LoadNASData(stream).Result;
+                var data = Task.Run(() => XMLLoader.LoadNASData(stream)).Result;  // off the command line's thread, which waits for it
                 var draw = new DrawService();
                 draw.LoadFrom(data, NASDefinitionManager.Instance.Order);
                 draw.DrawData(Application.DocumentManager.MdiActiveDocument);
