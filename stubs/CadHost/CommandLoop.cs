@@ -22,12 +22,15 @@ namespace CadHost
             if (Interlocked.Decrement(ref pending) == 0) queue.Add(Tuple.Create<SendOrPostCallback, object>(null, null));
         }
 
-        /// <summary>Runs what the command posted until each async operation it started has ended.</summary>
+        /// <summary>
+        /// Runs what was posted until each async operation has ended, or until none posts anything
+        /// for two seconds (an operation that waits for the user goes on after the next command).
+        /// </summary>
         public void RunPending(string command)
         {
             while (Volatile.Read(ref pending) > 0 || queue.Count > 0)
             {
-                var item = queue.Take();
+                if (!queue.TryTake(out var item, TimeSpan.FromSeconds(2))) return;
                 try { item.Item1?.Invoke(item.Item2); }
                 catch (Exception e) { Application.Output.Write($"\nError in {command}: {e.GetType().Name}: {e.Message}"); }
             }
