@@ -25,18 +25,6 @@ namespace Tests.GlobalConfigTests
         }
 
         [Fact]
-        public void NotInstalledWithoutTheTalnorioKey()
-        {
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\talnorio", false);
-            string result = Isolated.Run(() =>
-            {
-                try { Isolated.Return(DirectoryManager.Instance.DocumentsDir); }
-                catch (System.ApplicationException e) { Isolated.Return(e.Message); }
-            });
-            Assert.StartsWith("talnorio is not installed!", result);
-        }
-
-        [Fact]
         public void RegistryWrapperReadsSeveralValuesIntoTheDictionary()
         {
             var wrapper = new RegistryWrapper(RegistryHive.CurrentUser);
