@@ -184,6 +184,8 @@ namespace Teigha.DatabaseServices
         public virtual bool Closed { get => false; set { } }
         public bool IsPeriodic => false;
         public double Length => Pieces().Sum(x => x.Length);
+        /// <summary>The curve as a spline through points sampled along it.</summary>
+        public Spline Spline => new Spline(new Point3dCollection(Sample().Concat(new[] { EndPoint }).ToArray()), 3, 0);
         public virtual double Area => Math.Abs(SignedArea());
         internal double SignedArea()
         {
@@ -239,15 +241,8 @@ namespace Teigha.DatabaseServices
         {
             var r = new DBObjectCollection();
             var ps = parameters.Where(p => p > StartParam + 1e-9 && p < EndParam - 1e-9).OrderBy(p => p).Distinct().ToList();
-            if (Closed && ps.Count > 0 && this is Polyline)
-            {
-                // A closed curve is cut into pieces between the split points; the last piece runs on over the seam to the first point.
-                for (int k = 0; k + 1 < ps.Count; k++) r.Add(SubCurve(ps[k], ps[k + 1]));
-                var last = SubCurve(ps[ps.Count - 1], EndParam);
-                last.JoinEntities(new Entity[] { SubCurve(StartParam, ps[0]) });
-                r.Add(last);
-                return r;
-            }
+            // a closed polyline is cut like an open one from its start to its end (over its closing segment):
+            // one point gives two pieces, which JoinEntities puts together again starting at that point
             ps.Insert(0, StartParam); ps.Add(EndParam);
             for (int k = 0; k + 1 < ps.Count; k++) r.Add(SubCurve(ps[k], ps[k + 1]));
             return r;

@@ -168,6 +168,7 @@ namespace Teigha.DatabaseServices
         public void InsertFitPointAt(int i, Point3d p) { AssertWrite(); fit.Insert(i, p); }
         public void RemoveFitPointAt(int i) { AssertWrite(); fit.RemoveAt(i); }
         public Point3d GetControlPointAt(int i) => fit[i];
+        public Curve ToPolyline() => new Polyline2d(Poly2dType.SimplePoly, new Point3dCollection(fit.ToArray()), 0, false, 0, 0, null);
         internal override List<Piece> Pieces() { var r = new List<Piece>(); for (int i = 0; i + 1 < fit.Count; i++) r.Add(new LinePiece(fit[i], fit[i + 1])); return r; }
         public override void ReverseCurve() { AssertWrite(); fit.Reverse(); }
         protected internal override void Transform(Matrix3d m) { fit = fit.Select(p => p.TransformBy(m)).ToList(); }
