@@ -3,6 +3,7 @@ using System.Windows.Input;
 using System.Windows.Media.Media3D;
 using MyUtilities.Geometry;
 using MyUtilities.Helpers;
+using MyUtilities.MyMath;
 using Calc = MyUtilities.Helpers.Calculations;
 
 namespace WpfLibrary;
