@@ -80,6 +80,8 @@ namespace Teigha.DatabaseServices
     public class Solid : Entity
     {
         Point3d[] v = new Point3d[4];
+        public Solid() { }
+        public Solid(Point3d p0, Point3d p1, Point3d p2, Point3d p3) { v = new[] { p0, p1, p2, p3 }; }
         public Point3d GetPointAt(short i) => v[i];
         public void SetPointAt(short i, Point3d p) { AssertWrite(); v[i] = p; }
         protected internal override void Transform(Matrix3d m) { v = v.Select(p => p.TransformBy(m)).ToArray(); }
