@@ -123,6 +123,27 @@ namespace Teigha.Geometry
             return new Matrix2d(cs, -sn, sn, cs, c.X - cs * c.X + sn * c.Y, c.Y - sn * c.X - cs * c.Y);
         }
         public static Matrix2d Scaling(double f, Point2d c) => new Matrix2d(f, 0, 0, f, c.X * (1 - f), c.Y * (1 - f));
+        Matrix2d Full => set ? this : Identity;
+        /// <summary>l * r applies r first, then l.</summary>
+        public static Matrix2d operator *(Matrix2d l, Matrix2d r)
+        {
+            l = l.Full; r = r.Full;
+            return new Matrix2d(l.a * r.a + l.b * r.c, l.a * r.b + l.b * r.d, l.c * r.a + l.d * r.c, l.c * r.b + l.d * r.d, l.a * r.tx + l.b * r.ty + l.tx, l.c * r.tx + l.d * r.ty + l.ty);
+        }
+        public Matrix2d Inverse()
+        {
+            var m = Full; double det = m.a * m.d - m.b * m.c;
+            return new Matrix2d(m.d / det, -m.b / det, -m.c / det, m.a / det, (m.b * m.ty - m.d * m.tx) / det, (m.c * m.tx - m.a * m.ty) / det);
+        }
+        public CoordinateSystem2d CoordinateSystem2d { get { var m = Full; return new CoordinateSystem2d(new Point2d(m.tx, m.ty), new Vector2d(m.a, m.c), new Vector2d(m.b, m.d)); } }
+    }
+
+    public struct CoordinateSystem2d
+    {
+        public CoordinateSystem2d(Point2d origin, Vector2d xAxis, Vector2d yAxis) { Origin = origin; Xaxis = xAxis; Yaxis = yAxis; }
+        public Point2d Origin { get; }
+        public Vector2d Xaxis { get; }
+        public Vector2d Yaxis { get; }
     }
 
     public class Plane
