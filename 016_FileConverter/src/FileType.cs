@@ -6,7 +6,9 @@ namespace FileConverter
     public enum FileType
     {
         LandXML,
-        DA40,
-        DA21,
+        D40,
+        D21,
+        /// <summary>A D40 axis with its D21 profile, given together as one source.</summary>
+        Format021,
     }
 }

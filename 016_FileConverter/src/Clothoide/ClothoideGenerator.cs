@@ -155,7 +155,7 @@ namespace FileConverter.Clothoide
             // PI is the intersection of the start and end tangent lines, both extended. Parallel
             // tangents, as with equal lengths, give no single point and throw.
             Point3dCollection intersections = [];
-            l1.IntersectWith(l2, Intersect.ExtendBoth, intersections, nint.Zero, nint.Zero);
+            l1.IntersectWith(l2, Intersect.ExtendBoth, intersections, IntPtr.Zero, IntPtr.Zero);
 
             if (intersections.Count != 1)
             {

@@ -9,6 +9,7 @@ using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Color = Teigha.Colors.Color;
 using Point2d = Teigha.Geometry.Point2d;
+using Point3d = Teigha.Geometry.Point3d;
 
 namespace FileConverter.Helpers
 {

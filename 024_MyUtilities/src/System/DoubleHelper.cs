@@ -56,7 +56,7 @@ namespace System
         const NumberStyles GroupedNumber = NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite |
             NumberStyles.AllowLeadingSign | NumberStyles.AllowDecimalPoint | NumberStyles.AllowThousands;
 
-        public static double ParseInvariantDouble(string s) => double.Parse(s, GroupedNumber, CultureInfo.InvariantCulture);
+        public static double ParseInvariantDouble(this string s) => double.Parse(s, GroupedNumber, CultureInfo.InvariantCulture);
 
         public static bool IsValidString(string s) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out _);
 

@@ -5,8 +5,9 @@ using FileConverter.Services.Formats;
 using System;
 using System.Diagnostics;
 using Teigha.Colors;
+using Teigha.DatabaseServices;
 using Teigha.Geometry;
-using DBTransaction = Teigha.DatabaseServices.TransactionWrapper;
+using DBTransaction = global::TransactionWrapper;
 
 namespace FileConverter.Services.Formats
 {
@@ -14,7 +15,7 @@ namespace FileConverter.Services.Formats
     {
         public static DrawnAxis Draw(Document doc, LandXMLAxis axis, DrawManager drawManager)
         {
-            using (DBTransaction db = doc.StartTransaction())
+            using (DBTransaction db = doc.StartTransaction(true))
             {
                 // Each named axis gets its own layer built from this prefix. An unnamed axis goes
                 // on the bare prefix layer, which is not created here.

@@ -5,6 +5,7 @@ using FileConverter.Loaders.LandXML;
 using FileConverter.Loaders.LandXML.Core;
 using FileConverter.Models.LandXML;
 using FileConverter.Models.LandXML.Profiles;
+using FileConverter.Services.LandXML.Loaders;
 using FileConverter.Services.LandXML.ProfileLoaders;
 using System.Collections.Generic;
 using System.Drawing.Text;
@@ -13,7 +14,7 @@ using System.Linq;
 using System.Xml.Linq;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
-using DBTransaction = Teigha.DatabaseServices.TransactionWrapper;
+using DBTransaction = global::TransactionWrapper;
 
 namespace FileConverter.Services.Formats
 {

@@ -32,7 +32,7 @@ namespace FileConverter.Loaders.LandXML.Core
                 double angle = Vector3d.YAxis.GetAngleTo(v);
                 // GetAngleTo returns an unsigned angle in [0, π], and the cross product's Z sign
                 // decides which side of +Y the vector lies on.
-                if (Vector3d.YAxis.CrossProduct(v).Z < 0)
+                if (Vector3d.YAxis.CrossProduct(v).Z > 0)
                 {
                     angle = -angle;
                 }

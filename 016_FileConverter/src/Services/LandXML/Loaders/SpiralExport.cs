@@ -30,7 +30,7 @@ internal class SpiralExport : ExportBase
         xml.AddAttribute(piEl, "code", "PI");
 
         // Every value other than Cw is written as "ccw".
-        var dir = Rotation.Cw == spiral.Rotation ? "cw" : "ccw";
+        var dir = Rotation.Clockwise == spiral.Rotation ? "cw" : "ccw";
         xml.AddAttribute(el, "rot", dir);
         
         // An infinite radius is written as "INF" instead of a number, which mirrors how

@@ -17,7 +17,7 @@ namespace FileConverter.Services.Converters.LandXML_DA40.Loaders
             var clothoide = (DA40Clothoide)section;
             // Same sign rule as for arcs: rotation 0 gives positive radii, anything else negative.
             var rot = (int)clothoide.Rotation == 0 ? 1 : -1;
-            Buffer.ClothoideA = clothoide.A;
+            Buffer.ClothoideA = rot * clothoide.A;
             Buffer.Radius = rot * clothoide.StartRadius;
         }
 

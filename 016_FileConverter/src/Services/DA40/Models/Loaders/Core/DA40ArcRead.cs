@@ -19,7 +19,7 @@ internal class DA40ArcRead : DA40Read
         section.Radius = Math.Abs(current.Radius);
         // A positive radius means clockwise, and a negative or zero radius means
         // counter-clockwise.
-        section.Rotation = current.Radius > 0 ? Rotation.Cw : Rotation.Ccw;
+        section.Rotation = current.Radius > 0 ? Rotation.Clockwise : Rotation.CounterClockwise;
 
         return section;
     }

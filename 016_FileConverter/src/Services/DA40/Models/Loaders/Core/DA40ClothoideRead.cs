@@ -19,7 +19,7 @@ internal class DA40ClothoideRead : DA40Read
         section.StartRadius = Math.Abs(current.Radius);
         // The end radius comes from the next line. The sign of A gives the direction of rotation.
         section.EndRadius = Math.Abs(next.Radius);
-        section.Rotation = current.ClothoideA > 0 ? Rotation.Cw : Rotation.Ccw;
+        section.Rotation = current.ClothoideA > 0 ? Rotation.Clockwise : Rotation.CounterClockwise;
         return section;
     }
 }

@@ -1,3 +1,4 @@
+using Teigha.Geometry;
 using FileConverter.Models.DA40;
 
 namespace FileConverter.Services.DA40.Models.Loaders.Core;
