@@ -30,6 +30,7 @@ namespace DynamicCurves.DcApplication.Data
         /// <summary>
         /// Read alongside HasTrailer.
         /// </summary>
+        [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         public TrailerData? Trailer { get; set;  }
     }
 }

@@ -18,6 +18,7 @@ namespace DynamicCurves.DcApplication.Data
 
         public bool HasTrailer { get; set;  }
 
+        [System.ComponentModel.TypeConverter(typeof(System.ComponentModel.ExpandableObjectConverter))]
         public TrailerData? Trailer { get; set; }
     }
 }

@@ -13,7 +13,7 @@ using Newtonsoft.Json;
 using DynamicCurves.DcApplication.Logic;
 using DynamicCurves.DcApplication.Vehicles;
 using DynamicCurves.DcApplication.Data;
-using DynamicCurves.DcApplication.Utility;
+using Utility;
 
 namespace DynamicCurves.DcApplication.Dialogs
 {

@@ -115,7 +115,7 @@ namespace DynamicCurves.DcApplication.Logic
                 tryCount++;
                 if (tryCount > 5)
                 {
-                    throw new Exception("Boundary problem!");
+                    throw new System.Exception("Boundary problem!");
                 }
 
                 _gridCellRatio += 0.5;

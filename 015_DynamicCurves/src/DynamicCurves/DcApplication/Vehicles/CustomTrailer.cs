@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DynamicCurves.DcApplication.Utility;
+using Utility;
 using Teigha.Geometry;
 using static DynamicCurves.DcApplication.Data.CurveData;
 

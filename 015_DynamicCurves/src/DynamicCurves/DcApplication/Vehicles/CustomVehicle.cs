@@ -1,5 +1,5 @@
 using DynamicCurves.DcApplication.Data;
-using DynamicCurves.DcApplication.Utility;
+using Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Bricscad.Runtime;
 using Teigha.Geometry;
 using static DynamicCurves.DcApplication.Data.CurveData;
-using static DynamicCurves.DcApplication.Utility.Helper;
+using static Utility.Helper;
 
 namespace DynamicCurves.DcApplication.Vehicles
 {

@@ -1,4 +1,4 @@
-using DynamicCurves.DcApplication.Utility;
+using Utility;
 using Teigha.Geometry;
 using Color = Teigha.Colors.Color;
 
