@@ -90,7 +90,7 @@ namespace Tests.Ascii
             }
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void CoordinateFileImportedWithMaskGivesPointsLinesAndBlocks()
         {
             string dir = NewFolder();
@@ -121,7 +121,7 @@ namespace Tests.Ascii
             Assert.Equal(dir + "Marker.dwg", ((SingleBlockBCAD)Program.MyManager.GetSingleBlock("Marker.dwg")).FullBlockPath);
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void NewLayerAndLineConnectionsAreSetInTheMaskManager()
         {
             string dir = NewFolder();
@@ -147,7 +147,7 @@ namespace Tests.Ascii
             Assert.Equal(new[] { "2-3 KANTE", "3-4 KANTE", "8-7 BAUM" }, ascii.LineData.GetAllLines().Select(l => $"{l.Point1Index}-{l.Point2Index} {l.GroupName}"));
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void WrongConnectionColumnKeepsTheMaskManagerOpen()
         {
             string dir = NewFolder();

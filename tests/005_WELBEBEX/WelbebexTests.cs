@@ -41,17 +41,9 @@ namespace Tests.Welbebex
                 if (f == null || !seen.Add(f)) return;
                 act(f, seen.Count - 1);
             };
-            // the test answers the dialogs itself, not the host's command line
-            var host = typeof(CadHost.Host).Assembly.GetType("CadHost.Dialogs").GetMethod("AnswerModal");
-            var hostIdle = host == null ? null : (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), host);
-            if (hostIdle != null) System.Windows.Forms.Application.Idle -= hostIdle;
             System.Windows.Forms.Application.Idle += idle;
             try { return entry(); }
-            finally
-            {
-                System.Windows.Forms.Application.Idle -= idle;
-                if (hostIdle != null && CadHost.Host.Commands.Any()) System.Windows.Forms.Application.Idle += hostIdle;
-            }
+            finally { System.Windows.Forms.Application.Idle -= idle; }
         }
 
         static C123Axis Axis()
@@ -80,7 +72,7 @@ namespace Tests.Welbebex
             Assert.Equal("Achse Nord", C123Yard.Axes[0].Description);
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void ChangedWidthIsStoredInTheAxisOnOk()
         {
             var a = Axis();
@@ -134,7 +126,7 @@ namespace Tests.Welbebex
             Assert.Equal(new[] { 2.75 }, r2.Select(d => d.Value));
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void TextColumnsBecomeDa11RecordsSummedPerPosition()
         {
             const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
@@ -175,7 +167,7 @@ namespace Tests.Welbebex
                 Assert.Equal(5, Convert.ToInt32(key.GetValue("Int_DA11_Start_With_Page_Number")));
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void AxisAdministrationListsTheAppletsAndDeletesOne()
         {
             var a = Axis();

@@ -41,17 +41,9 @@ namespace Tests.Obderel
                 if (f == null || !seen.Add(f)) return;
                 act(f, seen.Count - 1);
             };
-            // the test answers the dialogs itself, not the host's command line
-            var host = typeof(CadHost.Host).Assembly.GetType("CadHost.Dialogs").GetMethod("AnswerModal");
-            var hostIdle = host == null ? null : (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), host);
-            if (hostIdle != null) System.Windows.Forms.Application.Idle -= hostIdle;
             System.Windows.Forms.Application.Idle += idle;
             try { return entry(); }
-            finally
-            {
-                System.Windows.Forms.Application.Idle -= idle;
-                if (hostIdle != null && CadHost.Host.Commands.Any()) System.Windows.Forms.Application.Idle += hostIdle;
-            }
+            finally { System.Windows.Forms.Application.Idle -= idle; }
         }
 
         [Fact]
@@ -74,7 +66,7 @@ namespace Tests.Obderel
             return s;
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void QuantitySettlementSumsVolumesAndAssignsTheAccountPosition()
         {
             C123Yard.Clear();
@@ -104,7 +96,7 @@ namespace Tests.Obderel
             Assert.Equal(("Abtrag", (short)-1, 0.0), a.AccountPositions[0].AreaTypes.Single());
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void LevelLinesOfA066FileAreReadWithAllFourPointsOfARecord()
         {
             const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;

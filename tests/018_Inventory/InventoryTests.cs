@@ -61,7 +61,7 @@ public class InventoryTests
     static string[] Names(DataGridView dgv) =>
         Enumerable.Range(0, dgv.RowCount).Select(i => dgv[IsybauColumns.StamAbwasserObjektbezeichnung.Name, i].Value as string).ToArray();
 
-    [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+    [Fact]
     public void Window_LoadsFiltersExportsAndHandsSelectionToCad()
     {
         Installation.Make();
@@ -120,7 +120,7 @@ public class InventoryTests
     static void ClickMenu(Form form, string name) =>
         form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Name == name).PerformClick();
 
-    [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+    [Fact]
     public void DwaToIsybau_ConvertsAndAddsTheFileToTheRecentList()
     {
         Installation.Make();
@@ -194,7 +194,7 @@ public class InventoryTests
         return form;
     }
 
-    [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+    [Fact]
     public void Autosave_IsWrittenOnCloseAndOfferedAtTheNextStart()
     {
         Installation.Make();
@@ -262,7 +262,7 @@ public class InventoryTests
         form.Close();
     }
 
-    [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+    [Fact]
     public void Documents_AreListedAndRemovedWithTheirFile()
     {
         Installation.Make();

@@ -27,7 +27,7 @@ public class SideFileTests
         return mgr;
     }
 
-    [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+    [Fact]
     public void Ownership_CsvImportLinksSideFileToIsybauFile()
     {
         var file = Copy("netz_a.xml");

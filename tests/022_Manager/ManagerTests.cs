@@ -24,7 +24,7 @@ namespace Tests.Manager
 
         static string Text(Form f, string name) => f.Controls.Find(name, true)[0].Text;
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void ModuleIsNotActivatedAndTheDialogRefusesAKey()
         {
             var manager = new WELBEBEXCManager.WELBEBEXCManager();

@@ -84,7 +84,7 @@ namespace Tests.Profiler
             Assert.Equal("Levellines", MainFormText.TabLevellines);
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders); in the full run CadHost's modal-form hook of earlier sessions answers its dialogs: open")]
+        [Fact]
         public void LevellineFromPointsIsSavedReopenedAndExported()
         {
             string dir = Installation.Make();

@@ -51,6 +51,14 @@ namespace Tests.SlopeMarker
         }
 
         [Fact]
+        public void AdjustOpensTwoClosedPolylinesAtFacingPoints()
+        {
+            var listed = Session("PLINE", "0,0", "10,0", "10,10", "0,10", "C", "PLINE", "-2,-2", "12,-2", "12,12", "-2,12", "C", "Command_AdjustTest", "35", "36");
+            Assert.Contains("39 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 40, vertices (0.01,0) (10,0) (10,10) (0,10) (0,0) (0.01,0)", listed);
+            Assert.Contains("3A LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 56, vertices (0.01,-2) (12,-2) (12,12) (-2,12) (-2,-2) (0.01,-2)", listed);
+        }
+
+        [Fact]
         public void MarksAlternateLongAndShortFromTheHigherEdgeEveryUnit()
         {
             // bottom edge 35, top edge 36; the first pick counts as the higher one

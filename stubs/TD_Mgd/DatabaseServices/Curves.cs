@@ -114,7 +114,10 @@ namespace Teigha.DatabaseServices
             AssertWrite();
             foreach (var o in others)
             {
-                if (!(o is Polyline p) || p.vs.Count == 0 || vs.Count == 0 || !p.vs[0].P.IsEqualTo(vs[vs.Count - 1].P)) throw new Teigha.Runtime.Exception(ErrorStatus.InvalidInput, "not joinable");
+                if (!(o is Polyline p) || p.vs.Count == 0 || vs.Count == 0) throw new Teigha.Runtime.Exception(ErrorStatus.InvalidInput, "not joinable");
+                // a curve ending where this one starts goes in front (two pieces of a loop give the loop from the piece's start)
+                if (p.vs[p.vs.Count - 1].P.IsEqualTo(vs[0].P)) { vs.InsertRange(0, p.vs.Take(p.vs.Count - 1)); continue; }
+                if (!p.vs[0].P.IsEqualTo(vs[vs.Count - 1].P)) throw new Teigha.Runtime.Exception(ErrorStatus.InvalidInput, "not joinable");
                 var last = vs[vs.Count - 1]; last.Bulge = p.vs[0].Bulge; last.Ew = p.vs[0].Ew; vs[vs.Count - 1] = last;
                 vs.AddRange(p.vs.Skip(1));
             }
