@@ -54,6 +54,28 @@ namespace Teigha.DatabaseServices
         public override string Describe() => $"CIRCLE center {center}, radius {radius:0.####}";
     }
 
+    public class Ellipse : Curve
+    {
+        Point3d center; Vector3d normal = Vector3d.ZAxis, major = Vector3d.XAxis; double ratio = 1, start, end = 2 * Math.PI;
+        public Point3d Center => center;
+        public Vector3d Normal => normal;
+        public Vector3d MajorAxis => major;
+        public Vector3d MinorAxis => normal.CrossProduct(major).MultiplyBy(ratio);
+        public double RadiusRatio => ratio;
+        public double StartAngle => start;
+        public double EndAngle => end;
+        public void Set(Point3d center, Vector3d unitNormal, Vector3d majorAxis, double radiusRatio, double startAngle, double endAngle)
+        { AssertWrite(); this.center = center; normal = unitNormal.GetNormal(); major = majorAxis; ratio = radiusRatio; start = startAngle; end = endAngle; }
+        public override bool Closed { get => Math.Abs(end - start - 2 * Math.PI) < 1e-9; set { } }
+        public override double Area => Math.PI * major.Length * major.Length * ratio;
+        // Unit radius on the scaled axes: a point at angle a is center + major cos a + minor sin a.
+        internal override List<Piece> Pieces() => new List<Piece> { new ArcPiece(center, major, MinorAxis, 1, start, end - start) };
+        internal override double ToParam(int i, double t) => start + t * (end - start);
+        internal override void FromParam(double p, out int i, out double t) { i = 0; t = (p - start) / (end - start); }
+        protected internal override void Transform(Matrix3d m) { var a = center.Add(major).TransformBy(m); center = center.TransformBy(m); normal = normal.TransformBy(m).GetNormal(); major = center.GetVectorTo(a); }
+        public override string Describe() => $"ELLIPSE center {center}, major axis {major}, ratio {ratio:0.####}";
+    }
+
     public class Arc : Curve
     {
         Point3d center; double radius, start, end; Vector3d normal = Vector3d.ZAxis;
