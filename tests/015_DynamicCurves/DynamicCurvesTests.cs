@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DynamicCurves.DcApplication.Data;
+using DynamicCurves.DcApplication.Dialogs;
+using DynamicCurves.DcApplication.Logic;
+using DynamicCurves.DcApplication.Vehicles;
+using Teigha.Geometry;
+using Xunit;
+
+namespace Tests.DynamicCurves
+{
+    [Collection("CadHost")]
+    public class DynamicCurvesTests
+    {
+        /// <summary>
+        /// A typed CadHost session with 015 loaded; returns the entities LIST shows at the end. A line
+        /// "~" lets the dialog's message loop run for a while (the time a user watches the animation).
+        /// </summary>
+        static List<string> Session(params string[] lines)
+        {
+            var input = new Queue<string>(lines.Concat(new[] { "LIST", "", "QUIT" }));
+            var output = new StringWriter();
+            Bricscad.ApplicationServices.Application.ReadLine = () =>
+            {
+                if (input.Count > 0 && input.Peek() == "~")
+                {
+                    input.Dequeue();
+                    var end = System.DateTime.Now.AddSeconds(2);
+                    while (System.DateTime.Now < end) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(10); }
+                }
+                return input.Count > 0 ? input.Dequeue() : null;
+            };
+            Bricscad.ApplicationServices.Application.Output = output;
+            try
+            {
+                CadHost.Host.Start(new[] { typeof(global::DynamicCurves.MyCommands).Assembly.Location });
+                CadHost.Host.Run();
+            }
+            finally
+            {
+                Bricscad.ApplicationServices.Application.Output = System.Console.Out;
+            }
+            return output.ToString().Replace("\r", "").Split('\n').Where(l => l.Contains(" layer ")).ToList();
+        }
+
+        [Fact]
+        public void SweptPathOfTruckAndTrailerIsDrawnAndAnimated()
+        {
+            // the repeated vertex (20,0) is dropped before the run
+            var listed = Session("PLINE", "0,0", "20,0", "20,0", "30,10", "30,30", "", "DCD", "vehicleCB=Lastzug LKW", "runBtn", "35",
+                "speedTB=1000", "playBtn", "~", "markBtn", "", "", "");
+            var path = Assert.Single(listed, l => l.Contains(" layer swept-path: LWPOLYLINE"));
+            // it starts and ends at the rear left corner of the trailer at the first state: 1.5+8.7+1.9+6.6 = 18.7 behind the start, one step on
+            Assert.Contains("vertices (-17.1,1.275) (", path);
+            Assert.EndsWith(" (-17.1,1.275)", path);
+            // the animated vehicle is gone; the mark is a copy where the animation stopped (state 465 of 541 at 93 states a frame)
+            Assert.Matches(@"layer auto: LWPOLYLINE open, elevation 0, length 24\.5, vertices \(28\.08\d*,14\.32\d*\)", Assert.Single(listed, l => l.Contains("length 24.5,")));
+            Assert.Single(listed, l => l.Contains("layer auto: LWPOLYLINE open, elevation 0, length 20.5,"));
+        }
+
+        [Fact]
+        public void CustomVehicleFromThePickerIsExportedAndImportedAsItWas()
+        {
+            string first = Path.Combine(Path.GetTempPath(), "dc_custom1.json"), second = Path.Combine(Path.GetTempPath(), "dc_custom2.json");
+            File.Delete(first);
+            File.Delete(second);
+            Session("DCD", "vehicleCB=Sattelzug", "optionBtn", "createAsCustomBtn", "", "exportCustomVehiclesBtn", first,
+                "importCustomVehiclesBtn", first, "exportCustomVehiclesBtn", second, "");
+            var sattelzug = DataReader.ReadVehicleData().Where(v => v.Name == "Sattelzug").ToList();
+            Assert.Equal(DataReader.VehicleDataToJson(sattelzug), File.ReadAllText(first));
+            // the import replaced the custom list: the same one vehicle again
+            Assert.Equal(File.ReadAllText(first), File.ReadAllText(second));
+        }
+
+        [Fact]
+        public void CustomVehicleEditorChangesACopyAndCancelKeepsTheList()
+        {
+            var builtIn = DataReader.ReadVehicleData();
+            var custom = DataReader.ReadVehicleDataFromJson(DataReader.VehicleDataToJson(builtIn.Take(1).ToList()));
+            var edited = custom[0];
+            var dialog = new CustomVehicleDialog(builtIn, custom, edited, true);
+            ((VehicleData)dialog.Controls.OfType<PropertyGrid>().Single().SelectedObject).Name = "Mein PKW";
+            Assert.Equal("Personenekraftwagen", edited.Name);
+            typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog.AcceptButton, new object[] { System.EventArgs.Empty });
+            Assert.Equal("Mein PKW", Assert.Single(custom).Name);
+
+            dialog = new CustomVehicleDialog(builtIn, custom);
+            typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog.CancelButton, new object[] { System.EventArgs.Empty });
+            Assert.Single(custom);
+        }
+
+        [Fact]
+        public void BuiltInVehiclesAreThoseOfThePickerAndDriveAPath()
+        {
+            var vehicles = DataReader.ReadVehicleData();
+            Assert.Equal(new[] { "Personenekraftwagen", "Transporter", "Linienbus", "Gelenkbus", "Mullfahrzeug (2-achsig)", "Mullfahrzeug (3-achsig)",
+                "Mullfahrzeug (3-achsig mit Nachlaufachse)", "Kleiner LKW (2-Achsig)", "Groser LKW (3-Achsig)", "Lastzug LKW", "Sattelzug" }, vehicles.Select(v => v.Name));
+            var polyline = new List<Point2d> { new Point2d(0, 0), new Point2d(10, 0), new Point2d(20, 8) };
+            foreach (var data in vehicles)
+            {
+                var vehicle = new CustomVehicle(data);
+                var states = new VehicleAi().GenerateVehicleStates(vehicle, polyline);
+                if (vehicle.HasTrailer)
+                    new TrailerAi().GenerateTrailerStates(vehicle, states);
+                if (vehicle.HasTrailer && vehicle.GetVehicleTrailer().HasTrailer)
+                    new TrailerAi().GenerateTrailerStates(vehicle.GetVehicleTrailer(), states.Select(s => s.TrailerState).ToList());
+                // the vehicle reaches the end within a step; every state has its trailers' states
+                Assert.True(states.Last().Position.CoordinateSystem2d.Origin.GetDistanceTo(polyline[2]) < 0.2, data.Name);
+                Assert.All(states, s => Assert.Equal(vehicle.HasTrailer, s.TrailerState != null));
+            }
+        }
+    }
+}
