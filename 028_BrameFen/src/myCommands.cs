@@ -3,7 +3,6 @@ using Bricscad.ApplicationServices;
 using BrameFen.CADModels;
 using BrameFen.CADModels.LSection;
 using BrameFen.Networks;
-using SewageUtilities.Enums;
 using System.Collections.Generic;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;

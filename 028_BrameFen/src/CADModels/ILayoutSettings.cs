@@ -1,7 +1,5 @@
 using BrameFen.CADModels.Layouts;
 using BrameFen.CADModels.SewageColors;
-using BrameFen.CADModels.Views.MainWindow.SewageViewModels;
-using BrameFen.CADModels.Views.MainWindow.SewageViewModels.NetworkSettingsViewModels;
 
 namespace BrameFen.CADModels
 {

@@ -1,9 +1,7 @@
 using KSopt.Exceptions;
-using BlockAttributes;
 using Microsoft.Win32;
 using MyLog;
 using MyUtilities;
-using MyUtilities.Extensions;
 using MyUtilities.Geometry;
 using BrameFen.CADModels;
 using BrameFen.CADModels.MainPathCreator;
@@ -15,8 +13,6 @@ using BrameFen.Views.ConnectionPositionsViews;
 using C123YardXRXLib;
 using SharedUtilities;
 using SharedUtilities.GlobalDependencyInjection;
-using SharedUtilities.ServiceInterfaces;
-using SharedUtilities.XData;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,10 @@
-using RenlaTro.Exceptions;
 
 namespace BrameFen.Exceptions
 {
     /// <summary>
     /// 节点操作异常。
     /// </summary>
-    public class NodException : RenlatroBaseException
+    public class NodException : MyExceptions.Exception
     {
         /// <summary>
         /// Both arguments are optional and are passed unchanged to the base exception.

@@ -7,17 +7,12 @@ using System.Windows;
 using Isybau2015;
 using KSopt.Exceptions;
 using BrameFen.CADModels;
-using BrameFen.CADModels.GraphVisualize;
 using BrameFen.Networks;
 using BrameFen.Networks.NetworkItems;
-using BrameFen.Paths;
 using BrameFen.SewageElements;
-using BrameFen.SewerageOptConsts;
-using BrameFen.ValueType;
 using MyExceptions;
 using MyLog;
 using MyUtilities.Geometry;
-using BrameFen.Services;
 
 namespace BrameFen.Networks {
     /// <summary>
@@ -1062,8 +1057,8 @@ namespace BrameFen.Networks {
         /// the higher end downwards.
         /// </summary>
         public List<Point3d> GetShaftPoints(
-            MainPathCreator.NetworkShaftPoints pointsType
-            = MainPathCreator.NetworkShaftPoints.SingleSMP) {
+            BrameFen.CADModels.MainPathCreator.NetworkShaftPoints pointsType
+            = BrameFen.CADModels.MainPathCreator.NetworkShaftPoints.SingleSMP) {
 
             List<Point3d> result = null;
             var listOfShafts = GetMainPathShafts().ToList();

@@ -1,7 +1,6 @@
 using CadPlugin.Sewage.Pipe3dProfiles;
 using CadPlugin.SewageHelpers;
 using KSopt.Exceptions;
-using KSoptDataExchange.SewageElements;
 using Isybau2015.Isybau2015.ReferenceTableEnums;
 using MyExceptions;
 using MyUtilities.Geometry;

@@ -1,5 +1,4 @@
 using Isybau2015.Isybau2015.ReferenceTableEnums;
-using KSoptDataExchange.SewageElements;
 using System;
 
 namespace BrameFen.SewageElements

@@ -5,7 +5,6 @@ using CadPlugin.Common;
 using System.Linq;
 using System.Globalization;
 using Teigha.Geometry;
-using BrameFen.CADModels.Views.MainWindow.SewageViewModels.ShaftAttributeViewModels;
 
 #nullable enable
 namespace BrameFen.CADModels.AttributeSettings
@@ -197,7 +196,7 @@ namespace BrameFen.CADModels.AttributeSettings
         }
 
         public void AdjustAttributeVisibility(Teigha.DatabaseServices.BlockReference br,
-                                              Teigha.DatabaseServices.TransactionWrapper tw)
+                                              TransactionWrapper tw)
         {
             // Invisible attributes
             var invisible = AttributeSettings.Where(x => !x.Value.IsVisible).Select(x => x.Key);

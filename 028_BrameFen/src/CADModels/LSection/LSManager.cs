@@ -76,7 +76,7 @@ namespace BrameFen.CADModels.LSection
 						return null;
 					}
 
-					index = ls.Dwg.GetLSects().First();
+					index = (short)ls.Dwg.GetLSects().First();
 					ls.Sect.SetActiveLSect(index);
 				}
 				else

@@ -1,8 +1,6 @@
 using Bricscad.ApplicationServices;
-using CADGeometryNTSConversion;
 using Interop.C123YardXRXLib;
 using Microsoft.Win32;
-using BrameFen.ExtensionMethods;
 using BrameFen.Networks;
 using System;
 using System.Collections.Generic;

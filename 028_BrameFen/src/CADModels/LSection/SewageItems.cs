@@ -1,5 +1,4 @@
 using System;
-using BrameFen.ExtensionMethods;
 using BrameFen.SewageElements;
 using static BrameFen.CADModels.LSection.SingleSewageRow;
 

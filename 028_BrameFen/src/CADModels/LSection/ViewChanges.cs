@@ -1,5 +1,4 @@
 using Newtonsoft.Json.Linq;
-using BrameFen.CADModels.LSection.Elements;
 using BrameFen.SewageElements;
 
 namespace BrameFen.CADModels.LSection

@@ -1,7 +1,6 @@
 using _TALNORIOAttributes;
 using Bricscad.ApplicationServices;
 using CadPlugin.Common;
-using MyCsharpHelpers;
 using MyUtilities.Geometry;
 using MyUtilities.Helpers;
 using BrameFen.Networks.NetworkItems;

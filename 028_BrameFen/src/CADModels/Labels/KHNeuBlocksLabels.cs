@@ -1,6 +1,5 @@
 using CadPlugin.Common;
 using BrameFen.CADModels.AxisSettings;
-using BrameFen.CADModels.Marks;
 using BrameFen.Networks;
 using BrameFen.SewageElements;
 using SewageUtilities.Helpers;

@@ -1,19 +1,8 @@
-using Bricscad.Interop;
-using Bricscad.Publishing;
-using CADGraphicsConverter_;
-using CADGraphicsConverter_.Objects;
-using CadPlugin.Utils;
-using BrameFen.CADModels.Blocks;
 using BrameFen.Extensions;
-using BrameFen.Isybau.Models;
 using BrameFen.SewageElements;
 using SharedUtilities;
-using SharedUtilities.GraphicsOjbects;
 using SewageUtilities.PipeLabels;
 using SewageUtilities.PipeLabels.LabelPositions;
-using SewageUtilities.PipeLabels.Positions.LabelPositions;
-using SewageUtilities.Shared;
-using SewageUtilities.Styles;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -44,7 +33,7 @@ namespace BrameFen.CADModels.Labels
         /// <summary>
         /// Создает или Обновляет все элементы надписи с учетом сегментов труб
         /// </summary>
-        public void CreateOrUpdate(Teigha.DatabaseServices.TransactionWrapper tw, string layerName, Pipe pipe,
+        public void CreateOrUpdate(TransactionWrapper tw, string layerName, Pipe pipe,
             Shaft previous, Shaft next, bool drawIn2d, SewageUtilities.PipeLabels.LabelTextScale scale)
         {
             var totalSegments = pipe.Segments.Count();
@@ -114,7 +103,7 @@ namespace BrameFen.CADModels.Labels
         /// After this call the label holds no ids, and the next CreateOrUpdate builds all entries
         /// again.
         /// </summary>
-        public void Delete(Teigha.DatabaseServices.TransactionWrapper tw)
+        public void Delete(TransactionWrapper tw)
         {
             foreach (var obj in segmentObjects)
             {

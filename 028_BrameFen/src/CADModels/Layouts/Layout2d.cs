@@ -126,4 +126,14 @@ internal class Layout2d : LayoutBase
             pipeEntity.UpdatePipeDrawMode(oldMode, pipe);
         }
     }
+    protected override void CreateSinglePipeLine()
+    {
+        throw new NotImplementedException();
+    }
+
+    protected override void DeleteSinglePipeLine()
+    {
+        if (SinglePipe == null) return;
+        throw new NotImplementedException();
+    }
 }

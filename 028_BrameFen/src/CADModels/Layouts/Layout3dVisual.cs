@@ -1,5 +1,3 @@
-using Bricscad.Ribbon;
-using LoggingKS;
 using Microsoft.Win32;
 using BrameFen.CADModels.Layouts.Entities;
 using BrameFen.CADModels.Layouts.Layouts3dVisuals;

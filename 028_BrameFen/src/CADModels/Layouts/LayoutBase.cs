@@ -5,8 +5,6 @@ using BrameFen.CADModels.Layouts.Entities;
 using BrameFen.CADModels.NamedObjectsDictionary;
 using BrameFen.Networks;
 using BrameFen.SewageElements;
-using SewageCommands.Loggs.TextLogger;
-using SewageCommands.Scaling;
 using System;
 using System.Collections.Generic;
 using System.Linq;

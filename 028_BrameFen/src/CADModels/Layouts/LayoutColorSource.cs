@@ -1,5 +1,3 @@
-using Bricscad.Colors;
-using Bricscad.Internal;
 using BrameFen.SewageElements;
 using Teigha.Colors;
 using SewageUtilities.Helpers;

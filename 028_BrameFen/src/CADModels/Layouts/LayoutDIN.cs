@@ -2,8 +2,6 @@ using CadPlugin.Common;
 using BrameFen.CADModels.Layouts.Layouts3dVisuals;
 using BrameFen.CADModels.NamedObjectsDictionary;
 using BrameFen.CADModels.NamedObjectsDictionary.NodLayouts;
-using BrameFen.CADModels.XDataManagement;
-using BrameFen.InteractionWithCadAPI;
 using BrameFen.SewageElements;
 
 namespace BrameFen.CADModels.Layouts;

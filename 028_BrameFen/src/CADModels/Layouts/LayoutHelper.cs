@@ -1,5 +1,4 @@
 using BrameFen.SewageElements;
-using BrameFen.CADModels.XDataManagement;
 using CadPlugin.Common;
 using Bricscad.ApplicationServices;
 using Teigha.DatabaseServices;

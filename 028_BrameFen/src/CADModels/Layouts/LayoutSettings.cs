@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using BrameFen.CADModels.SewageColors;
-using BrameFen.CADModels.Views.MainWindow.SewageViewModels;
-using BrameFen.CADModels.Views.MainWindow.SewageViewModels.NetworkSettingsViewModels;
 
 namespace BrameFen.CADModels.Layouts
 {

@@ -29,7 +29,13 @@ namespace BrameFen.CADModels.MainPathCreator
         }
         private Document doc;
 
-        public IEnumerable<SewageElement> MainElements { get; }
+        public IEnumerable<SewageElement> MainElements { get; private set; }
+
+        void ICreateMainPath.LoadMainPathElements() => MainElements = LoadMainPathElements();
+
+        public void UseExistingMainPath(SewageNetwork network) => MainElements = network.GetMainPathElements();
+
+        public IEnumerable<ConnectionPipeData> GetConnectionPipes() => new List<ConnectionPipeData>();
 
         public MainPathMultiplePoints(Document doc)
         {

@@ -29,6 +29,10 @@ namespace BrameFen.CADModels.MainPathCreator
         /// One shaft per vertex, with a pipe between neighbours. A single vertex gives one shaft
         /// and no pipe. A cancelled pick leaves MainElements null and throws nothing.
         /// </summary>
+        public void UseExistingMainPath(SewageNetwork network) => MainElements = network.GetMainPathElements();
+
+        public IEnumerable<ConnectionPipeData> GetConnectionPipes() => new List<ConnectionPipeData>();
+
         public void LoadMainPathElements()
         {
             List<SewageElement> elements = null;

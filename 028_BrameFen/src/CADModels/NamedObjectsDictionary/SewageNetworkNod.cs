@@ -6,10 +6,8 @@ using Bricscad.EditorInput;
 using KSopt.Exceptions;
 using MyLog;
 using BrameFen.Networks;
-using BrameFen.Networks.Factories;
 using BrameFen.Networks.NetworkItems;
 using BrameFen.SewageElements;
-using NgsCadUtils;
 using Teigha.DatabaseServices;
 using Teigha.Runtime;
 

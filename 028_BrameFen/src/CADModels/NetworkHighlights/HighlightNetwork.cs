@@ -2,7 +2,6 @@ using Bricscad.EditorInput;
 using CadPlugin.Common;
 using MyUtilities.Geometry;
 using BrameFen.CADModels.Layouts.Entities;
-using BrameFen.DwgData;
 using BrameFen.Networks;
 using System;
 using System.Collections.Generic;

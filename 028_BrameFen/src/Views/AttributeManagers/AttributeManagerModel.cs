@@ -8,14 +8,11 @@ using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using System.Windows.Media;
 using Teigha.Colors;
-using Teigha.GraphicsSystem;
 using MyUtilities.Geometry;
 using Rectangle = MyUtilities.Geometry.Rectangle<double>;
-using KSopt.CADModels.Blocks;
 using System.Linq;
 using System.Collections.Generic;
 using System;
-using BrameFen.CADModels.AttributePosition;
 using System.ComponentModel;
 
 namespace BrameFen.Views.AttributeManagers;

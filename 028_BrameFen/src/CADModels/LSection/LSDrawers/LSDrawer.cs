@@ -1,11 +1,8 @@
 using Bricscad.ApplicationServices;
 using C123InteropWrapper;
 using CadPlugin.Common;
-using MyUtilities.Extensions;
 using BrameFen.CADModels.Axis;
 using BrameFen.CADModels.CADHelpers;
-using BrameFen.CADModels.LSection.LSRows;
-using BrameFen.CADModels.LSection.LSRows.RowShafts;
 using BrameFen.CADModels.NamedObjectsDictionary.LSRows;
 using BrameFen.Networks;
 using BrameFen.Networks.NetworkItems;

@@ -1,7 +1,5 @@
 using Bricscad.ApplicationServices;
 using C123InteropWrapper;
-using BrameFen.CADModels.LSection.LSRows;
-using BrameFen.CADModels.LSection.LSRows.RowShafts;
 using BrameFen.SewageElements;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using BrameFen.CADModels.Layouts.Entities;
-using BrameFen.Commands.Sewage.Pipes;
 using BrameFen.SewageElements;
 
 namespace BrameFen.CADModels.Layouts.Layout2ds

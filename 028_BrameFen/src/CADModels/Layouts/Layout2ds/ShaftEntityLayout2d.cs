@@ -1,11 +1,8 @@
 using _TALNORIOAttributes;
 using Bricscad.ApplicationServices;
 using CadPlugin.Common;
-using MyCsharpHelpers;
 using MyUtilities.Geometry;
 using BrameFen.CADModels.Labels;
-using BrameFen.CADModels.Repositories;
-using BrameFen.Commands.Sewage.Nodes;
 using BrameFen.SewageElements;
 using System;
 using Teigha.DatabaseServices;

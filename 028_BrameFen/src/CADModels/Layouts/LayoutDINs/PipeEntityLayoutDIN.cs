@@ -1,17 +1,11 @@
 using Bricscad.ApplicationServices;
 using CadPlugin.Common;
-using DataLink;
 using BrameFen.CADModels.Layouts.Entities;
 using BrameFen.CADModels.NamedObjectsDictionary;
-using BrameFen.CADModels.XDataManagement;
-using BrameFen.InteractionWithCadAPI;
 using BrameFen.SewageElements;
-using SewageUtilities.Options;
 using SewageUtilities.Pipes;
 using SewageUtilities.Pipes.PipeCreate;
 using SewageUtilities.Pipes.PipeCreaters;
-using SewageUtilities.Pipes.PipeHelper;
-using StringTable;
 using Teigha.DatabaseServices;
 
 namespace BrameFen.CADModels.Layouts.LayoutDINs;

@@ -1,8 +1,6 @@
 using Bricscad.ApplicationServices;
 using CadPlugin.Common;
 using BrameFen.CADModels.Layouts.Entities;
-using BrameFen.CADModels.XDataManagement;
-using BrameFen.InteractionWithCadAPI;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 

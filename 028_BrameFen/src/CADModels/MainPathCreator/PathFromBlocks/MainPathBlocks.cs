@@ -6,6 +6,7 @@ using BrameFen.Networks;
 using BrameFen.SewageElements;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
+using Point3d = Teigha.Geometry.Point3d;
 
 namespace BrameFen.CADModels.MainPathCreator.PathFromBlocks;
 
@@ -67,6 +68,8 @@ class MainPathBlocks : ICreateMainPath
     /// <summary>
     /// Always returns an empty list; connection pipes are not built from blocks.
     /// </summary>
+    public void UseExistingMainPath(SewageNetwork network) => MainElements = network.GetMainPathElements();
+
     public IEnumerable<ConnectionPipeData> GetConnectionPipes()
     {
         List<ConnectionPipeData> connectionPipes = new List<ConnectionPipeData>();

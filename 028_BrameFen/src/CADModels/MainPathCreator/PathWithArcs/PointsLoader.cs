@@ -1,5 +1,6 @@
 using Bricscad.ApplicationServices;
 using Teigha.DatabaseServices;
+using BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections;
 
 namespace BrameFen.CADModels.MainPathCreator.PathWithArcs;
 

@@ -2,7 +2,6 @@ using System.Windows;
 using Bricscad.ApplicationServices;
 using Teigha.DatabaseServices;
 using MyLog;
-using MyLog.Interfaces;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections;
 
 namespace BrameFen.CADModels.MainPathCreator.PathWithArcs;

@@ -1,5 +1,4 @@
 using Bricscad.ApplicationServices;
-using Bricscad.Utility;
 using CadPlugin.Common;
 using MyExceptions;
 using Teigha.Colors;

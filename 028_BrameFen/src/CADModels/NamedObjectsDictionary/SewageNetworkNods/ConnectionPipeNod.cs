@@ -5,8 +5,6 @@ using KSopt.Exceptions;
 using BrameFen.Networks;
 using BrameFen.Networks.NetworkItems;
 using BrameFen.SewageElements;
-using NgsCadUtils;
-using NgsCadUtils.Structures;
 using Teigha.DatabaseServices;
 using MyLog;
 

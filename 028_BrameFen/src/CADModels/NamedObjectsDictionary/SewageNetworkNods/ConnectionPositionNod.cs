@@ -2,7 +2,6 @@ using System.Numerics;
 using Bricscad.ApplicationServices;
 using BrameFen.Networks.NetworkItems;
 using BrameFen.SewageElements;
-using NgsCadUtils;
 using Teigha.DatabaseServices;
 
 namespace BrameFen.CADModels.NamedObjectsDictionary.SewageNetworkNods;

@@ -2,7 +2,6 @@ using Bricscad.EditorInput;
 using Microsoft.Win32;
 using MyLog;
 using BrameFen.CADModels;
-using BrameFen.CADModels.Helpers;
 using BrameFen.CADModels.LSection;
 using BrameFen.CADModels.MainPathCreator.PathFromBlocks;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs;
@@ -12,7 +11,6 @@ using BrameFen.Isybau;
 using BrameFen.Networks;
 using BrameFen.SewageElements;
 using BrameFen.Views.KSoptModels;
-using BrameFen.Views.KSoptModels.MainElementModels;
 using BrameFen.Views.LSManagerModels;
 using SewageCommands.Rename;
 using System;
@@ -26,7 +24,6 @@ namespace BrameFen.Views.KSoptModels.KsCommands
 {
     using Bricscad.ApplicationServices;
     using BrameFen.CADModels.Axis;
-    using BrameFen.Networks.FromDWG.ToKSOPT;
     using Teigha.GraphicsInterface;
 
     /// <summary>

@@ -1,8 +1,6 @@
-using KsoptCommands.Helpers;
 using KSopt.Exceptions;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.LoadedPoints;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections;
-using Shared.Extensions.Teigha;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using KSopt.BlockElements.ShaftManager;
 using KSopt.Exceptions;
 using MyExceptions;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.LoadedPoints;

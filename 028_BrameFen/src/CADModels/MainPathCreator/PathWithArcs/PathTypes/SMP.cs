@@ -4,7 +4,6 @@ using System.Linq;
 using Teigha.Geometry;
 using KSopt.Exceptions;
 using MyExceptions;
-using BrameFen.CADModels.MainPathCreator.PathWithArcs.Exceptions;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.LoadedPoints;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections;
 

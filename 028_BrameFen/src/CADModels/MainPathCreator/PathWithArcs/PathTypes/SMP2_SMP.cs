@@ -1,12 +1,7 @@
-using KSopt.Segments;
-using KSopt.Vertices;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.LoadedPoints;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections;
-using BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections.ExtendedPointSelections;
-using BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections.PointRules;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
-using Teigha.TV.ExecutionContext;
 using Point3d = Teigha.Geometry.Point3d;
 using Vector2d = Teigha.Geometry.Vector2d;
 

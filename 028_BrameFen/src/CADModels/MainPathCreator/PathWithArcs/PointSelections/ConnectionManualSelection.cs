@@ -8,14 +8,11 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Bricscad.ApplicationServices;
-using CadPlugin.Common.Win32;
-using CadPlugin.Extensions;
 using Bricscad.EditorInput;
 using Teigha.Geometry;
 using Teigha.DatabaseServices;
 using Teigha.Colors;
 using Teigha.Runtime;
-using Keyword = CadPlugin.Common.CAD.Keyword;
 
 namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections
 {

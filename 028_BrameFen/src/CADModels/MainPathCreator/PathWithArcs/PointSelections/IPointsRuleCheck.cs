@@ -1,5 +1,4 @@
 using BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes;
-using BrameFen.Geometry;
 using System;
 using System.Collections.Generic;
 using Teigha.Geometry;

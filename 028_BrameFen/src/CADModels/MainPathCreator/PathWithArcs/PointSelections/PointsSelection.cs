@@ -5,10 +5,7 @@ using CadPlugin.Common.CAD;
 using Bricscad.ApplicationServices;
 
 using MyExceptions;
-using Keyword = CadPlugin.Common.CAD.Keyword;
 using System.Windows.Forms;
-using CadPlugin.Common.Win32;
-using CadPlugin.Extensions;
 using Bricscad.EditorInput;
 using Teigha.Geometry;
 using Teigha.DatabaseServices;

@@ -1,6 +1,5 @@
 using CadPlugin.Common;
 using Bricscad.ApplicationServices;
-using CadPlugin.Extensions;
 using MyUtilities.Geometry;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
@@ -8,6 +7,7 @@ using Teigha.Geometry;
 using Teigha.Runtime;
 using System;
 using System.Collections.Generic;
+using Point3d = Teigha.Geometry.Point3d;
 
 namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections
 {

@@ -169,7 +169,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout2ds
         /// Removes each pipe's whole sub-dictionary, both variants included. The drawn polylines
         /// themselves are not erased here.
         /// </summary>
-        public void DeletePipes(IEnumerable<Entities.PipeEntity> pes, TransactionWrapper tw = null)
+        public void DeletePipes(IEnumerable<Layouts.Entities.PipeEntity> pes, TransactionWrapper tw = null)
         {
             Action<TransactionWrapper> doDelete = t =>
             {

@@ -3,17 +3,11 @@ using ACDB = Teigha.DatabaseServices;
 using System.Collections.Generic;
 using BrameFen.CADModels.Layouts.Entities;
 using BrameFen.CADModels.Layouts.LayoutDINs;
-using ASDBreactors = BrameFen.CADModels.NamedObjectsDictionary.DBreactors;
 
 using Bricscad.ApplicationServices;
 
 using AcRxDictionary = Teigha.DatabaseServices.DBDictionary;
 
-using PipeLayout2d = BrameFen.CADModels.Entities.PipeEntity2;
-using PipeBase = BrameFen.CADModels.Entities.PipeEntityBase;
-using PipeEntityVisual = BrameFen.CADModels.Entities.PipeEntity2;
-using PipeProject2 = BrameFen.CADModels.Entities.PipeProject2;
-using BrameFen.CADModels.Entities;
 using Document = Bricscad.ApplicationServices.Document;
 using Acad = Bricscad.ApplicationServices.Application;
 using System.Linq;
@@ -41,7 +35,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayoutDINs
         /// If there is no record for the pipe, it is left untouched. A list whose first id is null
         /// means the pipe was saved while not drawn.
         /// </summary>
-        void LoadPipeInternal(PipeEntityLayoutDIN pipe, ACDB.TransactionWrapper tw)
+        void LoadPipeInternal(PipeEntityLayoutDIN pipe, TransactionWrapper tw)
         {
             var peId = NodLayoutBase.ElementIdToString(pipe.PipeId);
             var pipesDict = tw.GetObjectRead<ACDB.DBDictionary>(pipesDictionaryId);
@@ -67,7 +61,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayoutDINs
         /// An existing record is overwritten. A drawn pipe stores all of its object ids; an undrawn
         /// one stores a single null id, which the load method reads as "nothing drawn".
         /// </summary>
-        void SavePipeInternal(PipeEntityLayoutDIN pipe, ACDB.TransactionWrapper tw)
+        void SavePipeInternal(PipeEntityLayoutDIN pipe, TransactionWrapper tw)
         {
             var peId = NodLayoutBase.ElementIdToString(pipe.PipeId);
             var pipesDict = tw.GetObjectWrite<ACDB.DBDictionary>(pipesDictionaryId);
@@ -86,7 +80,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayoutDINs
         /// With no transaction given it opens and commits its own; with one given, committing is
         /// left to the caller.
         /// </summary>
-        public void SavePipe(PipeEntityLayoutDIN pipe, ACDB.TransactionWrapper tw = null)
+        public void SavePipe(PipeEntityLayoutDIN pipe, TransactionWrapper tw = null)
         {
             if (tw is null)
             {
@@ -102,7 +96,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayoutDINs
             }
         }
 
-        public void LoadPipe(PipeEntityLayoutDIN pipe, ACDB.TransactionWrapper tw = null)
+        public void LoadPipe(PipeEntityLayoutDIN pipe, TransactionWrapper tw = null)
         {
             if (tw is null)
             {
@@ -121,9 +115,9 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayoutDINs
         /// <summary>
         /// Pipes that have no record are skipped, so deleting the same pipe twice does nothing.
         /// </summary>
-        public void DeletePipes(IEnumerable<PipeEntity> pes, ACDB.TransactionWrapper tw = null)
+        public void DeletePipes(IEnumerable<PipeEntity> pes, TransactionWrapper tw = null)
         {
-            void del(ACDB.TransactionWrapper t)
+            void del(TransactionWrapper t)
             {
                 var pipesDict = tw.GetObjectWrite<ACDB.DBDictionary>(pipesDictionaryId);
                 foreach (var p in pes)

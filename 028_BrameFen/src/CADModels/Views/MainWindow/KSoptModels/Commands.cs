@@ -1,5 +1,4 @@
 using BrameFen.CADModels.Views.MainWindow.KSoptModels.SewageElementWrappers;
-using BrameFen.CADModels.Views.MainWindow.KSoptModels.SewageElementWrappers.Visitors;
 using BrameFen.Controllers;
 using BrameFen.Views.KSoptModels.KsCommands;
 using System.Diagnostics;
@@ -8,8 +7,6 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using BrameFen.CADModels.NamedObjectsDictionary;
 using BrameFen.Networks;
-using BrameFen.Pipes;
-using BrameFen.SewageCad;
 using BrameFen.SewageElements;
 using CadPlugin.Common.CAD;
 using BrameFen.CADModels.NetworkHighlights;

@@ -1,11 +1,9 @@
 #nullable enable
-using BrameFen.CADModels.Commands;
 using BrameFen.CADModels.NamedObjectsDictionary;
 using BrameFen.CADModels.SewageColors;
 using BrameFen.Networks;
 using BrameFen.SewageElements;
 using BrameFen.Views.MainWindow;
-using Ribbon = BrameFen.CADModels.Commands.Ribbon;
 
 namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
 {

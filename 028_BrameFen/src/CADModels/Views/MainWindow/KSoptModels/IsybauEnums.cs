@@ -1,9 +1,7 @@
-using BrameFen.CADModels.Commands;
 using BrameFen.CADModels.SewageColors;
 using BrameFen.Networks.NetworkItems;
 using BrameFen.Views.MainWindow;
 using System.ComponentModel;
-using Ribbon = BrameFen.CADModels.Commands.Ribbon;
 
 namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
 {

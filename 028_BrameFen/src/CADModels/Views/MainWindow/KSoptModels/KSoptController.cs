@@ -21,7 +21,6 @@ using BrameFen.SewageElements;
 using System.Threading;
 using MyLog;
 using C123InteropWrapper;
-using BrameFen.CADModels.AcadEntityManagement;
 using System.Windows;
 using Application = Bricscad.ApplicationServices.Application;
 

@@ -1,28 +1,21 @@
 using MyTransaction = Teigha.DatabaseServices.Transaction;
 
-using Autodesk.AutoCAD.ApplicationServices.Core;
 
 using Isybau2015.Isybau2015.ReferenceTableEnums;
 
-using MyUtilities.TransactionHelper;
 
 using BrameFen.Calculations;
 using BrameFen.CADModels.Layouts;
 using BrameFen.CADModels.NetworkLines;
 using BrameFen.CADModels.Views.MainWindow.KSoptModels;
 using BrameFen.CADModels.Views.MainWindow.KSoptModels.SewageElementWrappers;
-using BrameFen.CADModels.Views.MainWindow.KSoptModels.SewageElementWrappers.Commands.ShaftCommands;
-using BrameFen.CADModels.Views.MainWindow.KSoptSubDialog;
 using BrameFen.Isybau;
 using BrameFen.Networks;
 using BrameFen.SewageElements;
 using BrameFen.Views.KSoptModels;
 
-using SewageCommands.Views.KS_OPT.Models;
 
 using SewageUtilities.Pipes;
-using SewageUtilities.ProfileShapes;
-using SewageUtilities.XmlUtilities.Deserialize;
 
 using System;
 using System.Collections.Generic;
@@ -32,7 +25,6 @@ using System.Linq;
 using System.Windows.Input;
 using System.Windows.Media;
 
-using static Autodesk.AutoCAD.ApplicationServices.Core.Application;
 
 using MessageBox = System.Windows.MessageBox;
 
@@ -51,7 +43,7 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
 		public ICommand NetworkCommand => commands.Network_Command;
 		public ICommand DrawCommand => commands.Draw_Command;
 		public ICommand IsybauCommand => commands.Isybau_Command;
-		public KsCommands.ContextMenu_CommandCollection ContextCommands => commands.ContextMenuCommands;
+		public BrameFen.Views.KSoptModels.KsCommands.ContextMenu_CommandCollection ContextCommands => commands.ContextMenuCommands;
 
 		public NetworkLineSettings NetworkLine { get; } = new();
 
