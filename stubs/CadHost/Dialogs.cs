@@ -1,6 +1,6 @@
 // Stand-in for the BricsCAD host: modal dialogs are answered on the command line. The host lists the
 // dialog's named fields and buttons, then reads lines "Name=value" (text boxes, check boxes, numbers,
-// lists) or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
+// lists; a grid takes "row,column name,value") or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
 // OK (the accept button), "*" presses Cancel.
 using System;
 using System.Collections.Generic;
@@ -20,10 +20,12 @@ namespace CadHost
             switch (c)
             {
                 case CheckBox b: return b.Checked.ToString();
+                case RadioButton r: return r.Checked.ToString();
                 case NumericUpDown n: return n.Value.ToString(CultureInfo.InvariantCulture);
                 case ComboBox cb: return cb.Text;
                 case TextBoxBase t: return t.Text;
                 case ListBox l: return string.Join(";", l.SelectedItems.Cast<object>().Select(l.GetItemText));
+                case DataGridView g: return string.Join("; ", g.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(x => x.FormattedValue))));
                 default: return null;
             }
         }
@@ -33,12 +35,20 @@ namespace CadHost
             switch (c)
             {
                 case CheckBox b: b.Checked = v.Equals("true", StringComparison.OrdinalIgnoreCase) || v == "1" || v.Equals("yes", StringComparison.OrdinalIgnoreCase); return true;
+                case RadioButton r: r.Checked = v.Equals("true", StringComparison.OrdinalIgnoreCase) || v == "1" || v.Equals("yes", StringComparison.OrdinalIgnoreCase); return true;
                 case NumericUpDown n: n.Value = decimal.Parse(v, CultureInfo.InvariantCulture); return true;
                 case ComboBox cb: cb.Text = v; return true;
                 case TextBoxBase t: t.Text = v; return true;
                 case ListBox l:
                     l.ClearSelected();
                     foreach (var item in v.Split(';')) l.SetSelected(l.Items.Cast<object>().Select(l.GetItemText).ToList().IndexOf(item.Trim()), true);
+                    return true;
+                case DataGridView g:
+                    // "row,column[,value]": makes the cell current and sets its value
+                    var p = v.Split(new[] { ',' }, 3);
+                    var cell = g[p[1], int.Parse(p[0])];
+                    g.CurrentCell = cell;
+                    if (p.Length > 2) cell.Value = Convert.ChangeType(p[2], cell.ValueType ?? typeof(string), CultureInfo.InvariantCulture);
                     return true;
                 default: return false;
             }
