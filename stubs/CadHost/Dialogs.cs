@@ -1,9 +1,10 @@
 // Stand-in for the BricsCAD host: modal dialogs are answered on the command line. The host lists the
 // dialog's named fields and buttons, then reads lines "Name=value" (text boxes, check boxes, numbers,
-// lists; a grid takes "row,column name,value") or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
+// lists; a grid takes "row,column name,value"; a property grid "property:value") or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
 // OK (the accept button), "*" presses Cancel.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -15,6 +16,8 @@ namespace CadHost
     {
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
+        static IEnumerable<PropertyDescriptor> Properties(PropertyGrid g) => TypeDescriptor.GetProperties(g.SelectedObject).Cast<PropertyDescriptor>().Where(p => p.IsBrowsable && !p.IsReadOnly);
+
         static string Value(Control c)
         {
             switch (c)
@@ -25,6 +28,7 @@ namespace CadHost
                 case ComboBox cb: return cb.Text;
                 case TextBoxBase t: return t.Text;
                 case ListBox l: return string.Join(";", l.SelectedItems.Cast<object>().Select(l.GetItemText));
+                case PropertyGrid pg when pg.SelectedObject != null: return string.Join("; ", Properties(pg).Select(p => p.Name + ":" + p.Converter.ConvertToInvariantString(p.GetValue(pg.SelectedObject))));
                 case DataGridView g: return string.Join("; ", g.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Select(x => x.FormattedValue))));
                 default: return null;
             }
@@ -42,6 +46,12 @@ namespace CadHost
                 case ListBox l:
                     l.ClearSelected();
                     foreach (var item in v.Split(';')) l.SetSelected(l.Items.Cast<object>().Select(l.GetItemText).ToList().IndexOf(item.Trim()), true);
+                    return true;
+                case PropertyGrid pg:
+                    var kv = v.Split(new[] { ':' }, 2);
+                    var property = Properties(pg).First(x => x.Name == kv[0].Trim());
+                    property.SetValue(pg.SelectedObject, property.Converter.ConvertFromInvariantString(kv[1].Trim()));
+                    pg.Refresh();
                     return true;
                 case DataGridView g:
                     // "row,column[,value]": makes the cell current and sets its value
