@@ -62,34 +62,31 @@ namespace Tests.DynamicCurves
         }
 
         [Fact]
-        public void CustomVehicleFromThePickerIsExportedAndImportedAsItWas()
+        public void CustomVehicleFromThePickerIsEditedExportedAndImported()
         {
             string first = Path.Combine(Path.GetTempPath(), "dc_custom1.json"), second = Path.Combine(Path.GetTempPath(), "dc_custom2.json");
             File.Delete(first);
             File.Delete(second);
-            Session("DCD", "vehicleCB=Sattelzug", "optionBtn", "createAsCustomBtn", "", "exportCustomVehiclesBtn", first,
-                "importCustomVehiclesBtn", first, "exportCustomVehiclesBtn", second, "");
+            Session("DCD", "vehicleCB=Sattelzug", "optionBtn", "createAsCustomBtn", "vehiclePGrid=Name:Mein Sattelzug", "", "exportCustomVehiclesBtn", first,
+                "importCustomVehiclesBtn", first, "vehicleCB=Mein Sattelzug", "optionBtn", "vehiclePGrid=TurnAngleStep:0.05", "", "exportCustomVehiclesBtn", second, "");
             var sattelzug = DataReader.ReadVehicleData().Where(v => v.Name == "Sattelzug").ToList();
+            sattelzug[0].Name = "Mein Sattelzug";
             Assert.Equal(DataReader.VehicleDataToJson(sattelzug), File.ReadAllText(first));
-            // the import replaced the custom list: the same one vehicle again
-            Assert.Equal(File.ReadAllText(first), File.ReadAllText(second));
+            // the import replaced the custom list, and the edit replaced the imported vehicle
+            sattelzug[0].TurnAngleStep = 0.05;
+            Assert.Equal(DataReader.VehicleDataToJson(sattelzug), File.ReadAllText(second));
         }
 
         [Fact]
         public void CustomVehicleEditorChangesACopyAndCancelKeepsTheList()
         {
             var builtIn = DataReader.ReadVehicleData();
-            var custom = DataReader.ReadVehicleDataFromJson(DataReader.VehicleDataToJson(builtIn.Take(1).ToList()));
-            var edited = custom[0];
-            var dialog = new CustomVehicleDialog(builtIn, custom, edited, true);
+            var custom = new List<VehicleData>();
+            var dialog = new CustomVehicleDialog(builtIn, custom, builtIn[0], false);
             ((VehicleData)dialog.Controls.OfType<PropertyGrid>().Single().SelectedObject).Name = "Mein PKW";
-            Assert.Equal("Personenekraftwagen", edited.Name);
-            typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog.AcceptButton, new object[] { System.EventArgs.Empty });
-            Assert.Equal("Mein PKW", Assert.Single(custom).Name);
-
-            dialog = new CustomVehicleDialog(builtIn, custom);
             typeof(Button).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dialog.CancelButton, new object[] { System.EventArgs.Empty });
-            Assert.Single(custom);
+            Assert.Empty(custom);
+            Assert.Equal("Personenekraftwagen", builtIn[0].Name);
         }
 
         [Fact]
