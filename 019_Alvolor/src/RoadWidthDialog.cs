@@ -922,7 +922,7 @@ namespace Alvolor
             }
 
             // Create the island from its factory
-            this.island = Alvolor.Islands.IslandFactory.CreateBigIsland(mainLine_BI, secondaryLine_BI, ref angle_SI, createHatches, triangleMode, fixedEdgeSize);
+            this.island = Alvolor.Islands.IslandFactory.CreateBigIsland(mainLine_BI, secondaryLine_BI, ref angle_BI, displayTriangleCB_BI.Checked, triangleMode, fixedEdgeSize);
 
             #endregion
 
@@ -1083,10 +1083,10 @@ namespace Alvolor
             switch (angleCB_SI.SelectedIndex)
             {
                 case 0:
-                    angleTB_SI.Text = Alvolor.Helper.RadToGon(angle_SI).ToString("F2");
+                    angleTB_SI.Text = Helper.RadToGon(angle_SI).ToString("F2");
                     break;
                 case 1:
-                    angleTB_SI.Text = Alvolor.Helper.RadToDegree(angle_SI).ToString("F2");
+                    angleTB_SI.Text = Helper.RadToDegree(angle_SI).ToString("F2");
                     break;
                 case 2:
                     angleTB_SI.Text = angle_SI.ToString("F2");
@@ -1104,10 +1104,10 @@ namespace Alvolor
             switch (angleCB_BI.SelectedIndex)
             {
                 case 0:
-                    angleTB_BI.Text = Alvolor.Helper.RadToGon(angle_BI).ToString("F2");
+                    angleTB_BI.Text = Helper.RadToGon(angle_BI).ToString("F2");
                     break;
                 case 1:
-                    angleTB_BI.Text = Alvolor.Helper.RadToDegree(angle_BI).ToString("F2");
+                    angleTB_BI.Text = Helper.RadToDegree(angle_BI).ToString("F2");
                     break;
                 case 2:
                     angleTB_BI.Text = angle_BI.ToString("F2");
@@ -1115,7 +1115,7 @@ namespace Alvolor
             }
 
             // Show the triangle island only when the angle is between 80 and 120
-            double angleGon = Alvolor.Helper.RadToGon(angle_BI);
+            double angleGon = Helper.RadToGon(angle_BI);
 
             // This is checked again on every axis pick and unit change, so a later pick can
             // disable the group after it was enabled.

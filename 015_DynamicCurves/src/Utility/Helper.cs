@@ -24,7 +24,7 @@ namespace Utility
         /// <summary>
         /// 400 gon make a full turn, so 100 gon gives PI/2.
         /// </summary>
-        public static double GonToRad(double gon)
+        public static double GonToRad(this double gon)
         {
             return gon / 200 * Math.PI;
         }
@@ -32,15 +32,17 @@ namespace Utility
         /// <summary>
         /// Inverse of GonToRad: PI radians give 200 gon.
         /// </summary>
-        public static double RadToGon(double rad)
+        public static double RadToGon(this double rad)
         {
             return rad / Math.PI * 200;
         }
 
-        public static double DegreeToRad(double degree)
+        public static double DegreeToRad(this double degree)
         {
             return degree / 180 * Math.PI;
         }
+
+        public static double DegreeToRad(this int degree) => DegreeToRad((double)degree);
 
         public static double RadToDegree(double rad)
         {
@@ -95,7 +97,7 @@ namespace Utility
         /// <summary>
         /// Returns the point that is closer to the referent point
         /// </summary>
-        public static Point2d GetCloserPoint(Point2d[] points, Point2d referentPoint)
+        public static Point2d GetCloserPoint(this Point2d[] points, Point2d referentPoint)
         {
             // Looks only at the first two points; any further entries are ignored, and an empty
             // array throws.
@@ -111,7 +113,7 @@ namespace Utility
         /// <summary>
         /// Returns the points that is away to the referent point
         /// </summary>
-        public static Point2d GetFarPoint(Point2d[] points, Point2d referentPoint)
+        public static Point2d GetFarPoint(this Point2d[] points, Point2d referentPoint)
         {
             // Looks only at the first two points; on a tie the second point is returned.
             if (points.Length == 1)

@@ -261,7 +261,7 @@ namespace Alvolor.Islands
             // chosen above, so it may sit on the other candidate. Its radius is 2.0 larger than
             // the turn circle, the same amount as BiggerCircleDifferenceConst, though that
             // constant is not used here.
-            leftTurnCircleBigger = new CircleInfo(Helper.ToPoint3d_Em(intersectionPoints[0]), turnCircleRadius + 2.0);
+            leftTurnCircleBigger = new CircleInfo(Helper.ToPoint3d_Em(rightPoint), turnCircleRadius + 2.0);
         }
 
         /// <summary>

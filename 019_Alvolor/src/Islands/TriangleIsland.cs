@@ -187,11 +187,11 @@ namespace Alvolor.Islands
 
 		public void DrawIsland()
 		{
-			LineInfo line = new LineInfo(leftBotLine.EndPoint, this.botIslandCircle.CenterPoint);
+			LineInfo line = new LineInfo(this.leftBotLine.EndPoint, this.botIslandCircle.CenterPoint);
 			Vector2d v = line.GetVector2d();
 			Double start_angle = v.Angle;
 
-			line = new LineInfo(rightBotLine.EndPoint, this.botIslandCircle.CenterPoint);
+			line = new LineInfo(this.rightBotLine.EndPoint, this.botIslandCircle.CenterPoint);
 			v = line.GetVector2d();
 			Double end_angle = v.Angle;
 
