@@ -15,7 +15,7 @@ namespace Teigha.DatabaseServices
         {
             return new TypedValue((int)DxfCode.Bool, b);
         }
-        public static TypedValue Create(int i)
+        public static TypedValue Create(this int i)
         {
             return new TypedValue((int)DxfCode.Int32, i);
         }
@@ -23,7 +23,7 @@ namespace Teigha.DatabaseServices
         {
             return new TypedValue((int)DxfCode.XReal, d);
         }
-        public static TypedValue Create(string s)
+        public static TypedValue Create(this string s)
         {
             return new TypedValue((int)DxfCode.Text, s);
         }
