@@ -286,7 +286,7 @@ namespace BrameFen.SewageElements
             double point_distance = 0;
             int first_seg_index = 0;
 
-            IPipeCalculatorHelper pipeCalculator = GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
+            IPipeCalculatorHelper pipeCalculator = SharedUtilities.GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
 
             for(int iterator = 0; iterator < _Segments.Count; iterator++)
             {
@@ -328,7 +328,7 @@ namespace BrameFen.SewageElements
         /// <returns><see cref="Point3d"/> as closest <see cref="Pipe"/> point on <see cref="Pipe.Path.Path2d"/>.</returns>
         public virtual Point3d GetClosestPointTo(Point3d pt, ref double distance2d)
         {
-            IPipeCalculatorHelper pipeCalculator = GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
+            IPipeCalculatorHelper pipeCalculator = SharedUtilities.GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
             
             // Requires at least one segment. With none, closestValue stays null when it is read
             // below. Starting at positive infinity lets the first segment always win the first

@@ -125,7 +125,7 @@ namespace BrameFen.SewageElements
             Point2d p2;
             if (IsArc)
             {
-                var calculator = GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
+                var calculator = SharedUtilities.GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
                 p2 = calculator.GetPointAtDistance2d(Start.GetAs2d(), End.GetAs2d(), this.Bulge, distance2d);
 
                 // interpolate height
@@ -162,7 +162,7 @@ namespace BrameFen.SewageElements
         {
             try
             {
-                var calculator = GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
+                var calculator = SharedUtilities.GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
                 return calculator.GetDistance2dAtPoint(Start.GetAs2d(), End.GetAs2d(), this.Bulge, p);
             }
             catch(Exception)
@@ -180,7 +180,7 @@ namespace BrameFen.SewageElements
         /// <returns>Closest point from the pipe to the provided one.</returns>
         public Point2d GetClosestPoint(Point2d point)
         {
-            var calculator = GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
+            var calculator = SharedUtilities.GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
             return calculator.GetClosestPoint(Start.GetAs2d(), End.GetAs2d(), this.Bulge, point);
         }
 
@@ -191,7 +191,7 @@ namespace BrameFen.SewageElements
         /// <returns></returns>
         public double GetDistance2dAtClosestPoint(Point2d pt)
         {
-            var calculator = GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
+            var calculator = SharedUtilities.GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
             return calculator.GetDistance2dAtClosestPoint(Start.GetAs2d(), End.GetAs2d(), Bulge, pt);
         }
 
@@ -214,7 +214,7 @@ namespace BrameFen.SewageElements
         /// <param name="p"></param>
         public void SetArcPoint(Point3d p)
         {
-            var calculator = GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
+            var calculator = SharedUtilities.GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
             // The bulge comes from three plan points, so the height of p is ignored.
             var bugle = calculator.GetBulge(Start.GetAs2d(), p.GetAs2d(), End.GetAs2d());
             Bulge = bugle;
@@ -272,7 +272,7 @@ namespace BrameFen.SewageElements
             if (IsArc)
             {
                 // calculate pipe length
-                var calculator = GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
+                var calculator = SharedUtilities.GlobalDependencyInjection.GlobalDI.Get<IPipeCalculatorHelper>();
                 // May run while the object is still being set up, for example when Start is set
                 // and End is still a default point.
                 CalculatedLength mlength = calculator.CalculateLength(this);

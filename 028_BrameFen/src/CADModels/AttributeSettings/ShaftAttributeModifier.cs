@@ -5,6 +5,7 @@ using CadPlugin.Common;
 using System.Linq;
 using System.Globalization;
 using Teigha.Geometry;
+using Bricscad.ApplicationServices;
 
 #nullable enable
 namespace BrameFen.CADModels.AttributeSettings
@@ -39,7 +40,7 @@ namespace BrameFen.CADModels.AttributeSettings
 
             IEnumerable<KeyValuePair<string, string>>? blockAttributes = null;
 
-            using (var tw = doc.StartTransaction(commit: true))
+            using (var tw = doc.StartTransaction(true))
             {
                 // The block is loaded from the blocks folder only when the drawing lacks it, so a
                 // definition already in the drawing takes precedence.

@@ -15,6 +15,7 @@ using SewageUtilities.Pipes;
 using System.Collections.Generic;
 using System.Linq;
 using Teigha.DatabaseServices;
+using Bricscad.ApplicationServices;
 
 namespace BrameFen.CADModels.Labels
 {

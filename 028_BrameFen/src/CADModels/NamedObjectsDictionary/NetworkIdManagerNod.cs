@@ -1,4 +1,5 @@
 using Teigha.DatabaseServices;
+using Bricscad.ApplicationServices;
 
 namespace BrameFen.CADModels.NamedObjectsDictionary
 {

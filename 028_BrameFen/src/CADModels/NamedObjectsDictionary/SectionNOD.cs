@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Teigha.DatabaseServices;
+using Bricscad.ApplicationServices;
 
 namespace BrameFen.CADModels.NamedObjectsDictionary
 {

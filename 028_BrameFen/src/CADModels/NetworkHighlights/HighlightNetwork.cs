@@ -9,6 +9,7 @@ using System.Linq;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
+using Bricscad.ApplicationServices;
 
 namespace BrameFen.CADModels.NetworkHighlights
 {

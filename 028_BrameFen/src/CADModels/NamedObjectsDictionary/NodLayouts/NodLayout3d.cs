@@ -16,6 +16,7 @@ using BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout3ds;
 using BrameFen.CADModels.Layouts;
 
 using Document = Bricscad.ApplicationServices.Document;
+using Teigha.DatabaseServices;
 
 namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts
 {

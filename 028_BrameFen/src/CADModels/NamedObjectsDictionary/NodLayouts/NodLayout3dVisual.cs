@@ -15,6 +15,7 @@ using System;
 using BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout3dVisuals;
 using BrameFen.CADModels.Layouts;
 using Document = Bricscad.ApplicationServices.Document;
+using Teigha.DatabaseServices;
 
 namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts
 {

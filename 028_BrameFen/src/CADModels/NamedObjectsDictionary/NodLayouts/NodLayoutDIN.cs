@@ -15,6 +15,7 @@ using BrameFen.CADModels.Layouts;
 using LayoutDINMy = BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayoutDINs;
 using Document = Bricscad.ApplicationServices.Document;
 using BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout3dVisuals;
+using Teigha.DatabaseServices;
 
 namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts
 {

@@ -11,6 +11,7 @@ using AcRxDictionary = Teigha.DatabaseServices.DBDictionary;
 using Document = Bricscad.ApplicationServices.Document;
 using Acad = Bricscad.ApplicationServices.Application;
 using System.Linq;
+using Teigha.DatabaseServices;
 
 namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayoutDINs
 {
