@@ -91,12 +91,12 @@ internal class KsoptCommands
 		var res = doc.Editor.GetKeywords(pko);
 		if(res.Status != PromptStatus.OK) return;
 
-		LayoutModes layout = LayoutModes.threeD;
+		LayoutModes layout = LayoutModes.Layout3d;
 
 		// Keywords are compared in lower case, so "2D" and "V3D" map the same way; anything else
 		// stays threeD.
-		if(res.StringResult.ToLower() == "2d") layout = LayoutModes.twoD;
-		if(res.StringResult.ToLower() == "v3d") layout = LayoutModes.v3d;
+		if(res.StringResult.ToLower() == "2d") layout = LayoutModes.Layout2d;
+		if(res.StringResult.ToLower() == "v3d") layout = LayoutModes.Layout3dVisual;
 
 		// The network has to be saved in the drawing before it can be made visible.
 		dataMgr.SaveNetwork(network);

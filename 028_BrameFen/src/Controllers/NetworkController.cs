@@ -82,7 +82,7 @@ namespace BrameFen.Controllers
                 {
                     Shaft ksoptShaft = (Shaft)mainPathElements[i];
 
-                    sn.TrySetStartShaft(ksoptShaft);
+                    sn.TrySetStartShaft(ksoptShaft, true);
 
                     currentIndex = 1;
                     ksoptShaft.Name = $"Shaft {currentIndex}";

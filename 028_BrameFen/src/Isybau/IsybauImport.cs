@@ -212,7 +212,7 @@ public class IsybauImport
                     // Setting the start shaft may rename the shaft, so the name from the file is
                     // saved and put back afterwards.
                     var name = newShaft.Name;
-                    network.TrySetStartShaft(newShaft);
+                    network.TrySetStartShaft(newShaft, true);
                     newShaft.Name = name;
                 }
                 else

@@ -3,6 +3,7 @@ using CadPlugin.SewageHelpers;
 using KSopt.Exceptions;
 using Isybau2015.Isybau2015.ReferenceTableEnums;
 using MyExceptions;
+using ArgumentException = MyExceptions.ArgumentException;
 using MyUtilities.Geometry;
 using BrameFen.Networks;
 using SharedUtilities;

@@ -122,7 +122,7 @@ namespace BrameFen.CADModels.LSection
 
             var pars = new CADMTextHelper.MTextParameters
             {
-               TextAlignment = CADMTextHelper.TextAlignment.BOTTOM_CENTER
+               TextAlignment = CADMTextHelper.TextAlignment.BottomMiddle
             };
             // The label is aligned even when it was erased just above, so this call has to
             // tolerate an erased entity.
@@ -158,7 +158,7 @@ namespace BrameFen.CADModels.LSection
 
                var pars2 = new CADMTextHelper.MTextParameters
                {
-                  TextAlignment = CADMTextHelper.TextAlignment.MIDDLE_LEFT
+                  TextAlignment = CADMTextHelper.TextAlignment.LeftMiddle
                };
                // Header texts are indented by the label's text height past the separator and are
                // vertically centred in their row.
@@ -278,7 +278,7 @@ public abstract class SingleSewageRow
       textM.TextHeight = Style.TextHeight;
       var pars = new CADMTextHelper.MTextParameters
       {
-         TextAlignment = CADMTextHelper.TextAlignment.TOP_CENTER
+         TextAlignment = CADMTextHelper.TextAlignment.TopMiddle
       };
       Point2d StBoxRightSideTextCenter = tick.StartPoint.To2d().Add(Vector2d.YAxis * -horizOffset);
       CADMTextHelper.AlignWithVector(textM, StBoxRightSideTextCenter.FromCADPoint(), Vector2d.XAxis.FromCADVector(), pars);
@@ -306,7 +306,7 @@ public abstract class SingleSewageRow
 
       var pars = new CADMTextHelper.MTextParameters
       {
-         TextAlignment = CADMTextHelper.TextAlignment.BOTTOM_CENTER
+         TextAlignment = CADMTextHelper.TextAlignment.BottomMiddle
       };
 
       // The text is rotated to run upwards and is anchored halfway down the row, moved by the
@@ -345,7 +345,7 @@ public abstract class SingleSewageRow
 
       var pars = new CADMTextHelper.MTextParameters
       {
-         TextAlignment = CADMTextHelper.TextAlignment.TOP_CENTER
+         TextAlignment = CADMTextHelper.TextAlignment.TopMiddle
       };
       // Centred horizontally between the two stations and vertically placed inside the row with
       // the same gap as the horizontal text.

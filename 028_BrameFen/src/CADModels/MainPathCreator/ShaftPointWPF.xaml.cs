@@ -295,7 +295,7 @@ namespace BrameFen.CADModels.MainPathCreator
             var textBuilder = new TextSurfaceBuilder()
                 .SetTextHeight(0.7)
                 .SetTextColor(Colors.DeepSkyBlue)
-                .SetOriginAlignment(Alignment.RightTop);
+                .SetOriginAlignment(Alignment.TopRight);
 
 
             for (int i = 0; i < points.Count; i++)

@@ -10,6 +10,7 @@ using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Bricscad.ApplicationServices;
+using Point2d = Teigha.Geometry.Point2d;
 
 namespace BrameFen.CADModels.NetworkHighlights
 {

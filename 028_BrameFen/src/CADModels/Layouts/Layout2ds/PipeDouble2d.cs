@@ -10,6 +10,8 @@ using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Database = Teigha.DatabaseServices.Database;
+using Point2d = Teigha.Geometry.Point2d;
+using Vector2d = Teigha.Geometry.Vector2d;
 
 namespace BrameFen.CADModels.Layouts.Layout2ds
 {
@@ -159,7 +161,7 @@ namespace BrameFen.CADModels.Layouts.Layout2ds
             switch (DrawMode)
             {
                 case PipeDrawMode.None:
-                case PipeDrawMode.SingleLineConstWidth:
+                case PipeDrawMode.SingleLine:
                 case PipeDrawMode.SingleLineWidth:
                     DeleteFromDrawing();
                     return;

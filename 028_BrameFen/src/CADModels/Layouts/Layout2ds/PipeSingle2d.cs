@@ -10,6 +10,7 @@ using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Database = Teigha.DatabaseServices.Database;
+using Point2d = Teigha.Geometry.Point2d;
 
 namespace BrameFen.CADModels.Layouts.Layout2ds
 {
@@ -77,7 +78,7 @@ namespace BrameFen.CADModels.Layouts.Layout2ds
             // Every other mode erases the polyline, so only one representation is ever drawn.
             switch (DrawMode)
             {
-                case PipeDrawMode.SingleLineConstWidth:
+                case PipeDrawMode.SingleLine:
                 case PipeDrawMode.SingleLineWidth:
                     break;
                 default:

@@ -137,7 +137,7 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
     {
       switch (DrawMode)
       {
-        case PipeDrawMode.DoubleLineEmpty:
+        case PipeDrawMode.DoubleLine:
         case PipeDrawMode.DoubleLineAllWidth:
         case PipeDrawMode.DoubleLineOuterWidth:
           break;

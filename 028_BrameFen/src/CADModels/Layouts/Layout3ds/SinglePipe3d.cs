@@ -76,7 +76,7 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
     {
       switch (DrawMode)
       {
-        case PipeDrawMode.SingleLineEmpty:
+        case PipeDrawMode.SingleLine:
         case PipeDrawMode.SingleLineWidth:
           break;
         default:

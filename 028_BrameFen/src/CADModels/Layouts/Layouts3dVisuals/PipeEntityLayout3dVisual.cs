@@ -9,6 +9,7 @@ using Teigha.Geometry;
 using Point3d = Teigha.Geometry.Point3d;
 using Vector3d = Teigha.Geometry.Vector3d;
 using Brx = Bricscad;
+using Matrix3d = Teigha.Geometry.Matrix3d;
 
 namespace BrameFen.CADModels.Layouts.Layouts3dVisuals;
 

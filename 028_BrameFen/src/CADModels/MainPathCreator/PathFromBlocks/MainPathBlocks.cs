@@ -7,6 +7,7 @@ using BrameFen.SewageElements;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Point3d = Teigha.Geometry.Point3d;
+using Vector3d = MyUtilities.Geometry.Vector3d;
 
 namespace BrameFen.CADModels.MainPathCreator.PathFromBlocks;
 

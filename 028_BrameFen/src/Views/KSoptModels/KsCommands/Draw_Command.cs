@@ -164,8 +164,8 @@ namespace BrameFen.Views.KSoptModels.KsCommands
                         canExec = false;
                         switch (helper.Model.CurrentMode)
                         {
-                            case LayoutModes.Paper:
-                            case LayoutModes.Map:
+                            case LayoutModes.Layout2d:
+                            case LayoutModes.Layout3d:
                                 canExec = true;
                                 break;
                             default:
@@ -185,9 +185,9 @@ namespace BrameFen.Views.KSoptModels.KsCommands
                         canExec = false;
                         switch (helper.Model.CurrentMode)
                         {
-                            case LayoutModes.Map:
-                            case LayoutModes.Model:
-                            case LayoutModes.Paper:
+                            case LayoutModes.Layout3d:
+                            case LayoutModes.Layout3dVisual:
+                            case LayoutModes.Layout2d:
                                 canExec = true;
                                 break;
                             default:

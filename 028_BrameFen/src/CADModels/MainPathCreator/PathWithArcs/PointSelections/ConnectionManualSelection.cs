@@ -80,7 +80,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections
                     // restore them. Node snap lets picks land exactly on vertices, and PDMODE 2
                     // makes vertex nodes visible.
                     SystemVariables.SaveCurrentOsnap();
-                    SystemVariables.SetOsnap(Osnap.node);
+                    SystemVariables.SetOsnap(Osnap.Node);
                     oldPdmode = SystemVariables.GetSystemVariable("PDMODE");
                     SystemVariables.SetSystemVariable("PDMODE", 2);
                     SupportedPoint currentPointType = RuleMgr.MainPointType;
@@ -434,7 +434,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections
                 bool canceled = false;
                 // set things temporarly, so they are restored after canceling
                 SystemVariables.SaveCurrentOsnap();
-                SystemVariables.SetOsnap(Osnap.node);
+                SystemVariables.SetOsnap(Osnap.Node);
                 var oldPdmode = SystemVariables.GetSystemVariable("PDMODE");
                 SystemVariables.SetSystemVariable("PDMODE", 2);
                 try

@@ -121,7 +121,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
 
                 // Called even when nothing was loaded, so the manager always gets the list, which
                 // may be empty.
-                labels.AssignExisting(connectionPipeLabels: loadedLabels);
+                labels.AssignExisting(connPipes: loadedLabels);
             }
         }
     }

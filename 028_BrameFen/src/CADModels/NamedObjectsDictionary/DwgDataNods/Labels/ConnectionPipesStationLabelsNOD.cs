@@ -75,7 +75,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
                     }
                 }
 
-                labels.AssignExisting(connectionPipeStationLabels: loadedLabels);
+                labels.AssignExisting(connStationPipes: loadedLabels);
             }
         }
     }

@@ -72,7 +72,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
                     }
                 }
 
-                labels.AssignExisting(connectionShaftStartLabel: loadedLabels);
+                labels.AssignExisting(connStartShafts: loadedLabels);
             }
         }
     }

@@ -68,7 +68,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
                     }
                 }
 
-                labels.AssignExisting(shaftLabels: loadedLabels);
+                labels.AssignExisting(shafts: loadedLabels);
             }
         }
     }

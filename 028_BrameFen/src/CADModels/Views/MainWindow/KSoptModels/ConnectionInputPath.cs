@@ -33,7 +33,7 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
         public ConnectionInputPath(SewageNetwork network,
                                    SewageElement end,
                                    string name,
-                                   IEnumerable<SewageElementWrapper> elements)
+                                   IEnumerable<SewageElementWrapper> elements = null)
         {
             Network = network;
             EndElement = end;

@@ -552,7 +552,7 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
 			PipeTypes = pipeTypes;
 
 			// Turns refresh on without running one, since everything was just loaded.
-			_refreshDataManager.EnableRefresh(refresh: false);
+			_refreshDataManager.EnableRefresh(triggerRefresh: false);
 		}
 
 		/// <summary>
@@ -750,7 +750,7 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
 			{
 				if (wasEnabled)
 				{
-				_refreshDataManager.EnableRefresh(refresh: false);
+				_refreshDataManager.EnableRefresh(triggerRefresh: false);
 				}
 			}
 		}
