@@ -37,12 +37,10 @@ namespace Utility
             return rad / Math.PI * 200;
         }
 
-        public static double DegreeToRad(this double degree)
+        public static double DegreeToRad(double degree)
         {
             return degree / 180 * Math.PI;
         }
-
-        public static double DegreeToRad(this int degree) => DegreeToRad((double)degree);
 
         public static double RadToDegree(double rad)
         {

@@ -5,8 +5,8 @@ using Teigha.Geometry;
 namespace Utility
 {
     /// <summary>
-    /// Extension forms of the Helper methods, as the vehicle classes call them. They live apart from
-    /// Helper, whose plain static forms (same signatures) are called by simple name.
+    /// Extension forms of the Helper methods, as the vehicle classes (and 021) call them. They live
+    /// apart from Helper, whose plain static forms (same signatures) are called by simple name.
     /// </summary>
     public static class HelperExtensions
     {
@@ -25,6 +25,10 @@ namespace Utility
             => Helper.EditSolid(point1, point2, point3, point4, handle);
 
         public static void EraseObject(this long handle) => Helper.EraseObject(handle);
+
+        public static double DegreeToRad(this double degree) => Helper.DegreeToRad(degree);
+
+        public static double DegreeToRad(this int degree) => Helper.DegreeToRad(degree);
 
         public static Point2d ToPoint2d(this Point3d point) => point.ToPoint2d_Em();
 
