@@ -38,6 +38,7 @@ namespace Teigha.GraphicsInterface
         public bool Polygon(Point3dCollection points) => true;
         public bool Circle(Point3d center, double radius, Vector3d normal) => true;
         public bool WorldLine(Point3d start, Point3d end) => true;
+        public bool Text(Point3d position, Vector3d normal, Vector3d direction, double height, double width, double oblique, string message) => true;
     }
 
     public class SubEntityTraits
