@@ -1,6 +1,6 @@
 // Stand-in for the BricsCAD host: modal dialogs are answered on the command line. The host lists the
 // dialog's named fields and buttons, then reads lines "Name=value" (text boxes, check boxes, numbers,
-// lists; a grid takes "row,column name,value"; a property grid "property:value") or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
+// lists, sliders; a grid takes "row,column name,value"; a property grid "property:value") or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
 // OK (the accept button), "*" presses Cancel.
 using System;
 using System.Collections.Generic;
@@ -25,6 +25,7 @@ namespace CadHost
                 case CheckBox b: return b.Checked.ToString();
                 case RadioButton r: return r.Checked.ToString();
                 case NumericUpDown n: return n.Value.ToString(CultureInfo.InvariantCulture);
+                case TrackBar tb: return tb.Value.ToString(CultureInfo.InvariantCulture);
                 case ComboBox cb: return cb.Text;
                 case TextBoxBase t: return t.Text;
                 case ListBox l: return string.Join(";", l.SelectedItems.Cast<object>().Select(l.GetItemText));
@@ -41,6 +42,11 @@ namespace CadHost
                 case CheckBox b: b.Checked = v.Equals("true", StringComparison.OrdinalIgnoreCase) || v == "1" || v.Equals("yes", StringComparison.OrdinalIgnoreCase); return true;
                 case RadioButton r: r.Checked = v.Equals("true", StringComparison.OrdinalIgnoreCase) || v == "1" || v.Equals("yes", StringComparison.OrdinalIgnoreCase); return true;
                 case NumericUpDown n: n.Value = decimal.Parse(v, CultureInfo.InvariantCulture); return true;
+                case TrackBar tb:
+                    // moved as the user drags it: the value, then Scroll
+                    tb.Value = int.Parse(v, CultureInfo.InvariantCulture);
+                    typeof(TrackBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tb, new object[] { EventArgs.Empty });
+                    return true;
                 case ComboBox cb: cb.Text = v; return true;
                 case TextBoxBase t: t.Text = v; return true;
                 case ListBox l:
