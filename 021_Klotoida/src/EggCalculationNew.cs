@@ -28,7 +28,7 @@ namespace Klotoida
         CircularArc2d circle1;
         CircularArc2d circle2;
 
-        public SyteDex.LineInfo axisLine;
+        public Utility.LineInfo axisLine;
         public Point2d firstInterPoint;
         public Point2d secondInterPoint;
         Vector2d dirX;
@@ -226,10 +226,10 @@ namespace Klotoida
 
             // The shifted circles, enlarged by their ΔR, share a tangent that serves as the
             // clothoid's straight axis.
-            CircularArc3d eeC1 = new CircularArc3d(SyteDex.Helper.ToPoint3d_Em(circle1.Center), new Vector3d(0, 0, 1), R1 + deltaR1);
-            CircularArc3d eeC2 = new CircularArc3d(SyteDex.Helper.ToPoint3d_Em(circle2.Center), new Vector3d(0, 0, 1), R2 + deltaR2);
+            CircularArc3d eeC1 = new CircularArc3d(Utility.Helper.ToPoint3d_Em(circle1.Center), new Vector3d(0, 0, 1), R1 + deltaR1);
+            CircularArc3d eeC2 = new CircularArc3d(Utility.Helper.ToPoint3d_Em(circle2.Center), new Vector3d(0, 0, 1), R2 + deltaR2);
 
-            List<LineSegment3d> tangentList = SyteDex.Helper.GetTangentsToCircle(eeC1, eeC2);
+            List<LineSegment3d> tangentList = Utility.Helper.GetTangentsToCircle(eeC1, eeC2);
 
             // Null means the shifted circles have no common tangent for this A. Callers treat null
             // as undefined.
@@ -274,7 +274,7 @@ namespace Klotoida
         /// normal toward the centre by τ, intersects with the circle to get the contact point,
         /// drops that point perpendicular onto the axis, and steps back by x(L).
         /// </summary>
-        Point2d CalculateKlotPoints(SyteDex.LineInfo line, CircularArc2d circle)
+        Point2d CalculateKlotPoints(Utility.LineInfo line, CircularArc2d circle)
         {
             double radius = circle.Radius;
 
@@ -292,7 +292,7 @@ namespace Klotoida
             // A far point along the ray is used to choose, of the two intersections, the one on
             // the side the ray points to.
             Point2d circle_line_edge = circle.Center + intersectionDir.GetNormal() * 100000;
-            Point2d interPoint = SyteDex.Helper.GetCloserPoint(rss, circle_line_edge);
+            Point2d interPoint = Utility.Helper.GetCloserPoint(rss, circle_line_edge);
             Point2d startPoint = interPoint;
             perpDir = line.GetVector2d();
             perpDir = perpDir.GetPerpendicularVector();
@@ -311,7 +311,7 @@ namespace Klotoida
         /// Returns +1 when the circle centre lies on the side of the line that its perpendicular
         /// vector points to, otherwise −1.
         /// </summary>
-        private int RotationDirection(SyteDex.LineInfo line, CircularArc2d circle)
+        private int RotationDirection(Utility.LineInfo line, CircularArc2d circle)
         {
             Point2d rotationPoint = line.GetLine2d().IntersectWith(new Line2d(circle.Center, line.GetVector2d().GetPerpendicularVector()))[0];
             Point2d rotationPoint_2 = rotationPoint + line.GetVector2d().GetPerpendicularVector().GetNormal();
@@ -331,10 +331,10 @@ namespace Klotoida
         /// match isClockWise and keeps the one whose two start points are closer together. It needs
         /// at least two tangents in the list.
         /// </summary>
-        SyteDex.LineInfo GetCloserTangent(List<LineSegment3d> tangentList, Point2d sortPoint, Point2d selectPoint)
+        Utility.LineInfo GetCloserTangent(List<LineSegment3d> tangentList, Point2d sortPoint, Point2d selectPoint)
         {
-            SyteDex.LineInfo tangent1 = new SyteDex.LineInfo(tangentList[0].StartPoint, tangentList[0].EndPoint);
-            SyteDex.LineInfo tangent2 = new SyteDex.LineInfo(tangentList[1].StartPoint, tangentList[1].EndPoint);
+            Utility.LineInfo tangent1 = new Utility.LineInfo(tangentList[0].StartPoint, tangentList[0].EndPoint);
+            Utility.LineInfo tangent2 = new Utility.LineInfo(tangentList[1].StartPoint, tangentList[1].EndPoint);
 
             if (GetOrientationFromLine(tangent1) != isClockWise)
             {
@@ -359,7 +359,7 @@ namespace Klotoida
             return tangent2;
         }
 
-        public bool GetOrientationFromLine(SyteDex.LineInfo line)
+        public bool GetOrientationFromLine(Utility.LineInfo line)
         {
             Point2d rotationPoint = line.GetLine2d().IntersectWith(new Line2d(circle1.Center, line.GetVector2d().GetPerpendicularVector()))[0];
             Point2d rotationPoint_2 = rotationPoint + line.GetVector2d().GetPerpendicularVector().GetNormal();
@@ -417,7 +417,7 @@ namespace Klotoida
             var circleLine = new Line2d(circle1.Center, intersectionDir);
             Point2d[] rss = circle1.IntersectWith(circleLine);
             Point2d circle_line_edge = circle1.Center + intersectionDir.GetNormal() * 100000;
-            firstInterPoint = SyteDex.Helper.GetCloserPoint(rss, circle_line_edge);
+            firstInterPoint = Utility.Helper.GetCloserPoint(rss, circle_line_edge);
             Point2d startPoint = firstInterPoint;
             perpDir = axisLine.GetVector2d();
             perpDir = perpDir.GetPerpendicularVector();
@@ -443,7 +443,7 @@ namespace Klotoida
             circleLine = new Line2d(circle2.Center, intersectionDir);
             rss = circle2.IntersectWith(circleLine);
             circle_line_edge = circle2.Center + intersectionDir.GetNormal() * 100000;
-            secondInterPoint = SyteDex.Helper.GetCloserPoint(rss, circle_line_edge);
+            secondInterPoint = Utility.Helper.GetCloserPoint(rss, circle_line_edge);
 
         }
 
@@ -502,7 +502,7 @@ namespace Klotoida
         /// Sets up the same state as CalculateEquation for a known A, but throws where that method
         /// returns a sentinel or null. It also computes the drawing points.
         /// </summary>
-        public SyteDex.LineInfo CalcLineInfoFromClothParameter(double parA)
+        public Utility.LineInfo CalcLineInfoFromClothParameter(double parA)
         {
             A = parA;
             L1 = (A * A) / R1;
@@ -517,10 +517,10 @@ namespace Klotoida
                 throw new Exception("Problem with Egg clothoid calculation");
             }
 
-            CircularArc3d eeC1 = new CircularArc3d(SyteDex.Helper.ToPoint3d_Em(circle1.Center), new Vector3d(0, 0, 1), R1 + deltaR1);
-            CircularArc3d eeC2 = new CircularArc3d(SyteDex.Helper.ToPoint3d_Em(circle2.Center), new Vector3d(0, 0, 1), R2 + deltaR2);
+            CircularArc3d eeC1 = new CircularArc3d(Utility.Helper.ToPoint3d_Em(circle1.Center), new Vector3d(0, 0, 1), R1 + deltaR1);
+            CircularArc3d eeC2 = new CircularArc3d(Utility.Helper.ToPoint3d_Em(circle2.Center), new Vector3d(0, 0, 1), R2 + deltaR2);
 
-            List<LineSegment3d> tangentList = SyteDex.Helper.GetTangentsToCircle(eeC1, eeC2);
+            List<LineSegment3d> tangentList = Utility.Helper.GetTangentsToCircle(eeC1, eeC2);
 
             if (tangentList.Count == 0)
             {

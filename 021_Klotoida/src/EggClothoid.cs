@@ -57,14 +57,14 @@ namespace Klotoida
                     Circle circle = tr.GetObject(rs.ObjectId, OpenMode.ForRead) as Circle;
                     if (circle != null)
                     {
-                        circleInfo = new CircularArc2d(SyteDex.Helper.ToPoint2d_Em(circle.Center), circle.Radius);
+                        circleInfo = new CircularArc2d(Utility.Helper.ToPoint2d_Em(circle.Center), circle.Radius);
                         break;
                     }
 
                     Arc arc = tr.GetObject(rs.ObjectId, OpenMode.ForRead) as Arc;
                     if (arc != null)
                     {
-                        circleInfo = new CircularArc2d(SyteDex.Helper.ToPoint2d_Em(arc.Center), arc.Radius);
+                        circleInfo = new CircularArc2d(Utility.Helper.ToPoint2d_Em(arc.Center), arc.Radius);
                         break;
                     }
                 }

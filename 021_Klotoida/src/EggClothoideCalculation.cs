@@ -126,18 +126,18 @@ namespace Klotoida
             // not check for an empty tangent list.
             if (R1 + deltaR1 > R2 + deltaR2 + b) { return 9999; }
 
-            CircularArc3d eeC1 = new CircularArc3d(SyteDex.Helper.ToPoint3d_Em(firstCirCenter), new Vector3d(0, 0, 1), R1 + deltaR1);
-            CircularArc3d eeC2 = new CircularArc3d(SyteDex.Helper.ToPoint3d_Em(secondCirCenter), new Vector3d(0, 0, 1), R2 + deltaR2);
+            CircularArc3d eeC1 = new CircularArc3d(Utility.Helper.ToPoint3d_Em(firstCirCenter), new Vector3d(0, 0, 1), R1 + deltaR1);
+            CircularArc3d eeC2 = new CircularArc3d(Utility.Helper.ToPoint3d_Em(secondCirCenter), new Vector3d(0, 0, 1), R2 + deltaR2);
 
-            List<LineSegment3d> tangentList = SyteDex.Helper.GetTangentsToCircle(eeC1, eeC2);
-            SyteDex.LineInfo tangent = GetCloserTangent(tangentList, secondCirCenter, secondCirCenter);
+            List<LineSegment3d> tangentList = Utility.Helper.GetTangentsToCircle(eeC1, eeC2);
+            Utility.LineInfo tangent = GetCloserTangent(tangentList, secondCirCenter, secondCirCenter);
             Point2d start1 = CalculateKlotPoints(tangent, new CircularArc2d(firstCirCenter, R1), A);
             Point2d start2 = CalculateKlotPoints(tangent, new CircularArc2d(secondCirCenter, R2), A);
 
             return start1.GetDistanceTo(start2);
         }
 
-        private Point2d CalculateKlotPoints(SyteDex.LineInfo line, CircularArc2d circle, double A)
+        private Point2d CalculateKlotPoints(Utility.LineInfo line, CircularArc2d circle, double A)
         {
             double radius = circle.Radius;
             double beta = (A * A) / radius;
@@ -149,13 +149,13 @@ namespace Klotoida
 
             var intersectionDir = perpDir.RotateBy(betaDiv2pow2 * RotationDirection(line, circle));
             var circleLine = new Line2d(circle.Center, intersectionDir);
-            Vector2d centerToPoint = new SyteDex.LineInfo(SyteDex.Helper.ToPoint3d_Em(circleLine.IntersectWith(line.GetLine2d())[0]), SyteDex.Helper.ToPoint3d_Em(circle.Center)).GetVector2d();
+            Vector2d centerToPoint = new Utility.LineInfo(Utility.Helper.ToPoint3d_Em(circleLine.IntersectWith(line.GetLine2d())[0]), Utility.Helper.ToPoint3d_Em(circle.Center)).GetVector2d();
 
             Point2d[] rss = circle.IntersectWith(circleLine);
 
 
             Point2d circle_line_edge = line.StartPoint2D + centerToPoint.GetNormal() * 1000;
-            Point2d interPoint = SyteDex.Helper.GetCloserPoint(rss, circle_line_edge);
+            Point2d interPoint = Utility.Helper.GetCloserPoint(rss, circle_line_edge);
             Point2d startPoint = interPoint;
             perpDir = line.GetVector2d();
             perpDir = perpDir.GetPerpendicularVector();
@@ -173,7 +173,7 @@ namespace Klotoida
 
 
         //method for calculating clothoid rotation direction/orientation
-        private int RotationDirection(SyteDex.LineInfo line, CircularArc2d circle)
+        private int RotationDirection(Utility.LineInfo line, CircularArc2d circle)
         {
             Point2d rotationPoint = line.GetLine2d().IntersectWith(new Line2d(circle.Center, line.GetVector2d().GetPerpendicularVector()))[0];
             Point2d rotationPoint_2 = rotationPoint + line.GetVector2d().GetPerpendicularVector().GetNormal();
@@ -192,10 +192,10 @@ namespace Klotoida
         /// Orients each tangent so that it starts nearer sortPoint, then keeps the one whose start
         /// is nearer selectPoint. Both parameters are the same point here.
         /// </summary>
-        SyteDex.LineInfo GetCloserTangent(List<LineSegment3d> tangentList, Point2d sortPoint, Point2d selectPoint)
+        Utility.LineInfo GetCloserTangent(List<LineSegment3d> tangentList, Point2d sortPoint, Point2d selectPoint)
         {
-            SyteDex.LineInfo tangent1 = new SyteDex.LineInfo(tangentList[0].StartPoint, tangentList[0].EndPoint);
-            SyteDex.LineInfo tangent2 = new SyteDex.LineInfo(tangentList[1].StartPoint, tangentList[1].EndPoint);
+            Utility.LineInfo tangent1 = new Utility.LineInfo(tangentList[0].StartPoint, tangentList[0].EndPoint);
+            Utility.LineInfo tangent2 = new Utility.LineInfo(tangentList[1].StartPoint, tangentList[1].EndPoint);
 
             if (sortPoint.GetDistanceTo(tangent1.StartPoint2D) > sortPoint.GetDistanceTo(tangent1.EndPoint2D))
             {

@@ -3,11 +3,10 @@ using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
 using System.Linq;
 using Bricscad.Windows;
-using Bricscad.PlatformServices;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using System.Windows.Controls;
-using SyteDex;
+using Utility;
 
 namespace Klotoida
 {
@@ -28,6 +27,8 @@ namespace Klotoida
             // manager operations run through them.
             Helper.editor = editor;
             Helper.database = database;
+            // The axes are kept in the drawing (NOD "123AXIS"): read before, written after.
+            Axis.AxisManager.LoadFromDB();
             Axis.NewAxisDIalog dialog = new Axis.NewAxisDIalog();
             dialog.ShowDialog();
             // Dispatches on the operation chosen in the modal dialog; file operations take the
@@ -102,6 +103,12 @@ namespace Klotoida
                 case AxisCommandType.ExportLandXml:
                     Axis.AxisManager.Instance.ExportLandXml(dialog.filePath);
                     break;
+                case AxisCommandType.ConvertLandXML:
+                    if (dialog.StringParameter == "DA")
+                        new Axis.Views.ConvertDAToLandXML().ShowDialog();
+                    else
+                        new Axis.Views.ConvertLandXMLDialog().ShowDialog();
+                    break;
             }
             // Nodes are refreshed only while an axis is active.
             if (Axis.AxisManager.Instance.activeAxis == null)
@@ -110,6 +117,7 @@ namespace Klotoida
             }
             else
                 Axis.AxisManager.Instance.RefreshNodes();
+            Axis.AxisManager.Instance.UpdateXrecord();
         }
         [CommandMethod("AutoAchse", CommandFlags.Redraw)]
         public static void CommandAuto()
@@ -118,8 +126,10 @@ namespace Klotoida
             Database database = Application.DocumentManager.MdiActiveDocument.Database;
             Helper.editor = editor;
             Helper.database = database;
+            Axis.AxisManager.LoadFromDB();
             Axis.AxisManager.Instance.AutoAddEntity();
             Axis.AxisManager.Instance.RefreshNodes();
+            Axis.AxisManager.Instance.UpdateXrecord();
         }
 
 

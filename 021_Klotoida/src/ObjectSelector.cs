@@ -5,7 +5,7 @@ using G = Teigha.Geometry;
 using System;
 using System.Text;
 using Bricscad.EditorInput;
-using SyteDex;
+using Utility;
 
 
 namespace Klotoida

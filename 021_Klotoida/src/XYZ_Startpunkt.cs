@@ -5,7 +5,7 @@ using Teigha.Geometry;
 using G = Teigha.Geometry;
 using Teigha.DatabaseServices;
 using Bricscad.EditorInput;
-using SyteDex;
+using Utility;
 
 
 
@@ -235,7 +235,7 @@ namespace Klotoida
         /// Puts endPoint on the circle at the tangent angle τ = L/(2R) measured from the line
         /// normal, then puts startPoint back along the line by the clothoid's x-extent.
         /// </summary>
-        public void CalculateKlotPoints(SyteDex.LineInfo line, Teigha.Geometry.CircularArc2d circle)
+        public void CalculateKlotPoints(Utility.LineInfo line, Teigha.Geometry.CircularArc2d circle)
         {
             // Tangent angle at the end of the clothoid, in radians.
             var angle = L / (2 * R);
@@ -248,7 +248,7 @@ namespace Klotoida
             // A far point along the rotated direction picks which of the two circle intersections
             // is used.
             var pointOnLineForSorting = circle.Center + newKlotoidaPoint.GetNormal() * 100000;
-            endPoint = SyteDex.Helper.GetCloserPoint(intersection, pointOnLineForSorting);
+            endPoint = Utility.Helper.GetCloserPoint(intersection, pointOnLineForSorting);
             var pointForKlotLine = endPoint;
             var klotLine = line.GetVector2d();
             klotLine = klotLine.GetPerpendicularVector();
@@ -264,7 +264,7 @@ namespace Klotoida
         /// +1 when the circle centre lies on the side of the line's left perpendicular, −1
         /// otherwise; this sets which way the curve turns.
         /// </summary>
-        private int RotationDirection(SyteDex.LineInfo line, Teigha.Geometry.CircularArc2d circle)
+        private int RotationDirection(Utility.LineInfo line, Teigha.Geometry.CircularArc2d circle)
         {
             // Throws when the line and the perpendicular through the centre do not intersect,
             // which cannot happen for a line of non-zero length.
@@ -282,7 +282,7 @@ namespace Klotoida
         /// dirX and dirY must be set before drawing, because GetKlotCurrentPoint uses them as the
         /// local frame.
         /// </summary>
-        public void Draw(SyteDex.LineInfo line, Teigha.Geometry.CircularArc2d circle)
+        public void Draw(Utility.LineInfo line, Teigha.Geometry.CircularArc2d circle)
         {
             dirX = line.GetVector2d().GetNormal();
             dirY = line.GetVector2d().GetNormal().GetPerpendicularVector() * RotationDirection(line, circle);
@@ -377,7 +377,7 @@ namespace Klotoida
         public void Start()
         {
             // Select target line
-            SyteDex.LineInfo line = SelectLine();
+            Utility.LineInfo line = SelectLine();
             // 2D version of line needed (no Z component)
             G.Line2d line2d = line.GetLine2d();
             // 2D point that determins to which side clothide should turn
@@ -415,14 +415,14 @@ namespace Klotoida
 
         public void VendeStart()
         {
-            SyteDex.LineInfo lineAchse1 = SelectLine();
+            Utility.LineInfo lineAchse1 = SelectLine();
             G.Point2d startPointAchse1 = SelectPoint();
             if (startPointAchse1.GetDistanceTo(lineAchse1.StartPoint2D) < startPointAchse1.GetDistanceTo(lineAchse1.EndPoint2D))
             {
                 lineAchse1.SwapPoints();
             }
 
-            SyteDex.LineInfo lineAchse2 = SelectLine();
+            Utility.LineInfo lineAchse2 = SelectLine();
             G.Point2d startPointAchse2 = SelectPoint();
             if (startPointAchse2.GetDistanceTo(lineAchse2.StartPoint2D) < startPointAchse2.GetDistanceTo(lineAchse2.EndPoint2D))
             {
@@ -434,14 +434,14 @@ namespace Klotoida
         }
         public void VendeGUIStart()
         {
-            SyteDex.LineInfo lineAchse1 = SelectLine();
+            Utility.LineInfo lineAchse1 = SelectLine();
             G.Point2d startPointAchse1 = SelectPoint();
             if (startPointAchse1.GetDistanceTo(lineAchse1.StartPoint2D) < startPointAchse1.GetDistanceTo(lineAchse1.EndPoint2D))
             {
                 lineAchse1.SwapPoints();
             }
 
-            SyteDex.LineInfo lineAchse2 = SelectLine();
+            Utility.LineInfo lineAchse2 = SelectLine();
             G.Point2d startPointAchse2 = SelectPoint();
             if (startPointAchse2.GetDistanceTo(lineAchse2.StartPoint2D) < startPointAchse2.GetDistanceTo(lineAchse2.EndPoint2D))
             {
@@ -450,11 +450,11 @@ namespace Klotoida
             Klotoida.Axis.VerbundDialog dialog = new Axis.VerbundDialog(lineAchse1, lineAchse2);
             dialog.ShowDialog();
         }
-        public SyteDex.LineInfo SelectLine()
+        public Utility.LineInfo SelectLine()
         {
             Editor editor = Application.DocumentManager.MdiActiveDocument.Editor;
             var db = Application.DocumentManager.MdiActiveDocument.Database;
-            SyteDex.LineInfo result = null;
+            Utility.LineInfo result = null;
             while (true)
             {
                 var lineOptions = new PromptEntityOptions("\nSelect line ");
@@ -468,7 +468,7 @@ namespace Klotoida
                     Line line = tr.GetObject(lineResult.ObjectId, OpenMode.ForRead) as Line;
                     if (line != null)
                     {
-                        result = new SyteDex.LineInfo(line.StartPoint, line.EndPoint);
+                        result = new Utility.LineInfo(line.StartPoint, line.EndPoint);
                         break;
                     }
                 }

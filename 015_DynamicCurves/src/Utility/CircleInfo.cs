@@ -4,6 +4,7 @@ namespace Utility
     /// Keeps a circle's centre as paired 3D and 2D points so callers can use either form without
     /// converting each time.
     /// </summary>
+    [System.Serializable]
     public class CircleInfo
     {
         private Teigha.Geometry.Point3d _centerPoint;

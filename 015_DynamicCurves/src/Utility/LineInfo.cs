@@ -7,6 +7,7 @@ namespace Utility
     /// Its vectors point from the end point to the start point (the callers build "P1 - P0" as
     /// new LineInfo(P1, P0)); offsets go along the vector's perpendicular (to its left).
     /// </summary>
+    [System.Serializable]
     public class LineInfo
     {
         public LineInfo(Point3d startPoint, Point3d endPoint)
@@ -18,7 +19,7 @@ namespace Utility
         public Point3d StartPoint { get; set; }
         public Point3d EndPoint { get; set; }
         public Point2d StartPoint2D => new Point2d(StartPoint.X, StartPoint.Y);
-        public Point2d EndPoint2D => new Point2d(EndPoint.X, EndPoint.Y);
+        public Point2d EndPoint2D { get => new Point2d(EndPoint.X, EndPoint.Y); set => EndPoint = new Point3d(value.X, value.Y, EndPoint.Z); }
 
         public Vector2d GetVector2d() => StartPoint2D - EndPoint2D;
         public Vector3d GetVector3d() => StartPoint - EndPoint;

@@ -63,7 +63,7 @@ namespace Klotoida.Axis
         {
             // The preview arc is erased on every close, OK included, so only Radius outlives the
             // dialog.
-            SyteDex.Helper.EraseObject(arcCalculation.arcId);
+            Utility.Helper.EraseObject(arcCalculation.arcId);
         }
 
         private void changeBtn_Click(object sender, EventArgs e)

@@ -1,6 +1,6 @@
 using System.Diagnostics;
 
-using SyteDex;
+using Utility;
 using Klotoida.Axis;
 using QuestPDF.Fluent;
 using QuestPDF.Helpers;

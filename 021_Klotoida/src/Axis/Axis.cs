@@ -2,14 +2,13 @@ using System.Globalization;
 using System.Numerics;
 using System.Xml;
 using System.Xml.Linq;
-using SyteDex;
+using Utility;
 using Bricscad.EditorInput;
 using Klotoida.Axis.Format.LandXML;
 using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Document = Bricscad.ApplicationServices.Document;
-using Spline = Bricscad.DatabaseServices.Spline;
 
 namespace Klotoida.Axis;
 
@@ -1682,7 +1681,7 @@ public partial class Axis
     /// bisection along the angle bisector. f(p) = distance(p, line1) − distance(p, pointRef) is
     /// zero at the wanted centre.
     /// </summary>
-    private double CalculateRadiusOfCircleIteration(Point2d pointRef, LineEntity line1, LineEntity line2)
+    internal double CalculateRadiusOfCircleIteration(Point2d pointRef, LineEntity line1, LineEntity line2)
     {
         Line2d midLine;
         Line2d vecLine1;

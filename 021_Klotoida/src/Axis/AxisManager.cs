@@ -13,7 +13,7 @@ using System.IO;
 using System.Runtime.Serialization.Json;
 using static Klotoida.Axis.SaveToDB.ResultBufferConverter;
 using System.Reflection;
-using SyteDex;
+using Utility;
 
 namespace Klotoida.Axis
 {
@@ -70,7 +70,7 @@ namespace Klotoida.Axis
                 Assembly asm = type.Assembly;
                 bool argsAllowed = !type.IsGenericType || type.GetGenericArguments().All(IsAxisDataType);
 
-                if (asm == Assembly.GetExecutingAssembly() || asm == typeof(Point2d).Assembly || asm == typeof(Handle).Assembly)
+                if (asm == Assembly.GetExecutingAssembly() || asm == typeof(Point2d).Assembly || asm == typeof(Handle).Assembly || asm == typeof(LineInfo).Assembly)
                     return argsAllowed;
 
                 if (asm == typeof(object).Assembly || asm == typeof(Queue<>).Assembly)
@@ -170,11 +170,14 @@ namespace Klotoida.Axis
         {
             if (activeAxis == null)
             {
-                System.Windows.MessageBox.Show("No axis selected!");
+                ShowNoAxisMessage();
                 return false;
             }
             else return true;
         }
+
+        // WPF stays in its own method: where WPF is missing only the message fails, not the check.
+        private static void ShowNoAxisMessage() => System.Windows.MessageBox.Show("No axis selected!");
 
         public void CreateClothoide()
         {

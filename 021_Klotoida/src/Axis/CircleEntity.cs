@@ -1,6 +1,6 @@
 using System;
 using Teigha.Geometry;
-using SyteDex;
+using Utility;
 
 namespace Klotoida.Axis
 {

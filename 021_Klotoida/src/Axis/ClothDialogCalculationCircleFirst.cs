@@ -5,7 +5,7 @@ using Bricscad.ApplicationServices;
 using Teigha.Colors;
 using System.Windows;
 using Teigha.Runtime;
-using SyteDex;
+using Utility;
 
 namespace Klotoida.Axis
 {

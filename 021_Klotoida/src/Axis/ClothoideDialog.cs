@@ -96,7 +96,7 @@ namespace Klotoida.Axis
         {
             // Runs on every close, including the title-bar button, so the preview arc never
             // outlives the dialog.
-            SyteDex.Helper.EraseObject(this._clothoideCalculation.arcId);
+            Utility.Helper.EraseObject(this._clothoideCalculation.arcId);
         }
 
         protected override void Dispose(bool disposing)

@@ -30,8 +30,8 @@ namespace Klotoida.Axis
         /// </summary>
         public void CalcAndDrawArc(Point2d point)
         {
-            SyteDex.Helper.EraseObject(arcId);
-            SyteDex.Helper.EraseObject(circId);
+            Utility.Helper.EraseObject(arcId);
+            Utility.Helper.EraseObject(circId);
             circle.circle.CenterPoint2D = point;
             DrawCircle(circle.circle.CenterPoint,circle.circle.Radius);
             CalcAndDrawArc();
@@ -43,8 +43,8 @@ namespace Klotoida.Axis
         /// </summary>
         public void CalcAndDrawArc(double radius)
         {
-            SyteDex.Helper.EraseObject(arcId);
-            SyteDex.Helper.EraseObject(circId);
+            Utility.Helper.EraseObject(arcId);
+            Utility.Helper.EraseObject(circId);
             circle.circle.Radius = radius;
             DrawCircle(circle.circle.CenterPoint, circle.circle.Radius);
             CalcAndDrawArc();
@@ -70,7 +70,7 @@ namespace Klotoida.Axis
         /// </summary>
         private void DrawPolyline(Point2d point)
         {
-            Database acCurDb = SyteDex.Helper.database;
+            Database acCurDb = Utility.Helper.database;
             using (Transaction tr = acCurDb.TransactionManager.StartTransaction())
             {
                 BlockTable acBlkTbl = (BlockTable)tr.GetObject(acCurDb.BlockTableId, OpenMode.ForRead);
@@ -94,10 +94,10 @@ namespace Klotoida.Axis
         /// </summary>
         private void AddPolylinePoints(List<Point2d> pointList)
         {
-            Database acCurDb = SyteDex.Helper.database;
+            Database acCurDb = Utility.Helper.database;
             using (Transaction tr = acCurDb.TransactionManager.StartTransaction())
             {
-                var acObjId = SyteDex.Helper.database.GetObjectId(false, new Handle(arcId), 0);
+                var acObjId = Utility.Helper.database.GetObjectId(false, new Handle(arcId), 0);
                 Polyline pLine = tr.GetObject(acObjId, OpenMode.ForWrite) as Polyline;
                 foreach (var point2D in pointList)
                 {
@@ -109,11 +109,11 @@ namespace Klotoida.Axis
 
         private void AddPolylinePointWithBulge(Point2d point2D, double bulge)
         {
-            Database db = SyteDex.Helper.database;
+            Database db = Utility.Helper.database;
 
             using (var tr = db.TransactionManager.StartTransaction())
             {
-                var id = SyteDex.Helper.database.GetObjectId(false, new Handle(arcId), 0);
+                var id = Utility.Helper.database.GetObjectId(false, new Handle(arcId), 0);
                 var pLine = tr.GetObject(id, OpenMode.ForWrite) as Polyline;
 
                 pLine.AddVertexAt(pLine.NumberOfVertices, point2D, 0, 0, 0);              
@@ -126,10 +126,10 @@ namespace Klotoida.Axis
 
         private void AddPolylinePoint(Point2d point2D)
         {
-            Database db = SyteDex.Helper.database;
+            Database db = Utility.Helper.database;
             using (var tr = db.TransactionManager.StartTransaction())
             {
-                var id = SyteDex.Helper.database.GetObjectId(false, new Handle(arcId), 0);
+                var id = Utility.Helper.database.GetObjectId(false, new Handle(arcId), 0);
                 var pLine = tr.GetObject(id, OpenMode.ForWrite) as Polyline;
 
                 pLine.AddVertexAt(pLine.NumberOfVertices, point2D, 0, 0, 0);
@@ -143,7 +143,7 @@ namespace Klotoida.Axis
         /// </summary>
         public void DrawCircle(Point3d centerPoint, double radius)
         {
-            Database acCurDb = SyteDex.Helper.database;
+            Database acCurDb = Utility.Helper.database;
             using (Transaction tr = acCurDb.TransactionManager.StartTransaction())
             {
                 BlockTable acBlkTbl = (BlockTable)tr.GetObject(acCurDb.BlockTableId, OpenMode.ForRead);

@@ -42,7 +42,7 @@ namespace Klotoida.Axis
             this._clothoideCalculation = new ClothDialogCalculationCircleFirst(line, circle);
             // Vector2d.Angle is in radians. The field starts at the line's direction in gon, and
             // the Change handler reads gon back.
-            this.gonTB.Text = SyteDex.Helper.RadToGon(line.line.GetVector2d().Angle).ToString();
+            this.gonTB.Text = Utility.Helper.RadToGon(line.line.GetVector2d().Angle).ToString();
             // Draws the preview before A and L are read, so the labels match the curve on screen.
             this._clothoideCalculation.CalcAndDrawArc();
             this.aParLB.Text = "A= " + this._clothoideCalculation._cloth.clothoide.A.ToString("0.00000");
@@ -98,7 +98,7 @@ namespace Klotoida.Axis
         {
             // Runs on every close, the title-bar button included, so the preview is always erased.
             // Closing that way leaves SelectedOption at its last value.
-            SyteDex.Helper.EraseObject(this._clothoideCalculation.arcId);
+            Utility.Helper.EraseObject(this._clothoideCalculation.arcId);
         }
 
         protected override void Dispose(bool disposing)

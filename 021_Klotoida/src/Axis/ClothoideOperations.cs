@@ -1,4 +1,4 @@
-using SyteDex;
+using Utility;
 using System.Runtime.ConstrainedExecution;
 using Teigha.Geometry;
 

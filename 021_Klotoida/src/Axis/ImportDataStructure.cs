@@ -1,4 +1,4 @@
-using SyteDex;
+using Utility;
 using System;
 using Teigha.Colors;
 using Teigha.DatabaseServices;

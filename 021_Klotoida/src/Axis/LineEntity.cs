@@ -1,5 +1,5 @@
 using System;
-using SyteDex;
+using Utility;
 using Teigha.Geometry;
 
 namespace Klotoida.Axis

@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel.Design;
-using SyteDex;
+using Utility;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 

@@ -1,4 +1,4 @@
-using SyteDex;
+using Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -101,7 +101,7 @@ namespace Klotoida.Axis
 
             // Only the first intersection is used; for parallel lines it yields none, and indexing
             // it throws.
-            var circleInfo = new SyteDex.CircleInfo(Helper.ToPoint3d_Em(circCenterPoint[0]), R);
+            var circleInfo = new Utility.CircleInfo(Helper.ToPoint3d_Em(circCenterPoint[0]), R);
             var circleEntity = new CircleEntity(circleInfo.GetCircularArc2d());
             if (rotation)
             {

@@ -52,7 +52,7 @@ public class VerbundDialog : Form
 
 	private PictureBox pictureBox5;
 
-	public VerbundDialog(SyteDex.LineInfo line1, SyteDex.LineInfo line2)
+	public VerbundDialog(Utility.LineInfo line1, Utility.LineInfo line2)
 	{
 		InitializeComponent();
 		Verbund = new VerbundClothoidCalculation(line1, line2);
@@ -312,7 +312,7 @@ public class VerbundDialog : Form
 	private void VerbundDialog_FormClosing(object sender, FormClosingEventArgs e)
 	{
 		// The preview polyline is erased on every close: OK, cancel or the window's close box.
-		SyteDex.Helper.EraseObject(Verbund.polylineId);
+		Utility.Helper.EraseObject(Verbund.polylineId);
 	}
 
 	protected override void Dispose(bool disposing)

@@ -9,8 +9,8 @@ namespace Klotoida.Axis.Models
     /// </summary>
     internal class SectionDiagnosticObjects
     {
-        public List<Entity> HelperEntities { get; } = new List<Entity>();
-        public List<Entity> Marks { get; } = new List<Entity>();
+        public List<Teigha.DatabaseServices.Entity> HelperEntities { get; } = new List<Teigha.DatabaseServices.Entity>();
+        public List<Teigha.DatabaseServices.Entity> Marks { get; } = new List<Teigha.DatabaseServices.Entity>();
 
         public SectionDiagnosticObjects()
         {

@@ -129,7 +129,7 @@ namespace Klotoida.Axis.Views
                 // The conversion runs on a pool thread so the UI stays responsive. The
                 // continuation resumes on the UI thread, so listBoxInfo can be updated directly
                 // afterwards.
-                var result = await Task.Run(() => new MyCommands().Convert(parameters));
+                var result = await Task.Run(() => new FileConverter.MyCommands().Convert(parameters));
                 if (result.Success)
                 {
                     exportFolder = result.ExportDirectory;

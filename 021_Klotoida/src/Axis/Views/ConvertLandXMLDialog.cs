@@ -10,7 +10,6 @@ using System.Windows.Forms;
 
 using Teigha.DatabaseServices;
 
-using static Klotoida.Axis.Format.LandXML.LandXMLNamespaceHelpers;
 
 using acApp = Bricscad.ApplicationServices.Application;
 using acDoc = Bricscad.ApplicationServices.Document;

@@ -3,12 +3,10 @@ using Bricscad.ApplicationServices;
 using CadPlugin.Common;
 
 using Klotoida.Axis.Format.LandXML.Models;
-using Klotoida.Axis.Format.LandXML.Models.Sections;
 using Klotoida.Axis.Models;
 
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
-using static Klotoida.Axis.Format.LandXML.LandXMLNamespaceHelpers;
 using acApp = Bricscad.ApplicationServices.Application;
 using acDoc = Bricscad.ApplicationServices.Document;
 

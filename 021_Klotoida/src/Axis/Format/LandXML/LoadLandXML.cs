@@ -1,6 +1,6 @@
 using System.Xml.Linq;
 using Klotoida.Axis.Models;
-using SyteDex;
+using Utility;
 using Klotoida.Infrastructure;
 using Klotoida.Axis.Format.LandXML.Models;
 using Teigha.Geometry;
@@ -109,7 +109,7 @@ namespace Klotoida.Axis.Format.LandXML
                         if (xm.Attribute("dirStart") != null) //Kontrolle
                         {
                             var xDirS = GetDouble(xm, "dirStart");
-                            var xSDirAngle = xDirS + SyteDex.Helper.DegreeToRad(90);
+                            var xSDirAngle = xDirS + Utility.Helper.DegreeToRad(90);
                             var currentDAngle = xVectorFirst.Angle;
                             var xSDirVerAngle = new Vector2d(Math.Cos(xSDirAngle), Math.Sin(xSDirAngle));
                             // Angles are compared raw, so directions close to the 0/2π seam can
@@ -122,7 +122,7 @@ namespace Klotoida.Axis.Format.LandXML
                         if (xm.Attribute("dirEnd") != null)
                         {
                             var xDir = GetDouble(xm, "dirEnd");
-                            var xDirAngle = xDir + SyteDex.Helper.DegreeToRad(90);
+                            var xDirAngle = xDir + Utility.Helper.DegreeToRad(90);
                             var xDAngle = xVectorSecond.Angle;
                             var xDirVerAngle = new Vector2d(Math.Cos(xDirAngle), Math.Sin(xDirAngle));
                             if (Math.Abs(xDAngle - xDirVerAngle.Angle) > 0.1)
@@ -179,7 +179,7 @@ namespace Klotoida.Axis.Format.LandXML
                         if (xm.Attribute("dirStart") != null)
                         {
                             var xDirS = GetDouble(xm, "dirStart");
-                            var xSDirAngle = xDirS + SyteDex.Helper.DegreeToRad(90);
+                            var xSDirAngle = xDirS + Utility.Helper.DegreeToRad(90);
                             var xSDirVerAngle = new Vector2d(Math.Cos(xSDirAngle), Math.Sin(xSDirAngle));
                             var xSDirVerAngleAngle = xSDirVerAngle.Angle;
                             // Rebuilding the vector from its own angle brings the direction into
@@ -190,7 +190,7 @@ namespace Klotoida.Axis.Format.LandXML
                         if (xm.Attribute("dirEnd") != null)
                         {
                             var xEDirS = GetDouble(xm, "dirEnd");
-                            var xEDirAngle = xEDirS + SyteDex.Helper.DegreeToRad(90);
+                            var xEDirAngle = xEDirS + Utility.Helper.DegreeToRad(90);
                             var xEDirVerAngle = new Vector2d(Math.Cos(xEDirAngle), Math.Sin(xEDirAngle));
                             var xEDirVerAngleAngle = xEDirVerAngle.Angle;
                             xEDirVerAngle = new Vector2d(Math.Cos(xEDirVerAngleAngle), Math.Sin(xEDirVerAngleAngle));
