@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Alvolor;
+using Alvolor.Islands;
+using Bricscad.ApplicationServices;
+using Teigha.Geometry;
+using Utility;
+using Xunit;
+
+namespace Tests.Alvolor
+{
+    [Collection("CadHost")]
+    public class AlvolorTests
+    {
+        /// <summary>A typed CadHost session with 019 loaded; returns the entities LIST printed.</summary>
+        static List<string> Listed(params string[] lines)
+        {
+            var input = new Queue<string>(lines.Concat(new[] { "LIST", "", "QUIT" }));
+            var output = new StringWriter();
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            Application.Output = output;
+            try
+            {
+                CadHost.Host.Start(new[] { typeof(MyCommands).Assembly.Location });
+                CadHost.Host.Run();
+            }
+            finally
+            {
+                Application.Output = System.Console.Out;
+            }
+            return output.ToString().Split('\n').Where(l => l.Contains(" layer ")).ToList();
+        }
+
+        const string Axes = "LINE|0,0|100,0||LINE|50,0|{0}||123Island|";
+        const string Small = "mainRoadBTN_SI|35|secundaryRoadBTN_SI|36|textbSmallRoad=6|okBTN_SI";
+        const string Big = "mainRoadBTN_BI|35|secondaryRoadBTN_BI|36|";
+
+        /// <summary>Main axis along X, the secondary axis from (50,0) at 50, 100 and 150 gon (and a roundabout circle).</summary>
+        [Theory]
+        [InlineData(Axes + Small, "100,50", "123_Knoten_Inseln", 6, "ARC center (126.7106781187,6,0), radius 50, from 162.65° to 170.92°")]
+        [InlineData(Axes + Small, "50,80", "123_Knoten_Inseln", 6, "LINE from (51.0072150179,19.3464335142,0) to (51.0745616835,12.1117007359,0)")]
+        [InlineData(Axes + Small, "0,50", "123_Knoten_Inseln", 6, "ARC center (-26.7106781187,6,0), radius 50, from 9.08° to 17.35°")]
+        [InlineData(Axes + Big + "okBTN_BI", "100,50", "123_Knoten_Inseln", 6, "ARC center (82.8869683406,28.4081012962,0), radius 0.75, from 347.29° to 154.1°")]
+        [InlineData(Axes + Big + "okBTN_BI", "50,80", "torvolio_Knoten_Inseln", 6, "ARC center (51.094135145,28.5016409648,0), radius 0.75, from 0.36° to 180.36°")]
+        [InlineData(Axes + Big + "displayTriangleCB_BI=true|calculateTriangleRB_BI=true|okBTN_BI", "50,80", "123_Knoten_Inseln", 6, "LINE from (64.8670951407,4,0) to (58.0067398297,4,0)")]
+        [InlineData(Axes + Big + "displayTriangleCB_BI=true|fixedTriangleRB_BI=true|okBTN_BI", "50,80", "123_Knoten_Inseln", 6, "LINE from (67.2172147807,4,0) to (58.9986485308,4,0)")]
+        [InlineData(Axes + Big + "okBTN_BI", "0,50", "123_Knoten_Inseln", 6, "ARC center (-6.8294295793,13.3940486765,0), radius 30, from 1.26° to 32.8°")]
+        [InlineData("LINE|50,-60|50,50||CIRCLE|50,50|20|123Island|secondaryRoadBTN_CI|35|circleBTN_CI|36|okBTN_CI", "", "123_Knoten_Inseln", 8, "ARC center (50,20,0), radius 1.25, from 180° to 360°")]
+        [InlineData("123Island|secondaryRoadBTN_CI|2P|50,-60|50,50|circleBTN_CI|CR|50,50|20|okBTN_CI", "", "123_Knoten_Farbfüllung_2", 1, "HATCH SOLID, 1 loop(s), extents (48.6874608886,22,0) - (51.3125391114,24.5,0)")]
+        public void IslandIsDrawnOnItsLayer(string input, string secondaryEnd, string layer, int count, string entity)
+        {
+            var listed = Listed(string.Format(input, secondaryEnd).Split('|'));
+            var onLayer = listed.Where(l => l.Contains(" layer " + layer + ": ")).ToList();
+            Assert.Equal(count, onLayer.Count);
+            Assert.Contains(onLayer, l => l.Contains(entity));
+        }
+
+        [Fact]
+        public void BigIslandHatchesAreStripedInsideTheIsland()
+        {
+            var listed = Listed(string.Format(Axes + Big + "displayHatchesCB_BI=true|okBTN_BI", "100,50").Split('|'));
+            Assert.Equal(11, listed.Count(l => l.Contains("layer 123_Knoten_Sperrflächen: HATCH SOLID")));
+            Assert.Contains(listed, l => l.Contains("layer 123_Knoten_Sperrflächen: LWPOLYLINE closed") && l.Contains("(79.0932422544,22.4265607879)"));
+        }
+
+        [Fact]
+        public void ClosedPolylineGetsItsStripes()
+        {
+            var listed = Listed("PLINE", "0,0", "20,0", "20,10", "0,10", "C", "123Hatches", "distanceBetweenLinesTB=3", "okBtn", "35");
+            var stripes = listed.Where(l => l.Contains("layer 123_Knoten_Sperrflächen: LWPOLYLINE closed")).ToList();
+            Assert.Equal(listed.Count(l => l.Contains("layer 123_Knoten_Sperrflächen: HATCH SOLID")), stripes.Count);
+            // 150° stripes 0.25 wide, 3 * sin 150° + 0.25 = 1.75 apart across (3.5 along X), kept 0.05 inside the edges
+            Assert.Contains(stripes, l => l.Contains("vertices (3.9133974596,0.05) (0.05,2.2805335633) (0.05,2.5692086979) (4.4133974596,0.05)"));
+            Assert.Contains(stripes, l => l.Contains("vertices (7.4133974596,0.05) (0.05,4.3012595055)"));
+            Assert.Equal(10, stripes.Count);
+        }
+
+        [Fact]
+        public void OpenPolylineAndCancelledDialogDrawNothing()
+        {
+            var listed = Listed("PLINE", "0,0", "20,0", "20,10", "", "123Hatches", "okBtn", "35", "123Hatches", "*", "123Island", "*");
+            Assert.Single(listed);
+        }
+
+        [Theory]
+        [InlineData(100, 50, 50)]
+        [InlineData(50, 80, 100)]
+        [InlineData(0, 50, 150)]
+        public void AngleIsMeasuredFromTheCrossingWithTheSecondaryStartingThere(double x, double y, double gon)
+        {
+            var main = new LineInfo(new Point3d(0, 0, 0), new Point3d(100, 0, 0));
+            var secondary = new LineInfo(new Point3d(x, y, 0), new Point3d(50, 0, 0));
+            Assert.Equal(gon, IslandFactory.CalculatePointsAndAngle(main, secondary).RadToGon(), 6);
+            Assert.Equal(new Point3d(50, 0, 0), secondary.StartPoint);
+        }
+    }
+}
