@@ -21,7 +21,7 @@ namespace CadPlugin.Common
 		/// </summary>
 		/// <param name="points"></param>
 		/// <param name="offset"></param>
-        public static IList<Point2d> CreateOffsetPoints(IEnumerable<Point2d> points, double offset)
+        public static IList<Point2d> CreateOffsetPoints(this IEnumerable<Point2d> points, double offset)
         {
 
             // Temporary polyline used only to compute the offset; it is never added to the
@@ -71,7 +71,7 @@ namespace CadPlugin.Common
         /// <summary>
         /// Offsets in the XY plane and restores each input point's Z on the matching output index.
         /// </summary>
-        public static IList<Point3d> CreateOffsetPoints(List<Point3d> points, double offset)
+        public static IList<Point3d> CreateOffsetPoints(this List<Point3d> points, double offset)
         {
             var points2d = points.Select(t => new Point2d(t.X, t.Y)).ToList();
             var offsetPoints2d = CreateOffsetPoints(points2d, offset);

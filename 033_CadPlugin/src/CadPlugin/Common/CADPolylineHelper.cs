@@ -186,7 +186,7 @@ namespace CadPlugin.Common
         /// <param name="startZ">start z</param>
         /// <param name="endZ">end Z</param>
         /// <param name="interpolationStepParameter">Param to divide curve for for example 0.5 is middle, 04 =0.5*0.4 0.2,0.4,....0.8,1</param>
-        public static IEnumerable<Point3d> Interpolate(Point2d start, Point2d end, double bulge,double startZ,double endZ, double interpolationStepParameter)
+        public static IEnumerable<Point3d> Interpolate(this Point2d start, Point2d end, double bulge,double startZ,double endZ, double interpolationStepParameter)
         {
             var height = startZ - endZ;
             var doc = Application.DocumentManager.MdiActiveDocument;

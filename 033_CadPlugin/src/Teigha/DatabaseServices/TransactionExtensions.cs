@@ -162,6 +162,9 @@ namespace Teigha.DatabaseServices
             pline.AddPoints(points);
         }
 
+        /// <summary>True when the point lies on the curve (within the global point tolerance).</summary>
+        public static bool IsPointOnPolyline(this Curve curve, Point3d point) => curve.GetClosestPointTo(point, false).IsEqualTo(point);
+
         public static void AddPoints(this Polyline3d pline, params Point3d[] points) => pline.AddPoints((IEnumerable<Point3d>)points);
 
         public static void AddPoints(this Polyline3d pline, IEnumerable<Point3d> points)
