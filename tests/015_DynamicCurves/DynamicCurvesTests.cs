@@ -51,14 +51,18 @@ namespace Tests.DynamicCurves
         {
             // the repeated vertex (20,0) is dropped before the run
             var listed = Session("PLINE", "0,0", "20,0", "20,0", "30,10", "30,30", "", "DCD", "vehicleCB=Lastzug LKW", "runBtn", "35",
-                "speedTB=1000", "playBtn", "~", "markBtn", "", "", "");
+                "speedTB=1000", "playBtn", "~", "markBtn", "sliderTBar=0", "markBtn", "", "", "");
             var path = Assert.Single(listed, l => l.Contains(" layer swept-path: LWPOLYLINE"));
             // it starts and ends at the rear left corner of the trailer at the first state: 1.5+8.7+1.9+6.6 = 18.7 behind the start, one step on
             Assert.Contains("vertices (-17.1,1.275) (", path);
             Assert.EndsWith(" (-17.1,1.275)", path);
-            // the animated vehicle is gone; the mark is a copy where the animation stopped (state 465 of 541 at 93 states a frame)
-            Assert.Matches(@"layer auto: LWPOLYLINE open, elevation 0, length 24\.5, vertices \(28\.08\d*,14\.32\d*\)", Assert.Single(listed, l => l.Contains("length 24.5,")));
-            Assert.Single(listed, l => l.Contains("layer auto: LWPOLYLINE open, elevation 0, length 20.5,"));
+            // the animated vehicle is gone; the marks are copies where the animation stopped (state 465 of 541 at 93 states a frame)
+            // and where the slider was put back (the first state)
+            var trucks = listed.Where(l => l.Contains("layer auto: LWPOLYLINE open, elevation 0, length 24.5,")).ToList();
+            Assert.Equal(2, trucks.Count);
+            Assert.Matches(@"vertices \(28\.08\d*,14\.32\d*\)", trucks[0]);
+            Assert.Contains("vertices (-8.1,1.275) ", trucks[1]);
+            Assert.Equal(2, listed.Count(l => l.Contains("layer auto: LWPOLYLINE open, elevation 0, length 20.5,")));
         }
 
         [Fact]
