@@ -57,11 +57,11 @@ namespace Tests.Alvolor
         }
 
         [Fact]
-        public void BigIslandHatchesAreStripedInsideTheIsland()
+        public void BigIslandHatchesOfTheHatchDialogAreStripedBelowTheIsland()
         {
-            var listed = Listed(string.Format(Axes + Big + "displayHatchesCB_BI=true|okBTN_BI", "100,50").Split('|'));
-            Assert.Equal(11, listed.Count(l => l.Contains("layer 123_Knoten_Sperrflächen: HATCH SOLID")));
-            Assert.Contains(listed, l => l.Contains("layer 123_Knoten_Sperrflächen: LWPOLYLINE closed") && l.Contains("(79.0932422544,22.4265607879)"));
+            var listed = Listed(string.Format(Axes + Big + "editHatchesBTN_BI|distanceBetweenLinesTB=3|okBtn|displayHatchesCB_BI=true|okBTN_BI", "100,50").Split('|'));
+            Assert.Equal(6, listed.Count(l => l.Contains("layer 123_Knoten_Sperrflächen: HATCH SOLID")));
+            Assert.Contains(listed, l => l.Contains("layer 123_Knoten_Sperrflächen: LWPOLYLINE closed") && l.Contains("(79.4216774913,23.1029640192)"));
         }
 
         [Fact]
