@@ -11,9 +11,11 @@ using Teigha.DatabaseServices;
 
 namespace Bricscad.ApplicationServices
 {
-    public class Window
+    public class Window : System.Windows.Forms.IWin32Window
     {
-        public IntPtr Handle => IntPtr.Zero;
+        System.Windows.Forms.Form window;
+        /// <summary>The handle of a hidden form standing for the main window: the owner of the plug-ins' floating windows.</summary>
+        public IntPtr Handle => (window ??= new System.Windows.Forms.Form { ShowInTaskbar = false }).Handle;
         public bool Visible { get; set; } = true;
         public string Text { get; set; } = "CadHost";
         public void Focus() { }
@@ -188,9 +190,10 @@ namespace Bricscad.ApplicationServices
 
         public static event EventHandler Idle;
         public static event EventHandler QuitWillStart;
+        public static event EventHandler BeginQuit;
         public static void RaiseIdle() => Idle?.Invoke(null, EventArgs.Empty);
         public static void UpdateScreen() { }
-        public static void Quit() => QuitWillStart?.Invoke(null, EventArgs.Empty);
+        public static void Quit() { BeginQuit?.Invoke(null, EventArgs.Empty); QuitWillStart?.Invoke(null, EventArgs.Empty); }
     }
 }
 
