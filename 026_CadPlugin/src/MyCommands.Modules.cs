@@ -52,8 +52,5 @@ namespace CadPlugin
 
         [CommandMethod("123PositionMaker")]
         public static void PositionMaker() => CadPlugin.PositionMaker.Models.CadInterface.CadPositionManager.Start(Doc);
-
-        [CommandMethod("123HatchToolbar")]
-        public static void HatchToolbarShow() => HatchToolbar.ToolbarShow();
     }
 }

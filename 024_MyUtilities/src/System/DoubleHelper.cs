@@ -60,6 +60,6 @@ namespace System
 
         public static bool IsValidString(string s) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out _);
 
-        public static bool TryParseInvariant(string s, out double d) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out d);
+        public static bool TryParseInvariant(this string s, out double d) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out d);
     }
 }

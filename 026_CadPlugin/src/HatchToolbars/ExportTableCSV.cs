@@ -47,7 +47,7 @@ class ExportTableCSV
         foreach (var t in table.Attributes)
         {
             // Prefixes are not quoted, so a comma inside a prefix adds an extra column.
-            var str = $"{t.Prefix},{(global::DoubleHelper.ToStringInvariant(t.Area.Boundary.Area, 2, false))},{(global::DoubleHelper.ToStringInvariant(t.Area.Boundary.Length, 2, false))}";
+            var str = $"{t.Prefix},{(global::System.DoubleHelper.ToStringInvariant(t.Area.Boundary.Area, 2, false))},{(global::System.DoubleHelper.ToStringInvariant(t.Area.Boundary.Length, 2, false))}";
             sb.AppendLine(str);
         }
         return sb.ToString();

@@ -13,6 +13,7 @@ namespace CadPlugin.HatchToolbars
 	using Data;
 	using PrefixView;
 	using ToolbarSettings;
+	using EntityJigger = CadPlugin.LinetypeToolbars.EntityJigger;
 
 	/// <summary>
 	/// Static entry points for the hatch-area commands. Each opens its own document lock and

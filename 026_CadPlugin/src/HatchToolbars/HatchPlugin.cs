@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Bricscad.ApplicationServices;
-using CadPlugin.HatchToolbars.BlockEditor;
-using CadPlugin.HatchToolbars.Buttons;
 using CadPlugin.HatchToolbars.Data;
-using CadPlugin.HatchToolbars.Misc;
-using CadPlugin.HatchToolbars.Reactors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 

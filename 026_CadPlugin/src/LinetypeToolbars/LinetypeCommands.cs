@@ -14,11 +14,7 @@ using CadPlugin.Common;
 using CadPlugin.LinetypeToolbars.Data;
 using CadPlugin.LinetypeToolbars.ToolbarSettings;
 using static CadPlugin.Common.CADZoomHelper;
-using static CadPlugin.LinetypeToolbars.Data.LinetypeListData;
-using CadPlugin.LinetypeToolbars.LinetypeConfiguratorView;
-using CadPlugin.Linetypes.PrefixPatternView;
 using System.ComponentModel;
-using CadPlugin.LinetypeToolbars.PatternView;
 using CadPlugin.LinetypeToolbars.PrefixView;
 
 using Table = CadPlugin.LinetypeToolbars.Data.Table;
@@ -759,7 +755,7 @@ namespace CadPlugin.LinetypeToolbars
                                     {
                                         Point3d firstP = new Point3d();
                                         bool first = false;
-                                        foreach (var id in polyline2d)
+                                        foreach (ObjectId id in polyline2d)
                                         {
                                             var vertex2d = tr.GetObject(id, OpenMode.ForRead) as Vertex2d;
                                             // Vertex Z is dropped here and in the 3D branch,
@@ -782,7 +778,7 @@ namespace CadPlugin.LinetypeToolbars
                                     {
                                         Point3d firstP = new Point3d();
                                         bool first = false;
-                                        foreach (var id in polyline3d)
+                                        foreach (ObjectId id in polyline3d)
                                         {
                                             PolylineVertex3d vertex3d = tr.GetObject(id, OpenMode.ForRead) as PolylineVertex3d;
                                             var p = new Point3d(vertex3d.Position.X, vertex3d.Position.Y, 0);

@@ -3,7 +3,6 @@ using Teigha.DatabaseServices;
 using System.Linq;
 using System.Collections.Generic;
 using Bricscad.EditorInput;
-using Bricscad.Ribbon;
 using Bricscad.Windows;
 using System;
 using Teigha.Runtime;

@@ -8,18 +8,11 @@ namespace CadPlugin.HatchToolbars.Data
 	using Teigha.Colors;
 	using Teigha.Geometry;
 
-	using ArxHelper;
-	using BrxHelper;
 
 	using CadPlugin.HatchToolbars.Data.TableDatas;
 
 	using MyUtilities;
-	using CadPlugin.HatchToolbars.Calculations.Areas;
-	using InteropWrapper.CAD;
-	using IO103;
-	using ACadapter;
 
-	using C123Wrapper = InteropWrapper.Defultinterop;
 	using Value = Teigha.DatabaseServices.TypedValue;
 
 	internal class Table

@@ -5,7 +5,7 @@ using System.Linq;
 using Teigha.DatabaseServices;
 
 using MyUtilities.Geometry;
-using CadPlugin.LinetypeToolbars.Tools;
+using HoheBreiteCalculator = CadPlugin.HatchToolbars.Data.HoheBreiteCalculator;
 using CadPlugin.LinetypeToolbars.Data.TableDatas;
 
 using Point2d = Teigha.Geometry.Point2d;

@@ -25,7 +25,7 @@ namespace CadPlugin.Common
     public static class CADZoomHelper
     {
         /// <summary>Zooms to the extents of the entities, enlarged by margin percent; returns the view before.</summary>
-        public static DrawingViewState ZoomToEntities(Editor ed, IEnumerable<Entity> entities, double margin)
+        public static DrawingViewState ZoomToEntities(this Editor ed, IEnumerable<Entity> entities, double margin)
         {
             Extents3d? all = null;
             foreach (var e in entities)
