@@ -146,7 +146,7 @@ namespace Bricscad.ApplicationServices
             { "OSMODE", (short)0 }, { "ORTHOMODE", (short)0 }, { "CMDECHO", (short)1 }, { "FILEDIA", (short)1 }, { "PICKFIRST", (short)1 },
             { "DIMSCALE", 1.0 }, { "LUNITS", (short)2 }, { "LUPREC", (short)4 }, { "AUNITS", (short)0 }, { "ANGBASE", 0.0 }, { "ANGDIR", (short)0 },
             { "PDMODE", (short)0 }, { "PDSIZE", 0.0 }, { "TEXTSIZE", 2.5 }, { "SELECTIONPREVIEW", (short)3 }, { "NOMUTT", (short)0 },
-            { "DWGPREFIX", "" }, { "ACADVER", "stand-in" }, { "PLINEWID", 0.0 }, { "TILEMODE", (short)1 }, { "CVPORT", (short)2 },
+            { "DWGPREFIX", "" }, { "ACADVER", "stand-in" }, { "PLINEWID", 0.0 }, { "TILEMODE", (short)1 }, { "CVPORT", (short)2 }, { "SDI", 0 },
         };
         public static object GetSystemVariable(string name)
         {
