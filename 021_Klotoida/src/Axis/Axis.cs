@@ -1427,6 +1427,7 @@ public partial class Axis
 
         clothoide1.numOfPoints = clothoide1.GetClothoideDrawingPoints().Count;
         clothoide2.numOfPoints = clothoide2Points.Count;
+        clothoide2.inverseDirection = true;
     }
 
     /// <summary>
@@ -2851,7 +2852,7 @@ public partial class Axis
     /// </summary>
     private string addSpace(string text, int lenght)
     {
-        if (text.StartsWith("0."))
+        if (text.StartsWith("0.") && text.TrimEnd('0') == "0.")
         {
             text = "0";
         }
@@ -3766,7 +3767,7 @@ public partial class Axis
     /// </summary>
     private string addSpaceS40(string text, int lenght)
     {
-        if (text.StartsWith("0."))
+        if (text.StartsWith("0.") && text.TrimEnd('0') == "0.")
         {
             text = "0";
         }
