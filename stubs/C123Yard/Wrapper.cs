@@ -18,7 +18,7 @@ namespace C123InteropWrapper
         public WrapperSectTerrain SectTerrain { get; } = new WrapperSectTerrain();
         public WrapperSectTableRow SectTableRow { get; } = new WrapperSectTableRow();
         public WrapperDwg Dwg { get; } = new WrapperDwg();
-        public Co123RoadAxisClass RoadAxis { get; } = new Co123RoadAxisClass();
+        public WrapperRoadAxis RoadAxis { get; } = new WrapperRoadAxis();
         public void Dispose() { }
     }
 
@@ -141,6 +141,16 @@ namespace C123InteropWrapper
             int i = v.FindIndex(p => p.dStation > station);
             v.Insert(i < 0 ? v.Count : i, new C123COMTerrainVertex { dX = x, dY = y, dZ = z, dStation = station, dOwnStation = station, bReal = 1, bValid = 1, cDescription = "" });
             return station;
+        }
+    }
+
+    public class WrapperRoadAxis : Co123RoadAxisClass
+    {
+        /// <summary>Gradient height of the active axis at the station nearest to the point.</summary>
+        public double GetHeightFor(ref C123COMPoint3d pt)
+        {
+            var a = C123Yard.Axes[C123Yard.CurrentAxis];
+            return a.At(a.StationOf(pt.dX, pt.dY, out _))[2];
         }
     }
 

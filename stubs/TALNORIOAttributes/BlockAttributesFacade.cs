@@ -18,6 +18,12 @@ namespace _TALNORIOAttributes
         BlockName = 4,
         Height = 8,
         Measure = 16,
+        Content_Owner = 32,
+        Content_OwnerPosition = 64,
+        ConvertMultiRowToSingleRow = 128,
+        EvaluateAttributes = 256,
+        SHAFT = 512,
+        UpdateNameDependent = 1024,
     }
 
     public static class BlockAttributesFacade
@@ -37,6 +43,14 @@ namespace _TALNORIOAttributes
                 }
                 tr.Commit();
             }
+        }
+
+        /// <summary>Drops the label requests of the block references.</summary>
+        public static void DeleteLabel(Document doc, Database db, IEnumerable<ObjectId> ids)
+        {
+            foreach (var id in ids)
+                if (Labels.RemoveAll(l => l.Key == id) > 0)
+                    doc.Editor.WriteMessage($"\nLabel deleted [{id.Handle}]");
         }
 
         /// <summary>The block reference of a picked attribute (its owner); null for anything else.</summary>
