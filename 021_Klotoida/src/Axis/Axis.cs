@@ -3197,6 +3197,9 @@ public partial class Axis
         writeHeaderLandXml(writer);
         writeElementsDataLandXml(writer);
 
+        // Alignment and Alignments, opened in the header, hold the CoordGeom.
+        writer.WriteEndElement();
+        writer.WriteEndElement();
         writer.WriteEndElement();
 
         writer.Flush();
@@ -3242,8 +3245,6 @@ public partial class Axis
         writer.WriteAttributeString("staStart", null,
             _legthStartPoint.ToString(CultureInfo.InvariantCulture));
         writer.WriteAttributeString("desc", null, name);
-        writer.WriteEndElement();
-        writer.WriteEndElement();
     }
 
     /// <summary>

@@ -349,7 +349,7 @@ namespace Klotoida.Axis.Format.LandXML
                         if (ss == "LC")
                         {
                             var startLine = new LineEntity(new LineInfo(items[i1 - 1].EndPoint.ToPoint3d_Em(), items[i1 - 1].FirstPoint.ToPoint3d_Em()));
-                            var arc = new CircularArc2d(Centers[i1 + 1], items[i1 + 1].RadiusBegining);
+                            var arc = new CircularArc2d(Centers[i1 + 1], Math.Abs(items[i1 + 1].RadiusBegining));
                             var targetArc = new CircleEntity(arc);
                             targetArc.startPoint = items[i1 + 1].FirstPoint;
                             targetArc.endPoint = items[i1 + 1].EndPoint;
@@ -365,7 +365,7 @@ namespace Klotoida.Axis.Format.LandXML
                         if (ss == "CL")
                         {
                             var startLine = new LineEntity(new LineInfo(items[i1 + 1].EndPoint.ToPoint3d_Em(), items[i1 + 1].FirstPoint.ToPoint3d_Em()));
-                            var arc = new CircularArc2d(Centers[i1 - 1], items[i1 - 1].RadiusBegining);
+                            var arc = new CircularArc2d(Centers[i1 - 1], Math.Abs(items[i1 - 1].RadiusBegining));
                             var targetArc = new CircleEntity(arc);
                             targetArc.startPoint = items[i1 - 1].FirstPoint;
                             targetArc.endPoint = items[i1 - 1].EndPoint;
