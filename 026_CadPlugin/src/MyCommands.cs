@@ -118,6 +118,12 @@ namespace CadPlugin
         [CommandMethod("123SewageShaft")]
         public static void SewageShaft() => SewageElementsStandaloneDrawer.CreateShaft(Doc);
 
+        [CommandMethod("123CreatePipe")]
+        public static void CreatePipeDownstream() => Sewage.Create.CreatePipe.Start(Doc, Sewage.Create.Settings.WaterDirection.Downstream);
+
+        [CommandMethod("123CreatePipeUpstream")]
+        public static void CreatePipeUpstream() => Sewage.Create.CreatePipe.Start(Doc, Sewage.Create.Settings.WaterDirection.Upstream);
+
         [CommandMethod("123KeywordTests")]
         public static void KeywordTests() => Commands.Private.KeywordTests.TestKeyword();
 

@@ -58,7 +58,7 @@ namespace System
 
         public static double ParseInvariantDouble(this string s) => double.Parse(s, GroupedNumber, CultureInfo.InvariantCulture);
 
-        public static bool IsValidString(string s) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out _);
+        public static bool IsValidString(this string s) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out _);
 
         public static bool TryParseInvariant(this string s, out double d) => double.TryParse(s, GroupedNumber, CultureInfo.InvariantCulture, out d);
     }

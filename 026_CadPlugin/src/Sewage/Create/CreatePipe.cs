@@ -18,7 +18,7 @@ using Teigha.Colors;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using _CF = global::CADGraphicsConverter;
-using _DH = global::DoubleHelper;
+using _DH = global::System.DoubleHelper;
 
 namespace CadPlugin.Sewage.Create
 {

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using MyUtilities.Geometry;
 
 using CadPlugin.Sewage.Plannings;
-using CadPlugin.Utilities;
 using CadPlugin.Sewage.Create.Settings;
 
 namespace CadPlugin.Sewage.Create

@@ -38,7 +38,10 @@ namespace Teigha.DatabaseServices
         public enum HorizontRotation
         {
             TextCenterPoint,
-            TextMiddlePointOnLine
+            TextMiddlePointOnLine,
+            // Names the sewer planning labels use: a 180° turn about the text centre.
+            None = TextCenterPoint,
+            TotalyReverse = TextCenterPoint
         }
 
         public enum TextAlignment
@@ -51,7 +54,8 @@ namespace Teigha.DatabaseServices
             RightMiddle,
             BottomMiddle,
             LeftMiddle,
-            MiddleCenter
+            MiddleCenter,
+            MiddleLeft = LeftMiddle
         }
 
         /// <summary>

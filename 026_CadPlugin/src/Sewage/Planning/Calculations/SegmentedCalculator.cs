@@ -1,6 +1,6 @@
 using CadPlugin.Sewage.Plannings;
 using MyLog;
-using MyUtilities.BlockData;
+using CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor;
 using MyUtilities.Geometry;
 using SharedUtilities;
 using SharedUtilities.Geometry;
