@@ -14,6 +14,15 @@ namespace CadPlugin.SewageHelpers
 
         public double SlopePercent => SlopeRatio * 100;
 
+        /// <summary>Angle of the slope to the horizontal, in degrees.</summary>
+        public double AngleDeg => System.Math.Atan(SlopeRatio) * 180 / System.Math.PI;
+
+        /// <summary>
+        /// Points of a profile view: X along the pipe, Y the height.
+        /// </summary>
+        public static PipeSlope CreateFromPoints(Point2d start, Point2d end) =>
+            new PipeSlope { SlopeRatio = (start.Y - end.Y) / System.Math.Abs(end.X - start.X) };
+
         public static PipeSlope CreateFromPoints(Point3d start, Point3d end)
         {
             double length2d = System.Math.Sqrt((end.X - start.X) * (end.X - start.X) + (end.Y - start.Y) * (end.Y - start.Y));

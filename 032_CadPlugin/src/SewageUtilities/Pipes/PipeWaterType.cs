@@ -7,7 +7,9 @@ namespace SewageUtilities.Pipes
     {
         SCHMUTZWASSER,
         REGENWASSER,
-        MISCHWASSER
+        MISCHWASSER,
+        /// <summary>Not assigned: no ISYBAU code.</summary>
+        Neutral
     }
 
     /// <summary>

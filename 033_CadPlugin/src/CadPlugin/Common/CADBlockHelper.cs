@@ -169,7 +169,7 @@ namespace CadPlugin.Common
                 }
             }
         }
-        public static void LoadBlockFromBlocksFolder(Document doc, string blockName)
+        public static void LoadBlockFromBlocksFolder(this Document doc, string blockName)
         {
             string blockDir = @"C:\Program Files\Common Files\TALNORIO Blöcke\";
             LoadBlockFromOutside(doc.Database, blockDir, blockName);

@@ -49,7 +49,7 @@ namespace CadPlugin.Common
             return ZoomTo(ed, center, (max.X - min.X) * factor, (max.Y - min.Y) * factor);
         }
 
-        public static DrawingViewState ZoomToEntities(Document doc, ObjectId[] ids, double margin = 0)
+        public static DrawingViewState ZoomToEntities(this Document doc, ObjectId[] ids, double margin = 0)
         {
             using (var tw = doc.StartTransaction())
             {

@@ -16,6 +16,8 @@ namespace CadPlugin.Sewage.Pipe3dProfiles
         RectangleOpen,
         Ring,
         Trapez,
-        TrapezDouble
+        TrapezDouble,
+        /// <summary>Open channel (Rinne/Gerinne edges); drawn with the circle builder like Other.</summary>
+        TROUGH
     }
 }
