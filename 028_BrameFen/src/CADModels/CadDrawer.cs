@@ -239,8 +239,8 @@ namespace BrameFen.CADModels {
         /// Indicates whether or not to draw road station labels on connections junction shafts
         /// </summary>
         public bool DrawConnectionStationLabel { get; set; } = false;
-        public SewageUtilities.PipeLabels.LabelTextScale LabelScale { get; set; } = SewageUtilities.PipeLabels.LabelTextScale.Large;
-        public SewageUtilities.PipeLabels.LabelTextScale LabelConnectionScale { get; set; } = SewageUtilities.PipeLabels.LabelTextScale.Medium;
+        public SewageUtilities.PipeLabels.LabelTextScale LabelScale { get; set; } = SewageUtilities.PipeLabels.LabelTextScale.S1000;
+        public SewageUtilities.PipeLabels.LabelTextScale LabelConnectionScale { get; set; } = SewageUtilities.PipeLabels.LabelTextScale.S500;
         /// <summary>
         /// Indicates whether using system colors or colors from network NOD
         /// </summary>

@@ -4,25 +4,25 @@ using static Isybau2015.Isybau2015.ReferenceTableEnums.G101_Entwaesserungsart;
 
 namespace BrameFen.Isybau;
 
-public class EntwaesserungConverter
+public static class EntwaesserungConverter
 {
     /// <summary>
     /// Convert <see cref="PipeWaterType"/> to icybau format
     /// </summary>
     /// <param name="p"><see cref="PipeWaterType"/> to convert</param>
     /// <returns>String number as specified by isybau</returns>
-    public static string ToIsybauString(PipeWaterType p)
+    public static string ToIsybauString(this PipeWaterType p)
     {
         string value = "";
         switch (p)
         {
-            case PipeWaterType.wastewater:
+            case PipeWaterType.MISCHWASSER:
                 value = "KM";
                 break;
-            case PipeWaterType.rainwater:
+            case PipeWaterType.REGENWASSER:
                 value = "KR";
                 break;
-            case PipeWaterType.brainwater:
+            case PipeWaterType.SCHMUTZWASSER:
                 value = "KS";
                 break;
             default:
@@ -41,22 +41,23 @@ public class EntwaesserungConverter
         string value = "";
         switch (e)
         {
-            case Industrieregenwasser:
-            case Regenwasser:
-            case KommunalRegen:
+            case GR:
+            case DR:
+            case KR:
                 value = "KR";
                 break;
-            case Industriemischwasser:
-            case KommunalMisch:
-            case Mischwasser:
+            case GM:
+            case KM:
+            case DM:
                 value = "KM";
                 break;
-            case Industrieschmutzwasser:
-            case KommunalSchmutz:
-            case HäuslichesSchmutzwasser:
+            case GS:
+            case KS:
+            case DS:
                 value = "KS";
                 break;
-            case Sonderabfluss:
+            case KW:
+            case GW:
             default:
                 break;
         }
@@ -69,17 +70,17 @@ public class EntwaesserungConverter
     /// <returns></returns>
     public static PipeWaterType ToWaterType(string isybau)
     {
-        PipeWaterType water = PipeWaterType.rainwater;
+        PipeWaterType water = PipeWaterType.REGENWASSER;
         switch (isybau.Trim().ToUpper())
         {
             case "KR":
-                water = PipeWaterType.rainwater;
+                water = PipeWaterType.REGENWASSER;
                 break;
             case "KM":
-                water = PipeWaterType.wastewater;
+                water = PipeWaterType.MISCHWASSER;
                 break;
             case "KS":
-                water = PipeWaterType.brainwater;
+                water = PipeWaterType.SCHMUTZWASSER;
                 break;
         }
         return water;

@@ -72,7 +72,7 @@ public class IsybauExport
         {
             AbwassertechnischeAnlagen ab = new(stamm);
             stamm.AbwassertechnischeAnlagen.Add(ab);
-            ab.Entwaesserungsart = pi.Entwaesserungsart.ToIsybau();
+            ab.Entwaesserungsart = pi.Entwaesserungsart.ToIsybauString();
             // The record is added to the collection before the name check, so on a duplicate the
             // exception leaves a half-built entry behind; the whole export is abandoned anyway.
             if (!pipes.Add(pi.Name)) throw new IsybauException("Duplicate pipe name is not allowed!",null).AddData(new StringPair("name", pi.Name));
@@ -125,7 +125,7 @@ public class IsybauExport
         ab.Objektbezeichnung = p.Name;
         ab.Objektart = 1;
         ab.Status = (int)p.Status;
-        ab.Entwaesserungsart = p.Entwaesserungsart.ToIsybau();
+        ab.Entwaesserungsart = p.Entwaesserungsart.ToIsybauString();
         KanteObjekt k = new(ab);
         ab.Auswahlelement = k;
         k.KantenTyp = (int)p.PipeType;
@@ -177,7 +177,7 @@ public class IsybauExport
         // 200. Width and height are equal because only round sizes are carried.
         profil.Profilbreite = (int)(p.Diameter * 1000);
         profil.Profilhoehe = (int)(p.Diameter * 1000);
-        profil.Profilart = (int)p.Profile.ToG205();
+        profil.Profilart = (int)PipeProfileIsybauConverter.ToG205(p.Profile);
         Geometrie geo = new(ab);
         ab.Geometrie = geo;
         // Geometry object kind 5 for side pipes, 4 for main pipes.
@@ -190,11 +190,11 @@ public class IsybauExport
         BrameFen.SewageElements.PipeSegment[] pipeSegments = p.Segments.ToArray();
         for (int i = 0; i < pipeSegments.Length; i++)
         {
-            string startAttribute = i == 0 ?V106_PunktattributAbwasser.MaßgebenderPunkt.ToString() : V106_PunktattributAbwasser.ZwischenPunkt.ToString();
+            string startAttribute = i == 0 ?V106_PunktattributAbwasser.RAP.ToString() : V106_PunktattributAbwasser.LHP.ToString();
             // A side pipe ends with its highest-edge-point attribute, a main pipe with another
             // governing point.
-            string lastAttribute = isConnection? V106_PunktattributAbwasser.HöchsterPunktKante.ToString() : V106_PunktattributAbwasser.MaßgebenderPunkt.ToString();
-            string endAttribute = i == pipeSegments.Length-1 ? lastAttribute : V106_PunktattributAbwasser.ZwischenPunkt.ToString();
+            string lastAttribute = isConnection? V106_PunktattributAbwasser.HP.ToString() : V106_PunktattributAbwasser.RAP.ToString();
+            string endAttribute = i == pipeSegments.Length-1 ? lastAttribute : V106_PunktattributAbwasser.LHP.ToString();
             BrameFen.SewageElements.PipeSegment nSegment = pipeSegments[i];
             Kante kante = new Kante(gd);
             gd.Kantes.Add(kante);
@@ -212,7 +212,7 @@ public class IsybauExport
             {
                 Punkt mittelPunkt = new Punkt(gd);
                 mittelPunkt.SetPoint3d(nSegment.GetMiddlePoint());
-                mittelPunkt.PunktattributAbwasser = V106_PunktattributAbwasser.Bogenmitte.ToString();
+                mittelPunkt.PunktattributAbwasser = V106_PunktattributAbwasser.KMP.ToString();
                 kante.Mitte = mittelPunkt;
             }
         }
@@ -246,16 +246,16 @@ public class IsybauExport
         Geometriedaten gd = ab.Geometrie.GeometrieDaten;
         Punkt geo = new(gd);
         gd.Punkts.Add(geo);
-        geo.PunktattributAbwasser = V106_PunktattributAbwasser.Schachtmitte.ToString();
+        geo.PunktattributAbwasser = V106_PunktattributAbwasser.SMP.ToString();
         geo.SetPoint3d(s.CenterSMP);
 
         Punkt cover = new(gd);
         gd.Punkts.Add(cover);
-        cover.PunktattributAbwasser = V106_PunktattributAbwasser.Schachtdeckelmitte.ToString();
+        cover.PunktattributAbwasser = V106_PunktattributAbwasser.DMP.ToString();
         //special case for ConnectionStartShaft not of Type HR
         if (isConnectionShaft && connection.ShaftKind != BrameFen.SewageElements.ConnectionStartShaftOptions.HR)
         {
-            cover.PunktattributAbwasser = V106_PunktattributAbwasser.Zulaufmitte.ToString();
+            cover.PunktattributAbwasser = V106_PunktattributAbwasser.ZLK.ToString();
         }
         cover.SetPoint3d(s.CenterDMP);
     }
@@ -284,13 +284,13 @@ public class IsybauExport
         string shape = G305.Instance.Keys[0];
         switch (s.Shape)
         {
-            case Trumpett:
+            case rund:
                 shape = G305.Instance.Keys[0];
                 break;
-            case Cylinder:
+            case eckig:
                 shape = G305.Instance.Keys[1];
                 break;
-            case RoundRectangular:
+            case andere:
                 shape = G305.Instance.Keys[2];
                 break;
         }

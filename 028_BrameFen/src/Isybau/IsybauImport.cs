@@ -398,7 +398,7 @@ public class IsybauImport
         }
         catch
         {
-            p.PipeType = G200_Kantentyp.rund;
+            p.PipeType = G200_Kantentyp.Haltung;
         }
 
 

@@ -15,7 +15,7 @@ namespace BrameFen.Isybau
             if(pipe == null)
             {
                 pipe = network.GetPrevious(shaft) as SewageElements.Pipe;
-                if (pipe == null) return PipeWaterType.Mix;
+                if (pipe == null) return PipeWaterType.MISCHWASSER;
             }
             return pipe.Entwaesserungsart;
         }

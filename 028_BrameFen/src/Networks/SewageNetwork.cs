@@ -1066,7 +1066,7 @@ namespace BrameFen.Networks {
                 listOfShafts.Reverse();
 
             switch (pointsType) {
-                case MainPathCreator.NetworkShaftPoints.SingleSMP: {
+                case BrameFen.CADModels.MainPathCreator.NetworkShaftPoints.SingleSMP: {
                         result = listOfShafts
                         .Select(x => x.CenterSMP)
                         .ToList();
@@ -1074,7 +1074,7 @@ namespace BrameFen.Networks {
                     }
                 // The first shaft gives only its SMP and the last only its SMP raised to DMP
                 // height; each inner shaft gives both. Example: 3 shafts give 4 points.
-                case MainPathCreator.NetworkShaftPoints.DoubleSMP: {
+                case BrameFen.CADModels.MainPathCreator.NetworkShaftPoints.DoubleSMP: {
                         result = new();
 
                         for (int i = 0; i < listOfShafts.Count; i++) {
@@ -1091,7 +1091,7 @@ namespace BrameFen.Networks {
                 // The RAP variants read each shaft's input and output pipes, so they rely on the
                 // list being in flow order. A reversed list would put a shaft without an output
                 // pipe first.
-                case MainPathCreator.NetworkShaftPoints.RAP: {
+                case BrameFen.CADModels.MainPathCreator.NetworkShaftPoints.RAP: {
                         result = new();
 
                         for (int i = 0; i < listOfShafts.Count; i++) {
@@ -1110,7 +1110,7 @@ namespace BrameFen.Networks {
                     }
                 // Each inner shaft gives four points: input pipe end, SMP at DMP height, SMP,
                 // output pipe start.
-                case MainPathCreator.NetworkShaftPoints.DoubleSMP_RAP: {
+                case BrameFen.CADModels.MainPathCreator.NetworkShaftPoints.DoubleSMP_RAP: {
                         result = new();
 
                         for (int i = 0; i < listOfShafts.Count; i++) {
@@ -1131,7 +1131,7 @@ namespace BrameFen.Networks {
                         }
                         break;
                     }
-                case MainPathCreator.NetworkShaftPoints.DoubleRAP_SMP: {
+                case BrameFen.CADModels.MainPathCreator.NetworkShaftPoints.DoubleRAP_SMP: {
                         result = new();
 
                         for (int i = 0; i < listOfShafts.Count; i++) {

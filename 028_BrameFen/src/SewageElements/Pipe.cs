@@ -83,7 +83,7 @@ namespace BrameFen.SewageElements
         /// <summary>
         /// Waste water type.
         /// </summary>
-        public PipeWaterType Entwaesserungsart { get; set; } = PipeWaterType.Schmutzwasser;
+        public PipeWaterType Entwaesserungsart { get; set; } = PipeWaterType.SCHMUTZWASSER;
 
         /// <summary>
         /// Kept in path order from start to end. Every method here that adds, removes or reshapes

@@ -1,6 +1,7 @@
 using MyUtilities.Geometry;
 using BrameFen.Networks;
 using SewageUtilities.Helpers;
+using CadPlugin.SewageHelpers;
 using SharedUtilities;
 using System;
 using System.Linq;

@@ -249,7 +249,7 @@ public abstract class SingleSewageRow
       {
          using RegistryKey subKey   = Registry.CurrentUser.OpenSubKey(@"Software\talnorio\LSect");
          string?           valueStr = subKey?.GetValue(key)?.ToString();
-         if (valueStr != null && valueStr.TryParseDoubleInvariant(out double result))
+         if (valueStr != null && System.DoubleHelper.TryParseDoubleInvariant(valueStr, out double result))
             return result;
          return null;
       }

@@ -11,6 +11,7 @@ using SewageUtilities.PipeLabels;
 using SewageUtilities.PipeLabels.LabelPositions;
 using Teigha.GraphicsInterface;
 using _TALNORIOAttributes;
+using static Teigha.Geometry.CADGeometryExtensions;
 
 namespace BrameFen.CADModels.Labels
 {

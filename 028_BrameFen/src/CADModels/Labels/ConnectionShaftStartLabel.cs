@@ -10,6 +10,7 @@ using _TALNORIOAttributes;
 
 using BrameFen.Networks;
 using BrameFen.CADModels.AttributeSettings;
+using static Teigha.Geometry.CADGeometryExtensions;
 
 namespace BrameFen.CADModels.Labels
 {

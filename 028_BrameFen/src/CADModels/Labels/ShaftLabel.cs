@@ -11,6 +11,7 @@ using BrameFen.Networks;
 using BrameFen.CADModels.AttributeSettings;
 using BrameFen.Isybau;
 using Isybau2015.Isybau2015.ReferenceTableEnums;
+using static Teigha.Geometry.CADGeometryExtensions;
 
 
 namespace BrameFen.CADModels.Labels

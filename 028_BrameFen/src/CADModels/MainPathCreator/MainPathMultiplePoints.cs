@@ -102,7 +102,7 @@ namespace BrameFen.CADModels.MainPathCreator
                 // The last shaft gets no outgoing pipe.
                 if (i + 1 < loadedPoints.Length)
                 {
-                    var nextP = new Pipe(null);
+                    var nextP = new Pipe((string)null);
                     nextP.Name = "Pipe " + pipeInd++;
                     var nextPS = new PipeSegment();
                     nextPS.Start = !pnt.PipeOutput.HasValue

@@ -68,7 +68,7 @@ namespace BrameFen.CADModels.MainPathCreator
                     // The last vertex opens no pipe. Every pipe gets a fixed 0.3 diameter.
                     if (i + 1 < points.Count)
                     {
-                        var nextP = new Pipe(null);
+                        var nextP = new Pipe((string)null);
                         nextP.Diameter = 0.3;
                         nextP.Name = "Pipe " + pipeInd++;
                         var nextPS = new PipeSegment();

@@ -66,6 +66,7 @@ namespace Teigha.DatabaseServices
 
         public static XrecordReader GetReader(this Xrecord x) => new XrecordReader(x);
 
+        public static Xrecord SetData(this Xrecord x, ResultBuffer data) => x.SetData(data.AsArray());
         public static Xrecord SetData(this Xrecord x, ResultBufferBuilder data) => x.SetData(data.GetResultBuffer().AsArray());
         public static Xrecord SetData(this Xrecord x, params TypedValue[] data)
         {
@@ -107,16 +108,18 @@ namespace Teigha.DatabaseServices
     public class XrecordReader
     {
         internal TypedValue[] Values { get; }
+        public Xrecord Xrecord { get; }
 
         public XrecordReader(Xrecord x)
         {
+            Xrecord = x;
             Values = x.Data?.AsArray() ?? new TypedValue[0];
         }
 
         public int DataCount => Values.Length;
         public string GetString(int i) => (string)Values[i].Value;
         public double GetDouble(int i) => Convert.ToDouble(Values[i].Value);
-        public int GetInt(int i) => Convert.ToInt32(Values[i].Value);
+        public int GetInt(int i = 0) => Convert.ToInt32(Values[i].Value);
         public bool GetBool(int i) => Convert.ToBoolean(Values[i].Value);
         public Point3d GetPoint3d(int i) => (Point3d)Values[i].Value;
         public ObjectId GetObjectId(int i) => Values[i].Value is ObjectId id ? id : ObjectId.Null;

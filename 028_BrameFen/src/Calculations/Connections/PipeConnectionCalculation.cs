@@ -41,7 +41,7 @@ namespace BrameFen.Calculations.Connections {
             u = u.Negate();
             //A-SYSTEM Lokalkoordinatensystem (U-V-W Schachtsystem)
 
-            ModelSpace3d StSysA = new ModelSpace3d(mpVect1, u, z);
+            ModelSpace3d StSysA = new ModelSpace3d(mpVect1, u, z, new Point3d());
             //H-Abschn ger\u00fcckte Strecke in UVW-Richtung
             var vect = connectionPipe.Negate().GetUnitVector().GetAsPoint();
             Point3d newPoint = StSysA.WorldToModel(vect);
@@ -51,7 +51,7 @@ namespace BrameFen.Calculations.Connections {
             double angleDeg = 0;
 
             // This local is never read.
-            ModelSpace2d modelSpace2d = new ModelSpace2d(Vector2d.XAxis, Vector2d.YAxis);
+            ModelSpace2d modelSpace2d = new ModelSpace2d(Vector2d.XAxis, Vector2d.YAxis, new Point2d());
             angleDeg = Vector2d.XAxis.GetAngleDeg(new Vector2d(newPoint.X, newPoint.Z));
             return angleDeg;
         }

@@ -1,4 +1,5 @@
 using MyUtilities.Helpers;
+using MyUtilities.MyMath;
 using BrameFen.SewageElements;
 
 namespace BrameFen.Networks.NetworkItems;

@@ -123,8 +123,8 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
       {
         // The left side uses a negative offset and the right side a positive one, both with the
         // pipe radius.
-        offsetPointsLeft = CADCommonHelper.CreateOffsetPoints(plist, -p.Radius);
-        offsetPointsRight = CADCommonHelper.CreateOffsetPoints(plist, p.Radius);
+        offsetPointsLeft = CADCommonHelper.CreateOffsetPoints(plist, -p.Radius).ToList();
+        offsetPointsRight = CADCommonHelper.CreateOffsetPoints(plist, p.Radius).ToList();
       }
       plLeft.ReplacePoints(tr, offsetPointsLeft.ToArray());
       for(int i = 0; i < offsetPointsRight.Count;i++) plRight.ReplacePoints(tr, offsetPointsRight.ToArray());

@@ -53,7 +53,7 @@ internal class PipeEntityLayoutDIN : PipeEntity
             PipeDiameter = pipe.Diameter,
             PipeMaterial = pipe.Material,
             PipePressure = 0,
-            PipeSystem = PipePressureSystem.Low,
+            PipeSystem = PipePressureSystem.Freispiegelleitung,
             DrawLabels = false,
             DrawPipe = true,
             PipeType = pipe.Entwaesserungsart
@@ -62,7 +62,7 @@ internal class PipeEntityLayoutDIN : PipeEntity
         var pipeData = new KDrawDataSinglePipe();
         pipeData.StartPipe = CADGraphicsConverter.ToCADPoint(pipe.Start);
         pipeData.EndPipe = CADGraphicsConverter.ToCADPoint(pipe.End);
-        pipeData.LHPPoints = pipe.GetLHPPoints().Select(x => CADGraphicsConverter.ToCADPoint(x));
+        pipeData.LHPPoints = pipe.GetLHPPoints().Select(x => CADGraphicsConverter.ToCADPoint(x)).ToList();
         var kresult = kdraw.DrawPipe(tr, pipeOptions, pipeData);
 
         // Only the ids reported by KDraw are tracked, and only these are erased later.

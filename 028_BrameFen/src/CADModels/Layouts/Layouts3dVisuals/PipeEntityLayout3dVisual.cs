@@ -153,10 +153,10 @@ internal class PipeEntityLayout3dVisual : PipeEntity
 
         var profile = pipe.Parameters.Profile;
         // Falls back to a round profile when the profile is Unknown.
-        if (profile == Pipe3dProfiles.PipeProfile.Unknown)
-            profile = Pipe3dProfiles.PipeProfile.Round;
+        if (profile == CadPlugin.Sewage.Pipe3dProfiles.PipeProfile.Other)
+            profile = CadPlugin.Sewage.Pipe3dProfiles.PipeProfile.Circle;
 
-        var profileCreator = Pipe3dProfiles.Pipe3dProfileManager.GetProfile(profile);
+        var profileCreator = CadPlugin.Sewage.Pipe3dProfiles.Pipe3dProfileManager.GetProfile(profile);
 
         IEnumerable<Solid3d> solids;
 

@@ -5,6 +5,7 @@ using BrameFen.CADModels.MainPathCreator;
 using BrameFen.Networks;
 using System;
 using System.Linq;
+using Teigha.DatabaseServices;
 
 namespace BrameFen.Views.KSoptModels.KsCommands
 {

@@ -236,7 +236,7 @@ namespace BrameFen.Views.KSoptModels.KsCommands
             var s = new Shaft();
             assigner.AssignShaft(block, s);
 
-            Pipe p = new Pipe(null);
+            Pipe p = new Pipe((string)null);
             // The new pipe links the new shaft to the previous first shaft.
             assigner.AssignPipe(s, firstShaft, p);
 

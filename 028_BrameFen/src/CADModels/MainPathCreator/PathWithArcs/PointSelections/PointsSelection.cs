@@ -40,6 +40,15 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections
             if (terrainpl3dId != null)
                 this.terrainPoly3dId = terrainpl3dId.Value;
         }
+        /// <summary>
+        /// Safe to call repeatedly; after the first call the marker is null.
+        /// </summary>
+        public void DeleteMarker()
+        {
+            mainPathMarker?.Dispose();
+            mainPathMarker = null;
+        }
+
         virtual public IEnumerable<ILoadedPoints> GetPoints()
         {
             return null;

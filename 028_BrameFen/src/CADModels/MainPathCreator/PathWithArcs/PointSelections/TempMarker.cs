@@ -76,7 +76,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections
                 mtext.TextHeight = height;
                 // The MText becomes the NAME attribute definition; each reference fills it with
                 // its point type.
-                blockRecordId = CADBlockHelper.CreateNewBlockWithAttributes(tr, blockName, new[] { circle, l1, l2 }, new[] { mtext }); mtext.Dispose();
+                blockRecordId = CADBlockHelper.CreateNewBlockWithAttributes(tr, blockName, new Entity[] { circle, l1, l2 }, new[] { mtext }); mtext.Dispose();
                 tr.Commit();
             }
         }

@@ -61,8 +61,8 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels.SewageElementWrappers
                 Pipe.PipeType = value;
                 switch (value)
                 {
-                    case G200_Kantentyp.DU:
-                    case G200_Kantentyp.DN:
+                    case G200_Kantentyp.Rinne:
+                    case G200_Kantentyp.Gerinne:
                         Profile = PipeProfile.TROUGH;
                         break;
                     default:

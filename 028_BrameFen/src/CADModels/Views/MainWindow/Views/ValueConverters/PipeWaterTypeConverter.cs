@@ -15,7 +15,7 @@ namespace BrameFen.CADModels.Views.MainWindow.Views.ValueConverters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             var type = (PipeWaterType)value;
-            string isy = PipeWaterTypeIsybauConverter.ToIsybau(type);
+            string isy = BrameFen.Isybau.EntwaesserungConverter.ToIsybauString(type);
             return isy;
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
@@ -24,11 +24,11 @@ namespace BrameFen.CADModels.Views.MainWindow.Views.ValueConverters
             // through to Drainage, so the way back never throws.
             switch (value as string)
             {
-                case "KR": return PipeWaterType.Drainage;
-                case "KS": return PipeWaterType.Sewage;
-                case "KM": return PipeWaterType.Rain;
+                case "KR": return PipeWaterType.REGENWASSER;
+                case "KS": return PipeWaterType.SCHMUTZWASSER;
+                case "KM": return PipeWaterType.MISCHWASSER;
             }
-            return PipeWaterType.Drainage;
+            return PipeWaterType.REGENWASSER;
         }
     }
 }
