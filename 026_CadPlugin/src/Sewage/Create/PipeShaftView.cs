@@ -267,6 +267,17 @@ namespace CadPlugin.Sewage.Create
             shaft.PipeOutHeight.ReadOnly = used;
         }
 
+        /// <summary>
+        /// The shaft shared with the pipe drawn before has its labels already.
+        /// </summary>
+        protected void LabelsDrawn(IShaftControlView shaft)
+        {
+            if (!Manager.PreviousDataExists) return;
+            shaft.DrawLabels.Checked = false;
+            shaft.DrawLabels.Enabled = false;
+            shaft.DrawLabels.Tag = "disable";
+        }
+
         protected static void Calculated(IShaftControlView shaft)
         {
             shaft.TerrainHeight.ReadOnly = true;
@@ -279,7 +290,11 @@ namespace CadPlugin.Sewage.Create
         public PipeShaftViewManagerDownstream(PipeShaftView view, PipeShaftDataManager mgr, DataViewController controller)
             : base(view, mgr, controller) { }
 
-        public override void InitializeStartShaft() => ToggleMinDeltaStart(View.StartShaft.MinPipeOutDeltaUsed.Checked);
+        public override void InitializeStartShaft()
+        {
+            ToggleMinDeltaStart(View.StartShaft.MinPipeOutDeltaUsed.Checked);
+            LabelsDrawn(View.StartShaft);
+        }
         public override void InitializeEndShaft() => Calculated(View.EndShaft);
     }
 
@@ -289,7 +304,11 @@ namespace CadPlugin.Sewage.Create
             : base(view, mgr, controller) { }
 
         public override void InitializeStartShaft() => Calculated(View.StartShaft);
-        public override void InitializeEndShaft() => ToggleMinDeltaEnd(View.EndShaft.MinPipeOutDeltaUsed.Checked);
+        public override void InitializeEndShaft()
+        {
+            ToggleMinDeltaEnd(View.EndShaft.MinPipeOutDeltaUsed.Checked);
+            LabelsDrawn(View.EndShaft);
+        }
     }
 
     /// <summary>
