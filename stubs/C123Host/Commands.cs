@@ -175,5 +175,23 @@ namespace C123Host
             C123Yard.CurrentAreaProof = C123Yard.AreaProofs.Count - 1;
             Ed.WriteMessage($"\nArea proof {C123Yard.CurrentAreaProof}: {p.Area:0.000}");
         }
+
+        /// <summary>The application asks the licence manager (its COM server) whether a module of a version is activated;
+        /// while nothing is, the manager opens its activation dialog first.</summary>
+        [CommandMethod("123MODULE")]
+        public void Module()
+        {
+            Manager.Interfaces.I123CADCManager mgr = new WELBEBEXCManager.WELBEBEXCManager();
+            int version = Ed.GetInteger("\nVersion: ").Value, module = Ed.GetInteger("\nModule: ").Value;
+            Run("123MODULE", () => { Ed.WriteMessage($"\nModule {module}: {mgr.IsModuleActivated(version, module)}"); return true; });
+        }
+
+        /// <summary>The application's menu entry that opens the licence manager's activation dialog.</summary>
+        [CommandMethod("123ACTIVATION")]
+        public void Activation()
+        {
+            int version = Ed.GetInteger("\nVersion: ").Value;
+            Run("123ACTIVATION", () => { new WELBEBEXCManager.WELBEBEXCManager().ShowActivationDialog(version); return true; });
+        }
     }
 }

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Tests.Manager
 {
+    [Collection("CadHost")]
     public class ManagerTests
     {
         // Runs the COM call; while its modal dialog is open, a timer reads it, enters a key,
@@ -44,6 +45,23 @@ namespace Tests.Manager
             Assert.All(days, d => Assert.Equal("*", d));
             Assert.Equal("Not active!", info);
             Assert.Equal(0, manager.GetCurrentVersion());
+        }
+
+        [Fact]
+        public void TheApplicationAsksForAModuleAndGetsNotActivatedAfterTheRefusedKey()
+        {
+            var input = new System.Collections.Generic.Queue<string>(new[] { "123MODULE", "52", "3", "textBoxActivation=ABC123", "buttonActivateOffline", "*", "QUIT" });
+            var output = new System.IO.StringWriter();
+            Bricscad.ApplicationServices.Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            Bricscad.ApplicationServices.Application.Output = output;
+            try
+            {
+                CadHost.Host.Start(new[] { typeof(C123Host.Commands).Assembly.Location });
+                CadHost.Host.Run();
+            }
+            finally { Bricscad.ApplicationServices.Application.Output = System.Console.Out; }
+            Assert.Contains("Dialog \"TALNORIO Aktivierung\"", output.ToString());
+            Assert.Contains("Module 3: 1", output.ToString());
         }
     }
 }
