@@ -48,5 +48,60 @@ namespace Tests.LoaderBricscad
             Assert.Contains("MTEXT \"55.00\"", Line(second, "8A MTEXT"));
             Assert.Equal("A1,55.00,32.39", File.ReadAllText(csv).Trim());
         }
+    
+
+        [Fact]
+        public void LengthOfALineGoesIntoATableThatFollowsItsChangesAndLosesItWhenErased()
+        {
+            var csv = Path.Combine(Path.GetTempPath(), "linetable.csv");
+            File.Delete(csv);
+            var output = Session(db => { CloseToolbars(db); Track(db); }, "@", "123LinetypeToolbar", "FORM", "buttonDraw", "0,0", "10,0", "10,10", "", "20,0",
+                "comboBoxPrefix=L1", "", "buttonCreateTable", "3E", "40,0", "", "GRIP", "37", "2", "10,20", "LIST", "",
+                "FORM", "buttonExportCsv", "66", csv, "", "ERASE", "37", "LIST", "", "@");
+            var second = output.Substring(output.IndexOf("Command: GRIP"), output.IndexOf("Command: ERASE") - output.IndexOf("Command: GRIP"));
+            Assert.Contains("MTEXT \"L1: 30.00 m\"", Line(second, "3E MTEXT"));
+            Assert.Contains("MTEXT \"30.00\" at (45.2,-6,0)", Line(second, "7F MTEXT"));
+            Assert.StartsWith("L1,", File.ReadAllText(csv));
+            Assert.EndsWith(",30.00", File.ReadAllText(csv).Trim());
+            var erased = Listed(output.Substring(output.IndexOf("Command: ERASE")));
+            Assert.DoesNotContain(erased, l => l.StartsWith("3E ") || l.StartsWith("7F ") || l.StartsWith("7A "));
+            Assert.Contains("MTEXT \"-\"", Line(string.Join("\n", erased), "8C MTEXT"));
+        }
+
+        [Fact]
+        public void AreaIsRemovedFromAndAddedToATableAndTheTableIsDeletedWithItsRows()
+        {
+            var output = Session(db => CloseToolbars(db), "PLINE", "0,0", "10,0", "10,5", "0,5", "C", "@", "123HatchToolbar", "FORM", "buttonDraw", "Polylinie", "35", "20,20",
+                "comboBoxPrefix=A1", "", "buttonCreateTable", "43", "40,0", "buttonRemoveFromTable", "85", "", "LIST", "",
+                "FORM", "buttonAddToTable", "43", "71", "", "LIST", "", "FORM", "buttonDeleteTable", "71", "", "LIST", "", "@");
+            var parts = output.Split(new[] { "Command: LIST" }, System.StringSplitOptions.None).Skip(1).Select(Listed).ToArray();
+            Assert.DoesNotContain(parts[0], l => l.Contains("MTEXT \"A1\""));
+            Assert.Contains(parts[1], l => l.Contains("MTEXT \"50.00\" at (45.2,-6,0)"));
+            Assert.Contains(parts[1], l => l.Contains("MTEXT \"A1\" at (40,-6,0)"));
+            Assert.Equal(new[] { "35", "36", "3D", "43", "44", "45" }, parts[2].Select(l => l.Split(' ')[0]));
+        }
+
+        [Fact]
+        public void ToolbarComesBackAtStartOnlyWhenItWasOpenAtQuit()
+        {
+            bool Open() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.Text == "Flächen" && !f.IsDisposed);
+            Session(CloseToolbars, "@", "123HatchToolbar", "@");
+            global::CadPlugin.Commands.HatchToolbar.ApplicationInitialized();
+            Assert.False(Open());
+            Session(db => Application.Quit(), "123HatchToolbar", "@");
+            Assert.False(Open());
+            global::CadPlugin.Commands.HatchToolbar.ApplicationInitialized();
+            Assert.True(Open());
+            CloseToolbars(null);
+        }
+
+        [Fact]
+        public void RectangleGivesHeightAndWidthAndOtherOutlinesNone()
+        {
+            var output = Session("PLINE", "0,0", "4,0", "4,2", "0,2", "C", "123RectangleAlgorithmTest", "35",
+                "PLINE", "0,0", "4,0", "5,2", "0,2", "C", "123RectangleAlgorithmTest", "36");
+            Assert.Contains("Rectangle: YES\nhoehe: 2.00 bre: 4.00", output);
+            Assert.Contains("Rectangle: NO\nhoehe: 0.00 bre: 0.00", output);
+        }
     }
 }

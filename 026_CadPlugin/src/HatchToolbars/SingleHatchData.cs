@@ -29,6 +29,5 @@ namespace CadPlugin.HatchToolbars
 
         public void ApplyPattern(Hatch hatch, Polyline boundary) => HatchType.ApplyPattern(hatch, boundary);
 
-        public override string ToString() => Name;
     }
 }

@@ -21,9 +21,12 @@ namespace CadPlugin
         private readonly Func<T, bool> edit;
         private readonly Action<bool> saveOpened;
         private readonly Action<bool> saveCollapsed;
-        private bool quitting;
+        /// <summary>Set when the application begins to quit (subscribed before any toolbar's own quit handler); cleared when a toolbar is shown.</summary>
+        private static bool quitting;
 
-        protected ListBox listBoxData = new ListBox { Name = "listBoxData", Dock = DockStyle.Fill, IntegralHeight = false };
+        static ToolbarForm() => Bricscad.ApplicationServices.Application.BeginQuit += (s, e) => quitting = true;
+
+        protected ListBox listBoxData = new ListBox { Name = "listBoxData", Dock = DockStyle.Fill, IntegralHeight = false, DisplayMember = "Name" };
         private readonly FlowLayoutPanel panelTable = new FlowLayoutPanel { Dock = DockStyle.Bottom, Height = 150 };
 
         /// <summary>Raised with the chosen entry when the user draws with it.</summary>
@@ -64,7 +67,6 @@ namespace CadPlugin
             Controls.Add(panelData);
             Controls.Add(panelTable);
             SetCollapsed(collapsed);
-            Bricscad.ApplicationServices.Application.BeginQuit += (s, e) => quitting = true;
         }
 
         private static Button Button(string name, string text, Action click)
@@ -124,6 +126,7 @@ namespace CadPlugin
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            quitting = false;
             saveOpened(true);
         }
 

@@ -284,7 +284,7 @@ namespace CadPlugin.HatchToolbars.Data
 
 			// Rows are removed from the dictionary before the table entry itself, and the
 			// attribute list is set to null so later use of Attributes throws.
-			ToolbarNodManager.RemoveRows(Transaction, nodEntry, Attributes.Select(x => x.MainEntity.ObjectId.Handle.ConvertToString()).ToArray());
+			ToolbarNodManager.RemoveRows(Transaction, nodEntry, Attributes.Select(x => x.MainEntity.ObjectId.Handle.Value.ToString()).ToArray());
 
 			Attributes.Clear();
 			Attributes = null;

@@ -253,7 +253,7 @@ namespace CadPlugin.LinetypeToolbars.Data
 
          ToolbarNodManager.RemoveRows(Transaction, nodEntry, Attributes.Select(x =>
          {
-            return x.MainEntity.ObjectId.Handle.ConvertToString();
+            return x.MainEntity.ObjectId.Handle.Value.ToString();
          }).ToArray());
 
          Attributes.Clear();
