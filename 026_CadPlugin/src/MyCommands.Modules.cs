@@ -38,15 +38,6 @@ namespace CadPlugin
         [CommandMethod("123CheckEntityCreator")]
         public static void CheckEntityCreator() => Commands.CheckEntityCreator.Start();
 
-        [CommandMethod("123Attr")]
-        public static void Attr() => Commands.Attr.Start(Doc);
-
-        [CommandMethod("123BlockExport")]
-        public static void BlockExport() => Commands.BlockExport.InvokeNew(Doc);
-
-        [CommandMethod("123BlockAttributeManager")]
-        public static void BlockAttributeManager() => Commands.BlockAttributeManager.Invoke(Doc);
-
         [CommandMethod("123PointReduction")]
         public static void PointReduction() => CadPlugin.PointReduction.PointReductionCommand.Run(Doc);
 

@@ -40,6 +40,15 @@ namespace CadPlugin
         [CommandMethod("123BlockExplode")]
         public static void BlockExplode() => Commands.BlockExplode.StartSelectedBlock(Doc);
 
+        [CommandMethod("123Attr")]
+        public static void Attr() => Commands.Attr.Start(Doc);
+
+        [CommandMethod("123BlockExport")]
+        public static void BlockExport() => Commands.BlockExport.InvokeNew(Doc);
+
+        [CommandMethod("123BlockAttributeManager")]
+        public static void BlockAttributeManager() => Commands.BlockAttributeManager.Invoke(Doc);
+
         [CommandMethod("123BlockRotation")]
         public static void BlockRotation() => BlockRotationCommand.Run(Doc);
 
@@ -94,21 +103,6 @@ namespace CadPlugin
         [CommandMethod("123ExtensionDic")]
         public static void ExtensionDic() => Commands.Private.ExtensionDic.ShowForObject(Doc);
 
-        [CommandMethod("123HatchToolbar")]
-        public static void HatchToolbarShow() => HatchToolbar.ToolbarShow();
-
-        [CommandMethod("123HatchToolbarExportExtensionDic")]
-        public static void HatchToolbarExportExtensionDic() => HatchToolbar.ExportExtensionDic(Doc);
-
-        [CommandMethod("123LinetypeToolbar")]
-        public static void LinetypeToolbarShow() => LinetypeToolbar.ToolbarShow();
-
-        [CommandMethod("123LinetypeToolbarExportExtensionDic")]
-        public static void LinetypeToolbarExportExtensionDic() => LinetypeToolbar.ExportExtensionDic(Doc);
-
-        [CommandMethod("123RectangleAlgorithmTest")]
-        public static void RectangleAlgorithmTest() => Commands.Private.RectangleAlgorithmTest.TestRectangle();
-
         [CommandMethod("123NODExport")]
         public static void NODExport() => Common.NODExport.ExportNODToFile(Doc);
 
@@ -117,12 +111,6 @@ namespace CadPlugin
 
         [CommandMethod("123SewageShaft")]
         public static void SewageShaft() => SewageElementsStandaloneDrawer.CreateShaft(Doc);
-
-        [CommandMethod("123CreatePipe")]
-        public static void CreatePipeDownstream() => Sewage.Create.CreatePipe.Start(Doc, Sewage.Create.Settings.WaterDirection.Downstream);
-
-        [CommandMethod("123CreatePipeUpstream")]
-        public static void CreatePipeUpstream() => Sewage.Create.CreatePipe.Start(Doc, Sewage.Create.Settings.WaterDirection.Upstream);
 
         [CommandMethod("123KeywordTests")]
         public static void KeywordTests() => Commands.Private.KeywordTests.TestKeyword();

@@ -60,11 +60,11 @@ namespace CadHost
                     pg.Refresh();
                     return true;
                 case DataGridView g:
-                    // "row,column[,value]": makes the cell current and sets its value
+                    // "row,column,value" sets the cell's value, "row,column" makes the cell current
                     var p = v.Split(new[] { ',' }, 3);
                     var cell = g[p[1], int.Parse(p[0])];
-                    g.CurrentCell = cell;
                     if (p.Length > 2) cell.Value = Convert.ChangeType(p[2], cell.ValueType ?? typeof(string), CultureInfo.InvariantCulture);
+                    else g.CurrentCell = cell;
                     return true;
                 default: return false;
             }

@@ -1,6 +1,5 @@
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
-using BlockData;
 using CadPlugin.Common;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +17,9 @@ namespace CadPlugin.Commands
         /// case.
         /// </summary>
         static string AdjustAttributeName(string attribute) => CaseInvariant ? attribute.ToLowerInvariant() : attribute;
+
+        // The WPF message box stays in a method of its own, so the export runs where WPF is absent (Mono).
+        static void ShowMessage(string text) => MessageBox.Show(text);
 
         /// <summary>
         /// Repeats the pick prompt until Enter or cancel and returns the wrappers in the order they
@@ -127,7 +129,7 @@ namespace CadPlugin.Commands
 
             if (warningDisplay)
             {
-                MessageBox.Show(msg.ToString());
+                ShowMessage(msg.ToString());
             }
 
 
