@@ -103,6 +103,21 @@ namespace CadPlugin
         [CommandMethod("123ExtensionDic")]
         public static void ExtensionDic() => Commands.Private.ExtensionDic.ShowForObject(Doc);
 
+        [CommandMethod("123HatchToolbar")]
+        public static void HatchToolbarShow() => HatchToolbar.ToolbarShow();
+
+        [CommandMethod("123HatchToolbarExportExtensionDic")]
+        public static void HatchToolbarExportExtensionDic() => HatchToolbar.ExportExtensionDic(Doc);
+
+        [CommandMethod("123LinetypeToolbar")]
+        public static void LinetypeToolbarShow() => LinetypeToolbar.ToolbarShow();
+
+        [CommandMethod("123LinetypeToolbarExportExtensionDic")]
+        public static void LinetypeToolbarExportExtensionDic() => LinetypeToolbar.ExportExtensionDic(Doc);
+
+        [CommandMethod("123RectangleAlgorithmTest")]
+        public static void RectangleAlgorithmTest() => Commands.Private.RectangleAlgorithmTest.TestRectangle();
+
         [CommandMethod("123NODExport")]
         public static void NODExport() => Common.NODExport.ExportNODToFile(Doc);
 
@@ -111,6 +126,12 @@ namespace CadPlugin
 
         [CommandMethod("123SewageShaft")]
         public static void SewageShaft() => SewageElementsStandaloneDrawer.CreateShaft(Doc);
+
+        [CommandMethod("123CreatePipe")]
+        public static void CreatePipeDownstream() => Sewage.Create.CreatePipe.Start(Doc, Sewage.Create.Settings.WaterDirection.Downstream);
+
+        [CommandMethod("123CreatePipeUpstream")]
+        public static void CreatePipeUpstream() => Sewage.Create.CreatePipe.Start(Doc, Sewage.Create.Settings.WaterDirection.Upstream);
 
         [CommandMethod("123KeywordTests")]
         public static void KeywordTests() => Commands.Private.KeywordTests.TestKeyword();
