@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Bricscad.ApplicationServices;
@@ -79,6 +80,23 @@ namespace Tests.LoaderBricscad
             Assert.Contains(parts[1], l => l.Contains("MTEXT \"50.00\" at (45.2,-6,0)"));
             Assert.Contains(parts[1], l => l.Contains("MTEXT \"A1\" at (40,-6,0)"));
             Assert.Equal(new[] { "35", "36", "3D", "43", "44", "45" }, parts[2].Select(l => l.Split(' ')[0]));
+        }
+
+        [Fact]
+        public void AreaPartsOfATableAndTablesOfAnAreaAreSelectedAndTheAreaLinksExported()
+        {
+            var xml = "extensionDic_Hatch.xml";
+            File.Delete(xml);
+            var selected = new List<string>();
+            void Take(Database db) => selected.Add(string.Join(" ", Application.DocumentManager.MdiActiveDocument.Editor.SelectImplied().Value.GetObjectIds().Select(i => i.Handle.ToString())));
+            int calls = 0;
+            Session(db => { if (calls++ == 0) CloseToolbars(db); else Take(db); }, "PLINE", "0,0", "10,0", "10,5", "0,5", "C", "@", "123HatchToolbar", "FORM", "buttonDraw", "Polylinie", "35", "20,20",
+                "comboBoxPrefix=A1", "", "buttonCreateTable", "43", "40,0", "buttonAllAreasToSelection", "71", "", "@", "FORM", "buttonTablesToSelection", "3D", "", "@",
+                "123HatchToolbarExportExtensionDic", "36");
+            Assert.Equal(new[] { "43 44 45 36 3D", "6D" }, selected);
+            var text = File.ReadAllText(xml);
+            Assert.Contains("<TALNORIO_HT_AttText_Link type=\"1:Text\" val=\"43\" />", text);
+            Assert.Contains("<T_0>", text);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using Teigha.DatabaseServices;
 using CadPlugin.HatchToolbars.Data;
+using CadPlugin.HatchToolbars.Menu.GalleryItems;
 
 namespace CadPlugin.HatchToolbars
 {

@@ -1,6 +1,5 @@
 using CadPlugin.HatchToolbars.Data;
 using CadPlugin.HatchToolbars.Menu.GalleryItems;
-using MyUtilities.LoadSaveXML;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,7 @@
 using System.Xml.Serialization;
 using Teigha.DatabaseServices;
+using CadPlugin.HatchToolbars.Menu.GalleryItems;
+using Solid = CadPlugin.HatchToolbars.Menu.GalleryItems.Solid;
 
 namespace CadPlugin.HatchToolbars.Data
 {
@@ -34,6 +36,12 @@ namespace CadPlugin.HatchToolbars.Data
 
         public HatchType Clone() => (HatchType)MemberwiseClone();
     }
+}
+
+// The kinds of hatch the toolbar offers.
+namespace CadPlugin.HatchToolbars.Menu.GalleryItems
+{
+    using CadPlugin.HatchToolbars.Data;
 
     public class Predefined : HatchType
     {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using CadPlugin.HatchToolbars;
 using CadPlugin.HatchToolbars.Data;
+using CadPlugin.HatchToolbars.Menu.GalleryItems;
 using CadPlugin.HatchToolbars.Persistence;
 
 namespace CadPlugin.Views.Windows
