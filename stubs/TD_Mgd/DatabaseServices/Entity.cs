@@ -18,6 +18,9 @@ namespace Teigha.DatabaseServices
         LineWeight lineWeight = LineWeight.ByLayer;
         bool visible = true;
 
+        /// <summary>Draws the entity into a draw context (recorded there).</summary>
+        public bool WorldDraw(Teigha.GraphicsInterface.WorldDraw wd) => wd.Geometry.Draw(this);
+
         public string Layer
         {
             get => layer;
