@@ -60,11 +60,12 @@ namespace Tests.Klotoida
             var pls = Polylines(Session(null, Axis.Concat(new[] {
                 "Axis", "exportBtn", d + "a.040", "Axis", "exportLandXmlBtn", d + "a.xml", "Axis", "exportXmlBtn", d + "okstra.xml",
                 "Axis", "exportIdmvuBtn", d + "idmvu.xml", "Axis", "exportS40Btn", d + "a.s40", "Axis", "printBtn", d + "a.pdf",
-                "Axis", "importBtn", d + "a.040", "Axis", "importLandXMLBtn", d + "a.xml", "LIST", "" }).ToArray()));
+                "Axis", "importBtn", d + "a.040", "Axis", "importLandXMLBtn", d + "a.xml", "Axis", "importS40Btn", d + "a.s40", "LIST", "" }).ToArray()));
             Assert.Equal(new[] {
-                "  289.503  34.286    -40.0000  -20.000  37.4745820     283.482      17.895",
-                "  299.503  10.000           0        0  29.5167235     288.319      26.639" }, File.ReadAllLines(d + "a.040").Skip(3).Take(2).Select(l => l.Substring(6)));
-            Assert.Equal(3, pls.Count);
+                "   289.503  34.286    -40.0000  -20.000  37.4745820     283.482      17.895",
+                "   299.503  10.000           0        0  29.5167235     288.319      26.639" }, File.ReadAllLines(d + "a.040").Skip(3).Take(2).Select(l => l.Substring(5)));
+            Assert.Equal(4, pls.Count);
+            Assert.Contains("length 549.2281, vertices (0,0) (245.216831,0)", pls[3]);
             Assert.Contains("length 549.2288", pls[1]);
             Assert.Contains("(255.201,0.416)b0.2176 (283.482,17.895)", pls[1]);
             Assert.Equal(pls[0].Substring(pls[0].IndexOf(" LWPOLY")).Replace(" (255.2013565351,0.4162134957)", "").Replace(" (288.3194380726,26.6388761452) (400", " (400"), pls[2].Substring(pls[2].IndexOf(" LWPOLY")).Replace("6.0370075965", "6.0370075964"));
@@ -73,6 +74,29 @@ namespace Tests.Klotoida
             Assert.Equal(5, count("idmvu.xml", "<idmvu:Entwurfselement"));
             Assert.Equal(6, File.ReadAllLines(d + "a.s40").Length);
             Assert.StartsWith("%PDF", File.ReadAllText(d + "a.pdf"));
+        }
+
+        [Fact]
+        public void RenameStartStationAndReverseGoInto040()
+        {
+            var d = Dir();
+            Session(null, Axis.Concat(new[] { "Axis", "renameAxisTB=Main", "renameAxisBtn", "Axis", "setStartingPointTB=1000", "setStartPointBtn",
+                "Axis", "reverseElementsBtn", "Axis", "exportBtn", d + "r.040" }).ToArray());
+            var rows = File.ReadAllLines(d + "r.040").Select(l => l.Substring(5)).ToList();
+            Assert.Equal("  1000.000       0           0        0 229.5167235     400.000     250.000", rows[0]);
+            Assert.Equal("  1259.725  10.000     40.0000        0 237.4745820     283.482      17.895", rows[2]);
+            Utility.Helper.database = Application.DocumentManager.MdiActiveDocument.Database;
+            Assert.Equal("Main", AxisManager.ReadXrecord().activeAxis.name);
+        }
+
+        [Fact]
+        public void ClothoideAndEggClothoideFollowTheCircles()
+        {
+            var pl = Polylines(Session(null, "LINE", "0,0", "200,0", "", "CIRCLE", "260,60", "40", "CIRCLE", "265,55", "30", "Axis", "newAxisBtn", "35", "0,0",
+                "Axis", "createClothoideBtn", "36", "okBtn", "Axis", "createEggClothoideBtn", "37", "LIST", "")).Single();
+            Assert.Contains("length 603.8348, vertices (0,0) (193.9976195104,0) (194.9976195097,0.0000283228)", pl);
+            Assert.Contains("b1.3761 (244.7122597505,23.0367074239)", pl);
+            Assert.EndsWith("b0.1989 (262.7795650685,84.9177149648)", pl);
         }
 
         [Fact]

@@ -12,7 +12,7 @@ namespace Klotoida.Axis
     public class NewAxisDIalog : Form
     {
         private const string Filter040 = "040 format files (*.040)|*.040";
-        private const string FilterS40 = "S40 format files (*.s40)|*.s40|All files (*.*)|*.*";
+        private const string FilterS40 = "S40 format files (*.s40)|*.s40";
         private const string FilterXml = "XML format files (*.xml)|*.xml";
         private const string FilterPdf = "Pdf format files (*.pdf)|*.pdf";
 
