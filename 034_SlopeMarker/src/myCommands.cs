@@ -464,7 +464,7 @@ namespace SlopeMarker
 
                 edtr.WriteMessage(human);
                 // The WPF clipboard needs the calling thread to be an STA thread.
-                System.Windows.Clipboard.SetText(human);
+                CopyToClipboard(human);
                 edtr.WriteMessage("Copied to clipboard.\n");
 
             }
@@ -474,6 +474,9 @@ namespace SlopeMarker
             pairIndex += 1;
             edtr.WriteMessage("Done.\n");
         }
+
+        /// <summary>WPF clipboard on its own, so the text is printed where WPF is missing.</summary>
+        static void CopyToClipboard(string text) => System.Windows.Clipboard.SetText(text);
 
         [Teigha.Runtime.CommandMethod("Intersection3d")]
         public void Intersection3d()

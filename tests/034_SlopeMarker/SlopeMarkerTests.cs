@@ -5,6 +5,8 @@ using System.Linq;
 using Bricscad.ApplicationServices;
 using SlopeMarker.Markings.Models;
 using SlopeMarker.Markings.Services;
+using SlopeMarker.Markings.Services.PostProcessors;
+using SlopeMarker.ViewModels.Overrule;
 using SlopeMarker.ViewModels;
 using SlopeMarker.ViewModels.AdjustPolylines;
 using SlopeMarker.ViewModels.SlopeViews;
@@ -148,6 +150,92 @@ namespace Tests.SlopeMarker
             Assert.Equal(2, coloured());
             model.CutFillDraw = false;
             Assert.Equal(0, coloured());
+        }
+
+        [Fact]
+        public void BreakSplitsAnOpenPolylineInTwoAndOpensAClosedOneAtThePoint()
+        {
+            var listed = Session("PLINE", "0,0", "10,0", "", "Command_Break", "35", "4,0",
+                "PLINE", "0,0", "10,0", "10,10", "0,10", "C", "Command_Break", "38", "10,5", "Command_Break", "38", "5,5");
+            Assert.Contains(listed, l => l.EndsWith("length 4, vertices (0,0) (4,0)"));
+            Assert.Contains(listed, l => l.EndsWith("length 6, vertices (4,0) (10,0)"));
+            Assert.Contains(listed, l => l.EndsWith("open, elevation 0, length 40, vertices (10,5) (10,10) (0,10) (0,0) (10,0) (10,5)"));
+            // a point off the curve adds nothing
+            Assert.Equal(5, listed.Count);
+        }
+
+        [Fact]
+        public void ProbesFromThe3dLineReachTheOtherLineInPlan()
+        {
+            var listed = Session("Intersection3dLines", "0", "Intersection3d", "35", "38");
+            var lines = listed.Where(l => l.Contains(" LINE layer 0")).ToList();
+            // 13 samples of the 15 long line reach the V below it (x 0..10), plus the reused probe
+            Assert.Equal(14, lines.Count);
+            Assert.Contains(lines, l => l.EndsWith("from (0.8,0,1.6) to (0.8,-2.64,0), length 3.087"));
+            Assert.Contains(lines, l => l.EndsWith("from (5.6,0,5.2) to (5.6,-5.52,0), length 7.5836"));
+        }
+
+        [Fact]
+        public void JigSnapsTheCursorOntoTheInnerEdgeAndLinksTheNearestOuterPoint()
+        {
+            var listed = Session("Command_JigTest", "20,3");
+            Assert.Contains(listed, l => l.EndsWith("closed, elevation 0, length 40, vertices (-5,-5) (5,-5) (5,5) (-5,5)"));
+            var doc = Application.DocumentManager.MdiActiveDocument;
+            var inner = new Polyline(); inner.AddPoints(new Point2d(-5, -5), new Point2d(5, -5), new Point2d(5, 5), new Point2d(-5, 5)); inner.Closed = true;
+            var outer = new Polyline(); outer.AddPoints(new Point2d(-15, -15), new Point2d(15, -15), new Point2d(15, 15));
+            var jig = new BreakClosedPolylinesJig(Point3d.Origin, inner, outer);
+            Application.ReadLine = () => "20,3";
+            doc.Editor.Drag(jig);
+            var drawn = jig.LastDraw.Geometry.Drawn.Select(d => (Line)d.Key).ToList();
+            Assert.Equal((new Point3d(5, 3, 0), new Point3d(15, 3, 0)), (drawn[0].StartPoint, drawn[0].EndPoint));
+            Assert.Equal((new Point3d(20, 3, 0), new Point3d(5, 3, 0)), (drawn[1].StartPoint, drawn[1].EndPoint));
+        }
+
+        [Fact]
+        public void PrintPolyWritesThePairAsJsonBeforeTheClipboard()
+        {
+            var input = new Queue<string>(new[] { "PLINE", "0,0", "10,0", "", "3DPOLY", "0,3,1", "5,3,2", "", "PrintPoly", "35", "36", "", "QUIT" });
+            var output = new StringWriter();
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            Application.Output = output;
+            try { CadHost.Host.Start(new[] { typeof(global::SlopeMarker.MyPlugin).Assembly.Location }); CadHost.Host.Run(); }
+            finally { Application.Output = System.Console.Out; }
+            var text = output.ToString();
+            Assert.Contains("\"Name\": \"P0_1\"", text);
+            Assert.Contains("\"Name\": \"P0_2\"", text);
+            Assert.Contains("\"X\": 5.0,\n        \"Y\": 3.0,\n        \"Z\": 2.0", text.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void DiagnosticsOfTheMainCommandPrintEachPointInAFrame()
+        {
+            var doc = Application.DocumentManager.Add("");
+            var (top, bottom) = TwoEdges(doc);
+            PostCalculationService.Current.ClearChain();
+            PostCalculationService.Current.Chain.Add(new PostMessagePrint(doc, 0.2));
+            try { MainService.Draw(doc, top, bottom, new PathConfig { DrawDiagnostics = true }, PathSectionSide.Left, PathSectionSide.Left); }
+            finally { PostCalculationService.Current.ClearChain(); }
+            using (var tw = doc.StartTransaction())
+            {
+                var ents = tw.MS.Cast<ObjectId>().Select(id => tw.GetObjectRead<Entity>(id)).ToList();
+                var texts = ents.OfType<MText>().Select(t => t.Contents).ToList();
+                Assert.Contains("[Source pt] Section 0, point 3", texts);
+                Assert.Contains("[IP pt] Section 0, point 3", texts);
+                Assert.True(ents.OfType<Polyline>().Count(p => p.Closed) >= 10);
+            }
+        }
+
+        [Fact]
+        public void GuiFor2dRefusesThreeDimensionalEdges()
+        {
+            var doc = Application.DocumentManager.Add("");
+            ObjectId a, b;
+            using (var tw = doc.StartTransaction(true))
+            {
+                a = tw.CreateEntity<Polyline3d>().Id;
+                b = tw.CreateEntity<Polyline3d>().Id;
+            }
+            Assert.Throws<NotSupportedException>(() => global::SlopeMarker.SlopeMarkerFacade.StartGUIFor2d(doc, a, b, PathSectionSide.Left));
         }
     }
 }
