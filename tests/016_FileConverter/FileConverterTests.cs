@@ -68,5 +68,15 @@ namespace Tests.FileConverterTests
             Assert.Equal("200", ((double)geom[2].Attribute("radius")).ToString("0"));
             Assert.Equal(3, XDocument.Load(back.Axes.Single().ExportFiles.Single().ExportFilePath).Descendants("ProfAlign").Single().Elements().Count());
         }
+
+        [Fact]
+        public void ParaCurveAtTheEndOfAProfileStopsTheLoad()
+        {
+            Application.DocumentManager.Add("");
+            var xml = Path.Combine(NewDir(), "para.xml");
+            File.WriteAllText(xml, LandXml.Replace("<PVI>180 100</PVI>", "<ParaCurve length=\"20\">180 100</ParaCurve>"));
+            var p = new ConversionParameters { SourceType = FileType.LandXML, FullFilePath = xml, ExportTypes = { FileType.D21 } };
+            Assert.Equal("ParaCurve can't be first or last!", Assert.Throws<NotSupportedException>(() => new MyCommands().Convert(p)).Message);
+        }
     }
 }
