@@ -100,6 +100,19 @@ namespace Tests.LoaderBricscad
         }
 
         [Fact]
+        public void ChosenColumnsGiveTheTableHeightAndWidthOfARectangle()
+        {
+            var output = Session(CloseToolbars, "PLINE", "0,0", "10,0", "10,5", "0,5", "C", "@", "123HatchToolbar", "FORM", "buttonTableSettings", "checkBoxHoehe=true", "checkBoxBreite=true", "",
+                "buttonDraw", "Polylinie", "35", "20,20", "comboBoxPrefix=A1", "", "buttonCreateTable", "43", "40,0",
+                "buttonTableSettings", "checkBoxHoehe=false", "checkBoxBreite=false", "", "", "LIST", "", "@");
+            var texts = Listed(output).Where(l => l.Contains("MTEXT") && l.Contains(",-")).Select(l => l.Substring(l.IndexOf('"'))).ToList();
+            Assert.Equal(new[] { "\"Name\" at (40,-3,0), height 1", "\"Fläche [m²]\" at (45.2,-3,0), height 1", "\"Höhe [m]\" at (56,-3,0), height 1",
+                "\"Breite [m]\" at (64.4,-3,0), height 1" }, texts.Take(4));
+            Assert.Contains("\"5.00\" at (56,-6,0), height 1", texts);
+            Assert.Contains("\"10.00\" at (64.4,-6,0), height 1", texts);
+        }
+
+        [Fact]
         public void ToolbarComesBackAtStartOnlyWhenItWasOpenAtQuit()
         {
             bool Open() => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Any(f => f.Text == "Flächen" && !f.IsDisposed);
