@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Application = Bricscad.ApplicationServices.Application;
 using Interop.C123YardXRXLib;
+using Teigha.DatabaseServices;
 using WELBEBEX;
 using Xunit;
 
@@ -14,7 +15,10 @@ namespace Tests.Welbebex
     [Collection("CadHost")]
     public class WelbebexTests
     {
-        static string Session(params string[] lines)
+        static string Session(params string[] lines) => Session(null, lines);
+
+        /// <summary>A typed session; setup runs in the opened drawing before the first line.</summary>
+        static string Session(Action setup, params string[] lines)
         {
             var input = new Queue<string>(lines);
             var output = new StringWriter();
@@ -23,6 +27,7 @@ namespace Tests.Welbebex
             try
             {
                 CadHost.Host.Start(new[] { typeof(C123Host.Commands).Assembly.Location });
+                setup?.Invoke();
                 CadHost.Host.Run();
             }
             finally { Application.Output = Console.Out; }
@@ -186,6 +191,91 @@ namespace Tests.Welbebex
             });
             Assert.Equal(new[] { "Teil 1", "Teil 2" }, shown);
             Assert.Equal(new[] { "Teil 1" }, a.Applets);
+        }
+
+        /// <summary>Block PKT with attribute NR, inserted at each point with its value.</summary>
+        static Action Blocks(params (double X, double Y, string Nr)[] refs) => () =>
+        {
+            var db = Application.DocumentManager.MdiActiveDocument.Database;
+            using (var tr = db.TransactionManager.StartTransaction())
+            {
+                var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
+                var def = new BlockTableRecord { Name = "PKT" };
+                bt.Add(def); tr.AddNewlyCreatedDBObject(def, true);
+                var ad = new AttributeDefinition { Tag = "NR", Prompt = "Nr" };
+                def.AppendEntity(ad); tr.AddNewlyCreatedDBObject(ad, true);
+                tr.Commit();
+            }
+            foreach (var r in refs) C123Drawing.InsertBlock("PKT", new[] { r.X, r.Y, 0 }, 0, new Dictionary<string, string> { { "NR", r.Nr } });
+        };
+
+        static List<string> Listed(string output) => output.Replace("\r", "").Split('\n').Where(l => l.Contains(" layer ")).ToList();
+
+        [Fact]
+        public void CrossSectionInsertAddsThePickedStationWithItsWidths()
+        {
+            C123Yard.Clear();
+            var output = Session("PLINE", "0,0", "100,0", "", "123AXIS", "35", "A1", "0", "123SURFACE", "Gel",
+                "123QS", "btnAdd", "20,0", "txtQSectDescription=Q20", "txtLeftWidth=5", "txtRightWidth=6", "", "QUIT");
+            Assert.Contains("1 cross sections inserted.", output);
+            var q = C123Yard.Sections.Single();
+            Assert.Equal((20.0, "Q20", -5.0, 6.0, "Gel"), (q.QSStation, q.Description, q.VisibleStartStation, q.VisibleEndStation, q.Terrains[0].Description));
+        }
+
+        [Fact]
+        public void Da66GridLayoutIsKeptForTheNextImport()
+        {
+            var output = Session("123DA66IMPORT", "txtRowDistance=30", "chkFillRowsFirst=True", "", "123DA66IMPORT", "*", "QUIT");
+            Assert.Contains("123DA66IMPORT: OK", output);
+            var second = output.Substring(output.LastIndexOf("Dialog \"CDlg123QS_Grid\""));
+            Assert.Contains("chkFillRowsFirst=True", second);
+            Assert.Contains("txtRowDistance=30.00", second);
+        }
+
+        [Fact]
+        public void AreaProofOptionsStoreTheDescriptionAndDrawThePerimeter()
+        {
+            C123Yard.Clear();
+            var output = Session("PLINE", "0,0", "10,0", "10,10", "0,10", "C", "123AREA", "35", "Flaeche", "123FLAECHEOPT",
+                "txtDescription=Nord", "chkDrawPerimeterValue=True", "btnUpdate", "", "LIST", "", "QUIT");
+            Assert.Contains("txtAreaValue=100.00", output);
+            Assert.Equal("Nord", C123Yard.AreaProofs[0].Description);
+            Assert.Contains(Listed(output), l => l.Contains("\"U = 40.00 m\""));
+        }
+
+        [Fact]
+        public void LinesOverBlocksJoinTheBlocksInAttributeOrder()
+        {
+            var output = Session(Blocks((0, 0, "1"), (20, 5, "3"), (10, 0, "2")), "123LINIE", "cmbLineObject=Linien", "btnStart", "", "", "LIST", "", "QUIT");
+            var lines = Listed(output).Where(l => l.Contains(" LINE ")).ToList();
+            Assert.Equal(2, lines.Count);
+            Assert.Contains(lines, l => l.Contains("from (0,0,0) to (10,0,0)"));
+            Assert.Contains(lines, l => l.Contains("from (10,0,0) to (20,5,0)"));
+        }
+
+        [Fact]
+        public void BlockCheckListsValuesThatOccurMoreThanOnce()
+        {
+            List<string> found = null;
+            Session(Blocks((0, 0, "7"), (5, 0, "7"), (9, 0, "8")), "QUIT");
+            bool ok = Modal(() => new CoSELVINOR().Execute123BLOCKPRUEF(), (f, depth) =>
+            {
+                if (depth > 0) { f.DialogResult = DialogResult.OK; return; }
+                Field<Button>(f, "btnCheck").PerformClick();
+                found = Field<ListView>(f, "lstResult").Items.Cast<ListViewItem>().Select(i => i.Text + "x" + i.SubItems[1].Text).ToList();
+                f.DialogResult = DialogResult.OK;
+            });
+            Assert.Equal(new[] { "7x2" }, found);
+        }
+
+        [Fact]
+        public void TerrainLinePickReturnsTheChosenLine()
+        {
+            C123Yard.Clear();
+            var output = Session("PLINE", "0,0", "100,0", "", "123AXIS", "35", "A1", "0", "PLINE", "0,10", "100,12", "",
+                "123SECTION", "Longitudinal", "LS1", "36", "123PICKTERRAIN", "Yes", "cmbTerrainLine=Gelände", "", "QUIT");
+            Assert.Contains("123PICKTERRAIN: OK", output);
+            Assert.Contains("Terrain line: TERR_0", output);
         }
     }
 }
