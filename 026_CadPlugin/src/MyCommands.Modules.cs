@@ -38,9 +38,6 @@ namespace CadPlugin
         [CommandMethod("123CheckEntityCreator")]
         public static void CheckEntityCreator() => Commands.CheckEntityCreator.Start();
 
-        [CommandMethod("123PointReduction")]
-        public static void PointReduction() => CadPlugin.PointReduction.PointReductionCommand.Run(Doc);
-
         [CommandMethod("123PositionMaker")]
         public static void PositionMaker() => CadPlugin.PositionMaker.Models.CadInterface.CadPositionManager.Start(Doc);
     }

@@ -49,6 +49,12 @@ namespace CadPlugin
         [CommandMethod("123BlockAttributeManager")]
         public static void BlockAttributeManager() => Commands.BlockAttributeManager.Invoke(Doc);
 
+        [CommandMethod("123PointReduction")]
+        public static void PointReduction() => CadPlugin.PointReduction.PointReductionCommand.Run(Doc);
+
+        [CommandMethod("123PointReductionTests")]
+        public static void PointReductionTests() => CadPlugin.PointReduction.PointReductionCommand.RunPerformanceTests(Doc);
+
         [CommandMethod("123BlockRotation")]
         public static void BlockRotation() => BlockRotationCommand.Run(Doc);
 

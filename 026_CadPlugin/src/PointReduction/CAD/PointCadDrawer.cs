@@ -1,5 +1,4 @@
 using Bricscad.EditorInput;
-using CadPlugin.PointReduction.Model;
 using Microsoft.Extensions.DependencyInjection;
 using MyUtilities.Geometry;
 using System.Collections.Generic;

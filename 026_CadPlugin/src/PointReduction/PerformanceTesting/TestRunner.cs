@@ -220,7 +220,7 @@ namespace CadPlugin.PointReduction.PerformanceTesting
             // Materialised so the report can read settings by the same index as Stats.
             results.Settings = settings.ToList();
 
-            Func<double, string> convert = (double d) => d.ToString(2);
+            Func<double, string> convert = (double d) => d.ToStringInvariant(2);
 
             int index = 0;
             var tasks = new Task[settings.Count()];
@@ -330,17 +330,17 @@ namespace CadPlugin.PointReduction.PerformanceTesting
                     {
                         var hd = singleFileResults.Settings[settingsIndex].HeightDelta;
                         var bolded = test == TestType.SingleFile ? cssClass : "";
-                        headerRow += $"<td {bolded}>{((double)hd).ToString(2)}</td>";
+                        headerRow += $"<td {bolded}>{((double)hd).ToStringInvariant(2)}</td>";
                     }
 
-                    headerRow += $"<td {cssClass}>{((double)stats.TotalPointsCount).ToString(0, true)}</td>";
-                    headerRow += $"<td {cssClass}>{((double)stats.PointsRemainingAfterReduction).ToString(0, true)}</td>";
-                    headerRow += $"<td {cssClass}>{((double)stats.PointsProcessedDuration).ToString(0, true)}ms</td>";
+                    headerRow += $"<td {cssClass}>{((double)stats.TotalPointsCount).ToStringInvariant(0, true)}</td>";
+                    headerRow += $"<td {cssClass}>{((double)stats.PointsRemainingAfterReduction).ToStringInvariant(0, true)}</td>";
+                    headerRow += $"<td {cssClass}>{((double)stats.PointsProcessedDuration).ToStringInvariant(0, true)}ms</td>";
                     var percentLeft = 100.0 * stats.PointsRemainingAfterReduction / stats.TotalPointsCount;
                     var percentAdditionalStyle = "";
                     // Tolerance comparison because both percentages are floating point values.
                     if (Math.Abs(percentLeft - min10) < 0.0001) percentAdditionalStyle = " style='border:2px solid black' ";
-                    headerRow += $"<td {cssClass} {percentAdditionalStyle}>{((double)percentLeft).ToString(2)}%</td>";
+                    headerRow += $"<td {cssClass} {percentAdditionalStyle}>{((double)percentLeft).ToStringInvariant(2)}%</td>";
                 }
 
                 html.Append(headerRow);
@@ -355,14 +355,14 @@ namespace CadPlugin.PointReduction.PerformanceTesting
                 // Writes colsInFileCount - 3 blanks, then the time in seconds, then one empty
                 // cell. With 5 columns per group that is 2 blanks.
                 html.Append(string.Join("", Enumerable.Repeat("<td>&nbsp</td>", colsInFileCount - 3)));
-                html.Append($"<td>{((double)(fileTime / 1000.0)).ToString(2)}s</td>");
+                html.Append($"<td>{((double)(fileTime / 1000.0)).ToStringInvariant(2)}s</td>");
                 html.Append($"<td></td>");
             }
             html.Append("</tr>");
 
             // HTML footer
             html.Append("</table>");
-            html.Append($"<p>Total program running time: {((double)(totalTimeMs / 1000.0)).ToString(2)}s</p>");
+            html.Append($"<p>Total program running time: {((double)(totalTimeMs / 1000.0)).ToStringInvariant(2)}s</p>");
             html.Append("</body></html>");
 
             return html.ToString();

@@ -86,12 +86,12 @@ namespace CadPlugin.PointReduction.Views
             var remainingPercent = (stats.TotalPointsCount > 0)
                 ? 100.0 * stats.PointsRemainingAfterReduction / stats.TotalPointsCount
                 : 0.0;
-            string remainingPercentStr = remainingPercent.ToString(2) + "%";
+            string remainingPercentStr = remainingPercent.ToStringInvariant(2) + "%";
             string remainingPoints = stats.PointsRemainingAfterReduction.ToString("n0", numberFormat);
 
             labelRemainingPoints.Text = remainingPoints + " (" + remainingPercentStr + ")";
             // The shown time is the load duration plus the reduction duration.
-            labelProcessingTime.Text = ((double)(stats.PointsLoadedFromFileDuration + stats.PointsProcessedDuration)).ToString(0) + " ms";
+            labelProcessingTime.Text = ((double)(stats.PointsLoadedFromFileDuration + stats.PointsProcessedDuration)).ToStringInvariant(0) + " ms";
 
             // Counts are left-padded to a width of 12 characters inside the brackets.
             checkBoxReduced.Text += " (" + remainingPoints.PadLeft(12) + ")";
