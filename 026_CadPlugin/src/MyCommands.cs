@@ -139,6 +139,18 @@ namespace CadPlugin
         [CommandMethod("123CreatePipeUpstream")]
         public static void CreatePipeUpstream() => Sewage.Create.CreatePipe.Start(Doc, Sewage.Create.Settings.WaterDirection.Upstream);
 
+        [CommandMethod("123DiagnosticsDTMLoad")]
+        public static void DiagnosticsDTMLoad() => KHNeu._Diagnostics.DiagnosticsDTM.LoadDTM();
+
+        [CommandMethod("123DiagnosticsDTMSection")]
+        public static void DiagnosticsDTMSection() => KHNeu._Diagnostics.DiagnosticsDTM.MarkTrianglesForSection();
+
+        [CommandMethod("123DiagnosticsDTMTrackPoint")]
+        public static void DiagnosticsDTMTrackPoint() => KHNeu._Diagnostics.DiagnosticsDTM.TrackPoint();
+
+        [CommandMethod("123KHNeu")]
+        public static void KHNeuStart() => CadPlugin.KHNeu.Commands.KHNeuCommand.Start(Doc);
+
         [CommandMethod("123KeywordTests")]
         public static void KeywordTests() => Commands.Private.KeywordTests.TestKeyword();
 

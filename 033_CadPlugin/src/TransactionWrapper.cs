@@ -39,6 +39,8 @@ public class TransactionWrapper : IDisposable
     public LinetypeTable LinetypeTable { get; }
     public DBDictionary NOD { get; }
     public bool CommitOnDispose { get; set; }
+    /// <summary>Objects on locked layers are opened for write too.</summary>
+    public bool ForceOpenOnLockedLayers { get; set; }
 
     public static implicit operator Transaction(TransactionWrapper tw) => tw.Tr;
 
@@ -64,7 +66,7 @@ public class TransactionWrapper : IDisposable
 
     public T GetObjectRead<T>(ObjectId id, bool openErased = false) where T : DBObject => Tr.GetObjectRead<T>(id, openErased);
     public T GetObjectWrite<T>(ObjectId id, bool discardChanges = false) where T : DBObject => Tr.GetObjectWrite<T>(id, discardChanges);
-    public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased = false) => Tr.GetObject(id, mode, openErased);
+    public DBObject GetObject(ObjectId id, OpenMode mode, bool openErased = false) => Tr.GetObject(id, mode, openErased, ForceOpenOnLockedLayers);
     public void AddNewlyCreatedDBObject(DBObject obj, bool add) => Tr.AddNewlyCreatedDBObject(obj, add);
 
     /// <summary>

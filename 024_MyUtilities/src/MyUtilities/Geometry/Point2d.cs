@@ -92,6 +92,9 @@ namespace MyUtilities.Geometry
             return result;
         }
 
+        public static Point2d operator +(Point2d p, Vector2d v) => p.Add(v);
+        public static Point2d operator -(Point2d p, Vector2d v) => p.Add(v.Negate());
+
         public static bool operator ==(Point2d p1, Point2d p2)
         {
             // Object.Equals boxes both points and calls the override above, so == uses the same

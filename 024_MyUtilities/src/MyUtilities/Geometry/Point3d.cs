@@ -79,6 +79,8 @@ namespace MyUtilities.Geometry
             return this.Equals(p);
         }
 
+        public static Point3d operator +(Point3d p, Vector3d v) => p.Add(v);
+
         public static bool operator ==(Point3d p1, Point3d p2)
         {
             // Object.Equals boxes both points and reaches the tolerance comparison.

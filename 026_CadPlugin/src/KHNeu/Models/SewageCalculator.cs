@@ -1,8 +1,4 @@
 using CadPlugin.KHNeu.Models.TerrainHeights;
-using CadPlugin.Sewage.WorkerLogic;
-using CadPlugin.Sewage.WorkerLogic.DerivativeClasses;
-using CadPlugin.Sewage.WorkerLogic.Y;
-using CadPlugin.Utilities;
 using CadPlugin.KHNeu.Views.UserControls.PipeModels;
 using CadPlugin.KHNeu.Views.UserControls.ShaftModels;
 using Microsoft.Win32;

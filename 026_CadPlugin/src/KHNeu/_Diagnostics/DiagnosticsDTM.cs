@@ -73,7 +73,7 @@ namespace CadPlugin.KHNeu._Diagnostics
 
             deletePreviousSectionData();
 
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 var sec = section;
                 int counter = 0;
@@ -160,7 +160,7 @@ namespace CadPlugin.KHNeu._Diagnostics
                 if (triangle == null)
                     continue;
 
-                using (TransactionWrapper tw = doc.StartTransaction())
+                using (TransactionWrapper tw = doc.StartTransaction(true))
                 {
                     // Only one highlighted triangle is kept; the previous one is erased before the
                     // new one is drawn.
@@ -180,7 +180,7 @@ namespace CadPlugin.KHNeu._Diagnostics
             if (currentSectionData == null 
                 || !currentSectionData.Any())
                 return;
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 foreach (ObjectId id in currentSectionData)
                 {
@@ -202,7 +202,7 @@ namespace CadPlugin.KHNeu._Diagnostics
 
         private static void drawDTMSections()
         {
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 var sections = DTMManager.Instance.Current.Sections;
                 int rows = sections.GetLength(0);

@@ -25,10 +25,10 @@ namespace Bricscad.ApplicationServices
         /// The caller disposes the returned wrapper; with commitOnDispose false it calls Commit
         /// explicitly.
         /// </summary>
-        public static TransactionWrapper StartTransaction(this Document doc, bool commitOnDispose = false)
+        public static TransactionWrapper StartTransaction(this Document doc, bool commitOnDispose = false, bool forceOpenOnLockedLayers = false)
         {
             var tr = doc.Database.TransactionManager.StartTransaction();
-            return new TransactionWrapper(doc, tr) { CommitOnDispose = commitOnDispose };
+            return new TransactionWrapper(doc, tr) { CommitOnDispose = commitOnDispose, ForceOpenOnLockedLayers = forceOpenOnLockedLayers };
         }
 
         /// <summary>

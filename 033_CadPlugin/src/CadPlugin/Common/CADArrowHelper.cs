@@ -139,9 +139,9 @@ namespace CadPlugin.Common
             arrow.RemoveVertexAt(0);
         }
 
-        public enum ArrowPositionText { LeftTop, LeftMiddle, LeftBottom, RightTop, RightMiddle, RightBottom, Aligned = LeftMiddle };
-        public enum ArrowPositionPoint { Left, Right, Middle };
-        public enum ArrowDirection { Along, Against, Forward = Along, Backwards = Against };
+        public enum ArrowPositionText { LeftTop, LeftMiddle, LeftBottom, RightTop, RightMiddle, RightBottom, Aligned = LeftMiddle, OnTheLeftMiddle = LeftMiddle };
+        public enum ArrowPositionPoint { Left, Right, Middle, OnMiddle = Middle };
+        public enum ArrowDirection { Along, Against, Forward = Along, Backwards = Against, IntoTheTextFromLeft = Along, IntoTheTextFromRight = Against };
         public class ArrowParameters
         {
             public double TailLength { get; set; }

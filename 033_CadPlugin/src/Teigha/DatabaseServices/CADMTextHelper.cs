@@ -41,7 +41,9 @@ namespace Teigha.DatabaseServices
             TextMiddlePointOnLine,
             // Names the sewer planning labels use: a 180° turn about the text centre.
             None = TextCenterPoint,
-            TotalyReverse = TextCenterPoint
+            TotalyReverse = TextCenterPoint,
+            ParallelToTangent = TextCenterPoint,
+            AntiParallelToTangent = TextCenterPoint
         }
 
         public enum TextAlignment

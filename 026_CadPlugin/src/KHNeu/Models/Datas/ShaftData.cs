@@ -2,7 +2,6 @@ using CadPlugin.Common;
 
 using MyUtilities.Geometry;
 
-using SewageUtilities.ModelDb2.Entities;
 
 using Teigha.DatabaseServices;
 

@@ -1,8 +1,6 @@
 using CadPlugin.KHNeu.Models.Datas;
 using CadPlugin.KHNeu.Views.UserControls.PipeModels;
 using CadPlugin.KHNeu.Views.UserControls.ShaftModels;
-using CadPlugin.Sewage.WorkerLogic.DerivativeClasses;
-using MyLog.Jobs;
 using MyUtilities.Geometry;
 using SharedUtilities;
 

@@ -6,8 +6,6 @@ using CadPlugin.Common;
 using CadPlugin.KHNeu.Models.Datas;
 using CadPlugin.KHNeu.Models.TextDisplay.PipeTexts;
 using CadPlugin.KHNeu.Views.KHNeuModels;
-using CadPlugin.KHNeu.Views.KHNeuTexts;
-using CadPlugin.KHNeu.Views.KHNeuTexts.TextEditor;
 using MyUtilities.Helpers;
 using Teigha.Colors;
 using Teigha.DatabaseServices;

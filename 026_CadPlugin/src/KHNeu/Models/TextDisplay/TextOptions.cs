@@ -1,5 +1,3 @@
-using CadPlugin.Sewage.WorkerLogic.DerivativeClasses;
-using CadPlugin.Sewage.WorkerLogic;
 using MyLog;
 using MyUtilities.Geometry;
 using SharedUtilities;

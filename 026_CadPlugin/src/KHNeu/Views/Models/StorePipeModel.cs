@@ -9,12 +9,9 @@ using Teigha.Runtime;
 using Teigha.Colors;
 using Teigha.Geometry;
 
-using MyUtilities.Extensions;
 using GlobalConfig;
 
-using CadPlugin.KHNeu.Models.ObjectData;
 using CadPlugin.KHNeu.Models;
-using CadPlugin.KHNeu.Commands;
 using CadPlugin.Common;
 using CadPlugin.KHNeu.Models.TextDisplay;
 

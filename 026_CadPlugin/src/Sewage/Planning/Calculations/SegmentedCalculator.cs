@@ -1,6 +1,7 @@
 using CadPlugin.Sewage.Plannings;
 using MyLog;
 using CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor;
+using Line2dParameters = SharedUtilities.Geometry.Line2dParameters;
 using MyUtilities.Geometry;
 using SharedUtilities;
 using SharedUtilities.Geometry;

@@ -11,13 +11,11 @@ using CadPlugin.KHNeu.Models;
 using CadPlugin.KHNeu.Models.TextDisplay;
 using CadPlugin.KHNeu.Views.KHNeuModels;
 using CadPlugin.KHNeu.Views.Models;
-using System.Reflection.Emit;
 using CadPlugin.KHNeu.Views.KHNeuSettingsModels;
+using System.Reflection.Emit;
 using WPF;
 using MyUtilities.Geometry;
 using GlobalConfig;
-using CadPlugin.IOManager;
-using CadPlugin.MapWindow.Helpers;
 
 namespace CadPlugin.KHNeu.Views.Shared.ValueConverters
 {

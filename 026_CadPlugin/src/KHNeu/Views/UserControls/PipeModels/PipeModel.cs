@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using CadPlugin.KHNeu.Models;
 using WPF;
 using CadPlugin.KHNeu.Views.KHNeuModels;
-using CadPlugin.KHNeu.Views.KHNeuSettingsModels;
 using Teigha.Geometry;
-using CadPlugin.KHNeu.Models.ObjectData;
 
 
 
