@@ -249,6 +249,8 @@ namespace Bricscad.EditorInput
                 case 62: return e.ColorIndex == Convert.ToInt16(v.Value);
                 case 1001: return e.GetXDataForApplication(s) != null;
                 case 67: return Convert.ToInt16(v.Value) == 0;
+                // polyline flags: 1 closed, 8 a 3d polyline
+                case 70: return !(e is Curve c) || !(c is Polyline || c is Polyline2d || c is Polyline3d) || (c.Closed ? 1 : 0) + (c is Polyline3d ? 8 : 0) == Convert.ToInt32(v.Value);
                 default: return true;
             }
         }

@@ -280,7 +280,16 @@ namespace Teigha.DatabaseServices
         protected internal override void Transform(Matrix3d m) { parts = parts.Select(p => Tuple.Create(p.Item1, p.Item2.Select(x => x.TransformBy(m)).ToList(), p.Item3)).ToList(); }
         protected internal override IEnumerable<Point3d> ExtentPoints() => parts.Where(p => !p.Item3).SelectMany(p => p.Item2);
         protected internal override void CopyDeep(DBObject source) { parts = parts.ToList(); }
+        /// <summary>The volume of the solid as the stand-in knows it: the boxes around its parts' outlines, the cut ones taken away.</summary>
+        public Solid3dMassProperties MassProperties => new Solid3dMassProperties(parts.Sum(p => (p.Item3 ? -1 : 1) * BoxVolume(p.Item2)));
+        static double BoxVolume(List<Point3d> pts) => (pts.Max(p => p.X) - pts.Min(p => p.X)) * (pts.Max(p => p.Y) - pts.Min(p => p.Y)) * (pts.Max(p => p.Z) - pts.Min(p => p.Z));
         public override string Describe() => "3DSOLID " + (IsNull ? "(empty)" : string.Join("; ", History) + ", extents " + GeometricExtents);
+    }
+
+    public struct Solid3dMassProperties
+    {
+        public Solid3dMassProperties(double volume) { Volume = volume; }
+        public double Volume { get; }
     }
 
     public class RasterImageDef : DBObject
