@@ -57,10 +57,13 @@ namespace CadPlugin
         {
             if (obj.ExtensionDictionary.IsNull)
                 return;
-            var dict = (DBDictionary)tr.GetObject(obj.ExtensionDictionary, OpenMode.ForWrite);
-            foreach (var key in keys.Distinct())
-                if (dict.Contains(key))
-                    dict.Remove(key);
+            var dict = (DBDictionary)tr.GetObject(obj.ExtensionDictionary, OpenMode.ForRead);
+            foreach (var key in keys.Distinct().Where(dict.Contains).ToList())
+            {
+                if (!dict.IsWriteEnabled)
+                    dict.UpgradeOpen();
+                dict.Remove(key);
+            }
         }
 
         public static Xrecord CreateXRecord(this Transaction tr, DBDictionary parent, string key)
