@@ -49,6 +49,10 @@ namespace CadHost
                     return true;
                 case ComboBox cb: cb.Text = v; return true;
                 case TextBoxBase t: t.Text = v; return true;
+                case ListBox l when l.SelectionMode == SelectionMode.One:
+                    // picked as a user clicks it: no step through "nothing selected"
+                    l.SelectedIndex = l.Items.Cast<object>().Select(l.GetItemText).ToList().IndexOf(v.Trim());
+                    return true;
                 case ListBox l:
                     l.ClearSelected();
                     foreach (var item in v.Split(';')) l.SetSelected(l.Items.Cast<object>().Select(l.GetItemText).ToList().IndexOf(item.Trim()), true);
