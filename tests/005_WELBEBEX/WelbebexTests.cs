@@ -277,5 +277,25 @@ namespace Tests.Welbebex
             Assert.Contains("123PICKTERRAIN: OK", output);
             Assert.Contains("Terrain line: TERR_0", output);
         }
+
+        [Fact]
+        public void AxisLabelAtAPointCarriesItsStation()
+        {
+            C123Yard.Clear();
+            var output = Session(Blocks(), "PLINE", "0,0", "100,0", "", "123AXIS", "37", "A1", "1000", "123AXKOTE", "30,0", "",
+                "cmbBlocks=PKT", "lstAttributeFunctions=Station", "cmbAttributes=NR", "cmbPrecision=0.0", "btnOk", "LIST", "", "QUIT");
+            Assert.Contains(Listed(output), l => l.Contains("INSERT PKT at (30,0,0)") && l.EndsWith("NR=1030.0"));
+        }
+
+        [Fact]
+        public void PolylineSegmentsAreLabelledWithTheirLengthAtTheMiddle()
+        {
+            var output = Session(Blocks(), "PLINE", "0,0", "30,40", "60,40", "", "123POLYSEG", "",
+                "cmbBlocks=PKT", "lstAttributeFunctions=2D-Länge des Segments", "cmbAttributes=NR", "", "37", "LIST", "", "QUIT");
+            var labels = Listed(output).Where(l => l.Contains("INSERT PKT")).ToList();
+            Assert.Equal(2, labels.Count);
+            Assert.Contains(labels, l => l.Contains("at (15,20,0)") && l.EndsWith("NR=50.00"));
+            Assert.Contains(labels, l => l.Contains("at (45,40,0)") && l.EndsWith("NR=30.00"));
+        }
     }
 }
