@@ -297,5 +297,36 @@ namespace Tests.Welbebex
             Assert.Contains(labels, l => l.Contains("at (15,20,0)") && l.EndsWith("NR=50.00"));
             Assert.Contains(labels, l => l.Contains("at (45,40,0)") && l.EndsWith("NR=30.00"));
         }
+
+        [Fact]
+        public void SlopeFileOfTheDialogLoadsBackIntoAnotherAxis()
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            var a = Axis();
+            a.Slopes[0].AddRange(new[] { new C123Vertex { Station = 1000, Value = 2.5 }, new C123Vertex { Station = 1050, Value = -1 } });
+            a.Slopes[1].Add(new C123Vertex { Station = 1000, Value = -2.5 });
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".slp");
+            Func<string, bool> run = button => Modal(() => new CoSELVINOR().Execute123AXOPT(), (f, depth) =>
+            {
+                if (f.GetType().GetField("owner", any)?.GetValue(f) is FileDialog fd)
+                {
+                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(fd)).Text = file;
+                    ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(fd)).PerformClick();
+                    return;
+                }
+                if (depth > 0) { f.DialogResult = DialogResult.OK; return; }
+                Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabXSlope");
+                Field<Button>(Field<CUsrTabCrossSlope>(f, "usrCrossSlopes"), button).PerformClick();
+                Field<Button>(f, "btnOk").PerformClick();
+            });
+            run("buttonExport");
+            Assert.Equal(2, File.ReadAllLines(file).Count(l => l.StartsWith("s")));
+            a.Slopes[0].RemoveAt(1);
+            a.Slopes[0][0].Value = 7;
+            a.Slopes[1][0].Value = 7;
+            Assert.True(run("buttonImport"));
+            Assert.Equal(new[] { (1000.0, 2.5), (1050.0, -1.0) }, a.Slopes[0].Select(v => (v.Station, v.Value)));
+            Assert.Equal(new[] { (1000.0, -2.5) }, a.Slopes[1].Select(v => (v.Station, v.Value)));
+        }
     }
 }
