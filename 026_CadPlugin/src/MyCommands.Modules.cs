@@ -32,12 +32,6 @@ namespace CadPlugin
         [CommandMethod("123KsoptRefreshAllLS")]
         public static void KsoptRefreshAllLS() => KsoptCommands.RefreshAllLS();
 
-        [CommandMethod("123CadToInventory")]
-        public static void CadToInventory() => Commands.CadToInventory.Invoke(Doc);
-
-        [CommandMethod("123CheckEntityCreator")]
-        public static void CheckEntityCreator() => Commands.CheckEntityCreator.Start();
-
         [CommandMethod("123PositionMaker")]
         public static void PositionMaker() => CadPlugin.PositionMaker.Models.CadInterface.CadPositionManager.Start(Doc);
     }

@@ -127,6 +127,12 @@ namespace CadPlugin
         [CommandMethod("123NODExport")]
         public static void NODExport() => Common.NODExport.ExportNODToFile(Doc);
 
+        [CommandMethod("123CadToInventory")]
+        public static void CadToInventory() => Commands.CadToInventory.Invoke(Doc);
+
+        [CommandMethod("123CheckEntityCreator")]
+        public static void CheckEntityCreator() => Commands.CheckEntityCreator.Start();
+
         [CommandMethod("123SewagePipe")]
         public static void SewagePipe() => SewageElementsStandaloneDrawer.CreatePipe(Doc);
 

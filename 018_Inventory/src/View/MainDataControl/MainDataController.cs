@@ -74,8 +74,11 @@ public class MainDataController : IMainData
         view.AssignGeometry += () =>
         {
             var selected = GetAllSelectedMainObjects().ToList();
-            if (selected.Count > 0)
-                AssignGeometryNeeded?.Invoke(GeometryDataManager.CreateEventArgs(selected));
+            if (selected.Count == 0) return;
+            var args = GeometryDataManager.CreateEventArgs(selected);
+            AssignGeometryNeeded?.Invoke(args);
+            // What the plug-in's assignment form applied (CreateGeometry set) goes into the ISYBAU data.
+            GeometryDataManager.CreateGeometry(args, _manager.IsybauManager.Identifikation);
         };
 
         _manager.StructureChanged += refresh;

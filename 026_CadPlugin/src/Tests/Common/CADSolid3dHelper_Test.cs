@@ -10,6 +10,9 @@ using CadPlugin.Inventories.Pipes;
 using CadPlugin.Inventories.DataDrawers;
 using CadPlugin.Inventories.DataDrawers.Drawers.PipeDrawers.PipeProfileDrawers;
 using CadPlugin.Sewage.Pipe3dProfiles;
+using CadPlugin.Inventories;
+using Isybau2015.Isybau2015.ReferenceTableEnums;
+using PipeProfileCreators = CadPlugin.Sewage.Pipe3dProfiles.PipeProfileCreators;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts;
 using Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Kantes;
@@ -156,7 +159,7 @@ namespace CadPlugin.Tests.Common
                 #region pipe1
 
 
-                var anlage = new AbwassertechnischeAnlagen(null) { Objektbezeichnung = "123test", Objektart = (int)eObjektart.Kante };
+                var anlage = new AbwassertechnischeAnlagen(null) { Objektbezeichnung = "123test", Objektart = (int)G100_Objektart.Kante };
                 var kante = new Kante(anlage);
                 anlage.Auswahlelement = kante;
                 kante.Profil = new Profil(kante);
@@ -688,7 +691,7 @@ namespace CadPlugin.Tests.Common
 
                 {
 
-                    var anlage = new AbwassertechnischeAnlagen(null) { Objektbezeichnung = "123test", Objektart = (int)eObjektart.Kante };
+                    var anlage = new AbwassertechnischeAnlagen(null) { Objektbezeichnung = "123test", Objektart = (int)G100_Objektart.Kante };
                     var kante = new Kante(anlage);
                     anlage.Auswahlelement = kante;
                     kante.Profil = new Profil(kante);

@@ -7,7 +7,7 @@ using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using CadPlugin.Common;
 using CadPlugin.Inventories.View;
-using static CadPlugin.Inventories.View.SelectDrawingOptionsTypes;
+using CadPlugin.Inventories.View.SelectDrawingOptionsTypes;
 using Inventory.CAD;
 
 namespace CadPlugin.Tests.Inventories
@@ -28,10 +28,10 @@ namespace CadPlugin.Tests.Inventories
 
             SelectedDrawingOptions defaultSO = new SelectedDrawingOptions()
             {
-                DrawType = DrawView.SelectedView,
+                DrawType = DrawView.View2d,
                 DrawSingleLine = false,
                 DrawAdditionalLines = AdditionalPipeLinetype.None,
-                ColorOfObjects = ObjectColors.Default,
+                ColorOfObjects = ObjectColors.None,
                 DrawDamageSource = DrawDamage.All,
                 DrawObjectWithHighestDamageClass = false
             };
@@ -286,10 +286,10 @@ namespace CadPlugin.Tests.Inventories
         {
             SelectedDrawingOptions options = new SelectedDrawingOptions()
             {
-                DrawType = DrawView.SelectedView,
+                DrawType = DrawView.View2d,
                 DrawSingleLine = false,
                 DrawAdditionalLines = AdditionalPipeLinetype.None,
-                ColorOfObjects = ObjectColors.Default,
+                ColorOfObjects = ObjectColors.None,
                 DrawDamageSource = DrawDamage.All,
                 DrawObjectWithHighestDamageClass = false,
 
@@ -301,13 +301,13 @@ namespace CadPlugin.Tests.Inventories
             switch (space)
             {
                 case "2d":
-                    options.DrawType = DrawView.SelectedView;
+                    options.DrawType = DrawView.View2d;
                     break;
                 case "3d":
-                    options.DrawType = DrawView.Perspective;
+                    options.DrawType = DrawView.View3d;
                     break;
                 case "v3d":
-                    options.DrawType = DrawView.Visual3DView;
+                    options.DrawType = DrawView.ViewVisual3d;
                     break;
                 default: break;
             }
@@ -317,23 +317,23 @@ namespace CadPlugin.Tests.Inventories
                 case "none":
                     break;
                 case "s_width":
-                    options.DrawAdditionalLines = AdditionalPipeLinetype.Abwasserbauwerk;
+                    options.DrawAdditionalLines = AdditionalPipeLinetype.SingleLineWidthWidth;
                     break;
                 case "double":
                     options.DrawAdditionalLines = AdditionalPipeLinetype.Double;
                     break;
                 case "d_fill":
-                    options.DrawAdditionalLines = AdditionalPipeLinetype.DoubleWithFilling;
+                    options.DrawAdditionalLines = AdditionalPipeLinetype.DoubleFilledMiddle;
                     break;
                 case "d_full":
-                    options.DrawAdditionalLines = AdditionalPipeLinetype.DoubleFull;
+                    options.DrawAdditionalLines = AdditionalPipeLinetype.DoubleFilledAll;
                     break;
                 default: break;
             }
             options.UseOnlyContinuousLinetype = continuous;
             // Any main_color other than "entwaess" or "owner" gives Default.
-            options.ColorOfObjects = ObjectColors.Default;
-            if (main_color == "entwaess") options.ColorOfObjects = ObjectColors.Entwaesserung;
+            options.ColorOfObjects = ObjectColors.None;
+            if (main_color == "entwaess") options.ColorOfObjects = ObjectColors.Status;
             if (main_color == "owner") options.ColorOfObjects = ObjectColors.Owner;
             switch (dmg)
             {
@@ -341,13 +341,13 @@ namespace CadPlugin.Tests.Inventories
                     options.DrawDamageSource = DrawDamage.All;
                     break;
                 case "h_pipe":
-                    options.DrawDamageSource = DrawDamage.HighestPipe;
+                    options.DrawDamageSource = DrawDamage.HighestPipeClassOnly;
                     break;
                 case "h_station":
-                    options.DrawDamageSource = DrawDamage.HighestStation;
+                    options.DrawDamageSource = DrawDamage.HighestStationClassOnly;
                     break;
                 case "selected":
-                    options.DrawDamageSource = DrawDamage.SelectedElement;
+                    options.DrawDamageSource = DrawDamage.SelectedClasses;
                     break;
                 default: break;
             }

@@ -3,7 +3,7 @@ using CadPlugin.Common;
 using CadPlugin.Inventories.View;
 using Teigha.DatabaseServices;
 using Teigha.Geometry;
-using static CadPlugin.Inventories.View.SelectDrawingOptionsTypes;
+using CadPlugin.Inventories.View.SelectDrawingOptionsTypes;
 
 namespace CadPlugin.Tests.Inventories
 {

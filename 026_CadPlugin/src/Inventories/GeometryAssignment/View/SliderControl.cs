@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 namespace CadPlugin.Inventories.GeometryAssignment.View;
 
 public partial class SliderControl : UserControl, ISliderControl

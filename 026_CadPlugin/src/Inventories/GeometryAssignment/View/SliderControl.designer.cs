@@ -1,3 +1,5 @@
+using System.Drawing;
+using System.Windows.Forms;
 namespace CadPlugin.Inventories.GeometryAssignment.View
 {
     partial class SliderControl

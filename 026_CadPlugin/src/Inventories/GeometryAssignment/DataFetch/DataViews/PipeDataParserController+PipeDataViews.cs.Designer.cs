@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.ComponentModel;
 using Isybau2015.ReferenceTables;
 

@@ -1,5 +1,6 @@
+using System.Windows.Forms;
 using System.Diagnostics;
-using static Isybau2015.ReferenceTables.G;
+using Isybau2015.ReferenceTables.G;
 using Teigha.DatabaseServices;
 
 namespace CadPlugin.Inventories.GeometryAssignment.DataFetch.DataViews;

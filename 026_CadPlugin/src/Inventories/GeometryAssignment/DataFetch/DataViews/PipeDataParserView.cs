@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;
 using Isybau2015.ReferenceTables;
 

@@ -84,6 +84,22 @@ namespace CadPlugin.Inventories.Pipes.Segments
             SetPoints(CreatePoints(StartPoint, CADGraphicsConverter.FromCADPoint(mid), EndPoint));
         }
 
+        /// <summary>
+        /// The point at a running distance; null outside the arc.
+        /// </summary>
+        public Point3d? GetPointAtDistance(double distance) => GetPositionAtDistance(distance)?.Position;
+
+        /// <summary>
+        /// Appends the arc's points to the 3D polyline (which is already in the database).
+        /// </summary>
+        public void Draw(Teigha.DatabaseServices.Polyline3d pl) => Teigha.DatabaseServices.CADPolylineExtensions.AddPoints(pl, points.Select(p => p.ToCADPoint()));
+
+        /// <summary>
+        /// Appends the arc's points between both running distances to the 3D polyline.
+        /// </summary>
+        public void Draw(double startDistance, double endDistance, Teigha.DatabaseServices.Polyline3d pl) =>
+            Teigha.DatabaseServices.CADPolylineExtensions.AddPoints(pl, (GetPoints(startDistance, endDistance) ?? Enumerable.Empty<Point3d>()).Select(p => p.ToCADPoint()));
+
         private static List<Point3d> CreatePoints(Point3d a, Point3d b, Point3d c)
         {
             double d = 2 * (a.X * (b.Y - c.Y) + b.X * (c.Y - a.Y) + c.X * (a.Y - b.Y));
