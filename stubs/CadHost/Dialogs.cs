@@ -133,6 +133,9 @@ namespace CadHost
                 var line = ed.ReadInput();
                 ed.WriteMessage(line ?? "*");
                 if (line == null || line.Trim() == "*") { form.DialogResult = DialogResult.Cancel; return; }
+                // Mono lists the folder on a worker thread that posts to the dialog: let it end before the dialog closes
+                var vfs = typeof(FileDialog).GetField("vfs", any)?.GetValue(fd);
+                (vfs?.GetType().GetField("worker", any)?.GetValue(vfs) as System.Threading.Thread)?.Join(2000);
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(fd)).Text = line.Trim();
                 ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(fd)).PerformClick();
             }
