@@ -33,7 +33,7 @@ public class InventoryTests
     internal static T Find<T>(Control root, string name) where T : Control => (T)root.Controls.Find(name, true).SingleOrDefault() ?? throw new Exception("no " + name);
 
     /// <summary>Answers the dialogs the program opens: file confirmation, object selection, message boxes.</summary>
-    static Timer AnswerDialogs(bool yes = false)
+    internal static Timer AnswerDialogs(bool yes = false)
     {
         var t = new Timer { Interval = 100 };
         t.Tick += (_, __) =>

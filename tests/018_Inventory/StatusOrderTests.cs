@@ -26,8 +26,12 @@ public class StatusOrderTests
     static Form Open(string file)
     {
         var form = RunFacade.PrepareForm(null);
-        form.Show();
-        Application.DoEvents();
+        // An earlier test of the process leaves an autosave; the question about it is answered No.
+        using (AnswerDialogs())
+        {
+            form.Show();
+            Application.DoEvents();
+        }
         Inventory.Manager.Instance.IsybauManager.LoadFile(file, null, new IsybauFileDataGroups { StammDataExists = true, LoadStammData = true, ZusDataExists = true, LoadZusData = true });
         Application.DoEvents();
         return form;
@@ -53,7 +57,7 @@ public class StatusOrderTests
         return classes;
     }
 
-    [Fact(Skip = "passes alone; hung once when run after the other tests of the folder; open")]
+    [Fact]
     public void ConditionTab_FiltersByYearAndShowsComputedDamageClasses()
     {
         Installation.Make();
@@ -100,14 +104,14 @@ public class StatusOrderTests
         Assert.Contains("> D  Ch1 C: Klasse 1", CodeDisplayManager.Instance.TableText);
     }
 
-    [Fact(Skip = "hangs when run after the other tests of the folder (alone it passes); open")]
+    [Fact]
     public void Order_IsCreatedWithMeasuresStationsAndPositionsSavedReadBackAndDeleted()
     {
         Installation.Make();
         string file = Data("zustand.xml"), positions = Path.Combine(Path.GetDirectoryName(file), "positions.xml");
         File.WriteAllText(positions, @"<welbebex><Positions><ProjectName>Kanal</ProjectName><Elements><Segment><Id>01</Id><Title>Reinigung</Title><Children>
   <Segment><Id>002</Id><Title>Spuelen</Title><PositionData><Description>HD</Description><Quantity>3.5</Quantity><Unit>m</Unit><UnitPrice>12.40</UnitPrice><TotalTax percent=""19"" /></PositionData></Segment>
-  </Children></Segment></Elements></Positions></welbebex>");
+  </Children></Segment></Elements><PositionGroups><Group><Name>Standard</Name><Positions><id>01.002</id></Positions></Group></PositionGroups></Positions></welbebex>");
         var form = Open(file);
         var id = Inventory.Manager.Instance.IsybauManager.Identifikation;
         id.OrdersPositions.PositionsFile = positions;
@@ -116,7 +120,7 @@ public class StatusOrderTests
         main.ClearSelection();
         main[0, 0].Selected = true;
         int stage = 0;
-        string codeTable = null;
+        string codeTable = null, startText = null;
         using var t = new Timer { Interval = 100 };
         t.Tick += (_, __) =>
         {
@@ -137,8 +141,8 @@ public class StatusOrderTests
                     objects.CurrentCell = objects.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
                     Find<Button>(m, "buttonAddMassnahme").PerformClick();
                     var stations = Find<DataGridView>(m, "dgvStations");
-                    stations.ClearSelection();
-                    stations.Rows[1].Selected = true;
+                    stations.CurrentCell = stations[0, 1];
+                    startText = Find<TextBox>(m, "textBoxStartStation").Text;
                     Find<Button>(m, "buttonKodeTable").PerformClick();
                     codeTable = CodeDisplayManager.Instance.TableText;
                     var edit = m.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripItem>()).Single(i => i.Name == "editOrderToolStripMenuItem");
@@ -161,6 +165,7 @@ public class StatusOrderTests
         var measures = ha.Sanierung.Massnahmes.Where(x => x.Auftragskennung == order.Auftragskennung).ToList();
         Assert.Equal(("Kanal Nord", 2), (order.Auftragsbezeichnung, measures.Count));
         Assert.StartsWith("BAB: Rissbildung", codeTable);
+        Assert.Equal(("12.30", 12.3), (startText, measures[1].Lagedaten.StationierungAnfang));
         Assert.Contains("01.002", id.OrdersPositions.GetOrderPositions(order.Auftragskennung).GetMassnahmePositions(SewageObjectId.GetId(ha), measures[1].BezeichnungMassnahme));
         var orders = Find<SanierungView>(form, "sanierungView").DGVOrderList;
         Assert.Equal(1, orders.RowCount);

@@ -339,45 +339,51 @@ namespace Inventory.View.Orders
 			bindMassnahmekommentar.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxSanierungKommentar.DataBindings.Add(bindMassnahmekommentar);
 
-			// The dotted path binds to a property of the nested LagedatenFacade of the current
-			// Massnahme.
-			var sti = $"{nameof(MassnahmeFacade.LagedatenFacade)}.";
+			// The location and material boxes bind to the nested facades of the current Massnahme.
+			// A dotted path ("LagedatenFacade.X") stays on the facade current when it is bound under
+			// Mono, so each nested facade gets its own source, set whenever the Massnahme changes.
+			var lagedatenBinding = new BindingSource { DataSource = typeof(Models.LagedatenFacade) };
+			var materialBinding = new BindingSource { DataSource = typeof(Models.MaterialkennwerteFacade) };
+			selectedMassnahmeBinding.DataSourceChanged += (_, __) =>
+			{
+				lagedatenBinding.DataSource = (selectedMassnahmeBinding.DataSource as MassnahmeFacade)?.LagedatenFacade ?? (object)typeof(Models.LagedatenFacade);
+				materialBinding.DataSource = (selectedMassnahmeBinding.DataSource as MassnahmeFacade)?.MaterialFacade ?? (object)typeof(Models.MaterialkennwerteFacade);
+			};
 
-			var bindsta1 = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenStationierungAnfang));
+			var bindsta1 = BindingHelper.Create("Text", lagedatenBinding, nameof(Models.LagedatenFacade.LagedatenStationierungAnfang));
 			bindsta1.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxStartStation.DataBindings.Add(bindsta1);
 
-			var bindsta2 = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenStationierungEnde));
+			var bindsta2 = BindingHelper.Create("Text", lagedatenBinding, nameof(Models.LagedatenFacade.LagedatenStationierungEnde));
 			bindsta2.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxEndStation.DataBindings.Add(bindsta2);
 
-			var bindrichtung = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenDokumentationrichtung));
+			var bindrichtung = BindingHelper.Create("SelectedValue", lagedatenBinding, nameof(Models.LagedatenFacade.LagedatenDokumentationrichtung));
 			FormatNullsToNone(bindrichtung);
 			comboBoxDirection.DataBindings.Add(bindrichtung);
 
-			var posVon = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenPositionVon));
+			var posVon = BindingHelper.Create("Text", lagedatenBinding, nameof(Models.LagedatenFacade.LagedatenPositionVon));
 			posVon.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxPositionFrom.DataBindings.Add(posVon);
 
-			var posBis = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenPositionBis));
+			var posBis = BindingHelper.Create("Text", lagedatenBinding, nameof(Models.LagedatenFacade.LagedatenPositionBis));
 			posBis.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxPositionTo.DataBindings.Add(posBis);
 
-			var lagekommentar = BindingHelper.Create("Text", selectedMassnahmeBinding, sti + nameof(Models.LagedatenFacade.LagedatenKommentar));
+			var lagekommentar = BindingHelper.Create("Text", lagedatenBinding, nameof(Models.LagedatenFacade.LagedatenKommentar));
 			lagekommentar.DataSourceUpdateMode = DataSourceUpdateMode.OnValidation;
 			textBoxLagedatenKommentar.DataBindings.Add(lagekommentar);
 
-			var sti2 = $"{nameof(MassnahmeFacade.MaterialFacade)}.";
 
-			var material1 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(Models.MaterialkennwerteFacade.MaterialPrimaer));
+			var material1 = BindingHelper.Create("SelectedValue", materialBinding, nameof(Models.MaterialkennwerteFacade.MaterialPrimaer));
 			FormatNullsToNone(material1);
 			comboBoxMaterialPrimaer.DataBindings.Add(material1);
 
-			var material2 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(Models.MaterialkennwerteFacade.MaterialVerbund1));
+			var material2 = BindingHelper.Create("SelectedValue", materialBinding, nameof(Models.MaterialkennwerteFacade.MaterialVerbund1));
 			FormatNullsToNone(material2);
 			comboBoxMaterialVerbund1.DataBindings.Add(material2);
 
-			var material3 = BindingHelper.Create("SelectedValue", selectedMassnahmeBinding, sti2 + nameof(Models.MaterialkennwerteFacade.MaterialVerbund2));
+			var material3 = BindingHelper.Create("SelectedValue", materialBinding, nameof(Models.MaterialkennwerteFacade.MaterialVerbund2));
 			FormatNullsToNone(material3);
 			comboBoxMaterialVerbund2.DataBindings.Add(material3);
 

@@ -133,7 +133,9 @@ namespace Inventory.View.Orders.SanierungPositionsControls
 
         public void SetPositions(IEnumerable<SegmentData> data)
         {
-            // Rows are rebuilt from scratch, and null data leaves an empty grid.
+            // Rows are rebuilt from scratch, and null data leaves an empty grid. Mono raises
+            // CellValueChanged while a row is added (before its Tag is set); filling is no user pick.
+            this.dataGridViewPositions.CellValueChanged -= DataGridViewPositions_CellValueChanged;
             this.dataGridViewPositions.Rows.Clear();
 
             if (data != null)
@@ -154,6 +156,7 @@ namespace Inventory.View.Orders.SanierungPositionsControls
                     this.dataGridViewPositions.Rows[rowIndex].Tag = segment;
                 }
             }
+            this.dataGridViewPositions.CellValueChanged += DataGridViewPositions_CellValueChanged;
         }
 
         public void SetSelectedPositions(IEnumerable<string> positions)
