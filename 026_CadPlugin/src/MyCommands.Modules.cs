@@ -31,8 +31,5 @@ namespace CadPlugin
 
         [CommandMethod("123KsoptRefreshAllLS")]
         public static void KsoptRefreshAllLS() => KsoptCommands.RefreshAllLS();
-
-        [CommandMethod("123PositionMaker")]
-        public static void PositionMaker() => CadPlugin.PositionMaker.Models.CadInterface.CadPositionManager.Start(Doc);
     }
 }

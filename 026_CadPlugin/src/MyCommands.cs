@@ -55,6 +55,9 @@ namespace CadPlugin
         [CommandMethod("123PointReductionTests")]
         public static void PointReductionTests() => CadPlugin.PointReduction.PointReductionCommand.RunPerformanceTests(Doc);
 
+        [CommandMethod("123PositionMaker")]
+        public static void PositionMaker() => CadPlugin.PositionMaker.Models.CadInterface.CadPositionManager.Start(Doc);
+
         [CommandMethod("123BlockRotation")]
         public static void BlockRotation() => BlockRotationCommand.Run(Doc);
 
