@@ -72,7 +72,17 @@ namespace Tests.LoaderBricscad
                 "listBoxPipes=H1", "buttonAssignPipe", "35", "",
                 "buttonDrawToCad", "buttonAllObjects", "", "", "LIST", "");
             // the pipe now runs along the polyline, from wall to wall of its shafts (radius 0.6)
-            Assert.Contains(Listed(output), l => l.EndsWith("POLYLINE layer 123_RW_Haltung: POLYLINE (3d) open, length 57.2597, vertices (10.4242640687,20.4242640687,0) (30,50,0) (49.5757359313,59.5757359313,0)"));
+            Assert.Single(Listed(output), l => l.EndsWith("POLYLINE layer 123_RW_Haltung: POLYLINE (3d) open, length 57.2597, vertices (10.4242640687,20.4242640687,0) (30,50,0) (49.5757359313,59.5757359313,0)"));
+        }
+
+        [Fact]
+        public void InventoryTestCommandDrawsTheInterpolatedArcAndItsStretchFrom26To27()
+        {
+            // arc (-1,0,0) over (1,0,2) to (0,1,1), starting at running distance 25: 270° in plan
+            var listed = Listed(Session("123_TEST_INV_1", "LIST", ""));
+            Assert.Equal(2, listed.Count);
+            Assert.StartsWith("35 POLYLINE layer 0: POLYLINE (3d) open, length 5.585, vertices (-1,0,0) ", listed[0]);
+            Assert.Contains("length 1, vertices (-0.6640959233,-0.746518971,0.5371505423) ", listed[1]);
         }
     }
 }

@@ -151,7 +151,8 @@ namespace CadPlugin.Inventories.DrawerControllers
                     double diameter = 0;
                     PipeSewageObjectHelpers.GetPipeDiameter(ab, ref diameter);
 
-                    drawer.Pipe!.DrawPipe((CadPlugin.Inventories.Pipes.Pipe)obj);
+                    // The pipe is drawn whole (all its edges), once: at the first edge.
+                    if (points3d.Count == 0) drawer.Pipe!.DrawPipe((CadPlugin.Inventories.Pipes.Pipe)obj);
 
                     Point3d startPoint = kante.Start.GetPoint3d(),
                             endPoint = kante.Ende.GetPoint3d();
