@@ -160,6 +160,9 @@ namespace CadPlugin
         [CommandMethod("123KHNeu")]
         public static void KHNeuStart() => CadPlugin.KHNeu.Commands.KHNeuCommand.Start(Doc);
 
+        [CommandMethod("123CreatePipeUpstreamTest")]
+        public static void CreatePipeUpstreamTest() => Sewage.Create.CreatePipe.StartUpstream_Test(Doc);
+
         [CommandMethod("123KeywordTests")]
         public static void KeywordTests() => Commands.Private.KeywordTests.TestKeyword();
 
