@@ -347,13 +347,15 @@ namespace CadPlugin.Sewage.Create.AdditionalSettings
             Text = "Labels";
             AutoSize = true;
             var s = AdditionalSettings.Instance;
+            // the saved labels are read first: they also hold the arrow and angle options
+            var texts = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Concat(s.TextOrder.PipeDisplayOrder, s.TextOrder.ShaftDisplayOrder));
             var panel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown };
             var showAngle = new CheckBox { Name = "ShowAngle", Text = "Show angle", Checked = s.ShowAngle, AutoSize = true };
             var arrowPipe = new CheckBox { Name = "DrawArrowOnPipe", Text = "Arrow on pipe", Checked = s.DrawArrowOnPipe, AutoSize = true };
             var arrowText = new CheckBox { Name = "DrawArrowInText", Text = "Arrow in text", Checked = s.DrawArrowInText, AutoSize = true };
             panel.Controls.AddRange(new Control[] { showAngle, arrowPipe, arrowText });
             var labels = new System.Collections.Generic.List<(CheckBox jig, CheckBox final, TextDisplaySingle text)>();
-            foreach (var t in System.Linq.Enumerable.Concat(s.TextOrder.PipeDisplayOrder, s.TextOrder.ShaftDisplayOrder))
+            foreach (var t in texts)
             {
                 var jig = new CheckBox { Name = t.Name + "Jig", Text = t.Description + " (jig)", Checked = t.DrawInJig, AutoSize = true };
                 var final = new CheckBox { Name = t.Name + "Final", Text = t.Description + " (final)", Checked = t.DrawAsFinal, AutoSize = true };
