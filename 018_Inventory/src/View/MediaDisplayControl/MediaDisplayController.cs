@@ -40,11 +40,20 @@ namespace Inventory.View.MediaDisplayControl
             if (fileType == MediaDisplayType.FOTO)
             {
                 view.PictureBoxForImage.Visible = true;
+                // Read through File (the media path is joined with '\', which Mono maps only there).
                 if (File.Exists(absoluteFilePath))
-                    view.PictureBoxForImage.Image = Image.FromFile(absoluteFilePath);
+                    view.PictureBoxForImage.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(absoluteFilePath)));
                 return;
             }
             view.PictureBoxForImage.Visible = false;
+            PlayVideo(absoluteFilePath, videoFileSeekPosition);
+        }
+
+        /// <summary>
+        /// The WPF player in its own method: photos are shown where WPF is not there (Mono).
+        /// </summary>
+        private void PlayVideo(string absoluteFilePath, int videoFileSeekPosition)
+        {
             view.VideoPlayerControl.Play(absoluteFilePath);
             view.VideoPlayerControl.Seek(videoFileSeekPosition);
         }

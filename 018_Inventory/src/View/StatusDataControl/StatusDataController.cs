@@ -338,6 +338,12 @@ public class StatusDataController : IStatusData {
         pauseEvents = false;
 
         loadData();
+
+        // The list above came from the rows shown before this reload; the owners offered are
+        // those of the rows now loaded.
+        pauseEvents = true;
+        UpdateOwnersComboBox();
+        pauseEvents = false;
     }
     private void UpdateOwnersComboBox() {
         var c = view.ComboBoxOwners;
