@@ -25,11 +25,18 @@ namespace BrameFen
                 "REGEN"
             };
 
+            addAllowedCommands(allowedCommands);
+
+
+        }
+
+        // In a method of its own: KSoptController holds the WPF editor window, which does not load
+        // where WPF is missing (Mono); the DI modules above are loaded all the same.
+        static void addAllowedCommands(string[] allowedCommands)
+        {
             // Appends rather than replaces, so earlier entries stay; each Initialize call adds
             // these names again.
             KSoptController.allowedCommands.AddRange(allowedCommands);
-
-
         }
 
         public void Terminate()

@@ -17,9 +17,13 @@ namespace BrameFen.CADModels.LSection
             catch (System.Runtime.InteropServices.COMException)
             {
                 string error = "Unable to start COM\nTry starting as admin.";
-                System.Windows.MessageBox.Show(error, "COM error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+                showError(error);
                 throw;
             }
         }
+
+        // The WPF message box in a method of its own, so that creating the wrapper runs where WPF is missing (Mono).
+        static void showError(string error) =>
+            System.Windows.MessageBox.Show(error, "COM error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
     }
 }

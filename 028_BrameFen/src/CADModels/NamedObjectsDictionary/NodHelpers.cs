@@ -38,8 +38,9 @@ namespace Teigha.DatabaseServices
         public static Xrecord SetXrecordData(this DBDictionary dic, Transaction tr, string key, ResultBufferBuilder data) =>
             dic.OpenOrCreateXrecord(tr, key).SetData(data);
 
+        /// <summary>One value, or each id of an id array.</summary>
         public static Xrecord SetXrecordValue<T>(this DBDictionary dic, Transaction tr, string key, T value) =>
-            dic.SetXrecordData(tr, key, CADTypedValueHelpers.Create(value));
+            dic.SetXrecordData(tr, key, value is ObjectId[] ids ? ids.Select(id => id.ToTypedValue()).ToArray() : new[] { CADTypedValueHelpers.Create(value) });
 
         public static T GetXrecordValue<T>(this DBDictionary dic, Transaction tr, string key, int index = 0)
         {
@@ -77,7 +78,7 @@ namespace Teigha.DatabaseServices
 
         /// <summary>Object ids are kept as ids or as handles of the database.</summary>
         public static ObjectId GetObjectId(this TypedValue tv, Database db) =>
-            tv.Value is ObjectId id ? id : tv.Value is Handle h ? db.GetObjectId(false, h, 0) : ObjectId.Null;
+            tv.Value is ObjectId id ? id : tv.Value is Handle h && h.Value != 0 ? db.GetObjectId(false, h, 0) : ObjectId.Null;
         public static int GetInt(this TypedValue tv) => Convert.ToInt32(tv.Value);
 
         public static TypedValue ToTypedValue(this ObjectId id) => new TypedValue((int)DxfCode.SoftPointerId, id);
@@ -122,7 +123,7 @@ namespace Teigha.DatabaseServices
         public int GetInt(int i = 0) => Convert.ToInt32(Values[i].Value);
         public bool GetBool(int i) => Convert.ToBoolean(Values[i].Value);
         public Point3d GetPoint3d(int i) => (Point3d)Values[i].Value;
-        public ObjectId GetObjectId(int i) => Values[i].Value is ObjectId id ? id : ObjectId.Null;
+        public ObjectId GetObjectId(int i) => Values[i].GetObjectId(Xrecord.Database);
         public IEnumerable<T> GetAllAs<T>() => Enumerable.Range(0, DataCount).Select(Get<T>).ToList();
 
         /// <summary>Enums are kept as their int value.</summary>

@@ -270,6 +270,7 @@ internal class SewageNetworkNod
             // survive the save.
             void ClearDictionary(DBDictionary dic)
             {
+                dic.UpgradeOpen();
                 foreach (var entry in dic) 
                     dic.Remove(entry.Key);
             }
@@ -313,7 +314,7 @@ internal class SewageNetworkNod
     /// </summary>
     public void DeleteNetwork(int id)
     {
-        using (var tw = doc.StartTransaction())
+        using (var tw = doc.StartTransaction(true))
         {
             var tr = tw.Tr;
             var networksDic = tw.NOD.OpenSubDictionary(tr, KsOptNODEntry, NetworksEntry);

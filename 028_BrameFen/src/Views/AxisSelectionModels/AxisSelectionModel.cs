@@ -51,7 +51,7 @@ public class AxisSelectionModel : Notify
         ObjectId tempPolylineId = ObjectId.Null;
         // The copy is made inside the transaction so it is committed before the editor zooms and
         // prompts.
-        using (var trans = doc.StartTransaction())
+        using (var trans = doc.StartTransaction(true))
         {
             var polyLine = trans.GetObjectRead<Curve>(data.AxisPlId);
             extends = ((Entity)polyLine).GeometricExtents.ToRectangle();

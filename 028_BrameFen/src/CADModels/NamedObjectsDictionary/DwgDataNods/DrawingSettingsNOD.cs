@@ -32,7 +32,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods
         /// </summary>
         public void Save(DrawingSettings settings)
         {
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 DBDictionary settingsDic = GetDbDictionary(tw);
 
@@ -63,7 +63,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods
         {
             DrawingSettings drawingSettings;
 
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 DBDictionary settingsDic = GetDbDictionary(tw);
                 // No dictionary means the drawing has never stored options.

@@ -23,7 +23,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods
 
 		public void Save(NetworkPolylineManager mgr)
         {
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 RDB.DBDictionary settingsDic = GetDbDictionary(tw);
 
@@ -34,7 +34,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods
 
         public void Load(NetworkPolylineManager mgr)
         {
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 RDB.DBDictionary settingsDic = GetDbDictionary(tw);
                 if (settingsDic == null) return;

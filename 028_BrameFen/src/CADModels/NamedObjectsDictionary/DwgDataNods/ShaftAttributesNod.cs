@@ -26,7 +26,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods
         /// </summary>
         public void Save(AttributeSettings.MainShaftAttributeModifier modifier)
         {
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 RDB.DBDictionary settingsDic = GetDbDictionary(tw);
 
@@ -50,7 +50,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods
 
         public void Load(AttributeSettings.ShaftAttributeModifier modifier)
         {
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 RDB.DBDictionary settingsDic = GetDbDictionary(tw);
 

@@ -74,6 +74,9 @@ public class AutoSelection : PointsSelection
         return result;
     }
 
+    // The WPF message box in a method of its own, so that the selection runs where WPF is missing (Mono).
+    private static void showTerrainNotUsed() => MessageBox.Show("Terrain points do not match main points (RAP, SMP2 or SMP)!\nTerrain is not used.");
+
     private IEnumerable<ILoadedPoints> getPoints(List<Point3d> points, List<Point3d>? terrainPoints=null)
     {
         // Points must be initialized before auto assignment, and terrain is matched only after
@@ -89,7 +92,7 @@ public class AutoSelection : PointsSelection
             var terrainUsed = RuleMgr.TryUseTerrain(terrainPoints);
             if(!terrainUsed)
             {
-                MessageBox.Show("Terrain points do not match main points (RAP, SMP2 or SMP)!\nTerrain is not used.");
+                showTerrainNotUsed();
                 MyLog.MyTraceSource.Warning("Provided terrain points do not fit main points.");
             }
         }

@@ -24,7 +24,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
         /// </summary>
         public void Save(LabelManager labels)
         {
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 RDB.DBDictionary labelDic = GetDbDictionary(tw);
                 var usedSections = labels.ConnectionPipeAPLabels
@@ -53,7 +53,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
         public void Load(LabelManager labels)
         {
             List<ConnectionPipeAPLabel> connPipesAP = new List<ConnectionPipeAPLabel>();
-            using (var tw = doc.StartTransaction())
+            using (var tw = doc.StartTransaction(true))
             {
                 RDB.DBDictionary labelDic = GetDbDictionary(tw);
 

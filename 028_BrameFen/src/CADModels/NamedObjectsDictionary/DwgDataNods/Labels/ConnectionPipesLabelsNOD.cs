@@ -23,7 +23,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
 
         public void Save(LabelManager labels)
         {
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 var dic = GetDbDictionary(tw);
                 var usedKeys = labels.ConnectionPipeLabels.Select(x => x.Id.ToString()).ToArray();
@@ -69,7 +69,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
         {
             List<ConnectionPipeLabel> loadedLabels = new List<ConnectionPipeLabel>();
 
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 DBDictionary dic = GetDbDictionary(tw);
                 // Any entry that cannot be read, such as a key that is not an integer or a missing

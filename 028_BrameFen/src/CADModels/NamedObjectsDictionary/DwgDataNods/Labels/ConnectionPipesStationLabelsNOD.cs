@@ -23,7 +23,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
 
         public void Save(LabelManager labels)
         {
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 var dic = GetDbDictionary(tw);
                 var usedKeys = labels.ConnectionPipeStationLabels.Select(x => x.Id.ToString()).ToArray();
@@ -48,7 +48,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
         {
             List<ConnectionPipeStationLabel> loadedLabels = new List<ConnectionPipeStationLabel>();
 
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 DBDictionary dic = GetDbDictionary(tw);
                 // Unreadable entries are dropped without logging, so a pipe with a bad entry loads

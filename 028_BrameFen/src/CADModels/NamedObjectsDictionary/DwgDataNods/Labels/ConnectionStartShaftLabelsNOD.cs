@@ -22,7 +22,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
 
         public void Save(LabelManager labels)
         {
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 var dic = GetDbDictionary(tw);
                 var usedKeys = labels.ConnectionStartShaftLabel.Select(x => x.Id.ToString()).ToArray();
@@ -45,7 +45,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
         {
             List<ConnectionShaftStartLabel> loadedLabels = new List<ConnectionShaftStartLabel>();
 
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 DBDictionary dic = GetDbDictionary(tw);
                 // Entries with a non-integer key or no readable "Text" record are skipped

@@ -21,7 +21,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
 
         public void Save(KHNeuBlocksLabels labels)
         {
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 var dic = GetDbDictionary(tw);
                 // The whole "Blocks" dictionary is rebuilt on each save, so shafts no longer
@@ -48,7 +48,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
 
         public void Load(KHNeuBlocksLabels labels)
         {
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 DBDictionary dic = GetDbDictionary(tw);
                 if (dic == null) return;

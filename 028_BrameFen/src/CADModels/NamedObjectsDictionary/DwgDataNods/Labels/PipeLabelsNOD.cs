@@ -23,7 +23,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
 
         public void Save(LabelManager labels)
         {
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 var dic = GetDbDictionary(tw);
                 var usedKeys = labels.PipeLabels.Select(x => x.Id.ToString()).ToArray();
@@ -65,7 +65,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
         {
             List<PipeLabel> loadedLabels = new List<PipeLabel>();
 
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 DBDictionary dic = GetDbDictionary(tw);
                 foreach (DBDictionaryEntry entry in dic)

@@ -21,7 +21,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
 
         public void Save(LabelManager labels)
         {
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 var dic = GetDbDictionary(tw);
                 string[] keys = labels.ShaftLabels.Select(x => x.Id.ToString()).ToArray();
@@ -45,7 +45,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
         {
             List<ShaftLabel> loadedLabels = new List<ShaftLabel>();
 
-            using (TransactionWrapper tw = doc.StartTransaction())
+            using (TransactionWrapper tw = doc.StartTransaction(true))
             {
                 DBDictionary dic = GetDbDictionary(tw);
                 // Entries with a non-integer key or a missing record are skipped silently.
