@@ -11,25 +11,5 @@ namespace CadPlugin
     /// </summary>
     public partial class MyCommands
     {
-        [CommandMethod("123Ksopt")]
-        public static void Ksopt() => KsoptCommands.StartKSoptNew(Doc);
-
-        [CommandMethod("123KsoptFromBlocks")]
-        public static void KsoptFromBlocks() => KsoptCommands.StartKSoptNewFromBlocks(Doc);
-
-        [CommandMethod("123KsoptEdit")]
-        public static void KsoptEdit() => KsoptCommands.StartKSoptEdit(Doc);
-
-        [CommandMethod("123KsoptLoadIsybau")]
-        public static void KsoptLoadIsybau() => KsoptCommands.CommandKSOPT_LoadIsybau();
-
-        [CommandMethod("123KsoptCreatePath")]
-        public static void KsoptCreatePath() => KsoptCommands.CommandKSOPT_CreatePath();
-
-        [CommandMethod("123KsoptSaveIsybau")]
-        public static void KsoptSaveIsybau() => KsoptCommands.CommandKSOPT_SaveIsybau();
-
-        [CommandMethod("123KsoptRefreshAllLS")]
-        public static void KsoptRefreshAllLS() => KsoptCommands.RefreshAllLS();
     }
 }

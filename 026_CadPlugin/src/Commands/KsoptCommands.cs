@@ -1,8 +1,6 @@
 using Bricscad.ApplicationServices;
 using Bricscad.EditorInput;
 
-using CadPlugin.Networks;
-
 using Isybau2015;
 
 using Microsoft.Win32;
@@ -72,7 +70,7 @@ internal class KsoptCommands
 		// The main-path creator comes from global dependency injection and is bound to the active
 		// document.
 		SewageNetwork? network = networkController.CreateNewNetwork(
-			CreateMainPath: GlobalDI.Get<Func<Document, BrameFen.CADModels.MainPathCreator.ICreateMainPath>>().Invoke(doc!));
+			pathManager: GlobalDI.Get<Func<Document, BrameFen.CADModels.MainPathCreator.ICreateMainPath>>().Invoke(doc!));
 
 		if(network == null) return;
 
@@ -134,7 +132,7 @@ internal class KsoptCommands
 
 				IsybauSave.SaveToXMLFile(diag.FileName, identifikation, true, true);
 			}
-			catch(IsybauException e)
+			catch(Isybau2015.IsybauException e)
 			{
 				System.Windows.Forms.MessageBox.Show("Unable to export!" + e.ToStringData());
 			}
