@@ -125,6 +125,8 @@ namespace CadHost
         {
             var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
             if (form == null || !shownModal.Add(form)) return;
+            // a form shown again (a reused file dialog) is answered again
+            form.VisibleChanged += (s, a) => { if (!form.Visible) shownModal.Remove(form); };
             const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
             if (form.GetType().GetField("owner", any)?.GetValue(form) is FileDialog fd)
             {
