@@ -708,9 +708,9 @@ namespace OBDEREL
             txtLengthWidth = new System.Windows.Forms.TextBox { Name = "txtLengthWidth", Location = new Point(300, 106), Size = new Size(80, 20) };
             Label2 = new System.Windows.Forms.Label { Text = "Position", Location = new Point(220, 134), Size = new Size(80, 20) };
             cmbAreaPosition = new System.Windows.Forms.ComboBox { Name = "cmbAreaPosition", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(300, 132), Size = new Size(200, 21) };
-            btnNewREB21013 = new System.Windows.Forms.Button { Text = "Neu 21.013", Location = new Point(8, 184), Size = new Size(90, 23) };
-            btnEditREB21013 = new System.Windows.Forms.Button { Text = "Bearbeiten", Location = new Point(104, 184), Size = new Size(90, 23) };
-            btnDeleteREB21013 = new System.Windows.Forms.Button { Text = "Löschen", Location = new Point(200, 184), Size = new Size(90, 23) };
+            btnNewREB21013 = new System.Windows.Forms.Button { Name = "btnNewREB21013", Text = "Neu 21.013", Location = new Point(8, 184), Size = new Size(90, 23) };
+            btnEditREB21013 = new System.Windows.Forms.Button { Name = "btnEditREB21013", Text = "Bearbeiten", Location = new Point(104, 184), Size = new Size(90, 23) };
+            btnDeleteREB21013 = new System.Windows.Forms.Button { Name = "btnDeleteREB21013", Text = "Löschen", Location = new Point(200, 184), Size = new Size(90, 23) };
             hdrInclude = new System.Windows.Forms.ColumnHeader { Text = "", Width = 24 };
             hdrQSect = new System.Windows.Forms.ColumnHeader { Text = "Querschnitt", Width = 100 };
             hdrStation = new System.Windows.Forms.ColumnHeader { Text = "Station", Width = 80 };
@@ -722,10 +722,10 @@ namespace OBDEREL
             hdrTotalVol = new System.Windows.Forms.ColumnHeader { Text = "Gesamtmasse", Width = 80 };
             lstQSectAreas = new System.Windows.Forms.ListView { Name = "lstQSectAreas", CheckBoxes = true, FullRowSelect = true, View = View.Details, Location = new Point(8, 214), Size = new Size(680, 250) };
             lstQSectAreas.Columns.AddRange(new ColumnHeader[] { hdrInclude, hdrQSect, hdrStation, hdrAreaSize, hdrDistance, hdrRadius, hdrCorrection, hdrSingleVol, hdrTotalVol });
-            btnNullQSectsEdit = new System.Windows.Forms.Button { Text = "Nullprofile", Location = new Point(8, 472), Size = new Size(100, 23) };
-            btnSummery = new System.Windows.Forms.Button { Text = "Positionen", Location = new Point(114, 472), Size = new Size(100, 23) };
+            btnNullQSectsEdit = new System.Windows.Forms.Button { Name = "btnNullQSectsEdit", Text = "Nullprofile", Location = new Point(8, 472), Size = new Size(100, 23) };
+            btnSummery = new System.Windows.Forms.Button { Name = "btnSummery", Text = "Positionen", Location = new Point(114, 472), Size = new Size(100, 23) };
             btnOk = new System.Windows.Forms.Button { Name = "btnOk", Text = "OK", DialogResult = DialogResult.OK, Location = new Point(508, 472), Size = new Size(86, 23) };
-            btnHelp = new System.Windows.Forms.Button { Text = "Hilfe", Location = new Point(602, 472), Size = new Size(86, 23) };
+            btnHelp = new System.Windows.Forms.Button { Name = "btnHelp", Text = "Hilfe", Location = new Point(602, 472), Size = new Size(86, 23) };
             Controls.AddRange(new Control[] { Label1, cmbAxisGroups, Label3, lstAreaTypes, lblAreaTypeDescription, chkNegative, Label4, txtLengthWidth, Label2, cmbAreaPosition, btnNewREB21013, btnEditREB21013, btnDeleteREB21013, lstQSectAreas, btnNullQSectsEdit, btnSummery, btnOk, btnHelp });
             AcceptButton = btnOk;
             ClientSize = new Size(700, 505);

@@ -547,12 +547,12 @@ namespace OBDEREL
             ColumnHeader4 = new ColumnHeader { Text = "Menge", Width = 100 };
             lstAccountPos = new ListView { Name = "lstAccountPos", FullRowSelect = true, MultiSelect = false, View = View.Details, Location = new System.Drawing.Point(8, 8), Size = new System.Drawing.Size(440, 300) };
             lstAccountPos.Columns.AddRange(new ColumnHeader[] { ColumnHeader1, ColumnHeader2, ColumnHeader3, ColumnHeader4 });
-            btnNew = new Button { Text = "Neu", Location = new System.Drawing.Point(456, 8), Size = new System.Drawing.Size(100, 23) };
-            btnEdit = new Button { Text = "Bearbeiten", Location = new System.Drawing.Point(456, 36), Size = new System.Drawing.Size(100, 23) };
-            btnDelete = new Button { Text = "Löschen", Location = new System.Drawing.Point(456, 64), Size = new System.Drawing.Size(100, 23) };
-            btnREB21003 = new Button { Text = "REB 21.003", Location = new System.Drawing.Point(456, 120), Size = new System.Drawing.Size(100, 23) };
-            btnExportDA11 = new Button { Text = "DA11", Location = new System.Drawing.Point(456, 148), Size = new System.Drawing.Size(100, 23) };
-            btnGAEB = new Button { Text = "GAEB", Location = new System.Drawing.Point(456, 176), Size = new System.Drawing.Size(100, 23) };
+            btnNew = new Button { Name = "btnNew", Text = "Neu", Location = new System.Drawing.Point(456, 8), Size = new System.Drawing.Size(100, 23) };
+            btnEdit = new Button { Name = "btnEdit", Text = "Bearbeiten", Location = new System.Drawing.Point(456, 36), Size = new System.Drawing.Size(100, 23) };
+            btnDelete = new Button { Name = "btnDelete", Text = "Löschen", Location = new System.Drawing.Point(456, 64), Size = new System.Drawing.Size(100, 23) };
+            btnREB21003 = new Button { Name = "btnREB21003", Text = "REB 21.003", Location = new System.Drawing.Point(456, 120), Size = new System.Drawing.Size(100, 23) };
+            btnExportDA11 = new Button { Name = "btnExportDA11", Text = "DA11", Location = new System.Drawing.Point(456, 148), Size = new System.Drawing.Size(100, 23) };
+            btnGAEB = new Button { Name = "btnGAEB", Text = "GAEB", Location = new System.Drawing.Point(456, 176), Size = new System.Drawing.Size(100, 23) };
             btnOk = new Button { Name = "btnOk", Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(456, 285), Size = new System.Drawing.Size(100, 23) };
             Controls.AddRange(new Control[] { lstAccountPos, btnNew, btnEdit, btnDelete, btnREB21003, btnExportDA11, btnGAEB, btnOk });
             AcceptButton = btnOk;

@@ -14,7 +14,9 @@ namespace Tests.Obderel
     [Collection("CadHost")]
     public class ObderelTests
     {
-        static string Session(params string[] lines)
+        static string Session(params string[] lines) => Session(null, lines);
+
+        static string Session(Action setup, params string[] lines)
         {
             var input = new Queue<string>(lines);
             var output = new StringWriter();
@@ -23,6 +25,7 @@ namespace Tests.Obderel
             try
             {
                 CadHost.Host.Start(new[] { typeof(C123Host.Commands).Assembly.Location });
+                setup?.Invoke();
                 CadHost.Host.Run();
             }
             finally { Application.Output = Console.Out; }
@@ -66,8 +69,7 @@ namespace Tests.Obderel
             return s;
         }
 
-        [Fact]
-        public void QuantitySettlementSumsVolumesAndAssignsTheAccountPosition()
+        static C123Axis Settlement()
         {
             C123Yard.Clear();
             var a = new C123Axis { Name = "A1", Description = "Achse 1" };
@@ -80,6 +82,13 @@ namespace Tests.Obderel
             C123Yard.Sections.Add(QSect(10, 4));
             C123Yard.Sections.Add(QSect(30, 4));
             C123Yard.CurrentAxis = 0;
+            return a;
+        }
+
+        [Fact]
+        public void QuantitySettlementSumsVolumesAndAssignsTheAccountPosition()
+        {
+            var a = Settlement();
             string total = null;
             bool ok = Modal(() => new Co123GUI().Execute123QSELLING(), (f, depth) =>
             {
@@ -122,6 +131,29 @@ namespace Tests.Obderel
             Assert.Equal(new[] { 1.5, 2, 3.125, 4, 5 }, line.Points.Select(p => p.X));
             Assert.Equal(new[] { 100.25, 100.5, 101, 99.75, 98 }, line.Points.Select(p => p.Y));
             Assert.Equal(0.75, stations[1].Levellines[0].Points[0].X);
+        }
+
+        [Fact]
+        public void LongitudinalSectionOptionsStoreTheHeightFactor()
+        {
+            C123Yard.Clear();
+            var output = Session("PLINE", "0,0", "100,0", "", "PLINE", "0,10", "100,12", "", "123AXIS", "35", "A1", "0",
+                "123SECTION", "Longitudinal", "LS1", "36", "123LSOPT", "txtHeightFactor=10", "btnOk", "", "QUIT");
+            Assert.Contains("Dialog \"Längenschnitt Optionen - LS1\"", output);
+            Assert.Contains("123LSOPT: OK", output);
+            Assert.Equal(10, C123Yard.Sections[0].HeightFactor);
+        }
+
+        [Fact]
+        public void AccountPositionsAreExportedAsRebAndDa11()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string reb = Path.Combine(dir, "P.REB"), d11 = Path.Combine(dir, "P.D11");
+            var output = Session(() => Settlement().AccountPositions[0].AreaTypes.Add(("Abtrag", 1, 0.0)),
+                "123QSELLING", "btnSummery", "btnREB21003", reb, "btnExportDA11", d11, "", "", "QUIT");
+            Assert.Contains("22 01.01        110.000", File.ReadAllLines(reb));
+            Assert.Equal(3, File.ReadAllLines(d11).Count(l => l.StartsWith("1101.01")));
         }
     }
 }
