@@ -9,6 +9,8 @@ using BrameFen.CADModels.MainPathCreator;
 using BrameFen.CADModels.MainPathCreator.PathWithArcs;
 using BrameFen.Calculations;
 using BrameFen.Controllers;
+using BrameFen.CADModels.LSection;
+using BrameFen.Isybau;
 using BrameFen.Networks;
 using BrameFen.SewageElements;
 using Teigha.DatabaseServices;
@@ -54,7 +56,7 @@ namespace Tests.BrameFen
             Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : throw new System.InvalidOperationException("no more input");
             CadHost.Host.Start(new[] { typeof(DwgDataManager).Assembly.Location });
             // The blocks of the library the network reads are in the drawing first (INSERT reads the stand-in's block folder).
-            var blocks = ConnectionShaftStartLabel.BlockNames.Values.Select(b => (b, 4)).Concat(new[] { ("AW_Schacht", 7) });
+            var blocks = ConnectionShaftStartLabel.BlockNames.Values.Select(b => (b, 4)).Concat(new[] { ("AW_Schacht", 7), ("Anschlusspunkt_LS", 1) });
             Typed(blocks.SelectMany(b => new[] { "INSERT", b.Item1, "500,500", "", "" }.Concat(Enumerable.Repeat("", b.Item2)))
                 .Concat(new[] { "3DPOLY", "0,0,100", "30,0,99", "60,10,98", "", "QUIT" }).ToArray());
             var pl = ModelSpace().OfType<Polyline3d>().Single();
@@ -74,6 +76,51 @@ namespace Tests.BrameFen
             mgr.LoadNetwork(network.Id);
             var loaded = mgr.GetNetwork(network.Id);
             Assert.Equal(new[] { 100.0, 99, 98 }, loaded.GetMainPathShafts().Select(s => System.Math.Round(s.CenterSMP.Z, 3)));
+        }
+
+        static string Drawn() => string.Join(",", ModelSpace().Where(e => !e.IsErased).GroupBy(e => e.GetType().Name + "/" + e.Layer).Select(g => g.Key + ":" + g.Count()).OrderBy(x => x));
+
+        [Fact]
+        public void NetworkIsDrawnIn2dAnd3d()
+        {
+            var (network, mgr) = NewNetwork();
+            var layer = "123_KSOpt_Kanal_Objekte_Network_" + network.Id;
+            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout2d });
+            Assert.Equal(2, ModelSpace().OfType<Polyline>().Count(p => p.Layer == layer));
+            Assert.Equal(6, ModelSpace().OfType<Circle>().Count(c => c.Layer == layer));
+            // Drawn again in 3D: the 2D entities are replaced.
+            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout3d });
+            Assert.Empty(ModelSpace().OfType<Polyline>().Where(p => p.Layer == layer && !p.IsErased));
+            Assert.Equal(2, ModelSpace().OfType<Polyline3d>().Count(p => p.Layer == layer));
+        }
+
+        [Fact]
+        public void IsybauExportIsImportedAgainAsTheSameNetwork()
+        {
+            var (network, _) = NewNetwork();
+            var file = Path.Combine(Path.GetTempPath(), "ksopt028.xml");
+            Isybau2015.IsybauSave.SaveToXMLFile(file, new IsybauExport().FromNetwork(network), true, true);
+            // The start shaft is picked in the import's dialog (SelectionView), answered as the host answers a user.
+            foreach (var l in new[] { "listBoxNames=Shaft 1", "buttonOk" }) input.Enqueue(l);
+            System.Windows.Forms.Application.Idle += CadHost.Dialogs.AnswerModal;
+            SewageNetwork imported;
+            try { imported = new IsybauImport().LoadNetworkFromFile(file); }
+            finally { System.Windows.Forms.Application.Idle -= CadHost.Dialogs.AnswerModal; }
+            Assert.Equal(network.GetMainPathShafts().Select(s => s.Name), imported.GetMainPathShafts().Select(s => s.Name));
+            Assert.Equal(network.GetMainPathShafts().Select(s => System.Math.Round(s.CenterSMP.Z, 2)), imported.GetMainPathShafts().Select(s => System.Math.Round(s.CenterSMP.Z, 2)));
+        }
+
+        [Fact]
+        public void LongitudinalSectionOfTheNetworkReachesThe123Application()
+        {
+            Interop.C123YardXRXLib.C123Yard.Clear();
+            var (network, _) = NewNetwork();
+            var index = LSManager.AddNewLS(Doc, network);
+            Assert.Equal(0, index);
+            Assert.Equal(1, LSManager.GetLSCount(Doc, network));
+            var section = Interop.C123YardXRXLib.C123Yard.Sections.Single();
+            Assert.Contains(section.Rows, r => r.BaseTerrain == "Sewage " + network.Id);
+            Assert.Equal(61.62, section.Terrains[0].Vertices.Last().dStation, 2); // 30 + √(30² + 10²) along the shafts
         }
     }
 }
