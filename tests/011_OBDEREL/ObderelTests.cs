@@ -155,5 +155,65 @@ namespace Tests.Obderel
             Assert.Contains("22 01.01        110.000", File.ReadAllLines(reb));
             Assert.Equal(3, File.ReadAllLines(d11).Count(l => l.StartsWith("1101.01")));
         }
+
+        static C123Section Rows(double station)
+        {
+            var s = QSect(station, 2);
+            s.Rows.Add(new C123Row { Name = "ROW_0", Title = "Gelände" });
+            s.Rows.Add(new C123Row { Name = "ROW_1", Title = "Stationen" });
+            return s;
+        }
+
+        [Fact]
+        public void RowHiddenInOneSectionIsHiddenInTheOtherChosenSectionsToo()
+        {
+            C123Yard.Clear();
+            C123Yard.Sections.AddRange(new[] { Rows(0), Rows(10), Rows(20) });
+            C123Yard.CurrentSection = 0;
+            bool ok = Modal(() => new Co123GUI().Execute123QSOPT(), (f, depth) =>
+            {
+                var rows = Field<usrRowTab>(f, "usrRowTab");
+                Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabRows");
+                Field<CheckBox>(rows, "_CheckBoxApplyToMulti").Checked = true;
+                Field<ListBox>(rows, "_ListBoxMultiProfiles").SelectedIndex = 2;
+                Field<ListView>(rows, "_lstVisibleRows").Items[0].Selected = true;
+                Field<Button>(rows, "_btnRowInvisible").PerformClick();
+                Field<Button>(f, "btnOk").PerformClick();
+            });
+            Assert.True(ok);
+            Assert.Equal(new[] { 0, 1, 0 }, C123Yard.Sections.Select(s => s.Rows[0].Draw));
+            Assert.All(C123Yard.Sections, s => Assert.Equal(1, s.Rows[1].Draw));
+        }
+
+        [Fact]
+        public void SlopeFixSetsTheSelectedOrTheNextVertexHeightFromThePercent()
+        {
+            C123Yard.Clear();
+            var s = QSect(0, 2);
+            var t = new C123Terrain { Name = "TERR_0", Description = "Gelände" };
+            foreach (var (x, z) in new[] { (0.0, 100.0), (20.0, 100.0), (40.0, 101.0), (60.0, 102.0) })
+                t.Vertices.Add(new C123COMTerrainVertex { dStation = x, dOwnStation = x, dX = x, dZ = z, bReal = 1, bValid = 1, cDescription = "" });
+            s.Terrains.Add(t);
+            C123Yard.Sections.Add(s);
+            C123Yard.CurrentSection = 0;
+            bool startAtFirst = true;
+            Modal(() => new Co123GUI().Execute123QSOPT(), (f, depth) =>
+            {
+                var terr = Field<UsrTerrTab>(f, "usrTerrTab");
+                Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabTerrains");
+                Field<ListBox>(terr, "_lstTerrains").SelectedIndex = 0;
+                var vertices = Field<ListView>(terr, "_lstVertices");
+                Field<TextBox>(terr, "_textBoxSlope").Text = "5";
+                vertices.Items[2].Selected = true;
+                Field<Button>(terr, "_buttonChangeStartSlope").PerformClick();
+                vertices.Items[2].Selected = false;
+                vertices.Items[0].Selected = true;
+                startAtFirst = Field<Button>(terr, "_buttonChangeStartSlope").Enabled;
+                Field<Button>(terr, "_buttonChangeEndSlope").PerformClick();
+                Field<Button>(f, "btnOk").PerformClick();
+            });
+            Assert.Equal(new[] { 100.0, 99, 103, 102 }, t.Vertices.Select(v => v.dZ));
+            Assert.False(startAtFirst);
+        }
     }
 }
