@@ -30,6 +30,8 @@ namespace OBDEREL
         private bool processing;
         private bool isArea;
         private bool isAdd;
+        // The cross section active when the dialog opened (the filter below leaves another one active).
+        private short entrySect;
 
         // ------------------------------------------------------------
         // HELFER
@@ -39,6 +41,7 @@ namespace OBDEREL
             var items = new List<dlgSectOpt.ListBoxSectItem>();
             // This is the axis of the cross section active on entry. Only sections with an equal
             // description, compared case-sensitively, are kept.
+            _Opt.ISect.GetCurrentSectInfo(out entrySect, out int _);
             string axisDesc = _Opt.ISect.AssociatedAxisDescription;
             foreach (var item in sects)
             {
@@ -215,7 +218,7 @@ namespace OBDEREL
         /// </summary>
         private void ForEachSelected(Action step)
         {
-            _Opt.ISect.GetCurrentSectInfo(out short iCurrent, out int _);
+            short iCurrent = entrySect;
             processing = true;
             try
             {

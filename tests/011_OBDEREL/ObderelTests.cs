@@ -32,7 +32,8 @@ namespace Tests.Obderel
             return output.ToString();
         }
 
-        static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        static T Field<T>(object o, string name) => (T)(o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)?.GetValue(o)
+            ?? o.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o));
 
         /// <summary>Runs an entry point; act gets each dialog that comes up, with its depth (0 = the entry's).</summary>
         static bool Modal(Func<bool> entry, Action<Form, int> act)
@@ -214,6 +215,29 @@ namespace Tests.Obderel
             });
             Assert.Equal(new[] { 100.0, 99, 103, 102 }, t.Vertices.Select(v => v.dZ));
             Assert.False(startAtFirst);
+        }
+
+        [Fact]
+        public void AreaRemovedFromTheChosenSectionsOnly()
+        {
+            Settlement();
+            C123Yard.CurrentSection = 0;
+            Modal(() => new Co123GUI().Execute123QSOPT(), (f, depth) =>
+            {
+                if (depth > 0)
+                {
+                    Field<ListBox>(f, "_ListBoxProfiles").SetSelected(1, false);
+                    Field<Button>(f, "_ButtonOk").PerformClick();
+                    return;
+                }
+                var areas = Field<UsrAreaTab>(f, "usrAreaTab");
+                Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabAreas");
+                Field<ListView>(areas, "lstAreas").Items[0].Selected = true;
+                Field<Button>(areas, "ButtonDeleteMulti").PerformClick();
+                Field<Button>(f, "btnOk").PerformClick();
+            });
+            Assert.Equal(new[] { 0, 1, 0 }, C123Yard.Sections.Select(s => s.Areas.Count));
+            Assert.Equal(0, C123Yard.CurrentSection);
         }
     }
 }
