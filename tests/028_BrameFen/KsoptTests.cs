@@ -122,5 +122,19 @@ namespace Tests.BrameFen
             Assert.Contains(section.Rows, r => r.BaseTerrain == "Sewage " + network.Id);
             Assert.Equal(61.62, section.Terrains[0].Vertices.Last().dStation, 2); // 30 + √(30² + 10²) along the shafts
         }
+
+        [Fact]
+        public void NetworkIsReadBackAfterTheDrawingIsSavedAndOpened()
+        {
+            var (network, mgr) = NewNetwork();
+            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout2d });
+            var file = Path.Combine(Path.GetTempPath(), "ksopt028.dwg");
+            Typed("SAVEAS", file, "QUIT");
+            Application.DocumentManager.Open(file);
+            var reopened = new DwgDataManager(Doc);
+            Assert.Contains(reopened.NetworksInfo, n => n.Id == network.Id && n.Name == network.Name);
+            reopened.LoadNetwork(network.Id);
+            Assert.Equal(network.GetMainPathShafts().Select(s => s.Name), reopened.GetNetwork(network.Id).GetMainPathShafts().Select(s => s.Name));
+        }
     }
 }
