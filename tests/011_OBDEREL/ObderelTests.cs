@@ -239,5 +239,22 @@ namespace Tests.Obderel
             Assert.Equal(new[] { 0, 1, 0 }, C123Yard.Sections.Select(s => s.Areas.Count));
             Assert.Equal(0, C123Yard.CurrentSection);
         }
+
+        [Fact]
+        public void PropRulesOfALongitudinalSectionKeepTheCrossSectionFlag()
+        {
+            Settlement();
+            C123Yard.Sections.Add(new C123Section { IsLSect = true, AxisIndex = 0, Description = "LS1" });
+            C123Yard.CurrentSection = 3;
+            Assert.True(Modal(() => new Co123GUI().Execute123LSOPT(), (f, depth) =>
+            {
+                var props = Field<UsrPropTab>(f, "usrPropTab");
+                Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabProps");
+                foreach (var c in new[] { "chkPropsRegular", "chkPropAtEndVisible", "chkPropsAtQSects" }) Field<CheckBox>(props, c).Checked = true;
+                Field<ComboBox>(props, "cmbRegPropDist").Text = "25";
+                Field<Button>(f, "btnOk").PerformClick();
+            }));
+            Assert.Equal((1 | 4 | 8, 25.0), (C123Yard.Sections[3].PropDrawRules, C123Yard.Sections[3].PropRegularDistance));
+        }
     }
 }
