@@ -125,11 +125,11 @@ namespace CadHost
         {
             var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
             if (form == null || !shownModal.Add(form)) return;
-            // a form shown again (a reused file dialog) is answered again
-            form.VisibleChanged += (s, a) => { if (!form.Visible) shownModal.Remove(form); };
             const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
             if (form.GetType().GetField("owner", any)?.GetValue(form) is FileDialog fd)
             {
+                // a file dialog shown again (reused) is answered again
+                form.VisibleChanged += (s, a) => { if (!form.Visible) shownModal.Remove(form); };
                 var ed = Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Editor;
                 ed.WriteMessage($"\nFile dialog \"{fd.Title}\": file name: ");
                 var line = ed.ReadInput();
