@@ -256,5 +256,20 @@ namespace Tests.Obderel
             }));
             Assert.Equal((1 | 4 | 8, 25.0), (C123Yard.Sections[3].PropDrawRules, C123Yard.Sections[3].PropRegularDistance));
         }
+
+        [Fact]
+        public void NullSectionBetweenTwoSectionsCutsTheVolumeThere()
+        {
+            Settlement().NullQSects.Add(new C123NullQSect { Station = 20, AreaType = "Abtrag" });
+            string total = null;
+            Modal(() => new Co123GUI().Execute123QSELLING(), (f, depth) =>
+            {
+                var list = Field<ListView>(f, "_lstQSectAreas");
+                // (2 + 4) / 2 * 10 + (4 + 0) / 2 * 10 + (0 + 4) / 2 * 10
+                total = list.Items[list.Items.Count - 1].SubItems[C123EllingQSectBase.COL_TOTAL_VOL].Text;
+                Field<Button>(f, "_btnOk").PerformClick();
+            });
+            Assert.Equal("70.00", total);
+        }
     }
 }
