@@ -6,6 +6,7 @@ using Teigha.DatabaseServices;
 using Teigha.Geometry;
 using Inventory.CAD;
 using CadPlugin.Inventories.View;
+using SelectDrawingOptionsTypes = CadPlugin.Inventories.View.SelectDrawingOptionsTypes;
 using System.Linq;
 using CadPlugin.Common;
 using Application = Bricscad.ApplicationServices.Application;
@@ -50,11 +51,11 @@ namespace CadPlugin.Tests.Inventories
 
             var opts = new SelectDrawingOptionsTypes.SelectedDrawingOptions()
             {
-                DrawType = SelectDrawingOptionsTypes.DrawView.Draw2D,
+                DrawType = SelectDrawingOptionsTypes.DrawView.View2d,
                 DrawSingleLine = false,
                 DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.None,
-                ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.Default,
-                DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.AllDamage,
+                ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.None,
+                DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.All,
                 DrawObjectWithHighestDamageClass = false,
             };
             var XtraSpace = new SingleSpaceData[3];
@@ -389,7 +390,7 @@ namespace CadPlugin.Tests.Inventories
         /// <summary>
         /// Builds one option set plus a multi-line label describing it. Unrecognised keys for
         /// space, additional_lines or dmg leave the defaults set in the initialiser below. Any
-        /// main_color other than "entwaess" or "owner" gives ObjectColors.Default. The label lists
+        /// main_color other than "entwaess" or "owner" gives ObjectColors.None. The label lists
         /// center_line, add_lines, status and pipe_dmg_color, each ending with a line break.
         /// </summary>
         static Tuple<string, SelectDrawingOptionsTypes.SelectedDrawingOptions> createOpts(string space = "2d",
@@ -399,22 +400,22 @@ namespace CadPlugin.Tests.Inventories
         {
             var opts = new SelectDrawingOptionsTypes.SelectedDrawingOptions()
             {
-                DrawType = SelectDrawingOptionsTypes.DrawView.Draw2D,
+                DrawType = SelectDrawingOptionsTypes.DrawView.View2d,
                 DrawSingleLine = false,
                 DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.None,
-                ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.Default,
-                DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.AllDamage,
+                ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.None,
+                DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.All,
                 DrawObjectWithHighestDamageClass = false,
             };
 
             switch (space)
             {
                 case "2d": 
-                    opts.DrawType = SelectDrawingOptionsTypes.DrawView.Draw2D;break;
+                    opts.DrawType = SelectDrawingOptionsTypes.DrawView.View2d;break;
                 case "3d":
-                    opts.DrawType = SelectDrawingOptionsTypes.DrawView.Draw3D;break;
+                    opts.DrawType = SelectDrawingOptionsTypes.DrawView.View3d;break;
                 case "v3d":
-                    opts.DrawType = SelectDrawingOptionsTypes.DrawView.DrawVisual3D;break;
+                    opts.DrawType = SelectDrawingOptionsTypes.DrawView.ViewVisual3d;break;
             }
 
             opts.DrawSingleLine = center_line_pipe;
@@ -425,16 +426,16 @@ namespace CadPlugin.Tests.Inventories
                         case "none":opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.None;
                             break;
                         case "s_width":
-                            opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.SingleMediumWidth;
+                            opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.SingleLineWidthWidth;
                             break;
                         case "double":
-                            opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.SingleRealWidth;
+                            opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.Double;
                             break;
                         case "d_fill":
-                            opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.DoubleDynamicWidthFill;
+                            opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.DoubleFilledMiddle;
                             break;
                         case "d_full":
-                            opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.DoubleRealWidthline;
+                            opts.DrawAdditionalLines = SelectDrawingOptionsTypes.AdditionalPipeLinetype.DoubleFilledAll;
                             break;
                     }
 
@@ -442,27 +443,27 @@ namespace CadPlugin.Tests.Inventories
             // here.
             opts.UseOnlyContinuousLinetype = continuous;
 
-            opts.ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.Default;
+            opts.ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.None;
             if (main_color=="entwaess")
-                opts.ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.WasteWaterNetwork;
+                opts.ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.Status;
             if (main_color=="owner") 
             {
-                        opts.ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.WaterNetwork;
+                        opts.ColorOfObjects = SelectDrawingOptionsTypes.ObjectColors.Owner;
             }
 
                     switch (dmg)
                     {
                         case "all":
-                            opts.DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.AllDamage;
+                            opts.DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.All;
                             break;
                         case "h_pipe":
-                            opts.DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.HydraulicLines;
+                            opts.DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.HighestPipeClassOnly;
                             break;
                         case "h_station":
-                            opts.DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.HydraulicObjects;
+                            opts.DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.HighestStationClassOnly;
                             break;
                         case "selected":
-                            opts.DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.OnlySelectedDamage;
+                            opts.DrawDamageSource = SelectDrawingOptionsTypes.DrawDamage.SelectedClasses;
                             break;
                     }
 
