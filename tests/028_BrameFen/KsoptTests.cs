@@ -50,11 +50,11 @@ namespace Tests.BrameFen
         }
 
         /// <summary>A drawing with a 3D polyline of three shafts; the network made from it as the "new" command makes it.</summary>
-        static (SewageNetwork, DwgDataManager) NewNetwork()
+        static (SewageNetwork, DwgDataManager) NewNetwork(params string[] plugins)
         {
             input.Clear();
             Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : throw new System.InvalidOperationException("no more input");
-            CadHost.Host.Start(new[] { typeof(DwgDataManager).Assembly.Location });
+            CadHost.Host.Start(plugins.Concat(new[] { typeof(DwgDataManager).Assembly.Location }));
             // The blocks of the library the network reads are in the drawing first (INSERT reads the stand-in's block folder).
             var blocks = ConnectionShaftStartLabel.BlockNames.Values.Select(b => (b, 4)).Concat(new[] { ("AW_Schacht", 7), ("Anschlusspunkt_LS", 1) });
             Typed(blocks.SelectMany(b => new[] { "INSERT", b.Item1, "500,500", "", "" }.Concat(Enumerable.Repeat("", b.Item2)))
@@ -135,6 +135,18 @@ namespace Tests.BrameFen
             Assert.Contains(reopened.NetworksInfo, n => n.Id == network.Id && n.Name == network.Name);
             reopened.LoadNetwork(network.Id);
             Assert.Equal(network.GetMainPathShafts().Select(s => s.Name), reopened.GetNetwork(network.Id).GetMainPathShafts().Select(s => s.Name));
+        }
+
+        [Fact]
+        public void SaveIsybauCommandOfThePlugInWritesTheStoredNetwork()
+        {
+            NewNetwork(typeof(CadPlugin.MyCommands).Assembly.Location);
+            var file = Path.Combine(Path.GetTempPath(), "ksopt028cmd.xml");
+            File.Delete(file);
+            Typed("123KsoptSaveIsybau", file, "QUIT");
+            var xml = File.ReadAllText(file);
+            Assert.Contains("Shaft 3", xml);
+            Assert.Contains("Pipe 2", xml);
         }
     }
 }
