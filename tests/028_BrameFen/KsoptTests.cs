@@ -85,9 +85,11 @@ namespace Tests.BrameFen
         {
             var (network, mgr) = NewNetwork();
             var layer = "123_KSOpt_Kanal_Objekte_Network_" + network.Id;
-            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout2d });
-            Assert.Equal(2, ModelSpace().OfType<Polyline>().Count(p => p.Layer == layer));
+            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout2d, DrawShaftLabel = true, DrawPipeLabel = true });
+            Assert.Equal(4, ModelSpace().OfType<Polyline>().Count(p => p.Layer == layer)); // pipes and label arrows
             Assert.Equal(6, ModelSpace().OfType<Circle>().Count(c => c.Layer == layer));
+            Assert.Equal(3, ModelSpace().OfType<BlockReference>().Count(b => b.Layer == layer && b.Name == "AW_Schacht")); // shaft labels
+            Assert.Contains(ModelSpace().OfType<DBText>(), t => t.Layer == layer); // pipe labels
             // Drawn again in 3D: the 2D entities are replaced.
             mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout3d });
             Assert.Empty(ModelSpace().OfType<Polyline>().Where(p => p.Layer == layer && !p.IsErased));
