@@ -150,5 +150,15 @@ namespace Tests.BrameFen
             Assert.Contains("Shaft 3", xml);
             Assert.Contains("Pipe 2", xml);
         }
+
+        [Fact]
+        public void WaterTypesMapToTheirIsybauCodesAndBack()
+        {
+            var types = new[] { SewageUtilities.Pipes.PipeWaterType.REGENWASSER, SewageUtilities.Pipes.PipeWaterType.SCHMUTZWASSER, SewageUtilities.Pipes.PipeWaterType.MISCHWASSER };
+            Assert.Equal(new[] { "KR", "KS", "KM" }, types.Select(t => t.ToIsybauString()));
+            Assert.Equal(types, new[] { "KR", " ks", "KM" }.Select(EntwaesserungConverter.ToWaterType).ToArray());
+            Assert.Equal("", SewageUtilities.Pipes.PipeWaterType.Neutral.ToIsybauString());
+            Assert.Equal("KS", EntwaesserungConverter.ToIsybauString(Isybau2015.Isybau2015.ReferenceTableEnums.G101_Entwaesserungsart.GS));
+        }
     }
 }
