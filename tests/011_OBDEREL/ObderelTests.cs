@@ -271,5 +271,17 @@ namespace Tests.Obderel
             });
             Assert.Equal("70.00", total);
         }
+
+        [Fact]
+        public void BorderlineAreaTypeGetsItsUpperBorder()
+        {
+            C123Axis a = null;
+            var output = Session(() =>
+            {
+                a = Settlement();
+                foreach (var s in C123Yard.Sections) s.Terrains.Add(new C123Terrain { Name = "TERR_1", Borderline = "0815" });
+            }, "123QSELLING", "btnNewREB21013", "txtDescription=Oberboden", "cmbUpperBorder=0815", "btnOk", "", "QUIT");
+            Assert.Equal(new[] { "0815", "", "", "" }, a.Borderlines["Oberboden"]);
+        }
     }
 }
