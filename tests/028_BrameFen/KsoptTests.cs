@@ -160,5 +160,17 @@ namespace Tests.BrameFen
             Assert.Equal("", SewageUtilities.Pipes.PipeWaterType.Neutral.ToIsybauString());
             Assert.Equal("KS", EntwaesserungConverter.ToIsybauString(Isybau2015.Isybau2015.ReferenceTableEnums.G101_Entwaesserungsart.GS));
         }
+
+        [Fact]
+        public void ShaftCoversTakeTheHeightsOfTheRoadAxisOfTheSection()
+        {
+            Interop.C123YardXRXLib.C123Yard.Clear();
+            var (network, _) = NewNetwork();
+            LSManager.AddNewLS(Doc, network);
+            Interop.C123YardXRXLib.C123Yard.Axes.Add(new Interop.C123YardXRXLib.C123Axis { Description = "A1", Points = { new[] { 0.0, 0, 105 }, new[] { 60.0, 0, 102 } } });
+            Interop.C123YardXRXLib.C123Yard.Sections.Single().AxisIndex = 0;
+            global::BrameFen.CADModels.Axis.AxisOperation.ApplyAxisHeight(Doc, 0, network);
+            Assert.Equal(new[] { 105.0, 103.5, 102 }, network.GetMainPathShafts().Select(s => System.Math.Round(s.CenterDMP.Z, 2)).ToArray());
+        }
     }
 }
