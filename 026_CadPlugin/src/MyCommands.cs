@@ -16,6 +16,9 @@ namespace CadPlugin
     {
         static Document Doc => Application.DocumentManager.MdiActiveDocument;
 
+        /// <summary>Hooked to each document by MyPlugin: the end of every command goes to the trace log.</summary>
+        public static void MdiActiveDocument_CommandEnded(object sender, CommandEventArgs e) => MyLog.MyTraceSource.Information($"Command {e.GlobalCommandName} ended");
+
         [CommandMethod("123Ascii")]
         public static void Ascii() => Commands.Ascii.Invoke(Doc);
 

@@ -140,10 +140,35 @@ namespace CadPlugin
 
             // WPF resolves pack resource URIs against ResourceAssembly; the host process is not
             // this assembly, so it is set here before any WPF window loads.
-            System.Windows.Application.ResourceAssembly = Assembly.GetExecutingAssembly();
+            AppDomain.CurrentDomain.AssemblyLoad += CurrentDomain_AssemblyLoad;
+
+            // Where WPF is absent (Mono) the load goes on without it.
+            try { SetResourceAssembly(); } catch (System.IO.FileNotFoundException) { }
 
             GlobalDI.LoadModule<DIModule>();
             GlobalDI.LoadModuleCad<DIModuleCad>();
+        }
+
+        static void SetResourceAssembly() => System.Windows.Application.ResourceAssembly = Assembly.GetExecutingAssembly();
+
+        /// <summary>
+        /// Compiles one of the command class sources in memory and hands its command the action to run;
+        /// the host registers the command when the compiled assembly loads. A failed compile is logged
+        /// and leaves that command out.
+        /// </summary>
+        static Assembly CompileCommandClass(string source, string typeName, Action call)
+        {
+            var options = new System.CodeDom.Compiler.CompilerParameters { GenerateInMemory = true };
+            options.ReferencedAssemblies.Add("System.dll");
+            options.ReferencedAssemblies.Add(typeof(CommandMethodAttribute).Assembly.Location);
+            var result = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(options, source);
+            if (result.Errors.HasErrors)
+            {
+                MyLog.MyTraceSource.Warning($"Unable to compile {typeName}: {result.Errors[0].ErrorText}");
+                return null;
+            }
+            result.CompiledAssembly.GetType(typeName).GetMethod("init").Invoke(null, new object[] { call });
+            return result.CompiledAssembly;
         }
 
         /// <summary>
@@ -197,6 +222,11 @@ namespace CadPlugin
             var blockAttributePlugin = new AttributePlugin();
             blockAttributePlugin.Initialize();
 
+            inventoryAssembly = CompileCommandClass(inventoryClass, "CadPlugin_Compiled.Sewage", () => Commands.InventoryCommands.StartCommand(Application.DocumentManager.MdiActiveDocument));
+            dynamicCurvesAssembly = CompileCommandClass(dynamicCurvesClass, "CadPlugin_Compiled.DynamicCurves", () => new global::DynamicCurves.MyCommands().CommandDC());
+            // the terrain model stays behind its activation
+            dtmFastAssembly = CompileCommandClass(dtmFastClass, "CadPlugin_Compiled.DTMFast", () => { if (dtm_protection.ActivationManager.CheckActivation()) new global::DTM.MyCommands().CommandDtm(); });
+
             Commands.HatchToolbar.ApplicationInitialized();
             Commands.LinetypeToolbar.ApplicationInitialized();
 
@@ -204,6 +234,7 @@ namespace CadPlugin
 
             // Runs last so the toolbars and tests are set up before the menu command is queued.
             LoadCui();
+            FlushMessages();
         }
 
         /// <summary>

@@ -53,6 +53,13 @@ namespace Bricscad.ApplicationServices
         /// <summary>Queues the text as input: each new line or space ends a command name or an answer (Enter).</summary>
         public void SendStringToExecute(string command, bool activate, bool wrapUpInactiveDoc, bool echoCommand)
         {
+            // a LISP (command "name" "argument" ...) hands on its quoted strings as the command and its answers
+            if (command.StartsWith("(command "))
+            {
+                foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(command, "\"((?:\\\\.|[^\"\\\\])*)\""))
+                    Pending.Enqueue(System.Text.RegularExpressions.Regex.Unescape(m.Groups[1].Value));
+                return;
+            }
             var token = new System.Text.StringBuilder();
             foreach (var c in command.Replace("\r", ""))
                 if (c == '\n' || c == ' ') { Pending.Enqueue(token.ToString()); token.Clear(); }

@@ -24,6 +24,12 @@ namespace Tests.LoaderBricscad
                 return input.Count > 0 ? input.Dequeue() : null;
             };
             Application.Output = output;
+            // the previous test's drawing goes with its host: the changes the toolbars still keep for it (each one's update
+            // queues the other's) go too, instead of being applied in this test's drawing
+            foreach (var plugin in new[] { "HatchToolbars.HatchPlugin", "LinetypeToolbars.LinetypePlugin" })
+                foreach (var set in new[] { "edited", "erased" })
+                    ((HashSet<ObjectId>)typeof(global::CadPlugin.MyCommands).Assembly.GetType("CadPlugin." + plugin)
+                        .GetField(set, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Clear();
             try
             {
                 CadHost.Host.Start(new[] { typeof(global::CadPlugin.MyCommands).Assembly.Location });
@@ -38,6 +44,16 @@ namespace Tests.LoaderBricscad
 
         /// <summary>The LIST lines of a session's output.</summary>
         internal static List<string> Listed(string output) => output.Split('\n').Where(l => l.Contains(" layer ")).ToList();
+
+        [Fact]
+        public void CommandsCompiledAtLoadOpenTheirWindowsAndTheTerrainModelStaysBehindItsActivation()
+        {
+            var output = Session("123DTM_NEW", "*", "123DC", "*", "123Inventary", "*");
+            Assert.Contains("Dialog \"DcDialog\"", output);
+            Assert.Contains("Dialog \"INVENTARY - Kanalmanagement\"", output);
+            Assert.Contains("Dialog \"Connect\"", output);
+            Assert.DoesNotContain("Digitales Geländemodell", output);
+        }
 
         [Fact]
         public void AlignTurnsATextToTheLine()

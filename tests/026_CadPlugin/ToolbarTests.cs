@@ -8,22 +8,10 @@ using static Tests.LoaderBricscad.CadPluginTests;
 
 namespace Tests.LoaderBricscad
 {
-    /// <summary>Hatch and linetype toolbars: worked in CadHost through their window (FORM), changes tracked as myPlugin.cs hooks them.</summary>
+    /// <summary>Hatch and linetype toolbars: worked in CadHost through their window (FORM), changes tracked through myPlugin.cs's document hooks.</summary>
     [Collection("CadHost")]
     public class ToolbarTests
     {
-        /// <summary>Hooks the toolbars' change tracking to the drawing and its commands as MyPlugin.InitiDocument does.</summary>
-        static void Track(Database db)
-        {
-            var asm = typeof(global::CadPlugin.MyCommands).Assembly;
-            foreach (var t in new[] { asm.GetType("CadPlugin.HatchToolbars.HatchPlugin"), asm.GetType("CadPlugin.LinetypeToolbars.LinetypePlugin") })
-            {
-                db.ObjectModified += (s, e) => t.GetMethod("ObjectUpdated").Invoke(null, new object[] { e.DBObject });
-                db.ObjectErased += (s, e) => t.GetMethod("ObjectErased").Invoke(null, new object[] { e.DBObject });
-                Application.DocumentManager.MdiActiveDocument.CommandEnded += (s, e) => t.GetMethod("ApplyUpdates").Invoke(null, null);
-            }
-        }
-
         /// <summary>The user closes the open toolbars.</summary>
         static void CloseToolbars(Database db)
         {
@@ -38,7 +26,7 @@ namespace Tests.LoaderBricscad
         {
             var csv = Path.Combine(Path.GetTempPath(), "hatchtable.csv");
             File.Delete(csv);
-            var output = Session(db => { CloseToolbars(db); Track(db); }, "PLINE", "0,0", "10,0", "10,5", "0,5", "C", "@",
+            var output = Session(CloseToolbars, "PLINE", "0,0", "10,0", "10,5", "0,5", "C", "@",
                 "123HatchToolbar", "FORM", "buttonDraw", "Polylinie", "35", "20,20", "comboBoxPrefix=A1", "", "buttonCreateTable", "43", "40,0", "",
                 "LIST", "", "GRIP", "36", "2", "12,5", "LIST", "", "FORM", "buttonExportCsv", "71", csv, "", "@");
             var first = output.Substring(0, output.LastIndexOf("Command: GRIP"));
@@ -56,7 +44,7 @@ namespace Tests.LoaderBricscad
         {
             var csv = Path.Combine(Path.GetTempPath(), "linetable.csv");
             File.Delete(csv);
-            var output = Session(db => { CloseToolbars(db); Track(db); }, "@", "123LinetypeToolbar", "FORM", "buttonDraw", "0,0", "10,0", "10,10", "", "20,0",
+            var output = Session(CloseToolbars, "@", "123LinetypeToolbar", "FORM", "buttonDraw", "0,0", "10,0", "10,10", "", "20,0",
                 "comboBoxPrefix=L1", "", "buttonCreateTable", "3E", "40,0", "", "GRIP", "37", "2", "10,20", "LIST", "",
                 "FORM", "buttonExportCsv", "66", csv, "", "ERASE", "37", "LIST", "", "@");
             var second = output.Substring(output.IndexOf("Command: GRIP"), output.IndexOf("Command: ERASE") - output.IndexOf("Command: GRIP"));
@@ -72,7 +60,7 @@ namespace Tests.LoaderBricscad
         [Fact]
         public void AreaIsRemovedFromAndAddedToATableAndTheTableIsDeletedWithItsRows()
         {
-            var output = Session(db => CloseToolbars(db), "PLINE", "0,0", "10,0", "10,5", "0,5", "C", "@", "123HatchToolbar", "FORM", "buttonDraw", "Polylinie", "35", "20,20",
+            var output = Session(CloseToolbars, "PLINE", "0,0", "10,0", "10,5", "0,5", "C", "@", "123HatchToolbar", "FORM", "buttonDraw", "Polylinie", "35", "20,20",
                 "comboBoxPrefix=A1", "", "buttonCreateTable", "43", "40,0", "buttonRemoveFromTable", "85", "", "LIST", "",
                 "FORM", "buttonAddToTable", "43", "71", "", "LIST", "", "FORM", "buttonDeleteTable", "71", "", "LIST", "", "@");
             var parts = output.Split(new[] { "Command: LIST" }, System.StringSplitOptions.None).Skip(1).Select(Listed).ToArray();
