@@ -154,11 +154,11 @@ namespace Tests.BrameFen
         [Fact]
         public void WaterTypesMapToTheirIsybauCodesAndBack()
         {
-            var types = new[] { SewageUtilities.Pipes.PipeWaterType.REGENWASSER, SewageUtilities.Pipes.PipeWaterType.SCHMUTZWASSER, SewageUtilities.Pipes.PipeWaterType.MISCHWASSER };
+            var types = new[] { global::SewageUtilities.Pipes.PipeWaterType.REGENWASSER, global::SewageUtilities.Pipes.PipeWaterType.SCHMUTZWASSER, global::SewageUtilities.Pipes.PipeWaterType.MISCHWASSER };
             Assert.Equal(new[] { "KR", "KS", "KM" }, types.Select(t => t.ToIsybauString()));
             Assert.Equal(types, new[] { "KR", " ks", "KM" }.Select(EntwaesserungConverter.ToWaterType).ToArray());
-            Assert.Equal("", SewageUtilities.Pipes.PipeWaterType.Neutral.ToIsybauString());
-            Assert.Equal("KS", EntwaesserungConverter.ToIsybauString(Isybau2015.Isybau2015.ReferenceTableEnums.G101_Entwaesserungsart.GS));
+            Assert.Equal("", global::SewageUtilities.Pipes.PipeWaterType.Neutral.ToIsybauString());
+            Assert.Equal("KS", EntwaesserungConverter.ToIsybauString(global::Isybau2015.Isybau2015.ReferenceTableEnums.G101_Entwaesserungsart.GS));
         }
 
         [Fact]
