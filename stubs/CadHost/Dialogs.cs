@@ -115,6 +115,20 @@ namespace CadHost
             return form.DialogResult == DialogResult.None ? form.DialogResult = DialogResult.OK : form.DialogResult;
         }
 
+        /// <summary>Mono lists a file dialog's folder on a worker thread that invokes the dialog: the dialog's messages are
+        /// handled until that thread has ended (at most 3 s), so it never invokes a closed dialog.</summary>
+        public static void WaitForListing(FileDialog fd)
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            var vfs = typeof(FileDialog).GetField("vfs", any)?.GetValue(fd);
+            var end = DateTime.Now.AddSeconds(3);
+            while (vfs != null && DateTime.Now < end && (!(vfs.GetType().GetField("worker", any).GetValue(vfs) is System.Threading.Thread t) || t.IsAlive))
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
         static readonly HashSet<Form> shownModal = new HashSet<Form>();
 
         /// <summary>
@@ -135,9 +149,7 @@ namespace CadHost
                 var line = ed.ReadInput();
                 ed.WriteMessage(line ?? "*");
                 if (line == null || line.Trim() == "*") { form.DialogResult = DialogResult.Cancel; return; }
-                // Mono lists the folder on a worker thread that posts to the dialog: let it end before the dialog closes
-                var vfs = typeof(FileDialog).GetField("vfs", any)?.GetValue(fd);
-                (vfs?.GetType().GetField("worker", any)?.GetValue(vfs) as System.Threading.Thread)?.Join(2000);
+                WaitForListing(fd);
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(fd)).Text = line.Trim();
                 ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(fd)).PerformClick();
             }

@@ -47,7 +47,12 @@ namespace Tests.Obderel
             };
             System.Windows.Forms.Application.Idle += idle;
             try { return entry(); }
-            finally { System.Windows.Forms.Application.Idle -= idle; }
+            finally
+            {
+                System.Windows.Forms.Application.Idle -= idle;
+                // the closed dialogs' windows are destroyed before the next test makes its own (Mono's X11 layer)
+                for (int i = 0; i < 20; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(5); }
+            }
         }
 
         [Fact]
@@ -123,8 +128,7 @@ namespace Tests.Obderel
             Modal(() => { stations = new Load066().Load()?.ToList(); return true; }, (f, depth) =>
             {
                 var fd = (FileDialog)f.GetType().GetField("owner", any).GetValue(f);
-                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", any).GetValue(fd)).Text = file;
-                ((Button)typeof(FileDialog).GetField("openSaveButton", any).GetValue(fd)).PerformClick();
+                Tests.FileDialogAnswer.Answer(fd, file);
             });
             Assert.Equal(new[] { 10000, 20000 }, stations.Select(s => s.Station));
             var line = stations[0].Levellines.Single();

@@ -91,8 +91,7 @@ public class CadOwnerMediaTests
                 if (f.GetType().GetField("owner", Any)?.GetValue(f) is FileDialog fd)
                 {
                     t.Stop();
-                    ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Any).GetValue(fd)).Text = csv;
-                    ((Button)typeof(FileDialog).GetField("openSaveButton", Any).GetValue(fd)).PerformClick();
+                    Tests.FileDialogAnswer.Answer(fd, csv);
                 }
         };
         t.Start();
