@@ -291,7 +291,7 @@ namespace Tests.Welbebex
             Assert.Contains(Listed(output), l => l.Contains("INSERT PKT at (30,0,0)") && l.EndsWith("NR=1030.0"));
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders=005_WELBEBEX); in the full run the dialog it leaves to Mono makes the next form crash natively in GDI+ (GdipCreateFromXDrawable): open")]
+        [Fact]
         public void PolylineSegmentsAreLabelledWithTheirLengthAtTheMiddle()
         {
             var output = Session(Blocks(), "PLINE", "0,0", "30,40", "60,40", "", "123POLYSEG", "",
@@ -302,7 +302,7 @@ namespace Tests.Welbebex
             Assert.Contains(labels, l => l.Contains("at (45,40,0)") && l.EndsWith("NR=30.00"));
         }
 
-        [Fact(Skip = "Passes alone (-p:TestFolders=005_WELBEBEX); after the other window tests Mono's X11 layer crashes in XGetWindowAttributes when the dialog is made a second time: open")]
+        [Fact]
         public void SlopeFileOfTheDialogLoadsBackIntoAnotherAxis()
         {
             const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
