@@ -90,6 +90,41 @@ public class StatusOrderTests
     }
 
     [Fact]
+    public void ConditionTab_ManualClassAndPipeCommentAreEditedInTheGrids()
+    {
+        Installation.Make();
+        var form = Open(Data("zustand.xml"));
+        Find<TabControl>(form, "tabControl").SelectedTab = Find<TabPage>(form, "tabPageStatus");
+        var view = Find<StatusDataView>(form, "statusDataView");
+        Find<RadioButton>(form, "radioButtonShafts").Checked = true;
+        Application.DoEvents();
+        var zus = Inventory.Manager.Instance.IsybauManager.Identifikation.Datenkollektive.Zustandsdatenkollektiv[0].InspizierteAbwassertechnischeAnlagens;
+        Knoten Shaft(string name) => (Knoten)zus.Single(x => x.Objektbezeichnung == name).OptischeInspektion.Auswahlelement;
+        static void Edit(DataGridView dgv, string column, int row, string text)
+        {
+            dgv.CurrentCell = dgv[column, row];
+            Assert.True(dgv.BeginEdit(false));
+            dgv.EditingControl.Text = text;
+            dgv.EndEdit();
+        }
+        Edit(view.DGVLeft, IsybauColumns.KnotBewKlasseManuell.Name, Array.IndexOf(Left(view), "SB"), "4");
+        Assert.Equal((4, "4"), (Shaft("SB").Bewertung.KlasseManuell, view.DGVLeft.CurrentCell.Value as string));
+        Assert.False(Shaft("SA").Bewertung?.KlasseManuellIsSet ?? false);
+        Edit(view.DGVLeft, IsybauColumns.KnotBewKlasseManuell.Name, Array.IndexOf(Left(view), "SB"), "");
+        Assert.Equal("", Shaft("SB").Bewertung.KlasseManuellFormatted);
+
+        // Of the findings of a pipe only the comment takes an edit.
+        Find<RadioButton>(form, "radioButtonPipes").Checked = true;
+        Application.DoEvents();
+        view.DGVLeft.CurrentCell = view.DGVLeft[IsybauColumns.ZusInspObjektbezeichnung.Name, 0];
+        Application.DoEvents();
+        Edit(view.DGVRightPipe, IsybauColumns.InspRZusKommentar.Name, 1, "saniert");
+        var pipe = (Rohrleitung)zus.Single(x => x.Objektbezeichnung == "HA").OptischeInspektion.Auswahlelement;
+        Assert.Equal(1, pipe.RZustands.Count(z => z.Kommentar == "saniert"));
+        form.Close();
+    }
+
+    [Fact]
     public void Classification_FollowsCharacterisationAndQuantificationLimits()
     {
         var crack = ClassificationManager.Classify("BAB", "B", 2);
