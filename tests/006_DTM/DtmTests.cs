@@ -2,8 +2,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 using Bricscad.ApplicationServices;
 using DTM;
+using DTM.DTM.Views.ColorRangesModels;
 using Teigha.Runtime;
 using Xunit;
 
@@ -168,6 +171,30 @@ namespace Tests.DTM
             Assert.Contains("35 3DFACE layer 0: 3DFACE (0,0,3) (10,0,3) (10,10,3) (10,10,3)", listed);
             Assert.Contains("36 3DFACE layer 0: 3DFACE (0,0,1) (10,10,3) (0,10,4) (0,10,4)", listed);
             Assert.Contains(listed, l => l.EndsWith("3DFACE (0,0,7.5) (10,10,7.5) (0,10,7.5) (0,10,7.5)"));
+        }
+
+        [Fact]
+        public void ColorRangesWindowAddsSelectsAndRemovesRangesThroughItsBindings()
+        {
+            // WPF does not run here: the window's bindings are read from its XAML and followed on the model it is given (ColorRangeController.Run)
+            var xaml = XDocument.Load(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "../../../../006_DTM/src/DTM/Views/ColorRangesWindow.xaml"));
+            PropertyInfo Bound(System.Type type, string element, string attribute) => type.GetProperty(Regex.Match(xaml.Descendants()
+                .First(e => e.Name.LocalName == element && e.Attribute(attribute) != null).Attribute(attribute).Value, @"^\{Binding (\w+)").Groups[1].Value);
+            var model = new ColorRangesViewModel();
+            var ranges = Bound(typeof(ColorRangesViewModel), "ListBox", "ItemsSource");
+            var selected = Bound(typeof(ColorRangesViewModel), "ListBox", "SelectedItem");
+            var rowText = Bound(typeof(ColorRangeModel), "TextBlock", "Text");
+            Bound(typeof(ColorRangesViewModel), "TextBox", "Text").SetValue(model, "30");
+            model.AddRange();
+            var rows = (List<ColorRangeModel>)ranges.GetValue(model);
+            Assert.Equal("Intervall: [    30.0 % ,     39.9 %]", rowText.GetValue(selected.GetValue(model)));
+            selected.SetValue(model, rows[1]);
+            Assert.True((bool)Bound(typeof(ColorRangesViewModel), "Button", "IsEnabled").GetValue(model));
+            model.RemoveRange();
+            rows = (List<ColorRangeModel>)ranges.GetValue(model);
+            Assert.Equal(new[] { 0d, 30, 40, 60, 80 }, rows.Select(r => r.Source.Start));
+            Assert.Equal("Intervall: [         - ,     29.9 %]", rowText.GetValue(rows[0]));
+            Assert.NotNull(Bound(typeof(ColorRangeModel), "Button", "Background"));
         }
     }
 }

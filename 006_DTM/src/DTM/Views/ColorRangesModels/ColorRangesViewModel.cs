@@ -161,13 +161,16 @@ namespace DTM.DTM.Views.ColorRangesModels
             Current = null;
         }
 
+        // The WPF message box stays in a method of its own, so the model runs where WPF is absent (Mono).
+        private static void ShowMessage(string text) => MessageBox.Show(text);
+
         public void AddRange()
         {
             // Input is parsed with the invariant culture, so the decimal separator is always '.'.
             if (!double.TryParse(NewRange, System.Globalization.NumberStyles.Float, System.Globalization.NumberFormatInfo.InvariantInfo, out double range))
             {
                 // Parsing failed
-                MessageBox.Show("Range is not valid!");
+                ShowMessage("Range is not valid!");
                 return;
             }
 
@@ -185,7 +188,7 @@ namespace DTM.DTM.Views.ColorRangesModels
         {
             if (Current == null)
             {
-                MessageBox.Show("Please select a range!");
+                ShowMessage("Please select a range!");
                 return;
             }
 
