@@ -85,7 +85,7 @@ namespace Tests.LoaderBricscad
                 model.AngleDeg = 15;
                 Thread.Sleep(300);
                 ((IDisposable)type.GetField("mgr", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(model)).Dispose();
-            }), new[] { "INSERT", "AW_Schacht", "10,10", "", "", "S1", "", "", "", "", "", "", "LINE", "0,0", "10,10", "", "@", "46", "LIST", "" });
+            }), new[] { "INSERT", "AW_Schacht", "10,10", "", "", "S1", "", "", "", "", "", "", "LINE", "10,10", "20,20", "", "@", "46", "LIST", "" });
             Assert.Contains(Listed(output), l => l.StartsWith("3E INSERT layer 0: INSERT AW_Schacht at (10,10,0), rotation 60°"));
         }
     }

@@ -134,11 +134,11 @@ namespace Tests.LoaderBricscad
         [Fact]
         public void ClothoideIsDrawnBetweenItsTwoCircles()
         {
-            var listed = Listed(Session("123Clothoide", "200", "100", "50", "LIST", ""));
-            Assert.Equal("35 CIRCLE layer 0: CIRCLE center (6.2522379612,200.0325691133,0), radius 200", listed[0]);
-            Assert.Equal("36 CIRCLE layer 0: CIRCLE center (12.5716174287,100.2625965421,0), radius 100", listed[1]);
-            // From A²/R1 = 12.5 to A²/R2 = 25 along the curve, in 0.5 steps.
-            Assert.StartsWith("38 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 12.5756, vertices (12.5012207583,0.1302174162)", listed[3]);
+            var listed = Listed(Session("123Clothoide", "245.445", "43.3", "33.404", "LIST", ""));
+            Assert.Equal("36 CIRCLE layer 0: CIRCLE center (12.8469030313,43.937009547,0), radius 43.3", listed[1]);
+            // From A²/R1 = 4.546 to A²/R2 = 25.770 along the curve, in 0.5 steps.
+            Assert.StartsWith("38 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 21.2235, vertices (4.5461005357,0.0140338691) (5.04607383,", listed[3]);
+            Assert.EndsWith(" (25.5424279509,2.5399849316)", listed[3]);
         }
         [Fact]
         public void QSectionsConnectJoinsTheSidesOfTheCrossSections()

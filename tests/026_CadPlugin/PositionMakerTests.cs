@@ -17,7 +17,7 @@ namespace Tests.LoaderBricscad
             string L(string s) => s.PadRight(80);
             string Pos(string p, string q, string u) => L("21" + "0101" + p + new string(' ', 13) + q.PadLeft(11) + u.PadRight(9));
             var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".d81");
-            File.WriteAllText(file, string.Join("\r\n", L("01" + "Kanalbau".PadRight(40) + "01.02.26"), L("02Musterprojekt"), L("08EUR"), L("110101"), L("12Erdarbeiten"),
+            File.WriteAllText(file, string.Join("\r\n", L("01" + "Kanalbau".PadRight(40) + "01.02.26"), L("02Musterprojekt"), L("03Stadt Musterhausen"), L("04Tiefbau GmbH"), L("08EUR"), L("110101"), L("12Erdarbeiten"),
                 Pos("0010", "12500", "m"), L("25Graben ausheben"), L("22" + new string(' ', 10) + "4550".PadLeft(11)),
                 Pos("0020", "0", "St"), L("25Schacht setzen"), L("22" + new string(' ', 10) + "120000".PadLeft(11))) + "\r\n", System.Text.Encoding.GetEncoding("iso-8859-1"));
             return file;
@@ -34,7 +34,8 @@ namespace Tests.LoaderBricscad
                 "123PositionMaker", "buttonImportD8X", D81File(), "dataGridViewSegments=2,Position", "buttonSelectObjects", "35 36 37",
                 "dataGridViewSegments=3,Position", "buttonSelectObjects", "35 38 39", "buttonExportXML", xmlFile, "");
             var xml = XDocument.Load(xmlFile);
-            Assert.Equal("Musterprojekt", (string)xml.Descendants("ProjectName").Single());
+            Assert.Equal(new[] { "Musterprojekt", "Stadt Musterhausen", "Tiefbau GmbH" },
+                new[] { "ProjectName", "PurchaserName", "CompanyName" }.Select(n => (string)xml.Descendants(n).Single()));
             Assert.Equal(new[] { "15.00000", "682.50000" }, new[] { (string)Position(xml, "01.01.0010").Element("Quantity"), (string)Position(xml, "01.01.0010").Element("TotalPrice") });
             Assert.Equal(new[] { "2.00000", "2400.00000" }, new[] { (string)Position(xml, "01.01.0020").Element("Quantity"), (string)Position(xml, "01.01.0020").Element("TotalPrice") });
         }

@@ -80,7 +80,7 @@ namespace CadPlugin.BlockRotations
                         lN = l1 + offset;
 
                     var p2 = tempPl.GetPointAtParameter(lN);
-                    var dd = p2.GetVectorTo(np);
+                    var dd = lN < l1 ? p2.GetVectorTo(np) : np.GetVectorTo(p2);
                     this.direction = CADGraphicsConverter.FromCADVector(dd.To2d());
                 }
             }

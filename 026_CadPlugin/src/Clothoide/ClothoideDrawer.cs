@@ -181,8 +181,6 @@ namespace CadPlugin.Clothoide
                 double x = IntegrateX(arg.A, tau);
                 double y = IntegrateY(arg.A, tau);
 
-                var wasInRange = isInRange;
-
                 // Once l reaches L1, this sample and all later ones go to the main polyline.
                 if (l >= arg.L1)
                 {
@@ -206,9 +204,8 @@ namespace CadPlugin.Clothoide
 
                 l += step;
 
-                // After the first sample at or past L1, stepping restarts from L1, so L1 itself is
-                // sampled next.
-                if (!wasInRange && isInRange)
+                // A step that would pass L1 stops at L1, so the main polyline starts there.
+                if (!isInRange && l > arg.L1)
                 {
                     l = arg.L1;
                 }
@@ -239,11 +236,11 @@ namespace CadPlugin.Clothoide
 
             for (int n = 1; n < ClothoideMinSteps; n++)
             {
-                // Term n is tau^top(n) / (bottom1(n)·bottom2(n)!). The loop stops early once a
-                // term falls under ClothoideMinDelta.
+                // Term n is ±tau^top(n) / (bottom1(n)·bottom2(n)!), its sign alternating from +.
+                // The loop stops early once a term falls under ClothoideMinDelta.
                 last = Math.Pow(tau, top(n)) / (bottom1(n) * Factoriel(bottom2(n)));
 
-                val += last;
+                val += n % 2 == 1 ? last : -last;
 
                 if (last < ClothoideMinDelta)
                 {

@@ -92,7 +92,7 @@ namespace CadPlugin.PositionMaker.Models.Importing
 						
 						s04 = s04.Trim();
 
-						mgr.PurchaserName = s04;
+						mgr.CompanyName = s04;
 						break;
 
 					case "08":  // currency
