@@ -153,6 +153,10 @@ namespace CadPlugin.KHNeu.Models
         Settings() 
         {
             var factory = CadPlugin.KHNeu.Models.TextDisplay.TextOptionsFactory.Instance;
+            foreach (var d in factory.GetAllPipeDescriptions())
+                PipeTexts.Add(new TextDisplay.SingleDisplayedText(TextDisplay.TextDisplayType.Pipe, factory.CreatePipeOptions(d)));
+            foreach (var d in factory.GetAllShaftDescriptions())
+                ShaftTexts.Add(new TextDisplay.SingleDisplayedText(TextDisplay.TextDisplayType.Shaft, factory.CreateShaftOptions(d)));
         }
     }
 }

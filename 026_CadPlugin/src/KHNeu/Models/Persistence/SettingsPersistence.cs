@@ -27,8 +27,8 @@ namespace CadPlugin.KHNeu.Models.Persistence
             s.DrawRAPSMPRAPLine = p.DrawRAPSMPRAPLine;
             s.EndDrawBlocks = p.EndDrawBlocks;
 
-            // Runs after the flags so a label failure cannot leave the flags unread; LoadLabels
-            // clears both label lists first, so any previous labels are replaced, not merged.
+            // Runs after the flags so a label failure cannot leave the flags unread; stored labels
+            // replace the previous ones of their list, not merged.
             LoadLabels(s);
 
         }
@@ -124,13 +124,11 @@ namespace CadPlugin.KHNeu.Models.Persistence
         {
             var p = KHNEU.Default;
 
-            // Both lists are emptied even if the stored JSON is missing or unreadable, so a failed
-            // load leaves no labels rather than the old ones.
-            settings.PipeTexts.Clear();
-            settings.ShaftTexts.Clear();
-
+            // A list is replaced only when labels are stored for it; otherwise it keeps the
+            // factory's labels. An unreadable stored value leaves that list empty.
             if (string.IsNullOrEmpty(p.PipeLabels) == false)
             {
+                settings.PipeTexts.Clear();
                 try
                 {
                     var labels = Newtonsoft.Json.JsonConvert.DeserializeObject<List<LabelPersistence>>(p.PipeLabels);
@@ -174,6 +172,7 @@ namespace CadPlugin.KHNeu.Models.Persistence
             // shaft labels from loading.
             if (string.IsNullOrEmpty(p.ShaftLabels) == false)
             {
+                settings.ShaftTexts.Clear();
                 try
                 {
                     var labels = Newtonsoft.Json.JsonConvert.DeserializeObject<List<LabelPersistence>>(p.ShaftLabels);

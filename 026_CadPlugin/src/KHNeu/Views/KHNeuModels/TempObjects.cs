@@ -82,6 +82,7 @@ internal class TempObjects : IDisposable
                 line.Layer = DashedLayer;
                 line.LinetypeScale = LinetypeScale;
                 this.createdObjects.Add(line.Id);
+                tr.Commit();
             }
 
             // Regen makes the new entities appear immediately.
