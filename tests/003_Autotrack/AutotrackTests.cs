@@ -86,11 +86,12 @@ namespace Tests.Autotrack
             drawManager.AddDrawers(vehicle, new[] { new OutlineDrawer(vehicle.FrontVehicle, calculator) });
             vehicle.Speed = new Speed(1, SpeedUnit.MS);
             var runner = new PathRunner(doc, vehicle, calculator, new FrontAxlePathTracker(vehicle, 0, null));
-            runner.SpeedData.FastCalculation = true;
+            // "Move fast" checked in the drive window: real time would take about a minute.
+            new global::Autotrack.Views.DriveView.DriveModel(vehicle, runner).FastMove = true;
             input.Enqueue(path.Split(' ')[0]);
             input.Enqueue("");
             var run = runner.Start();
-            Assert.True(run.Wait(60000));
+            Assert.True(run.Wait(30000));
             Assert.True(vehicle.FrontVehicle.Position.FrontPoint.GetAsPoint3d().GetDistanceTo(new global::MyUtilities.Geometry.Point3d(30, 45, 0)) < 0.5);
             Isolated.Return(string.Join("\n", Listed("")));
         }

@@ -126,6 +126,18 @@ namespace Tests.BrameFen
         }
 
         [Fact]
+        public void LongitudinalSectionIsRefreshedAfterItWasDrawn()
+        {
+            Interop.C123YardXRXLib.C123Yard.Clear();
+            var (network, _) = NewNetwork();
+            LSManager.AddNewLS(Doc, network);
+            var drawn = Drawn();
+            // What 123KsoptRefreshAllLS (KSoptController.RefreshAllLS, not loadable under Mono for its WPF field) does for each network.
+            LSManager.RefreshLS(Doc, network);
+            Assert.Equal(drawn, Drawn());
+        }
+
+        [Fact]
         public void NetworkIsReadBackAfterTheDrawingIsSavedAndOpened()
         {
             var (network, mgr) = NewNetwork();

@@ -113,6 +113,24 @@ namespace Tests.SlopeMarker
         }
 
         [Fact]
+        public void AdjustDialogBreaksClosedEdgesAndKeepsTheOpenedOnes()
+        {
+            var doc = Application.DocumentManager.Add("");
+            ObjectId a, b;
+            using (var tw = doc.StartTransaction(true))
+            {
+                var inner = tw.CreateEntity<Polyline>(); inner.AddPoints(new Point2d(0, 0), new Point2d(10, 0), new Point2d(10, 10), new Point2d(0, 10)); inner.Closed = true;
+                var outer = tw.CreateEntity<Polyline>(); outer.AddPoints(new Point2d(-2, -2), new Point2d(12, -2), new Point2d(12, 12), new Point2d(-2, 12)); outer.Closed = true;
+                (a, b) = (inner.Id, outer.Id);
+            }
+            var source = AdjustPolylinesSource.Create(doc, a, b);
+            using (var vm = new AdjustPolylinesViewModel(source, doc))
+                vm.BreakClosed.Execute(null);
+            using (var tw = doc.StartTransaction())
+                Assert.Equal(new[] { "open 40", "open 56" }, new[] { source.LeftId, source.RightId }.Select(id => tw.GetObjectRead<Polyline>(id)).Select(p => (p.Closed ? "closed " : "open ") + p.Length));
+        }
+
+        [Fact]
         public void NewEngineMarksTheDialogsEdgesFromTheChosenSide()
         {
             var doc = Application.DocumentManager.Add("");

@@ -60,6 +60,7 @@ namespace Autotrack.Views.DriveView
         public bool FastMove 
         {
             get { return Runner.SpeedData.FastCalculation; }
+            set { Runner.SpeedData.FastCalculation = value; FastMoveUpdated(); }
         }
         public bool FastMoveInverted
         {

@@ -103,12 +103,12 @@ namespace Autotrack.Views.DriveView
 
         private void moveFast_Checked(object sender, RoutedEventArgs e)
         {
-            model.FastMoveUpdated();
+            model.FastMove = true;
         }
 
         private void moveFast_Unchecked(object sender, RoutedEventArgs e)
         {
-            model.FastMoveUpdated();
+            model.FastMove = false;
         }
 
         /// <summary>

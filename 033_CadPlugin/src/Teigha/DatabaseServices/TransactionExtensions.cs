@@ -57,7 +57,7 @@ namespace Teigha.DatabaseServices
             {
                 if (dictionary.Contains(name))
                 {
-                    dictionary = tr.GetObjectRead<DBDictionary>(dictionary.GetAt(name));
+                    dictionary = tr.GetObjectWrite<DBDictionary>(dictionary.GetAt(name));
                     continue;
                 }
                 if (!dictionary.IsWriteEnabled)

@@ -62,9 +62,9 @@ namespace SlopeMarker.Markings.Services
                 tw.AppendNewToModelSpace(left);
                 tw.AppendNewToModelSpace(right);
 
-                // Returns the ids of the cloned curves after they are appended, so the source
-                // entities stay untouched.
-                return (cloned.left.Id, cloned.right.Id);
+                // Returns the ids of the appended (opened) curves, so the source entities stay
+                // untouched.
+                return (left.Id, right.Id);
             }
 
 

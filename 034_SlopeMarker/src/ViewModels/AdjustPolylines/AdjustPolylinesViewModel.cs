@@ -27,7 +27,12 @@ public class AdjustPolylinesViewModel : Notify, IDisposable
 			source.SwitchLeftRight();
 			Highlight(true);
 		});
-		BreakClosed = new RelayCommand(() => AdjustClosedPolylinesService.Adjust(doc, source.LeftId, source.RightId));
+		BreakClosed = new RelayCommand(() =>
+		{
+			Highlight(false);
+			(source.LeftId, source.RightId) = AdjustClosedPolylinesService.Adjust(doc, source.LeftId, source.RightId);
+			Highlight(true);
+		});
 		Highlight(true);
 	}
 

@@ -6,8 +6,8 @@ namespace SlopeMarker.ViewModels.SlopeView
 {
     public class AdjustPolylinesSource
     {
-        public ObjectId LeftId { get; private set; }
-        public ObjectId RightId { get; private set; }
+        public ObjectId LeftId { get; internal set; }
+        public ObjectId RightId { get; internal set; }
 
         private AdjustPolylinesSource()
         {
