@@ -127,8 +127,9 @@ namespace Interop.C123YardXRXLib
             set { foreach (var a in S.Areas.Where(a => a.AreaType == bstrAreaType)) a.Checked = value; }
         }
         public void RebuildBorderlineArea(string bstrAreaType) => C123Drawing.DrawSection(S);
-        public void SetActiveLSect(short iIndex) => C123Yard.CurrentSection = C123Yard.SectionIndex(true, iIndex);
-        public void SetActiveQSect(short iIndex) => C123Yard.CurrentSection = C123Yard.SectionIndex(false, iIndex);
+        // -1 (GetCurrentSectInfo's "no current section") activates none: the active section stays
+        public void SetActiveLSect(short iIndex) { if (iIndex != -1) C123Yard.CurrentSection = C123Yard.SectionIndex(true, iIndex); }
+        public void SetActiveQSect(short iIndex) { if (iIndex != -1) C123Yard.CurrentSection = C123Yard.SectionIndex(false, iIndex); }
         public void GetCurrentSectInfo(out short piIndex, out int pbLSect)
         {
             if (C123Yard.Section == null) { piIndex = -1; pbLSect = 0; return; }

@@ -28,7 +28,9 @@ namespace Tests.DraviTix
         static string Session(System.Action run, string done, params string[] lines)
         {
             var input = new Queue<string>(lines.Concat(new[] { "QUIT" }));
-            var output = new StringWriter();
+            var text = new StringWriter();
+            var output = TextWriter.Synchronized(text); // written by the load's tasks while polled here
+            string Text() { lock (output) return text.ToString(); }
             Application.ReadLine = () =>
             {
                 if (input.Count > 0 && input.Peek() == "@")
@@ -37,7 +39,7 @@ namespace Tests.DraviTix
                     var dir = Path.Combine(HostApplicationServices.SupportFolder, "TALNORIO Blöcke") + Path.DirectorySeparatorChar;
                     CadPlugin.Common.CADBlockHelper.LoadBlockFromOutside(Application.DocumentManager.MdiActiveDocument.Database, dir, "NAS_Block");
                     run();
-                    for (int i = 0; i < 200 && !output.ToString().Contains(done); i++) Thread.Sleep(100);
+                    for (int i = 0; i < 200 && !Text().Contains(done); i++) Thread.Sleep(100);
                 }
                 var line = input.Count > 0 ? input.Dequeue() : null;
                 return line == "{last}" ? Last().ToString() : line;
@@ -49,7 +51,7 @@ namespace Tests.DraviTix
                 CadHost.Host.Run();
             }
             finally { Application.Output = System.Console.Out; }
-            return output.ToString().Replace("\r", "");
+            return Text().Replace("\r", "");
         }
 
         /// <summary>The handle of the last entity in the drawing.</summary>

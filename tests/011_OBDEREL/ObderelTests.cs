@@ -68,6 +68,15 @@ namespace Tests.Obderel
             Assert.Equal(2.5, C123Yard.Sections[0].ScaleFactor);
         }
 
+        [Fact]
+        public void OptionsAfterAnInsertOpenTheInsertedSection()
+        {
+            C123Yard.Clear();
+            var output = Session("PLINE", "0,0", "100,0", "", "123AXIS", "35", "A1", "0", "123SURFACE", "Gel",
+                "123QS", "btnAdd", "20,0", "txtQSectDescription=Q20", "", "123QSOPT", "*", "QUIT");
+            Assert.True(output.Contains("Dialog \"Querschnitt Optionen - Q20\""), output);
+        }
+
         static C123Section QSect(double station, double width)
         {
             var s = new C123Section { AxisIndex = 0, QSStation = station, Description = "Q" + station };

@@ -42,5 +42,30 @@ namespace Tests.CadBaseLoader
             bool loaded = AppDomain.CurrentDomain.GetAssemblies().Any(a => !a.IsDynamic && string.Equals(Path.GetFullPath(a.Location), Path.GetFullPath(main), StringComparison.Ordinal));
             Isolated.Return(loaded ? "loaded" : "not loaded");
         }
+
+        [Fact]
+        public void HostStartedWithTheLoaderRunsTheCommandsTheMainPluginMakesAtItsStart()
+        {
+            // CadBaseLoader.dll beside Libraries_8 (MyLog.dll) and Libraries_8/Bricscad (the main plug-in as built)
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var testsBin = Path.GetDirectoryName(new Uri(typeof(PluginLoaderTests).Assembly.CodeBase).LocalPath);
+            var main = testsBin.Replace(Path.Combine("tests", "bin"), Path.Combine("026_CadPlugin", "bin"));
+            Directory.CreateDirectory(Path.Combine(root, "Libraries_8", "Bricscad"));
+            foreach (var f in Directory.GetFiles(main, "*.dll")) File.Copy(f, Path.Combine(root, "Libraries_8", "Bricscad", Path.GetFileName(f)));
+            File.Copy(Path.Combine(main, "MyLog.dll"), Path.Combine(root, "Libraries_8", "MyLog.dll"));
+            File.Copy(testsBin.Replace(Path.Combine("tests", "bin"), Path.Combine("025_CadBaseLoader", "bin")) + "/CadBaseLoader.dll", Path.Combine(root, "CadBaseLoader.dll"));
+            var input = new System.Collections.Generic.Queue<string>(new[] { "123DC", "*", "123Inventary", "*", "QUIT" });
+            var output = new StringWriter();
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            Application.Output = output;
+            try
+            {
+                CadHost.Host.Start(new[] { Path.Combine(root, "CadBaseLoader.dll") });
+                CadHost.Host.Run();
+            }
+            finally { Application.Output = Console.Out; }
+            Assert.Contains("Dialog \"DcDialog\"", output.ToString());
+            Assert.Contains("Dialog \"INVENTARY - Kanalmanagement\"", output.ToString());
+        }
     }
 }

@@ -28,6 +28,13 @@ namespace Tests.LoaderBricscad
         }
 
         [Fact]
+        public void AllLoadedPointsAreDrawnOnTheirLayer()
+        {
+            var output = Session("123PointReduction", "0.3", "2;2", PointsFile(), "checkBoxReduced=False", "checkBoxAllLoaded=True", "buttonDraw", "", "LIST", "");
+            Assert.Equal(16, Listed(output).Count(l => l.Contains("POINT layer AllPoints:")));
+        }
+
+        [Fact]
         public void PerformanceTestsReportTheRemainingPointsOfEachCellSize()
         {
             Installation.Make();

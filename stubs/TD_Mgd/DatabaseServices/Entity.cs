@@ -11,7 +11,7 @@ namespace Teigha.DatabaseServices
 {
     public abstract class Entity : DBObject
     {
-        string layer = "0";
+        string layer; // none until set: appended, the entity takes the drawing's current layer (CLAYER)
         Color color = Color.FromColorIndex(ColorMethod.ByLayer, 256);
         string linetype = "ByLayer";
         double linetypeScale = 1;
@@ -23,7 +23,7 @@ namespace Teigha.DatabaseServices
 
         public string Layer
         {
-            get => layer;
+            get => layer ?? "0";
             set
             {
                 AssertWrite();
@@ -33,7 +33,7 @@ namespace Teigha.DatabaseServices
         }
         public ObjectId LayerId
         {
-            get => Db == null ? ObjectId.Null : ((LayerTable)Db.Lookup(Db.LayerTableId.H))[layer];
+            get => Db == null ? ObjectId.Null : ((LayerTable)Db.Lookup(Db.LayerTableId.H))[Layer];
             set { AssertWrite(); layer = ((LayerTableRecord)value.Db.Lookup(value.H)).Name; }
         }
         public Color Color { get => color; set { AssertWrite(); color = value; } }
@@ -63,6 +63,7 @@ namespace Teigha.DatabaseServices
             layer = ((LayerTableRecord)db.Lookup(db.Clayer.H)).Name;
             color = db.Cecolor;
         }
+        internal void TakeCurrentLayer() { if (layer == null) layer = ((LayerTableRecord)Db.Lookup(Db.Clayer.H)).Name; }
         internal virtual void OnAppended(BlockTableRecord owner) { }
 
         public void TransformBy(Matrix3d m) { AssertWrite(); Transform(m); }

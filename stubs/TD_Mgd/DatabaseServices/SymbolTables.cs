@@ -99,6 +99,7 @@ namespace Teigha.DatabaseServices
             if (Db == null) throw new Teigha.Runtime.Exception(ErrorStatus.NotInDatabase, "block record is not in a database");
             AssertWrite();
             var id = Db.AddOwned(entity, ObjectId);
+            entity.TakeCurrentLayer();
             entity.OnAppended(this);
             entities.Add(id);
             return id;
