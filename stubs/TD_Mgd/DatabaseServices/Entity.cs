@@ -60,10 +60,11 @@ namespace Teigha.DatabaseServices
         public void SetDatabaseDefaults(Database db)
         {
             if (db == null) return;
-            layer = ((LayerTableRecord)db.Lookup(db.Clayer.H)).Name;
+            layer = CurrentLayer(db);
             color = db.Cecolor;
         }
-        internal void TakeCurrentLayer() { if (layer == null) layer = ((LayerTableRecord)Db.Lookup(Db.Clayer.H)).Name; }
+        internal void TakeCurrentLayer() { if (layer == null) layer = CurrentLayer(Db); }
+        static string CurrentLayer(Database db) => ((LayerTableRecord)db.Lookup(db.Clayer.H)).Name;
         internal virtual void OnAppended(BlockTableRecord owner) { }
 
         public void TransformBy(Matrix3d m) { AssertWrite(); Transform(m); }
