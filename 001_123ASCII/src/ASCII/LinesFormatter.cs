@@ -50,10 +50,10 @@ namespace _123ASCII.ASCII
             int[]? _cutOffPoints = null;
             string[]? _columnSeparator = null;
             
-            commentLines = Regex.Split(pattern.Comment, " ");
-            // An empty comment pattern gives a single empty token, which here means that there are
+            commentLines = pattern.Comment.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            // An empty comment pattern gives no tokens, which here means that there are
             // no comment markers.
-            if (commentLines[0] == "") commentLines = null;
+            if (commentLines.Length == 0) commentLines = null;
 
             CommentsRowFlags = new();
             if (pattern._Type == ColumnDivider.BlankSpace)
@@ -175,6 +175,7 @@ namespace _123ASCII.ASCII
                         if (_cutOffPoints[col] > lineLenght)
                         {
                             columnList.Add(line.Substring(lastCol));
+                            lastCol = lineLenght;
                             break;
                         }
 
@@ -264,7 +265,7 @@ namespace _123ASCII.ASCII
         public string? FindFirstValidRow(string commentPattern, string[] source)
         {
             // An all-whitespace pattern is treated as having no comment markers.
-            string[] commentLines = Regex.Split(commentPattern, " ");
+            string[] commentLines = commentPattern.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (commentPattern.Trim() == "")
             {
                 commentLines = null;
