@@ -28,8 +28,8 @@ public class LineConnectionDataCreator
 
 			string pointName = nr >= 0 ? line[nr].Trim() : "";
 
-			double xc = x == -1 ? 0.0 : double.Parse(line[x]);       //For developmental purposes the 0-coordinate may be missing in the Ascii file
-			double yc = y == -1 ? 0.0 : double.Parse(line[y]);
+			double xc = x == -1 || !double.TryParse(line[x], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double xv) ? 0.0 : xv;       //For developmental purposes the 0-coordinate may be missing in the Ascii file
+			double yc = y == -1 || !double.TryParse(line[y], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double yv) ? 0.0 : yv;
 
 			double zc = 0.0;
 			if (z != -1 && !double.TryParse(line[z], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out zc))
