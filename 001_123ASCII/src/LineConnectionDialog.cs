@@ -134,6 +134,7 @@ namespace _123ASCII
         /// </summary>
         private void DataGridViewLayersGroups_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
+            if (refreshing) return;
             var rows = dataGridViewLayersGroups.SelectedRows;
             string value = (dataGridViewLayersGroups[e.ColumnIndex, e.RowIndex].Value as string);
             foreach (DataGridViewRow row in rows)
