@@ -253,7 +253,7 @@ namespace _123ASCII
                 if (current != null) { 
                     current.BlockName = g.BlockName; 
                     current.SetAttributes(g.GetAttributes());
-                    current.CurrentAttribute = 0;
+                    current.CurrentAttribute = current.GetAttributes().Count > 0 ? 0 : -1;
                     current.Layer = g.Layer;
                 }
                 else newGroups.Add(g.GroupName);
