@@ -280,15 +280,27 @@ namespace _123ASCII.Views.FilePreparationModels
                             model.CommentCharacters, model.SkipFirstLine);
                         asciiController.FormatSourceFile(pattern);
 
-                        // Set only when formatting did not throw. Exceptions are swallowed.
+                        // Set only when formatting did not throw. Exceptions are reported below.
                         model.CanContinue = true;
                         model.CanInsertDecimal = true;
                     });
                 }
-                catch (Exception e) { }
+                catch (Exception e)
+                {
+                    model.CanContinue = false;
+                    model.CanInsertDecimal = false;
+                    window.Close();
+                    MessageBox.Show(
+                            "Error occured with formatting the file.\n" + e.Message,
+                            "",
+                            MessageBoxButton.OK,
+                            MessageBoxImage.Error
+                        );
+                    return;
+                }
                 // Code after the await runs back on the UI thread, which the Run elements built by
-                // DisplayFormattedColumns need. Decimal insertion and preview run even when
-                // formatting failed.
+                // DisplayFormattedColumns need. Decimal insertion and preview run only when
+                // formatting succeeded.
                 window.Close();
                 if ((decimalPlaces?.Length ?? 0) > 0) asciiController.InsertDecimalPoints(decimalPlaces);
                 if (displayFormattedColumn) DisplayFormattedColumns();
