@@ -64,7 +64,7 @@ namespace _draviTix.CADHelpers
             using var tw = doc.StartTransaction();
             DrawOrderTable table = tw.GetObjectWrite<DrawOrderTable>(tw.MS.DrawOrderTableId);
             var list = topDownOrder.Select(x => x.ToArray()).ToList();
-            table.MoveAbove(new ObjectIdCollection(list[0]), topDownOrder[0].First());
+            table.MoveToTop(new ObjectIdCollection(list[0]));
             ObjectId previousFirstObject = ObjectId.Null;
             for (int i = 0; i < list.Count; i++)
             {
