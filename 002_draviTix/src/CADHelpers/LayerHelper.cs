@@ -77,6 +77,7 @@ namespace _draviTix.CADHelpers
                         }
                         catch (Exception)
                         {
+                            lineLayerId = null;
                         }
                     }
                     else lineLayerId = null;
