@@ -79,8 +79,8 @@ namespace _draviTix
                 Text
             }
             private HighlightSource initiator;
-            private Color HatchColor { get; set; }
-            private Color TextColor { get; set; }
+            private Teigha.Colors.Color HatchColor { get; set; }
+            private Teigha.Colors.Color TextColor { get; set; }
 
             public VisibleData()
             {
@@ -99,7 +99,7 @@ namespace _draviTix
                     // Original colours are captured only on the first highlight ever, because
                     // later highlights would read the highlight colour back.
                     if (!initialized)
-                        HatchColor = hatch.Color.ColorValue;
+                        HatchColor = hatch.Color;
                     hatch.Color = Teigha.Colors.Color.FromColor(HighlightColor);
                 }
                 if (!PolylineId.IsNull)
@@ -120,7 +120,7 @@ namespace _draviTix
                 // TextId is never checked for null: every entry is built from an existing label.
                 var mtext = tw.GetObjectWrite<MText>(TextId);
                 if (!initialized)
-                    TextColor = mtext.Color.ColorValue;
+                    TextColor = mtext.Color;
                 mtext.Color = Teigha.Colors.Color.FromColor(Color.Red);
                 mtext.ShowBorders = true;
 
@@ -162,9 +162,8 @@ namespace _draviTix
                 if (!HatchId.IsNull)
                 {
                     var hatch = tw.GetObjectWrite<Hatch>(HatchId);
-                    // 256 is the ByLayer colour index; the hatch colour captured before
-                    // highlighting is not restored.
-                    hatch.ColorIndex = 256;
+                    // The hatch colour captured before highlighting is restored.
+                    hatch.Color = HatchColor;
                 }
                 if (!PolylineId.IsNull)
                 {
@@ -182,7 +181,7 @@ namespace _draviTix
                     line.Unhighlight();
                 }
                 var mtext = tw.GetObjectWrite<MText>(TextId);
-                mtext.Color = Teigha.Colors.Color.FromColor(TextColor);
+                mtext.Color = TextColor;
                 mtext.ShowBorders = false;
 
                 if (!TextDescriptionId.IsNull)
@@ -260,8 +259,8 @@ namespace _draviTix
                     }
                     else
                     {
-                        // Unknown text types throw, and the exception propagates out of the
-                        // highlight handler because this call is outside its try block.
+                        // Unknown text types throw; the highlight handler catches the exception
+                        // and ignores the entity.
                         throw new NotSupportedException($"NAS: TextType ({type ?? "-"}) is not supported!");
                     }
                 }
@@ -364,15 +363,22 @@ namespace _draviTix
             if (skipHighlight)
                 return;
 
-            var data = TryAddTextObject(e.SourceObjectId);
+            VisibleData data;
+            try
+            {
+                data = TryAddTextObject(e.SourceObjectId);
+            }
+            catch (System.Exception)
+            {
+                return;
+            }
             if (data == null)
                 return;
 
             this.mainController.ParcelNumber = "";
             this.mainController.Area = 0;
             bool added = false;
-            // Resolving the parcel above runs outside this try block, so failures there are not
-            // caught here.
+            // Resolving the parcel above has its own try block; failures there end the handler.
             using (var tw = doc.StartTransaction(true))
             {
                 try
@@ -418,11 +424,11 @@ namespace _draviTix
             this.mainController.Area = 0;
 
             // Unhighlight events carry only an id: the label is looked up by key first, then
-            // polylines and hatches are searched; guide and split lines are not matched.
+            // descriptions, polylines and hatches are searched; guide and split lines are not matched.
             var data = textData.ContainsKey(obj) ? textData[obj] : null;
             if (data == null)
             {
-                data = textData.Values.FirstOrDefault(x => x.PolylineId == obj || x.HatchId == obj);
+                data = textData.Values.FirstOrDefault(x => x.PolylineId == obj || x.HatchId == obj || x.TextDescriptionId == obj);
                 if (data == null)
                     return;
             }
