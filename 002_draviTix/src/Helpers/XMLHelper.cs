@@ -49,41 +49,40 @@ namespace _draviTix.Helpers
         }
 
         /// <summary>
-        /// Breadth-first walk. Each call queues the node's children for the next level, tests the
-        /// node, then recurses on the next node of the current level. When the level runs out, it
+        /// Breadth-first walk. Each step queues the node's children for the next level, tests the
+        /// node, then moves on to the next node of the current level. When the level runs out, it
         /// switches to the queued level.
         /// </summary>
         private static void FindNodesRecursionBreathFirst(XmlNode node, string nodeName, List<XmlNode> result, int count, ByBreadthVisitor<XmlNode> visitor)
         {
-            // Children are queued before the match test so the walk can continue past this node
-            // whether or not it matches.
-            visitor.AddToNextLevel(node.ChildNodes.Cast<XmlNode>());
-
-            if (node.LocalName == nodeName)
+            while (true)
             {
-                result.Add(node);
-            }
+                // Children are queued before the match test so the walk can continue past this node
+                // whether or not it matches.
+                visitor.AddToNextLevel(node.ChildNodes.Cast<XmlNode>());
 
-            if (count == result.Count)
-            {
-                visitor.Finish();
-                return;
-            }
+                if (node.LocalName == nodeName)
+                {
+                    result.Add(node);
+                }
 
-            var next = visitor.GetNext();
-            if (next == null)
-            {
-                visitor.MoveToNextLevel();
-                // No queued level is left, so every node has been visited.
-                if (visitor.IsFinished) return;
-                next = visitor.GetNext();
-            }
+                if (count == result.Count)
+                {
+                    visitor.Finish();
+                    return;
+                }
 
-            if (next != null)
-            {
-                FindNodesRecursionBreathFirst(next, nodeName, result, count, visitor);
-                // Once finished, no more nodes are taken while the recursion unwinds.
-                if (visitor.IsFinished) return;
+                var next = visitor.GetNext();
+                if (next == null)
+                {
+                    visitor.MoveToNextLevel();
+                    // No queued level is left, so every node has been visited.
+                    if (visitor.IsFinished) return;
+                    next = visitor.GetNext();
+                }
+
+                if (next == null) return;
+                node = next;
             }
         }
 
