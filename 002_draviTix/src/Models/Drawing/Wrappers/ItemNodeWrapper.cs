@@ -29,11 +29,13 @@ namespace _draviTix.Models.Drawing.Wrappers
         }
 
         /// <summary>
-        /// Equality is judged against a NASItemNode argument, not against another wrapper, so it
-        /// does not match GetHashCode's basis.
+        /// Equality against another wrapper is judged by Id, matching GetHashCode's basis;
+        /// a NASItemNode argument is compared with the Source.
         /// </summary>
         public override bool Equals(object? obj)
         {
+            if (obj is ItemNodeWrapper other)
+                return Id == other.Id;
             return Source.Equals(obj as NASItemNode);
         }
 
