@@ -336,7 +336,7 @@ internal class DrawService
             return;
 
         // The keys hold every distinct definition id whether it is drawn or not. The check below
-        // uses ContainsKey, so the stored bool is not read.
+        // reads the stored bool for each key.
         Dictionary<string, bool> positionDefinition = list
             .Select(x => x.Definition?.Name.Id ?? "")
             .Distinct()
@@ -346,7 +346,7 @@ internal class DrawService
         foreach (var item in list)
         {
             // draw switch
-            if (!positionDefinition.ContainsKey(item.Definition.Name.Id ?? ""))
+            if (!positionDefinition.TryGetValue(item.Definition.Name.Id ?? "", out bool drawn) || !drawn)
                 continue;
             var position = item.Position;
             if (position == null)
@@ -399,7 +399,7 @@ internal class DrawService
             var punkt = punkts[i];
             NASItemNode node = (NASItemNode)punkt;
             
-            if (!punktDefinitions.ContainsKey(node.Definition.Name.Id ?? ""))
+            if (!punktDefinitions.TryGetValue(node.Definition.Name.Id ?? "", out bool drawn) || !drawn)
                 continue;
 
             IPunktkennungPosition? position = node.InputNodes.Values
@@ -450,7 +450,7 @@ internal class DrawService
             // Points without a position are skipped before the block drawer is called.
             if (item.Position == null)
                 continue;
-            if (!punktDefinitions.ContainsKey(item.Definition.Name.Id ?? ""))
+            if (!punktDefinitions.TryGetValue(item.Definition.Name.Id ?? "", out bool drawn) || !drawn)
                 continue; //draw switch
 
             precisionBlockDrawer.DrawBlock(item, created);
