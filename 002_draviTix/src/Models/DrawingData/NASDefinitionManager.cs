@@ -50,7 +50,7 @@ namespace _draviTix.Models.DrawingData
             dl(new ItemDefinition("AX_PunktortAG"));
             dl(new ItemDefinition("AX_PunktortTA"));
             dl(new ItemDefinition("AX_Grenzpunkt"));
-            dl(new ItemDefinition("AX_BesondererBauwerkspunk"));
+            dl(new ItemDefinition("AX_BesondererBauwerkspunkt"));
             dl(new ItemDefinition("AX_Bauteil"));
 
             dl(new ItemDefinition("AX_Strassenverkehr", fillColor: Color.Yellow));
@@ -110,7 +110,7 @@ namespace _draviTix.Models.DrawingData
                 "AX_PunktortTA",
                  "AX_Bauteil",
                 "AX_Wohnbauflaeche",
-                "AX_BesondererBauwerkspunk",
+                "AX_BesondererBauwerkspunkt",
                  "AX_BesondererGebaeudepunkt",
                  "AX_SonstigerVermessungspunkt",
                  "AX_Fliessgewaesser",
@@ -129,6 +129,8 @@ namespace _draviTix.Models.DrawingData
         /// </summary>
         public ItemDefinition GetDefinitionFor(string xmlNodeName)
         {
+            lock (this)
+            {
             if (!definitions.ContainsKey(xmlNodeName))
             {
                 lock (this)
@@ -143,6 +145,7 @@ namespace _draviTix.Models.DrawingData
                 }
             }
             return definitions[xmlNodeName];
+            }
         }
 
 
@@ -151,6 +154,8 @@ namespace _draviTix.Models.DrawingData
         /// </summary>
         public IXmlNASLoader GetLoaderFor(string xmlNodeName)
         {
+            lock (this)
+            {
             if (loaders.ContainsKey(xmlNodeName))
                 return loaders[xmlNodeName];
             else
@@ -166,6 +171,7 @@ namespace _draviTix.Models.DrawingData
                     }
                 }
                 return loaders[xmlNodeName];
+            }
             }
         }
 
