@@ -43,7 +43,7 @@ namespace _draviTix.Models.IO
         public const string WaterRunning = "AX_Fliessgewaesser";
         public const string WaterStill = "AX_StehendesGewaesser";
 
-        public const string SpecialBuildingPoint = "AX_BesondererBauwerkspunk";
+        public const string SpecialBuildingPoint = "AX_BesondererBauwerkspunkt";
         public const string SpecialPoint1 = "AX_BesondererGebaeudepunkt";
         public const string SonstigerVermessungspunkt = "AX_SonstigerVermessungspunkt";
 
