@@ -27,7 +27,7 @@ namespace _draviTix.Models.IO.NASSectionLoaders.Loaders
                 var numbers = curValue
                     .Split(' ')
                     .Where(x => !string.IsNullOrEmpty(x))
-                    .Select(x => double.Parse(x, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture))
+                    .Select(x => double.Parse(x, NumberStyles.AllowDecimalPoint | NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture))
                     .ToList();
 
                 //<pos gml:dimension="2" gml:srsDimension="2">4363953.970 5348840.024</pos>
@@ -38,7 +38,8 @@ namespace _draviTix.Models.IO.NASSectionLoaders.Loaders
                 //    <gml:pos gml:srsDimension="1">215.3</gml:pos>
                 //  </gml:Point>
                 //</PositionBodenmonument>
-                var srsAttribute = positionNode?.ParentNode?.Attributes["srsDimension"];
+                var srsAttribute = positionNode?.Attributes?.OfType<XmlAttribute>().FirstOrDefault(a => a.LocalName == "srsDimension")
+                    ?? positionNode?.ParentNode?.Attributes["srsDimension"];
                 // When srsDimension is 1, the single value is a height and is stored as Z with X
                 // and Y at 0, as in the PositionBodenmonument example above.
                 Point3d result = new();
