@@ -29,6 +29,7 @@ namespace _draviTix.ViewModel.NASConnectionModels
             // clearing them.
             if (string.IsNullOrEmpty(term)) return;
             term = term.ToLower();
+            var version = ++refreshVersion;
 
             int totalResults = 0;
             List<SearchResultItem> groupResults = null;
@@ -52,6 +53,7 @@ namespace _draviTix.ViewModel.NASConnectionModels
                     }).ToList();
                 totalResults = searchResultGroups.Sum(x => x.Sources.Count(y => Check(y.Id)));
             });
+            if (version != refreshVersion) return;
             model.SelectedItem = groupResults?.FirstOrDefault()?.ParentGroup;
             model.SelectedItemId = groupResults?.FirstOrDefault()?.Id;
             model.SearchResultCount = totalResults;
@@ -66,6 +68,8 @@ namespace _draviTix.ViewModel.NASConnectionModels
         }
 
         private NASConnectionViewModel model;
+
+        private int refreshVersion;
 
         private void Model_PropertyChanged(object sender,
             System.ComponentModel.PropertyChangedEventArgs e)
