@@ -45,10 +45,9 @@ namespace _draviTix.ViewModel.NASTypeViewChainModels
             }
             
             //Find max count for that group (separated by input / output), then append items to each chain, else NULL items.
-            int maxInput = chainModels.Max(x => x.Inputs?.Any() == true ? x.Inputs.Max(y => y.Items.Count) : 0);
-            // Max over an empty sequence throws, so this needs at least one chain in the loaded
-            // set; groups without inputs or outputs count as zero.
-            int maxOutput = chainModels.Max(x => x.Outputs?.Any() == true ? x.Outputs.Max(y => y.Items.Count) : 0);
+            int maxInput = chainModels.Select(x => x.Inputs?.Any() == true ? x.Inputs.Max(y => y.Items.Count) : 0).DefaultIfEmpty(0).Max();
+            // An empty loaded set gives zero; groups without inputs or outputs count as zero.
+            int maxOutput = chainModels.Select(x => x.Outputs?.Any() == true ? x.Outputs.Max(y => y.Items.Count) : 0).DefaultIfEmpty(0).Max();
 
             //Loop through each chain and insert to balance lists out.
             foreach (var chain in chainModels)
