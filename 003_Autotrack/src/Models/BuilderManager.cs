@@ -61,7 +61,8 @@ public class BuilderManager
 		builder.Id = getComplexId(builder.IsStandardVehicle);
 		
 		if (index>=0) {
-			Delete(customBuilders[index]);
+			if (customBuilders[index].IsStandardVehicle) customBuilders.RemoveAt(index);
+			else Delete(customBuilders[index]);
 			customBuilders.Insert(index, builder);
 		} else {
 			// A new standard builder joins the end of the standard block, and a custom one goes
