@@ -214,6 +214,10 @@ namespace Autotrack.Models
 
     public class BusDimensions : Dimensions
     {
+        public override Dimensions Clone()
+        {
+            return (Dimensions)MemberwiseClone();
+        }
         /// <summary>
         /// Ignores both flags, so a bus always counts both overhangs in the total length.
         /// </summary>
@@ -226,6 +230,10 @@ namespace Autotrack.Models
     }
     public class BusTrailerDimensions : Dimensions
     {
+        public override Dimensions Clone()
+        {
+            return (Dimensions)MemberwiseClone();
+        }
         /// <summary>
         /// FrontLength is subtracted, so a negative FrontLength lengthens the result, e.g.
         /// FrontLength -1, WheelBase 5, RearLength 2 gives 8.
