@@ -211,11 +211,11 @@ namespace Autotrack.Models.Drawing.NonVehicleDrawers
                                 k = prev + 1;
                             }
 
-                            // On the first crossing, vertex 0 of rhs is skipped, because lshStart
-                            // was already added to the path.
-                            if (i == 0 && num < 1) num = 1;
+                            // Vertex num starts the crossed segment, so it is copied too (<=);
+                            // the first crossing starts the copy at vertex 0 of rhs.
+                            if (i == 0 && num < 0) num = 0;
 
-                            for (; k < num; k++)
+                            for (; k <= num; k++)
                             {
                                 points.Add(curves[j].GetPoint2dAt(k));
                             }
@@ -289,8 +289,8 @@ namespace Autotrack.Models.Drawing.NonVehicleDrawers
                                 k = prev + 1;
                             }
 
-                            // Unlike the other branch, this one includes vertex num itself (<=),
-                            // so the first crossing keeps vertex 0 of lsh.
+                            // As in the other branch, vertex num itself is included (<=), so the
+                            // first crossing keeps vertex 0 of lsh.
                             if (i == 0 && num < 0) num = 0;
 
                             for (; k <= num; k++)
