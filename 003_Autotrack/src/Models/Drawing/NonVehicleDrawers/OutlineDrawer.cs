@@ -102,10 +102,12 @@ namespace Autotrack.Models.Drawing.NonVehicleDrawers
 			// Left Processed
 			pl = tw.GetObjectWrite<Polyline>(leftSide.ProcessedPlId);
 			pl.ReplacePoints(calculator.ProcessedPointsLeft);
+			leftSide.ProcessedCount = calculator.ProcessedPointsLeft.Count;
 			pl.DowngradeOpen();
 			// Right Processed
 			pl = tw.GetObjectWrite<Polyline>(rightSide.ProcessedPlId);
 			pl.ReplacePoints(calculator.ProcessedPointsRight);
+			rightSide.ProcessedCount = calculator.ProcessedPointsRight.Count;
 			pl.DowngradeOpen();
 			// Left current
 			pl = tw.GetObjectWrite<Polyline>(leftSide.CurrentPlId);
