@@ -257,6 +257,8 @@ namespace Autotrack.Models.Drawing.VehicleDrawers {
             hatchId = ObjectId.Null;
             chasisId = ObjectId.Null;
             frontAttachId = ObjectId.Null;
+            CurrentPosition = new Teigha.Geometry.Point2d();
+            CurrentDirection = Teigha.Geometry.Vector2d.YAxis;
             foreach(Axle front in FrontAxles) {
                 front.Delete(doc);
             }
