@@ -359,7 +359,7 @@ namespace Autotrack.Models.OutlineCalculations
                                         // 1.5 gives 8 + 2 - 7 = 3 vertices: 7, 0 and 1.
                                         start = pl.NumberOfVertices + pIdx - idx;
                                     }
-                                    else start -= end;
+                                    else start -= idx;
                                 }
                                 // On the first crossing the copy loop starts from vertex 0. Here
                                 // pIdx changes but the loop bound start does not.
