@@ -107,8 +107,8 @@ namespace Autotrack.Models.OutlineCalculations
             double angle = CADGraphicsConverter.FromCADVector(VehicleNormal).GetAngleDeg(
                 CADGraphicsConverter.FromCADVector(vector));
 
-            // The 1 degree threshold is the same value for both sides, so an angle of exactly 1
-            // counts as behind on either side.
+            // The 1 degree threshold is mirrored for the right side, so an angle of exactly 1
+            // counts as behind on the left and exactly -1 on the right.
             bool behind = false;
             switch (Side)
             {
@@ -116,7 +116,7 @@ namespace Autotrack.Models.OutlineCalculations
                     behind = angle >= 1.0;
                     break;
                 case Side.Right:
-                    behind = angle <= 1.0;
+                    behind = angle <= -1.0;
                     break;
             }
             return behind;
