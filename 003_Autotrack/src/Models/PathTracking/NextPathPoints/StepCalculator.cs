@@ -57,12 +57,13 @@ namespace Autotrack.Models.PathTracking.NextPathPoints
                     .GetDistanceAtParameter(currentParameter);
             var nextDistance = currentDistance + currentStep;
 
-            // When the step would pass the end, the method reports success unless the vehicle
-            // already stands at the end; in that case the next value is left unchanged.
+            // When the step would pass the end, the waypoint is the end of the path, unless the
+            // vehicle already stands at the end; then the method reports failure.
             if (nextDistance > currentPolyline.Length)
             {
                 if (currentDistance >= currentPolyline.Length) return false;
-                else return true;
+                next = currentPolyline.GetPointAtDist(currentPolyline.Length).To2d();
+                return true;
             }
 
             double nextParameter =
@@ -78,7 +79,8 @@ namespace Autotrack.Models.PathTracking.NextPathPoints
             if (nextParameter >= currentPolyline.NumberOfVertices - 1)
             {
                 if (currentParameter >= currentPolyline.NumberOfVertices - 1) return false;
-                else return true;
+                next = currentPolyline.GetPointAtParameter(nextParameter).To2d();
+                return true;
             }
 
             lastParameter = nextParameter;
