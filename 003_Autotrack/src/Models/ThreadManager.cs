@@ -70,10 +70,11 @@ namespace Autotrack.Models
                 // one at a time, as it would on the UI thread.
                 lock (uiDispatcher) return a();
             }
-            catch(System.Exception e)        // nur Debugmeldung
+            catch(System.Exception e)        // Debugmeldung, dann weiterreichen
             {
                 MyTraceSource.Warning("Exception RunOnUiThread: " + e.Message);
                 Debug.WriteLine("Exception RunOnUiThread: " + e.Message);
+                throw;
             }
 
             return default(T);
