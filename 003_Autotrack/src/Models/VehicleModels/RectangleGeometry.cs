@@ -60,7 +60,7 @@ namespace Autotrack.Models.VehicleModels
         public override bool Equals(object obj)
         {
             // Rectangle geometry is the same for all vehicles.
-            return true; 
+            return obj is RectangleGeometry;
         }
 
         public override int GetHashCode()
