@@ -110,10 +110,10 @@ namespace Autotrack.Models.Vehicles
             else if (movement1 == MovementType.Ackermann)
             {
                 var vec2 = frontPreMove.Pivot.Value.GetVectorTo(frontPreMove.Attach);
-                var vec3 = frontPreMove.Pivot.Value.GetVectorTo(previous.Position.PivotPoint.Value);
+                var vec3 = frontPreMove.Pivot.Value.GetVectorTo(backPoint);
                 // Rotates this trailer around its pivot by the angle the front attach point swept
                 // around the shared pivot.
-                var angle = -vec2.GetAngleDeg(vec3);
+                var angle = vec2.GetAngleDeg(vec3);
 
                 var v = position.PivotPoint.Value.GetVectorTo(position.RearAckermannPoint);
                 var backDir = v.Rotate(angle);
