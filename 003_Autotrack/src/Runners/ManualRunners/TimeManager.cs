@@ -31,7 +31,7 @@ public class TimeManager
 			
 			// Slow speeds would leave long gaps: 0.1 m/s with a 0.5 step is 5000 ms, so the step
 			// drops to 0.01, giving 100 ms.
-			if (rateMs > 400) {
+			if (Math.Abs(rateMs) > 400) {
 				MoveDistance = minMoveDistance;
 				tg = newSpeed.SpeedMS / MoveDistance;
 				rateMs = 1 / tg  * 1000;
