@@ -238,6 +238,8 @@ namespace Autotrack.Runners
             // kept in last, so Dispose can erase them later.
             void action()
             {
+                if (last != newData)
+                    return;
                 using (var tw = doc.StartTransaction())
                 {
                     var left = tw.CreateEntity<Polyline>();
@@ -250,8 +252,8 @@ namespace Autotrack.Runners
                     right.LineWeight = LineWeight.LineWeight035;
                     right.AddPoints(calculator.GetAllPoints(Side.Right));
 
-                    last.Left = left.Id;
-                    last.Right = right.Id;
+                    newData.Left = left.Id;
+                    newData.Right = right.Id;
                     tw.Commit();
                 }
             }
