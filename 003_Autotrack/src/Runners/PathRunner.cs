@@ -76,9 +76,9 @@ namespace Autotrack.Runners
                 }
 
                 var pt = vehicle.FrontVehicle.Position.FrontPoint.ToCADPoint();
-                // The vehicle front point is inserted as the first vertex only when it lies within
-                // 0.01 of the polyline start.
-                if (pt.GetVectorTo(points[0].Point).Length < 0.01)
+                // The vehicle front point is inserted as the first vertex only when it lies 0.01 or
+                // more away from the polyline start.
+                if (pt.GetVectorTo(points[0].Point).Length >= 0.01)
                     points.Insert(0,new PolylineVertex<Point2d>(pt));
 
                 var pl = new Polyline();
