@@ -37,13 +37,13 @@ namespace Autotrack.Runners
                 item.Delete(doc);
 
             var finalIndex = states.GetIndexOf(finalState);
-            var progress = new ProgressWindow(finalIndex);
+            var progress = new ProgressWindow(finalIndex + 1);
             var source = new CancellationTokenSource();
 
-            var task = new Task(async () =>
+            var task = new Task<Task>(async () =>
             {
                 int index = 0;
-                for (; index < finalIndex; index++)
+                for (; index <= finalIndex; index++)
                 {
                     var state = states[index];
                     vehicle.SetState(state);
@@ -60,6 +60,8 @@ namespace Autotrack.Runners
                         break;
                     }
                 }
+                if (index > finalIndex)
+                    index = finalIndex;
                 // Keeps states up to and including index; any later states are removed.
                 vehicle.StateManager.DeleteFromIndex(index + 1);
                 var m = myPlugin.DI.Get<ThreadManager>();
@@ -70,7 +72,7 @@ namespace Autotrack.Runners
             progress.StopExecution += () => source.Cancel();
             // ShowDialog blocks until the task closes the window, or until the user stops it.
             progress.ShowDialog();
-            task.Wait();
+            task.Unwrap().Wait();
 
             drawer.Draw(vehicle, DrawParts.All);
         }
