@@ -102,7 +102,7 @@ namespace Autotrack.Runners
                     CurrentStateIndex += Math.Sign(runSpeed) * stepsToMove;
                 // Playback halts at either end by setting RunSpeed to 0. IsRunning itself is left
                 // unchanged.
-                if (CurrentStateIndex <= 0 || !(CurrentStateIndex < LastStateIndex))
+                if ((runSpeed < 0 && CurrentStateIndex <= 0) || (runSpeed > 0 && !(CurrentStateIndex < LastStateIndex)))
                 {
                     RunSpeed = 0;
                 }
