@@ -103,7 +103,7 @@ namespace Autotrack
             _services.AddSingleton(typeof(T), instance);
             // Earlier providers are replaced without disposal, so instances they created keep
             // living.
-            _provider = _services.BuildServiceProvider();
+            Build();
         }
 
         // ---------------------------------------------------------------
