@@ -71,7 +71,7 @@ namespace Autotrack.Views.DataTemplateSelectors
             // check the steerable
             if ((builder.FrontAxlesCount == 1) && (builder.RearAxles.Count <= 1))
             { 
-                if(builder.RearAxles.First() == RearAxleType.SingleWheelSteerable) frontTypeNumber = builder.FrontAxlesCount.ToString();
+                if(builder.RearAxles.Count == 1 && builder.RearAxles.First() == RearAxleType.SingleWheelSteerable) frontTypeNumber = builder.FrontAxlesCount.ToString();
             }
             else 
             {
