@@ -71,12 +71,12 @@ namespace Autotrack.Views
             if (ofd.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 var import = new BuilderManagerExport();
-                var mgr = import.ImportPreview(ofd.FileName);
+                BuilderForExport mgr;
 
-                // Only building the list is guarded here. Exceptions from ImportPreview reach the
-                // caller.
+                // Reading the file and building the list are guarded here.
                 try
                 {
+                    mgr = import.ImportPreview(ofd.FileName);
                     initialize(model, mgr);
                 }
                 catch (Exception)
