@@ -30,6 +30,7 @@ namespace Autotrack.Views
         {
             this.Vehicle = vehicle;
             this.originalTrackOffset = originalTrackOffset;
+            this.trackOffset = originalTrackOffset;
         }
     }
 }
