@@ -63,7 +63,12 @@ public class AxlesData : Notify
 
     public void Update(BuilderBase bld)
     {
+        // On a switch to another builder the axles still hold the previous builder's widths,
+        // so the new builder's own widths are kept.
+        var isOtherBuilder = builder != bld;
         builder = bld;
+        var frontAxleWidth = bld.Dimensions.FrontAxleWidth;
+        var rearAxleWidth = bld.Dimensions.RearAxleWidth;
 
         // Inside width is the body width less one tire width, e.g. 2.5 max width with 0.3 tires
         // leaves 2.2 for the axle.
@@ -71,6 +76,11 @@ public class AxlesData : Notify
         var rearWidthInside = bld.Dimensions.MaxWidth - bld.Dimensions.RearTireWidth;
         FrontAxle.UpdateAxleWidth(maxWidthInside);
         RearAxle.UpdateAxleWidth(rearWidthInside);
+        if (isOtherBuilder)
+        {
+            bld.Dimensions.FrontAxleWidth = frontAxleWidth;
+            bld.Dimensions.RearAxleWidth = rearAxleWidth;
+        }
         // Rear is steerable only when every rear axle is SingleWheelSteerable; an empty rear list
         // also counts as steerable because Any returns false.
         if (bld.RearAxles.Any(x => x != RearAxleType.SingleWheelSteerable))
