@@ -122,6 +122,10 @@ namespace Autotrack.Views.UserControls
             IVehicleBuilder builder = (IVehicleBuilder)button.DataContext;
             model.RemoveVehicle(builder);
             refresh();
+            if (SelectedBuilder == builder)
+                SelectedBuilder = model.AllBuilders.FirstOrDefault();
+            else
+                updateSelected(SelectedBuilder);
         }
 
 
