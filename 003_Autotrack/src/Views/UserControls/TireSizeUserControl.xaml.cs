@@ -35,13 +35,13 @@ namespace Autotrack.Views.UserControls
         private static void OnHeightChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             TireSizeUserControl control = (TireSizeUserControl)d;
-            control.TireHeight = (double)e.NewValue;
+            control.SetCurrentValue(TireHeightProperty, (double)e.NewValue);
         }
 
         private static void OnWidthChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             TireSizeUserControl control = (TireSizeUserControl)d;
-            control.TireWidth = (double)e.NewValue;
+            control.SetCurrentValue(TireWidthProperty, (double)e.NewValue);
         }
 
         public TireSizeUserControl()
