@@ -26,6 +26,8 @@ namespace Autotrack.Views.UserControls.VehicleUserControls.Models
             {
                 builder!.Dimensions.FrontLength = -value;
                 OnPropertyChanged();
+                OnPropertyChanged(nameof(Length));
+                OnPropertyChanged(nameof(WheelBase1));
             }
         }
 
