@@ -99,9 +99,9 @@ public partial class WheelsDrawerUserControl : UserControl
         canvas.Children.Add(line);
 
         var frontAxles = 1;
-        // Draws one front axle and one rear axle of the default RearWheelType; nothing is drawn
+        // Draws the axles configured in the model; nothing is drawn
         // while VBuilder is null.
-        DrawWheels(frontAxles, new RearWheelType[1]);
+        Model_WheelsChanged();
         canvas.UpdateLayout();
     }
 
