@@ -139,8 +139,8 @@ namespace Autotrack.debugging
                     drawnEntities.Clear();
                     tr.Commit();
                 }
+                doc.Database.DeleteLayers(TempLayer);
             }
-            doc.Database.DeleteLayers(TempLayer);
         }
 
         private Polyline DrawPolyline(TransactionWrapper tw, IEnumerable<Point2d> points, System.Drawing.Color? color = default)
@@ -184,7 +184,7 @@ namespace Autotrack.debugging
                             drawnEntities.AddRange(new ObjectId[] { lp.Id, rp.Id });
 
                         }
-                        else
+                        else if (model.SelectedIteration.LayoutError != null)
                         {
                             // On error, the points are drawn thick and the split point is drawn as
                             // a DBPoint.
