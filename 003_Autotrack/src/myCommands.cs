@@ -52,6 +52,7 @@ public class myCommands
     private static void DocumentManager_DocumentToBeDestroyed(object sender, DocumentCollectionEventArgs e)
     {
         // Runs for any drawing being closed, not only the session's drawing.
+        if (e.Document != doc) return;
         controller?.Dispose();
     }
 
