@@ -100,8 +100,8 @@ public class myPlugin : IExtensionApplication
 
     private void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
     {
-        MyTraceSource.Critical("Unhandled: " + e?.ToString());
-        string str = "Error: " + e;
+        MyTraceSource.Critical("Unhandled: " + e?.ExceptionObject?.ToString());
+        string str = "Error: " + e?.ExceptionObject;
         System.Windows.MessageBox.Show(str);
     }
 
