@@ -703,14 +703,14 @@ namespace BlocksAttributes.C123Blocks
             foreach (ObjectId ido in blockDefinition)
             {
                 var attdef = data.Transaction.GetObject(ido, OpenMode.ForRead);
-                if (attdef is AttributeDefinition)
+                if (attdef is AttributeDefinition && !((AttributeDefinition)attdef).Constant)
                 {
                     definitions.Add((AttributeDefinition)attdef);
                 }
             }
 
 
-            for (int i = 1; i < atts.Count; i++)
+            for (int i = 1; i < atts.Count && i < definitions.Count; i++)
             {
                 var deltaPosition = definitions[0].Position.GetVectorTo(definitions[i].Position);
                 var attRef = atts[i];
