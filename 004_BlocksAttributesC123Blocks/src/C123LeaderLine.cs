@@ -158,7 +158,9 @@ namespace BlocksAttributes.C123Blocks
       // height 2 give 10.6.
       double bw = extents.RightX-extents.LeftX;
       // Needs at least one visible attribute with non-empty text; otherwise visibleAttr is null.
-      double textHeight = visibleAttr!.Height;
+      if (visibleAttr == null)
+        return;
+      double textHeight = visibleAttr.Height;
       double offset = textHeight*0.3;
       // Point3d visibleAttr.Position
       Vector2d p2 = new(visibleAttr.Position.X, visibleAttr.Position.Y);
