@@ -152,15 +152,36 @@ namespace WELBEBEX
         }
 
         /// <summary>
-        /// A parse failure throws here, and GetData then returns the earlier values.
+        /// A parse failure keeps the dialog open, and GetData then returns the earlier values.
         /// Convert.ToInt16 throws OverflowException for values outside -32768 to 32767.
         /// </summary>
         private void btnOk_Click(object sender, EventArgs e)
         {
+            short iMaxRowsCols;
+            double dRowDistance;
+            double dColumnDistance;
+            try
+            {
+                iMaxRowsCols = (short)System.Convert.ToInt16(txtMaxRowsCols.Text);
+                dRowDistance = (double)System.Convert.ToDouble(txtRowDistance.Text);
+                dColumnDistance = (double)System.Convert.ToDouble(txtColDistance.Text);
+            }
+            catch (FormatException)
+            {
+                MessageBox.Show(this, "Ungültige Eingabe");
+                DialogResult = DialogResult.None;
+                return;
+            }
+            catch (OverflowException)
+            {
+                MessageBox.Show(this, "Ungültige Eingabe");
+                DialogResult = DialogResult.None;
+                return;
+            }
             m_bFillRowsFirst = chkFillRowsFirst.Checked;
-            m_iMaxRowsCols = (short)System.Convert.ToInt16(txtMaxRowsCols.Text);
-            m_dRowDistance = (double)System.Convert.ToDouble(txtRowDistance.Text);
-            m_dColumnDistance = (double)System.Convert.ToDouble(txtColDistance.Text);
+            m_iMaxRowsCols = iMaxRowsCols;
+            m_dRowDistance = dRowDistance;
+            m_dColumnDistance = dColumnDistance;
         }
 
         private void btnHelp_Click(object sender, EventArgs e)
