@@ -68,6 +68,7 @@ namespace WELBEBEX
 			m_iLastSingleSelectedArea = m_pComMgr.IDwg.GetCurrentAreaProofIndex();
 
 			FillAreaListbox(m_iLastSingleSelectedArea);
+			m_iLastSingleSelectedArea = lstAreas.SelectedIndex;
 
 			m_pLastOpenTab = tabGeneral;
 			DisplayData();
@@ -267,7 +268,10 @@ namespace WELBEBEX
 					selectedItem--;
 				}
 			}
+			lstAreas.ClearSelected();
 			lstAreas.SelectedIndex = selectedItem;
+			m_bMultiSelect = false;
+			m_iLastSingleSelectedArea = selectedItem;
 			MakeSelectedAxisActive();
 			m_bIsUpdating = false;
 		}
@@ -524,6 +528,7 @@ namespace WELBEBEX
 				m_pComMgr.AreaProofIndices.Clear();
 				m_pComMgr.BuildAreaProofArray();
 				FillAreaListbox(newIndex);
+				m_iLastSingleSelectedArea = lstAreas.SelectedIndex;
 				DisplayData();
 				UpdateDialogText();
 				m_bIsUpdating = false;
