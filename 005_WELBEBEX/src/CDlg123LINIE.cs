@@ -95,7 +95,8 @@ namespace WELBEBEX
                 UpdateAttributes();
 
                 nIdx = cmbAttributes.FindString(m_Defaults.String(C123_RN_ATTR_NAME));
-                cmbAttributes.SelectedIndex = nIdx < 0 ? 0 : nIdx;
+                if (cmbAttributes.Items.Count > 0)
+                    cmbAttributes.SelectedIndex = nIdx < 0 ? 0 : nIdx;
 
                 //load layer names
                 //=========================================
@@ -168,8 +169,9 @@ namespace WELBEBEX
             ArrayList aTmp = m_pComMgr.GetAttributesOfBlock(cmbBlocks.Text);
             for (int i = 0; i < aTmp.Count; i++)
                 cmbAttributes.Items.Add(aTmp[i]);
-            // Selecting index 0 throws when the block has no attributes.
-            cmbAttributes.SelectedIndex = 0;
+            // Index 0 is selected only when the block has attributes.
+            if (cmbAttributes.Items.Count > 0)
+                cmbAttributes.SelectedIndex = 0;
         }
         private void cmbBlocks_SelectedIndexChanged(object sender, EventArgs e)
         {
@@ -226,7 +228,9 @@ namespace WELBEBEX
             m_Defaults.SetInteger(C123_RN_LINE_OBJECT, cmbLineObject.SelectedIndex);
             m_Defaults.SetBoolean(C123_RN_NEW_AT_BREAK, chkHandleBreaks.Checked);
             m_Defaults.SetBoolean(C123_RN_NEW_AT_ANGLE_BEND, chkHandleAngleBend.Checked);
-            m_Defaults.SetDouble(C123_RN_ANGLE_BEND_DEG, Convert.ToDouble(txtAngleBend.Text));
+            double dAngle;
+            if (double.TryParse(txtAngleBend.Text, out dAngle))
+                m_Defaults.SetDouble(C123_RN_ANGLE_BEND_DEG, dAngle);
             m_Defaults.SetBoolean(C123_RN_RANGE_ALL, chkRangeAll.Checked);
         }
 
