@@ -191,9 +191,10 @@ namespace WELBEBEX
                 item.SubItems.Add(sDescription);
                 lstQSects.Items.Add(item);
             }
-            // The first item read from IQSectMultiInsert is dropped. If GetQSectInsertCount
-            // returns 0, Items[0] throws ArgumentOutOfRangeException.
-            lstQSects.Items.Remove(lstQSects.Items[0]);
+            // The application hands over the entry of the current position first; it is dropped
+            // here, and OK writes the whole list back.
+            if (lstQSects.Items.Count > 0)
+                lstQSects.Items.Remove(lstQSects.Items[0]);
 
             txtSurface0REBCode.Text = m_Default.String(C123_RN_QSECT_MI_SURFACE_0_BL_CODE);
             txtSurface1REBCode.Text = m_Default.String(C123_RN_QSECT_MI_SURFACE_1_BL_CODE);
@@ -385,7 +386,8 @@ namespace WELBEBEX
 
         private void btnAdd_Click(object sender, EventArgs e)
         {
-            CRoadAxis pAxis = m_pComMgr.GetActiveAxis();
+            C123ViewComboBoxItem pItem = (C123ViewComboBoxItem)cmbAxis.SelectedItem;
+            CRoadAxis pAxis = m_pComMgr.SetActiveAxis((short)pItem.Index);
             double dStation;
             // Setting Selected before Add raises SelectedIndexChanged with the new item, which
             // fills the edit fields. The focus then moves to the description field for immediate
@@ -528,13 +530,13 @@ namespace WELBEBEX
             int iIndex;
             if (m_pComMgr.PickSurface(this, out iIndex))
             {
-                // cmbSurface1 also holds the "<kein>" string, so this foreach cast to
-                // C123ViewComboBoxItem throws InvalidCastException when it reaches that entry.
-                foreach (C123ViewComboBoxItem pItem in cmbSurface1.Items)
+                // cmbSurface1 also holds the "<kein>" string, so only C123ViewComboBoxItem
+                // entries are compared.
+                foreach (object pEntry in cmbSurface1.Items)
                 {
-                    if (pItem.Index == iIndex)
+                    if (pEntry is C123ViewComboBoxItem && ((C123ViewComboBoxItem)pEntry).Index == iIndex)
                     {
-                        cmbSurface1.SelectedItem = pItem;
+                        cmbSurface1.SelectedItem = pEntry;
                         break;
                     }
                 }
