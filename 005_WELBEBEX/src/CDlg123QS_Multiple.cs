@@ -135,18 +135,17 @@ namespace WELBEBEX
 			}
 
 			// Count includes both ends. Example: start 0, end 100, interval 20 gives floor(5) + 1
-			// = 6 sections. Since end >= start here, the count is 0 only when the division is
-			// negative, so an interval of 0 gives +Infinity and a negative interval below -range
-			// gives 0.
+			// = 6 sections. Since end >= start here, the count is 0 or less only when the division is
+			// negative or not finite, so an interval of 0 or a negative interval inserts nothing.
 			int iCntSections = ((int)Math.Floor((dEndStation - dStartStation) / dInterval) + 1);
-			if(iCntSections == 0)
+			if(dInterval == 0.0 || iCntSections <= 0)
 			{
 				lblControlMsg.Text = "Es können keine Querprofile einfügt werden.";
 				return;
 			}
 
-			// Example: start index 1 with 6 sections gives 7 here, not start + count - 1.
-			int lastIndex = iStartIndex + iCntSections;
+			// Example: start index 1 with 6 sections gives 6 here, start + count - 1.
+			int lastIndex = iStartIndex + iCntSections - 1;
 			lblControlMsg.Text = "Es werden " + iCntSections.ToString() + " Querprofile einfügt. " +
 				"Die Bezeichnungen lauten von \"" + txtPrefix.Text + iStartIndex.ToString() + txtSuffix.Text + "\" bis \"" + 
 				txtPrefix.Text + lastIndex.ToString() + txtSuffix.Text + "\".";
