@@ -197,8 +197,9 @@ namespace WELBEBEX
 		public void GetData(out bool bDrawParalell, out double dDistance, out string sBorderlineCode)
 		{
 			bDrawParalell = this.chkDrawParalell.Checked;
-			// Unlike the Leave handler this parse has no fallback; it relies on txtOffset_Leave
-			// having normalised the text.
+			// Unlike the Leave handler this parse has no fallback; txtOffset_Leave is run first
+			// so the text is normalised even when the field was never left.
+			txtOffset_Leave(this, System.EventArgs.Empty);
 			dDistance = Convert.ToDouble(this.txtOffset.Text, null);
 			sBorderlineCode = this.txtBorderlineCode.Text;
 		}
