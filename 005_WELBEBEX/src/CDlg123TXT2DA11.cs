@@ -6,6 +6,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
+using System.Globalization;
 
 namespace WELBEBEX
 {
@@ -458,7 +459,7 @@ namespace WELBEBEX
                     string strDA11 = "11" +
                             ((string)de.Key).PadLeft(8) +
                             "  Z                  " +
-                            (((double)de.Value) * 1000.0).ToString().PadLeft(9) +
+                            (((double)de.Value) * 1000.0).ToString("0", CultureInfo.InvariantCulture).PadLeft(9) +
                             "=                            " +
                             iPageNumber.ToString("#0000") +
                             cDA11Letter.ToString() + "0";
@@ -693,10 +694,10 @@ namespace WELBEBEX
                     iStart = iIndex;
                 }
 
-                if (iStart >= 0 && ((ch[iIndex] < '0' || ch[iIndex] > '9') && ch[iIndex] != '.'))
+                if (iStart >= 0 && iIndex > iStart && ((ch[iIndex] < '0' || ch[iIndex] > '9') && ch[iIndex] != '.'))
                 {
                     iLength = iIndex - iStart;
-                    dValue = Convert.ToDouble(strIn.Substring(iStart, iLength));
+                    double.TryParse(strIn.Substring(iStart, iLength), NumberStyles.Float, CultureInfo.InvariantCulture, out dValue);
                     return;
                 }
 
@@ -706,7 +707,7 @@ namespace WELBEBEX
             if (iStart >= 0)
             {
                 iLength = iLen - iStart;
-                double.TryParse(strIn.Substring(iStart, iLength), out dValue);
+                double.TryParse(strIn.Substring(iStart, iLength), NumberStyles.Float, CultureInfo.InvariantCulture, out dValue);
             }
         }
 
