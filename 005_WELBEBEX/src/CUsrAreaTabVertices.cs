@@ -126,6 +126,9 @@ namespace WELBEBEX {
         private void chkPolylineClosed_CheckedChanged(object sender, System.EventArgs e) {
             btnPickStartIndex.Enabled = chkPolylineClosed.Checked;
 
+            if (m_pParentForm.lstAreas.SelectedIndices.Count != 1)
+                return;
+
             bool bUpdate = false;
 
             // The offset is read before the change when opening and after it when closing. The
