@@ -66,6 +66,8 @@ namespace WELBEBEX {
                     gfx.DrawLine(opaque, 1, 1, srcWidth - 2, 1);        // top border
                     gfx.DrawLine(opaque, 1, 1, 1, srcHeight - 2);      // left border
                     gfx.DrawLine(opaque, 1, srcHeight - 2, srcWidth - 2, srcHeight - 2); // bottom border
+                    gfx.Dispose();
+                    opaque.Dispose();
                     break;
             }
         }
