@@ -61,31 +61,31 @@ namespace WELBEBEX
             btnRemoveVertex.Enabled = listView.Items.Count > 1 && listView.SelectedItems.Count > 0;
             btnPickFromDrawing.Enabled = listView.SelectedItems.Count == 1;
             // Raised after the button states are updated, so handlers already see them.
-            SelectedIndexChanged(this, e);
+            if (SelectedIndexChanged != null) SelectedIndexChanged(this, e);
         }
 
 
         private void btnAddVertex_Click(object sender, EventArgs e)
         {
-            AddButtonClick(this, e);
+            if (AddButtonClick != null) AddButtonClick(this, e);
         }
 
 
         private void btnRemoveVertex_Click(object sender, EventArgs e)
         {
-            RemoveButtonClick(this, e);
+            if (RemoveButtonClick != null) RemoveButtonClick(this, e);
         }
 
 
         private void btnAddPolyline_Click(object sender, EventArgs e)
         {
-            AddPolylineButtonClick(this, e);
+            if (AddPolylineButtonClick != null) AddPolylineButtonClick(this, e);
         }
 
 
         private void btnPickFromDrawing_Click(object sender, EventArgs e)
         {
-            PickFromDwgButtonClick(this, e);
+            if (PickFromDwgButtonClick != null) PickFromDwgButtonClick(this, e);
         }
 
 
