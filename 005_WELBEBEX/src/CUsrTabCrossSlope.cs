@@ -462,7 +462,8 @@ namespace WELBEBEX
 			}
 			else
 			{
-				station = Convert.ToDouble(stationText);
+				if (!double.TryParse(stationText, out station))
+					return;
 				changed = true;
 			}
 
@@ -474,7 +475,9 @@ namespace WELBEBEX
 			{
 				// The value field is in percent while the axis stores a fraction, e.g. "2.5"
 				// becomes 0.025.
-				value = Convert.ToDouble(valueText) / 100.0;
+				if (!double.TryParse(valueText, out value))
+					return;
+				value /= 100.0;
 				changed = true;
 			}
 
@@ -615,14 +618,15 @@ namespace WELBEBEX
 			}
 			else
 			{
-				if (m_pAxis.RemoveCrossSlopeVertex(bLeft, m_pSelItem.ChainIndex))
+				var chainIndex = m_pSelItem.ChainIndex;
+				if (m_pAxis.RemoveCrossSlopeVertex(bLeft, chainIndex))
 				{
 					FillCrossSlopeList(bLeft, -1);
 				}
 
 				if (m_eEditMode != ERoadCrossSlopeEditMode.eIndependent)
 				{
-					if (m_pAxis.RemoveCrossSlopeVertex(!bLeft, m_pSelItem.ChainIndex))
+					if (m_pAxis.RemoveCrossSlopeVertex(!bLeft, chainIndex))
 					{
 						FillCrossSlopeList(!bLeft, -1);
 					}
@@ -814,7 +818,10 @@ namespace WELBEBEX
 			indexNext++;
 
 			// Entered in percent, e.g. -0.35 becomes -0.0035.
-			var deltaSlopePerWidth = Convert.ToDouble(txtDeltaS.Text);
+			if (!double.TryParse(txtDeltaS.Text, out var deltaSlopePerWidth)) {
+				ShowDeltaS();
+				return;
+			}
 			deltaSlopePerWidth /= 100.0;
 
 			if (m_pAxis.GetCrossSlopeVertex(m_bLeftSelected, indexNext, out var nextStation, out var nextWidth)) {
@@ -868,7 +875,7 @@ namespace WELBEBEX
 			var list = side == Side.Left ? lstLeftXSlope : lstRightXSlope;
 			var target = (CRoadCrossSlopeItem)list.Items[list.Items.Count - 1];
 			m_pSelItem = target;
-			StoreData();
+			SaveDetails(this, m_pAxis, target, data.Station.ToString("0.000", CultureInfo.CurrentCulture), (data.Value * 100.0).ToString("0.0000", CultureInfo.CurrentCulture), side == Side.Left, m_eEditMode == ERoadCrossSlopeEditMode.eIndependent);
 
 			m_pSelItem = null;
 		}
@@ -877,9 +884,14 @@ namespace WELBEBEX
 			m_pSelItem = null;
 
 			var list = side == Side.Left ? lstLeftXSlope : lstRightXSlope;
+			m_bLeftSelected = side == Side.Left;
+			m_bIsUpdating = true;
 			while (list.Items.Count > 1) {
+				m_pSelItem = (CRoadCrossSlopeItem)list.Items[list.Items.Count - 1];
 				RemoveVertex(side == Side.Left);
 			}
+			m_bIsUpdating = false;
+			m_pSelItem = null;
 		}
 
 		/// <summary>
@@ -897,9 +909,14 @@ namespace WELBEBEX
 
 			// Remove all items, only 1 reamains by default
 			var list = left ? lstLeftXSlope : lstRightXSlope;
+			m_bLeftSelected = left;
+			m_bIsUpdating = true;
 			while (list.Items.Count > 1) {
+				m_pSelItem = (CRoadCrossSlopeItem)list.Items[list.Items.Count - 1];
 				RemoveVertex(left);
 			}
+			m_bIsUpdating = false;
+			m_pSelItem = null;
 
 			// Add until imported data length is reached
 			// Available
@@ -908,18 +925,28 @@ namespace WELBEBEX
 			}
 
 			// Update all list items
+			var pending = Enumerable.Range(0, data.Count).ToList();
 			for (var i = 0; i < data.Count; i++) {
 				var current = data[i];
-				var target = (CRoadCrossSlopeItem)list.Items[i];
+				var target = (CRoadCrossSlopeItem)list.Items[pending[0]];
+				pending.RemoveAt(0);
+				var oldIndex = target.ChainIndex;
 
-				var stationText = current.Station.ToString("0.000", CultureInfo.InvariantCulture);			
+				var stationText = current.Station.ToString("0.000", CultureInfo.CurrentCulture);
 				// StationData values are fractions, while SaveDetails expects percent text.
 				var valueText = current.Value * 100.0;
-				var valueTextInInvariant = valueText.ToString("0.0000", CultureInfo.InvariantCulture);
+				var valueTextInInvariant = valueText.ToString("0.0000", CultureInfo.CurrentCulture);
 
 				// isIndependent is passed as true so the import never mirrors onto the opposite
 				// side.
 				SaveDetails(this, m_pAxis, target, stationText, valueTextInInvariant, left, true);
+
+				// Unwritten items between the old and new position shift by one when the axis reorders.
+				var newIndex = target.ChainIndex;
+				for (var k = 0; k < pending.Count; k++) {
+					if (oldIndex < pending[k] && pending[k] <= newIndex) pending[k]--;
+					else if (newIndex <= pending[k] && pending[k] < oldIndex) pending[k]++;
+				}
 			}
 
 			// After import the first left vertex is selected and its details are shown.
