@@ -154,8 +154,8 @@ namespace WELBEBEX
 
 			bool bModified = false;
 
-			if(selectedItem.StationString==stationText) station = selectedItem.Station; else {station = Convert.ToDouble(stationText);bModified = true;}
-			if(selectedItem.ValueString==valueText) value = selectedItem.Value; else {value = Convert.ToDouble(valueText);bModified = true;}
+			if(selectedItem.StationString==stationText) station = selectedItem.Station; else {if(!double.TryParse(stationText, out station)) return false;bModified = true;}
+			if(selectedItem.ValueString==valueText) value = selectedItem.Value; else {if(!double.TryParse(valueText, out value)) return false;bModified = true;}
 
 			// Both branches assign the same type. The comparison only decides whether the vertex
 			// counts as modified.
@@ -204,7 +204,7 @@ namespace WELBEBEX
 			int count = m_pAxis.RoadWidthVertexCount(bLeft);
 
 			short newIndex;
-			if(m_pSelItem!=null && m_pSelItem.ChainIndex<count-1)
+			if(m_pSelItem!=null && m_bLeftSelected==bLeft && m_pSelItem.ChainIndex<count-1)
 			{
 				CRoadWidthItem next = (CRoadWidthItem) pList.Items[m_pSelItem.ChainIndex+1];
 				// The new vertex goes halfway to the next one. For example, stations 10 and 30
@@ -265,7 +265,7 @@ namespace WELBEBEX
 			}
 			else 
 			{
-				if(m_pAxis.RemoveRoadWidthVertex(bLeft, m_pSelItem.ChainIndex)==true)
+				if(bLeft==m_bLeftSelected && m_pAxis.RemoveRoadWidthVertex(bLeft, m_pSelItem.ChainIndex)==true)
 				{
 					FillWidthList(bLeft, -1);
 				}
@@ -445,7 +445,7 @@ namespace WELBEBEX
 			for (int i=count-1;i>0;i--)
             {
 				bool rem = m_pAxis.RemoveRoadWidthVertex(left, (short)i);
-				if (!rem) Debugger.Break();
+				if (!rem && Debugger.IsAttached) Debugger.Break();
             }
 
 			// replace first vertex
@@ -459,7 +459,7 @@ namespace WELBEBEX
 				bool succ = m_pAxis.InsertRoadWidthVertex(left, sd.Station, sd.Value, (ERoadWidthConnType)sd.ExtraValue, out short index);
 				// The entries are expected in ascending station order, so each insert lands at the
 				// index equal to its position in data.
-				if (i != index) Debugger.Break();
+				if (i != index && Debugger.IsAttached) Debugger.Break();
             }
 
 
@@ -498,7 +498,7 @@ namespace WELBEBEX
             {
                 // Through SaveDetails, the first vertex is written only if its current text or
                 // type differs from station 0.000, width 2.500, linear.
-                SaveDetails(this, m_pAxis, sp, "0.000", "2.500", ERoadWidthConnType.eLinear, left, ref newIndex);
+                SaveDetails(this, m_pAxis, sp, (0.0).ToString("0.000"), (2.5).ToString("0.000"), ERoadWidthConnType.eLinear, left, ref newIndex);
             }
 
             FillWidthList(left, 0);
