@@ -1080,7 +1080,7 @@ namespace WELBEBEX
 			}
 			else
 			{
-				int nIdx = cmbAttributes.FindString(_pActiveAttr.Attr);
+				int nIdx = cmbAttributes.FindStringExact(_pActiveAttr.Attr);
 				// Index 0 is the placeholder, so a match at 0 or no match (-1) both show it.
 				cmbAttributes.SelectedIndex = nIdx > 0 ? nIdx : 0;
 			}
