@@ -213,10 +213,10 @@ namespace WELBEBEX
                 // set start block name
                 if (m_strBlock != null)
                 {
-                    // IndexOf gives -1 when the start block is not in the drawing, and index -1
-                    // leaves the combobox with no selection.
+                    // IndexOf gives -1 when the start block is not in the drawing; the first
+                    // block is selected then.
                     int idx = cmbBlocks.Items.IndexOf(m_strBlock);
-                    cmbBlocks.SelectedIndex = idx;
+                    cmbBlocks.SelectedIndex = ((idx < 0) ? 0 : idx);
                 }
                 else
                 {
@@ -247,7 +247,11 @@ namespace WELBEBEX
 
             // Collect the index providing the attribute name with exact string
             // and return the index value. if returned is -ive value then set the value to zero.
-            if (m_strAttribute != null)
+            if (cmbAttributes.Items.Count == 0)
+            {
+                // Nothing to select when the block has no attributes.
+            }
+            else if (m_strAttribute != null)
             {
                 int idx = cmbAttributes.Items.IndexOf(m_strAttribute);
                 // A start attribute missing from this block falls back to the first entry; IndexOf
@@ -256,8 +260,7 @@ namespace WELBEBEX
             }
             else
             {
-                // Throws if the block has no attributes, since index 0 does not exist in an empty
-                // list.
+                // The list is not empty here, so index 0 exists.
                 cmbAttributes.SelectedIndex = 0;
             }
 
