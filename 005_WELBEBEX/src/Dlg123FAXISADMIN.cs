@@ -282,7 +282,13 @@ namespace WELBEBEX
 
 			//-> fetch the applets for the selected axis
 			CAxesListItem pAxisItem = (CAxesListItem)cmbProfiles.SelectedItem;
-			// Throws if no profile is selected, because SelectedItem is null then.
+			// No applets are listed if no profile is selected, because SelectedItem is null then.
+			if (pAxisItem == null)
+			{
+				btnAppletRename.Enabled = false;
+				btnAppletDelete.Enabled = false;
+				return;
+			}
 			_pComMgr.SetActiveAxis(pAxisItem.AxisDataIndex);
 
 			CRoadAxisApplet.FillListBox(lstAxes.Items, _pComMgr);
