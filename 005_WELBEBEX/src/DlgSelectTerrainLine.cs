@@ -91,8 +91,8 @@ namespace WELBEBEX
 				cmbTerrainLine.Items.Add(pTerrain);			
 			}
 			// Index 0 is the "<kein>" placeholder, so index 1 preselects the first real terrain
-			// line; with no terrain names this index is out of range and the constructor throws.
-			cmbTerrainLine.SelectedIndex = 1;
+			// line; with no terrain names the placeholder is selected instead.
+			cmbTerrainLine.SelectedIndex = (cmbTerrainLine.Items.Count > 1) ? 1 : 0;
 		}
 
 		/// <summary>
