@@ -16,8 +16,8 @@ namespace WELBEBEX.Export
     class AxisWidthImport
     {
         /// <summary>
-        /// Any failure, whether in reading, parsing or Replace, is only written to the debug
-        /// output, so the user sees no error.
+        /// Any failure, whether in reading, parsing or Replace, is written to the debug
+        /// output and shown to the user.
         /// </summary>
         public static void Load(IAxisWidthStations axis)
         {
@@ -40,6 +40,7 @@ namespace WELBEBEX.Export
             catch (Exception ex)
             {
                 Debug.WriteLine("Error import width: " + ex);
+                MessageBox.Show("Error import width: " + ex.Message, "Import width", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
