@@ -10,9 +10,9 @@ namespace WELBEBEX.Export
         public List<IDataItem> Data { get; } = new List<IDataItem>();
 
         /// <summary>
-        /// Throws if either Header or Data is empty, because Max has no element to compare.
+        /// Throws if Header is empty, because Max has no element to compare.
         /// </summary>
         public int MinimumWidth() => 
-            System.Math.Max(Header.Max(x => x.Length), Data.Max(x => x.Item.Length));
+            System.Math.Max(Header.Max(x => x.Length), Data.Select(x => x.Item.Length).DefaultIfEmpty(0).Max());
     }
 }

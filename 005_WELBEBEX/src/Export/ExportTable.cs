@@ -26,8 +26,7 @@ namespace WELBEBEX.Export
 
         public List<string> Create()
         {
-            // Must run first, so every column has maxDataRow cells and MinimumWidth does not fail
-            // on an empty Data list.
+            // Must run first, so every column has maxDataRow cells.
             FillEmptyDataRows();
 
             var maxHeader = Columns.Max(x => x.Header.Count);
