@@ -24,13 +24,16 @@ namespace WELBEBEX
 
 
         /// <summary>
-        /// Each call appends another subitem, so calling Set again with bUpdateListView true on a
-        /// filled row adds extra columns instead of replacing the value.
+        /// Writes the station as the row text and the value into the second column; calling Set
+        /// again with bUpdateListView true on a filled row replaces the value.
         /// </summary>
         protected void SetText()
         {
             Text = StationString;
-            SubItems.Add(ValueString);
+            if(SubItems.Count > 1)
+                SubItems[1].Text = ValueString;
+            else
+                SubItems.Add(ValueString);
         }
 
 
