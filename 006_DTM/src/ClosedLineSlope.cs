@@ -169,7 +169,7 @@ namespace DTM
 						var pointOfIntersection = outcome[0];
 						var pointFromMesh = DrapePoint(pointOfIntersection, dtmObject);
 						currentPoints.Add(pointFromMesh);
-						nextPoints.Add(pointFromMesh);
+						nextPoints.Insert(0, pointFromMesh);
 						finalPoints.AddRange(currentPoints);
 						continue;
 					}
@@ -186,10 +186,10 @@ namespace DTM
 						finalPoints.Add(arcPoints[j]);
 						List<Point3d> intersections =
 							LineSegmentAndMeshIntersectionPoints(dtmObject, new LineInfo3D(arcPoints[j], arcPoints[j + 1]));
-						// With more than two crossings they are ordered from arcPoints[j] towards
-						// arcPoints[j + 1], using a point 10000 units behind arcPoints[j]. One or
-						// two crossings keep the order of the edge scan.
-						if (intersections.Count > 2)
+						// With two or more crossings they are ordered from arcPoints[j] towards
+						// arcPoints[j + 1], using a point 10000 units behind arcPoints[j]. A single
+						// crossing needs no ordering.
+						if (intersections.Count > 1)
 						{
 							Point2d vertex2d = Helper.ToPoint2d_Em(arcPoints[j]);
 							Vector2d edgeVec = Helper.ToPoint2d_Em(arcPoints[j]) - Helper.ToPoint2d_Em(arcPoints[j + 1]);
@@ -211,7 +211,7 @@ namespace DTM
 					// with its mesh crossings.
 					List<Point3d> intersections = LineSegmentAndMeshIntersectionPoints(dtmObject,
 						new LineInfo3D(currentPoints.Last(), nextPoints.First()));
-					if (intersections.Count > 2)
+					if (intersections.Count > 1)
 					{
 						Point2d vertex2d = Helper.ToPoint2d_Em(currentPoints.Last());
 						Vector2d edgeVec = Helper.ToPoint2d_Em(currentPoints.Last()) - Helper.ToPoint2d_Em(nextPoints.First());
