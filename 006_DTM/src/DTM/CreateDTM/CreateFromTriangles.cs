@@ -137,11 +137,13 @@ internal class CreateFromTriangles
 
         }
 
-        // Every triangle is ranked by its highest corner, for Min positions too.
+        // Every triangle is ranked by its highest corner, or by its lowest corner for Min positions.
         var all = source
             .Select(x => new
             {
-                Point = HighestPoint([x.P0, x.P1, x.P2]),
+                Point = data.AlignmentPosition is AlignmentPosition.TopMin or AlignmentPosition.BottomMin
+                    ? LowestPoint([x.P0, x.P1, x.P2])
+                    : HighestPoint([x.P0, x.P1, x.P2]),
                 Triangle = x
             });
 
