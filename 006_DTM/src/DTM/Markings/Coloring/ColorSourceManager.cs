@@ -58,8 +58,6 @@ internal class ColorSourceManager
         {
             var settings = Properties.Settings.Default.CurrentColor;
             var currentColor = Newtonsoft.Json.JsonConvert.DeserializeObject<TriangleSlopeColorSource>(settings);
-            // Drops the band that holds slope 0 from the loaded source.
-            currentColor.RemoveRange(0);
             sources.Add(currentColor);
             current = currentColor;
         }
