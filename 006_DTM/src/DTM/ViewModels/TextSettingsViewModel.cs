@@ -5,6 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows;
@@ -120,7 +121,11 @@ namespace DTM.DTM.ViewModels
                 errors.Remove(error);
             }
 
-            if (!double.TryParse(value, out double parsed) || parsed < minValue)
+            // A comma is read as the decimal separator ("0,5" is 0.5); only text that does not parse
+            // that way is read with thousands separators, as the "N2" text of 1000 or more is.
+            if (!(double.TryParse(value?.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out double parsed)
+                  || double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out parsed))
+                || parsed < minValue)
             {
                 needInvoke = true;
                 errors.Add(new DataErrorsChangedEventArgs(property));
@@ -134,7 +139,8 @@ namespace DTM.DTM.ViewModels
             return result;
         }
 
-        public IEnumerable GetErrors(string propertyName) => errors;
+        public IEnumerable GetErrors(string propertyName) =>
+            errors.Where(x => x.PropertyName == propertyName).Select(x => "Invalid value.").ToList();
 
         public void Close(DialogResult result)
         {
