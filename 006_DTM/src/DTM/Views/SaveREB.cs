@@ -83,9 +83,9 @@ namespace DTM.DTM.Views
                 valueUpdating = true;
                 var cell = dataGridViewPositions[e.ColumnIndex, e.RowIndex];
                 // Position numbers are cut to seven characters, e.g. "12345678" becomes "1234567".
-                if (cell.Value.ToString().Length > 7)
+                if (cell.Value != null && cell.Value.ToString().Length > 7)
                     cell.Value = cell.Value.ToString().Substring(0, 7);
-                positions[e.RowIndex].Text = (string)cell.Value;
+                positions[e.RowIndex].Text = (string)cell.Value ?? "";
                 valueUpdating = false;
             }
 
@@ -138,7 +138,7 @@ namespace DTM.DTM.Views
                 valueUpdating = true;
                 var cell = dataGridViewExportSurfaces[e.ColumnIndex, e.RowIndex];
                 // Codes are cut to two characters, e.g. "ABC" becomes "AB".
-                if (cell.Value.ToString().Length > 2)
+                if (cell.Value != null && cell.Value.ToString().Length > 2)
                     cell.Value = cell.Value.ToString().Substring(0, 2);
                 valueUpdating = false;
             }
@@ -378,7 +378,7 @@ namespace DTM.DTM.Views
             // index.
             dataGridViewPositions.Rows.Clear();
             foreach (var p in positions)
-                dataGridViewPositions.Rows.Add(p.Text, new HorizontItem(p.Name1) { OutputName = p.OutputName1 }, new HorizontItem(p.Name2) { OutputName = p.OutputName2 });
+                dataGridViewPositions.Rows.Add(p.Text, p.Name1, p.Name2);
         }
 
         private void checkBox59_CheckedChanged(object sender, EventArgs e)
