@@ -145,10 +145,12 @@ namespace DTM.Draw
             edge.Point1 = newEdge.Point1;
             edge.Point2 = newEdge.Point2;
 
-            // Looking up the handle throws if either triangle was filtered out by MaxSideLength
-            // and never drawn.
-            Helper.EraseObject(_drawnEntitiesHandl[indexes[0]]);
-            Helper.EraseObject(_drawnEntitiesHandl[indexes[1]]);
+            // Only drawn triangles have a handle; those filtered out by MaxSideLength have no
+            // face to erase.
+            if (_drawnEntitiesHandl.TryGetValue(indexes[0], out long oldHandl_1))
+                Helper.EraseObject(oldHandl_1);
+            if (_drawnEntitiesHandl.TryGetValue(indexes[1], out long oldHandl_2))
+                Helper.EraseObject(oldHandl_2);
             // Helper.DrawFace is used to create the new faces, not the model's layer setup from
             // Draw.
             long handl_1 = Helper.DrawFace(triangles[0].Point0, triangles[0].Point1, triangles[0].Point2);
