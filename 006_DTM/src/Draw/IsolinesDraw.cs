@@ -336,7 +336,7 @@ namespace DTM.Draw
         private List<IsolineEdgePoint> GetConturePointsOnTriangle(double zValue, TriangleDtm triangle)
         {
             // Edges are tested in the order P0-P1, P1-P2, P2-P0. The third edge is only tested
-            // when the first two did not give two points.
+            // when the first two did not give two distinct points.
             var points = new List<IsolineEdgePoint>();
 
             var point = GetConturePointOnEdge(zValue, triangle.P0, triangle.P1, triangle.Point0, triangle.Point1);
@@ -353,7 +353,7 @@ namespace DTM.Draw
                 points.Add(point);
             }
 
-            if (points.Count == 2)
+            if (points.Count == 2 && points[0].Point != points[1].Point)
             {
                 return points;
             }
@@ -362,6 +362,10 @@ namespace DTM.Draw
 
             if (point != null)
             {
+                if (points.Count == 2)
+                {
+                    points.RemoveAt(1);
+                }
                 points.Add(point);
             }
 
@@ -404,7 +408,7 @@ namespace DTM.Draw
                 points.Add(point);
             }
 
-            if (points.Count == 2)
+            if (points.Count == 2 && points[0].Point != points[1].Point)
             {
                 // The crossing points are compared with the vertices in plan (2D) only.
                 isEdge = ArePointsEdgeOfTriangle(points[0].Point, points[1].Point, triangle);
@@ -415,6 +419,10 @@ namespace DTM.Draw
 
             if (point != null)
             {
+                if (points.Count == 2)
+                {
+                    points.RemoveAt(1);
+                }
                 points.Add(point);
             }
 
