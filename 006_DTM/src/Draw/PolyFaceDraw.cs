@@ -176,6 +176,7 @@ namespace DTM.Draw
 
             // Only an edge shared by exactly two triangles can be flipped.
             if (triangles.Count != 2) return;
+            if (!_drawnFacesHandl.ContainsKey(trianglesIndexes[0]) || !_drawnFacesHandl.ContainsKey(trianglesIndexes[1])) return;
 
             EdgeDtm newEdge = GetNewEdge(triangles[0], triangles[1], edge, dtmObject);
             if (!Helper.DoLineSegmentsIntersect(edge.Point1.X, edge.Point1.Y, edge.Point2.X, edge.Point2.Y,
