@@ -116,15 +116,20 @@ namespace DTM
 			}
 
 			vertexHash = new HashSet<int>();
-			// Declared before assignment so the lambda can call itself. Each vertex is visited
+			// Walks the connected vertices with an explicit stack. Each vertex is visited
 			// once, since HashSet.Add returns false on repeats.
 			Action<int> func = null;
 			func = index =>
 			{
-				foreach (int point in connectionDictionary[index])
+				var stack = new Stack<int>();
+				stack.Push(index);
+				while (stack.Count > 0)
 				{
-					if (vertexHash.Add(point))
-						func.Invoke(point);
+					foreach (int point in connectionDictionary[stack.Pop()])
+					{
+						if (vertexHash.Add(point))
+							stack.Push(point);
+					}
 				}
 			};
 
