@@ -450,9 +450,12 @@ namespace DTM
                     foreach (var item in data)
                     {
                         var newName = createName(item.Name);
-                        // Two imported entries with the same name make this Add throw, because
-                        // names are only checked against existing DTMs and not against each other.
-                        renamedDict.Add(item.Name, newName);
+                        // Names are only checked against existing DTMs above, not against each
+                        // other, so an entry whose name an earlier imported entry took gets a
+                        // further suffix. The message lists one line per original name.
+                        for (int n = index + 1; !hash.Add(newName); n++)
+                            newName = $"{item.Name}{prefix}{n}";
+                        renamedDict[item.Name] = newName;
                         item.Name = newName;
                     }
 
