@@ -644,6 +644,11 @@ namespace DTM
                 // the selection handler runs and resets the definition.
                 selectDtmCB.Text = DtmManager.Instance.ActiveDtm.Name;
             }
+            else
+            {
+                dtmNumOfPointsLB.Text = "Elemente: 0";
+                selectedDtmNumOfVertices = 0;
+            }
         }
 
         private void slopeBtn_Click(object sender, EventArgs e)
