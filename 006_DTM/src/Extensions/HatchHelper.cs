@@ -31,7 +31,7 @@ namespace DTM.Extensions
 
                 var ids = new Teigha.DatabaseServices.ObjectIdCollection();
                 ids.Add(id);
-                hatch.AppendLoop(Teigha.DatabaseServices.HatchLoopTypes.Polyline, ids);
+                hatch.AppendLoop(Teigha.DatabaseServices.HatchLoopTypes.Outermost, ids);
 
                 hatch.EvaluateHatch(true);
                 return hatch;
