@@ -549,6 +549,10 @@ namespace DTM {
                             foreach (var tri in islandTriangles) {
                                 double f, c, s2d, s3d;
                                 FindSingleTriangleElevationDifferences(tri, secondDtmTriangleList, out f, out c, out s2d, out s3d);
+                                // The piece's own triangles cover the island too, so the
+                                // island's volume was already netted against the piece. Adding
+                                // it to both totals restores the piece's class and counts the
+                                // island in its own.
                                 fillMass += f;
                                 fillMass += c;
                                 cutMass += f;
@@ -932,11 +936,11 @@ namespace DTM {
                 }
             }
 
-            if (DoesBoundaryIntersectsTriangleEdgeAndIsNotOnPoint(convertedTriangle, new LineInfo3D(triangle.Point0, triangle.Point1)))
+            if (DoesBoundaryIntersectsTriangleEdgeAndIsNotOnPoint(convertedBoundary, new LineInfo3D(triangle.Point0, triangle.Point1)))
                 return false;
-            if (DoesBoundaryIntersectsTriangleEdgeAndIsNotOnPoint(convertedTriangle, new LineInfo3D(triangle.Point1, triangle.Point2)))
+            if (DoesBoundaryIntersectsTriangleEdgeAndIsNotOnPoint(convertedBoundary, new LineInfo3D(triangle.Point1, triangle.Point2)))
                 return false;
-            if (DoesBoundaryIntersectsTriangleEdgeAndIsNotOnPoint(convertedTriangle, new LineInfo3D(triangle.Point2, triangle.Point0)))
+            if (DoesBoundaryIntersectsTriangleEdgeAndIsNotOnPoint(convertedBoundary, new LineInfo3D(triangle.Point2, triangle.Point0)))
                 return false;
 
             return true;
