@@ -150,10 +150,10 @@ namespace DTM
                             connectedPolyline.Add(interpolatedArc[j]);
 
                             List<Point3d> intersections = LineSegmentAndMeshIntersectionPoints(dtmObject, new LineInfo3D(interpolatedArc[j], interpolatedArc[j + 1]));
-                            // With more than two crossings, the order in which edges are
+                            // With two or more crossings, the order in which edges are
                             // enumerated is not the order along the arc step, so the points are
                             // sorted along it.
-                            if (intersections.Count > 2)
+                            if (intersections.Count > 1)
                             {
                                 Point2d startEquivalentIntersection = interpolatedArc[j].ToPoint2d_Em();
                                 Vector2d vectorIntersection = interpolatedArc[j].ToPoint2d_Em() - interpolatedArc[j + 1].ToPoint2d_Em();
@@ -170,7 +170,7 @@ namespace DTM
                     {
                         List<Point3d> intersections = LineSegmentAndMeshIntersectionPoints(dtmObject, new LineInfo3D(line1.Last(), line2.First()));
 
-                        if (intersections.Count > 2)
+                        if (intersections.Count > 1)
                         {
                             Point2d seg1StartIntersectionSearchStart = line1.Last().ToPoint2d_Em();
 
@@ -418,7 +418,7 @@ namespace DTM
                 // Half a step of tolerance absorbs rounding in floating point, so the last angle
                 // is still sampled and no extra step slips in.
                 if ((decreaseAngle && currentAngle - (angleStep / 2) < endAngeRad)
-                    || (!decreaseAngle && currentAngle - (angleStep / 2) > endAngeRad))
+                    || (!decreaseAngle && currentAngle - (angleStep / 2) >= endAngeRad))
                 {
                     break;
                 }
