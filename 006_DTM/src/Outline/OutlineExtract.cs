@@ -348,9 +348,9 @@ namespace DTM.Outline
                     orderedPoints.Select(x => x.Point).ToArray()
                 );
 
-                // The polyline is created open, so no segment is drawn from the last point back to
+                // The polyline is created closed, so a segment is drawn from the last point back to
                 // the first.
-                Teigha.DatabaseServices.Polyline3d polyline3D = new Teigha.DatabaseServices.Polyline3d(Teigha.DatabaseServices.Poly3dType.SimplePoly, points, false);
+                Teigha.DatabaseServices.Polyline3d polyline3D = new Teigha.DatabaseServices.Polyline3d(Teigha.DatabaseServices.Poly3dType.SimplePoly, points, true);
 
                 model.AppendEntity(polyline3D);
                 tr.AddNewlyCreatedDBObject(polyline3D, true);
