@@ -41,9 +41,9 @@ namespace DTM.Save
         public void ConvertFromString()
         {
             MementoObjectList = new List<MementoDtmObject>();
-            // Layout is "obj1<array>obj2<array>...<field>ActiveName". With an empty active name
-            // only one part remains and split1[1] throws.
-            var split1 = Data.Split(new string[] { _fieldDevider }, StringSplitOptions.RemoveEmptyEntries);
+            // Layout is "obj1<array>obj2<array>...<field>ActiveName". Empty parts are kept so the
+            // list and the active name always stay in their own positions.
+            var split1 = Data.Split(new string[] { _fieldDevider }, StringSplitOptions.None);
             // RemoveEmptyEntries drops the trailing separator, so no empty object is parsed.
             var array = split1[0].Split(new string[] { _arrayDevider }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var item in array)
