@@ -121,9 +121,8 @@ namespace DTM.Save
 
             _sb.Append(_fieldDevider);
 
-            // Written with the current culture, while reading parses invariant text; a culture
-            // with a comma decimal separator can write a value that reads back differently.
-            _sb.Append(MaxBreaklineLength);
+            // Written as invariant round-trip text, matching the invariant parse on load.
+            _sb.Append(MaxBreaklineLength.ToStringInvariant("R"));
 
             _sb.Append(_fieldDevider);
             _sb.Append(drawTypeSection);
@@ -136,9 +135,9 @@ namespace DTM.Save
         public void ConvertFromString()
         {
             // Field order is fixed: 0 type, 1 triangles, 2 vertices, 3 edges, 4 name, 5 max
-            // breakline length, then the draw-type section. An empty name is removed by
-            // RemoveEmptyEntries and shifts every later index.
-            var split1 = Data.Split(new string[] { _fieldDevider }, StringSplitOptions.RemoveEmptyEntries);
+            // breakline length, then the draw-type section. Empty fields are kept, so an empty
+            // name does not shift later indexes.
+            var split1 = Data.Split(new string[] { _fieldDevider }, StringSplitOptions.None);
 
             DrawTypeValue = (DrawType)int.Parse(split1[0]);
 
