@@ -201,7 +201,7 @@ namespace DTM.Save
                         foreach (var dtmObject in dtmList)
                         {
                             Dictionary<int, int> dictionary = new Dictionary<int, int>();
-                            if (settings.Export45 && dtmObject.Vertices != null)
+                            if (dtmObject.Vertices != null)
                             {
                                 foreach (KeyValuePair<int, Point3d> vertex in dtmObject.Vertices)
                                 {
@@ -227,8 +227,11 @@ namespace DTM.Save
                                     {
                                         dictionary.Add(vertex.Key, num2);
                                         pointsList.Add(vertex.Value);
-                                        usedPoints.Add(num2, vertex.Value);
-                                        writer45.Add(vertex.Value.X, vertex.Value.Y, vertex.Value.Z);
+                                        if (settings.Export45)
+                                        {
+                                            usedPoints.Add(num2, vertex.Value);
+                                            writer45.Add(vertex.Value.X, vertex.Value.Y, vertex.Value.Z);
+                                        }
                                     }
                                 }
                             }
@@ -236,7 +239,7 @@ namespace DTM.Save
                             // point has been emitted, which needs Export45 to be on.
                             if (settings.Export49 && usedPoints.Any())
                             {
-                                var horizontName = settings.GetExportHorizontName(dtmObject.Name);
+                                var horizontName = settings.GetExportHorizontName(dtmObject.Name.Trim());
                                 if (dtmObject.InnerBoundaryList != null)
                                 {
                                     foreach (var line in dtmObject.InnerBoundaryList)
@@ -256,9 +259,9 @@ namespace DTM.Save
                             if (settings.Export58)
                             {
                                 // Throws if no entry matches the surface name; PrepareSettings
-                                // stores trimmed names, so a surface name with surrounding spaces
-                                // would not be found.
-                                var horizon = settings.Horizonts.First(x => x.Name == dtmObject.Name);
+                                // stores trimmed names, so the surface name is trimmed before the
+                                // lookup.
+                                var horizon = settings.Horizonts.First(x => x.Name == dtmObject.Name.Trim());
                                 if (horizon.ShouldExport && dtmObject.Triangles != null)
                                 {
                                     int num3 = 1;
@@ -269,8 +272,7 @@ namespace DTM.Save
                                         var dtmName = horizon.ExportName.PadLeft(2).Substring(0, 2);
                                         var num3F = num3.ToString();
                                         // Triangle vertices are written as global point numbers;
-                                        // without Export45 the mapping is empty and this lookup
-                                        // throws.
+                                        // the mapping is built even when Export45 is off.
                                         var p0 = dictionary[item.Value.P0].ToString();
                                         var p1 = dictionary[item.Value.P1].ToString();
                                         var p2 = dictionary[item.Value.P2].ToString();
@@ -364,6 +366,7 @@ namespace DTM.Save
             {
                 pointList = new Dictionary<int, Point3d>();
                 dataDictionary = new Dictionary<string, MementoRebData>();
+                var pointKeys = new Dictionary<string, int>();
                 while ((line = reader.ReadLine()) != null)
                 {
                     line = line.Trim();
@@ -373,18 +376,17 @@ namespace DTM.Save
                     var recordType = line.Substring(0, 2);
                     if (recordType == "45")
                     {
-                        // Point indices are stored as the hash code of the trimmed index text, not
+                        // Point indices are stored as a key assigned to the trimmed index text, not
                         // as the parsed number, so the 49 and 58 records must reference points by
-                        // exactly the same text after trimming. Two different index strings that
-                        // hash alike would collide in pointList.
-                        var index = (line.Substring(2, 7).Trim()).GetHashCode();
+                        // exactly the same text after trimming.
+                        var index = GetPointKey(line.Substring(2, 7), pointKeys);
                         var x = long.Parse(line.Substring(10, 10)) / 1000.0;
                         var y = long.Parse(line.Substring(20, 10)) / 1000.0;
                         var z = long.Parse(line.Substring(30, 10)) / 1000.0;
                         pointList.Add(index, new Point3d(x, y, z));
                         if (line.Length >= 80)
                         {
-                            index = (line.Substring(42, 7).Trim()).GetHashCode();
+                            index = GetPointKey(line.Substring(42, 7), pointKeys);
                             x = long.Parse(line.Substring(50, 10)) / 1000.0;
                             y = long.Parse(line.Substring(60, 10)) / 1000.0;
                             z = long.Parse(line.Substring(70, 10)) / 1000.0;
@@ -400,8 +402,8 @@ namespace DTM.Save
                         var point1 = line.Substring(10, 10);
                         var point2 = line.Substring(20, 10);
 
-                        var p1 = point1.Trim().GetHashCode();
-                        var p2 = point2.Trim().GetHashCode();
+                        var p1 = GetPointKey(point1, pointKeys);
+                        var p2 = GetPointKey(point2, pointKeys);
                         var section = line.Substring(7, 2);
                         if(!dataDictionary.ContainsKey(section))
                         {
@@ -426,13 +428,13 @@ namespace DTM.Save
                     {
                         var section = line.Substring(7, 2);
                         var index = int.Parse(line.Substring(16, 4));
-                        var point0 = line.Substring(20, 10).Trim().GetHashCode();
-                        var point1 = line.Substring(30, 10).Trim().GetHashCode();
+                        var point0 = GetPointKey(line.Substring(20, 10), pointKeys);
+                        var point1 = GetPointKey(line.Substring(30, 10), pointKeys);
                         // The third index field may be shorter than 10 characters at the end of
                         // the line; with 49 characters or fewer the rest of the line from column
                         // 40 is taken, so a line of exactly 40 characters yields an empty index.
                         var pointCount = line.Length > 49 ? 10 : line.Length - 40; // Some programs can create different number of characters for this field and use spaces as a terminal character
-                        var point2 = line.Substring(40, pointCount).Trim().GetHashCode(); 
+                        var point2 = GetPointKey(line.Substring(40, pointCount), pointKeys); 
                         if(!dataDictionary.ContainsKey(section))
                         {
                             var element = new MementoRebData();
@@ -469,6 +471,18 @@ namespace DTM.Save
             }
         }
 
+        private static int GetPointKey(string text, Dictionary<string, int> keys)
+        {
+            var key = text.Trim();
+            int id;
+            if (!keys.TryGetValue(key, out id))
+            {
+                id = keys.Count;
+                keys.Add(key, id);
+            }
+            return id;
+        }
+
         private static void AddVertices(string name, int[] points, Dictionary<string, MementoRebData> dataDictionary, Dictionary<int, Point3d> pointList)
         {
             var element = dataDictionary[name];
@@ -489,7 +503,7 @@ namespace DTM.Save
         public string Name;
 
         /// <summary>
-        /// Replaces the hash-based vertex keys with consecutive indices 0..n-1 in the order the
+        /// Replaces the import-time vertex keys with consecutive indices 0..n-1 in the order the
         /// vertices were added, then rewrites every triangle and line end through the same mapping.
         /// All referenced keys must be present in Vertices, which AddVertices guarantees during
         /// import.
