@@ -31,7 +31,7 @@ namespace DTM.Save
         public Writer45()
         {
             Stream = new MemoryStream();
-            writer = new StreamWriter(Stream, Encoding.UTF8);
+            writer = new StreamWriter(Stream, new UTF8Encoding(false));
         }
 
         /// <summary>
