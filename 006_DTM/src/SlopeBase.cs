@@ -308,10 +308,10 @@ namespace DTM
                 throw new Exception("Line to line - No intersection, but it should be!");
             }
 
-            var radius = lineInfo1.StartPoint2D.GetDistanceTo(result[0]);
+            var radius = StartPoint1.GetDistanceTo(result[0]);
             var centerPoint = result[0];
             // This version always steps the arc in 1 degree segments.
-            var interpolationPoints = InterpolateArc(lineInfo1, lineInfo2, radius, centerPoint, 1);
+            var interpolationPoints = InterpolateArc(StartPoint1, StartPoint2, lineInfo1, lineInfo2, radius, centerPoint, 1);
             interpolationPoints.Add(StartPoint2);
             var result3d = new List<Point3d>();
             foreach (var point in interpolationPoints)
@@ -324,16 +324,21 @@ namespace DTM
 
         protected List<Point2d> InterpolateArc(LineInfo3D lineInfo1, LineInfo3D lineInfo2, double radius, Point2d centerPoint, double radiusStep)
         {
+            return InterpolateArc(lineInfo1.StartPoint2D, lineInfo2.StartPoint2D, lineInfo1, lineInfo2, radius, centerPoint, radiusStep);
+        }
+
+        private List<Point2d> InterpolateArc(Point2d arcStart, Point2d arcEnd, LineInfo3D lineInfo1, LineInfo3D lineInfo2, double radius, Point2d centerPoint, double radiusStep)
+        {
             var points = new List<Point2d>();
          
-            var radiusVecUnit = lineInfo1.StartPoint2D - centerPoint;
+            var radiusVecUnit = arcStart - centerPoint;
             radiusVecUnit = radiusVecUnit.GetNormal();
             var isAngleOnTop = this.isAngleOnTop(lineInfo1, lineInfo2);
             var radiusLenght = radius;
             var radiansPerSegment = Helper.DegreeToRad(radiusStep);
        
             var angle1 = radiusVecUnit.Angle;
-            var angle2 = (lineInfo2.StartPoint2D - centerPoint).Angle;
+            var angle2 = (arcEnd - centerPoint).Angle;
             var changeInAngle = angle2 - angle1;
             // The sweep is normalised to [0, 2π) counter-clockwise; when the corner lies on top
             // the arc runs clockwise, so the complementary sweep is used.
