@@ -243,11 +243,12 @@ namespace Utility
                             // start+(gap)*2*normalStartToCenter
                             double gap = 0.5;
                             double radius = arcSegment.Radius;
-                            // This is the angle between samples, in radians. Radius 10 gives
-                            // acos(1 - 0.25/100) = acos(0.9975), about 0.0707 rad. The Max keeps
+                            // This is the angle between samples, in radians, so that the chord
+                            // between samples is the gap: chord² = 2r²(1 - cos θ). Radius 10 gives
+                            // acos(1 - 0.25/200) = acos(0.99875), about 0.05 rad. The Max keeps
                             // the acos argument at -1 or above when the radius is small, giving a
                             // step of pi.
-                            double betweenDeg = Math.Acos(Math.Max(-1, 1 -gap * gap / (radius * radius)));
+                            double betweenDeg = Math.Acos(Math.Max(-1, 1 -gap * gap / (2 * radius * radius)));
                             double startDeg = normalStartToCenter.Angle;
                             // Vector2d.Angle is in [0, 2pi), so the raw difference may be
                             // negative. Despite the names, all angles here are radians.
@@ -265,9 +266,9 @@ namespace Utility
 
                             for (int count = 0; true; count++)
                             {
-                                // Samples start at the arc start point. The arc end is added only
-                                // when the span is an exact multiple of the step; otherwise a
-                                // following line segment supplies it as its start point.
+                                // Samples start at the arc start point. The arc end point is added
+                                // after the loop; if a sample already hit it, Distinct removes the
+                                // copy.
                                 if (degSpan < count * betweenDeg) // non-included end point
                                     break;
                                 
@@ -284,6 +285,7 @@ namespace Utility
                                     normalStartToCenter = normalStartToCenter.RotateBy(betweenDeg);
 
                             }
+                            pts.Add(arcSegment.EndPoint);
 
 
 
