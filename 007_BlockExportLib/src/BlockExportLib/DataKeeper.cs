@@ -285,7 +285,7 @@ namespace BlockExportLib
 
             // sort it according to the columns order and remove those that should not be exported 
             ValuePair<string, string>[] sortedData = new ValuePair<string, string>[_FieldNamesAndExportValue.Length];
-            // Counts exported columns, i.e. those with a non-negative position.
+            // Counts exported columns that hold data, i.e. those with a non-negative position.
             int noNonPositive = 0;
             for (int i = 0; i < _FieldNamesAndExportValue.Length; i++)
                 if (_FieldNamesAndExportValue[i].Value >= 0)
@@ -293,7 +293,8 @@ namespace BlockExportLib
                     // Position must be below the column count, or this throws. With no rows, data
                     // is all null, so the result is empty.
                     sortedData[_FieldNamesAndExportValue[i].Value] = data[i];
-                    noNonPositive++;
+                    if (data[i] != null)
+                        noNonPositive++;
                 }
 
             //let's create the result of uniform length (without any null values(those are from the columns that should not be exported)
