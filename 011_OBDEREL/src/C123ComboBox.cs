@@ -65,6 +65,8 @@ namespace OBDEREL
           gr.DrawLine(Myspen, 1, 1, X - 2, 1);
           gr.DrawLine(Myspen, 1, 1, 1, Y - 2);
           gr.DrawLine(Myspen, 1, Y - 2, X - 2, Y - 2);
+          Myspen.Dispose();
+          gr.Dispose();
         }
         break;
       }
