@@ -457,6 +457,7 @@ namespace OBDEREL
 			}
 
 			bIsUpdating = true;
+			try {
 			C123AreaContainer pArea;
 			
 			lstAreas.BeginUpdate();
@@ -494,9 +495,10 @@ namespace OBDEREL
 			// selection exists.
 			ButtonAddAreaMulti.Enabled = false;
 			this.UpdateDetails();
-			// The flag is only reset on normal completion; an exception above leaves it set and
-			// blocks every later rebuild.
-			bIsUpdating = false;
+			// The flag is reset on every exit, so a failed rebuild does not block later ones.
+			} finally {
+				bIsUpdating = false;
+			}
 			return DisplayAreasRet;
 		}
 
