@@ -15,7 +15,7 @@ public class UsrCtrlTerrVert : UserControl
 
     private const int PICK_COORDS_BUTTON_LOCATION_Y = 153;
 
-    private const int MESSAGE_LABEL_LOCATION_Y = 183;
+    private const int MESSAGE_LABEL_LOCATION_Y = 153;
 
     private const int SLOPE_FIELDS_LOCATION_Y = 129;
 
