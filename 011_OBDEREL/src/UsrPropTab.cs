@@ -1015,7 +1015,9 @@ namespace OBDEREL
 			if (_Opt.IsLSect && chkPropsAtQSects.Checked)
 				shPropOption |= C123_SECT_PROP_DRAW_QSECT;
 			_itfSect.PropDrawRules = shPropOption;
-			_itfSect.PropRegularDistance = Conversions.ToDouble(cmbRegPropDist.Text);
+			double dRegDist;
+			if (double.TryParse(cmbRegPropDist.Text, out dRegDist))
+				_itfSect.PropRegularDistance = dRegDist;
 			//lstPropsAtTerrVertices
 			foreach (ListViewItem temp_loopVar_Lvi in lstPropsAtTerrVertices.Items)
 			{
