@@ -833,7 +833,11 @@ namespace OBDEREL
 				checked
 				{
 					this.pQSectLastSelection.m_iType = (short)this.cmbQSectLSectDrawType.SelectedIndex;
-					this.pQSectLastSelection.m_dParam = Convert.ToDouble(this.txtQSectLSectDrawParam.Text);
+					double dParam;
+					if (double.TryParse(this.txtQSectLSectDrawParam.Text, out dParam))
+					{
+						this.pQSectLastSelection.m_dParam = dParam;
+					}
 				}
 			}
 		}
