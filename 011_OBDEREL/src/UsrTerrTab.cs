@@ -784,6 +784,7 @@ namespace OBDEREL
             // while it is current.
             btnErase.Enabled = Operators.CompareString(_sCurrentTerrain, "TERR_0", false) != 0;
             ButtonDeleteMulti.Enabled = btnErase.Enabled;
+            _bIsUpdating = false;
         }
 
         public int GetSelectedVertexIndex()
@@ -831,9 +832,9 @@ namespace OBDEREL
             {
                 btnRemoveVertex.Enabled = true;
                 // "Fix Start" rewrites the height of the selected vertex from the one after it, so
-                // it needs an index above 1. "Fix Ende" rewrites the following vertex, so it needs
-                // a row after the selection.
-                buttonChangeStartSlope.Enabled = lstVertices.SelectedItems[0].Index > 1;
+                // it needs a row after the selection. "Fix Ende" rewrites the following vertex, so
+                // it needs a row after the selection as well.
+                buttonChangeStartSlope.Enabled = lstVertices.SelectedItems[0].Index < lstVertices.Items.Count - 1;
                 buttonChangeEndSlope.Enabled = lstVertices.SelectedItems[0].Index < lstVertices.Items.Count - 1;
             }
             else
