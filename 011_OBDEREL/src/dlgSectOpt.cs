@@ -400,11 +400,9 @@ public partial class dlgSectOpt : Form
 			FillSectionsListBox();
 			SelectCurrentSection(checked((short)iIndex));
 			SetSectionToSelected();
-			// The refill resets the view to the General tab's data without switching the visible
-			// tab page.
-			_iLastSelTab = 0;
-			DisplayGeneral();
-			UpdateDialogText();
+			// The refill shows the new section's data on the visible tab page.
+			_iLastSelTab = tabMain.SelectedIndex;
+			UpdateLastSelectedTab();
 			_bUpdating = false;
 		}
 	}
