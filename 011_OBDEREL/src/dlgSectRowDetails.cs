@@ -513,10 +513,12 @@ namespace OBDEREL
             // through multiUpdate, and the lambda captures the locals, so every row the callback
             // selects gets identical flags.
             _itfRow.SetReasons(p, q, r, s, u, v, w, aa);
-			multiUpdate(this._itfRow.Name, (x) => {
+			string strRowName = this._itfRow.Name;
+			multiUpdate(strRowName, (x) => {
                 this._itfRow.SetTableRow(x);
 					this._itfRow.SetReasons(p, q, r, s, u, v, w, aa);
 			});
+			this._itfRow.SetTableRow(strRowName);
             // Type 8 is treated as a surface row here and in DisplayData. Both checks must use the
             // same value, or the stored and shown fields will disagree.
             bool rowTypeSurface = (this._itfRow.TypeInt == 8);
@@ -529,7 +531,7 @@ namespace OBDEREL
                     this._itfRow.OtherTerrainForHeightDiff = itmSelected._strName;
 
 						double dblCorrectionValue = 0;
-						if (txtCorrectionValue.Text.Length > 0)
+						if (txtCorrectionValue.Text.Length > 0 && Information.IsNumeric(txtCorrectionValue.Text))
 							dblCorrectionValue = Conversions.ToDouble(txtCorrectionValue.Text);
 						short intSelectedIndex;
 						// The combo index is stored directly as the sign mode: 0 absolute, 1 own
