@@ -45,11 +45,13 @@ namespace MyControl {
                 backgroundBrush = new SolidBrush(BackColor);
 
             e.Graphics.FillRectangle(backgroundBrush, new Rectangle(x, y, width, height));
+            backgroundBrush.Dispose();
 
             Brush textBrush = new SolidBrush(ForeColor);
             Font font = e.Node.NodeFont;
             if (font == null) font = Font;
             e.Graphics.DrawString(e.Node.Text, font, textBrush, new PointF(x, y));
+            textBrush.Dispose();
         }
 
         /// <summary>Gets the default backcolour.</summary>
