@@ -57,7 +57,8 @@ namespace MyBlocks
         {
             // The database is created without default objects because ReadDwgFile replaces its
             // contents with the file being read.
-            Database localDb = new Database(false, true);
+            using (Database localDb = new Database(false, true))
+            {
             // The file is opened for read with sharing allowed, so a drawing open elsewhere can
             // still be read; an empty password is passed.
             localDb.ReadDwgFile(path + name, FileOpenMode.OpenForReadAndAllShare, false, "");
@@ -97,6 +98,7 @@ namespace MyBlocks
             // longer depends on the file.
             localDb.CloseInput(true);
             return true;
+            }
         }
 
         /// <summary>
