@@ -80,6 +80,7 @@ namespace DynamicCurves.DcApplication.Dialogs
             _vehicle = CreateSelectedVehicle();
 
             HorizontalSweptPath hs = new HorizontalSweptPath();
+            bool failed = false;
 
             // The computation runs on a worker task but is awaited with Wait, so the UI thread
             // blocks until it finishes.
@@ -111,12 +112,17 @@ namespace DynamicCurves.DcApplication.Dialogs
                 catch (Exception ex)
                 {
                     // On failure the message is shown, the task still completes, and drawing and
-                    // animation continue with whatever state was set.
+                    // animation are skipped.
+                    failed = true;
                     System.Windows.Forms.MessageBox.Show(ex.Message);
                 }
             });
 
             task.Wait();
+            if (failed)
+            {
+                return;
+            }
             hs.Draw();
 
             // Hide is posted rather than called directly so the dialog hides only after this
