@@ -11,7 +11,7 @@ namespace DynamicCurves.DcApplication.Dialogs
     public partial class VehicleDialog : Form
     {
         private List<VehicleData> _vehicleDataList;
-        public int SelectedIndex;
+        public int SelectedIndex = -1;
         public bool CreateAsCustom = false;
 
         /// <summary>
