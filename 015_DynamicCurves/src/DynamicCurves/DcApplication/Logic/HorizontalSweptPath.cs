@@ -181,7 +181,7 @@ namespace DynamicCurves.DcApplication.Logic
             Point3d endPoint = vehicleStateList[0].BodyPolygon[vehicleStateList[0].BodyPolygon.Count - 2];
             bool isIntersection = false;
             // The loop bounds only keep the i and i+1 lookups in range. The offsets of +50, +51
-            // and +100 below need that many further states, or indexing throws.
+            // and +100 below need that many further states, so crossings without them are skipped.
             for (int vehicleI1 = 0; vehicleI1 < vehicleStateList.Count - 3; vehicleI1++)
             {
                 for (int vehicleI2 = vehicleI1 + 2; vehicleI2 < vehicleStateList.Count - 1; vehicleI2++)
@@ -190,7 +190,8 @@ namespace DynamicCurves.DcApplication.Logic
                     VehicleState secondVehicleState = vehicleStateList[vehicleI2];
                     VehicleState nextFirst = vehicleStateList[vehicleI1 + 1];
                     VehicleState nextSecond = vehicleStateList[vehicleI2 + 1];
-                    if (Helper.DoLineSegmentsIntersect(firstVehicleState.BodyPolygon[0].ToPoint2d_Em(), nextFirst.BodyPolygon[0].ToPoint2d_Em(),
+                    if (vehicleI1 + 100 < vehicleStateList.Count && vehicleI2 + 50 < vehicleStateList.Count &&
+                        Helper.DoLineSegmentsIntersect(firstVehicleState.BodyPolygon[0].ToPoint2d_Em(), nextFirst.BodyPolygon[0].ToPoint2d_Em(),
                             secondVehicleState.BodyPolygon[0].ToPoint2d_Em(), nextSecond.BodyPolygon[0].ToPoint2d_Em()))
                     {
                         // Picks whichever side of the earlier body lies farther from the later
@@ -224,11 +225,12 @@ namespace DynamicCurves.DcApplication.Logic
             }
 
             // Generate Polygon Boundary
-            _swepthPathPolygon = GeneratePolygonBoundaryFromPoints(pointList, startingDirVc, startingRefPoint, endPoint);
-            if (_swepthPathPolygon == null)
+            List<Point3d> innerPolygon = GeneratePolygonBoundaryFromPoints(pointList, startingDirVc, startingRefPoint, endPoint);
+            if (innerPolygon == null)
             {
                 return false;
             }
+            _swepthPathPolygon = innerPolygon;
 
             return true;
         }
