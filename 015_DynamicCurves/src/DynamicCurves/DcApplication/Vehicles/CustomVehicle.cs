@@ -151,9 +151,11 @@ namespace DynamicCurves.DcApplication.Vehicles
             Matrix2d wheelPosition = VehiclePosition * Matrix2d.Displacement(new Vector2d(-rearSteerableWheels.DistanceFromCenter, 0));
             Vector2d vector2DFromSteerWheel = wheelPosition.CoordinateSystem2d.Origin - transformedPoint;
 
-            // The angle between the side normal and the line from the centre to the wheel gives
-            // the axle's yaw. It is mirrored by the steering sign so rear axles counter-steer.
-            return normalVector.GetAngleTo(vector2DFromSteerWheel) * Math.Sign(angle) * -1;
+            // The signed angle between the side normal and the line from the centre to the wheel
+            // gives the axle's yaw, so axles ahead of the centre steer with the turn and axles
+            // behind it counter-steer.
+            return Math.Atan2(normalVector.X * vector2DFromSteerWheel.Y - normalVector.Y * vector2DFromSteerWheel.X,
+                normalVector.X * vector2DFromSteerWheel.X + normalVector.Y * vector2DFromSteerWheel.Y);
         }
 
 
