@@ -115,12 +115,17 @@ namespace DynamicCurves.DcApplication.Vehicles
         }
 
         /// <summary>
-        /// Returns an empty connector with no vehicle, trailer or distances set; Draw on it will
-        /// fail until they are assigned.
+        /// Returns a connector with the same vehicle, connection type and distances but no trailer
+        /// set; Draw on it will fail until the trailer is assigned.
         /// </summary>
         public TrailerConnector Clone()
         {
             TrailerConnector clonedConnector = new TrailerConnector();
+            clonedConnector.Vehicle = Vehicle;
+            clonedConnector.ConnectionType = ConnectionType;
+            clonedConnector.ConnectionDistanceTrailer = ConnectionDistanceTrailer;
+            clonedConnector.ConnectionDistanceVehicle = ConnectionDistanceVehicle;
+            clonedConnector.DistanceToBackOfVehicle = DistanceToBackOfVehicle;
             return clonedConnector;
         }
 
