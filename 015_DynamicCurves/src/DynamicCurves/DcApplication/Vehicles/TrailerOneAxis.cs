@@ -44,9 +44,10 @@ public class TrailerOneAxis : Trailer
     {
         Connector = connector;
         Connector.Trailer = this;
-        // Fixed at 4 whatever value the caller passes; the constructor argument connectionVehicle
-        // is never read.
+        // Fixed at 4 whatever value the caller passes; the vehicle-side distance comes from the
+        // constructor argument connectionVehicle.
         Connector.ConnectionDistanceTrailer = 4;
+        Connector.ConnectionDistanceVehicle = connectionVehicle;
 
         _trailer = null;
         _hasTrailer = false;
