@@ -169,7 +169,9 @@ namespace Utility
         {
             // Compares slopes with exact equality; a vertical edge divides by zero and yields
             // infinity or NaN.
-            return (((double)checkPoint.Y - (double)endPoint1.Y) / (double)(checkPoint.X - endPoint1.X)) == ((double)(endPoint2.Y - endPoint1.Y) / (double)(endPoint2.X - endPoint1.X));
+            return checkPoint.X >= Math.Min(endPoint1.X, endPoint2.X) && checkPoint.X <= Math.Max(endPoint1.X, endPoint2.X)
+                && checkPoint.Y >= Math.Min(endPoint1.Y, endPoint2.Y) && checkPoint.Y <= Math.Max(endPoint1.Y, endPoint2.Y)
+                && (((double)checkPoint.Y - (double)endPoint1.Y) / (double)(checkPoint.X - endPoint1.X)) == ((double)(endPoint2.Y - endPoint1.Y) / (double)(endPoint2.X - endPoint1.X));
         }
 
         public static bool IsPointOnPolygonBorder(this List<Point2d> polygon, Point2d testPoint)
