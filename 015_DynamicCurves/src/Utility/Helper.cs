@@ -288,7 +288,9 @@ namespace Utility
                 currentTransaction.AddNewlyCreatedDBObject(polyline, true);
                 for (int i = 0; i < points.Count; i++)
                 {
-                    polyline.AppendVertex(new PolylineVertex3d(points[i]));
+                    var vertex = new PolylineVertex3d(points[i]);
+                    polyline.AppendVertex(vertex);
+                    currentTransaction.AddNewlyCreatedDBObject(vertex, true);
                 }
 
                 var plId = polyline.ObjectId;
@@ -311,7 +313,9 @@ namespace Utility
                 currentTransaction.AddNewlyCreatedDBObject(polyline, true);
                 for (int i = 0; i < points.Count; i++)
                 {
-                    polyline.AppendVertex(new PolylineVertex3d(points[i]));
+                    var vertex = new PolylineVertex3d(points[i]);
+                    polyline.AppendVertex(vertex);
+                    currentTransaction.AddNewlyCreatedDBObject(vertex, true);
                 }
 
                 var plId = polyline.ObjectId;
@@ -333,7 +337,9 @@ namespace Utility
                 currentTransaction.AddNewlyCreatedDBObject(polyline, true);
                 for (int i = 0; i < points.Count; i++)
                 {
-                    polyline.AppendVertex(new PolylineVertex3d(points[i]));
+                    var vertex = new PolylineVertex3d(points[i]);
+                    polyline.AppendVertex(vertex);
+                    currentTransaction.AddNewlyCreatedDBObject(vertex, true);
                 }
 
                 CreateAndAssignALayer(layerName, color);
