@@ -142,10 +142,10 @@ namespace Utility
                             double distance = 0.5;
                             double radius = circularArc3D.Radius;
                             // Angle step chosen so the chord between samples is 0.5: from chord² =
-                            // 2r²(1 - cos θ) the step is acos(1 - 0.5²/(2r²)). With the 2 missing,
-                            // this gives a chord of about 0.71. Radius 10 gives a step of about
-                            // 0.0707 rad.
-                            double interval = Math.Acos(1-(distance * distance / (radius * radius)));
+                            // 2r²(1 - cos θ) the step is acos(1 - 0.5²/(2r²)). For radii below 0.25
+                            // the argument is held at -1, giving a half-turn step. Radius 10 gives a
+                            // step of about 0.05 rad.
+                            double interval = Math.Acos(Math.Max(-1.0, 1-(distance * distance / (2 * radius * radius))));
                             double startAngle=norm.Angle;
                             double endAngle = (circularArc3D.EndPoint.ToPoint2d()-circularArc3D.Center.ToPoint2d()).Angle;
                             // The sweep is measured counter-clockwise from start to end and
@@ -155,9 +155,8 @@ namespace Utility
                             if (loopAngle < 0) loopAngle += Helper.DegreeToRad(360);
                             if (isClockWise) loopAngle = Helper.DegreeToRad(360) - loopAngle;
                             // Samples run from the start angle while j*interval stays within the
-                            // sweep. The exact end point is added only when the sweep is a whole
-                            // multiple of the step, but the next segment's start point usually
-                            // closes the gap.
+                            // sweep. The exact end point is added after the loop; if a sample
+                            // already hit it, Distinct removes the copy.
                             for (int j = 0; loopAngle >= (j * interval); j++)
                             {
                                 Point2d P0 = circularArc3D.Center.ToPoint2d() + norm * radius;
@@ -166,6 +165,7 @@ namespace Utility
                                 polyVertex.Add(new Point3d(P0.X,P0.Y,circularArc3D.StartPoint.Z));
                                 if (isClockWise) norm = norm.RotateBy(-1 * interval); else norm = norm.RotateBy(interval);
                             }
+                            polyVertex.Add(circularArc3D.EndPoint);
                         }
                     }
                     // When no segment yields points, an empty list is returned before First/Last
