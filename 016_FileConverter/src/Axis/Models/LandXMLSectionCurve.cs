@@ -23,9 +23,10 @@ namespace FileConverter.Axis.Models
             var center = Center;
             var startDirectionVector = center.GetVectorTo(StartPoint);
 
-            // The sweep is measured from the centre to both end points; its sign is dropped so the
-            // bulge sign comes only from Rotation.
-            var angle = startDirectionVector.GetAngleTo(Center.GetVectorTo(EndPoint));
+            // The sweep is measured from the centre to both end points in the direction given by
+            // Rotation; its sign is dropped so the bulge sign comes only from Rotation.
+            var angle = startDirectionVector.GetAngleTo(Center.GetVectorTo(EndPoint), Vector3d.ZAxis);
+            if ((int)Rotation == 0) angle = 2 * System.Math.PI - angle;
             angle = System.Math.Abs(angle);
 
             double bulge = Calculations.GetBulge(angle);
