@@ -73,10 +73,11 @@ namespace FileConverter.Clothoide
                 CADGraphicsConverter.FromCADVector(Vector3d.ZAxis),
                 CADGraphicsConverter.FromCADPoint(start)
             );
-            // Points and directions go through the same frame. PI and the station values are left
+            // Points, PI and directions go through the same frame. The station values are left
             // in the clothoid's own space.
             section.StartPoint = CADGraphicsConverter.ToCADPoint(modelspace.ModelToWorld(CADGraphicsConverter.FromCADPoint(section.StartPoint)));
             section.EndPoint = CADGraphicsConverter.ToCADPoint(modelspace.ModelToWorld(CADGraphicsConverter.FromCADPoint(section.EndPoint)));
+            section.PI = CADGraphicsConverter.ToCADPoint(modelspace.ModelToWorld(CADGraphicsConverter.FromCADPoint(section.PI)));
             section.StartDirection = CADGraphicsConverter.ToCADVector(modelspace.ModelToWorld(CADGraphicsConverter.FromCADVector(section.StartDirection)));
             section.EndDirection = CADGraphicsConverter.ToCADVector(modelspace.ModelToWorld(CADGraphicsConverter.FromCADVector(section.EndDirection)));
             return section;
@@ -96,6 +97,9 @@ namespace FileConverter.Clothoide
             section.StartDirection = new(multX * startD.X, multY * startD.Y, startD.Z);
             var endD = section.EndDirection;
             section.EndDirection = new(multX * endD.X, multY * endD.Y, endD.Z);
+
+            var pi = section.PI;
+            section.PI = new(multX * pi.X, multY * pi.Y, pi.Z);
         }
 
         static void Invert(MyLandXMLSection section)
