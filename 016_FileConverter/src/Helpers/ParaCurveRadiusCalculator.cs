@@ -306,8 +306,8 @@ namespace FileConverter.Helpers
             var offsetPoint2 = p2.Add(u2 * r);
 
             // 2.) Get reference points
-            v1 = v1.Rotate(-90);
-            v2 = v2.Rotate(-90);
+            v1 = u1.Rotate(-90);
+            v2 = u2.Rotate(-90);
 
             // The centre is taken as this reference point, and l is stored as the radius.
             var referencePoint11 = offsetPoint1.Add(v1 * l);
