@@ -59,6 +59,7 @@ namespace FileConverter.Models.DA40
                     throw new DA40FormatException(message);
                 }
 
+                previous = section;
             }
         }
     }
