@@ -25,10 +25,10 @@ internal class DA21Import
             var profile = new LandXMLProfile();
             
             // The columns are fixed: station at 5–14, height at 15–22 and radius at 23–33. A
-            // 33-character line is accepted but then throws on the radius substring.
+            // 33-character line reads the radius from the columns that remain.
             var station = Parse(line.Substring(5, 10));
             var height = Parse(line.Substring(15, 8));
-            var radius = Parse(line.Substring(23, 11));
+            var radius = Parse(line.Substring(23, Math.Min(11, line.Length - 23)));
 
             profile.Station = station;
             profile.Height = height;
