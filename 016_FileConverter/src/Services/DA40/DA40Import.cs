@@ -54,12 +54,16 @@ internal class DA40Import
         };
 
         var result = new List<(int, DA40Section)>();
-        // Each section is built from a line and the one after it, so N lines give N-1 sections. A
-        // file with fewer than two lines gives no sections.
+        // Each section is built from a line and the one after it in the same axis, so an axis of N
+        // lines gives N-1 sections. A file with fewer than two lines gives no sections.
         for (var i = 0; i < lines.Count - 1; i++)
         {
             var current = lines[i];
             var next = lines[i + 1];
+            if (current.Axis != next.Axis)
+            {
+                continue;
+            }
             var loader = loaders.FirstOrDefault(x => x.IsMySection(current));
             if (loader == null)
             {
@@ -67,7 +71,7 @@ internal class DA40Import
             }
             var section = loader.ReadSection(current, next);
             // The section is assigned to the axis of its start line. A pair whose two lines belong
-            // to different axes is still read as a section.
+            // to different axes is not read as a section.
             result.Add((current.Axis, section));
         }
 
