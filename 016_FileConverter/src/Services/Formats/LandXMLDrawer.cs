@@ -32,7 +32,17 @@ namespace FileConverter.Services.Formats
                         .Replace('.', '_')
                         .Replace(',', '_')
                         .Replace(':', '_')
-                        .Replace(';', '_');
+                        .Replace(';', '_')
+                        .Replace('/', '_')
+                        .Replace('\\', '_')
+                        .Replace('*', '_')
+                        .Replace('?', '_')
+                        .Replace('<', '_')
+                        .Replace('>', '_')
+                        .Replace('|', '_')
+                        .Replace('"', '_')
+                        .Replace('=', '_')
+                        .Replace('`', '_');
 
                     axisLayer += "_" + safeAxisName;
                     CADLayerHelper.AddLayerIfDoesntExist(doc.Database, axisLayer);
