@@ -57,6 +57,15 @@ internal class ClothoideParameterLoader
 
     private static void LoadConstant(XmlWrapper xml, XElement el, ClothoideParameters p)
     {
+        // The constant is optional; without it A follows from the length and the end curvatures,
+        // A² = L / |1/R2 - 1/R1|, with an INF radius as zero curvature.
+        if (el.Attribute("constant") == null)
+        {
+            var k1 = p.IsStartRadiusInfinity ? 0 : 1 / p.StartRadius;
+            var k2 = p.IsEndRadiusInfiniti ? 0 : 1 / p.EndRadius;
+            p.A = Math.Sqrt(p.L / Math.Abs(k2 - k1));
+            return;
+        }
         var value = xml.GetAttributeAsDouble(el, "constant");
         p.A = value;
     }
