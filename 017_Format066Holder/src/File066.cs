@@ -228,8 +228,8 @@ namespace Format066Holder
 
         /// <summary>
         /// Writes ceil(n/4) records numbered from 1 with at most four points each, e.g. 9 points
-        /// give 3 records. Distance and coordinates are written as millimetres truncated toward
-        /// zero, so 1.2345 m becomes 1234.
+        /// give 3 records. Distance and coordinates are written as millimetres rounded to the
+        /// nearest whole millimetre.
         /// </summary>
         private static void writeSingleLevelline(StringBuilder destination, Level066 level, double distance)
         {
@@ -240,26 +240,26 @@ namespace Format066Holder
                 // The 8-wide X field plus the 7-wide Y field put each pair at the columns that
                 // LoadFile reads.
                 destination.Append("66     " + String.Format("{0,2}", level.LevelNumber)
-                    + String.Format("{0,9}", (int)(distance * 1000.0))
+                    + String.Format("{0,9}", (int)Math.Round(distance * 1000.0))
                     + String.Format("{0,2}", (i + 1)) +
-                    String.Format("{0,8}", (int)(level.Points[i * 4].X * 1000.0)) +
-                    String.Format("{0,7}", (int)(level.Points[i * 4].Y * 1000.0)));
+                    String.Format("{0,8}", (int)Math.Round(level.Points[i * 4].X * 1000.0)) +
+                    String.Format("{0,7}", (int)Math.Round(level.Points[i * 4].Y * 1000.0)));
                 if ((i * 4 + 1) < level.NumberOfPoints)
                 {
                     destination.Append(
-                    String.Format("{0,8}", (int)(level.Points[i * 4 + 1].X * 1000.0)) +
-                    String.Format("{0,7}", (int)(level.Points[i * 4 + 1].Y * 1000.0)));
+                    String.Format("{0,8}", (int)Math.Round(level.Points[i * 4 + 1].X * 1000.0)) +
+                    String.Format("{0,7}", (int)Math.Round(level.Points[i * 4 + 1].Y * 1000.0)));
                     if ((i * 4 + 2) < level.NumberOfPoints)
                     {
                         destination.Append(
-                            String.Format("{0,8}", (int)(level.Points[i * 4 + 2].X * 1000.0)) +
-                            String.Format("{0,7}", (int)(level.Points[i * 4 + 2].Y * 1000.0))
+                            String.Format("{0,8}", (int)Math.Round(level.Points[i * 4 + 2].X * 1000.0)) +
+                            String.Format("{0,7}", (int)Math.Round(level.Points[i * 4 + 2].Y * 1000.0))
                             );
                         if ((i * 4 + 3) < level.NumberOfPoints)
                         {
                             destination.Append(
-                                String.Format("{0,8}", (int)(level.Points[i * 4 + 3].X * 1000.0)) +
-                                String.Format("{0,7}", (int)(level.Points[i * 4 + 3].Y * 1000.0))
+                                String.Format("{0,8}", (int)Math.Round(level.Points[i * 4 + 3].X * 1000.0)) +
+                                String.Format("{0,7}", (int)Math.Round(level.Points[i * 4 + 3].Y * 1000.0))
                             );
                         }
                     }
