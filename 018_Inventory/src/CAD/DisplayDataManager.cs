@@ -116,14 +116,18 @@ namespace Inventory.CAD
                     switch (inspizierte.StatusType)
                     {
                         case ObjectType.Shaft:
-                            so.Inspizierte = inspizierte.Shaft;
+                            if (selection.IncludeStatusShafts)
+                                so.Inspizierte = inspizierte.Shaft;
                             break;
                         case ObjectType.Pipe:
                             // For pipes, the downstream ("O") inspection goes to Inspizierte and
                             // the upstream ("U") one to PipeInspizierteUpstream; either may be
                             // null.
-                            so.Inspizierte = inspizierte.PipeDownstream;
-                            so.PipeInspizierteUpstream = inspizierte.PipeUpstream;
+                            if (selection.IncludeStatusPipes)
+                            {
+                                so.Inspizierte = inspizierte.PipeDownstream;
+                                so.PipeInspizierteUpstream = inspizierte.PipeUpstream;
+                            }
                             break;
                         default:
                             break;
@@ -187,7 +191,7 @@ namespace Inventory.CAD
 
                     // Unlike the first pass, the include flags are not checked here, so a later
                     // set can add pipe or shaft status for any key already present, even when that
-                    // status type was deselected.
+                    // status type was deselected; GetDataForDisplay then leaves it out.
                     foreach (var item in resultsDownstream)
                     {
                         if (zus0Dic.ContainsKey(item.Key))
@@ -259,9 +263,8 @@ namespace Inventory.CAD
                     }
                     InspizierteObjects o = results[item.Key];
 
-                    // Checked in the order downstream, upstream, shaft, with at most one applied.
-                    // A pipe that has both directions in set 0 gets only the downstream result
-                    // here.
+                    // Checked in the order downstream, upstream, shaft. Both pipe directions are
+                    // applied; the shaft result only when no pipe result matches.
                     if (resultsDownstream.ContainsKey(item.Key))
                     {
                         if (includePipeStatus)
@@ -270,7 +273,7 @@ namespace Inventory.CAD
                             o.SetPipeDown(inspizierteAbw);
                         }
                     }
-                    else if (resultsUpstream.ContainsKey(item.Key))
+                    if (resultsUpstream.ContainsKey(item.Key))
                     {
                         if (includePipeStatus)
                         {
@@ -278,7 +281,7 @@ namespace Inventory.CAD
                             o.SetPipeUp(inspizierteAbw);
                         }
                     }
-                    else if (resultsSchacht.ContainsKey(item.Key))
+                    else if (!resultsDownstream.ContainsKey(item.Key) && resultsSchacht.ContainsKey(item.Key))
                     {
                         if (includeShaftStatus)
                         {
