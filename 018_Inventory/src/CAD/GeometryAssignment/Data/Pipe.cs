@@ -243,7 +243,7 @@ namespace Inventory.CAD.GeometryAssignment.Data
 		{
 			if (points.Count < 2) return;
 
-			this.SetPoints(new List<Point> { p, points[1] });
+			this.SetPoints(new List<Point> { p, points[points.Count - 1] });
 
 		}
 
