@@ -200,7 +200,8 @@ namespace Inventory
                         if (cellStateValue2 == null)
                             cellStateValue2 = CheckState.Indeterminate;
 
-                        if (cellStateValue1 is bool || e2.CellValue1 is CheckState)
+                        if ((cellStateValue1 is bool || cellStateValue1 is CheckState)
+                            && (cellStateValue2 is bool || cellStateValue2 is CheckState))
                         {
                             CheckState value1 = CheckState.Indeterminate;
                             CheckState value2 = CheckState.Indeterminate;
@@ -382,6 +383,9 @@ namespace Inventory
                         // Clearing the current cell ends any edit in progress before the values
                         // are written.
                         dgv.CurrentCell = null;
+                        // The selection is cleared so each pasted line is not copied to the other
+                        // selected cells by dgv_CellValueChanged.
+                        dgv.ClearSelection();
                         int j = startRow;
                         // Lines are written from startRow downward, one per row, whatever the size
                         // of the selection.
