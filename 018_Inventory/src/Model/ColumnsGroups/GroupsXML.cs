@@ -73,9 +73,9 @@ class GroupsXML
             // A null section is matched against the empty attribute value.
             if (node is not XmlElement element || element.GetAttribute("Section") != (section ?? ""))
                 continue;
-            // With no subsection requested, the first section with that name matches whatever its
-            // Subsection attribute holds.
-            if (string.IsNullOrEmpty(subsection) || element.GetAttribute("Subsection") == subsection)
+            // With no subsection requested, only a section with that name and no Subsection
+            // attribute matches.
+            if (element.GetAttribute("Subsection") == (subsection ?? ""))
                 return node;
         }
         return null;
