@@ -117,7 +117,11 @@ internal class DocumentsManager
         // Plain string concatenation, so relativePath must fit DocumentsDirectoryBase without an
         // added separator.
         string absolutePath = DirectoryStructure.DocumentsDirectoryBase + relativePath;
-        if (!File.Exists(absolutePath))
+        if (DirectoryStructure.IsSharedDirectory(absolutePath))
+        {
+            // Shared files may be referenced by other objects, so they stay on disk.
+        }
+        else if (!File.Exists(absolutePath))
         {
             MyLog.MyTraceSource.Error($"File to be deleted not found: {absolutePath}");
         }
