@@ -79,16 +79,16 @@ namespace Inventory.Model.Isybau96
 						
 						// Pipes whose start or end shaft is not among the items keep that endpoint
 						// null, which leads to the missing-geometry warning below.
-						if (shaftDictionary.ContainsKey(kante.KnotenZulauf))
+						if (shaftDictionary.ContainsKey(kante.KnotenZulauf) && shaftDictionary[kante.KnotenZulauf].Shaft1 != null && shaftDictionary[kante.KnotenZulauf].Shaft2 != null)
 						{
 							var shaft = shaftDictionary[kante.KnotenZulauf];
 							p1 = new(geometrieDaten);
-							// Reads Shaft1 and Shaft2 without null checks, so a referenced shaft
-							// must carry both parts here.
+							// Reads Shaft1 and Shaft2, so a referenced shaft is used here only when
+							// it carries both parts.
 							c1 = new Point3d(shaft.Shaft1.CenterX, shaft.Shaft1.CenterY, shaft.Shaft2.SmpZ);
 							w1 = shaft.Shaft2.AufbauBreite;
 						}
-						if (shaftDictionary.ContainsKey(kante.KnotenAblauf))
+						if (shaftDictionary.ContainsKey(kante.KnotenAblauf) && shaftDictionary[kante.KnotenAblauf].Shaft1 != null && shaftDictionary[kante.KnotenAblauf].Shaft2 != null)
 						{
 							var shaft = shaftDictionary[kante.KnotenAblauf];
 							p2 = new(geometrieDaten);
