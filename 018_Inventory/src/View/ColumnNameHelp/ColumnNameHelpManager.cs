@@ -136,7 +136,7 @@ public class ColumnNameHelpManager : IMessageFilter {
     private void SetHelpFormPosition() {
         // Called when the main form moves, so help follows it.
         if(helpForm != null)
-            helpForm.BottomLeftLocation = Source!.PointToScreen(Source!.Location);
+            helpForm.BottomLeftLocation = Source!.PointToScreen(new(0, 0));
     }
 
     private void CloseHelpForm() {
