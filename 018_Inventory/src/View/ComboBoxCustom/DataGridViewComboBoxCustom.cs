@@ -231,7 +231,7 @@ public class DataGridViewComboBoxCustom : UserControl {
     private void dataGridView_CellPainting(Object? sender, DataGridViewCellPaintingEventArgs e) {
         if(DataSource != null) {
             TextRenderingHint hint = e.Graphics.TextRenderingHint;
-            string data = DataSource.Columns.Count > 1? DataSource.Rows[e.RowIndex][e.ColumnIndex] as string: "";
+            string data = e.ColumnIndex < DataSource.Columns.Count? DataSource.Rows[e.RowIndex][e.ColumnIndex] as string: "";
 
             PointF location = new PointF(e.CellBounds.X, e.CellBounds.Y);
             Font font = dataGridView.DefaultCellStyle.Font;
