@@ -55,6 +55,7 @@ class DGVCellTooltip
         TooltipMessageRequired?.Invoke(args);
         // A handler may set Message to null; it is turned into an empty string.
         tip = args.Message ?? "";
+        tooltip.SetToolTip(dgv, tip);
     }
 
     private void Dgv_CellMouseLeave(object? sender, DataGridViewCellEventArgs e)
