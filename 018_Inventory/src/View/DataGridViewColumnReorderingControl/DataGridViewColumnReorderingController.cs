@@ -64,11 +64,12 @@ namespace Inventory.View.DataGridViewColumnReorderingControl
 											};
 
 			form.FormClosing += (_,e) => {
-									// Counts the Displayed flags of the current group. These are
-									// kept in step with the grid by updateIndexes.
-									if (!IsCanceled && currentCountOfDisplayedColumns() < 1)
+									// Counts the checked rows of the grid.
+									if (!IsCanceled && view.DataGridViewMain.Rows.Cast<DataGridViewRow>().Count(r => (bool)r.Cells[2].Value) < 1)
 									{
 										MessageBox.Show("At least 1 column must be displayed!");
+										// Only OK is held back; Cancel still closes the dialog.
+										e.Cancel = form.DialogResult == DialogResult.OK;
 									}
 								};
 
@@ -193,6 +194,8 @@ namespace Inventory.View.DataGridViewColumnReorderingControl
 									if (!IsCanceled && currentCountOfDisplayedColumns() < 1)
 									{
 										MessageBox.Show("At least 1 column must be displayed!");
+										// Only OK is held back; Cancel still closes the dialog.
+										e.Cancel = form.DialogResult == DialogResult.OK;
 									}
 								};
 
@@ -271,7 +274,7 @@ namespace Inventory.View.DataGridViewColumnReorderingControl
 			view.Groups.SelectedIndexChanged += Groups_SelectedIndexChanged;
 			// Selecting the group name here raises SelectedIndexChanged, because the handler is
 			// attached on the line before.
-			view.Groups.SelectedItem = groupCollection.CurrentGroup.Name;
+			view.Groups.SelectedItem = currentGroup.Name;
 			refreshCurrentGroupDisplay();
 			return form.ShowDialog();
 		}
@@ -288,7 +291,7 @@ namespace Inventory.View.DataGridViewColumnReorderingControl
 				view.Groups.Items.Add(groupName);
 			}
 			groupCollection.RemoveGroup(currentGroup);
-			view.Groups.Items.RemoveAt(0);
+			view.Groups.Items.Remove(currentGroup.Name);
 			view.Groups.SelectedIndex = 0;
 			refreshCurrentGroupDisplay();
 		}
@@ -480,7 +483,8 @@ namespace Inventory.View.DataGridViewColumnReorderingControl
 			{
 				Column column = (Column)row.Tag;
 				bool displayed = (bool)row.Cells[2].Value;
-				column.Displayed = displayed;
+				if (column != null)
+					column.Displayed = displayed;
 				if (displayed)
 					row.Cells[0].Value = index++;
 				else
