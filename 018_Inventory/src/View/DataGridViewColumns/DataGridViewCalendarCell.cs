@@ -58,10 +58,14 @@ namespace Inventory.View.DataGridViewColumns
 
         /// <summary>
         /// Exact, culture-invariant parse against the cell's format; text that does not match
-        /// throws FormatException.
+        /// throws FormatException. Without a format, the default grid parsing is used.
         /// </summary>
         public override object ParseFormattedValue(object formattedValue, DataGridViewCellStyle cellStyle, TypeConverter formattedValueTypeConverter, TypeConverter valueTypeConverter)
         {
+            if (string.IsNullOrEmpty(this.Style.Format))
+            {
+                return base.ParseFormattedValue(formattedValue, cellStyle, formattedValueTypeConverter, valueTypeConverter);
+            }
             return DateTime.ParseExact((string)formattedValue, this.Style.Format, System.Globalization.CultureInfo.InvariantCulture);
         }
 
