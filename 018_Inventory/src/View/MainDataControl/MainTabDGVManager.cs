@@ -333,13 +333,13 @@ namespace Inventory.View.MainDataControl
             allColumns.Add(column.Name, DGVColumnFactory.CreateCheckBoxColumn(column));
 
             column = IsybauColumns.SchachtUntereSchachtzoneLaengeUnten;
-            allColumns.Add(column.Name, DGVColumnFactory.CreateCheckBoxColumn(column));
+            allColumns.Add(column.Name, DGVColumnFactory.CreateTextBoxColumn(column));
 
             column = IsybauColumns.SchachtUntereSchachtzoneBreiteUnten;
-            allColumns.Add(column.Name, DGVColumnFactory.CreateCheckBoxColumn(column));
+            allColumns.Add(column.Name, DGVColumnFactory.CreateTextBoxColumn(column));
 
             column = IsybauColumns.SchachtUntereSchachtzoneHoeheUnten;
-            allColumns.Add(column.Name, DGVColumnFactory.CreateCheckBoxColumn(column));
+            allColumns.Add(column.Name, DGVColumnFactory.CreateTextBoxColumn(column));
 
             column = IsybauColumns.SchachtUntereSchachtzoneMaterialUnten;
             allColumns.Add(column.Name, DGVColumnFactory.CreateComboBoxColumn(column, G102.Instance));
@@ -618,6 +618,7 @@ namespace Inventory.View.MainDataControl
             int nameCount = names.Count();
             int foundRowsCount = 0;
             int firstFoundRowIndex = -1;
+            dataGridView.ClearSelection();
             foreach (DataGridViewRow row in dataGridView.Rows)
             {
                 var cell = row.Cells[ObjectNameColumn];
@@ -632,8 +633,8 @@ namespace Inventory.View.MainDataControl
                 else
                     cell.Selected = false;
 
-                // The loop stops once every requested name has been found. Rows after that point
-                // keep whatever selection state they had before.
+                // The loop stops once every requested name has been found. The selection was
+                // cleared first, so rows after that point stay unselected.
                 if (foundRowsCount == nameCount)
                 {
                     break;
