@@ -23,7 +23,6 @@ namespace Inventory.View.Orders
         public DamageCalculatorFormManager(Form parent, MainOrderViewController controller)
         {
             parentForm = parent;
-            parentForm.TopMost = true;
             parentForm.FormClosing += ParentForm_FormClosing;
             controller.SelectedObjectChanged += () =>
             {
@@ -60,6 +59,7 @@ namespace Inventory.View.Orders
 
             damageManager = ZustandsDataLoad.DamageCalculatorFacade.RunCalculationsModeless(id, args, parentForm,
                 out damageForm);
+            damageForm.Owner = parentForm;
             // Clearing both fields on Disposed lets the next OpenDamageForm create a new form.
             damageForm.Disposed += (_, _) =>
             {
