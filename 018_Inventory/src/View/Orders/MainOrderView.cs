@@ -599,7 +599,7 @@ namespace Inventory.View.Orders
 		{
 			ClearDgvStations();
 			SuspendStationsApply = true;
-			foreach (var zd in knot.KZustands)
+			foreach (var zd in stations)
 			{
 				var q1Value = "";
 				if (zd.Auswahlelement1Numerisch != null)
