@@ -225,7 +225,7 @@ namespace Inventory.View.Orders
         void refreshDamageFormSelection()
         {
             // Falls back to the upstream pipe inspection when the object has none of its own.
-            var insp = this.SelectedObject.Inspizierte ?? this.SelectedObject.PipeInspizierteUpstream;
+            var insp = this.SelectedObject?.Inspizierte ?? this.SelectedObject?.PipeInspizierteUpstream;
             var damage = this.SelectedDamage;
             damageManager.SetSelected(insp, damage);
         }
