@@ -152,6 +152,11 @@ namespace Inventory.View.Orders.SanierungPositionsControls
 
 				string massnahmeName = currentData.SelectedMassnahmeName;
 				selectedGroup = GetGroup(groupName);
+				if (selectedGroup == null)
+				{
+					view.SetPositions(null);
+					return;
+				}
 
 				if (resetMassnahmeAssociations)
 				{
@@ -182,7 +187,8 @@ namespace Inventory.View.Orders.SanierungPositionsControls
 		{
 			if (groupName == "[All positions]") return defaultAllPositionsGroup;
 			
-			return manager.Groups.FirstOrDefault(x => x.Name == groupName);
+			// Without a loaded catalogue there is no group to find.
+			return manager?.Groups.FirstOrDefault(x => x.Name == groupName);
 		}
 
 		IEnumerable<string> GetGroupPositions(string group)
@@ -244,6 +250,7 @@ namespace Inventory.View.Orders.SanierungPositionsControls
 		private void LoadSavedPositionFile(string fileName)
 		{
 			LoadPositionsFromFile(fileName);
+			if (!IsDataLoaded) return;
 
 			string group = PositionAssociations.GetMassnahmeGroup(currentData.SelectedObjectId, currentData.SelectedMassnahmeName);
 
