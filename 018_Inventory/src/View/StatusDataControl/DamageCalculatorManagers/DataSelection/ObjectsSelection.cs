@@ -19,11 +19,15 @@ namespace Inventory.View.StatusDataControl.DamageCalculatorManagers.DataSelectio
         }
 
         /// <summary>
-        /// Items are appended; the list is not cleared here.
+        /// The list is cleared and then filled with the given items.
         /// </summary>
         public string[] AllZus
         {
-            set => listBoxZus.Items.AddRange(value);
+            set
+            {
+                listBoxZus.Items.Clear();
+                listBoxZus.Items.AddRange(value);
+            }
         }
 
         public string CurrentZus
@@ -33,7 +37,11 @@ namespace Inventory.View.StatusDataControl.DamageCalculatorManagers.DataSelectio
 
         public string[] Objects
         {
-            set => listBoxObjects.Items.AddRange(value);
+            set
+            {
+                listBoxObjects.Items.Clear();
+                listBoxObjects.Items.AddRange(value);
+            }
         }
 
 
