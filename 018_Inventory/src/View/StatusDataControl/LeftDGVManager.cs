@@ -1021,6 +1021,7 @@ namespace Inventory.View.StatusDataControl
 			int ctr = 0;
 
 			int firstIndex = -1;
+			dataGridView.ClearSelection();
 			foreach(DataGridViewRow row in dataGridView.Rows)
             {
 				var cell = row.Cells[ObjectNameColumn];
