@@ -389,7 +389,7 @@ public class StatusDataController : IStatusData {
         }
         else if (rightPipeManager.IsVideoColumn(columnName)) {
             var selectedObjName = leftManager.GetSelectedObjectName();
-            var filmName = filmManager.GetFilmName(selectedObjName, PipeHelper.GetInspektionDirection(leftManager.SelectedObject)[0]);
+            var filmName = filmManager.GetFilmName(selectedObjName, (PipeHelper.GetInspektionDirection(leftManager.SelectedObject) ?? "a")[0]);
             var timeString = view.DGVRightPipe[e.ColumnIndex, e.RowIndex].Value as string;
             // An empty time cell opens the film at second 0. A value that is not numeric makes
             // int.Parse throw.
@@ -425,7 +425,7 @@ public class StatusDataController : IStatusData {
 
         if (leftManager.IsVideoColumn(columnName)) {
             var selectedObjName = leftManager.GetSelectedObjectName();
-            var filmName = filmManager.GetFilmName(selectedObjName, PipeHelper.GetInspektionDirection(leftManager.SelectedObject)[0]);
+            var filmName = filmManager.GetFilmName(selectedObjName, (PipeHelper.GetInspektionDirection(leftManager.SelectedObject) ?? "a")[0]);
             var timeString = view.DGVLeft[e.ColumnIndex, e.RowIndex].Value as string;
             if (string.IsNullOrEmpty(timeString)) timeString = "0";
             if (!string.IsNullOrEmpty(filmName)) {
@@ -449,7 +449,7 @@ public class StatusDataController : IStatusData {
         }
         else if (rightPipeManager.IsVideoColumn(columnName)) {
             var selectedObjName = leftManager.GetSelectedObjectName();
-            var filmName = filmManager.GetFilmName(selectedObjName, PipeHelper.GetInspektionDirection(leftManager.SelectedObject)[0]);
+            var filmName = filmManager.GetFilmName(selectedObjName, (PipeHelper.GetInspektionDirection(leftManager.SelectedObject) ?? "a")[0]);
             var timeString = view.DGVRightPipe[e.ColumnIndex, e.RowIndex].Value as string;
             if (string.IsNullOrEmpty(timeString)) timeString = "0";
             if (!string.IsNullOrEmpty(filmName)) {
