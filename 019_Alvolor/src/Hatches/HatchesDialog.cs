@@ -150,6 +150,7 @@ public class HatchesDialog : Form
         // that was just picked instead of prompting again.
         isRefVectorInitialize = true;
         referenceVectorCB.SelectedIndex = 2;
+        ReferenceVector = customReferenceVector;
     }
 
     private void referenceVectorCB_SelectedIndexChanged(object sender, EventArgs e)
@@ -202,13 +203,23 @@ public class HatchesDialog : Form
         pPtRes = editor.GetPoint(pPtOpts);
         // A cancelled prompt leaves customReferenceVector unchanged.
         if (pPtRes.Status != PromptStatus.OK)
+        {
+            if (roadWidthDialog != null)
+                roadWidthDialog.Visible = true;
+            Visible = true;
             return;
+        }
         referencePoint1 = pPtRes.Value.ToPoint2d_Em();
         pPtOpts = new PromptPointOptions("\nEndpunkt des Referenz Vektors wählen: ");
 
         pPtRes = editor.GetPoint(pPtOpts);
         if (pPtRes.Status != PromptStatus.OK)
+        {
+            if (roadWidthDialog != null)
+                roadWidthDialog.Visible = true;
+            Visible = true;
             return;
+        }
         Point2d referencePoint2 = pPtRes.Value.ToPoint2d_Em();
 
         customReferenceVector = new LineInfo(referencePoint2.ToPoint3d_Em(), referencePoint1.ToPoint3d_Em()).GetVector2d();
