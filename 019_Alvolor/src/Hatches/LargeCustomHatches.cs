@@ -130,12 +130,15 @@ namespace Alvolor.Hatches
                     case "32":
                         regularHatchesDrawn = true;
                         Calculation23_32(firstListPoints, secondListPoints, firstLine,secondOffsetHatchLine); break;
-                    // A strip with no hits ends the sweep only after at least one stripe has been
-                    // drawn. Empty strips before the area is reached are skipped, because the
+                    // A strip with no hits ends the sweep only after the boundary has been
+                    // reached. Empty strips before the area is reached are skipped, because the
                     // start point is placed in front of the boundary.
                     case "00": 
                         if (regularHatchesDrawn)
                             subResult = true;
+                        break;
+                    default:
+                        regularHatchesDrawn = true;
                         break;
                 }
                 if (subResult)
@@ -324,9 +327,9 @@ namespace Alvolor.Hatches
                 }
                 // If trimming pushed the ends past each other, the direction from end 1 to end 0
                 // no longer matches the hatch direction within 0.1 rad, and the stripe is dropped.
-                if (Math.Abs(new LineInfo(Helper.ToPoint3d_Em(firstList[1].intersectionPoint), Helper.ToPoint3d_Em(firstList[0].intersectionPoint)).GetVector2d().Angle - vectorForHatchDirection.Angle) > 0.1)
+                if (AngleDifference(new LineInfo(Helper.ToPoint3d_Em(firstList[1].intersectionPoint), Helper.ToPoint3d_Em(firstList[0].intersectionPoint)).GetVector2d().Angle, vectorForHatchDirection.Angle) > 0.1)
                     return;
-                if (Math.Abs(new LineInfo(Helper.ToPoint3d_Em(secondList[1].intersectionPoint), Helper.ToPoint3d_Em(secondList[0].intersectionPoint)).GetVector2d().Angle - vectorForHatchDirection.Angle) > 0.1)
+                if (AngleDifference(new LineInfo(Helper.ToPoint3d_Em(secondList[1].intersectionPoint), Helper.ToPoint3d_Em(secondList[0].intersectionPoint)).GetVector2d().Angle, vectorForHatchDirection.Angle) > 0.1)
                     return;
                 // poslednja provera ( obe strane ) za minimum
                 firstDistance = firstList[0].intersectionPoint.GetDistanceTo(firstList[1].intersectionPoint);
@@ -346,6 +349,12 @@ namespace Alvolor.Hatches
             }
         }
 
+
+        private static double AngleDifference(double a, double b)
+        {
+            var d = Math.Abs(a - b) % (2 * Math.PI);
+            return Math.Min(d, 2 * Math.PI - d);
+        }
 
         /// <summary>
         /// Used when the two edge hits are on different entities and another boundary entity lies
@@ -479,7 +488,7 @@ namespace Alvolor.Hatches
             var testZoneCircularArc2dStartPointSmallRadius = new CircularArc2d(startPointOfArc, this.BoundarySpace);
             intersectionPoints = testZoneCircularArc2dStartPointSmallRadius.IntersectWith(firstLine);
             var closerPointSpecial = Helper.GetCloserPoint(intersectionPoints, testFarPoint);
-            if(Math.Abs(new LineInfo(Helper.ToPoint3d_Em(closerPointSpecial), Helper.ToPoint3d_Em(firstPointOposit)).GetVector2d().Angle - orientationVector.Angle) > 0.1)
+            if(AngleDifference(new LineInfo(Helper.ToPoint3d_Em(closerPointSpecial), Helper.ToPoint3d_Em(firstPointOposit)).GetVector2d().Angle, orientationVector.Angle) > 0.1)
                     throw new Exception("smanjio se krug");
             if (closerPointSpecial.GetDistanceTo(firstPointOposit) < MinimumLineLenght) //ne izvrsava se za dimenzije ispod razmaka
                 throw new Exception("smanjio se krug");
