@@ -61,7 +61,7 @@ namespace Alvolor.Hatches
                 // rather than on its endpoint.
                 a += 0.1;
                 a = Helper.DegreeToRad(a);
-                var vec = Vector2d.XAxis.RotateBy(a);
+                var vec = arcSegment.ReferenceVector.RotateBy(arcSegment.IsClockWise ? -a : a);
                 var line = new Line2d(arcSegment.Center, vec);
                 var pf = arcSegment.IntersectWith(line);
                 // Takes the first crossing of the ray-direction line through the center; the
