@@ -282,11 +282,11 @@ namespace Alvolor.Islands
 
             vec = newLine.GetVector2d();
             vec = vec.GetNormal();
-            vec *= (DiameterBotCircleConst + IslandTopRadiusConst);
+            vec *= (BotRightLineOffConst + IslandTopRadiusConst);
 
             Point2d tempPoint4 = newLine.EndPoint2D.Add(vec);
 
-            // The bottom circle sits 2.25 units along the shortened base line from its end and has
+            // The bottom circle sits 1.75 units along the shortened base line from its end and has
             // the small top radius of 0.75.
             botIslandCircle = new CircleInfo(tempPoint4.ToPoint3d_Em(), IslandTopRadiusConst);
             pointLeftBot = tempPoint;
