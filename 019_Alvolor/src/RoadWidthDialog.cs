@@ -926,6 +926,13 @@ namespace Alvolor
 
             #endregion
 
+            // Parallel axes give no island; the dialog closes as it does for a small island.
+            if (island == null)
+            {
+                this.Close();
+                return;
+            }
+
             // This is set again from the checkbox after the factory call, whatever value was
             // passed in.
             island.CreateHatches = displayHatchesCB_BI.Checked;
@@ -1070,7 +1077,8 @@ namespace Alvolor
 
         void UpdateAngle_SI()
         {
-            if (this.mainLine_SI == null || this.secondaryLine_SI == null)
+            // Parallel axes do not cross, so there is no angle to show; OK then reports them.
+            if (this.mainLine_SI == null || this.secondaryLine_SI == null || !Islands.IslandFactory.HaveIntersection(mainLine_SI, secondaryLine_SI))
                 return;
 
             // The angle is in radians.
@@ -1096,7 +1104,8 @@ namespace Alvolor
 
         void UpdateAngle_BI()
         {
-            if (this.mainLine_BI == null || this.secondaryLine_BI == null)
+            // Parallel axes do not cross, so there is no angle to show; OK then reports them.
+            if (this.mainLine_BI == null || this.secondaryLine_BI == null || !Islands.IslandFactory.HaveIntersection(mainLine_BI, secondaryLine_BI))
                 return;
 
             this.angle_BI = Alvolor.Islands.IslandFactory.CalculatePointsAndAngle(mainLine_BI, secondaryLine_BI);

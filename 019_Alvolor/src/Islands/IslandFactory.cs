@@ -193,6 +193,10 @@ namespace Alvolor.Islands
                 // "Radius:" is used instead of "Radius" because otherwise the dialog would translate this keyword
                 PromptStringOptions pso = new PromptStringOptions("Radius:");
                 PromptResult pr  = ed.GetString(pso);
+                if (pr.Status != PromptStatus.OK)
+                {
+	                return circleInfo;
+                }
                 // A comma is turned into a point before an invariant-culture parse, so "12,5" and
                 // "12.5" both give 12.5. NumberStyles.Any also accepts group separators, so
                 // "1,000" becomes "1.000" and parses as 1. Zero and negative values pass this
@@ -201,8 +205,8 @@ namespace Alvolor.Islands
                 {
 	                break;
                 }
-                // Text that cannot be parsed asks again; there is no way to leave this loop except
-                // a parsable value.
+                // Text that cannot be parsed asks again; the loop ends on a parsable value or when
+                // the prompt is not answered with text.
                 ed.WriteMessage("\nBitte eine “Zahl” eingeben!");
             }
 
@@ -228,6 +232,11 @@ namespace Alvolor.Islands
 			// CalculatePointsAndAngle may swap the points of both lines, so the caller's LineInfo
 			// objects are reoriented before the island is built, and the angle goes back through
 			// the ref parameter.
+			if (!HaveIntersection(lineMain, lineSecondary))
+			{
+				ed.WriteMessage("\nDie Linien sind parallel!");
+				return null;
+			}
 			angle = CalculatePointsAndAngle(lineMain, lineSecondary);
 
             Island island = CreateSmallIslandObject(angle, lineMain, lineSecondary, db, ed);
@@ -251,6 +260,11 @@ namespace Alvolor.Islands
             ed = Application.DocumentManager.MdiActiveDocument.Editor;
             db = Application.DocumentManager.MdiActiveDocument.Database;
 
+            if (!HaveIntersection(lineMain, lineSecondary))
+            {
+                ed.WriteMessage("\nDie Linien sind parallel!");
+                return null;
+            }
             angle = CalculatePointsAndAngle(lineMain, lineSecondary);
 
             Island island = CreateBigIslandObject(angle, lineMain, lineSecondary, db, ed);
@@ -386,6 +400,13 @@ namespace Alvolor.Islands
             return translationVector.Angle;
         }
 
+
+        internal static bool HaveIntersection(LineInfo lineMain, LineInfo lineSecondary)
+        {
+            Point2d[] points = new Line2d(lineMain.StartPoint2D, lineMain.EndPoint2D)
+                .IntersectWith(new Line2d(lineSecondary.StartPoint2D, lineSecondary.EndPoint2D));
+            return points != null && points.Length > 0;
+        }
 
         public static Island CreateCircleIsland(LineInfo lineMain, CircleInfo circleMain)
         {
