@@ -51,6 +51,10 @@ namespace Alvolor.Islands
 			CalculateHelperCircles();
 			CalculateBotIsland();
 			CalculateMra();
+			if (mraCircle == null)
+			{
+				return;
+			}
 			CalculateBottomLines();
 			CalculateTopLineAndCircles();
 			DrawIsland();
@@ -99,6 +103,7 @@ namespace Alvolor.Islands
 			// Heights y1 and y2 are unsigned distances, so both helper centres must lie on the
 			// same side of this line for the formulas to hold.
 			Line2d zeroLine = parallelLineToMain.GetLine2d();
+			mraCircle = null;
 
 			double y1 = zeroLine.GetDistanceTo(botIslandHelperCircle.CenterPoint2D);
 			double y2 = zeroLine.GetDistanceTo(bigIslandBottomCircle.CenterPoint2D);
@@ -142,8 +147,8 @@ namespace Alvolor.Islands
 					return;
 				}
 			}
-			// If neither root passes, mraCircle keeps its earlier value (null on a first run), and
-			// CalculateBottomLines then has no valid circle to work from.
+			// If neither root passes, mraCircle stays null and CreateIsland stops before
+			// CalculateBottomLines, which would have no valid circle to work from.
 			maxRadius = CalculateMraByParameters(bigA, bigB, bigC, A, B, -1);
 
 			if (maxRadius > 0)
