@@ -106,7 +106,7 @@ namespace Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwas
 			{
 				__Rechtswert = value;
 				// Width 11 with 3 decimals, e.g. 3418982.188 uses all 11 characters including the
-				// point; Hochwert uses 10, e.g. 5705445.782, and Punkthoehe 7, e.g. 46.517 padded.
+				// point; Hochwert uses 11, e.g. 5705445.782, and Punkthoehe 7, e.g. 46.517 padded.
 				RechtswertFormatted = GlobalData.ToString(value, 11, 3, true);
 				RechtswertIsSet = true;
 			}
@@ -126,7 +126,7 @@ namespace Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwas
 			set
 			{
 				__Hochwert = value;
-				HochwertFormatted = GlobalData.ToString(value, 10, 3, true);
+				HochwertFormatted = GlobalData.ToString(value, 11, 3, true);
 				HochwertIsSet = true;
 			}
 		}
