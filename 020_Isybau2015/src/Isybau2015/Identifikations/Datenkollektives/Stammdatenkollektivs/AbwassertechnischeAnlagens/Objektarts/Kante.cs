@@ -401,9 +401,9 @@ namespace Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwas
             set
             {
                 this.__Laenge = value;
-                // Width 6 with 2 decimals for a length in metres. The documented upper bound is
+                // Width 7 with 2 decimals for a length in metres. The documented upper bound is
                 // 99999.99.
-                this.LaengeFormatted = GlobalData.ToString(value, 6, 2, true);
+                this.LaengeFormatted = GlobalData.ToString(value, 7, 2, true);
                 LaengeIsSet = true;
             }
         }
