@@ -79,7 +79,8 @@ namespace Tests.DraviTix
             Assert.Matches("MTEXT layer 123_NAS_AX_Flurstueck_Nummer: MTEXT \"12\".*\n  TALNORIO_TextType = ParcelNumber", output);
             Assert.Contains("LWPOLYLINE layer 123_NAS_AX_Gebaeude:", output);
             Assert.Matches("MTEXT layer 123_NAS_AX_Gebaeude_Text: MTEXT \"7\"", output);
-            Assert.Contains("INSERT layer 123_NAS_AX_PunktortAU: INSERT NAS_Block at (444820,5547420,0), rotation 0°, scale 1, attributes GML:ID=DEPO0001 LAGEGENAUIGKEIT=2000", output);
+            // AX_PunktortAU is not among the supported names and the sample has no declaration: its draw switch is off.
+            Assert.DoesNotContain("INSERT layer 123_NAS_AX_PunktortAU", output);
             Assert.Contains("MTEXT layer 123_NAS_AX_Grenzpunkt: MTEXT \"\\Q20;560001\" at (444820,5547420,0)", output);
         }
 
