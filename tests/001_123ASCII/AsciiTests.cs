@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using _123ASCII;
+using _123ASCII.ASCII;
 using _123ASCII.Models;
 using _123ASCII.Models.LoadSave;
 using _123ASCII.Views.ManualColumnModels;
@@ -198,6 +200,45 @@ namespace Tests.Ascii
             File.WriteAllText(dir + "gsi.fmt", "{ \"Comment\": \"\", \"Divider\": 0, \"Value\": \"0, 4, 6\", \"DecimalPlaces\": [ 0, 0, 3 ] }");
             content.Format.DecimalPlaces = new[] { 0, 0, 3 };
             Assert.Equal(content.Format, new FormatLoad().Load(dir + "gsi.fmt"));
+        }
+
+        [Fact]
+        public void CommentMarkersSeparatedByTwoSpacesLeaveDataRowsAsData()
+        {
+            var lines = new[] { "# Kopf", "1 100.0 200.0", "// Ende" };
+            var table = new List<List<string>>();
+            var formatter = new LinesFormatter();
+            formatter.FormatSourceFile(new PatternColumnFormat(ColumnDivider.BlankSpace, "", "#  //", false), lines, ref table);
+            Assert.Equal(new[] { true, false, true }, formatter.CommentsRowFlags);
+            Assert.Equal("1 100.0 200.0", formatter.FindFirstValidRow("#  //", lines));
+        }
+
+        [Fact]
+        public void FixedColumnPastTheLineEndTakesTheRestOnce()
+        {
+            var table = new List<List<string>>();
+            new LinesFormatter().FormatSourceFile(new PatternColumnFormat(ColumnDivider.CustomFormat, "4 10", "", false), new[] { "1100123" }, ref table);
+            Assert.Equal(new[] { "1100", "123" }, table[0]);
+        }
+
+        [Fact]
+        public void PointCoordinatesReadTheSameUnderAGermanCulture()
+        {
+            string dir = NewFolder();
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(dir + "points.txt", Coordinates);
+            var ascii = new _123ASCIIController();
+            ascii.LoadNewSourceFile(dir + "points.txt");
+            ascii.FormatSourceFile(new PatternColumnFormat(ColumnDivider.BlankSpace, "", "#", false));
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(LineConnectionDataCreator.GetData(ascii, new MaskController { XCoordinate = 1, YCoordinate = 2, ZCoordinate = 3 }, false));
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
+            var p = ascii.LineData[7];
+            Assert.Equal(new[] { 130.0, 210.0, 11.28 }, new[] { p.X, p.Y, p.Z });
         }
 
         [Fact]
