@@ -5,10 +5,13 @@ using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Xml;
 using _draviTix;
 using _draviTix.Models;
+using _draviTix.Helpers;
 using _draviTix.Models.DrawingData;
 using _draviTix.Models.IO;
+using _draviTix.Models.IO.NASSectionLoaders.Loaders;
 using _draviTix.Models.NAS.Models;
 using _draviTix.Models.NAS.Models.Core;
 using _draviTix.ViewModel;
@@ -123,6 +126,55 @@ namespace Tests.DraviTix
             Assert.Single(data.Errors);
             Assert.Single(data.Nodes.OfType<NAS_Flurstueck>());
             Assert.Single(data.Nodes.OfType<NAS_Gebaude>());
+        }
+
+        [Fact]
+        public void HeightPointLoadsWithItsDimensionOnThePosOrOnThePoint()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<r xmlns:gml=\"http://www.opengis.net/gml/3.2\"><PositionBodenmonument><gml:Point><gml:pos gml:srsDimension=\"1\">-1.25</gml:pos></gml:Point></PositionBodenmonument>"
+                + "<PositionBodenmonument><gml:Point srsDimension=\"1\"><gml:pos>215.3</gml:pos></gml:Point></PositionBodenmonument></r>");
+            var heights = doc.DocumentElement.ChildNodes.Cast<XmlNode>().Select(PointLoader.LoadPoint).Select(p => $"{p.X} {p.Y} {p.Z}");
+            Assert.Equal(new[] { "0 0 -1.25", "0 0 215.3" }, heights);
+        }
+
+        [Fact]
+        public void SearchByLevelsWalksAFileWithManyFeatures()
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml("<AX_Bestandsdatenauszug>" + string.Concat(Enumerable.Repeat("<enthaelt><AX_Grenzpunkt/></enthaelt>", 50000)) + "</AX_Bestandsdatenauszug>");
+            Assert.Equal(50000, doc.DocumentElement.FindNodesByLevels("AX_Grenzpunkt", int.MaxValue).Count);
+        }
+
+        /// <summary>MarkParcelFromText: pointing at a parcel and away again gives its hatch and label their colours back.</summary>
+        [Fact]
+        public void HighlightedParcelGetsItsColoursBack()
+        {
+            string colours = null;
+            Session(() =>
+            {
+                var db = Application.DocumentManager.MdiActiveDocument.Database;
+                var hatch = new Hatch { Color = Teigha.Colors.Color.FromRgb(200, 10, 10) };
+                var text = new MText { Contents = "12", ColorIndex = 256 };
+                using (var tr = db.TransactionManager.StartTransaction())
+                {
+                    var ms = (BlockTableRecord)tr.GetObject(((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead))[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                    foreach (var e in new Entity[] { hatch, text }) { ms.AppendEntity(e); tr.AddNewlyCreatedDBObject(e, true); }
+                    tr.Commit();
+                }
+                var type = typeof(MyCommands).Assembly.GetType("_draviTix.DisplaySelectionManager+VisibleData");
+                var data = System.Activator.CreateInstance(type);
+                type.GetProperty("HatchId").SetValue(data, hatch.Id);
+                type.GetProperty("TextId").SetValue(data, text.Id);
+                using (var tw = Application.DocumentManager.MdiActiveDocument.StartTransaction(true))
+                {
+                    type.GetMethod("Highlight").Invoke(data, new object[] { tw, hatch.Id });
+                    type.GetMethod("Unhighlight").Invoke(data, new object[] { tw, hatch.Id });
+                }
+                using (var tr = db.TransactionManager.StartTransaction())
+                    colours = ((Entity)tr.GetObject(hatch.Id, OpenMode.ForRead)).Color + " " + ((Entity)tr.GetObject(text.Id, OpenMode.ForRead)).Color;
+            }, "", "@");
+            Assert.Equal("200,10,10 BYLAYER", colours);
         }
 
         /// <summary>1234NASConnections: the chains behind the type-chain view.</summary>
