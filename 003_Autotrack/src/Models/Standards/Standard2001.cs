@@ -202,6 +202,7 @@ namespace Autotrack.Models.Standards
             builder.TruckBuilder = (TruckBuilderBase)truckBox.DeepClone();
             builder.TruckBuilder.Dimensions.FrontLength = 1.3;
             builder.TruckBuilder.Dimensions.WheelBase = 5.3;
+            builder.TruckBuilder.UpdateAckermann();
             builder.TruckBuilder.Dimensions.RearLength = 2.9;
             // Negative value, unlike the articulated bus's 0.81, so the hitch is set on the
             // opposite side of the reference point.
