@@ -76,7 +76,7 @@ internal class OutlineCalculator_old : VehicleDrawers.NonVehicleDrawer
 					keep = a >= 1;
 					break;
 				case Side.Right:
-					keep = a <= 1;
+					keep = a <= -1;
 					break;
 			}
 
