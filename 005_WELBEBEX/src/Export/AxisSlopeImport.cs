@@ -17,8 +17,8 @@ namespace WELBEBEX.Export
         /// <param name="axis">Axis, where stations to set</param>
         public static void Load(IAxisSlopeStations axis)
         {
-            // Any failure, including a malformed line, is only written to debug output, and the
-            // axis is left unchanged.
+            // Any failure, including a malformed line, is written to debug output and shown to
+            // the user, and the axis is left unchanged.
             try
             {
                 var dg = new OpenFileDialog();
@@ -39,6 +39,7 @@ namespace WELBEBEX.Export
             catch (Exception ex)
             {
                 Debug.WriteLine("Error import slope: " + ex);
+                MessageBox.Show("Error import slope: " + ex.Message, "Import slope", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
