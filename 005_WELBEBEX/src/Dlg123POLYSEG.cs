@@ -289,8 +289,8 @@ namespace WELBEBEX
 			}
 			else
 			{
-				int i = cmbAttributes.FindString(_pActiveAttr.Attr);
-				// FindString returns -1 when the name is not found, for example after a change of
+				int i = cmbAttributes.FindStringExact(_pActiveAttr.Attr);
+				// FindStringExact returns -1 when the name is not found, for example after a change of
 				// block. Both -1 and 0 fall back to the placeholder, so a stored name that no
 				// longer exists in the block is shown as unassigned.
 				cmbAttributes.SelectedIndex = (i<=0) ? 0 : i;
