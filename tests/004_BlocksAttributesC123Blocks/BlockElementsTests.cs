@@ -95,6 +95,20 @@ namespace Tests.BlocksAttributes
             }
         }
 
+        [Fact]
+        public void LeaderOfABlockWithOnlyEmptyAttributesIsAttachedWithoutError()
+        {
+            var output = Session("INSERT", "AW_Schacht", "0,0", "", "", "", "", "", "", "", "", "",
+                "BLOCKELEMENTS", "3E", "Leader=yes", "", "QUIT");
+            Assert.DoesNotContain("Error in", output);
+            var db = Application.DocumentManager.MdiActiveDocument.Database;
+            using (var tr = db.TransactionManager.StartTransaction())
+            {
+                var nod = (DBDictionary)tr.GetObject(db.NamedObjectsDictionaryId, OpenMode.ForRead);
+                Assert.Equal(1, ((DBDictionary)tr.GetObject(nod.GetAt("WELBEBEX_BLOCKS"), OpenMode.ForRead)).Count);
+            }
+        }
+
         static IEnumerable<Entity> Helpers(Transaction tr)
         {
             var db = tr.TransactionManager.Database;
