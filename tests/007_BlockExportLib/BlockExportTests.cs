@@ -25,5 +25,14 @@ namespace Tests.BlockExportLibTests
             Assert.Equal("X", first[0].Key);
             Assert.Equal("12.5", first[0].Value);
         }
+
+        [Fact]
+        public void DisplayDataOfAnExportWithoutRowsIsEmpty()
+        {
+            Controller c = Controller.GetController;
+            c.Initialize(new List<string> { "NAME", "X" });
+            c.SetColumnsAndExportValues(new[] { "NAME", "X" }, new[] { true, true });
+            Assert.Empty(c.GetOneRowDisplayData());
+        }
     }
 }
