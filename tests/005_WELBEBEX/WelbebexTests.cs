@@ -331,5 +331,76 @@ namespace Tests.Welbebex
             Assert.Equal(new[] { (1000.0, 2.5), (1050.0, -1.0) }, a.Slopes[0].Select(v => (v.Station, v.Value)));
             Assert.Equal(new[] { (1000.0, -2.5) }, a.Slopes[1].Select(v => (v.Station, v.Value)));
         }
+
+        [Fact]
+        public void SlopeFileStartingAfterTheAxisSlopesReplacesThemAll()
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            var a = Axis();
+            a.Slopes[0].AddRange(new[] { new C123Vertex { Station = 1050, Value = 2.5 }, new C123Vertex { Station = 1100, Value = -1 } });
+            a.Slopes[1].Add(new C123Vertex { Station = 1050, Value = -2.5 });
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".slp");
+            Func<string, bool> run = button => Modal(() => new CoSELVINOR().Execute123AXOPT(), (f, depth) =>
+            {
+                if (f.GetType().GetField("owner", any)?.GetValue(f) is FileDialog fd)
+                {
+                    Tests.FileDialogAnswer.Answer(fd, file);
+                    return;
+                }
+                if (depth > 0) { f.DialogResult = DialogResult.OK; return; }
+                Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabXSlope");
+                Field<Button>(Field<CUsrTabCrossSlope>(f, "usrCrossSlopes"), button).PerformClick();
+                Field<Button>(f, "btnOk").PerformClick();
+            });
+            run("buttonExport");
+            a.Slopes[0].Clear();
+            a.Slopes[0].Add(new C123Vertex { Station = 1000, Value = 7 });
+            a.Slopes[1][0].Station = 1000;
+            Assert.True(run("buttonImport"));
+            Assert.Equal(new[] { (1050.0, 2.5), (1100.0, -1.0) }, a.Slopes[0].Select(v => (v.Station, v.Value)));
+            Assert.Equal(new[] { (1050.0, -2.5) }, a.Slopes[1].Select(v => (v.Station, v.Value)));
+        }
+
+        [Fact]
+        public void SlopeFileOfAnAxisWithoutSlopesHoldsTheHeaderOnly()
+        {
+            var none = Call("AxisSlopeExport", "GetItems", new[] { typeof(IReadOnlyList<CRoadCrossSlopeItem>) }, new List<CRoadCrossSlopeItem>());
+            var columns = Call("AxisSlopeExport", "CreateColumns", new[] { none.GetType(), none.GetType() }, none, none);
+            var table = Activator.CreateInstance(typeof(ComManager).Assembly.GetType("WELBEBEX.Export.ExportTable"), columns);
+            var lines = (List<string>)table.GetType().GetMethod("Create").Invoke(table, null);
+            Assert.NotEmpty(lines);
+            Assert.All(lines, l => Assert.StartsWith("#", l));
+        }
+
+        [Fact]
+        public void NegativeQuantityIsWrittenWithItsSign()
+        {
+            const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+            string dir = Path.Combine(Path.GetTempPath(), "da11-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string input = Path.Combine(dir, "Mengen.txt"), output = Path.Combine(dir, "Mengen.d11");
+            File.WriteAllText(input, "Pos Menge\n01.01 2.5\n01.02 -1.25\n");
+            Assert.True(Modal(() => new CoSELVINOR().Execute123TXT2DA11(), (f, depth) =>
+            {
+                if (f.GetType().GetField("owner", any)?.GetValue(f) is FileDialog fd)
+                    Tests.FileDialogAnswer.Answer(fd, output);
+                else if (depth > 0)
+                    f.DialogResult = DialogResult.OK;
+                else
+                {
+                    f.GetType().GetField("m_strFileIn", any).SetValue(f, input);
+                    Field<RichTextBox>(f, "rtbInput").Text = File.ReadAllText(input);
+                    Field<CheckBox>(f, "chkIgnoreFirstLine").Checked = true;
+                    Field<ComboBox>(f, "cmbPosColumn").SelectedIndex = 0;
+                    Field<ComboBox>(f, "cmbValueColumn").SelectedIndex = 1;
+                    f.GetType().GetMethod("btnSave_Click", any).Invoke(f, new object[] { null, EventArgs.Empty });
+                    f.DialogResult = DialogResult.OK;
+                }
+            }));
+            var lines = File.ReadAllLines(output).OrderBy(l => l).ToList();
+            Assert.Equal(2, lines.Count);
+            Assert.StartsWith("11   01.01  Z                       2500=", lines[0]);
+            Assert.StartsWith("11   01.02  Z                      -1250=", lines[1]);
+        }
     }
 }
