@@ -141,7 +141,7 @@ namespace Tests.DTM
                 "DTMTEST", "dtmNameTB=T2", "createDtmBtn", "selectPointsBtn", "35 36 37 38", "triangulateBtn", "selectDtmCB=dtm1", "intersectTerrainBtn", "",
                 "DTMTEST", "drapeBtn", "41", "LIST", "" }).ToArray());
             var listed = Listed(output);
-            Assert.Contains("54 POLYLINE layer 0: POLYLINE (3d) open, length 30.6882, vertices (10,10,14) (0,10,11) (0,0,10) (10,0,12)", listed);
+            Assert.Contains("54 POLYLINE layer 0: POLYLINE (3d) closed, length 40.8863, vertices (10,10,14) (0,10,11) (0,0,10) (10,0,12)", listed);
             // the intersection with the plane is the 13 m contour
             Assert.Contains(listed, l => l.Contains("layer 123_Gelände_Schnittlinien_(dtm1_T2)") && l.Contains("(1.2,1.2,13) (1,6,13) (1.1111111111,8.8888888889,13) (4,9,13)"));
             // the line takes the terrain's heights where it crosses the edges, over the summit
@@ -166,8 +166,8 @@ namespace Tests.DTM
                 "123EntityHeightFlatten", "36", "Yes", "7.5",
                 "LIST", "");
             var listed = Listed(output);
-            // the outline is drawn open (no segment back to the start), along the four outer edges
-            Assert.Contains("37 POLYLINE layer 0: POLYLINE (3d) open, length 30.1496, vertices (0,0,1) (10,0,2) (10,10,3) (0,10,4)", listed);
+            // the outline is drawn closed (a segment back to the start), along the four outer edges
+            Assert.Contains("37 POLYLINE layer 0: POLYLINE (3d) closed, length 40.5899, vertices (0,0,1) (10,0,2) (10,10,3) (0,10,4)", listed);
             Assert.Contains("35 3DFACE layer 0: 3DFACE (0,0,3) (10,0,3) (10,10,3) (10,10,3)", listed);
             Assert.Contains("36 3DFACE layer 0: 3DFACE (0,0,1) (10,10,3) (0,10,4) (0,10,4)", listed);
             Assert.Contains(listed, l => l.EndsWith("3DFACE (0,0,7.5) (10,10,7.5) (0,10,7.5) (0,10,7.5)"));
