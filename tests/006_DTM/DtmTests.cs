@@ -131,6 +131,34 @@ namespace Tests.DTM
         }
 
         [Fact]
+        public void MassesOfAnIslandInsideOneTriangleCountOnceOnEachSide()
+        {
+            // terrain 1 a level square at 10 m; T2 a pyramid (corners 8 m, top 10.5 m at (60,10)) that rises above it
+            // in a small square around its top, inside one triangle of terrain 1 (an island of cut in fill)
+            var output = Session("POINT", "0,0,10", "POINT", "100,0,10", "POINT", "100,100,10", "POINT", "0,100,10",
+                "POINT", "0,0,8", "POINT", "100,0,8", "POINT", "100,100,8", "POINT", "0,100,8", "POINT", "60,10,10.5",
+                "DTMTEST", "selectPointsBtn", "35 36 37 38", "triangulateBtn",
+                "dtmNameTB=T2", "createDtmBtn", "selectPointsBtn", "39 3A 3B 3C 3D", "triangulateBtn", "",
+                "DTMTEST", "selectDtmCB=dtm1", "massCalculationBtn", "okBtn", "20,0");
+            // cut: the top of the pyramid above 10 m, 8333.33 * 0.2^3; fill: 10000 * 10 - (10000 * 8 + 8333.33) + 66.67
+            Assert.Contains("Auftragsvolumen: 11733.3333333333\n", output);
+            Assert.Contains("Abtragsvolumen: 66.666666666667\n", output);
+        }
+
+        [Fact]
+        public void LandXmlWithTwoSurfacesOfOneNameImportsBothUnderNamesOfTheirOwn()
+        {
+            var xml = Path.Combine(Path.GetTempPath(), "dtm two surfaces.xml");
+            string Surface(int z) => $"<Surface name=\"Gelände\"><Definition surfType=\"TIN\"><Pnts><P id=\"1\">0 0 {z}</P><P id=\"2\">0 10 {z}</P><P id=\"3\">10 0 {z}</P></Pnts><Faces><F>1 2 3</F></Faces></Definition></Surface>";
+            File.WriteAllText(xml, "<?xml version=\"1.0\"?><LandXML xmlns=\"http://www.landxml.org/schema/LandXML-1.2\"><Surfaces>" + Surface(10) + Surface(20) + "</Surfaces></LandXML>");
+            Session("DTMTEST", "importXmlBtn", xml);
+            var dtms = DtmManager.Instance.GetDtmListInfo();
+            Assert.Equal(new[] { "dtm1", "Gelände", "Gelände_1" }, dtms.Select(d => d.Name));
+            DtmManager.Instance.SelectActiveDtm(2);
+            Assert.All(DtmManager.Instance.ActiveDtm.Vertices.Values, p => Assert.Equal(20, p.Z));
+        }
+
+        [Fact]
         public void MeshOutlineTerrainIntersectionAndDrape()
         {
             // a plane at z = 13 (35..38), terrain 1 (39..3D, breakline 3E) and a line to drape (41)
