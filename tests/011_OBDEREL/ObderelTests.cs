@@ -210,7 +210,7 @@ namespace Tests.Obderel
             s.Terrains.Add(t);
             C123Yard.Sections.Add(s);
             C123Yard.CurrentSection = 0;
-            bool startAtFirst = true;
+            bool startAtFirst = false, startAtLast = true;
             Modal(() => new Co123GUI().Execute123QSOPT(), (f, depth) =>
             {
                 var terr = Field<UsrTerrTab>(f, "usrTerrTab");
@@ -224,10 +224,16 @@ namespace Tests.Obderel
                 vertices.Items[0].Selected = true;
                 startAtFirst = Field<Button>(terr, "_buttonChangeStartSlope").Enabled;
                 Field<Button>(terr, "_buttonChangeEndSlope").PerformClick();
+                // the last vertex has no next one to take the height from
+                vertices.Items[0].Selected = false;
+                vertices.Items[3].Selected = true;
+                startAtLast = Field<Button>(terr, "_buttonChangeStartSlope").Enabled;
                 Field<Button>(f, "btnOk").PerformClick();
             });
             Assert.Equal(new[] { 100.0, 99, 103, 102 }, t.Vertices.Select(v => v.dZ));
-            Assert.False(startAtFirst);
+            // "Fix Start" takes the height from the next vertex, which the first one has
+            Assert.True(startAtFirst);
+            Assert.False(startAtLast);
         }
 
         [Fact]
