@@ -237,6 +237,29 @@ namespace Tests.Obderel
         }
 
         [Fact]
+        public void TerrainEditAfterASectionIsErasedGoesToTheSectionShownNext()
+        {
+            C123Yard.Clear();
+            foreach (var station in new[] { 0.0, 10, 20 })
+            {
+                var s = QSect(station, 2);
+                s.Terrains.Add(new C123Terrain { Name = "TERR_0", Description = "Gelände " + station });
+                C123Yard.Sections.Add(s);
+            }
+            C123Yard.CurrentSection = 2;
+            Assert.True(Modal(() => new Co123GUI().Execute123QSOPT(), (f, depth) =>
+            {
+                var terr = Field<UsrTerrTab>(f, "usrTerrTab");
+                Field<TabControl>(f, "tabMain").SelectedTab = Field<TabPage>(f, "tabTerrains");
+                // the last section is erased; the one before it is shown on the terrain tab
+                Field<Button>(f, "btnRemoveSection").PerformClick();
+                Field<TextBox>(Field<UsrCtrlTerrain>(terr, "_usrCtrlTerrain"), "_txtDescription").Text = "Urgelände";
+                Field<Button>(f, "btnOk").PerformClick();
+            }));
+            Assert.Equal(new[] { "Gelände 0", "Urgelände" }, C123Yard.Sections.Select(s => s.Terrains[0].Description));
+        }
+
+        [Fact]
         public void AreaRemovedFromTheChosenSectionsOnly()
         {
             Settlement();
