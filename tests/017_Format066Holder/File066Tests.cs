@@ -31,6 +31,18 @@ namespace Tests.Format066Holder
         }
 
         [Fact]
+        public void MillimetresThatAreNotExactInMetresAreWrittenBackUnchanged()
+        {
+            // 1015 mm and 1005 mm read as 1.015 m and 1.005 m, which times 1000 fall just below the whole number
+            const string data = "66     10     1015 1    1005   1015\r\n";
+            string f = Path.GetTempFileName();
+            File.WriteAllText(f, data);
+            File066.axis = File066.LoadFile(f).GetAllAxes()[0];
+            File066.SaveFile(f, new List<int> { 10 }, Export066Order.ORDER_BY_STATION);
+            Assert.Equal(data, File.ReadAllText(f));
+        }
+
+        [Fact]
         public void ByLevelWritesOnlyListedLevelsInListOrder()
         {
             string f = Path.GetTempFileName();
