@@ -94,6 +94,30 @@ namespace Tests.DynamicCurves
         }
 
         [Fact]
+        public void SecondSteeredAxleAheadOfTheTurnCentreSteersWithTheTurn()
+        {
+            WheelsData Axle(double distance) => new WheelsData { Diameter = 1, Width = 0.3, DistanceFromCenter = distance, DistanceBetweenWheels = 2.2 };
+            var data = new VehicleData
+            {
+                Name = "Kran",
+                BodyPolyline = new List<PointData> { new PointData { X = 1, Y = 1.2 }, new PointData { X = 1, Y = -1.2 }, new PointData { X = -8, Y = -1.2 }, new PointData { X = -8, Y = 1.2 }, new PointData { X = 1, Y = 1.2 } },
+                MaxTurnAngle = 0.6,
+                TurnAngleStep = 0.05,
+                // steered axles at 0 and 2 behind the front, fixed axle at 6: the turn centre lies beside the fixed axle
+                SteerableWheels = new List<WheelsData> { Axle(0), Axle(2) },
+                StaticWheels = new List<WheelsData> { Axle(6) },
+            };
+            var vehicle = new CustomVehicle(data);
+            vehicle.VehiclePosition = Matrix2d.Rotation(1.0, Point2d.Origin) * Matrix2d.Displacement(new Vector2d(5, 3));
+            foreach (var angle in new[] { 0.3, -0.3 })
+            {
+                vehicle.SetVehicleAngle(angle);
+                // the axle points square to the line from the turn centre, 4 ahead of the fixed axle: tan = 4 / r = 4 * tan(angle) / 6
+                Assert.Equal(System.Math.Atan(4 * System.Math.Tan(angle) / 6), vehicle.SteerableWheels[0].Angle, 9);
+            }
+        }
+
+        [Fact]
         public void BuiltInVehiclesAreThoseOfThePickerAndDriveAPath()
         {
             var vehicles = DataReader.ReadVehicleData();
