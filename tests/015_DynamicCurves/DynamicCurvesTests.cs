@@ -118,6 +118,17 @@ namespace Tests.DynamicCurves
         }
 
         [Fact]
+        public void SweptPathOfALoopThatCrossesItselfShortlyBeforeTheEnd()
+        {
+            // a loop (prolate cycloid) whose path crosses itself a few metres before its end
+            var polyline = new List<Point2d>();
+            for (int k = -30; k <= 25; k++)
+                polyline.Add(new Point2d(8 * k / 10.0 - 24 * System.Math.Sin(k / 10.0), -24 * System.Math.Cos(k / 10.0)));
+            var states = new VehicleAi().GenerateVehicleStates(new CustomVehicle(DataReader.ReadVehicleData()[0]), polyline);
+            new HorizontalSweptPath().GenerateHorizontalSweptPath(states);
+        }
+
+        [Fact]
         public void BuiltInVehiclesAreThoseOfThePickerAndDriveAPath()
         {
             var vehicles = DataReader.ReadVehicleData();
