@@ -80,6 +80,8 @@ namespace OBDEREL
 				g.DrawLine(pen, 1, 1, iWidth - 2, 1);
 				g.DrawLine(pen, 1, 1, 1, iHeight - 2);
 				g.DrawLine(pen, 1, iHeight - 2, iWidth - 2, iHeight - 2);
+				pen.Dispose();
+				g.Dispose();
 			}
 		}
 	}
