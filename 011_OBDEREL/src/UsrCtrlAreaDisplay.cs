@@ -117,6 +117,8 @@ namespace OBDEREL
 					break;
 				}
 			}
+			pen.Dispose();
+			g.Dispose();
 		}
 	}
 }
