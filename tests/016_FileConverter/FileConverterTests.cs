@@ -70,6 +70,61 @@ namespace Tests.FileConverterTests
         }
 
         [Fact]
+        public void ArcOfThreeQuarterTurnIsDrawnWhole()
+        {
+            var doc = Application.DocumentManager.Add("");
+            var xml = Path.Combine(NewDir(), "loop.xml");
+            // A line east, then a ccw arc of R 10 turning 270° (10 * 3π/2 long) to head south.
+            File.WriteAllText(xml, @"<LandXML><Alignments><Alignment name=""L1"" length=""147.123889804"" staStart=""0""><CoordGeom>
+<Line staStart=""0"" length=""100"" dir=""1.5707963268""><Start>0 0</Start><End>0 100</End></Line>
+<Curve staStart=""100"" length=""47.123889804"" dirStart=""1.5707963268"" dirEnd=""3.1415926536"" rot=""ccw"" radius=""10"">
+<Start>0 100</Start><Center>10 100</Center><End>10 90</End></Curve>
+</CoordGeom></Alignment></Alignments></LandXML>");
+            new MyCommands().Convert(new ConversionParameters { SourceType = FileType.LandXML, FullFilePath = xml, DrawAxisPolyline = true });
+            using (var tr = doc.Database.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(doc.Database.CurrentSpaceId, OpenMode.ForRead);
+                var axis = ms.Cast<ObjectId>().Select(id => tr.GetObject(id, OpenMode.ForRead)).OfType<Polyline>().Single(pl => pl.Layer == "123_LandXML_Import_L1");
+                Assert.Equal(147.12, axis.Length, 2);
+            }
+        }
+
+        [Fact]
+        public void DA40FileOfTwoAxesGivesEachItsOwnSections()
+        {
+            Application.DocumentManager.Add("");
+            var dir = NewDir();
+            var xml = Path.Combine(dir, "two.xml");
+            var first = LandXml.IndexOf("<Alignment ");
+            var second = LandXml.Substring(first, LandXml.IndexOf("</Alignments>") - first).Replace(@"name=""A1""", @"name=""A2""");
+            File.WriteAllText(xml, LandXml.Replace("</Alignments>", second + "</Alignments>"));
+            var result = new MyCommands().Convert(new ConversionParameters { SourceType = FileType.LandXML, FullFilePath = xml, ExportTypes = { FileType.D40 } });
+            var d40 = Path.Combine(dir, "both.040");
+            File.WriteAllLines(d40, result.Axes.SelectMany(a => File.ReadAllLines(a.ExportFiles.Single().ExportFilePath)));
+
+            var back = new MyCommands().Convert(new ConversionParameters { SourceType = FileType.Format021, FullFilePath = d40, ExportTypes = { FileType.LandXML } });
+            Assert.Equal(2, back.Axes.Count());
+            foreach (var axis in back.Axes)
+            {
+                var geom = XDocument.Load(axis.ExportFiles.Single().ExportFilePath).Descendants("CoordGeom").Single().Elements();
+                Assert.Equal(new[] { "Line", "Spiral", "Curve" }, geom.Select(e => e.Name.LocalName));
+            }
+        }
+
+        [Fact]
+        public void SpiralWithoutConstantTakesItFromLengthAndRadius()
+        {
+            Application.DocumentManager.Add("");
+            var xml = Path.Combine(NewDir(), "noconstant.xml");
+            File.WriteAllText(xml, LandXml.Replace(@" constant=""100""", ""));
+            var d40 = new MyCommands().Convert(new ConversionParameters { SourceType = FileType.LandXML, FullFilePath = xml, ExportTypes = { FileType.D40 } }).Axes.Single().ExportFiles.Single().ExportFilePath;
+
+            var back = new MyCommands().Convert(new ConversionParameters { SourceType = FileType.Format021, FullFilePath = d40, ExportTypes = { FileType.LandXML } });
+            var spiral = XDocument.Load(back.Axes.Single().ExportFiles.Single().ExportFilePath).Descendants("Spiral").Single();
+            Assert.Equal(100, (double)spiral.Attribute("constant"), 3);
+        }
+
+        [Fact]
         public void ParaCurveAtTheEndOfAProfileStopsTheLoad()
         {
             Application.DocumentManager.Add("");
