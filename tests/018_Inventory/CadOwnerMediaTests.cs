@@ -118,6 +118,22 @@ public class CadOwnerMediaTests
     }
 
     [Fact]
+    public void VideoCellOfAShaft_DoubleClickOpensNoFilmAndDoesNotThrow()
+    {
+        Installation.Make();
+        var form = OpenStatus(Data("zustand.xml"), out var view);
+        Find<RadioButton>(form, "radioButtonShafts").Checked = true;
+        Application.DoEvents();
+        view.DGVLeft.CurrentCell = view.DGVLeft[IsybauColumns.ZusInspObjektbezeichnung.Name, 0];
+        Application.DoEvents();
+
+        typeof(DataGridView).GetMethod("OnCellDoubleClick", Any).Invoke(view.DGVLeft, new object[] { new DataGridViewCellEventArgs(view.DGVLeft.Columns[IsybauColumns.InspizOptVideoablagereferenz.Name].Index, 0) });
+
+        Assert.DoesNotContain(Application.OpenForms.OfType<MediaDisplayView>(), f => f.Visible);
+        form.Close();
+    }
+
+    [Fact]
     public void PhotoOfAFinding_IsShownFromTheMediaFolder()
     {
         Installation.Make();

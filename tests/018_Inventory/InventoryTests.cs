@@ -184,6 +184,82 @@ public class InventoryTests
         Assert.Equal(("A1", "A2", 300), (kante.KnotenZulauf, kante.KnotenAblauf, kante.Profil.Profilbreite));
     }
 
+    [Fact]
+    public void Isybau96_ShaftWithOnlyRecord2_DoesNotAbortTheConversion()
+    {
+        var lines = new[]
+        {
+            Row((0, "KS 1"), (4, "A1"), (24, "  100.000"), (35, "   200.000"), (48, "   50.00"), (58, "0")),
+            Row((0, "KS 2"), (4, "A2"), (56, "   49.50")),
+            Row((0, "KH 1"), (4, "R1"), (24, "A1"), (34, "A2"), (44, "  48.000"), (52, "  47.700"), (63, "0"), (64, " 300"), (68, " 300")),
+        };
+        var id = Isybau96To2013.Convert(Isybau96Reader.GetItems(lines));
+
+        var stamm = id.Datenkollektive.Stammdatenkollektiv[0].AbwassertechnischeAnlagen;
+        Assert.Equal(new[] { "A1", "A2", "R1" }, stamm.Select(a => a.Objektbezeichnung).OrderBy(n => n));
+    }
+
+    [Fact]
+    public void DrawingData_PipeGetsItsDownstreamAndUpstreamInspection()
+    {
+        string file = Data("zustand.xml");
+        string xml = File.ReadAllText(file);
+        int start = xml.IndexOf("<InspizierteAbwassertechnischeAnlage>");
+        int end = xml.IndexOf("</InspizierteAbwassertechnischeAnlage>") + "</InspizierteAbwassertechnischeAnlage>".Length;
+        File.WriteAllText(file, xml.Insert(end, xml.Substring(start, end - start).Replace("<Inspektionsrichtung>O<", "<Inspektionsrichtung>U<")));
+        var id = IsybauLoader.LoadFromXMLFile(file);
+
+        var data = Inventory.CAD.DisplayDataManager.GetDataForDisplay(id, new SelectionData(), new HashSet<string> { "HA" });
+        var ha = data.Objects.Single();
+        string Direction(Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagen i) =>
+            ((Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Rohrleitung)i?.OptischeInspektion.Auswahlelement)?.Inspektionsrichtung;
+        Assert.Equal(("O", "U"), (Direction(ha.Inspizierte), Direction(ha.PipeInspizierteUpstream)));
+    }
+
+    [Fact]
+    public void ColumnGroups_SectionWithoutSubsectionLeavesTheSubsectionsGroups()
+    {
+        Installation.Make();
+        string section = "Test" + Guid.NewGuid().ToString("N");
+        var shafts = new Inventory.Model.ColumnsGroups.ColumnGroupsManager();
+        shafts.Load(new[] { "a", "b" }, new string[0], section, "Shaft");
+        shafts.Save();
+
+        var left = new Inventory.Model.ColumnsGroups.ColumnGroupsManager();
+        left.Load(new[] { "x", "y" }, new string[0], section);
+        Assert.Equal(new[] { "x", "y" }, left.CurrentGroup.Columns.Select(c => c.Name));
+        left.Save();
+
+        shafts = new Inventory.Model.ColumnsGroups.ColumnGroupsManager();
+        shafts.Load(new[] { "a", "b" }, new string[0], section, "Shaft");
+        Assert.Equal(new[] { "a", "b" }, shafts.CurrentGroup.Columns.Select(c => c.Name));
+    }
+
+    [Fact]
+    public void Documents_ASharedFileStaysWhenOneObjectRemovesIt()
+    {
+        Installation.Make();
+        var id = IsybauLoader.LoadFromXMLFile(Data("kanal.xml"));
+        var objects = id.Datenkollektive.Stammdatenkollektiv[0].AbwassertechnischeAnlagen;
+        var sa = objects.Single(a => a.Objektbezeichnung == "SA");
+        var sb = objects.Single(a => a.Objektbezeichnung == "SB");
+        string source = Data("kanal.xml");
+        Inventory.Model.Documents.DirectoryStructure.DocumentsDirectoryBase = Path.GetDirectoryName(Data("kanal.xml"));
+        foreach (var ab in new[] { sa, sb })
+        {
+            var document = new Inventory.Model.Documents.FileData { ProjectName = "Inspektion", SharedFile = true };
+            document.SetSourceFile(source, "plan.xml");
+            Inventory.Model.Documents.DocumentsManager.AddDocuments(ab, document);
+        }
+        string entry = sa.Dokuments.Single().Dateiname;
+        Assert.Equal(entry, sb.Dokuments.Single().Dateiname);
+
+        Inventory.Model.Documents.DocumentsManager.RemoveDocument(sa, entry);
+
+        Assert.Empty(sa.Dokuments);
+        Assert.True(File.Exists(Inventory.Model.Documents.DirectoryStructure.DocumentsDirectoryBase + entry));
+    }
+
     static Form ShowWithFile(string file)
     {
         var form = RunFacade.PrepareForm(null);
