@@ -166,13 +166,7 @@ namespace WELBEBEX
                 dRowDistance = (double)System.Convert.ToDouble(txtRowDistance.Text);
                 dColumnDistance = (double)System.Convert.ToDouble(txtColDistance.Text);
             }
-            catch (FormatException)
-            {
-                MessageBox.Show(this, "Ungültige Eingabe");
-                DialogResult = DialogResult.None;
-                return;
-            }
-            catch (OverflowException)
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
             {
                 MessageBox.Show(this, "Ungültige Eingabe");
                 DialogResult = DialogResult.None;

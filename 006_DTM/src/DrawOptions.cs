@@ -118,8 +118,7 @@ namespace DTM
 			vertexHash = new HashSet<int>();
 			// Walks the connected vertices with an explicit stack. Each vertex is visited
 			// once, since HashSet.Add returns false on repeats.
-			Action<int> func = null;
-			func = index =>
+			Action<int> func = index =>
 			{
 				var stack = new Stack<int>();
 				stack.Push(index);

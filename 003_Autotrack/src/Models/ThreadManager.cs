@@ -76,8 +76,6 @@ namespace Autotrack.Models
                 Debug.WriteLine("Exception RunOnUiThread: " + e.Message);
                 throw;
             }
-
-            return default(T);
         }
         // Kept apart so that RunOnUiThread compiles where the dispatcher has no Invoke (Mono's
         // WindowsBase); there the call throws and is reported like any failed invoke.

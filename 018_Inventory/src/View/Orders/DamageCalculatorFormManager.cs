@@ -59,7 +59,6 @@ namespace Inventory.View.Orders
 
             damageManager = ZustandsDataLoad.DamageCalculatorFacade.RunCalculationsModeless(id, args, parentForm,
                 out damageForm);
-            damageForm.Owner = parentForm;
             // Clearing both fields on Disposed lets the next OpenDamageForm create a new form.
             damageForm.Disposed += (_, _) =>
             {
