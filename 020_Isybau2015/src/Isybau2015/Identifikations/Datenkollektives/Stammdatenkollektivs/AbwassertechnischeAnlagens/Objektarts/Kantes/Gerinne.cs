@@ -35,7 +35,7 @@ namespace Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwas
 		public string GerinnerFunktionFormatted { get; private set; }
 		public static string GerinneFunktionPath {
 			get {
-				return "GerinneFunktion";
+				return "GerinnerFunktion";
 			}
 		}
 		public static string AbsolutePath {
