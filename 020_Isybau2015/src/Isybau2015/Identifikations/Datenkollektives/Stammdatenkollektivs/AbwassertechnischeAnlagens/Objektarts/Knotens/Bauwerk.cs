@@ -249,7 +249,7 @@ namespace Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwas
         }
         
         /// <summary>
-        /// Relative path: "Uebegabebauwerk".
+        /// Relative path: "Uebergabebauwerk".
         /// </summary>
         public static string UebergabebauwerkPath
         {
@@ -257,7 +257,7 @@ namespace Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.Abwas
             {
                 // The element name is returned exactly as written here, and lookups by this path
                 // use this exact text.
-                return "Uebegabebauwerk";
+                return "Uebergabebauwerk";
             }
         }
         
