@@ -1023,7 +1023,7 @@ namespace Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.In
         public static string AnschlussArtPath { get { return "AnschlussArt"; } }
         public static string FixierungPath { get { return "Fixierung"; } }
         public static string KommentarPath { get { return "Kommentar"; } }
-        public static string AbsolutePath { get { return "/ns:Identifikation/ns:Datenkollektive/ns:Zustandsdatenkollektiv/ns:InspizierteAbwassertechnischeAnlage/ns:OptischeInspektion/ns:RGrunddaten/ns:Inspektionsdaten/ns:Anschlussdaten"; } }
+        public static string AbsolutePath { get { return "/ns:Identifikation/ns:Datenkollektive/ns:Zustandsdatenkollektiv/ns:InspizierteAbwassertechnischeAnlage/ns:OptischeInspektion/ns:Rohrleitung/ns:RGrunddaten/ns:Anschlussdaten"; } }
         public static string RelativePath { get { return "Anschlussdaten"; } }
     }
 }
