@@ -25,10 +25,7 @@ public class StammdatenCreator
 		sw.Start();
     MyTraceSource.Information($"Create main data from status data - start");
     var ids = id.Datenkollektive;
-		// A new collective is always added to the identifiers, even when a master collective
-		// already exists and this one is never filled.
-		Kollektiv koll = new Kollektiv(ids.Kennungen);
-		ids.Kennungen.Kollektiv.Add(koll);
+		// A new collective is added to the identifiers only together with a new master collective.
 		Identifikations.Datenkollektives.Stammdatenkollektiv mainkoll;
 		Identifikations.Datenkollektives.Zustandsdatenkollektiv statuskoll;
 		Dictionary<DataElementId,InspizierteAbwassertechnischeAnlagen> statuses;
@@ -37,6 +34,8 @@ public class StammdatenCreator
 		// so the later index 0 lookup cannot miss.
 		if (ids.Stammdatenkollektiv.Count == 0)
 		{
+			Kollektiv koll = new Kollektiv(ids.Kennungen);
+			ids.Kennungen.Kollektiv.Add(koll);
 			Stammdaten stam = new(koll);
 			koll.Auswahlelement = stam;
 			koll.Kennung = "STA01";
@@ -50,7 +49,12 @@ public class StammdatenCreator
 		// skipped in the merge loop.
 		statuskoll = ids.Zustandsdatenkollektiv[0];
 		//create hash collection of all status entries
-		statuses = statuskoll.InspizierteAbwassertechnischeAnlagens.ToDictionary(x => (DataElementId)new StatusDataElementId(x));
+		statuses = new();
+		foreach (var x in statuskoll.InspizierteAbwassertechnischeAnlagens)
+		{
+			DataElementId di = new StatusDataElementId(x);
+			if (!statuses.ContainsKey(di)) statuses.Add(di, x);
+		}
 		// Master records are keyed with MainDataElementId while status records use
 		// StatusDataElementId; both are stored as DataElementId so a status key can match an
 		// existing master record.
