@@ -412,9 +412,9 @@ public class IsybauStructureManager : IDisposable {
 					}
 
 					// hasOne keeps the loop running while any pipe or shaft sublist still holds a
-					// later date; the object is set to null only when the sublist handled last
-					// (shafts) is empty.
-					if (current.Count == 0) ordered[item] = null; else hasOne = true;
+					// later date; the object is set to null only when none of its entries are
+					// left.
+					if (entries.Count == 0) ordered[item] = null; else hasOne = true;
 
 				} while (count < 2);
 
