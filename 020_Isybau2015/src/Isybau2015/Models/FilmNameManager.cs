@@ -103,12 +103,12 @@ namespace Isybau2015.Models
 
             switch (ouParameter) 
             {
-                // If the object only has a film in the other direction, the slot is null and the
-                // films lookup throws instead of returning null.
+                // If the object only has a film in the other direction, the slot is null and
+                // null is returned.
                 case 'O' or 'o':
-                    return films[objectNames[objectName].Item1].Filmname;
+                    return objectNames[objectName].Item1 == null ? null : films[objectNames[objectName].Item1].Filmname;
                 case 'U' or 'u':
-                    return films[objectNames[objectName].Item2].Filmname;
+                    return objectNames[objectName].Item2 == null ? null : films[objectNames[objectName].Item2].Filmname;
             }
 
             // Any character other than O/U in either case gives null.
