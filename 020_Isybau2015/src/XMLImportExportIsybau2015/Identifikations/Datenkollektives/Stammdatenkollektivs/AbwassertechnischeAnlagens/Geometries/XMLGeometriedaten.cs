@@ -27,10 +27,10 @@ namespace XMLImportExportIsybau2015.Identifikations.Datenkollektives.Stammdatenk
                     res.Punkts.Add(global::XMLImportExportIsybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Geometries.Geometriedatens.XMLPunkt.Load(localChild, nsmgr, res));
             }
             //hier noch einen SMP erstellen, falls keiner vorhanden ist
-            if (res.Punkts.Any(x => x.PunktattributAbwasser == "HP") && res.Punkts.All(x => x.PunktattributAbwasser != "SMP"))
+            if (res.Punkts.Any(x => x.PunktattributAbwasser == "HP") && res.Punkts.Any(x => x.PunktattributAbwasser == "DMP") && res.Punkts.All(x => x.PunktattributAbwasser != "SMP"))
             {
-                // Runs only when an HP exists and no SMP does. First throws if no DMP is present,
-                // which aborts the load. Example: DMP at (3500010, 5800020) and HP with height
+                // Runs only when an HP and a DMP exist and no SMP does.
+                // Example: DMP at (3500010, 5800020) and HP with height
                 // 112.4 produce an SMP at (3500010, 5800020, 112.4).
                 Punkt dmp = res.Punkts.First(x => x.PunktattributAbwasser == "DMP");
                 Punkt hp = res.Punkts.First(x => x.PunktattributAbwasser == "HP");
@@ -43,8 +43,9 @@ namespace XMLImportExportIsybau2015.Identifikations.Datenkollektives.Stammdatenk
                     smp.Rechtswert = dmp.Rechtswert;
                 if (dmp.HochwertIsSet)
                     smp.Hochwert = dmp.Hochwert;
-                // Punkthoehe is copied without an IsSet check, unlike the coordinates.
-                smp.Punkthoehe = hp.Punkthoehe;
+                // Punkthoehe is copied only when set, like the coordinates.
+                if (hp.PunkthoeheIsSet)
+                    smp.Punkthoehe = hp.Punkthoehe;
             }
 
             // Edges are loaded after the SMP step, so they never see the derived point.
