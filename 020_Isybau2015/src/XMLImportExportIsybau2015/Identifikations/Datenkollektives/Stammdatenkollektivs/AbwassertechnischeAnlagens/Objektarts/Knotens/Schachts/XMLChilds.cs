@@ -25,7 +25,7 @@ namespace XMLImportExportIsybau2015.Identifikations.Datenkollektives.Stammdatenk
 			XmlNode nd = node.SelectSingleNode("ns:" + UntereSchachtzone.UntereSchachtzoneFormPath, nsmgr);
 			// Only this text is trimmed. The other strings are stored exactly as read, surrounding
 			// whitespace included.
-			if (nd != null) retVal.Aufbauform = nd.InnerText.Trim();
+			if (nd != null) retVal.UntereSchachtzoneForm = nd.InnerText.Trim();
 
 			nd = node.SelectSingleNode("ns:" + UntereSchachtzone.UebergangsplattePath, nsmgr);
 			// Boolean elements are parsed even when empty. What an empty text yields depends on
