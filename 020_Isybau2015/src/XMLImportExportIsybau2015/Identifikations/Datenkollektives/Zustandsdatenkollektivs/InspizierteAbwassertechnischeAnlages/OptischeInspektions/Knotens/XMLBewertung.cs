@@ -74,8 +74,8 @@ namespace XMLImportExportIsybau2015.Identifikations.Datenkollektives.Zustandsdat
                 writer.WriteElementString(Bewertung.BewertungsdatumPath, bewertung.BewertungsdatumFormatted);
             if (bewertung.MassgebenderSchadenIsSet)
                 writer.WriteElementString(Bewertung.MassgebenderSchadenPath, bewertung.MassgebenderSchaden);
-            // MassgebendeQuantifizierung is read on load but has no matching branch here, so its
-            // value does not appear in the saved element.
+            if (bewertung.MassgebendeQuantifizierungIsSet)
+                writer.WriteElementString(Bewertung.MassgebendeQuantifizierungPath, bewertung.MassgebendeQuantifizierungFormatted);
             if (bewertung.ZahlVorlaeufigIsSet)
                 writer.WriteElementString(Bewertung.ZahlVorlaeufigPath, bewertung.ZahlVorlaeufig.ToString());
             if (bewertung.ZusatzpunkteIsSet)
