@@ -108,6 +108,15 @@ namespace XMLImportExportIsybau2015.Identifikations.Datenkollektives.Zustandsdat
             foreach (Offset offset in f.Offsets)
                 Filmes.Films.XMLOffset.Save(writer, offset);
             writer.WriteEndElement();
+            // Datendatei is written inside its Datendateien wrapper, the path Load reads.
+            if (f.DatendateiIsSet)
+            {
+                writer.WriteStartElement("Datendateien");
+                writer.WriteStartElement("Datendatei");
+                writer.WriteString(f.Datendatei);
+                writer.WriteEndElement();
+                writer.WriteEndElement();
+            }
             writer.WriteStartElement("FilmObjekte");
             foreach (FilmObjekt fo in f.Filmobjekts)
                 Filmes.Films.XMLFilmObjekt.Save(writer, fo);
