@@ -89,6 +89,7 @@ public partial class Axis
     private void AddEntityLineFirst()
     {
         var nextEntity = SelectCircleOrLine();
+        if (nextEntity == null) return;
         if (nextEntity.entityType == EntityType.Line)
         {
             LineEntity newLine = (LineEntity)nextEntity;
@@ -212,7 +213,7 @@ public partial class Axis
             // Infinite lines are intersected. Parallel lines give no point and the message is
             // printed.
             Point2d[] points = refLine.line.GetLine2d().IntersectWith(line2.line.GetLine2d());
-            if (points.Length == 0)
+            if (points == null || points.Length == 0)
             {
                 Helper.editor.WriteMessage("\nCant add line");
             }
@@ -245,6 +246,7 @@ public partial class Axis
     private void AddEntityCircleFirst()
     {
         var nextEntity = SelectCircleOrLine();
+        if (nextEntity == null) return;
         if (nextEntity.entityType == EntityType.Line)
         {
             LineEntity newLine = (LineEntity)nextEntity;
@@ -992,7 +994,9 @@ public partial class Axis
             Helper.editor.WriteMessage("\nClothoide can't be created");
             return;
         }
-        CircleEntity circle1 = new CircleEntity(SelectCircle());
+        var selectedCircle = SelectCircle();
+        if (selectedCircle == null) return;
+        CircleEntity circle1 = new CircleEntity(selectedCircle);
         CircleEntity refCircle = (CircleEntity)entityList[^1];
         circle1.isClockWise = refCircle.isClockWise;
         // Concentric circles are rejected, and so are circles that cross each other or lie apart.
@@ -1149,7 +1153,9 @@ public partial class Axis
     /// </summary>
     private void VendeClothoideLineFirst()
     {
-        CircleEntity mainCircle = new CircleEntity(SelectCircle());
+        var selectedCircle = SelectCircle();
+        if (selectedCircle == null) return;
+        CircleEntity mainCircle = new CircleEntity(selectedCircle);
         LineEntity mainLine = (LineEntity)entityList[^1];
 
         // The line from the circle centre to the line head serves as a reference axis. Its angle
@@ -2012,6 +2018,7 @@ public partial class Axis
     {
         Point2d[] points;
         var newEntity = SelectCircleOrLine();
+        if (newEntity == null) return;
         if (newEntity.entityType == EntityType.Line)
         {
             LineEntity newLine = (LineEntity)newEntity;
@@ -2066,9 +2073,8 @@ public partial class Axis
                 {
                     AddCircleCircleFirst(newCircle);
                 }
-
-                // This test runs whether or not the direct join above happened.
-                if (refCircle.circle.Radius > newCircle.circle.Radius)
+                // Otherwise this test decides whether an egg clothoid is added.
+                else if (refCircle.circle.Radius > newCircle.circle.Radius)
                 {
                     EggClothoideLargerFirst(refCircle, newCircle);
                 }
@@ -3005,7 +3011,7 @@ public partial class Axis
 
     /// <summary>
     /// Prompts until a circle or arc is picked, and keeps only centre and radius. A result other
-    /// than OK or Cancel returns null.
+    /// than OK returns null.
     /// </summary>
     public CircularArc2d SelectCircle()
     {
@@ -3018,8 +3024,8 @@ public partial class Axis
         {
             PromptEntityOptions options1 = new PromptEntityOptions("Kreis oder Bogen wählen: ");
             PromptEntityResult selectionResult = ed.GetEntity(options1);
-            // On Cancel the loop goes on with the empty object id.
-            if (selectionResult.Status != PromptStatus.OK && selectionResult.Status != PromptStatus.Cancel) return null;
+            // Any result other than OK, Cancel included, returns null.
+            if (selectionResult.Status != PromptStatus.OK) return null;
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
                 Circle circle = trans.GetObject(selectionResult.ObjectId, OpenMode.ForRead) as Circle;
@@ -3058,7 +3064,7 @@ public partial class Axis
         {
             PromptEntityOptions options1 = new PromptEntityOptions("Linie, Kreis oder Bogen wählen: ");
             PromptEntityResult selectionResult = ed.GetEntity(options1);
-            if (selectionResult.Status != PromptStatus.OK && selectionResult.Status != PromptStatus.Cancel) return null;
+            if (selectionResult.Status != PromptStatus.OK) return null;
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
                 Circle circle = trans.GetObject(selectionResult.ObjectId, OpenMode.ForRead) as Circle;
@@ -3240,8 +3246,8 @@ public partial class Axis
         writer.WriteAttributeString("name", null, name);
         writer.WriteStartElement("Alignment", null);
         writer.WriteAttributeString("name", null, "A400N");
-        // The alignment length is the last node's station.
-        writer.WriteAttributeString("length", null, nodesList.Last().length.ToString(CultureInfo.InvariantCulture));
+        // The alignment length is the last node's station minus the start station.
+        writer.WriteAttributeString("length", null, (nodesList.Last().length - _legthStartPoint).ToString(CultureInfo.InvariantCulture));
         writer.WriteAttributeString("staStart", null,
             _legthStartPoint.ToString(CultureInfo.InvariantCulture));
         writer.WriteAttributeString("desc", null, name);
@@ -3674,12 +3680,12 @@ public partial class Axis
             // Decimal points are removed before scaling, so each field must carry exactly the
             // decimals the divisor assumes: 4 for station and radius, 11 for direction, 6 for
             // coordinates.
-            double startPoint = long.Parse(line.Substring(8, 12).Replace(".", "")) / 10000d;
-            double startAzimuth = long.Parse(line.Substring(20, 12).Replace(".", "")) / 10000d;
-            double radiusLastPoint = long.Parse(line.Substring(32, 13).Replace(".", "")) / 10000d;
-            double startAngle = long.Parse(line.Substring(45, 13).Replace(".", "")) / 100000000000d;
-            double xCoord = long.Parse(line.Substring(58, 14).Replace(".", "")) / 1000000d;
-            double yCoord = long.Parse(line.Substring(72, 14).Replace(".", "")) / 1000000d;
+            double startPoint = long.Parse(line.Substring(8, 12).Replace(",", ".").Replace(".", "")) / 10000d;
+            double startAzimuth = long.Parse(line.Substring(20, 12).Replace(",", ".").Replace(".", "")) / 10000d;
+            double radiusLastPoint = long.Parse(line.Substring(32, 13).Replace(",", ".").Replace(".", "")) / 10000d;
+            double startAngle = long.Parse(line.Substring(45, 13).Replace(",", ".").Replace(".", "")) / 100000000000d;
+            double xCoord = long.Parse(line.Substring(58, 14).Replace(",", ".").Replace(".", "")) / 1000000d;
+            double yCoord = long.Parse(line.Substring(72, 14).Replace(",", ".").Replace(".", "")) / 1000000d;
             if (rowCnt == 0)
             {
                 //first entity set its station
