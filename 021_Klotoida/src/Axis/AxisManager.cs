@@ -112,7 +112,8 @@ namespace Klotoida.Axis
                 }
             }
             var editor = Helper.editor;
-            editor.WriteMessage("\nSelected axis: " + activeAxis.name);
+            if (activeAxis != null)
+                editor.WriteMessage("\nSelected axis: " + activeAxis.name);
         }
 
         public void DeleteAxis()
@@ -130,6 +131,8 @@ namespace Klotoida.Axis
                     }
                 }
             }
+            if (toDelete == null)
+                return;
             axisList.Remove(toDelete);
             toDelete.Delete();
         }
@@ -137,6 +140,8 @@ namespace Klotoida.Axis
         public void NewAxis()
         {
             LineInfo selectedPolyline = SelectLine();
+            if (selectedPolyline == null)
+                return;
             Point2d selectedPoint = SelectPoint();
             if (selectedPoint.GetDistanceTo(selectedPolyline.StartPoint2D) < selectedPoint.GetDistanceTo(selectedPolyline.EndPoint2D))
             {
