@@ -130,7 +130,7 @@ namespace Klotoida.Axis
 			double res = (circle.Radius - Math.Sqrt(circle.Radius * circle.Radius - a * a)) / a;
             if (IsAngleOverPi())
             {
-                res = 2 - res;
+                res = 1 / res;
             }
             if (isClockWise)
             {
