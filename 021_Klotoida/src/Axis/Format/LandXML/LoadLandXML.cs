@@ -112,9 +112,9 @@ namespace Klotoida.Axis.Format.LandXML
                             var xSDirAngle = xDirS + Utility.Helper.DegreeToRad(90);
                             var currentDAngle = xVectorFirst.Angle;
                             var xSDirVerAngle = new Vector2d(Math.Cos(xSDirAngle), Math.Sin(xSDirAngle));
-                            // Angles are compared raw, so directions close to the 0/2π seam can
-                            // differ by almost 2π and still get flipped.
-                            if (Math.Abs(currentDAngle - xSDirVerAngle.Angle) > 0.1)
+                            // The angle between the two vectors is compared, so directions on
+                            // either side of the 0/2π seam count as close.
+                            if (xVectorFirst.GetAngleTo(xSDirVerAngle) > 0.1)
                             {
                                 xVectorFirst = xVectorFirst.Negate();
                             }
@@ -125,7 +125,7 @@ namespace Klotoida.Axis.Format.LandXML
                             var xDirAngle = xDir + Utility.Helper.DegreeToRad(90);
                             var xDAngle = xVectorSecond.Angle;
                             var xDirVerAngle = new Vector2d(Math.Cos(xDirAngle), Math.Sin(xDirAngle));
-                            if (Math.Abs(xDAngle - xDirVerAngle.Angle) > 0.1)
+                            if (xVectorSecond.GetAngleTo(xDirVerAngle) > 0.1)
                             { 
                                 xVectorSecond = xVectorSecond.Negate();
                             }
@@ -165,8 +165,13 @@ namespace Klotoida.Axis.Format.LandXML
                         var xEndRadius = xm.Attribute("radiusEnd").Value != "INF" ? GetDouble(xm, "radiusEnd") : 0;
                         var xLength = GetDouble(xm, "length");
                         double xClothParam = 0;                       
-                        // The finite radius is used; if both are INF the parameter ends up 0.
-                        if (xStartRadius != 0)
+                        // With one finite radius that one is used; with two, the radius matching
+                        // their curvature difference; if both are INF the parameter ends up 0.
+                        if (xStartRadius != 0 && xEndRadius != 0)
+                        {
+                            xClothParam = Math.Abs(xStartRadius * xEndRadius / (xEndRadius - xStartRadius));
+                        }
+                        else if (xStartRadius != 0)
                         {
                             xClothParam = xStartRadius;
                         }
@@ -293,9 +298,9 @@ namespace Klotoida.Axis.Format.LandXML
                         }
                         else
                         {
-                            // The last arc runs to the alignment's station length, which is
-                            // measured from 0 and ignores StationStart.
-                            items[i1].Length = item.Length - itemDistStart[i1];
+                            // The last arc runs to the alignment's end station, StationStart plus
+                            // its length.
+                            items[i1].Length = item.StationStart + item.Length - itemDistStart[i1];
                         }
 
                         if (i1 != 0)
