@@ -79,6 +79,7 @@ public class VerbundDialog : Form
 
 	private void okBtn_Click(object sender, EventArgs e)
 	{
+		l1TB_Enter(sender, e);
 		Close();
 		SelectedOption = 1;
 	}
@@ -125,23 +126,23 @@ public class VerbundDialog : Form
 	{
 		if (a1IsChanged)
 		{
-			a1 = Convert.ToDouble(a1TB.Text);
+			if (double.TryParse(a1TB.Text, out double value)) a1 = value;
 		}
 		else if (l1IsChanged)
 		{
-			l1 = Convert.ToDouble(l1TB.Text);
+			if (double.TryParse(l1TB.Text, out double value)) l1 = value;
 		}
 		else if (rIsChanged)
 		{
-			r = Convert.ToDouble(rTB.Text);
+			if (double.TryParse(rTB.Text, out double value)) r = value;
 		}
 		else if (a2IsChanged)
 		{
-			a1 = Convert.ToDouble(a2TB.Text);
+			if (double.TryParse(a2TB.Text, out double value)) a1 = value;
 		}
 		else if (l2IsChanged)
 		{
-			l1 = Convert.ToDouble(l2TB.Text);
+			if (double.TryParse(l2TB.Text, out double value)) l1 = value;
 		}
 	}
 
@@ -173,9 +174,9 @@ public class VerbundDialog : Form
 			// Clothoid relation A² = R·L, so L = A²/R; for A = 100 and R = 200, L = 50.
 			L = A * A / R;
 			Calculate(A, L, R);
-			ChangeReset();
 			l1TB.Text = L.ToString("0.0000");
 			l2TB.Text = L.ToString("0.0000");
+			ChangeReset();
 		}
 		else
 		{
@@ -194,9 +195,9 @@ public class VerbundDialog : Form
 			// Same relation solved for A: L = 50 and R = 200 give A = 100.
 			A = Math.Sqrt(L * R);
 			Calculate(A, L, R);
-			ChangeReset();
 			a1TB.Text = A.ToString("0.0000");
 			a2TB.Text = A.ToString("0.0000");
+			ChangeReset();
 		}
 		else
 		{
@@ -219,9 +220,9 @@ public class VerbundDialog : Form
 			SetChangedParam(ref A, ref L, ref R);
 			A = Math.Sqrt(L * R);
 			Calculate(A, L, R);
-			ChangeReset();
 			a1TB.Text = A.ToString("0.0000");
 			a2TB.Text = A.ToString("0.0000");
+			ChangeReset();
 		}
 		else
 		{
@@ -239,9 +240,9 @@ public class VerbundDialog : Form
 			SetChangedParam(ref A, ref L, ref R);
 			L = A * A / R;
 			Calculate(A, L, R);
-			ChangeReset();
 			l1TB.Text = L.ToString("0.0000");
 			l2TB.Text = L.ToString("0.0000");
+			ChangeReset();
 		}
 		else
 		{
@@ -265,8 +266,8 @@ public class VerbundDialog : Form
 			Verbund.A1 = A2;
 			Verbund.L1 = L2;
 			Verbund.RecalculateByParameters();
-			ChangeReset();
 			l1TB.Text = L2.ToString("0.0000");
+			ChangeReset();
 		}
 		else if (l1IsChanged)
 		{
@@ -278,8 +279,8 @@ public class VerbundDialog : Form
 			Verbund.A1 = A3;
 			Verbund.L1 = L3;
 			Verbund.RecalculateByParameters();
-			ChangeReset();
 			a1TB.Text = A3.ToString("0.0000");
+			ChangeReset();
 		}
 		else if (a2IsChanged)
 		{
@@ -291,8 +292,8 @@ public class VerbundDialog : Form
 			Verbund.A2 = A4;
 			Verbund.L2 = L4;
 			Verbund.RecalculateByParameters();
-			ChangeReset();
 			l2TB.Text = L4.ToString("0.0000");
+			ChangeReset();
 		}
 		else if (l2IsChanged)
 		{
@@ -304,8 +305,8 @@ public class VerbundDialog : Form
 			Verbund.A2 = A5;
 			Verbund.L2 = L5;
 			Verbund.RecalculateByParameters();
-			ChangeReset();
 			a2TB.Text = A5.ToString("0.0000");
+			ChangeReset();
 		}
 	}
 
