@@ -38,11 +38,11 @@ namespace Klotoida.Axis.Views
         private void buttonOpenD40Dir_Click(object sender, EventArgs e)
         {
             // The path is quoted so that paths containing spaces reach explorer as one argument.
-            Process.Start("explorer.exe", "/open,  \"" + selectedD40 + "\"");
+            Process.Start("explorer.exe", "/open,  \"" + Path.GetDirectoryName(selectedD40) + "\"");
         }
         private void buttonOpend21Dir_Click(object sender, EventArgs e)
         {
-            Process.Start("explorer.exe", "/open,  \"" + selectedD21 + "\"");
+            Process.Start("explorer.exe", "/open,  \"" + Path.GetDirectoryName(selectedD21) + "\"");
         }
 
         private void buttonOpenExportDir_Click(object sender, EventArgs e)
@@ -133,6 +133,7 @@ namespace Klotoida.Axis.Views
                 if (result.Success)
                 {
                     exportFolder = result.ExportDirectory;
+                    checkEnabled();
                     addMsg($"File '{Path.GetFileName(parameters.FullFilePath)}' converted successfully!");
                     addMsg($"Export dir: '{result.ExportDirectory}'");
                     addMsg("Created files:");
