@@ -133,7 +133,7 @@ namespace Klotoida
         {
             double? approxValue = CalculateEquation(aproxA);
 
-            if (approxValue == null)
+            if (approxValue == null || approxValue == 9999)
                 for (int x = 1; x < 1000; x++)
                 {
                     if (TestFirstPointIsValid(aproxA + x, out first, out second)) { return; }
@@ -150,7 +150,7 @@ namespace Klotoida
 
         /// <summary>
         /// Steps outward in units of 1 on each side of potencialPoint. It returns the first point
-        /// whose value has the opposite sign. Once a side has hit an undefined value, no later
+        /// whose value has the opposite sign. Once a side has hit an undefined or sentinel value, no later
         /// bracket on that side is accepted, so a bracket never spans a gap.
         /// </summary>
         bool TestFirstPointIsValid(double potencialPoint, out double first, out double second)
@@ -159,7 +159,7 @@ namespace Klotoida
             bool goodCalculations2 = true;
             double? a1 = CalculateEquation(potencialPoint);
 
-            if (a1 == null)
+            if (a1 == null || a1 == 9999)
             {
                 first = 0;
                 second = 0;
@@ -170,7 +170,7 @@ namespace Klotoida
             {
                 double? test1 = CalculateEquation(potencialPoint + x);
 
-                if (test1 != null)
+                if (test1 != null && test1 != 9999)
                 {
                     if ((a1 * test1) < 0 && goodCalculations)
                     {
@@ -186,7 +186,7 @@ namespace Klotoida
 
                 test1 = CalculateEquation(potencialPoint - x);
 
-                if (test1 != null)
+                if (test1 != null && test1 != 9999)
                 {
                     if ((a1 * test1) < 0 && goodCalculations2)
                     {
