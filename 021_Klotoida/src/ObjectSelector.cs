@@ -86,6 +86,8 @@ namespace Klotoida
                 var options = new PromptStringOptions("\nEnter radius: ");
                 options.AllowSpaces = true;
                 var result = Helper.editor.GetString(options);
+                if (result.Status != PromptStatus.OK)
+                    throw new Exception("Radius input cancelled");
                 double number;
                 if (double.TryParse(result.StringResult, out number))
                 {
