@@ -8,7 +8,7 @@ using System.Xml;
 
 namespace Manager
 {
-    public struct NextServerEventArgs
+    public class NextServerEventArgs
     {
         public bool Stop { get; set; }
     }
@@ -71,9 +71,8 @@ namespace Manager
                     return null;
                 }
 
-                // URLs are tried in order, and the first non-null response wins. connect already
-                // turns a WebException into null, which takes the continue path without raising
-                // NextServerEvent.
+                // URLs are tried in order, and the first non-null response wins. A WebException
+                // from connect is caught below, recorded and followed by NextServerEvent.
                 foreach (string url in urls)
                 {
                     try
@@ -151,7 +150,7 @@ namespace Manager
             }
             catch (WebException)
             {
-                return null;
+                throw;
             }
         }
 
