@@ -44,7 +44,14 @@ namespace Manager.Model
       var cts = new CancellationTokenSource();
       var t = new Task(() =>
         {
-          performActivation(username, pass, version, cts.Token);
+          try
+          {
+            performActivation(username, pass, version, cts.Token);
+          }
+          catch (Exception ex)
+          {
+            this.exception = ex;
+          }
           ((Control)waitingDialog).Invoke(new Action(() => waitingDialog.CloseForm()));
         }, cts.Token);
 
