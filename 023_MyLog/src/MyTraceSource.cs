@@ -97,6 +97,7 @@ namespace MyLog
             flushTimer?.Dispose();
             __Curr.TraceInformation("Finished!\r\n***********************\r\n");
             // Must come before Close so the HTML listener can still write its closing tags.
+            __Curr.Switch.Level |= SourceLevels.ActivityTracing;
             __Curr.TraceEvent(TraceEventType.Stop, TraceClosingEventId);
             __Curr.Flush();
             __Curr.Close();
