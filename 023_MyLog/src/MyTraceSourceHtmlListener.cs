@@ -156,9 +156,8 @@ namespace MyLog
             WritePrefix(eventType, data);
             
             Write("			<td>");
-            // The format string is written as is with no escaping, so markup in a message is
-            // rendered as HTML.
-            Write(format);
+            // The format string is HTML-encoded, so markup in a message is shown as text.
+            Write(System.Net.WebUtility.HtmlEncode(format));
             Write("			</td>\r\n		</tr>\r\n");
 
             FlushIfNeeded(eventType);
