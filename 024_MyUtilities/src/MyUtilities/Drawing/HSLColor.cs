@@ -37,9 +37,9 @@ namespace MyUtilities.Drawing
 
         public override int GetHashCode()
         {
-            // Hashes the exact text of the values, so colours equal within tolerance can give
-            // different hashes.
-            return $"{Hue}{Saturation}{Luminance}".GetHashCode();
+            // Colours equal within tolerance must hash alike, and tolerance equality does not
+            // bucket cleanly, so every colour gives the same hash.
+            return 0;
         }
     }
 
