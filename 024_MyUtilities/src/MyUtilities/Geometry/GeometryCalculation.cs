@@ -22,31 +22,19 @@ namespace MyUtilities.Geometry
 
             // The circle is shifted to the origin, and the results are shifted back at the end.
             var v = circleCenter.GetAsVector();
-            Point2d c = circleCenter.Add(v.Negate());
             Point2d op = outsidePoint.Add(v.Negate());
 
             double r = circleRadius;
             double r2 = r * r;
-            // k is the squared tangent length. The slopes a and b solve (x² − r²)m² − 2xy·m + (y²
-            // − r²) = 0 for a line through op. Example: r 1, op (2,0) gives slopes ±0.577 and
-            // points (0.5, ∓0.866).
+            // k is the squared tangent length. Example: r 1, op (2,0) gives points (0.5, ∓0.866).
             double k = op.X * op.X + op.Y * op.Y - r2;
-            // When op.X² equals r², one tangent is vertical and this denominator is zero.
-            double a = (op.X * op.Y + r * Math.Sqrt(k)) / (op.X * op.X - r2);
-            double b = (op.X * op.Y - r * Math.Sqrt(k)) / (op.X * op.X - r2);
-            // Perpendicular slopes for the radii. Each tangent point is where a tangent meets the
-            // radius perpendicular to it.
-            double a2 = -1d / a;
-            double b2 = -1d / b;
-            double c1 = op.Y - a * op.X;
-            double c2 = op.Y - b * op.X;
-            double c1S = c.Y - a2 * c.X;
-            double c2S = c.Y - b2 * c.X;
-            // Intersection of tangent y = a·x + c1 with radius y = a2·x + c1S.
-            double aInt = (c1S- c1) / (a - a2);
-            double bInt = (c2S - c2) / (b - b2);
-            double cInt = a * aInt + c1;
-            double cInt2 = b * bInt + c2;
+            // Tangent points from the vector form, which also holds for horizontal or vertical tangents.
+            double l2 = op.X * op.X + op.Y * op.Y;
+            double s = r * Math.Sqrt(k) / l2;
+            double aInt = r2 * op.X / l2 + s * op.Y;
+            double bInt = r2 * op.X / l2 - s * op.Y;
+            double cInt = r2 * op.Y / l2 - s * op.X;
+            double cInt2 = r2 * op.Y / l2 + s * op.X;
 
             Point2d p1 = new Point2d(aInt, cInt);
             Point2d p2 = new Point2d(bInt, cInt2);
