@@ -131,7 +131,9 @@ namespace MyUtilities.Helpers
             // Circumcentre from the perpendicular bisector equations.
             y0 = ((x1 - x2) * (x1 * x1 - x3 * x3 + y1 * y1 - y3 * y3) - (x1 - x3) * (x1 * x1 - x2 * x2 + y1 * y1 - y2 * y2));
             y0 /= (2 * ((y1 - y3) * (x1 - x2) - (x1 - x3) * (y1 - y2)));
-            double x0 = (x1 * x1 - x2 * x2 + y1 * y1 - y2 * y2 - 2d * y0 * (y1 - y2)) / (2d * (x1 - x2));
+            double x0 = x1 != x2
+                ? (x1 * x1 - x2 * x2 + y1 * y1 - y2 * y2 - 2d * y0 * (y1 - y2)) / (2d * (x1 - x2))
+                : (x1 * x1 - x3 * x3 + y1 * y1 - y3 * y3 - 2d * y0 * (y1 - y3)) / (2d * (x1 - x3));
 
             // Collinear or coincident points make a denominator zero. The resulting infinity or
             // NaN is raised as ArithmeticException.
