@@ -176,6 +176,7 @@ namespace CadPlugin.BlockAttributeManagers
             // Moves the row above below the current one. For current row 3: row 2 is removed, the
             // current row becomes 2, and the removed row is inserted at 3; the selection follows
             // to row 2.
+            if (dataGridView.CurrentCell == null) return;
             int currentRowIndex = dataGridView.CurrentCell.RowIndex;
             if (currentRowIndex < 1) return;
 
@@ -188,6 +189,7 @@ namespace CadPlugin.BlockAttributeManagers
 
         private void buttonMoveDown_Click(object sender, EventArgs e)
         {
+            if (dataGridView.CurrentCell == null) return;
             int currentRowIndex = dataGridView.CurrentCell.RowIndex;
             // The last row has index Count - 1, so it cannot move further down.
             if (currentRowIndex > dataGridView.Rows.Count - 2) return;
@@ -537,7 +539,7 @@ namespace CadPlugin.BlockAttributeManagers
                 // Zero places truncates through the int cast, e.g. 12.7 becomes "12".
                 if (DecimalPlaces == 0) s = ((int)value).ToString();
 
-                string retVal = regex.Replace(content, s);
+                string retVal = regex.Replace(content, s, 1);
                 return retVal;
             }
             #endregion Methods
