@@ -94,7 +94,14 @@ namespace CadPlugin.BlockRotations
         {
             var viewModel = new BlockRotateViewModel(doc, bId);
             var view = new BlockRotateView(viewModel);
-            Bricscad.ApplicationServices.Application.ShowModalWindow(view);
+            try
+            {
+                Bricscad.ApplicationServices.Application.ShowModalWindow(view);
+            }
+            finally
+            {
+                viewModel.mgr.Dispose();
+            }
         }
 
         private BlockRotateViewModel(Document doc, ObjectId blockId)
