@@ -215,6 +215,7 @@ namespace CadPlugin.Clothoide
             // Cleared so the next Update starts a new set instead of handing the saved one to
             // Redraw.
             current = null; // want new one next time
+            lastClothoide = null;
         }
 
         public class Configuration
