@@ -108,6 +108,7 @@ namespace CadPlugin.Commands
                             // segment; e.g. parameter 2.7 gives the segment from vertex 2 to 3.
                             double parameter = ((Curve)curve).GetParameterAtPoint(((Curve)curve).GetClosestPointTo(resText.PickedPoint, false));
                             int ip = (int)parameter;
+                            if (ip + 1 > curve.EndParam) ip--;
                             var p1 = curve.GetPointAtParameter(ip);
                             var p2 = curve.GetPointAtParameter(ip + 1);
 
