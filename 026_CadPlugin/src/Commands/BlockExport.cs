@@ -137,8 +137,8 @@ namespace CadPlugin.Commands
             // of the first block.
             var _extractedHeader = new List<string> { "x", "y", "z", "Name" }.Concat(_uniqueAttributes).ToList();
             int headerLength = _extractedHeader.Count;
-            // Each name starts at 1 to count the picked reference, which is itself excluded from
-            // the rows below.
+            // Each name starts at 1 to count the picked reference, which is not counted again
+            // below.
             var blockCount = blocks.ToDictionary(x => x.BlockName, x => 1);
 
             var allItemsToPass = new List<List<object>>();
@@ -159,12 +159,10 @@ namespace CadPlugin.Commands
                         if (br.Name != blockname) 
                             continue; // skip this block if it isnt our block we are searching for
 
-                        // The picked reference is not written as a row. It only adds to the count
-                        // through the seed value of 1.
-                        if (br.Id == sourceBr.Id)
-                            continue; // dont include the source block
-
-                        blockCount[blockname] += 1;
+                        // The picked reference is written as a row like any other, but it is
+                        // already counted through the seed value of 1.
+                        if (br.Id != sourceBr.Id)
+                            blockCount[blockname] += 1;
 
                         var val = new object[headerLength];
 
