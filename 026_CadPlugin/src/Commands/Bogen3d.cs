@@ -142,9 +142,8 @@ namespace CadPlugin.Commands
                 if (pdr.Status== PromptStatus.Cancel) { return; }
                 if (pdr.Status!= PromptStatus.OK) { ThrowException(pdr.Status); }
                 intervall = pdr.Value;
-                // A negative interval or one longer than the arc is rejected; zero still passes
-                // this check.
-                if (intervall < 0 || intervall > len) { throw new InvalidDataException(); }
+                // A negative or zero interval or one longer than the arc is rejected.
+                if (intervall <= 0 || intervall > len) { throw new InvalidDataException(); }
 
                 double diffZ= end.Value.Z - start.Value.Z;
                 double intervalls = (double)len / intervall;
@@ -176,9 +175,8 @@ namespace CadPlugin.Commands
                         Point3d? pNext = null;
                         if (otAcr == ObjectType.ARC) { pNext = acr.GetPointAtDist(len1store); }
                         else if (otAcr == ObjectType.POLYLINE) { pNext = pl.GetPointAtDist(len1store); }
-                        // The vertex Z is the curve point's own Z plus newZ, so a curve with
-                        // elevation shifts every vertex by that amount.
-                        pNext = pNext.Value.Add(new Vector3d(0, 0, newZ));
+                        // The vertex Z is newZ, independent of the curve's own elevation.
+                        pNext = new Point3d(pNext.Value.X, pNext.Value.Y, newZ);
                         polyLine.AppendVertex(new PolylineVertex3d(pNext.Value));
                         len1store += (arcEndIsNearer ? -1 : 1) * intervall;
                         newZ += diffZNext;
