@@ -22,8 +22,8 @@ namespace CadPlugin.Commands
                 using (var tw = doc.StartTransaction(false))
                 {
                     Entity ent = tw.GetObjectRead<Entity>(per.ObjectId, false);
-                    DBDictionary db = tw.GetObjectRead<DBDictionary>(ent.ExtensionDictionary, false);
-                    foreach (DBDictionaryEntry entry in db)
+                    DBDictionary db = ent.ExtensionDictionary.IsNull ? null : tw.GetObjectRead<DBDictionary>(ent.ExtensionDictionary, false);
+                    if (db != null) foreach (DBDictionaryEntry entry in db)
                     {
                         var voi = "";
                         var dbo = tw.GetObjectRead<DBObject>(entry.Value, false);
@@ -41,7 +41,7 @@ namespace CadPlugin.Commands
                         if (dictionary != null) voi = "[DbDictionary exists...]";
                         res.Add(voi);
                     }
-                    foreach (var item in ent.XData)
+                    if (ent.XData != null) foreach (var item in ent.XData)
                     {
                         var dxfn = dxfName(item.TypeCode);
                         res.Add("item (" + dxfn + ") : " + item.Value.ToString());
