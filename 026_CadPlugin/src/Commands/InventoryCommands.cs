@@ -58,6 +58,7 @@ internal class InventoryCommands
 					// released.
 					doc.SendStringToExecute("._REGENALL\n", false, false, false);
 				}
+				BricadApplications.SetSystemVariable("SDI", sdi);
 				current = null;
 			};
 			Form form = RunFacade.PrepareForm(AssignGeometry);
@@ -78,7 +79,7 @@ internal class InventoryCommands
 		catch(Exception e)
 		{
 			MyTraceSource.Error("Error while running inventary module. " + e.Message);
-			// SDI is restored only here; on a normal close it stays at 1.
+			// SDI is restored here; on a normal close the finish handler restores it.
 			BricadApplications.SetSystemVariable("SDI", sdi);
 			current = null;
 			doc.SendStringToExecute("._REGENALL \n", false, false, false);
