@@ -181,9 +181,10 @@ namespace CadPlugin.Commands
                 string qsectKey = "C123_QSECT";
                 // Each section gets a crown record with two empty handle strings. An empty string
                 // means no crown MText exists yet.
-                DBDictionary qsectDict = (DBDictionary)tr.GetObject(lm.GetAt(qsectKey), OpenMode.ForWrite);
+                DBDictionary qsectDict = lm.Contains(qsectKey) ? (DBDictionary)tr.GetObject(lm.GetAt(qsectKey), OpenMode.ForWrite) : null;
 
 
+                if (qsectDict != null)
                 foreach (DBDictionaryEntry qsectEntry in qsectDict)
                 {
                     DBDictionary qsectEntryDict = tr.GetObject(qsectEntry.Value, OpenMode.ForWrite) as DBDictionary;
@@ -607,11 +608,11 @@ namespace CadPlugin.Commands
                     // harmless because nothing has been changed yet.
                     if (qsectDict.Count == 0) return;
 
-                    // Any exception ends the loop over the remaining sections without a message.
-                    // Labels already updated are still committed below.
-                    try
+                    // An exception skips only the current section and is reported in the command
+                    // line. Labels already updated are still committed below.
+                    foreach (DBDictionaryEntry qsectEntry in qsectDict)
                     {
-                        foreach (DBDictionaryEntry qsectEntry in qsectDict)
+                        try
                         {
                             DBDictionary qsectEntryDict = tr.GetObject(qsectEntry.Value, OpenMode.ForWrite) as DBDictionary;
                             if (qsectEntryDict == null) continue;
@@ -742,9 +743,10 @@ namespace CadPlugin.Commands
                             }
 
                         }
-                    }
-                    catch (System.Exception)
-                    {
+                        catch (System.Exception ex)
+                        {
+                            doc.Editor.WriteMessage("\nSection " + qsectEntry.Key + ": " + ex.Message);
+                        }
                     }
                 }
 
@@ -935,8 +937,14 @@ namespace CadPlugin.Commands
             // The flag is static because Clear takes only the document. It is set just around the
             // call.
             deleteProfilerData = true;
-            Clear(doc);
-            deleteProfilerData = false;
+            try
+            {
+                Clear(doc);
+            }
+            finally
+            {
+                deleteProfilerData = false;
+            }
         }
 
         /// <summary>
