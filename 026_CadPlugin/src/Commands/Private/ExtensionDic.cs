@@ -38,9 +38,9 @@ namespace CadPlugin.Commands.Private {
                         else {
                             DBDictionary dict = t.GetObject(ent.ExtensionDictionary, OpenMode.ForRead) as DBDictionary;
                             foreach (DBDictionaryEntry entry in dict) {
-                                // Each dictionary key becomes an element name, so a key that is
-                                // not a valid XML name makes the writer throw.
-                                writer.WriteStartElement(entry.Key);
+                                // Each dictionary key becomes an element name, encoded so that
+                                // characters not allowed in XML names are escaped.
+                                writer.WriteStartElement(XmlConvert.EncodeLocalName(entry.Key));
                                 if(entry.Value == ObjectId.Null) writer.WriteString("ObjectId.Null");
                                 else {
                                     // Entries that are not Xrecords, or Xrecords without data,
