@@ -68,7 +68,7 @@ namespace CadPlugin.Commands
                 if (isFirstPointRight)
                     leftPoints = Points.Skip(middlePointIndex + 1);
                 else
-                    leftPoints = Points.Take(middlePointIndex);
+                    leftPoints = Points.Take(middlePointIndex).Reverse();
 
 
                 return leftPoints.ToList();
@@ -81,7 +81,7 @@ namespace CadPlugin.Commands
                 int middlePointIndex = GetMiddlePointIndex();
 
                 if (isFirstPointRight)
-                    rightPoints = Points.Take(middlePointIndex);
+                    rightPoints = Points.Take(middlePointIndex).Reverse();
                 else
                     rightPoints = Points.Skip(middlePointIndex + 1);
 
@@ -367,7 +367,7 @@ namespace CadPlugin.Commands
 
         private static List<Point3d> GetIntersectionPoints(TransactionWrapper tw, IEnumerable<ObjectId> polyIds)
         {
-            List<Polyline3d> plines = polyIds.Select(x => tw.GetObjectRead<Polyline3d>(x)).ToList();
+            List<Polyline3d> plines = polyIds.Where(x => !x.IsNull).Select(x => tw.GetObjectRead<Polyline3d>(x)).ToList();
             List<Point3d> allPoints = new List<Point3d>();
 
             // Each pair is tested once (j > i), so the same pair is never compared twice. Every
