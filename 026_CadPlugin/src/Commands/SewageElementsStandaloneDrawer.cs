@@ -44,6 +44,8 @@ namespace CadPlugin.Commands
             // Branch polylines are optional; an empty reply ends the loop, and any other non-OK
             // status cancels the whole command.
             peo = new PromptEntityOptions("Select connection pipe polyline: ");
+            peo.SetRejectMessage("Not a polyline!");
+            peo.AddAllowedClass(typeof(Polyline), true);
             while (true)
             {
                 // AllowNone is what lets Enter return PromptStatus.None instead of asking again.
