@@ -83,9 +83,8 @@ namespace CadPlugin.Commands
             // grows northward from yllcorner.
             for (int j = lines.Length - 1; j > 5; j--)
             {
-                // Single-space split: two spaces in a row give an empty token, and double.Parse
-                // throws on it.
-                string[] nodes = lines[j].Trim().Split(' ');
+                // Split on spaces; runs of spaces give no empty tokens.
+                string[] nodes = lines[j].Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 
                 if (maxRecordsCount < nodes.Length) maxRecordsCount = nodes.Length;
                 foreach (string node in nodes)
