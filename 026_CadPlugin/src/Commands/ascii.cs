@@ -52,14 +52,16 @@ namespace CadPlugin.Commands
 				StringBuilder rowsWithoutHeight = new StringBuilder();
 				int createdGeometries = 0;
 
-				document.LockDocument();
+				using (document.LockDocument())
+				{
 				if (maskController.Type == MaskType.POINT)
 				{
 					Document doc = document;
 					Database db = doc.Database;
 					using (Transaction T = db.TransactionManager.StartTransaction())
 					{
-						doc.LockDocument();
+						using (doc.LockDocument())
+						{
 
 						BlockTable bt = (BlockTable)T.GetObject(db.BlockTableId, OpenMode.ForWrite);
 						BlockTableRecord blockTableRecord = (BlockTableRecord)T.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
@@ -107,6 +109,7 @@ namespace CadPlugin.Commands
 							throw new Exception();
 						}
 						T.Commit();
+						}
 
 					}
 					if (rowsWithoutHeight.Length > 0) MessageBox.Show("Default height 0 iz assigned to following rows:" + Environment.NewLine + rowsWithoutHeight.ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -358,6 +361,7 @@ namespace CadPlugin.Commands
 				document.Editor.Regen();
 				document.SendStringToExecute("ZOOM ", true, false, false);
 				document.SendStringToExecute("_e ", true, false, false);
+				}
 			}
 		}
         #endregion
@@ -400,7 +404,8 @@ namespace CadPlugin.Commands
 				// The active document is used here, not the document parameter. The two must be
 				// the same document for the layer and linetype lists to match.
 				Document doc = Application.DocumentManager.MdiActiveDocument; // active Cad document
-				doc.LockDocument();
+				using (doc.LockDocument())
+				{
 				Database db = doc.Database; // active Cad document database 
 				#endregion
                 
@@ -649,6 +654,7 @@ namespace CadPlugin.Commands
 				Application.DocumentManager.MdiActiveDocument.SendStringToExecute("ZOOM ", true, false, false);
 				//And explode everything
 				Application.DocumentManager.MdiActiveDocument.SendStringToExecute("_e ", true, false, false);
+				}
 			}
 		}
 
