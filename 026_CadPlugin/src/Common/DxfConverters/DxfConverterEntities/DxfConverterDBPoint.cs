@@ -25,7 +25,7 @@ namespace CadPlugin.Common.DxfConverters.DxfConverterEntities
               new TypedValue((int)DxfCode.Thickness, dbp.Thickness) //Double; Thickness (1D)
             };
 
-            if (dbp.Color.ColorMethod == Teigha.Colors.ColorMethod.ByColor) res.Add(new TypedValue((int)DxfCode.Color, dbp.Color)); //Integer; AutoCAD color (1); by ACI; 62-406 or 420-427 or 430-437; See ACI table for color name equivalents = only if not byLayer
+            if (dbp.Color.ColorMethod == Teigha.Colors.ColorMethod.ByColor || dbp.Color.ColorMethod == Teigha.Colors.ColorMethod.ByAci) res.Add(new TypedValue((int)DxfCode.Color, dbp.Color)); //Integer; AutoCAD color (1); by ACI; 62-406 or 420-427 or 430-437; See ACI table for color name equivalents = only if not byLayer
 
             return res.ToArray();
         }
