@@ -122,7 +122,7 @@ internal class DuplicatesManager
 internal class DuplicateProcessor
 {
     /// <summary>
-    /// Compares only points in the same Z bucket. Buckets hold disjoint points, so the parallel
+    /// Compares points in the same Z bucket, then points near a whole Z across buckets. Buckets hold disjoint points, so the parallel
     /// tasks never touch the same SinglePoint; each bucket costs about n²/2 distance checks.
     /// </summary>
     public static void MarkDuplicates(List<SinglePoint> points)
@@ -174,6 +174,19 @@ internal class DuplicateProcessor
 
         // Wait for all tasks to complete
         Task.WaitAll(tasks.ToArray());
+
+        // Points within tolerance in different buckets both lie within 0.001 of a whole Z,
+        // so only those points are compared across buckets.
+        var edge = points.Where(x => Math.Abs(x.Point.Z - Math.Round(x.Point.Z)) < 0.001).ToList();
+        for (int i = 0; i < edge.Count - 1; i++)
+        {
+            if (edge[i].ToDelete) continue;
+            for (int j = i + 1; j < edge.Count; j++)
+            {
+                if (!edge[j].ToDelete && edge[j].Group1Id != edge[i].Group1Id && edge[i].Point.DistanceTo(edge[j].Point) < 0.001)
+                    edge[j].ToDelete = true;
+            }
+        }
     }
 }
 
@@ -188,7 +201,7 @@ internal class PointExtractor
         List<Point3d> points = new(ids.Count);
         using (TransactionWrapper tr = doc.StartTransaction())
         {
-            // Iterates over a copy because arc polylines are removed from the caller's list.
+            // Iterates over a copy because arc polylines and entities without points are removed from the caller's list.
             foreach (ObjectId id in ids.ToList())
             {
                 var ent = tr.GetObjectRead<Entity>(id)!;
@@ -246,6 +259,10 @@ internal class PointExtractor
                     var tfs = polyFaceMesh.GetFaces(tr);
                     var points1 = tfs.SelectMany(x => CADFaceHelper.GetPointsCollection(x)).ToList();
                     points.AddRange(points1);
+                }
+                else
+                {
+                    ids.Remove(id);
                 }
             }
         }
