@@ -435,7 +435,7 @@ namespace CadPlugin.HatchToolbars.Data
 					ObjectId id = dataArray[i].GetObjectId(data.Database);
 					if (id != ObjectId.Null)
 					{
-						Entity entity = tr.GetObject(id, OpenMode.ForRead) as Entity;
+						Entity entity = GetEntity(data, dataArray[i]);
 						if (entity != null) found = true;
 					}
 				}
@@ -465,7 +465,7 @@ namespace CadPlugin.HatchToolbars.Data
 			if (dataArray != null && dataArray.Length > 0)
 			{
 				ObjectId id = dataArray[0].GetObjectId(data.Database);
-				Entity entity = tr.GetObject(id, OpenMode.ForRead) as Entity;
+				Entity entity = GetEntity(data, dataArray[0]);
 
 				if (entity != null) found = true;
 			}
@@ -508,9 +508,9 @@ namespace CadPlugin.HatchToolbars.Data
 					dataArray = rowText.Data != null ? rowText.Data.AsArray() : null;
 
 					bool reset = false;
-					// Only an empty record triggers a full rebuild here; a record shorter than
-					// TotalColumnsCount is indexed past its end in the loop below.
-					if (dataArray == null || dataArray.Length == 0)
+					// An empty record or one shorter than TotalColumnsCount triggers a full
+					// rebuild here.
+					if (dataArray == null || dataArray.Length < tableSettings.TotalColumnsCount)
 					{
 						reset = true;
 						dataArray = new TypedValue[tableSettings.TotalColumnsCount];
