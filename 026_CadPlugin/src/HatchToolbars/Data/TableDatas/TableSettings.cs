@@ -60,8 +60,9 @@ namespace CadPlugin.HatchToolbars.Data.TableDatas
         /// <returns>Sklonowany obiekt.</returns>
         public TableSettings Clone()
         {
-            // ShowSumRow is not copied. The clone always starts with the default value true.
+            // ShowSumRow is copied from this instance.
             var output = new TableSettings();
+            output.ShowSumRow = this.ShowSumRow;
             output.Header = this.Header.Clone();
 
             foreach (var col in this.Columns)
