@@ -154,7 +154,7 @@ class ExportExtensionDictionary
                             DBDictionary tableNode = tr.GetObject(toolbarNod.GetAt(Data.ToolbarNodManager.Tables), OpenMode.ForRead) as DBDictionary;
                             if (tableNode == null)
                                 continue;
-                            if (tableNode.GetAt(tableName) == ObjectId.Null)
+                            if (!tableNode.Contains(tableName))
                                 continue;
 
                             DBDictionary dic = tr.GetObject(tableNode.GetAt(tableName), OpenMode.ForRead) as DBDictionary;
@@ -254,12 +254,15 @@ class ExportExtensionDictionary
             else if (xrecord.Data != null)
             {
                 var arr = xrecord.Data.AsArray();
+                int index = 0;
                 foreach (var v in arr)
                 {
-                    // Each value repeats the "type" and "val" attribute names, so an Xrecord with
-                    // more than one value fails on the second attribute.
-                    writer.WriteAttributeString("type", v.TypeCode.ToString() + ":" + ((DxfCode)v.TypeCode).ToString());
-                    writer.WriteAttributeString("val", v.Value.ToString());
+                    // With more than one value, the later "type" and "val" attributes carry the
+                    // value's index so names stay unique.
+                    string suffix = index == 0 ? "" : index.ToString();
+                    writer.WriteAttributeString("type" + suffix, v.TypeCode.ToString() + ":" + ((DxfCode)v.TypeCode).ToString());
+                    writer.WriteAttributeString("val" + suffix, v.Value.ToString());
+                    index++;
                 }
             }
 
