@@ -68,7 +68,7 @@ namespace CadPlugin.HatchToolbars
 			#region Selection of Entities
 			// The user may pick boundaries, hatches or texts. Any of these that the object manager
 			// cannot load as an area is skipped below.
-			List<string> entityTypes = new List<string>() { "PLINE", "HATCH", "MTEXT" };
+			List<string> entityTypes = new List<string>() { "LWPOLYLINE", "HATCH", "MTEXT" };
 			TypedValue[] filterValuesFirst = new TypedValue[entityTypes.Count + 2];
 			int filterIndex = 0;
 			// The filter is "<OR", one Start code per type, then "OR>". That is why the array
