@@ -266,7 +266,7 @@ namespace CadPlugin
                     // A change of distance between consecutive lines stores the collected groups
                     // under the previous distance. A distance that reappears later forms a
                     // separate station.
-                    if (i > 0)
+                    if (onePointLine.Count > 0)
                     {
                         // different distance => save point
                         if (currentStation != distance)
