@@ -44,6 +44,8 @@ class PipeDataParserController
             // Expected shape: "300 B - x - 1,5 %" gives diameter 300, material B and slope 1.5;
             // the middle section is ignored.
             Debug.Assert(splitted.Length == 3, $"Text for pipe is not 3 sections long! It has {splitted.Length} sections");
+            if (splitted.Length < 3)
+                return;
             string[] diameterMaterial = splitted[0].Trim().Split(' ');
             Debug.Assert(diameterMaterial.Length == 2, $"Text \"diameter\\material\" is invalid! {diameterMaterial}");
             int newDia = 0;
@@ -51,7 +53,7 @@ class PipeDataParserController
             {
                 data.Diameter = newDia;
             }
-            string material = diameterMaterial[1].Trim();
+            string material = diameterMaterial.Length > 1 ? diameterMaterial[1].Trim() : "";
             // Material is taken only when G102.Instance has an entry for it; otherwise the
             // previous value stays.
             if (G102.Instance[material] is not null) data.Material = material;
@@ -91,7 +93,7 @@ class PipeDataParserController
             if (textStringFromSelection is null)
                 return;
             string[] diameterMaterial = textStringFromSelection.Trim().Split(' ');
-            string material = diameterMaterial[1].Trim();
+            string material = (diameterMaterial.Length > 1 ? diameterMaterial[1] : diameterMaterial[0]).Trim();
             if (G102.Instance[material] is not null) data.Material = material;
         };
         v.SelectSlope += () =>
