@@ -73,7 +73,7 @@ public partial class PipeDataParserView : Form, IPipeDataParserView
                     if (textBoxMaterial.Focused) focusedTextbox = textBoxMaterial;
                     if (textBoxSlope.Focused) focusedTextbox = textBoxSlope;
                     if (focusedTextbox is not null)
-                        focusedTextbox.SelectNextControl(focusedTextbox, forward: true, nested: true, tabStopOnly: false, wrap: true);
+                        SelectNextControl(focusedTextbox, forward: true, nested: true, tabStopOnly: false, wrap: true);
                     break;
                 case (int)Keys.Escape:
                     break;
