@@ -28,9 +28,7 @@ namespace CadPlugin.KHNeu.Models.DTMs
 
         public Triangle(Point3d p1, Point3d p2, Point3d p3)
         {
-            P1 = p1;
-            P2 = p2;
-            P3 = p3;
+            SetPoints(p1, p2, p3);
         }
 
         public static void ResetId() => id = 0;
