@@ -116,8 +116,10 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor
 
                 if (!pointParams.PointExists)
                 {
-                    // A missing point only grows the range. If calculate never finds a point, the
-                    // loop does not end.
+                    // A missing point grows the range until some point has been found; after that
+                    // it ends the growth. If calculate never finds a point, the loop does not end.
+                    if (leftSideSet || rightSideSet)
+                        break;
                     lengths.IncreaseMaxSegments();
                     continue;
                 }
