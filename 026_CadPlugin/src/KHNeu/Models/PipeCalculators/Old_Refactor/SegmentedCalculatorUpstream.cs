@@ -170,8 +170,8 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor
             var helper1 = point2_helper1.Add(point1onZ.Negate());
             var helper2 = point2_helper2.Add(point1onZ.Negate());
 
-            var h1 = new Point2d(helper1.GetAsVector().Length, helper1.Z);
-            var h2 = new Point2d(helper2.GetAsVector().Length, helper2.Z);
+            var h1 = new Point2d(helper1.GetAs2d().GetAsVector().Length, helper1.Z);
+            var h2 = new Point2d(helper2.GetAs2d().GetAsVector().Length, helper2.Z);
 
             var lineParams = new Line2dParameters(h1, h2);
             var shiftY = lineParams.K * shaft2Radius;
@@ -201,11 +201,11 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor
                     // minSlope.
                     if (slope < minSlope) return SearchPointParams<Point3d>.Null;
 
-                    var final = pipe.PipeXYUnit.Multiply(circleResult.Value.X);
+                    var final = pipe.NonSegmented.GetAs2d().GetUnitVector().Negate().Multiply(circleResult.Value.X);
 
-                    // Result is in section coordinates (X, height minus minDelta), not moved back
-                    // to world plan coordinates.
-                    vector = final.GetAs3d(circleResult.Value.Y - minDelta).GetAsPoint();
+                    // Section point (X, height minus minDelta) moved back to world plan coordinates
+                    // from Point1 against the pipe direction.
+                    vector = final.GetAs3d(circleResult.Value.Y - minDelta).GetAsPoint().Add(point1onZ);
                 }
 
                 return new SearchPointParams<Point3d>(vector, pipe.Point1.GetDistanceTo(vector));
