@@ -71,12 +71,12 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators
             double shorterLength = startEndLength + segmentCount * model.SegmentLength;
             double longerLength = shorterLength + model.SegmentLength;
             double finalLength;
-            // A count of 0 is raised to one segment so the pipe always has at least one middle
+            // A count of 0 or less is raised to one segment so the pipe always has at least one middle
             // segment.
-            if (segmentCount == 0)
+            if (segmentCount <= 0)
             {
-                segmentCount++;
-                finalLength = longerLength;
+                segmentCount = 1;
+                finalLength = startEndLength + model.SegmentLength;
             }
             else
             {
@@ -166,10 +166,10 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators
             double shorterLength = startEndLength + segmentCount * model.SegmentLength;
             double longerLength = shorterLength + model.SegmentLength;
             double finalLength;
-            if (segmentCount == 0)
+            if (segmentCount <= 0)
             {
-                segmentCount++;
-                finalLength = longerLength;
+                segmentCount = 1;
+                finalLength = startEndLength + model.SegmentLength;
             }
             else
             {
