@@ -70,9 +70,8 @@ namespace CadPlugin.KHNeu.Models.SewageCalculators
 
             if (adjust)
             {
-                // nextPoint still holds the earlier location here, so the height is read from the
-                // unadjusted point and only the 2D position is taken from nextPoint2d.
-                h = terrainCalculator.GetHeight(nextPoint);
+                // The height is read at the adjusted 2D position held in nextPoint2d.
+                h = terrainCalculator.GetHeight(nextPoint2d.GetAsPoint3d());
                 nextPoint = nextPoint2d.GetWithHeight(h);
             }
 
