@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 
 using CadPlugin;
@@ -24,11 +25,12 @@ namespace CadPlugin.KHNeu.Models.TextDisplay.PipeTexts
 
         public override string GetValue(TextDisplaySourceData data)
         {
-            // Uses GetDistanceTo on the pipe end points, so any height difference is included if
-            // the points carry Z.
+            // Uses only X and Y of the pipe end points, so any height difference is ignored.
             var p1 = data.PipeData.Point1;
             var p2 = data.PipeData.Point2;
-            var distance = p1.GetDistanceTo(p2);
+            var dx = p2.X - p1.X;
+            var dy = p2.Y - p1.Y;
+            var distance = Math.Sqrt(dx * dx + dy * dy);
             var distanceString = distance.ToStringInvariant(this.Digits);
 
             return distanceString;
