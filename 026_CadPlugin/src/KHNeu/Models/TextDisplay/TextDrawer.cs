@@ -250,7 +250,7 @@ namespace CadPlugin.KHNeu.Models.TextDisplay {
 				parameters.TextAlignment = CADMTextHelper.TextAlignment.MiddleLeft;
 				var mc = level.Max(x => x.TextHeight);
 				if (first) {
-					parameters.TextDelta = textOffsetDirect;
+					parameters.TextDelta = textOffsetDirect + mc + textOffsetDirect;
 				} else {
 					parameters.TextDelta += mc + textOffsetDirect;
 				}
