@@ -105,6 +105,9 @@ namespace CadPlugin.KHNeu.Views.Shared.ValueConverters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            if (value is bool && !(bool)value)
+                return Binding.DoNothing;
+
             // Unknown parameters fall back to Static.
             var enumValue = HeightSourceType.Static;
 
