@@ -53,6 +53,9 @@ namespace CadPlugin.KHNeu._Diagnostics
             if (res.Status != PromptStatus.OK && res.Status != PromptStatus.Keyword)
                 return;
 
+            if (DTMManager.Instance.Current == null)
+                return;
+
             DTMSection? section = null;
             if (res.Status == PromptStatus.OK)
             {
@@ -65,10 +68,14 @@ namespace CadPlugin.KHNeu._Diagnostics
                 string input = res.StringResult.Replace(',', '.');
                 string[] split = input.Split('.');
 
-                int i = int.Parse(split[0]);
-                int j = int.Parse(split[1]);
+                if (split.Length < 2 || !int.TryParse(split[0], out int i) || !int.TryParse(split[1], out int j))
+                    return;
 
-                section = DTMManager.Instance.Current.Sections[i, j];
+                var sections = DTMManager.Instance.Current.Sections;
+                if (i < 0 || j < 0 || i >= sections.GetLength(0) || j >= sections.GetLength(1))
+                    return;
+
+                section = sections[i, j];
             }
 
             deletePreviousSectionData();
@@ -144,6 +151,9 @@ namespace CadPlugin.KHNeu._Diagnostics
         public static void TrackPoint()
         {
             ObjectId plId = ObjectId.Null;
+
+            if (DTMManager.Instance.Current == null)
+                return;
 
             // Repeats until the prompt is cancelled; clicks outside every triangle are ignored and
             // prompt again.
