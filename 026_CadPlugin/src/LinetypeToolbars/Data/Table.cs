@@ -391,7 +391,7 @@ namespace CadPlugin.LinetypeToolbars.Data
                var tempId = vals[j].GetObjectId(data.Database);
                if(tempId != ObjectId.Null)
                {
-                  var ent = tr.GetObject(tempId, OpenMode.ForRead) as Entity;
+                  var ent = GetEntity(data, vals[j]);
                   if(ent != null)
                      exists = true;
                }
@@ -420,7 +420,7 @@ namespace CadPlugin.LinetypeToolbars.Data
          if(vals != null && vals.Length > 0)
          {
             var tempId = vals[0].GetObjectId(data.Database);
-            var ent = tr.GetObject(tempId, OpenMode.ForRead) as Entity;
+            var ent = GetEntity(data, vals[0]);
             if(ent != null)
                exists = true;
          }
