@@ -34,7 +34,7 @@ namespace CadPlugin.LinetypeToolbars
 
             if (geometry != null)
             {
-                geometry.PushModelTransform(UCS);
+                geometry.PushModelTransform(Matrix3d.Identity);
 
                 // LastMousePosition is reset right after the vector is taken, so each step is the
                 // difference from the previous frame; skipping the reset would add up the offsets.
