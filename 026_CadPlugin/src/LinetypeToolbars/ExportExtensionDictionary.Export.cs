@@ -178,8 +178,15 @@ namespace CadPlugin.LinetypeToolbars
                 {
                     writer.WriteStartElement(dictionaryEntry.Key);
                     var data = xrec.Data.AsArray();
+                    int index = 0;
                     foreach (var item in data)
-                        writer.WriteAttributeString(((DxfCode)item.TypeCode).ToString(), item.Value.ToString());
+                    {
+                        string attributeName = ((DxfCode)item.TypeCode).ToString();
+                        if (data.Take(index).Any(d => d.TypeCode == item.TypeCode))
+                            attributeName += "_" + index;
+                        writer.WriteAttributeString(attributeName, item.Value.ToString());
+                        index++;
+                    }
 
                     writer.WriteEndElement();
                 }
@@ -227,12 +234,15 @@ namespace CadPlugin.LinetypeToolbars
                             if (rec.Data != null)
                             {
                                 var vals = rec.Data.AsArray();
+                                int index = 0;
                                 foreach (var val in vals)
                                 {
-                                    // With more than one value, "type" and "val" are written again
-                                    // on the same element, which the writer rejects.
-                                    writer.WriteAttributeString("type", val.TypeCode.ToString() + ":" + ((DxfCode)val.TypeCode).ToString());
-                                    writer.WriteAttributeString("val", val.Value.ToString());
+                                    // With more than one value, the later "type" and "val"
+                                    // attributes carry the value's index so names stay unique.
+                                    string suffix = index == 0 ? "" : index.ToString();
+                                    writer.WriteAttributeString("type" + suffix, val.TypeCode.ToString() + ":" + ((DxfCode)val.TypeCode).ToString());
+                                    writer.WriteAttributeString("val" + suffix, val.Value.ToString());
+                                    index++;
                                 }
                             }
                         }
