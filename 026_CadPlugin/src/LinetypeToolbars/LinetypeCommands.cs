@@ -40,7 +40,7 @@ namespace CadPlugin.LinetypeToolbars
 
             List<string> typeFilter = new List<string>()
             {
-                "PLINE",
+                "LWPOLYLINE",
                 "HATCH",
                 "MTEXT"
             };
@@ -772,8 +772,8 @@ namespace CadPlugin.LinetypeToolbars
                                         if (polyline2d.Closed)
                                             points.Add(firstP);
                                     }
-                                    // Unlike the other two branches, no closing point is appended
-                                    // here, even when the 3D polyline is closed.
+                                    // As in the other two branches, a closed 3D polyline gets its
+                                    // first point appended again as the closing point.
                                     if (polyline3d != null)
                                     {
                                         Point3d firstP = new Point3d();
@@ -789,6 +789,8 @@ namespace CadPlugin.LinetypeToolbars
                                             }
                                             points.Add(p);
                                         }
+                                        if (polyline3d.Closed)
+                                            points.Add(firstP);
                                     }
                                 }
                                 // Picking a polyline ends input at once. Its vertices become the
