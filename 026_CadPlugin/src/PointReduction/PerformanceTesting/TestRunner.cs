@@ -120,13 +120,14 @@ namespace CadPlugin.PointReduction.PerformanceTesting
                     });
             }
 
-            // Polls every 200 ms. The loop exits only once the combined task has status
-            // RanToCompletion.
+            // Polls every 200 ms. The loop exits once the combined task has completed; a failed
+            // or cancelled task is rethrown.
             var allTasks = Task.Run(() => Task.WhenAll(tasks));
             for (; ; ) // busy waiting
             {
-                if (allTasks.Status == TaskStatus.RanToCompletion)
+                if (allTasks.IsCompleted)
                 {
+                    allTasks.Wait();
                     break;
                 }
 
