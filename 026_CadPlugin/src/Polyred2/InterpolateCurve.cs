@@ -68,7 +68,7 @@ namespace CadPlugin.Polyred2
                         // 0.05 ≥ 0.01, so the end point is appended.
                         if (distance > length)
                         {
-                            if (System.Math.Abs(distance - length) > 0.1 * interval)
+                            if (System.Math.Abs(length - (distance - interval)) > 0.1 * interval)
                             {
                                 pp = spline.GetPointAtParameter(endParam);
                                 points.Add(pp);
