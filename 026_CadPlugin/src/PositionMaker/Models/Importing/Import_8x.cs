@@ -175,9 +175,9 @@ namespace CadPlugin.PositionMaker.Models.Importing
 						// Group branch ////////////////////////////////
 						if (!dictOfBranches.ContainsKey(num1))
 						{
-							// Positions under an undeclared group are skipped; dataSegment still
-							// refers to the previous position, so following price rows update that
-							// one.
+							// Positions under an undeclared group are skipped; their rows go to a
+							// detached position, so they do not update the previous position.
+							dataSegment = new SegmentData(num2, null);
 							continue;
 						}
 						else next2 = dictOfBranches[num1];
@@ -193,6 +193,7 @@ namespace CadPlugin.PositionMaker.Models.Importing
 							SegmentNode nextNext2 = null;
 							if (!dictOfBranches.ContainsKey(branchCode2))
 							{
+								dataSegment = new SegmentData(num3, null);
 								continue;
 							}
 							else nextNext2 = dictOfBranches[branchCode2];
