@@ -77,8 +77,9 @@ namespace CadPlugin.PositionMaker.Views.GroupManagerForm
 				if (!valid) return;
 
 				// A new group is added only here, after name and content pass validation; an
-				// edited existing group is added to manager.Groups again.
-				mgr.Groups.Add(currentGroup);
+				// edited existing group is already in manager.Groups.
+				if (currentGroup == newGroup)
+					mgr.Groups.Add(currentGroup);
 				view.Close();
 			};
 
@@ -92,7 +93,7 @@ namespace CadPlugin.PositionMaker.Views.GroupManagerForm
 			else
 			{
 				view.ExistingGroups.DisplayMember = "Name";
-				view.ExistingGroups.ValueMember = "PositionGroup";
+				view.ExistingGroups.ValueMember = "Name";
 				view.ExistingGroups.DataSource = mgr.Groups;
 
 				// Select the first group so SelectedItem is never null when the checkbox is first
