@@ -131,9 +131,19 @@ namespace CadPlugin.PositionMaker.Views.MainView
                     // the data source is replaced, so the project description of the old data is
                     // not left in the box.
                     view.ShowProjectDescription.Checked = false;
-                    PositionsManager? newdata = ImportXml.LoadFromFile(opendialog.FileName);
-                    data = newdata;
-                    FileLoaded();
+                    try
+                    {
+                        PositionsManager? newdata = ImportXml.LoadFromFile(opendialog.FileName);
+                        if (newdata != null)
+                        {
+                            data = newdata;
+                            FileLoaded();
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MyLog.MyTraceSource.Error($"Import XML error: {ex.Message}");
+                    }
                 }
             };
 
