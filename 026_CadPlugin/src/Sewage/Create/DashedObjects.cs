@@ -73,6 +73,8 @@ namespace CadPlugin.Sewage.Create
                 // The layer is removed only after its entities have been erased in the committed
                 // transaction.
                 CADLayerHelper.DeleteLayers(db, new string[] { DashedLayer });
+                this.createdObjects.Clear();
+                this.ObjectsCreated = false;
             }
         }
     }
