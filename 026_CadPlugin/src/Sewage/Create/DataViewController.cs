@@ -615,10 +615,11 @@ namespace CadPlugin.Sewage.Create
                 RefreshView();
             };
 
-            View.MinPipeSlopeUsed.CheckedChanged += (_, __) =>
+            View.MinPipeSlopeUsed.CheckedChanged += (object sender, EventArgs __) =>
             {
                 View.MinPipeSlope.Enabled = View.MinPipeSlopeUsed.Checked;
                 Manager.Data.ApplyMinPipeSlope = View.MinPipeSlopeUsed.Checked;
+                MinValue_CheckedChanged((CheckBox)sender);
             };
             // Set after the handler is attached, so a change here also enables the slope box.
             View.MinPipeSlopeUsed.Checked = Manager.Data.ApplyMinPipeSlope;
