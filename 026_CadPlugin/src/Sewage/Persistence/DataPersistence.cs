@@ -103,7 +103,7 @@ namespace CadPlugin.Sewage.Persistence
         {
             Properties.SewageCreate settings = Properties.SewageCreate.Default;
             Func<double, double> func = (x) => { return x; };
-            settings.PipeMinSlope = data.MinPipeSlope;
+            settings.PipeMinSlope = data.ApplyMinPipeSlope ? func(data.MinPipeSlope) : 0;
             if (pipe)
             {
                 settings.PipeMinSlope = data.ApplyMinPipeSlope ? func(data.MinPipeSlope) : 0;
@@ -134,7 +134,6 @@ namespace CadPlugin.Sewage.Persistence
                 settings.ShaftEndCoverDelta = func(data.EndShaft.CoverHeight - data.EndShaft.TerrainHeight);
                 settings.ShaftEndBottomDelta = func(data.EndShaft.PipeOutHeight - data.EndShaft.BottomHeight);
                 settings.ShaftEndMinDelta = data.ApplyEndShaftPipeOutDelta ? func(data.EndShaft.MinPipeOutDelta) : 0;
-                settings.ShaftEndMinDelta = func(data.EndShaft.MinPipeOutDelta);
                 settings.ShaftEndMinDeltaUsed = data.EndShaft.MinPipeOutDeltaUsed;
             }
             settings.Save();
@@ -198,9 +197,10 @@ namespace CadPlugin.Sewage.Persistence
         /// </summary>
         public static void LoadLabels(TextDisplayOrdered collection)
         {
-            // Clearing first makes the loaded pipe labels replace the current ones instead of
-            // adding to them.
+            // Clearing first makes the loaded pipe and shaft labels replace the current ones
+            // instead of adding to them.
             collection.PipeDisplayOrder.Clear();
+            collection.ShaftDisplayOrder.Clear();
             Properties.SewageCreate sc = Properties.SewageCreate.Default;
             if (sc.PipeLabels != null)
             {
