@@ -345,8 +345,8 @@ namespace CadPlugin.Sewage.Planning.Calculations
                 if (minSlope.HasValue)
                 {
                     // Check if slope is bigger than minimal slope
-                    var angle = center.GetAsVector().GetAngleDeg(intersection.Value.GetAsVector());
-                    if (angle < minSlope.Value)
+                    var slope = (center.Y - intersection.Value.Y) / (intersection.Value.X - center.X);
+                    if (slope < minSlope.Value)
                     {
                         // Discard point
                         continue;
