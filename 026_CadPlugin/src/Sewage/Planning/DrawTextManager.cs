@@ -283,7 +283,7 @@ namespace CadPlugin.Sewage.Planning
                 textParameters.TextAlignment = CADMTextHelper.TextAlignment.BottomLeft;
 
                 double maxRowSize = row.Max(x => x.TextHeight);
-                if (first) textParameters.TextDelta = textShiftValue;
+                if (first) textParameters.TextDelta = textShiftValue + maxRowSize + textShiftValue;
                 else textParameters.TextDelta += maxRowSize + textShiftValue;
                 first = false;
             }
