@@ -111,7 +111,7 @@ namespace CadPlugin.Tests.Common
 
 
 
-                Entity basePolylineEnt = tr.GetObjectWrite<Polyline>(pPathEntRes.ObjectId);
+                Entity basePolylineEnt = tr.GetObjectWrite<Entity>(pPathEntRes.ObjectId);
                 // A clone of the picked outline is appended and used as the profile, so the picked
                 // entity is not consumed by the sweep.
                 var basePolylineEntWrapper = (Entity)basePolylineEnt.Clone();
@@ -131,7 +131,7 @@ namespace CadPlugin.Tests.Common
                 }
 
 
-                Entity pPathEnt = tr.GetObjectWrite<Polyline>(pPathEntRes.ObjectId);
+                Entity pPathEnt = tr.GetObjectWrite<Entity>(pPathEntRes.ObjectId);
 
 
 
@@ -283,7 +283,7 @@ namespace CadPlugin.Tests.Common
 
                 double diameter = 2;
 
-                // Keyed by profile object. True means the outline is turned 180° about Z before it
+                // Keyed by profile manager. True means the outline is turned 180° about Z before it
                 // is placed.
                 var profileCollectionDic = new Dictionary<object, bool>();
 
@@ -324,89 +324,101 @@ namespace CadPlugin.Tests.Common
                 {
                     var profile = TrapezProfil.CreateProfile(diameter);
 
-                    profileCollection1.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile, true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection1.Add(manager);
+                    profileCollectionDic.Add(manager, true);
                 }
 
                 {
                     var profile = TrapezProfil.CreateProfile(diameter);
 
-                    profileCollection2.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile, true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection2.Add(manager);
+                    profileCollectionDic.Add(manager, true);
                 }
 
                 {
                     var profile = EggProfile.CreateProfile(diameter);
 
-                    profileCollection1.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile, false);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection1.Add(manager);
+                    profileCollectionDic.Add(manager, false);
                 }
 
                 {
                     var profile = EggProfile.CreateProfile(diameter);
 
-                    profileCollection2.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile, false);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection2.Add(manager);
+                    profileCollectionDic.Add(manager, false);
                 }
 
                 {
                     var profile = RectangleProfileClosed.CreateProfile(diameter);
 
-                    profileCollection1.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile, true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection1.Add(manager);
+                    profileCollectionDic.Add(manager, true);
                 }
 
                 {
                     var profile = RectangleProfileClosed.CreateProfile(diameter);
 
-                    profileCollection2.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile, true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection2.Add(manager);
+                    profileCollectionDic.Add(manager, true);
                 }
 
                 {
                     var profile = RectangleProfileOpen.CreateProfile(diameter);
                     
-                    profileCollection1.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile , true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection1.Add(manager);
+                    profileCollectionDic.Add(manager , true);
                 }
 
                 {
                     var profile = RectangleProfileOpen.CreateProfile(diameter);
 
-                    profileCollection2.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile , true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection2.Add(manager);
+                    profileCollectionDic.Add(manager , true);
                 }
                 
 
                 {
                     var profile = RectangleProfilArc.CreateProfile(diameter);
                     
-                    profileCollection1.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile, true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection1.Add(manager);
+                    profileCollectionDic.Add(manager, true);
                 }
 
                 {
                     var profile = RectangleProfilArc.CreateProfile(diameter);
                     
                     
-                    profileCollection2.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile , true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection2.Add(manager);
+                    profileCollectionDic.Add(manager , true);
                 }
 
                 {
                     var profile = CircleProfile.CreateProfile(diameter);
                     
                     
-                    profileCollection1.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile , true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection1.Add(manager);
+                    profileCollectionDic.Add(manager , true);
                 }
 
                 {
                     var profile = CircleProfile.CreateProfile(diameter);
                     
                     
-                    profileCollection2.Add(new ComplexSolidProfileManager(profile));
-                    profileCollectionDic.Add(profile , true);
+                    var manager = new ComplexSolidProfileManager(profile);
+                    profileCollection2.Add(manager);
+                    profileCollectionDic.Add(manager , true);
                 }
 
 
@@ -636,7 +648,7 @@ namespace CadPlugin.Tests.Common
 
                 // The picked polyline is opened for write because it is moved in place in the loop
                 // below.
-                pPathEnt = tr.GetObjectWrite<Polyline>(pPathEntRes.ObjectId);
+                pPathEnt = tr.GetObjectWrite<Entity>(pPathEntRes.ObjectId);
                 #endregion
 
                 }
