@@ -23,7 +23,7 @@ namespace _TALNORIO_Setup
 		/// </summary>
 		public static string sInstall_LogFilePath = Application.StartupPath + "\\install.log";
 
-		public static string sInstall_LTExInstallPath = Application.StartupPath + "LT-Extender-DE_Setup.exe";
+		public static string sInstall_LTExInstallPath = Application.StartupPath + "\\LT-Extender-DE_Setup.exe";
 		public static string sInstall_BibloPath_ = "\\TALNORIO Blöcke";
 		public static string sInstall_ARXFilePath = Application.StartupPath;
 
@@ -41,8 +41,8 @@ namespace _TALNORIO_Setup
 		public const string sInstall_Title_0 = "TALNORIO 4.0 wird jetzt an Ihr System angepasst";
 		public const string sInstall_Title_1 = "Systemaktualisierung wird durchgeführt";
 
-		public static string sInstall_NET_Autocad = Application.StartupPath + "Autocad.dll";
-		public static string sInstall_NET_Bricscad = Application.StartupPath + "Bricscad_8.dll";
+		public static string sInstall_NET_Autocad = Application.StartupPath + "\\Autocad.dll";
+		public static string sInstall_NET_Bricscad = Application.StartupPath + "\\Bricscad_8.dll";
 
 		/// <summary>
 		/// Registry key names are case-insensitive, so "Software" and "SOFTWARE" address the same
