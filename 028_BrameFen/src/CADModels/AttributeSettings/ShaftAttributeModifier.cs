@@ -79,12 +79,13 @@ namespace BrameFen.CADModels.AttributeSettings
         }
 
         /// <summary>
-        /// The new instance starts with an empty dictionary, so AssignFrom copies nothing and the
-        /// clone holds no attribute settings, only the block name.
+        /// The new instance receives a copy of every attribute setting, so it holds the same
+        /// settings as this modifier without sharing them.
         /// </summary>
         public ShaftAttributeModifier Clone()
         {
             var result = new ShaftAttributeModifier(BlockName);
+            result.AttributeSettings = CloneDictionary(AttributeSettings);
             result.AssignFrom(this);
             return result;
         }
