@@ -420,7 +420,8 @@ namespace BrameFen.CADModels
                     }
                     // The frame is erased in the same transaction that unhighlights the entities,
                     // so no frame is left without its highlight or the other way round.
-                    tw.GetObjectWrite<Entity>(Rectangle).Erase();
+                    var rect = tw.GetObjectWrite<Entity>(Rectangle, true);
+                    if (!rect.IsErased) rect.Erase();
 
                     tw.Commit();
                 }
