@@ -30,13 +30,13 @@ namespace BrameFen.CADModels.LSection
                 if (!newEntities.Any())
                 {
                     if (res != AdjustingResult.Intersected)
-                        res = AdjustingResult.AllDiscarded;
+                        res = newItems.Any() ? AdjustingResult.Intersected : AdjustingResult.AllDiscarded;
                 }
                 else
                 {
                     // A different first id means Adjust split or replaced the entity rather than
                     // keeping it.
-                    if (item.Id != newEntities.First().Id)
+                    if (item.Id != newEntities.First().Id || res == AdjustingResult.AllDiscarded)
                         res = AdjustingResult.Intersected;
                 }
                 newItems.AddRange(newEntities);
