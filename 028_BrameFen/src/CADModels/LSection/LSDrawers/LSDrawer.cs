@@ -238,7 +238,7 @@ public class LSDrawer
                 Ellipse ellipse = CADEllipseHelper.CreateSimpleEllipse(wrapper, position,
                     connectionPipe.Diameter * ls.Sect.ScaleFactor,
                     connectionPipe.Diameter * ls.Sect.HeightFactor);
-                created.AddRangeAdjusted(wrapper, connectionPosition.Distance2d, ellipse);
+                created.AddRangeAdjusted(wrapper, stationPipeStart + connectionPosition.Distance2d, ellipse);
 
                 var replacementDictionary = new Dictionary<string, string>();
                 replacementDictionary["NAME"] = connectionPipe.Name;
@@ -282,7 +282,7 @@ public class LSDrawer
             double stationPipeEnd = sectTerrain.GetStationAt3d(ref shaftCenterPosition);
             double stationEndLS = ls.SectTerrain.GetStationAsLSStation(stationPipeEnd);
 
-            LSPosition startPosition = ls.SectTerrain.GetPosition2dAtStation(stationPipeEnd);
+            LSPosition startPosition = ls.SectTerrain.GetPosition2dAtStation(stationEndLS);
             // For inflows the connection distance acts as a height above the shaft centre, so the
             // same value goes into the drawn height and the HOEHE label.
             Teigha.Geometry.Point3d position = new Teigha.Geometry.Point3d(startPosition.dX, start.dY + (mainPipeStartElevation - ls.Sect.RefHeight + connectionPosition.Distance2d) * ls.Sect.HeightFactor, 0);
@@ -292,7 +292,7 @@ public class LSDrawer
                 Ellipse ellipse = CADEllipseHelper.CreateSimpleEllipse(wrapper, position,
                     pipe.Diameter * ls.Sect.ScaleFactor,
                     pipe.Diameter * ls.Sect.HeightFactor);
-                created.AddRangeAdjusted(wrapper, connectionPosition.Distance2d, ellipse);
+                created.AddRangeAdjusted(wrapper, stationPipeEnd, ellipse);
 
                 var replacementDictionary = new Dictionary<string, string>();
                 replacementDictionary["NAME"] = pipe.Name;
@@ -319,7 +319,7 @@ public class LSDrawer
         double station,
         Pipe lastPipe, Shaft lastShaft, double lastStation, Shaft shaft, LSPosition currentDmp, CreatedObjectsIdsList created)
     {
-        LSPosition currentLeftSmp = ls.SectTerrain.GetPosition2dAtStation(lastStation);
+        LSPosition currentLeftSmp = ls.SectTerrain.GetPosition2dAtStation(ls.SectTerrain.GetStationAsLSStation(lastStation));
         double diameter = lastPipe.Diameter;
         // Pipe ends start at the shaft walls, half a shaft diameter from each centre, and are
         // lowered by the pipe end's depth below the shaft's DMP centre.
