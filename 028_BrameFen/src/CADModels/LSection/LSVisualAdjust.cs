@@ -57,7 +57,7 @@ public class LSVisualAdjust : IDisposable
         NeedsAdjusting = true;
         // When the visible range covers every terrain vertex, nothing is clipped and Adjust
         // returns each entity unchanged.
-        if (visibleStartStation <= startStationTerrain && endStationTerrain <= visibleEndStation)
+        if (visibleStartStation <= startStationTerrainLs && endStationTerrainLs <= visibleEndStation)
         {
             NeedsAdjusting = false;
         }
@@ -133,17 +133,32 @@ public class LSVisualAdjust : IDisposable
         bp.IntersectWith(e, Intersect.OnBothOperands, intersect, 0, 0);
         if (intersect.Count == 0)
         {
-            // A curve that is neither wholly inside nor outside but has no intersections draws
-            // marker copies of the frame and the entity; the entity itself is left as it is and an
-            // empty result is returned.
-            var b = tw.CreateEntity<Polyline>();
+            // A curve that is neither wholly inside nor outside by extents but has no intersections
+            // lies wholly on one side of the frame; its start point decides whether it is kept or
+            // erased. Marker copies of the frame and the entity are drawn only when debugging.
+            bool debugging = false;
+            if (debugging)
+            {
+                var b = tw.CreateEntity<Polyline>();
 
-            b.Color = Color.FromColor(System.Drawing.Color.Purple);
-            b.LineWeight = LineWeight.LineWeight030;
-            b.AddPoints(bp.GetPoints().ToArray());
-            b = tw.CreateEntity<Polyline>();
-            b.Color = Color.FromColor(System.Drawing.Color.Red);
-            b.AddPoints((e as Polyline)!.GetPoints().ToArray());
+                b.Color = Color.FromColor(System.Drawing.Color.Purple);
+                b.LineWeight = LineWeight.LineWeight030;
+                b.AddPoints(bp.GetPoints().ToArray());
+                if (e is Polyline pe)
+                {
+                    b = tw.CreateEntity<Polyline>();
+                    b.Color = Color.FromColor(System.Drawing.Color.Red);
+                    b.AddPoints(pe.GetPoints().ToArray());
+                }
+            }
+
+            var sp = c.StartPoint;
+            if (sp.X >= MinX && sp.X <= MaxX && sp.Y >= MinY && sp.Y <= MaxY)
+            {
+                return [e];
+            }
+
+            e.Erase();
             return [];
         }
 
