@@ -93,8 +93,8 @@ namespace BrameFen.CADModels.LSection
                         {
                             Layer = split[0];
                             int colorIndex = int.Parse(split[1]);
-                            // The colour index is stored with ByLayer as the colour method.
-                            Color = Color.FromColorIndex(ColorMethod.ByLayer, (short)colorIndex);
+                            // The colour index is stored with ByAci as the colour method.
+                            Color = Color.FromColorIndex(ColorMethod.ByAci, (short)colorIndex);
                         }
                         catch (Exception ex)
                         {
