@@ -68,9 +68,9 @@ namespace BrameFen.CADModels.Labels
             if (br == null)
             {
                 br = tw.CreateBlockReference(BlockName, CADGraphicsConverter.ToCADPoint(pt.GetAs2d()));
-                // A replacement id is added after any stale ones, so later updates still try the
-                // first, stale id, and Delete then goes over all of them.
-                blockIds.Add(br.Id);
+                // A replacement id is put before any stale ones, so later updates use it first,
+                // and Delete then goes over all of them.
+                blockIds.Insert(0, br.Id);
             }
 
             br.Layer = layerName;
