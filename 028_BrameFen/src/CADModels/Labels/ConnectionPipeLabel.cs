@@ -59,7 +59,7 @@ namespace BrameFen.CADModels.Labels
             for (int i = 0; i < count; i++)
             {
                 // Pads the list so index i always exists; extra entries left from a pipe that had
-                // more segments stay untouched.
+                // more segments are erased after the loop.
                 while (i >= segmentObjects.Count)
                     segmentObjects.Add(new PipeLabelDrawer.LabelObjects());
 
@@ -108,6 +108,11 @@ namespace BrameFen.CADModels.Labels
 
                 if (!o.Arrow.IsNull)
                     tw.GetObjectWrite<Entity>(o.Arrow).Layer = layerName;
+            }
+            while (segmentObjects.Count > count)
+            {
+                segmentObjects[segmentObjects.Count - 1].DeleteAll(tw);
+                segmentObjects.RemoveAt(segmentObjects.Count - 1);
             }
         }
 
