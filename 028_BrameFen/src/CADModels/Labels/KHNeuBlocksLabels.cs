@@ -115,10 +115,10 @@ public class KHNeuBlocksLabels{
                 dicRAPIn["DURCHMESSER"] = metersToMillimeters(prevPipe.Diameter).ToString();
                 dicRAPIn["TYPE"] = "RAP";
                 blockRef = data.GetOrCreateBlock(BlockLabelData.IndexType.RAPIn, tw, pNIn, dicRAPIn);
-                // The inlet pipe's height and diameter go to A-* and the outlet's to E1-*,
+                // The inlet pipe's height and diameter go to E1-* and the outlet's to A-*,
                 // matching the assignments below.
-                dicSMP["A-HOEHE"] = dicRAPIn["HOEHE"];
-                dicSMP["A-DN"] = dicRAPIn["DURCHMESSER"];
+                dicSMP["E1-HOEHE"] = dicRAPIn["HOEHE"];
+                dicSMP["E1-DN"] = dicRAPIn["DURCHMESSER"];
             } else{
                 data.Delete(BlockLabelData.IndexType.RAPIn, tw);
             }
@@ -130,8 +130,8 @@ public class KHNeuBlocksLabels{
                 dicRAPOut["DURCHMESSER"] = metersToMillimeters(nextPipe.Diameter).ToString();
                 dicRAPOut["TYPE"] = "RAP";
                 blockRef = data.GetOrCreateBlock(BlockLabelData.IndexType.RAPOut, tw, pNOut, dicRAPOut);
-                dicSMP["E1-HOEHE"] = dicRAPOut["HOEHE"];
-                dicSMP["E1-DN"] = dicRAPOut["DURCHMESSER"];
+                dicSMP["A-HOEHE"] = dicRAPOut["HOEHE"];
+                dicSMP["A-DN"] = dicRAPOut["DURCHMESSER"];
             } else{
                 data.Delete(BlockLabelData.IndexType.RAPOut, tw);
             }
@@ -230,10 +230,10 @@ public class KHNeuBlocksLabels{
                     break;
             }
 
-            // An id that was erased outside this class is not null, so it goes to the update path
-            // below rather than being recreated.
+            // An id that was erased outside this class is not null, but it is recreated here
+            // rather than going to the update path below.
             var id = Ids[(int)index];
-            if (id.IsNull){
+            if (id.IsNull || id.IsErased){
                 // Attributes are passed only on creation. Existing blocks get them through
                 // SetAttributesValues instead.
                 var block = CADBlockHelper.CreateBlockReference(tw, blockName, point.To2d(), dic);
