@@ -362,6 +362,7 @@ namespace BrameFen.CADModels.Labels
         public void Update(IEnumerable<SewageElement> elements)
         {
             var labelScale = settings.LabelScale;
+            var labelConnectionScale = settings.LabelConnectionScale;
             var drawKSNeuBlocks = settings.DrawKSNeuBlocks;
 
             using (var tw = Document.StartTransaction())
@@ -386,7 +387,7 @@ namespace BrameFen.CADModels.Labels
                             if (connPipes.ContainsKey(pipe.Id))
                             {
                                 var connectionStart = Network.GetConnectionStartShaft(pipe);
-                                connPipes[pipe.Id].CreateOrUpdate(tw, LayerName, pipe, connectionStart, drawIn2d, labelScale);
+                                connPipes[pipe.Id].CreateOrUpdate(tw, LayerName, pipe, connectionStart, drawIn2d, labelConnectionScale);
                             }
 
                             //Обновление надписей на AP трубах
@@ -405,7 +406,7 @@ namespace BrameFen.CADModels.Labels
                                 var nextPipe = Network.GetEndPipe(pipe);
                                 var connectionPosition = Network.GetConnectionPosition(pipe.Id);
                                 if (nextPipe != null)
-                                    connStationPipes[pipe.Id].CreateOrUpdate(tw, LayerName, pipe, nextPipe, connectionPosition, drawIn2d, labelScale);
+                                    connStationPipes[pipe.Id].CreateOrUpdate(tw, LayerName, pipe, nextPipe, connectionPosition, drawIn2d, labelConnectionScale);
                             }
                         }
 
@@ -517,34 +518,34 @@ namespace BrameFen.CADModels.Labels
 
             using (var tw = Document.StartTransaction())
             {
-                foreach (var pipe in pipes)
+                foreach (var pipe in pipes.ToList())
                 {
-                    if (!exist.Contains(pipe.Key)) pipe.Value.Delete(tw);
+                    if (!exist.Contains(pipe.Key)) { pipe.Value.Delete(tw); pipes.Remove(pipe.Key); }
                 }
 
-                foreach (var connPipe in connPipes)
+                foreach (var connPipe in connPipes.ToList())
                 {
-                    if (!exist.Contains(connPipe.Key)) connPipe.Value.Delete(tw);
+                    if (!exist.Contains(connPipe.Key)) { connPipe.Value.Delete(tw); connPipes.Remove(connPipe.Key); }
                 }
 
-                foreach (var connPipe in connStationPipes)
+                foreach (var connPipe in connStationPipes.ToList())
                 {
-                    if (!exist.Contains(connPipe.Key)) connPipe.Value.Delete(tw);
+                    if (!exist.Contains(connPipe.Key)) { connPipe.Value.Delete(tw); connStationPipes.Remove(connPipe.Key); }
                 }
 
-                foreach (var connPipe in connAPPipes)
+                foreach (var connPipe in connAPPipes.ToList())
                 {
-                    if (!exist.Contains(connPipe.Key)) connPipe.Value.Delete(tw);
+                    if (!exist.Contains(connPipe.Key)) { connPipe.Value.Delete(tw); connAPPipes.Remove(connPipe.Key); }
                 }
 
-                foreach (var shaft in shafts)
+                foreach (var shaft in shafts.ToList())
                 {
-                    if (!exist.Contains(shaft.Key)) shaft.Value.Delete(tw);
+                    if (!exist.Contains(shaft.Key)) { shaft.Value.Delete(tw); shafts.Remove(shaft.Key); }
                 }
 
-                foreach (var shaft in connStartShaft)
+                foreach (var shaft in connStartShaft.ToList())
                 {
-                    if (!exist.Contains(shaft.Key)) shaft.Value.Delete(tw);
+                    if (!exist.Contains(shaft.Key)) { shaft.Value.Delete(tw); connStartShaft.Remove(shaft.Key); }
                 }
 
                 tw.Commit();
