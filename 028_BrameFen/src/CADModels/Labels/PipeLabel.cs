@@ -38,6 +38,12 @@ namespace BrameFen.CADModels.Labels
         {
             var totalSegments = pipe.Segments.Count();
 
+            while (segmentObjects.Count > totalSegments)
+            {
+                segmentObjects[segmentObjects.Count - 1].DeleteAll(tw);
+                segmentObjects.RemoveAt(segmentObjects.Count - 1);
+            }
+
             for (int i = 0; i < totalSegments; i++)
             {
                 while (i >= segmentObjects.Count) segmentObjects.Add(new PipeLabelDrawer.LabelObjects());
