@@ -137,6 +137,7 @@ namespace BrameFen.CADModels.Layouts.Layout2ds
                 var pt = ptsLeft[i];
                 var v = plVertices[i];
                 v.Point = pt;
+                v.StartWidth = v.EndWidth = 0;
             }
             // ReplacePoints is called straight after each overwrite pass, because the right side
             // pass changes the same vertex objects again.
