@@ -69,12 +69,12 @@ namespace BrameFen.CADModels.Layouts.Layout2ds
         public override ElementEntities GetEntities(int id)
         {
             ElementEntities e = new ElementEntities();
-            if (SinglePipe.IsDrawn)
+            if (SinglePipe != null && SinglePipe.IsDrawn)
             {
                 e.Entities.Add(SinglePipe.Polyline);
             }
 
-            if (DoublePipe.IsDrawn)
+            if (DoublePipe != null && DoublePipe.IsDrawn)
             {
                 e.Entities.Add(DoublePipe.PolylineLeft);
                 e.Entities.Add(DoublePipe.PolylineMiddle);
