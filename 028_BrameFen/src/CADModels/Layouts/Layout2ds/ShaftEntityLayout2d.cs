@@ -70,8 +70,8 @@ namespace BrameFen.CADModels.Layouts.Layout2ds
             }
             cSmp.Diameter = sh.Diameter;
 
-            // The cover diameter gets no zero guard.
-            cDmp.Diameter = sh.DiameterCover;
+            // A zero cover diameter is drawn as 0.0001, without changing the model.
+            cDmp.Diameter = DoubleHelper.AreEqual(0.0, sh.DiameterCover, .00001) ? 0.0001 : sh.DiameterCover;
         }
 
         public override void Refresh(Shaft sh)
@@ -90,9 +90,6 @@ namespace BrameFen.CADModels.Layouts.Layout2ds
                 NetworkEntityData data = new NetworkEntityData(Helper.NetworkId, ShaftId);
                 Helper.XData.SaveData(tw, cSmp, data);
                 Helper.XData.SaveData(tw, cDmp, data);
-
-                CircleSMP = cSmp.ObjectId;
-                CircleDMP = cDmp.ObjectId;
             }
             else 
             {
@@ -103,6 +100,9 @@ namespace BrameFen.CADModels.Layouts.Layout2ds
             refresh(cSmp, cDmp, sh);
 
             tw.Commit();
+
+            CircleSMP = cSmp.ObjectId;
+            CircleDMP = cDmp.ObjectId;
         }
 
         public override void RefreshColors(Shaft s)
