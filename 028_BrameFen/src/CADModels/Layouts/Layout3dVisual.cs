@@ -31,11 +31,11 @@ namespace BrameFen.CADModels.Layouts
             var pipeIds = nodManager.GetAllPipeIds();
             var shaftIds = nodManager.GetAllShaftIds();
 
-            // Unlike the 3D layout, an id already held is kept as is and only the new entity is
-            // loaded from the dictionary, so loading twice does not throw.
+            // Unlike the 3D layout, an entity already held is reused and loaded from the
+            // dictionary, so loading twice does not throw.
             foreach (var id in pipeIds)
             {
-                var pipeEntity = new PipeEntityLayout3dVisual(id, Helper);
+                var pipeEntity = DoesPipeEntityExist(id) ? (PipeEntityLayout3dVisual)GetPipeEntity(id) : new PipeEntityLayout3dVisual(id, Helper);
                 // An entity missing from the maps means the dictionary holds an element the
                 // network did not create, so it is added and a warning logged.
                 if (!DoesPipeEntityExist(id))
@@ -49,7 +49,7 @@ namespace BrameFen.CADModels.Layouts
 
             foreach (var id in shaftIds)
             {
-                var shaftEntity = new ShaftEntityLayout3dVisual(id, Helper);
+                var shaftEntity = DoesShaftEntityExist(id) ? (ShaftEntityLayout3dVisual)GetShaftEntity(id) : new ShaftEntityLayout3dVisual(id, Helper);
                 if (!DoesShaftEntityExist(id))
                 {
                     AddShaftEntity(shaftEntity);
