@@ -113,7 +113,7 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
       // fixed axis.
       if(p.IsVertical())
       {
-        MyUtilities.Geometry.Vector3d direction = MyUtilities.Geometry.Vector3d.ZAxis.GetWithZ(0).GetUnitVector();
+        MyUtilities.Geometry.Vector3d direction = MyUtilities.Geometry.Vector3d.XAxis.GetWithZ(0).GetUnitVector();
         MyUtilities.Geometry.Vector3d radius = direction.Rotate(MyUtilities.Geometry.Vector3d.ZAxis, 90) * p.Radius;
         offsetPointsLeft = new List<Point3d> { plist[0].Add(CADGraphicsConverter.ToCADVector(radius)), plist[0].Add(CADGraphicsConverter.ToCADVector(radius)) };
         radius = radius.Negate();
