@@ -3,6 +3,7 @@ using MyLog;
 using BrameFen.CADModels.Layouts.Entities;
 using BrameFen.SewageElements;
 using System;
+using System.Linq;
 using Teigha.DatabaseServices;
 
 namespace BrameFen.CADModels.Layouts.Layout3ds
@@ -14,7 +15,7 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
   {
     /// <summary>
     /// All three circle ids must be set for the manhole to count as drawn. If only some are set,
-    /// DeleteFromDrawing does nothing and Refresh creates new circles.
+    /// DeleteFromDrawing erases those that are set and Refresh creates only the missing circles.
     /// </summary>
     public bool IsDrawn => CircleSMP != ObjectId.Null && CircleDMP != ObjectId.Null && CircleConeBottom !=ObjectId.Null;
     public ObjectId CircleSMP { get; private set; } = ObjectId.Null;
@@ -26,7 +27,7 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
 
     /// <summary>
     /// The SMP and DMP ids are required, but the cone-bottom id may be null. With a null cone id
-    /// IsDrawn stays false, so a later Refresh creates three new circles.
+    /// IsDrawn stays false, so a later Refresh creates only the missing cone-bottom circle.
     /// </summary>
     public void SetFromExisting(ObjectId smpId, ObjectId dmpId, ObjectId coneBottom)
     {
@@ -39,8 +40,8 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
 
     public override void DeleteFromDrawing()
     {
-      if(!IsDrawn) return;
-      Helper.Doc.Erase(CircleSMP, CircleDMP,CircleConeBottom);
+      if (CircleSMP == ObjectId.Null && CircleDMP == ObjectId.Null && CircleConeBottom == ObjectId.Null) return;
+      Helper.Doc.Erase(new[] { CircleSMP, CircleDMP, CircleConeBottom }.Where(id => id != ObjectId.Null).ToArray());
       CircleSMP = ObjectId.Null;
       CircleDMP = ObjectId.Null;
       CircleConeBottom = ObjectId.Null;
@@ -80,9 +81,9 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
         // New circles are tagged with network data so they can be traced back to this shaft.
         if (!IsDrawn)
         {
-          cSmp = tr.CreateEntity<Circle>(Helper.LayerName);
-          cDmp = tr.CreateEntity<Circle>(Helper.LayerName);
-          cCone = tr.CreateEntity<Circle>(Helper.LayerName);
+          cSmp = CircleSMP != ObjectId.Null ? tr.GetObjectWrite<Circle>(CircleSMP) : tr.CreateEntity<Circle>(Helper.LayerName);
+          cDmp = CircleDMP != ObjectId.Null ? tr.GetObjectWrite<Circle>(CircleDMP) : tr.CreateEntity<Circle>(Helper.LayerName);
+          cCone = CircleConeBottom != ObjectId.Null ? tr.GetObjectWrite<Circle>(CircleConeBottom) : tr.CreateEntity<Circle>(Helper.LayerName);
           CircleSMP = cSmp.ObjectId;
           CircleDMP = cDmp.ObjectId;
           CircleConeBottom = cCone.ObjectId;
