@@ -37,7 +37,6 @@ namespace BrameFen.CADModels.Layouts
             foreach (var id in pipeIds)
             {
                 var pipeEntity = new PipeEntityLayout3d(id, Helper);
-                // AddPipeEntity throws on a duplicate id, so this must run on an empty layout.
                 AddPipeEntity(pipeEntity);
                 nodManager.LoadPipe(pipeEntity);
             }

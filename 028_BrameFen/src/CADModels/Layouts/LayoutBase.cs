@@ -89,13 +89,13 @@ namespace BrameFen.CADModels.Layouts
         protected bool DoesShaftEntityExist(int id) => shafts.ContainsKey(id);
         protected void AddPipeEntity(PipeEntity pe, bool overwrite = true)
         {
-            // With overwrite true the add still throws on a duplicate key; the flag only skips the
+            // With overwrite true an existing entry is replaced; the flag only skips the
             // add when false and the id exists.
-            if (overwrite || !DoesPipeEntityExist(pe.PipeId)) pipes.Add(pe.PipeId, pe);
+            if (overwrite || !DoesPipeEntityExist(pe.PipeId)) pipes[pe.PipeId] = pe;
         }
         protected void AddShaftEntity(ShaftEntity se, bool overwrite = true)
         {
-            if (overwrite || !DoesShaftEntityExist(se.ShaftId)) shafts.Add(se.ShaftId, se);
+            if (overwrite || !DoesShaftEntityExist(se.ShaftId)) shafts[se.ShaftId] = se;
         }
         protected PipeEntity GetPipeEntity(int id)
         {
