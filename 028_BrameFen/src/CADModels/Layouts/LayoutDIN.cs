@@ -37,7 +37,9 @@ internal class LayoutDIN : LayoutBase
 
         foreach (var pipeId in pipeIds)
         {
-            var pipe = new LayoutDINs.PipeEntityLayoutDIN(pipeId, Helper);
+            var pipe = DoesPipeEntityExist(pipeId)
+                ? (LayoutDINs.PipeEntityLayoutDIN)GetPipeEntity(pipeId)
+                : new LayoutDINs.PipeEntityLayoutDIN(pipeId, Helper);
             // An id that is stored but has no registered entity gets a new one, so that loading
             // can still attach the stored objects to it.
             if (!DoesPipeEntityExist(pipeId))
@@ -51,7 +53,9 @@ internal class LayoutDIN : LayoutBase
 
         foreach (var shaftId in shaftIds)
         {
-            var shaft = new LayoutDINs.ShaftEntityLayoutDIN(shaftId, Helper);
+            var shaft = DoesShaftEntityExist(shaftId)
+                ? (LayoutDINs.ShaftEntityLayoutDIN)GetShaftEntity(shaftId)
+                : new LayoutDINs.ShaftEntityLayoutDIN(shaftId, Helper);
             if (!DoesShaftEntityExist(shaftId))
             {
                 AddShaftEntity(shaft, true);
