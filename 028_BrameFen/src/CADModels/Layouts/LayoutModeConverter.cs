@@ -32,10 +32,9 @@ internal class LayoutModeConverter
                 mode = LayoutModes.Layout2d; break;
             case "l3d":
                 mode = LayoutModes.Layout3d; break;
-            // "visual" reads back as Layout3d, not Layout3dVisual, so Layout3dVisual does not
-            // survive a round trip.
+            // "visual" reads back as Layout3dVisual, so Layout3dVisual survives a round trip.
             case "visual":
-                mode = LayoutModes.Layout3d; break;
+                mode = LayoutModes.Layout3dVisual; break;
             case "din":
                 mode = LayoutModes.DIN; break;
         }
