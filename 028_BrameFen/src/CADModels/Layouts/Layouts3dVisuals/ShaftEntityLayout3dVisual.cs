@@ -54,7 +54,7 @@ internal class ShaftEntityLayout3dVisual : ShaftEntity
 
         var shaftDiameter = sh.Diameter < 0.001 ? 0.1 : sh.Diameter;
         List<MyUtilities.Geometry.Point3d> points = new() { sh.CenterSMP, sh.CenterDMP };
-        CreateShaftWithCone(solid, CADGraphicsConverter.ToCADPoint(sh.CenterSMP), CADGraphicsConverter.ToCADPoint(sh.CenterDMP), sh.Diameter, sh.DiameterCover, sh.ConeDepth, sh.TotalDepth);
+        CreateShaftWithCone(solid, CADGraphicsConverter.ToCADPoint(sh.CenterSMP), CADGraphicsConverter.ToCADPoint(sh.CenterDMP), shaftDiameter, sh.DiameterCover, sh.ConeDepth, sh.TotalDepth);
 
         solid.Color = Helper.GetColor(sh);
 
