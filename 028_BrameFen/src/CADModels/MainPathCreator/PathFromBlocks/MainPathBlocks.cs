@@ -143,6 +143,8 @@ class MainPathBlocks : ICreateMainPath
 
         PromptEntityOptions prOptions = new PromptEntityOptions("Select Block (Esc to cancel, Enter for OK):");
         prOptions.AllowNone = true; // Allow completing the selection with Enter or by selecting nothing
+        prOptions.SetRejectMessage("Not a Block!");
+        prOptions.AddAllowedClass(typeof(BlockReference), true);
 
         bool cancelled = false;
         // The template block is also the first manhole of the route.
