@@ -200,7 +200,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs
                         opt.AddAllowedClass(typeof(Polyline3d), true);
                         PromptEntityResult res = doc.Editor.GetEntity(opt);
                         if (res.Status == PromptStatus.None) break;
-                        if (res.Status != PromptStatus.OK) yield return null;
+                        if (res.Status != PromptStatus.OK) { yield return null; yield break; }
                         if (MainPathPolyline3d == res.ObjectId)
                         {
                             doc.Editor.WriteMessage("\nMain pipe can't be selected!!\n");
