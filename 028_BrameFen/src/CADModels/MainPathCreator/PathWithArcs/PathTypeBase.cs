@@ -153,6 +153,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs
                     // same point is found
                     if (main.GetAs2d().GetVectorTo(item.GetAs2d()).Length < 0.0001)
                     {
+                        int maskID = id;
                         var maskSelected = getMask(id);
                         if (maskSelected.HasValue)
                         {
@@ -168,7 +169,6 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs
                         }
                         else
                         {
-                            int maskID = id;
                             if ((maskID + 1) < mainPoints.Count)
                             {
                                 // special case when next point is overlaps to current point
@@ -188,7 +188,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs
                         }
 
                         if (success)
-                            terrains[id] = item;
+                            terrains[maskID] = item;
                         // Each terrain point is tied to the first main point it matches and the
                         // search for that terrain point stops here.
                         break;
@@ -244,6 +244,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs
                             // point is valid to use terrain
                             reference = true;
                             pointsFromterrain[mainIndex] = terrainPoint;
+                            break;
                         }
                         else
                         {
@@ -340,7 +341,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs
                 nextValue++;
             }
 
-            for (int i = 0; i < points.Length; i++)
+            for (int i = 0; i < points.Length; )
             {
                 if (i + 1 == points.Length)
                 {
