@@ -320,10 +320,10 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes
                 throw new MyExceptions.NotSupportedException($"Invalid number of points for ConnectionAP .\n{this.NumberOfPoints} does not match (2 + n) ", null);
             }
 
-            // Every second interior point defaults to LHP, starting at index 1. Example: 5 points
-            // give LHP at 1 and 3; index 2 stays empty, and the last index is never touched
+            // Every interior point defaults to LHP, starting at index 1. Example: 5 points
+            // give LHP at 1, 2 and 3, and the last index is never touched
             // because the loop stops before it.
-            for (int i = 1; i < this.NumberOfPoints - 1; i += 2)
+            for (int i = 1; i < this.NumberOfPoints - 1; i++)
             {
                 this.setMask(i, SupportedPoint.LHP);
             }
