@@ -331,58 +331,66 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes
         public override IEnumerable<ILoadedPoints> ProcessPoints()
         {
             if (!maskInitialized) throw new KSopt.Exceptions.PathException("Point mask hasn't been set!", null);
-            var points = mainPoints;
+            var points = mainPoints.ToList();
             if (CheckCurrentState() != null) throw new InvalidOperationException("Points are not in valid state!");
             var ret = new List<ILoadedPoints>();
             var mask = maskCollection.ToList();
 
             // This must run before the loops below. It adds a point and a RAP mask entry at each
-            // end, so the indices here are offset by one from maskCollection. It changes
-            // mainPoints in place, because points is the same list.
+            // end, so the indices here are offset by one from maskCollection. points is a copy
+            // of mainPoints; the terrainPoints padding is removed again when processing ends.
             FixPoints(points, mask);
 
-            // Points the user left unassigned between the RAPs are treated as KMP when segments
-            // are built.
-            for (int i = 0; i < mask.Count; i++)
-                if (!mask[i].HasValue) mask[i] = SupportedPoint.KMP;
-
-            // Each pass builds one shaft from the RAP pair at i and i+1, then jumps to the next
-            // RAP at or after i+2. Pipe segments span the points from the second RAP of this shaft
-            // through the first RAP of the next one. With mask RAP,RAP,KMP,RAP,RAP, the shaft uses
-            // points 0 and 1, the pipe uses points 1 to 3, and the next pass starts at 3.
-            for (int i = 0; i < points.Count;)
+            try
             {
-                var ptr = new ShaftLoadedPoints();
-                ret.Add(ptr);
-                var inRap = points[i];
-                // i + 1 must exist. After FixPoints the RAP points pair up, so every i reached
-                // here is the first point of a pair.
-                var outRap = points[i + 1];
-                ptr.InRAP = inRap;
-                ptr.OutRAP = outRap;
+                // Points the user left unassigned between the RAPs are treated as KMP when segments
+                // are built.
+                for (int i = 0; i < mask.Count; i++)
+                    if (!mask[i].HasValue) mask[i] = SupportedPoint.KMP;
 
-                checkTerrain(ptr, i);
-
-                var j = i + 2;
-                if (j < points.Count)
+                // Each pass builds one shaft from the RAP pair at i and i+1, then jumps to the next
+                // RAP at or after i+2. Pipe segments span the points from the second RAP of this shaft
+                // through the first RAP of the next one. With mask RAP,RAP,KMP,RAP,RAP, the shaft uses
+                // points 0 and 1, the pipe uses points 1 to 3, and the next pass starts at 3.
+                for (int i = 0; i < points.Count;)
                 {
-                    while (mask[j].Value != SupportedPoint.RAP) j++;
-                    var pipepoints = points.GetRange(i + 1, j - i).Select(x => new PipePoint { Point = x }).ToArray();
+                    var ptr = new ShaftLoadedPoints();
+                    ret.Add(ptr);
+                    var inRap = points[i];
+                    // i + 1 must exist. After FixPoints the RAP points pair up, so every i reached
+                    // here is the first point of a pair.
+                    var outRap = points[i + 1];
+                    ptr.InRAP = inRap;
+                    ptr.OutRAP = outRap;
 
-                    for (int k = 0; k < pipepoints.Length; k++)
+                    checkTerrain(ptr, i);
+
+                    var j = i + 2;
+                    if (j < points.Count)
                     {
-                        pipepoints[k].PointType = mask[i + 1 + k].Value;
-                    }
-                    var retsegments = ExtractSegments(pipepoints);
-                    var ptp = new PipeLoadedPoints();
-                    ptp.Segments.AddRange(retsegments);
-                    ret.Add(ptp);
-                }
+                        while (mask[j].Value != SupportedPoint.RAP) j++;
+                        var pipepoints = points.GetRange(i + 1, j - i).Select(x => new PipePoint { Point = x }).ToArray();
 
-                int offset = j - i;
-                var intersection = getSMPFromRAPPoints(inRap, outRap);
-                ptr.SMP = intersection;
-                i += offset;
+                        for (int k = 0; k < pipepoints.Length; k++)
+                        {
+                            pipepoints[k].PointType = mask[i + 1 + k].Value;
+                        }
+                        var retsegments = ExtractSegments(pipepoints);
+                        var ptp = new PipeLoadedPoints();
+                        ptp.Segments.AddRange(retsegments);
+                        ret.Add(ptp);
+                    }
+
+                    int offset = j - i;
+                    var intersection = getSMPFromRAPPoints(inRap, outRap);
+                    ptr.SMP = intersection;
+                    i += offset;
+                }
+            }
+            finally
+            {
+                terrainPoints?.RemoveAt(0);
+                terrainPoints?.RemoveAt(terrainPoints.Count - 1);
             }
 
             return ret;
