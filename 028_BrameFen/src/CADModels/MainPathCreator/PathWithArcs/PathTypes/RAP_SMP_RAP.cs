@@ -225,7 +225,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes
                 allItems.Add(new RuleCheckItem { Index = 0, Message = "End point is not SMP." });
 
             // b. Rule checking loop
-            for (int i = 2; i < count - 3; i++)
+            for (int i = 2; i < count - 2; i++)
             {
                 SupportedPoint? point = getMask(i);
                 if (point == null) continue;
@@ -247,7 +247,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes
             var retval = true;
             // The first two and last two points are fixed as SMP/RAP, and selection is refused
             // until the mask is initialized.
-            if (index < 2 || NumberOfPoints - 2 < index || !maskInitialized)
+            if (index < 2 || NumberOfPoints - 2 <= index || !maskInitialized)
             {
                 retval = false;
             }
