@@ -212,7 +212,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes
             if (getMask(n - 1) == null || getMask(n - 1) != SupportedPoint.SMP)
                 errors.Add(new RuleCheckItem{Index = n - 1,Message = "End point is not SMP."});
             
-            for (int i = 1; i < n - 2; i++)
+            for (int i = 1; i < n - 1; i++)
             {
                 var val = getMask(i);
                 if(val == null)
