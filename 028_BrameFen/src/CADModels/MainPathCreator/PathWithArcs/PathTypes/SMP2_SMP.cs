@@ -263,7 +263,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes
             
             // Only interior points are checked against the path rules of the current state;
             // unassigned points are skipped.
-            for (int i = 1; i < count-2; i++)
+            for (int i = 1; i < count-1; i++)
             {
                 var pt = getMask(i);
 
@@ -463,7 +463,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes
                     
                     npoints.Add(new PipePoint()
                     {
-                        Point = inOutRap.Item1.GetAs3d(shaftLoadedPoints.SMP2.Value.Z),
+                        Point = inOutRap.Item1.GetAs3d(points[nextIndex - 1].Z),
                         PointType = SupportedPoint.RAP
                     });
                     var segments = PathTypeBase.ExtractSegments(npoints.ToArray());
