@@ -67,8 +67,10 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections
                 pio.AllowArbitraryInput = false;
                 pio.AllowNone = false;
                 PromptIntegerResult pir = doc.Editor.GetInteger(pio);
-                // The prompt result status is not checked, so a cancelled prompt also ends up in
+                // A cancelled prompt returns null; otherwise any value other than 1 ends up in
                 // the LHP and KMP branch.
+                if (pir.Status == PromptStatus.Cancel)
+                    return null;
                 bool lhpOnlyPossible = (pir.Value == 1);
                 CADZoomHelper.ZoomToEntities(doc, new ObjectId[] { mainPoly3dId });
 
@@ -428,6 +430,8 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PointSelections
                 pio.AllowArbitraryInput = false;
                 pio.AllowNone = false;
                 PromptIntegerResult pir = doc.Editor.GetInteger(pio);
+                if (pir.Status == PromptStatus.Cancel)
+                    throw new UserCanceledException("");
                 bool lhpOnlyPossible = (pir.Value == 1);
                 CADZoomHelper.ZoomToEntities(doc, new ObjectId[] { mainPoly3dId });
 
