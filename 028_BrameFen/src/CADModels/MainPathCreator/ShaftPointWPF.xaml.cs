@@ -98,6 +98,8 @@ namespace BrameFen.CADModels.MainPathCreator
 
         private void SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (listBox.SelectedValue == null)
+                return;
             Points = (NetworkShaftPoints)listBox.SelectedValue;
             Uri imageUri = null;
             // Pack URI into the BrameFen assembly. Each file named below must be built into it as
