@@ -39,6 +39,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
                     DBDictionary sectionDic = pipeDic.OpenOrCreateSubDictionary(tw, PipeSegmentsEntry);
 
                     int labelArrowCount = item.SegmentLabels.Count();
+                    sectionDic.RemoveUnusedEntries(tw, Enumerable.Range(0, labelArrowCount).Select(x => x.ToString()).ToArray());
 
                     // Segment sub-dictionaries are keyed "0", "1", ... in SegmentLabels order;
                     // Load reads them back by this index.
