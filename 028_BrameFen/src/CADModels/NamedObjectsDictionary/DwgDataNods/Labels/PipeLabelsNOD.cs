@@ -39,6 +39,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.DwgDataNods.Labels
                     DBDictionary sectionDic = pipeDic.OpenOrCreateSubDictionary(tw, PipeSegmentsEntry);
 
                     int labelArrowCount = item.SegmentLabels.Count();
+                    sectionDic.RemoveUnusedEntries(tw, Enumerable.Range(0, labelArrowCount).Select(x => x.ToString()).ToArray());
 
                     // Segments are keyed by position "0", "1", ...; Load depends on this
                     // contiguous numbering.
