@@ -73,14 +73,14 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout2ds
                     var polylineRightId = reader.GetObjectId(2);
 
                     // Only the middle id is checked. The left and right ids are then opened
-                    // without allowing erased objects.
+                    // with erased objects allowed.
                     if (polylineMiddleId != ObjectId.Null)
                     {
-                        var doublePolyline = tw.GetObjectWrite<Polyline>(polylineLeftId, false);
+                        var doublePolyline = tw.GetObjectWrite<Polyline>(polylineLeftId, true);
                         doublePolyline.Unerase();
-                        doublePolyline = tw.GetObjectWrite<Polyline>(polylineMiddleId, false);
+                        doublePolyline = tw.GetObjectWrite<Polyline>(polylineMiddleId, true);
                         doublePolyline.Unerase();
-                        doublePolyline = tw.GetObjectWrite<Polyline>(polylineRightId, false);
+                        doublePolyline = tw.GetObjectWrite<Polyline>(polylineRightId, true);
                         doublePolyline.Unerase();
                         // SetExistingEntities takes its arguments as left, right, middle, which is
                         // not the stored order.
