@@ -43,11 +43,11 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout2ds
                 // written as null. This keeps the stored state all-or-nothing.
                 if (circleSmpId == ObjectId.Null || circleDmpId == ObjectId.Null)
                 {
-                    if (circleSmpId != ObjectId.Null)
+                    if (circleSmpId != ObjectId.Null && !circleSmpId.IsErased)
                     {
                         tw.GetObjectWrite<DBObject>(circleSmpId, false).Erase();
                     }
-                    if (circleDmpId != ObjectId.Null)
+                    if (circleDmpId != ObjectId.Null && !circleDmpId.IsErased)
                     {
                         tw.GetObjectWrite<DBObject>(circleDmpId, false).Erase();
                     }
