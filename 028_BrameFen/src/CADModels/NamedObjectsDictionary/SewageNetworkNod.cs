@@ -271,8 +271,11 @@ internal class SewageNetworkNod
             void ClearDictionary(DBDictionary dic)
             {
                 dic.UpgradeOpen();
+                var keys = new List<string>();
                 foreach (var entry in dic) 
-                    dic.Remove(entry.Key);
+                    keys.Add(entry.Key);
+                foreach (var key in keys)
+                    dic.Remove(key);
             }
 
             ClearDictionary(pipesDic);
