@@ -38,6 +38,9 @@ internal class ConnectionPipeNod
     /// </summary>
     public IEnumerable<int> GetAllMainPipeIds(Transaction tr, DBDictionary connectionPipesDictionary)
     {
+        if (!connectionPipesDictionary.Contains("Connections"))
+            yield break;
+
         var dic = connectionPipesDictionary.OpenSubDictionary(tr, "Connections");
 
         foreach (var entry in dic) 
