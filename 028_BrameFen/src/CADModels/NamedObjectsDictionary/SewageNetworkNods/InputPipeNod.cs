@@ -32,6 +32,9 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.SewageNetworkNods
 		/// </summary>
 		public IEnumerable<int> GetAllMainShaftIds(Transaction tr, DBDictionary inputPipesDictionary)
 		{
+			if (!inputPipesDictionary.Contains("Connections"))
+				yield break;
+
 			DBDictionary dic = inputPipesDictionary.OpenSubDictionary(tr, "Connections");
 			foreach (var k in dic)
 				yield return int.Parse(k.Key);
