@@ -123,8 +123,8 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.SewageNetworkNods
 
 			pipeDic.SetXrecordData(tr, "Parameters", builder);
 
-			// Existing segment entries are reused, not cleared, so a pipe saved with fewer
-			// segments keeps the higher-numbered old ones.
+			// Existing segment entries are reused; higher-numbered old ones beyond the current
+			// segment count are removed.
 			DBDictionary segmentsDic = pipeDic.OpenOrCreateSubDictionary(tr, "Segments");
 			int segIndex = 0;
 			foreach (var segment in pipe.Segments)
@@ -143,6 +143,13 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.SewageNetworkNods
 					.Add(segment.End.ToCADPoint());
 
 				segDic.SetXrecordData(tr, "Points", builder);
+				++segIndex;
+			}
+			while (segmentsDic.Contains(segIndex.ToString()))
+			{
+				if (!segmentsDic.IsWriteEnabled)
+					segmentsDic.UpgradeOpen();
+				segmentsDic.Remove(segIndex.ToString());
 				++segIndex;
 			}
 		}
