@@ -111,7 +111,7 @@ class PipeCalculationHelper : IPipeCalculatorHelper
 
 		// Subtracts the plan lengths of the segments taken before the split one, giving the
 		// distance inside that segment for height interpolation.
-		var interpolateToDist = distance2d - pipeToSplit.Segments.Take(SplitIndex - 2).Sum(x => x.Length2d);
+		var interpolateToDist = distance2d - pipeToSplit.Segments.Take(SplitIndex - 1).Sum(x => x.Length2d);
 		var pl = SubVertices.ElementAt(SplitIndex);
 		PipeSegment segmentToSplit = pipeToSplit.Segments.ElementAt(SplitIndex - 1);
 		PipeSegment firstSegment = new(segmentToSplit);
