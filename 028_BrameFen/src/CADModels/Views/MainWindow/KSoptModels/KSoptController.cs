@@ -47,25 +47,25 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
 
         public void CreateNew(Document doc)
         {
-            current = doc;
+            requested = doc;
             internalInvoke(() => show(doc, NetworkOperation.New_MainPathWithArcs));
         }
 
         public void CreateNewFromBlocks(Document doc)
         {
-            current = doc;
+            requested = doc;
             internalInvoke(() => show(doc, NetworkOperation.New_Blocks));
         }
 
         public void EditExisting(Document doc)
         {
-            current = doc;
+            requested = doc;
             internalInvoke(() => show(doc, NetworkOperation.Edit));
         }
 
         public void EditSelected(Document doc, int networkId)
         {
-            current = doc;
+            requested = doc;
             internalInvoke(() => show(doc, NetworkOperation.Edit, networkId));
         }
 
@@ -86,6 +86,7 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
 
         static SemaphoreSlim semaphore = new SemaphoreSlim(1, 1);
         static Document current = null;
+        static Document requested = null;
       
 
         /// <summary>
@@ -111,9 +112,14 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
                 MyTraceSource.Warning(msg);
                 System.Diagnostics.Debug.WriteLine(msg);
                 MessageBox.Show("Can't start KSOPT operation while another one is running.", "", MessageBoxButton.OK, MessageBoxImage.Error);
+                using (var n2 = LSCOMWrapper.CreateWrapper())
+                {
+                    n2.Sect.EndUpdate();
+                }
                 return;
             }
 
+            current = requested;
             AppDomain.CurrentDomain.UnhandledException += CurrentDomain_UnhandledException;
             Application.DocumentManager.DocumentBecameCurrent += DocumentManager_DocumentBecameCurrent;
 
@@ -387,6 +393,7 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels
                         {
                             if (!mgr.HasNetworkBeenLoaded(toDisplay.Id)) mgr.LoadNetwork(toDisplay.Id);
                             network = mgr.GetNetwork(toDisplay.Id);
+                            settings = mgr.GetSettings(toDisplay.Id);
                             show();
                         }
                         catch
