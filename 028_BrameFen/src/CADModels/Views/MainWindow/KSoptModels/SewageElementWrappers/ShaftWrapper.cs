@@ -46,10 +46,18 @@ namespace BrameFen.CADModels.Views.MainWindow.KSoptModels.SewageElementWrappers
                 OnPropertyChanged(nameof(Depth));
 
                 // With the view options on, pipe in and out heights follow the new SMP height.
-                // Their own properties are not re-raised here.
+                // Their own properties are re-raised here.
                 var vs = ViewSettings.Instance;
-                if (vs.RapInApply) this.ApplyChange<ShaftChange_RAP_In>(value);
-                if (vs.RapOutApply) this.ApplyChange<ShaftChange_RAP_Out>(value);
+                if (vs.RapInApply)
+                {
+                    this.ApplyChange<ShaftChange_RAP_In>(value);
+                    OnPropertyChanged(nameof(RAP_In));
+                }
+                if (vs.RapOutApply)
+                {
+                    this.ApplyChange<ShaftChange_RAP_Out>(value);
+                    OnPropertyChanged(nameof(RAP_Out));
+                }
             }
         }
 
