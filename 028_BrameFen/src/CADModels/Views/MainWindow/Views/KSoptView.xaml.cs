@@ -87,6 +87,8 @@ public partial class KSoptView : RibbonWindow
 
     private DataGridEditManager mainEditManager { get; set; }
 
+    private ContextMenu mainContextMenu;
+
     private KSoptModel model { get; set; }
     private SewageNetwork network { get; set; }
     private DrawingSettings settings { get; set; }
@@ -96,6 +98,7 @@ public partial class KSoptView : RibbonWindow
     {
         InitializeComponent();
         mainEditManager = new DataGridEditManager(datagrid);
+        mainContextMenu = datagrid.ContextMenu;
         foreach (var i in datagrid.Items)
         {
             var o = datagrid.ItemContainerGenerator.ContainerFromItem(i) as DataGridRow;
@@ -126,6 +129,7 @@ public partial class KSoptView : RibbonWindow
         // one is a pipe. For example, index 0 is a shaft, 1 a pipe and 2 a shaft. An index of -1
         // means nothing is selected, and the context menu is removed so Rap actions cannot run
         // without an element.
+        datagrid.ContextMenu = mainContextMenu;
         var find = datagrid.Items.IndexOf(model.MainElements.SelectedElement);
         if (find == -1)
         {
@@ -152,6 +156,7 @@ public partial class KSoptView : RibbonWindow
         // set in datagrid_GotFocus. Otherwise binding updates from the connection side would
         // overwrite the selection kind.
         if (model.CurrentSelection != CurrentPathSelection.Main) return;
+        datagrid.ContextMenu = mainContextMenu;
         var find = datagrid.Items.IndexOf(model.MainElements.SelectedElement);
         if (find == -1)
         {
