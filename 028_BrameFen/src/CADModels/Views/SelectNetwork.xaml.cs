@@ -98,10 +98,14 @@ namespace BrameFen.CADModels.Views
         {
             // Deletion is left to the DeleteNetwork subscribers. Nothing happens when there is no
             // selection or no subscriber.
-            if (SelectedData != null)
-                DeleteNetwork?.Invoke(SelectedData);
+            if (SelectedData != null && DeleteNetwork != null)
+            {
+                DeleteNetwork.Invoke(SelectedData);
+                SelectedData = null;
+            }
 
-            DataContext = DataContext;
+            DataContext = null;
+            DataContext = this;
         }
     }
 }
