@@ -97,7 +97,7 @@ namespace BrameFen.Controllers
                 if (ConnectionStartShaftOptions.Options.All(x => x.Code != seg[1]))
                 {
                     // 给定的井编号不是期待的格式。
-                    return null;
+                    return new NameSegments() { IsAutoGenerate = false };
                 }
 
                 // A number field that does not parse also marks the name as user input.
@@ -211,9 +211,9 @@ namespace BrameFen.Controllers
 
                 if (isSucceed)
                 {
-                    // The new number is computed against all names, including the item's own
+                    // The new number is computed against all names except the item's own
                     // current numbers.
-                    int newIndex = GetNextIndex(allNames);
+                    int newIndex = GetNextIndex(allNames.Where(x => x != item.PipeName && x != item.StartShaftName));
 
                     if (item.PipeName.IsAutoGenerate)
                     {
