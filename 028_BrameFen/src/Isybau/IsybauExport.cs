@@ -231,7 +231,7 @@ public class IsybauExport
         Knoten k = new Knoten(ab);
         ab.Auswahlelement = k;
         
-        k.KnotenTyp = 2;
+        k.KnotenTyp = isConnectionShaft ? 2 : 0;
         if (isConnectionShaft)
         {
             FillConnectionStartShaft(ab,connection,k);
