@@ -206,6 +206,8 @@ public class IsybauImport
             if (item.Parent.IsObjectShaft())
             {
                 var newShaft = CreateShaft(item.Parent);
+                if (newShaft == null)
+                    continue;
 
                 if (network.StartShaft == null)
                 {
@@ -246,6 +248,7 @@ public class IsybauImport
                     // the previous shaft; when two shafts follow each other directly, nothing is
                     // inserted.
                     lastPipe = null;
+                    pipeType = PipeType.None;
                 }
             }
 
