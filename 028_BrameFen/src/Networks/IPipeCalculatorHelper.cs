@@ -26,9 +26,10 @@ namespace BrameFen.Networks
             var length = new CalculatedLength();
             // Plan length uses only X and Y of the end points.
             length.Length2d = segment.Start.GetAs2d().GetVectorTo(segment.End.GetAs2d()).Length;
-            // The full plan length is passed as both arguments, together with the start and end
+            // Slope length combines the plan length with the difference between start and end
             // heights.
-            length.Length3d = PipeHelper.InterpolateHeight(segment.Start.Z, segment.End.Z, length.Length2d, length.Length2d);
+            double heightDifference = segment.End.Z - segment.Start.Z;
+            length.Length3d = System.Math.Sqrt(length.Length2d * length.Length2d + heightDifference * heightDifference);
             return length;
         }
 
