@@ -509,14 +509,16 @@ namespace BrameFen.SewageElements
                     if (distance < 0.5 || par.Length2d - 0.5 < distance)
                         return false;
 
-                    // SplitSegment shortens par in place. The new straight part (bulge 0) is
-                    // inserted right after it to keep path order, while par keeps its own bulge.
+                    // SplitSegment shortens par in place. The new part, with its share of an
+                    // arc, is inserted right after it to keep path order.
                     par.SplitSegment(distance, out PipeSegment newSegment);
                     this._Segments.Insert(i + 1, newSegment);
 
                     SegmentsChanged();
                     return true;
                 }
+
+                currentPipeDistance += par.Length2d;
             }
 
             // Also reached when the distance lies past every segment.
