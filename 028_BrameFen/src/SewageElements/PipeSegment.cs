@@ -233,14 +233,21 @@ namespace BrameFen.SewageElements
 
             // create new one
             newSegment = new PipeSegment();
-            // The new part starts with bulge 0 and its setters fill in its lengths. pivot is
-            // computed before End changes because it depends on the current Length2d. This segment
-            // keeps its bulge.
+            // The new part's setters fill in its lengths. pivot is computed before End changes
+            // because it depends on the current Length2d. For arcs both parts get the bulge of
+            // their share of the included angle.
             newSegment.Start = pivot;
             newSegment.End = this.End;
 
+            double quarterAngle = Math.Atan(Bulge);
+            double fraction = IsArc ? splitLength / Length2d : 0;
+            if (IsArc)
+                newSegment.Bulge = Math.Tan(quarterAngle * (1 - fraction));
+
             // modify this
             End = pivot;
+            if (IsArc)
+                Bulge = Math.Tan(quarterAngle * fraction);
         }
 
         /// <summary>
@@ -261,8 +268,9 @@ namespace BrameFen.SewageElements
         /// <param name="slope"></param>
         public void ChangeSlope(double slope)
         {
-            double nextSegHeight = PipeHelper.GetEndZ(Start, End, slope);
-            this.End = new Point3d(End.X, End.Y, End.Z);
+            // slope is in percent, like Slope; GetEndZ takes a ratio.
+            double nextSegHeight = PipeHelper.GetEndZ(Start, End, slope / 100);
+            this.End = new Point3d(End.X, End.Y, nextSegHeight);
         }
 
         /// <summary>
