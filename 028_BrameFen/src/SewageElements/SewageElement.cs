@@ -94,7 +94,10 @@ namespace BrameFen.SewageElements
         /// <returns></returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                return ((Name?.GetHashCode() ?? 0) * 397) ^ (Material ?? "").GetHashCode();
+            }
         }
         #endregion
 
