@@ -53,6 +53,7 @@ namespace BrameFen.SewageElements
             CenterSMP = s.CenterSMP;
             CenterDMP = s.CenterDMP;
             ConeDepth = s.ConeDepth;
+            Shape = s.Shape;
         }
 
         /// <summary>
