@@ -178,16 +178,21 @@ public class AttributeManagerModel : Notify
         _blockAttributes.Where(x => x.Name == name).ToList().ForEach(x => action(x));
     }
     /// <summary>
-    /// Sets only the shown copies back to empty defaults; the blocks themselves are not touched
-    /// here.
+    /// Sets the shown copies and the matching attributes of each selected block back to empty
+    /// defaults.
     /// </summary>
     void Reset()
     {
         if (BlockAttributes == null) return;
 
         var emptyDefault = new SingleAttributeSettings("", "");
+        var selectedBlocks = _blocks.Where(x => x.IsSelected).ToList();
         foreach (var bAtt in BlockAttributes)
+        {
+            var name = bAtt.Name;
+            selectedBlocks.ForEach(x => x.AttributeModifiers[name].Assign(emptyDefault));
             bAtt.Assign(emptyDefault);
+        }
 
         OnPropertyChanged(nameof(SelectedAttribute));
     }
