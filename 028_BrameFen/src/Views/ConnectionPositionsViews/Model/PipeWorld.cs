@@ -18,8 +18,9 @@ namespace BrameFen.Views.ConnectionPositionsViews.Model
             // A vertical pipe has no cross product with Z, so world X is used as the section axis
             // instead.
             if (xAxis.Length < 0.0001) xAxis = Vector3d.XAxis;
-            Vector3d zAxis = xAxis.CrossProduct(pipeDirection);
-            Vector3d yAxis = xAxis.CrossProduct(zAxis);
+            // Z runs against the pipe, so Y points up and the frame stays right-handed.
+            Vector3d zAxis = pipeDirection.Negate();
+            Vector3d yAxis = zAxis.CrossProduct(xAxis);
 
             worldMatrix = new ModelSpace3d(xAxis, yAxis, zAxis, center);
         }
