@@ -21,6 +21,7 @@ namespace BrameFen.Views.KSoptModels.KsCommands
             {
                 case IsybauCommand.Save:
                     {
+                        if (helper.Network == null) break;
                         SaveFileDialog dlg = new SaveFileDialog();
                         dlg.FileName = helper.Network.Name;
                         dlg.Filter = "XML files (*.xml)|*.xml";
@@ -37,8 +38,9 @@ namespace BrameFen.Views.KSoptModels.KsCommands
                                 var exporter = new IsybauExport();
                                 exporter.SaveToFile(dlg.FileName, helper.Network);
                             }
-                            catch (Exception)
+                            catch (Exception ex)
                             {
+                                System.Windows.MessageBox.Show("Saving failed: " + ex.Message, "", MessageBoxButton.OK, MessageBoxImage.Error);
                             }
                         }
                     }
