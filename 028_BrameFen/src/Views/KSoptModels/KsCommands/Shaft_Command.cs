@@ -191,11 +191,10 @@ namespace BrameFen.Views.KSoptModels.KsCommands
                 if (helper.Manager.CurrentDocument.Editor.Drag(jig).Status != PromptStatus.OK)
                     return;
                 MyUtilities.Geometry.Point3d mspret = CADGraphicsConverter.FromCADPoint(jig.CurrentPosition);
-                // mspret keeps the shaft's original Z, but the move below uses the raw jig
-                // position, so it is not used.
+                // mspret keeps the shaft's original Z, so the move below stays in plan.
                 mspret = mspret.GetOnZ(mshaft.CenterSMP.Z);
 
-                helper.Controller.MoveMainShaft(helper.Network, mshaft, mshaft.CenterSMP.GetVectorTo(CADGraphicsConverter.FromCADPoint(jig.CurrentPosition)));
+                helper.Controller.MoveMainShaft(helper.Network, mshaft, mshaft.CenterSMP.GetVectorTo(mspret));
                 helper.Model.RecalculatePath(mshaft);
                 helper.Manager.RefreshVisualElements(helper.Network);
             }
