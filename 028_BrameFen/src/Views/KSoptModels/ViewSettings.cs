@@ -40,8 +40,9 @@ namespace BrameFen.Views.KSoptModels
         {
             try
             {
+                var rapOut = Properties.KSOpt2.Default.RAPOUT_Apply;
                 RapInApply = Properties.KSOpt2.Default.RAPIN_Apply;
-                RapOutApply = Properties.KSOpt2.Default.RAPOUT_Apply;
+                RapOutApply = rapOut;
             }
             catch (Exception)
             {
