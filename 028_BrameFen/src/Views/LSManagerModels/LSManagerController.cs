@@ -113,6 +113,8 @@ namespace BrameFen.Views.LSManagerModels
         /// </summary>
         private void removeFromLS(LSectionItem section)
         {
+            if (model.SelectedItem == null)
+                return;
             var ls = model.SelectedItem.LSIndex;
             LSection.LSManager.RefreshAllNetworksInLS(doc,dataManager, ls);
             var item = model.Sections.First(x => x.LSIndex == ls);
@@ -124,6 +126,8 @@ namespace BrameFen.Views.LSManagerModels
         /// </summary>
         private void appendToLS(LSectionItem section)
         {
+            if (model.SelectedItem == null)
+                return;
             var ls = model.SelectedItem.LSIndex;
             LSection.LSManager.AddToExistingLS(doc,network, ls);
             LSection.LSManager.RefreshAllNetworksInLS(doc,dataManager, ls);
@@ -132,6 +136,8 @@ namespace BrameFen.Views.LSManagerModels
         }
         private void focusToLS(LSectionItem section)
         {
+            if (section == null)
+                return;
             LSection.LSManager.ZoomLS(section.LSIndex);
         }
         private void selectLS()
