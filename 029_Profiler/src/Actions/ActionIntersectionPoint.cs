@@ -102,14 +102,24 @@ namespace Profiler.Actions
         }
 
         /// <summary>
-        /// Always interactive. Data must be an ID.
+        /// While loading, Data holds the IntersectionPointData. Otherwise it holds the ID of the
+        /// point to edit.
         /// </summary>
         private void edit()
         {
-            ControllerIntersectionPoint c = new ControllerIntersectionPoint();
-            ID chars = (ID)Data;
+            IntersectionPointData ip = null;
 
-            IntersectionPointData ip = c.EditIntersectionPoint(chars.ObjectName, chars.ObjectSide);
+            if (ConstructionLoading)
+            {
+                ip = (IntersectionPointData)(Data);
+            }
+            else
+            {
+                ControllerIntersectionPoint c = new ControllerIntersectionPoint();
+                ID chars = (ID)Data;
+
+                ip = c.EditIntersectionPoint(chars.ObjectName, chars.ObjectSide);
+            }
 
 
             if (ip == null)
@@ -146,16 +156,16 @@ namespace Profiler.Actions
             Project.Instance.AddAction(this, (ID)Data);
         }
         /// <summary>
-        /// Records one action per intersection point, with that point's own ID, and refreshes the
-        /// station only once at the end.
+        /// Records a single action with no data, so replaying it applies every intersection point
+        /// once, and refreshes the station only once at the end.
         /// </summary>
         private void applyAllIntersectionPoints()
         {
             foreach(var v in IntersectionPoints.Instance.GetAllIntersectionPoints())
             {
                 ((IntersectionPointSingle)v).ApplyIntersectionPoint(Selection.SelectedStation);
-                Project.Instance.AddAction(this, v.MyID);
             }
+            Project.Instance.AddAction(this, null);
             Selection.SelectedStation.Refresh();
         }
     }
