@@ -57,6 +57,11 @@ namespace Profiler.Actions
             Axis A = Provider.Instance.GetAllAxes()[0];
             // Stations are paired by index, so the file must have at least NumberOfStations
             // stations in the same order as the axis.
+            if (axis.GetStations().Count() < A.NumberOfStations)
+            {
+                MessageBox.Show("066 file has fewer stations than the loaded axis!");
+                return;
+            }
             for(int j = 0; j < A.NumberOfStations; j++)
             {
                     Station066 station = axis.GetStations()[j];
