@@ -95,25 +95,28 @@ namespace Profiler.Condition
 
 
             //At first point in condition to set fix level to compare with
-            if (firstPointName == groundlevel || firstPointName == humuslevel || firstPointName == crownOfTheRoad)
+            string first = firstPointName;
+            string second = secondPointName;
+            bool swapped = false;
+            if (first == groundlevel || first == humuslevel || first == crownOfTheRoad)
             {
-                string temp = firstPointName;
-                firstPointName = secondPointName;
-                secondPointName = temp;
+                first = secondPointName;
+                second = firstPointName;
+                swapped = true;
             }
 
 
             //Compare point with fix level
-            if (secondPointName == groundlevel || secondPointName == humuslevel || secondPointName == crownOfTheRoad)
+            if (second == groundlevel || second == humuslevel || second == crownOfTheRoad)
             {
                 // The point's X is taken as stored, and FindYForX flips it for the left side, so
                 // level lines are looked up in right-side coordinates.
-                Point2D p1 = station.GetPointForEdit(firstPointName, this.side).Position;
+                Point2D p1 = station.GetPointForEdit(first, this.side).Position;
                 List<Point2D> lv = null;
 
-                if (secondPointName == groundlevel)
+                if (second == groundlevel)
                     lv = station.GetGroundlevelPoints();
-                else if (secondPointName == humuslevel)
+                else if (second == humuslevel)
                     lv = station.GetHumuslinePoints();
                 else
                     lv = station.GetCrownOfTheRoadPoints();
@@ -124,7 +127,7 @@ namespace Profiler.Condition
                 // HEIGHT is the only comparison handled. Any other property makes the method fall
                 // through and return false.
                 if (this.comparing == ComparingProperties.HEIGHT)
-                    return CompareHeight(p1.Y, FindYForX(lv, p1.X));
+                    return swapped ? CompareHeight(FindYForX(lv, p1.X), p1.Y) : CompareHeight(p1.Y, FindYForX(lv, p1.X));
             }
             //Compare points
             else
