@@ -225,8 +225,8 @@ namespace Profiler.Construction
             }
             else
             {
-                Point2D p1 = InterpolatedPoints[first];
-                Point2D p2 = InterpolatedPoints[first + 1];
+                Point2D p1 = first == 0 ? myEntry.GetPoint(startPoint, side).Position : InterpolatedPoints[first - 1];
+                Point2D p2 = InterpolatedPoints[first];
                 x = (p1.X + p2.X) / 2;
                 y = (p1.Y + p2.Y) / 2;
             }
