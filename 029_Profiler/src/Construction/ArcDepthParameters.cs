@@ -37,6 +37,12 @@ namespace Profiler.Construction
             R = (D * D + AB * AB) / (2 * D);
             Radius = R;
             alpha = Math.Acos(AB / R);
+            // Deeper than a semicircle: the centre lies on the arc side of the chord, so the
+            // major arc is taken.
+            if (Math.Abs(D) > AB)
+            {
+                alpha = (D > 0 ? 0 : 2 * Math.PI) - alpha;
+            }
             beta = 0.5 * Math.PI - alpha;
             ax = AB;
             ay = R * Math.Sin(alpha);
