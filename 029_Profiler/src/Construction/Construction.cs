@@ -242,8 +242,8 @@ namespace Profiler.Construction
                 prefix = xmlBasics["prefix"].Value;
                 var parameterType = GetPointParameterType(xmlParameters["type"].Value);
                 var delta = AppSettings.GetDoubleFromString(xmlParameters["delta"].Value);
-                var deltahor = xmlParametersNode["useDeltaHorizontally"] != null 
-                    && BoolFromString(xmlParametersNode["useDeltaHorizontally"].Value);
+                var deltahor = xmlParameters["useDeltaHorizontally"] != null 
+                    && BoolFromString(xmlParameters["useDeltaHorizontally"].Value);
 
 
                 switch (parameterType)
@@ -400,6 +400,7 @@ namespace Profiler.Construction
             draw = BoolFromString(xmlBasics["draw"].Value);
             label = BoolFromString(xmlBasics["label"].Value);
             number_of_points = int.Parse(xmlBasics["numberOfPoints"].Value);
+            prefix = xmlBasics["prefix"]?.Value ?? "";
 
 
             IArcParameter param = null;
