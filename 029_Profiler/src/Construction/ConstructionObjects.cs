@@ -141,6 +141,12 @@ namespace Profiler.Construction
             double x = point.X;
             double y = point.Y;
 
+            if (points.Count == 0)
+            {
+                XMax = XMin = x;
+                YMax = YMin = y;
+            }
+
             if (x < XMin)
                 XMin = x;
             else if (x > XMax)
