@@ -245,7 +245,7 @@ namespace Profiler.Construction
                             }
                         }
 
-                        if (oIndex == 0 || oIndex == points.Count)
+                        if (oIndex == 0 || oIndex >= points.Count - 1)
                         {
                             levellinesCalced[levels[j]] = false;
                             continue;
