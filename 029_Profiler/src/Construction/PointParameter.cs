@@ -177,7 +177,7 @@ namespace Profiler.Construction
             {
                 // Atan over Y/X keeps the result within -90 to 90 degrees, so a leftward vector
                 // gives the same angle as the mirrored rightward one.
-                Value = Angle.ToDegrees(Math.Atan(Y / X));
+                Value = Angle.ToDegrees(Math.Atan(Y / Math.Abs(X)));
             }
 
             this.UseSlopeLenght = false;
