@@ -46,9 +46,12 @@ namespace Profiler.Construction
                 // counted as a point.
                 if ((p = myEntry.GetPoint(item.ObjectName, item.ObjectSide)) != null)
                 {
+                    Point2D pointPosition = new Point2D(p.Position);
+                    if (item.ObjectSide == DisplaySide.LEFT)
+                        pointPosition.X *= -1;
                     if (lastPosition != null)
-                        lenght += lastPosition.DistanceToPoint(p.Position);
-                    lastPosition = p.Position;
+                        lenght += lastPosition.DistanceToPoint(pointPosition);
+                    lastPosition = pointPosition;
                 }
                 else
                 {
@@ -57,25 +60,37 @@ namespace Profiler.Construction
                     if ((l = myEntry.GetLine(item.ObjectName, item.ObjectSide)) != null)
                     {
                         lenght += l.GetLenght();
-                        Point2D position = myEntry.GetPoint(l.EndPoint, l.Side).Position;
-                        if (lastPosition != null)
+                        Point2D position = new Point2D(myEntry.GetPoint(l.EndPoint, l.Side).Position);
+                        Point2D lasPos = new Point2D(myEntry.GetPoint(l.StartPoint, l.Side).Position);
+                        if (item.ObjectSide == DisplaySide.LEFT)
                         {
-                            Point2D lasPos = myEntry.GetPoint(l.StartPoint, l.Side).Position;
-                            lenght += lastPosition.DistanceToPoint(lasPos);
+                            position.X *= -1;
+                            lasPos.X *= -1;
+                            Point2D tempPos = position;
+                            position = lasPos;
+                            lasPos = tempPos;
                         }
+                        if (lastPosition != null)
+                            lenght += lastPosition.DistanceToPoint(lasPos);
                         lastPosition = position;
                     }
                     else if ((a = myEntry.GetArc(item.ObjectName, item.ObjectSide)) != null)
                     {
                         lenght += a.GetLenght();
-                        // After an arc the chain continues from its ArcPoint, which is treated as
+                        // After a right-side arc the chain continues from its ArcPoint, which is treated as
                         // the arc's end.
-                        Point2D position = a.ArcPoint;
-                        if (lastPosition != null)
+                        Point2D position = new Point2D(a.ArcPoint);
+                        Point2D lasPos = new Point2D(myEntry.GetPoint(a.StartPoint, a.Side).Position);
+                        if (item.ObjectSide == DisplaySide.LEFT)
                         {
-                            Point2D lasPos = myEntry.GetPoint(a.StartPoint, a.Side).Position;
-                            lenght += lastPosition.DistanceToPoint(lasPos);
+                            position.X *= -1;
+                            lasPos.X *= -1;
+                            Point2D tempPos = position;
+                            position = lasPos;
+                            lasPos = tempPos;
                         }
+                        if (lastPosition != null)
+                            lenght += lastPosition.DistanceToPoint(lasPos);
                         lastPosition = position;
                     }
                     else
