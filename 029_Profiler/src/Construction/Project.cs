@@ -220,6 +220,8 @@ namespace Profiler.Construction
                             break;
 
                         case "SELECT":
+                            if (element.ChildNodes.Count == 0)
+                                break;
                             switch (element.ChildNodes[0].Name)
                             {
                                 case "SINGLE":
