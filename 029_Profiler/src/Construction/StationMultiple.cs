@@ -107,9 +107,8 @@ namespace Profiler.Construction
                     foreach (Point pointData in station.GetAllPoints())
                     {
                         points[pointData.Side].Add(pointData.Name);
-                        // The *ByAdded maps are filled only from the first station and are not
-                        // filtered by later stations. So GetAll* can list names the other stations
-                        // lack, while points, lines, arcs and polylines keep only shared ones.
+                        // The *ByAdded maps are seeded from the first station and are filtered by
+                        // later stations together with points, lines, arcs and polylines.
                         pointsByAdded.Add(new ID(0, 0, pointData.Name, pointData.Side), null);
                     }
                     foreach (Line lineData in station.GetAllLines())
@@ -138,6 +137,8 @@ namespace Profiler.Construction
                     {
                         if (station.GetPointForEdit(pointData, DisplaySide.LEFT)!=null)
                             temp.Add(pointData);
+                        else
+                            pointsByAdded.Remove(new ID(0, 0, pointData, DisplaySide.LEFT));
                     }
                     points[DisplaySide.LEFT] = temp;
                     temp = new List<string>();
@@ -145,6 +146,8 @@ namespace Profiler.Construction
                     {
                         if (station.GetPointForEdit(pointData, DisplaySide.RIGHT)!=null)
                             temp.Add(pointData);
+                        else
+                            pointsByAdded.Remove(new ID(0, 0, pointData, DisplaySide.RIGHT));
                     }
                     points[DisplaySide.RIGHT] = temp;
                     temp = new List<string>();
@@ -152,6 +155,8 @@ namespace Profiler.Construction
                     {
                         if (station.GetPointForEdit(pointData, DisplaySide.MIDDLE)!=null)
                             temp.Add(pointData);
+                        else
+                            pointsByAdded.Remove(new ID(0, 0, pointData, DisplaySide.MIDDLE));
                     }
                     points[DisplaySide.MIDDLE] = temp;
                     temp = new List<string>();
@@ -159,6 +164,8 @@ namespace Profiler.Construction
                     {
                         if (station.GetLineForEdit(lineData, DisplaySide.LEFT)!=null)
                             temp.Add(lineData);
+                        else
+                            linesByAdded.Remove(new ID(0, 0, lineData, DisplaySide.LEFT));
                     }
                     lines[DisplaySide.LEFT] = temp;
                     temp = new List<string>();
@@ -166,6 +173,8 @@ namespace Profiler.Construction
                     {
                         if (station.GetLineForEdit(lineData, DisplaySide.RIGHT)!=null)
                             temp.Add(lineData);
+                        else
+                            linesByAdded.Remove(new ID(0, 0, lineData, DisplaySide.RIGHT));
                     }
                     lines[DisplaySide.RIGHT] = temp;
                     temp = new List<string>();
@@ -173,6 +182,8 @@ namespace Profiler.Construction
                     {
                         if (station.GetArcForEdit(arcData, DisplaySide.LEFT)!=null)
                             temp.Add(arcData);
+                        else
+                            arcsByAdded.Remove(new ID(0, 0, arcData, DisplaySide.LEFT));
                     }
                     arcs[DisplaySide.LEFT] = temp;
                     temp = new List<string>();
@@ -180,6 +191,8 @@ namespace Profiler.Construction
                     {
                         if (station.GetArcForEdit(arcData, DisplaySide.RIGHT)!=null)
                             temp.Add(arcData);
+                        else
+                            arcsByAdded.Remove(new ID(0, 0, arcData, DisplaySide.RIGHT));
                     }
                     arcs[DisplaySide.RIGHT] = temp;
                     temp = new List<string>();
@@ -188,6 +201,8 @@ namespace Profiler.Construction
                     {
                         if (station.GetPolylineForEdit(polylineData)!=null)
                             temp.Add(polylineData);
+                        else
+                            polylinesByAdded.Remove(new ID(0, 0, polylineData, DisplaySide.MIDDLE));
                     }
                     polylines = temp;
                 }
@@ -513,7 +528,7 @@ namespace Profiler.Construction
                         points[side].Remove(point);
                     }
                     temp = new List<string>();
-                    foreach (string line in lines[side])
+                    foreach (string line in lines.ContainsKey(side) ? lines[side] : new List<string>())
                     {
                         if (first.GetLineForEdit(line, side) == null)
                             temp.Add(line);
@@ -524,7 +539,7 @@ namespace Profiler.Construction
                         lines[side].Remove(line);
                     }
                     temp = new List<string>();
-                    foreach (string arc in arcs[side])
+                    foreach (string arc in arcs.ContainsKey(side) ? arcs[side] : new List<string>())
                     {
                         if (first.GetArcForEdit(arc, side) == null)
                             temp.Add(arc);
