@@ -79,12 +79,12 @@ namespace Profiler.Controllers
         {
             bool val = true;
 
-            // A name is only rejected when all three checks fail together. An empty or blank name
+            // A name is rejected when any of the three checks fails. An empty or blank name
             // is always rejected.
             if (name.Trim() == "") val = false;
-            else if (CheckName && !Provider.Instance.IsConditionNameAllowed(name, side)
-                                && Conditions.Instance.DoesConditionExist(name, side)
-                                && Provider.Instance.IsConditionNameDefault(name)) val = false;
+            else if (CheckName && (!Provider.Instance.IsConditionNameAllowed(name, side)
+                                || Conditions.Instance.DoesConditionExist(name, side)
+                                || Provider.Instance.IsConditionNameDefault(name))) val = false;
 
             //levy boolean
             if (point1 == "") val = false;
