@@ -71,6 +71,23 @@ public class IsybauTests
     }
 
     [Fact]
+    public void Save_KeepsLowerShaftZoneFormAndFilmDataFile()
+    {
+        var id = IsybauLoader.LoadFromXMLFile(Copy("netz_a.xml"));
+        var schacht = (Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schacht)((Knoten)Obj(id, "S1").Auswahlelement).Auswahlelement;
+        schacht.UntereSchachtzone = new(schacht) { UntereSchachtzoneForm = "R" };
+        var zus = id.Datenkollektive.Zustandsdatenkollektiv.Single();
+        zus.Films.Add(new Film(zus) { Filmname = "F1", Datendatei = "h1.mpg" });
+        var outFile = Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".xml");
+        IsybauSave.SaveToXMLFile(outFile, id);
+
+        var back = IsybauLoader.LoadFromXMLFile(outFile);
+        var backSchacht = (Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schacht)((Knoten)Obj(back, "S1").Auswahlelement).Auswahlelement;
+        Assert.Equal("R", backSchacht.UntereSchachtzone.UntereSchachtzoneForm);
+        Assert.Equal("h1.mpg", back.Datenkollektive.Zustandsdatenkollektiv.Single().Films.Single().Datendatei);
+    }
+
+    [Fact]
     public void WorkingSet_MergesFilesResolvesDuplicateSavesAndReadsBack()
     {
         var mgr = new IsybauStructureManager();
