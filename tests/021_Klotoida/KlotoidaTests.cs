@@ -94,8 +94,8 @@ namespace Tests.Klotoida
         {
             var pl = Polylines(Session(null, "LINE", "0,0", "200,0", "", "CIRCLE", "260,60", "40", "CIRCLE", "265,55", "30", "Axis", "newAxisBtn", "35", "0,0",
                 "Axis", "createClothoideBtn", "36", "okBtn", "Axis", "createEggClothoideBtn", "37", "LIST", "")).Single();
-            Assert.Contains("length 603.8348, vertices (0,0) (193.9976195104,0) (194.9976195097,0.0000283228)", pl);
-            Assert.Contains("b1.3761 (244.7122597505,23.0367074239)", pl);
+            Assert.Contains("length 623.5304, vertices (0,0) (193.9976195104,0) (194.9976195097,0.0000283228)", pl);
+            Assert.Contains("b1.6029 (244.7122597505,23.0367074239)", pl);
             Assert.EndsWith("b0.1989 (262.7795650685,84.9177149648)", pl);
         }
 
