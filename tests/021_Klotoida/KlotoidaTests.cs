@@ -90,6 +90,15 @@ namespace Tests.Klotoida
         }
 
         [Fact]
+        public void LandXmlAlignmentLengthLeavesTheStartStationOut()
+        {
+            var d = Dir();
+            Session(null, Axis.Concat(new[] { "Axis", "setStartingPointTB=1000", "setStartPointBtn", "Axis", "exportLandXmlBtn", d + "s.xml" }).ToArray());
+            var alignment = System.Xml.Linq.XDocument.Load(d + "s.xml").Descendants().Single(e => e.Name.LocalName == "Alignment");
+            Assert.Equal(("1000", 549.2282), ((string)alignment.Attribute("staStart"), Math.Round((double)alignment.Attribute("length"), 4)));
+        }
+
+        [Fact]
         public void ClothoideAndEggClothoideFollowTheCircles()
         {
             var pl = Polylines(Session(null, "LINE", "0,0", "200,0", "", "CIRCLE", "260,60", "40", "CIRCLE", "265,55", "30", "Axis", "newAxisBtn", "35", "0,0",
