@@ -48,6 +48,21 @@ namespace Tests.MyUtilities
         }
 
         [Fact]
+        public void ArcCentreOfPointsWhereTheFirstTwoShareX()
+        {
+            Point2d c = global::MyUtilities.Helpers.Calculations.GetArcCenter(new Point2d(0, 2), new Point2d(0, -2), new Point2d(2, 0));
+            Assert.Equal(new Point2d(0, 0), c);
+        }
+
+        [Fact]
+        public void TangentPointsOfAVerticalAndAHorizontalTangent()
+        {
+            // From (1, 1) the tangents to the unit circle are x = 1 and y = 1.
+            var t = GeometryCalculation.GetTangentPointsWithPoint(new Point2d(0, 0), 1, new Point2d(1, 1));
+            Assert.Equal((new Point2d(1, 0), new Point2d(0, 1)), (t.Item1, t.Item2));
+        }
+
+        [Fact]
         public void ColourConvertsToHslAndBack()
         {
             Color c = Color.FromArgb(255, 200, 40, 120);
