@@ -417,8 +417,8 @@ namespace SewageCommands.CreateShaftBlock
 
         /// <summary>
         /// Circumcentre of three points. Collinear points make the divisor zero, giving infinity or
-        /// NaN, which is turned into an exception. When x1 equals x2, x also divides by zero and is
-        /// rejected the same way.
+        /// NaN, which is turned into an exception. When x1 equals x2, x is taken from the first and
+        /// third points.
         /// </summary>
         static Point2d get3PointsCircleCenter(double x1, double y1, double x2, double y2, double x3, double y3)
         {
@@ -426,7 +426,9 @@ namespace SewageCommands.CreateShaftBlock
             y = (x1 - x2) * (x1 * x1 - x3 * x3 + y1 * y1 - y3 * y3) - (x1 - x3) * (x1 * x1 - x2 * x2 + y1 * y1 - y2 * y2);
             y /= 2 * ((y1 - y3) * (x1 - x2) - (x1 - x3) * (y1 - y2));
 
-            double x = (x1 * x1 - x2 * x2 + y1 * y1 - y2 * y2 - 2 * y * (y1 - y2)) / (2 * (x1 - x2));
+            double x = x1 != x2
+                ? (x1 * x1 - x2 * x2 + y1 * y1 - y2 * y2 - 2 * y * (y1 - y2)) / (2 * (x1 - x2))
+                : (x1 * x1 - x3 * x3 + y1 * y1 - y3 * y3 - 2 * y * (y1 - y3)) / (2 * (x1 - x3));
 
             if (double.IsInfinity(y) || double.IsNaN(y))
                 throw new ArithmeticException("Not possible to create a circle!");
