@@ -577,9 +577,11 @@ namespace SewageCommands
 
             c /= (2 * ((y1 - y3) * (x1 - x2) - (x1 - x3) * (y1 - y2)));
 
-            // The x coordinate comes from the bisector equation; x1 equal to x2 divides by zero
-            // and gives NaN or infinity.
-            double cx = (x1 * x1 - x2 * x2 + y1 * y1 - y2 * y2 - 2 * c * (y1 - y2)) / (2 * (x1 - x2));
+            // The x coordinate comes from the bisector equation; when x1 equals x2, the first and
+            // third points give it.
+            double cx = x1 != x2
+                ? (x1 * x1 - x2 * x2 + y1 * y1 - y2 * y2 - 2 * c * (y1 - y2)) / (2 * (x1 - x2))
+                : (x1 * x1 - x3 * x3 + y1 * y1 - y3 * y3 - 2 * c * (y1 - y3)) / (2 * (x1 - x3));
 
             // Non-finite results are turned into an ArithmeticException instead of an invalid
             // point.
