@@ -47,8 +47,9 @@ namespace CadPlugin.Sewage.Planning.Calculations
 
         public void Search(Func<double, SearchPointParams<T>> calculate, double referenceLength, SegmentedLengthIterator lengths)
         {
-            // Failed tries only add a segment, so if lengthening never gives a point, or lengths
-            // never pass the reference, this loop does not end.
+            // Failed tries add a segment until some point has been found; after that they end
+            // the growth. If lengthening never gives a point, or lengths never pass the
+            // reference, this loop does not end.
             while (true)
             {
                 var maxLength = lengths.MaxLength;
@@ -56,6 +57,8 @@ namespace CadPlugin.Sewage.Planning.Calculations
                 var lengthXY = res.Length2D;
                 if (!res.PointExists)
                 {
+                    if (leftSideSet || rightSideSet)
+                        break;
                     lengths.IncreaseMaxSegments();
                     continue;
                 }
