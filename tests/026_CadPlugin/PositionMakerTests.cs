@@ -11,15 +11,19 @@ namespace Tests.LoaderBricscad
     [Collection("CadHost")]
     public class PositionMakerTests
     {
-        /// <summary>A D81 tender: group 01.01 with 12.5 m of trench at 45.50 and shafts (St) at 1200.00.</summary>
-        static string D81File()
+        /// <summary>A D81 tender: group 01.01 with 12.5 m of trench at 45.50 and shafts (St) at 1200.00; with a
+        /// foreign position, 02.01.0030 at 999.99 follows, under the group 02 that the file does not declare.</summary>
+        static string D81File(bool foreignPosition = false)
         {
             string L(string s) => s.PadRight(80);
-            string Pos(string p, string q, string u) => L("21" + "0101" + p + new string(' ', 13) + q.PadLeft(11) + u.PadRight(9));
+            string Pos(string p, string q, string u, string g = "0101") => L("21" + g + p + new string(' ', 13) + q.PadLeft(11) + u.PadRight(9));
             var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".d81");
-            File.WriteAllText(file, string.Join("\r\n", L("01" + "Kanalbau".PadRight(40) + "01.02.26"), L("02Musterprojekt"), L("03Stadt Musterhausen"), L("04Tiefbau GmbH"), L("08EUR"), L("110101"), L("12Erdarbeiten"),
+            var lines = new[] { L("01" + "Kanalbau".PadRight(40) + "01.02.26"), L("02Musterprojekt"), L("03Stadt Musterhausen"), L("04Tiefbau GmbH"), L("08EUR"), L("110101"), L("12Erdarbeiten"),
                 Pos("0010", "12500", "m"), L("25Graben ausheben"), L("22" + new string(' ', 10) + "4550".PadLeft(11)),
-                Pos("0020", "0", "St"), L("25Schacht setzen"), L("22" + new string(' ', 10) + "120000".PadLeft(11))) + "\r\n", System.Text.Encoding.GetEncoding("iso-8859-1"));
+                Pos("0020", "0", "St"), L("25Schacht setzen"), L("22" + new string(' ', 10) + "120000".PadLeft(11)) };
+            if (foreignPosition)
+                lines = lines.Concat(new[] { Pos("0030", "1000", "m", "0201"), L("25Fremde Position"), L("22" + new string(' ', 10) + "99999".PadLeft(11)) }).ToArray();
+            File.WriteAllText(file, string.Join("\r\n", lines) + "\r\n", System.Text.Encoding.GetEncoding("iso-8859-1"));
             return file;
         }
 
@@ -69,6 +73,16 @@ namespace Tests.LoaderBricscad
             var xml = XDocument.Load(xmlFile);
             Assert.Equal("3.50000", (string)Position(xml, "01.01.0020").Element("Quantity"));
             Assert.Equal("0.00000", (string)Position(xml, "01.01.0010").Element("Quantity"));
+        }
+
+        [Fact]
+        public void APositionUnderAnUndeclaredGroupIsSkippedWithItsRows()
+        {
+            var xmlFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            Session("123PositionMaker", "buttonImportD8X", D81File(true), "buttonExportXML", xmlFile, "");
+            var xml = XDocument.Load(xmlFile);
+            Assert.Equal(new[] { "01.01.0010", "01.01.0020" }, xml.Descendants("PositionData").Select(p => (string)p.Attribute("id")));
+            Assert.Equal("1200.00000", (string)Position(xml, "01.01.0020").Element("UnitPrice"));
         }
 
         [Fact]
