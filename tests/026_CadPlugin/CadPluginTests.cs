@@ -104,6 +104,14 @@ namespace Tests.LoaderBricscad
         }
 
         [Fact]
+        public void Polyred2KeepsTheEndPointNearlyAnIntervalAfterTheLastPoint()
+        {
+            // a straight spline 3.9 long at the interval 2: the end lies 1.9 after the last point
+            var listed = Listed(Session("SPLINE", "0,0,0", "2,0,0", "3.9,0,0", "", "123Polyred2", "35", "2", "LIST", ""));
+            Assert.Single(listed, l => l.EndsWith("vertices (0,0,0) (2,0,0) (3.9,0,0)"));
+        }
+
+        [Fact]
         public void CleanPolylineDropsVerticesCloserThanTheDistance()
         {
             var listed = Listed(Session("PLINE", "0,0", "1,0", "1.001,0", "2,0", "", "3DPOLY", "0,0,0", "1,0,0", "1.0005,0,0", "2,0,1", "",
