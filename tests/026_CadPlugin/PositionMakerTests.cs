@@ -98,5 +98,14 @@ namespace Tests.LoaderBricscad
                 (string)Position(xml, "01.01.0001").Element("Unit"), (string)Position(xml, "01.01.0001").Element("TotalPrice") });
             Assert.Equal(new[] { "G1", "02.01.0001" }, xml.Descendants("Group").Single().Descendants().Where(e => !e.HasElements).Select(e => e.Value));
         }
+
+        [Fact]
+        public void AGroupConfirmedAgainWhenEditedIsExportedOnce()
+        {
+            var xmlFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            Session("123PositionMaker", "buttonCreatePositions", "buttonNewGroup", "", "buttonManageGroups", "textBoxNewGroupName=G1", "dataGridViewAllPositions=0,Position", "buttonAdd", "buttonOk",
+                "buttonManageGroups", "checkBoxEditExistingGroup=true", "buttonOk", "buttonExportXML", xmlFile, "");
+            Assert.Equal(new[] { "G1" }, XDocument.Load(xmlFile).Descendants("Group").Select(g => (string)g.Element("Name")));
+        }
     }
 }
