@@ -60,9 +60,7 @@ namespace CadPlugin.KHNeu.Models.DTMs
 
         public void SetPoints(IEnumerable<Point3d> pts)
         {
-            P1 = pts.ElementAt(0);
-            P2 = pts.ElementAt(1);
-            P3 = pts.ElementAt(2);
+            SetPoints(pts.ElementAt(0), pts.ElementAt(1), pts.ElementAt(2));
         }
 
         /// <summary>
