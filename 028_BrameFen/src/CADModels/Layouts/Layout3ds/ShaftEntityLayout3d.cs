@@ -69,7 +69,7 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
       }
       // The cone circle takes the shaft diameter, while the DMP circle uses the cover diameter.
       cSmp.Diameter = sh.Diameter;
-      cDmp.Diameter = sh.DiameterCover;
+      cDmp.Diameter = DoubleHelper.AreEqual(0d, sh.DiameterCover, 1e-05) ? 0.0001 : sh.DiameterCover;
       cCone.Diameter = sh.Diameter;
     }
     public override void Refresh(Shaft s)
@@ -84,9 +84,6 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
           cSmp = CircleSMP != ObjectId.Null ? tr.GetObjectWrite<Circle>(CircleSMP) : tr.CreateEntity<Circle>(Helper.LayerName);
           cDmp = CircleDMP != ObjectId.Null ? tr.GetObjectWrite<Circle>(CircleDMP) : tr.CreateEntity<Circle>(Helper.LayerName);
           cCone = CircleConeBottom != ObjectId.Null ? tr.GetObjectWrite<Circle>(CircleConeBottom) : tr.CreateEntity<Circle>(Helper.LayerName);
-          CircleSMP = cSmp.ObjectId;
-          CircleDMP = cDmp.ObjectId;
-          CircleConeBottom = cCone.ObjectId;
           NetworkEntityData netData = new NetworkEntityData(Helper.NetworkId, s.Id);
           Helper.XData.SaveData(tr, cSmp,netData);
           Helper.XData.SaveData(tr, cDmp,netData);
@@ -100,6 +97,9 @@ namespace BrameFen.CADModels.Layouts.Layout3ds
         }
         refresh(cSmp,cDmp,cCone, s);
         tr.Commit();
+        CircleSMP = cSmp.ObjectId;
+        CircleDMP = cDmp.ObjectId;
+        CircleConeBottom = cCone.ObjectId;
       }
     }
 
