@@ -97,6 +97,38 @@ namespace Tests.BrameFen
         }
 
         [Fact]
+        public void DoubleLinePipesOfFullWidthKeepTheirSideLinesThin()
+        {
+            var (network, mgr) = NewNetwork();
+            var layer = "123_KSOpt_Kanal_Objekte_Network_" + network.Id;
+            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout2d, PipeDraw = PipeDrawMode.DoubleLineAllWidth });
+            var lines = ModelSpace().OfType<Polyline>().Where(p => p.Layer == layer && !p.IsErased).ToList();
+            Assert.Equal(6, lines.Count);
+            Assert.Equal(2, lines.Count(p => p.GetStartWidthAt(0) > 0)); // only the middle lines
+        }
+
+        [Fact]
+        public void ShaftWithoutCoverDiameterIsDrawn()
+        {
+            var (network, mgr) = NewNetwork();
+            network.GetMainPathShafts().First().DiameterCover = 0;
+            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout2d });
+            Assert.Equal(6, ModelSpace().OfType<Circle>().Count(c => c.Layer == "123_KSOpt_Kanal_Objekte_Network_" + network.Id && !c.IsErased));
+        }
+
+        [Fact]
+        public void ElementIsHighlightedAfterTheUserErasedTheFrame()
+        {
+            var (network, mgr) = NewNetwork();
+            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout2d });
+            var shafts = network.GetMainPathShafts().ToList();
+            mgr.Highlight(network, shafts[0].Id, false);
+            Typed("ERASE", ModelSpace().OfType<Polyline>().Last().Handle.ToString(), "QUIT"); // the frame is drawn last
+            mgr.Highlight(network, shafts[1].Id, false);
+            Assert.False(ModelSpace().OfType<Polyline>().Last().IsErased);
+        }
+
+        [Fact]
         public void IsybauExportIsImportedAgainAsTheSameNetwork()
         {
             var (network, _) = NewNetwork();
@@ -171,6 +203,12 @@ namespace Tests.BrameFen
             Assert.Equal(types, new[] { "KR", " ks", "KM" }.Select(EntwaesserungConverter.ToWaterType).ToArray());
             Assert.Equal("", global::SewageUtilities.Pipes.PipeWaterType.Neutral.ToIsybauString());
             Assert.Equal("KS", EntwaesserungConverter.ToIsybauString(global::Isybau2015.Isybau2015.ReferenceTableEnums.G101_Entwaesserungsart.GS));
+        }
+
+        [Fact]
+        public void VisualLayoutModeIsReadBackFromItsSetting()
+        {
+            Assert.Equal(LayoutModes.Layout3dVisual, LayoutModeConverter.FromString(LayoutModeConverter.ToString(LayoutModes.Layout3dVisual)));
         }
 
         [Fact]
