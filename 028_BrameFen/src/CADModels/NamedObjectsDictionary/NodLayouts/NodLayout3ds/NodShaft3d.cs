@@ -55,15 +55,15 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout3ds
                 // drawn again from scratch.
                 if (anyNull)
                 {
-                    if (circleSmpId != ObjectId.Null)
+                    if (circleSmpId != ObjectId.Null && !circleSmpId.IsErased)
                     {
                         tw.GetObjectWrite<DBObject>(circleSmpId, false).Erase();
                     }
-                    if (circleDmpId != ObjectId.Null)
+                    if (circleDmpId != ObjectId.Null && !circleDmpId.IsErased)
                     {
                         tw.GetObjectWrite<DBObject>(circleDmpId, false).Erase();
                     }
-                    if (circleConeBottom != ObjectId.Null)
+                    if (circleConeBottom != ObjectId.Null && !circleConeBottom.IsErased)
                     {
                         tw.GetObjectWrite<DBObject>(circleConeBottom, false).Erase();
                     }
