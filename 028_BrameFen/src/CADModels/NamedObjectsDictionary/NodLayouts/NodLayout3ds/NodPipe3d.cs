@@ -67,9 +67,9 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout3ds
                     // valid whenever it is set.
                     if (p3dM != ObjectId.Null)
                     {
-                        tw.GetObjectWrite<Polyline3d>(p3dL).Unerase();
-                        tw.GetObjectWrite<Polyline3d>(p3dM).Unerase();
-                        tw.GetObjectWrite<Polyline3d>(p3dR).Unerase();
+                        tw.GetObjectWrite<Polyline3d>(p3dL, true).Unerase();
+                        tw.GetObjectWrite<Polyline3d>(p3dM, true).Unerase();
+                        tw.GetObjectWrite<Polyline3d>(p3dR, true).Unerase();
                         // The arguments are passed as left, right, middle, which differs from the
                         // order stored in the record.
                         pipe.DoublePipe.SetExistingEntities(p3dL, p3dR, p3dM);
