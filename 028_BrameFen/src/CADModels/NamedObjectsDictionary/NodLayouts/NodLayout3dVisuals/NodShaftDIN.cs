@@ -41,7 +41,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayout3dVisual
                 if (pids != null && pids.Any() && !pids.First().IsNull)
                 {
                     foreach (var s3dId in pids)
-                        tw.GetObjectWrite<Entity>(s3dId).Unerase();
+                        tw.GetObjectWrite<Entity>(s3dId, true).Unerase();
                     shaft.SetExisting();
                 }
             }
