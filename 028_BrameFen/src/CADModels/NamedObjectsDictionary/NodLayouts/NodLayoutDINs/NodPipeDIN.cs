@@ -51,7 +51,7 @@ namespace BrameFen.CADModels.NamedObjectsDictionary.NodLayouts.NodLayoutDINs
                 // erased together with its block is restored.
                 foreach (var item in objs)
                 {
-                    var entity = tw.GetObjectWrite<ACDB.Entity>(item);
+                    var entity = tw.GetObjectWrite<ACDB.Entity>(item, true);
                     entity.Unerase(); //<------ Восстановление, если объект был в блоке, который удалён.
                 }
                 pipe.SetExisting(objs);
