@@ -268,6 +268,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs
                         Shaft shaft = element as Shaft;
                         Pipe pipe = element as Pipe;
                         var loadedPoints = selection.GetPoints();
+                        if (loadedPoints == null) { yield return null; yield break; }
                         // Exactly two loaded points are expected, a start shaft followed by the
                         // pipe; the casts of First and Last below depend on that order.
                         if (loadedPoints.Count() != 2) throw new PathException("Connection must have 2 points.");
