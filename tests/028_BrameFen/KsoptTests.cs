@@ -78,6 +78,17 @@ namespace Tests.BrameFen
             Assert.Equal(new[] { 100.0, 99, 98 }, loaded.GetMainPathShafts().Select(s => System.Math.Round(s.CenterSMP.Z, 3)));
         }
 
+        [Fact]
+        public void PipesOfADoubleSmpPathEndAtTheInletOfTheNextShaft()
+        {
+            // The point pattern DoubleSMP (SMP2 above SMP in each inner shaft) as the "new" command assigns it when there are no segments.
+            IPathType path = new global::BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes.SMP2_SMP();
+            path.InitializePoints(new[] { new Teigha.Geometry.Point3d(0, 0, 100), new Teigha.Geometry.Point3d(30, 0, 99.5), new Teigha.Geometry.Point3d(30, 0, 99), new Teigha.Geometry.Point3d(60, 10, 98) });
+            path.AutoAssign();
+            var pipes = path.ProcessPoints().OfType<global::BrameFen.CADModels.MainPathCreator.PathWithArcs.LoadedPoints.PipeLoadedPoints>();
+            Assert.Equal(new[] { 99.5, 98 }, pipes.Select(p => System.Math.Round(p.Segments.Last().End.Z, 3)));
+        }
+
         static string Drawn() => string.Join(",", ModelSpace().Where(e => !e.IsErased).GroupBy(e => e.GetType().Name + "/" + e.Layer).Select(g => g.Key + ":" + g.Count()).OrderBy(x => x));
 
         [Fact]
@@ -126,6 +137,24 @@ namespace Tests.BrameFen
             Typed("ERASE", ModelSpace().OfType<Polyline>().Last().Handle.ToString(), "QUIT"); // the frame is drawn last
             mgr.Highlight(network, shafts[1].Id, false);
             Assert.False(ModelSpace().OfType<Polyline>().Last().IsErased);
+        }
+
+        [Fact]
+        public void ErasedDoubleLinePipesAreRestoredWhenTheNetworkIsLoaded()
+        {
+            var (network, mgr) = NewNetwork();
+            var layer = "123_KSOpt_Kanal_Objekte_Network_" + network.Id;
+            mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout2d, PipeDraw = PipeDrawMode.DoubleLine });
+            var lines = ModelSpace().OfType<Polyline>().Where(p => p.Layer == layer && !p.IsErased).Select(p => p.ObjectId).ToList();
+            // The user erases the pipe lines by hand; loading the network brings them back.
+            using (var tr = Doc.Database.TransactionManager.StartTransaction())
+            {
+                foreach (var id in lines) tr.GetObject(id, OpenMode.ForWrite).Erase();
+                tr.Commit();
+            }
+            new DwgDataManager(Doc).LoadNetwork(network.Id);
+            Assert.Equal(6, lines.Count);
+            Assert.All(lines, id => Assert.False(id.IsErased));
         }
 
         [Fact]
