@@ -89,6 +89,21 @@ namespace Tests.BrameFen
             Assert.Equal(new[] { 99.5, 98 }, pipes.Select(p => System.Math.Round(p.Segments.Last().End.Z, 3)));
         }
 
+        [Fact]
+        public void CancelledPointChoiceOfAConnectionStopsAddingConnections()
+        {
+            var (network, mgr) = NewNetwork();
+            Typed("3DPOLY", "30,20,101", "32,10,100", "30,0,99", "", "QUIT");
+            var connection = ModelSpace().OfType<Polyline3d>().Last();
+            var path = new MainPathWithArcs(Doc);
+            path.UseExistingMainPath(network);
+            // The connection line is picked, then Esc at the choice of its point kinds.
+            foreach (var l in new[] { connection.Handle.ToString(), "*" }) input.Enqueue(l);
+            new NetworkController(mgr, new PathCalculation()).CreateConnections(path, network);
+            Assert.Empty(network.GetAllConnectionPipes());
+            Assert.Empty(network.GetAllInputPipes());
+        }
+
         static string Drawn() => string.Join(",", ModelSpace().Where(e => !e.IsErased).GroupBy(e => e.GetType().Name + "/" + e.Layer).Select(g => g.Key + ":" + g.Count()).OrderBy(x => x));
 
         [Fact]
