@@ -325,9 +325,9 @@ public class RAP_SMP2_SMP_RAP : PathTypeBase
     {
         bool result = true;
 
-        // Indices 0 and 1 and the last point are fixed by Initialize and cannot be chosen by the
-        // user.
-        if (index is < 2 || index > NumberOfPoints - 2 || !maskInitialized)
+        // Indices 0 and 1 and the last two points are fixed by Initialize and cannot be chosen by
+        // the user.
+        if (index is < 2 || index >= NumberOfPoints - 2 || !maskInitialized)
             result = false;
         else
         {
@@ -338,7 +338,7 @@ public class RAP_SMP2_SMP_RAP : PathTypeBase
     }
 
     /// <summary>
-    /// Stricter than CanUserSelectPoint: the last two points can't be unselected.
+    /// Matches CanUserSelectPoint: the first two and last two points can't be unselected.
     /// </summary>
     public override bool CanUserUnselectPoint(int index) => 2 <= index && index < NumberOfPoints - 2;
 
