@@ -152,7 +152,7 @@ namespace BrameFen.Views.KSoptModels.KsCommands
                 helper.Controller.MoveConnectionShaft(helper.Network,
                     vvh,
                     inputPipe,
-                    vvh.CenterSMP.GetVectorTo(CADGraphicsConverter.FromCADPoint(jig.CurrentPosition)));
+                    vvh.CenterSMP.GetVectorTo(CADGraphicsConverter.FromCADPoint(jig.CurrentPosition).GetOnZ(vvh.CenterSMP.Z)));
 
                 // The connection path is recalculated from its end element.
                 helper.Model.RecalculatePath(helper.Model.ConnectionElements.SelectedConnectionPath.EndElement);
