@@ -121,7 +121,8 @@ namespace BrameFen.SewageElements
         }
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Equals compares only values within tolerances, so none of them can feed the hash.
+            return 0;
         }
     }
 }
