@@ -942,9 +942,8 @@ namespace BrameFen.SewageElements
 
         public override int GetHashCode()
         {
-            // The hash follows Id, so a pipe used as a key in a hash set or dictionary must keep
-            // its Id while it is stored.
-            return Id;
+            // Equal pipes have the same name and material, so the hash follows those.
+            return base.GetHashCode();
         }
     }
 }
