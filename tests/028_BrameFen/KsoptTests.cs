@@ -15,6 +15,7 @@ using BrameFen.Networks;
 using BrameFen.SewageElements;
 using Teigha.DatabaseServices;
 using Xunit;
+using G = MyUtilities.Geometry;
 
 namespace Tests.BrameFen
 {
@@ -265,6 +266,50 @@ namespace Tests.BrameFen
             Interop.C123YardXRXLib.C123Yard.Sections.Single().AxisIndex = 0;
             global::BrameFen.CADModels.Axis.AxisOperation.ApplyAxisHeight(Doc, 0, network);
             Assert.Equal(new[] { 105.0, 103.5, 102 }, network.GetMainPathShafts().Select(s => System.Math.Round(s.CenterDMP.Z, 2)).ToArray());
+        }
+
+        static Pipe StraightPipe(params double[] xs)
+        {
+            var pipe = new Pipe();
+            for (int i = 1; i < xs.Length; i++)
+                pipe.AddPipeSegment(new PipeSegment { Start = new G.Point3d(xs[i - 1], 0, 100 - xs[i - 1] / 10), End = new G.Point3d(xs[i], 0, 100 - xs[i] / 10) });
+            return pipe;
+        }
+
+        [Fact]
+        public void LhpPointIsInsertedInTheSecondSegmentOfAPipe()
+        {
+            var pipe = StraightPipe(0, 10, 20);
+            Assert.True(pipe.InsertLHPPoint(15));
+            Assert.Equal(new[] { 0.0, 10, 15 }, pipe.Segments.Select(s => System.Math.Round(s.Start.X, 3)));
+        }
+
+        [Fact]
+        public void PipeSplitInItsSecondSegmentTakesTheHeightOfTheSplitPoint()
+        {
+            var pipe = StraightPipe(0, 10, 20);
+            var newPipe = new Pipe();
+            Assert.True(new PipeCalculationHelper().SplitAtDistance2d(15, pipe, newPipe));
+            Assert.Equal(98.5, pipe.End.Z, 3);
+            Assert.Equal(98.5, newPipe.Start.Z, 3);
+        }
+
+        [Fact]
+        public void ArcSegmentSplitInTheMiddleGivesTwoQuarterArcs()
+        {
+            CadHost.Host.Start(new[] { typeof(DwgDataManager).Assembly.Location }); // the plug-in's start registers the CAD pipe calculator
+            var half = new PipeSegment { Start = new G.Point3d(0, 0, 100), End = new G.Point3d(10, 0, 100), Bulge = 1 };
+            half.SplitSegment(half.Length2d / 2, out var second);
+            Assert.Equal(System.Math.Tan(System.Math.PI / 8), half.Bulge, 6);
+            Assert.Equal(System.Math.Tan(System.Math.PI / 8), second.Bulge, 6);
+        }
+
+        [Fact]
+        public void PointAboveAPipeLiesAboveItsCentreInTheCrossSection()
+        {
+            var section = new global::BrameFen.Views.ConnectionPositionsViews.Model.PipeWorld(new G.Vector3d(1, 0, 0), new G.Point3d(0, 0, 100));
+            var above = section.ConvertTo2d(new G.Point3d(0, 0, 101));
+            Assert.Equal((0.0, 1.0), (System.Math.Round(above.X, 6), System.Math.Round(above.Y, 6)));
         }
     }
 }
