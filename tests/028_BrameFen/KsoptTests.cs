@@ -190,6 +190,16 @@ namespace Tests.BrameFen
         }
 
         [Fact]
+        public void IsybauExportWritesTheShaftsAsShaftNodes()
+        {
+            var (network, _) = NewNetwork();
+            var file = Path.Combine(Path.GetTempPath(), "ksopt028nodes.xml");
+            new IsybauExport().SaveToFile(file, network);
+            var types = System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(file), "<KnotenTyp>(\\d+)</KnotenTyp>").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Groups[1].Value);
+            Assert.Equal(new[] { "0", "0", "0" }, types); // G300: 0 is a shaft
+        }
+
+        [Fact]
         public void LongitudinalSectionOfTheNetworkReachesThe123Application()
         {
             Interop.C123YardXRXLib.C123Yard.Clear();
