@@ -90,15 +90,23 @@ namespace Profiler.Actions
         }
 
         /// <summary>
-        /// Editing always opens the window, even while loading, and Data must be an ID.
+        /// While loading, Data holds the ArcData. Otherwise it holds the ID of the arc to edit.
         /// </summary>
         private void edit()
         {
-            ID id = (ID)Data;
+            ArcData? data = null;
 
+            if (ConstructionLoading)
+            {
+                data = (ArcData)Data;
+            }
+            else
+            {
+                ID id = (ID)Data;
 
-            ControllerArcWindow cArc = new ControllerArcWindow();
-            ArcData? data = cArc.EditArc(id.ObjectName, id.ObjectSide);
+                ControllerArcWindow cArc = new ControllerArcWindow();
+                data = cArc.EditArc(id.ObjectName, id.ObjectSide);
+            }
 
             if (data == null)
                 return;
