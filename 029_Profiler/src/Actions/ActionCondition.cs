@@ -86,14 +86,24 @@ namespace Profiler.Actions
         }
 
         /// <summary>
-        /// Always opens the window and expects Data to be an ID. A cancelled edit records nothing.
+        /// While loading, Data holds the ConditionData. Otherwise it holds the ID of the condition
+        /// to edit. A cancelled edit records nothing.
         /// </summary>
         private void edit()
         {
-            ID chars = (ID)Data;
-            ControllerConditionWindow cCondition = new ControllerConditionWindow();
+            ConditionData condition = null;
 
-            ConditionData condition = cCondition.EditCondition(chars.ObjectName, chars.ObjectSide);
+            if (ConstructionLoading)
+            {
+                condition = (ConditionData)Data;
+            }
+            else
+            {
+                ID chars = (ID)Data;
+                ControllerConditionWindow cCondition = new ControllerConditionWindow();
+
+                condition = cCondition.EditCondition(chars.ObjectName, chars.ObjectSide);
+            }
 
 
             if (condition == null)
