@@ -6,9 +6,12 @@ using System.Reflection;
 using System.Windows.Forms;
 using Format066Holder;
 using Profiler;
+using Profiler.Construction;
 using Profiler.Enums;
 using Profiler.Forms;
 using Profiler.Language;
+using Profiler.Select;
+using Profiler.Settings;
 using Xunit;
 
 namespace Tests.Profiler
@@ -158,6 +161,65 @@ namespace Tests.Profiler
             Assert.True(exported);
             Level066 level = axes.GetAllAxes()[0].GetStations()[1].GetLevel(21);
             Assert.Equal(new[] { -4.998, -3, 0, 3 }, level.Points.Select(p => Math.Round(p.X, 3)));
+        }
+
+        [Fact]
+        public void ProjectWithEmptySelectionAndEditStepsIsReplayedWhole()
+        {
+            // A selection by condition is stored as an empty SELECT, an edit as the edited data;
+            // the steps after them must still be replayed.
+            string dir = Installation.Make();
+            string name = "road" + Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(AppSettings.DefaultProjectFolder);
+            File.WriteAllText(AppSettings.DefaultProjectFolder + name + ".123prj",
+                "<PROFILER version=\"2.0.0\"><STEPS>" +
+                "<SELECT><MASTER /></SELECT><SELECT><COTR level=\"20\" /></SELECT><SELECT><GL level=\"10\" /></SELECT>" +
+                "<SELECT><SINGLE axis=\"0\" station=\"20000\" /></SELECT><SELECT />" +
+                "<ADD><INTERSECTION><basic name=\"S1\" side=\"R\" /><lines first=\"GroundLevel\" second=\"CrownOfTheRoad\" /></INTERSECTION></ADD>" +
+                "<EDIT><INTERSECTION><basic name=\"S1\" side=\"R\" /><lines first=\"CrownOfTheRoad\" second=\"GroundLevel\" /></INTERSECTION></EDIT>" +
+                "<ADD><POINT><basic name=\"P1\" side=\"L\" fromPoint=\"L\" prefix=\"\" draw=\"T\" label=\"T\" />" +
+                "<parameters type=\"%\" value=\"-4.00\" lenght=\"2.00\" delta=\"0.00\" useDeltaHorizontally=\"F\" /></POINT></ADD>" +
+                "<ADD><POLYLINE><basic name=\"Asphaltdecke\" levelline=\"21\" draw=\"T\" label=\"T\" /><object name=\"P1\" side=\"L\" />" +
+                "<object name=\"L\" side=\"L\" /><object name=\"A\" side=\"A\" /><object name=\"R\" side=\"R\" /></POLYLINE></ADD>" +
+                "<APPLY><POLYLINE name=\"Asphaltdecke\" /></APPLY></STEPS></PROFILER>");
+            string road = Path.Combine(dir, name + ".066"), out1 = Path.Combine(dir, "out1.066");
+            File.WriteAllText(road, Road);
+            AxesHolder axes = File066.LoadFile(road);
+
+            Run(() => Program.TestStartProfilerExternally(name + ".066", axes, ProgramType.BRICSCAD),
+                f =>
+                {
+                    if (f.GetType().Name != "MessageBoxForm") return false;
+                    f.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick();
+                    return true;
+                },
+                SingleStation20,
+                f => { Click(f, "buttonExport066File"); return true; },
+                SaveAs(out1),
+                f => { if (!Is<MainForm>(f) || !File.Exists(out1)) return false; Click(f, "buttonImportBCad"); return true; });
+
+            Assert.Contains(Line21, File.ReadAllText(out1));
+        }
+
+        [Fact]
+        public void LevellineEndingOnTheAxisIsNoCrownOfTheRoad()
+        {
+            try
+            {
+                Provider.Instance.CreateAxis(0, "");
+                Axis axis = Provider.Instance.GetAxis(0);
+                Station station = new Station(new ID(0, 0, "", DisplaySide.MIDDLE), axis, "0");
+                station.AddNewLevelline(20, new List<Point2D> { new Point2D(-3, 99.94), new Point2D(0, 100), new Point2D(3, 99.94) }, "crown");
+                station.AddNewLevelline(30, new List<Point2D> { new Point2D(-6, 99.5), new Point2D(0, 99.8) }, "left verge");
+                axis.AddNewStation(station);
+
+                Assert.Equal(new[] { 20 }, Level.GetLevellinesForCOTR());
+            }
+            finally
+            {
+                foreach (Type t in new[] { typeof(Provider), typeof(Selection), typeof(Level) })
+                    t.GetMethod("Dispose", Any).Invoke(null, null);
+            }
         }
     }
 }
