@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Format066Holder;
 using Profiler;
+using Profiler.Condition;
 using Profiler.Construction;
 using Profiler.Enums;
 using Profiler.Forms;
@@ -201,25 +202,49 @@ namespace Tests.Profiler
             Assert.Contains(Line21, File.ReadAllText(out1));
         }
 
+        /// <summary>One axis with one station at 0 holding the given level lines (level, then x, y pairs).</summary>
+        static Station OneStation(params double[][] levellines)
+        {
+            Provider.Instance.CreateAxis(0, "");
+            Axis axis = Provider.Instance.GetAxis(0);
+            Station station = new Station(new ID(0, 0, "", DisplaySide.MIDDLE), axis, "0");
+            foreach (double[] l in levellines)
+                station.AddNewLevelline((int)l[0], Enumerable.Range(0, l.Length / 2).Select(i => new Point2D(l[1 + 2 * i], l[2 + 2 * i])).ToList(), "");
+            axis.AddNewStation(station);
+            return station;
+        }
+
+        static void DisposeModel()
+        {
+            foreach (Type t in new[] { typeof(Provider), typeof(Selection), typeof(Level) })
+                t.GetMethod("Dispose", Any).Invoke(null, null);
+        }
+
         [Fact]
         public void LevellineEndingOnTheAxisIsNoCrownOfTheRoad()
         {
             try
             {
-                Provider.Instance.CreateAxis(0, "");
-                Axis axis = Provider.Instance.GetAxis(0);
-                Station station = new Station(new ID(0, 0, "", DisplaySide.MIDDLE), axis, "0");
-                station.AddNewLevelline(20, new List<Point2D> { new Point2D(-3, 99.94), new Point2D(0, 100), new Point2D(3, 99.94) }, "crown");
-                station.AddNewLevelline(30, new List<Point2D> { new Point2D(-6, 99.5), new Point2D(0, 99.8) }, "left verge");
-                axis.AddNewStation(station);
-
+                OneStation(new double[] { 20, -3, 99.94, 0, 100, 3, 99.94 }, new double[] { 30, -6, 99.5, 0, 99.8 });
                 Assert.Equal(new[] { 20 }, Level.GetLevellinesForCOTR());
             }
-            finally
+            finally { DisposeModel(); }
+        }
+
+        [Fact]
+        public void ConditionWithTheGroundLevelFirstComparesInItsOrder()
+        {
+            try
             {
-                foreach (Type t in new[] { typeof(Provider), typeof(Selection), typeof(Level) })
-                    t.GetMethod("Dispose", Any).Invoke(null, null);
+                Station station = OneStation(new double[] { 10, -12, 99.2, -6, 99.7, 0, 99.8, 6, 99.6 }, new double[] { 20, -3, 99.94, 0, 100, 3, 99.94 });
+                Provider.Instance.SetCrownOfTheRoad(20);
+                Provider.Instance.SetGroundLevel(10);
+                // The ground at R (x = 3) is at 99.7, R itself at 99.94.
+                var condition = new ConditionSingle("c", DisplaySide.RIGHT, ComparingProperties.HEIGHT, Operations.GREATER, "GroundLevel", "R");
+                Assert.False(condition.GetValue(station));
+                Assert.Equal("GroundLevel", condition.FirstPoint);
             }
+            finally { DisposeModel(); }
         }
     }
 }
