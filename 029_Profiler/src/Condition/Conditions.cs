@@ -137,6 +137,7 @@ namespace Profiler.Condition
         /// <param name="name"></param>
         public void RemoveConditionWithPoint(string name, DisplaySide side, Station station)
         {
+            if (side == DisplaySide.MIDDLE) return;
             // Only the station-specific use is deleted. The condition itself stays in both
             // collections.
             foreach (ConditionSingle current in conditions[side].Values)
