@@ -202,16 +202,22 @@ namespace Tests.Profiler
             Assert.Contains(Line21, File.ReadAllText(out1));
         }
 
-        /// <summary>One axis with one station at 0 holding the given level lines (level, then x, y pairs).</summary>
-        static Station OneStation(params double[][] levellines)
+        /// <summary>
+        /// One axis with stations every 20 m, each holding the given level lines (level, then x, y
+        /// pairs); returns the first.
+        /// </summary>
+        static Station Stations(int count, params double[][] levellines)
         {
             Provider.Instance.CreateAxis(0, "");
             Axis axis = Provider.Instance.GetAxis(0);
-            Station station = new Station(new ID(0, 0, "", DisplaySide.MIDDLE), axis, "0");
-            foreach (double[] l in levellines)
-                station.AddNewLevelline((int)l[0], Enumerable.Range(0, l.Length / 2).Select(i => new Point2D(l[1 + 2 * i], l[2 + 2 * i])).ToList(), "");
-            axis.AddNewStation(station);
-            return station;
+            for (int n = 0; n < count; n++)
+            {
+                Station station = new Station(new ID(0, Station.CreateIdFromDistance(20 * n), "", DisplaySide.MIDDLE), axis, (20 * n).ToString());
+                foreach (double[] l in levellines)
+                    station.AddNewLevelline((int)l[0], Enumerable.Range(0, l.Length / 2).Select(i => new Point2D(l[1 + 2 * i], l[2 + 2 * i])).ToList(), "");
+                axis.AddNewStation(station);
+            }
+            return axis.GetAllStations()[0];
         }
 
         static void DisposeModel()
@@ -225,7 +231,7 @@ namespace Tests.Profiler
         {
             try
             {
-                OneStation(new double[] { 20, -3, 99.94, 0, 100, 3, 99.94 }, new double[] { 30, -6, 99.5, 0, 99.8 });
+                Stations(1, new double[] { 20, -3, 99.94, 0, 100, 3, 99.94 }, new double[] { 30, -6, 99.5, 0, 99.8 });
                 Assert.Equal(new[] { 20 }, Level.GetLevellinesForCOTR());
             }
             finally { DisposeModel(); }
@@ -236,13 +242,30 @@ namespace Tests.Profiler
         {
             try
             {
-                Station station = OneStation(new double[] { 10, -12, 99.2, -6, 99.7, 0, 99.8, 6, 99.6 }, new double[] { 20, -3, 99.94, 0, 100, 3, 99.94 });
+                Station station = Stations(1, new double[] { 10, -12, 99.2, -6, 99.7, 0, 99.8, 6, 99.6 }, new double[] { 20, -3, 99.94, 0, 100, 3, 99.94 });
                 Provider.Instance.SetCrownOfTheRoad(20);
                 Provider.Instance.SetGroundLevel(10);
                 // The ground at R (x = 3) is at 99.7, R itself at 99.94.
                 var condition = new ConditionSingle("c", DisplaySide.RIGHT, ComparingProperties.HEIGHT, Operations.GREATER, "GroundLevel", "R");
                 Assert.False(condition.GetValue(station));
                 Assert.Equal("GroundLevel", condition.FirstPoint);
+            }
+            finally { DisposeModel(); }
+        }
+
+        [Fact]
+        public void MiddlePointIsDeletedFromSeveralStations()
+        {
+            try
+            {
+                Stations(2, new double[] { 20, -3, 99.94, 0, 100, 3, 99.94 });
+                Provider.Instance.SetCrownOfTheRoad(20);
+                Selection.SetStationsRange(new SingleSelection("all", null, new List<StringBoolPair>(), new List<StringBoolPair>()));
+                Station selected = Selection.SelectedStation;
+                selected.AddConstructionObject(new PointData { Name = "M1", Side = DisplaySide.MIDDLE, FromPoint = "A", Parameter = new PointParameter(PointParameterType.DEGREE, 90, 1, 0, false) });
+
+                selected.DeleteConstructionObject("M1", DisplaySide.MIDDLE);
+                Assert.DoesNotContain(selected.GetAllPoints(), p => p.Name == "M1");
             }
             finally { DisposeModel(); }
         }
