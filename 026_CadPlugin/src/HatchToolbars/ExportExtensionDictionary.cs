@@ -202,10 +202,17 @@ class ExportExtensionDictionary
                 writer.WriteStartElement(entry.Key);
 
                 var arr = xrecord.Data.AsArray();
-                // Two values with the same DXF code in one Xrecord would produce a duplicate
-                // attribute name, which the XML writer rejects.
+                // A value whose DXF code already occurred in this Xrecord gets its index appended,
+                // so attribute names stay unique.
+                int index = 0;
                 foreach (var x in arr)
-                    writer.WriteAttributeString(((DxfCode)x.TypeCode).ToString(), x.Value.ToString());
+                {
+                    string attributeName = ((DxfCode)x.TypeCode).ToString();
+                    if (arr.Take(index).Any(d => d.TypeCode == x.TypeCode))
+                        attributeName += "_" + index;
+                    writer.WriteAttributeString(attributeName, x.Value.ToString());
+                    index++;
+                }
 
                 writer.WriteEndElement();
             }
