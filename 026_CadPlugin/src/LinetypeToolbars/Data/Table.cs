@@ -462,7 +462,7 @@ namespace CadPlugin.LinetypeToolbars.Data
 
                vals = rec.Data != null ? rec.Data.AsArray() : null;
                bool all = false;
-               if(vals == null || vals.Length == 0)
+               if(vals == null || vals.Length < tableSettings.TotalColumnsCount)
                {
                   all = true;
                   vals = new TypedValue[tableSettings.TotalColumnsCount];
