@@ -25,16 +25,16 @@ namespace Tests.LoaderBricscad
         }
 
         [Fact]
-        public void BlockExportWritesTheOtherReferencesWithTheChosenColumnsAndDecimals()
+        public void BlockExportWritesAllReferencesWithTheChosenColumnsAndDecimals()
         {
             var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
             var output = Session(TwoShafts.Concat(new[] { "INSERT", "AW_Schacht", "30,10", "", "", "S3", "99", "", "", "", "", "",
                 "123BlockExport", "3E", "", "numericUpDownDecimals=1", "textBoxSeparator=;", "dataGridViewColumns=2,Export,False",
                 "dataGridViewColumns=3,Spalte", "buttonMoveDown", "", file }).ToArray());
             Assert.Contains("AW_Schacht : 3 BlockReferences", output);
-            Assert.Contains("20.00,10.00,0.00,AW_Schacht,S2,101.26,,2,,,", output);
-            // The picked reference is not a row; z left out, Name after BEZEICHNUNG; an empty depth is padded.
-            Assert.Equal("20.0;10.0;S2;AW_Schacht;101.3;;2;;;\r\n30.0;10.0;S3;AW_Schacht;   99;; ;;;\r\n", File.ReadAllText(file));
+            Assert.Contains("10.00,10.00,0.00,AW_Schacht,S1,100.50,,,,,", output);
+            // The picked reference is a row too; z left out, Name after BEZEICHNUNG; an empty depth is padded.
+            Assert.Equal("10.0;10.0;S1;AW_Schacht;100.5;; ;;;\r\n20.0;10.0;S2;AW_Schacht;101.3;;2;;;\r\n30.0;10.0;S3;AW_Schacht;   99;; ;;;\r\n", File.ReadAllText(file));
         }
 
         [Fact]
