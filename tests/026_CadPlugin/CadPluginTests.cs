@@ -81,6 +81,13 @@ namespace Tests.LoaderBricscad
         }
 
         [Fact]
+        public void Bogen3dOnAnArcAtAnElevationRisesFromTheStartToTheEndHeight()
+        {
+            var listed = Listed(Session("ARC", "0,0,2", "10", "0", "90", "POINT", "10,0,0", "POINT", "0,10,5", "123Bogen3d", "35", "36", "37", "5", "LIST", ""));
+            Assert.Contains(listed, l => l.StartsWith("38 POLYLINE") && l.EndsWith("vertices (10,0,0) (8.7758256189,4.794255386,1.25) (5.4030230587,8.4147098481,2.5) (0.7073720167,9.974949866,3.75) (0,10,5)"));
+        }
+
+        [Fact]
         public void BlockExplodeTurnsAttributesIntoTexts()
         {
             var listed = Listed(Session("INSERT", "AW_Schacht", "10,10", "", "", "S1", "100.5", "", "", "", "", "", "123BlockExplode", "3E", "Nein", "LIST", ""));
@@ -133,6 +140,13 @@ namespace Tests.LoaderBricscad
         }
 
         [Fact]
+        public void DuplicatePointsAcrossAWholeHeightAreRemoved()
+        {
+            var listed = Listed(Session("POINT", "0,0,0.9999", "POINT", "0,0,1.0001", "123DuplicatePointsRemoval", "35 36", "Ja", "LIST", ""));
+            Assert.Equal(new[] { "37 POINT layer 0: POINT at (0,0,0.9999)" }, listed);
+        }
+
+        [Fact]
         public void DTMBalanceDrawsTheBoundaryAtTheBalancedHeight()
         {
             var listed = Listed(Session("3DFACE", "0,0,0", "10,0,0", "0,10,10", "", "3DFACE", "10,0,0", "10,10,10", "0,10,10", "", "123DTMBalance", "35 36", "LIST", ""));
@@ -156,6 +170,14 @@ namespace Tests.LoaderBricscad
             Assert.Equal(new[] {
                 "3F POLYLINE layer 123QS_connection: POLYLINE (3d) open, length 10.0125, vertices (5,3,1) (15,3,1.5)",
                 "42 POLYLINE layer 123QS_connection: POLYLINE (3d) open, length 10.0125, vertices (5,-3,1) (15,-3,1.5)" }, listed.Skip(3));
+        }
+
+        [Fact]
+        public void QSectionsConnectJoinsPointsCountedFromTheAxisWhenASectionHasMore()
+        {
+            var listed = Listed(Session("PLINE", "0,0", "20,0", "", "3DPOLY", "5,-6,1", "5,-3,1", "5,0,2", "5,3,1", "", "3DPOLY", "15,-3,1.5", "15,0,2.5", "15,3,1.5", "",
+                "123QSectionsConnect", "35", "36", "LIST", ""));
+            Assert.Contains("43 POLYLINE layer 123QS_connection: POLYLINE (3d) open, length 10.0125, vertices (5,-3,1) (15,-3,1.5)", listed);
         }
 
         /// <summary>Gives entity 35 an extension dictionary with an Xrecord, and the drawing a dictionary in its NOD.</summary>
