@@ -49,8 +49,12 @@ namespace CadPlugin.Clothoide
             using (var tr = doc.StartTransaction())
             {
                 var c1 = update ? tr.GetObjectWrite<Circle>(current.Circle1) : tr.CreateEntity<Circle>();
-                c1.Radius = arg.R1;
-                c1.Center = GetCircleCenterFor(arg.A, arg.R1).GetAs3d();
+                // A start radius of 0 stands for an infinite radius, which has no circle.
+                if (arg.R1 != 0)
+                {
+                    c1.Radius = arg.R1;
+                    c1.Center = GetCircleCenterFor(arg.A, arg.R1).GetAs3d();
+                }
 
                 var c2 = update ? tr.GetObjectWrite<Circle>(current.Circle2) : tr.CreateEntity<Circle>();
                 c2.Radius = arg.R2;
