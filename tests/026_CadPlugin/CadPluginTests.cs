@@ -161,6 +161,8 @@ namespace Tests.LoaderBricscad
             // From A²/R1 = 4.546 to A²/R2 = 25.770 along the curve, in 0.5 steps.
             Assert.StartsWith("38 LWPOLYLINE layer 0: LWPOLYLINE open, elevation 0, length 21.2235, vertices (4.5461005357,0.0140338691) (5.04607383,", listed[3]);
             Assert.EndsWith(" (25.5424279509,2.5399849316)", listed[3]);
+            // A start radius of 0 is infinite: the curve starts at the origin.
+            Assert.Contains(Listed(Session("123Clothoide", "0", "43.3", "33.404", "LIST", "")), l => l.Contains("LWPOLYLINE open, elevation 0, length 25.7696, vertices (0,0) "));
         }
         [Fact]
         public void QSectionsConnectJoinsTheSidesOfTheCrossSections()
