@@ -106,7 +106,6 @@ namespace CadPlugin.Sewage.Persistence
             settings.PipeMinSlope = data.ApplyMinPipeSlope ? func(data.MinPipeSlope) : 0;
             if (pipe)
             {
-                settings.PipeMinSlope = data.ApplyMinPipeSlope ? func(data.MinPipeSlope) : 0;
                 settings.PipeDiameter = func(data.Pipe.Diameter);
                 settings.PipeSegment = func(data.Pipe.SegmentLength);
                 settings.PipeSESegment = func(data.Pipe.StartEndSegmentLength);

@@ -135,23 +135,7 @@ public class LSVisualAdjust : IDisposable
         {
             // A curve that is neither wholly inside nor outside by extents but has no intersections
             // lies wholly on one side of the frame; its start point decides whether it is kept or
-            // erased. Marker copies of the frame and the entity are drawn only when debugging.
-            bool debugging = false;
-            if (debugging)
-            {
-                var b = tw.CreateEntity<Polyline>();
-
-                b.Color = Color.FromColor(System.Drawing.Color.Purple);
-                b.LineWeight = LineWeight.LineWeight030;
-                b.AddPoints(bp.GetPoints().ToArray());
-                if (e is Polyline pe)
-                {
-                    b = tw.CreateEntity<Polyline>();
-                    b.Color = Color.FromColor(System.Drawing.Color.Red);
-                    b.AddPoints(pe.GetPoints().ToArray());
-                }
-            }
-
+            // erased.
             var sp = c.StartPoint;
             if (sp.X >= MinX && sp.X <= MaxX && sp.Y >= MinY && sp.Y <= MaxY)
             {
