@@ -60,16 +60,7 @@ namespace Profiler.Construction
                     if ((l = myEntry.GetLine(item.ObjectName, item.ObjectSide)) != null)
                     {
                         lenght += l.GetLenght();
-                        Point2D position = new Point2D(myEntry.GetPoint(l.EndPoint, l.Side).Position);
-                        Point2D lasPos = new Point2D(myEntry.GetPoint(l.StartPoint, l.Side).Position);
-                        if (item.ObjectSide == DisplaySide.LEFT)
-                        {
-                            position.X *= -1;
-                            lasPos.X *= -1;
-                            Point2D tempPos = position;
-                            position = lasPos;
-                            lasPos = tempPos;
-                        }
+                        var (lasPos, position) = ChainEnds(myEntry.GetPoint(l.StartPoint, l.Side).Position, myEntry.GetPoint(l.EndPoint, l.Side).Position, item.ObjectSide);
                         if (lastPosition != null)
                             lenght += lastPosition.DistanceToPoint(lasPos);
                         lastPosition = position;
@@ -79,16 +70,7 @@ namespace Profiler.Construction
                         lenght += a.GetLenght();
                         // After a right-side arc the chain continues from its ArcPoint, which is treated as
                         // the arc's end.
-                        Point2D position = new Point2D(a.ArcPoint);
-                        Point2D lasPos = new Point2D(myEntry.GetPoint(a.StartPoint, a.Side).Position);
-                        if (item.ObjectSide == DisplaySide.LEFT)
-                        {
-                            position.X *= -1;
-                            lasPos.X *= -1;
-                            Point2D tempPos = position;
-                            position = lasPos;
-                            lasPos = tempPos;
-                        }
+                        var (lasPos, position) = ChainEnds(myEntry.GetPoint(a.StartPoint, a.Side).Position, a.ArcPoint, item.ObjectSide);
                         if (lastPosition != null)
                             lenght += lastPosition.DistanceToPoint(lasPos);
                         lastPosition = position;
@@ -118,19 +100,7 @@ namespace Profiler.Construction
                 // measuring and drawing.
                 if ((arc = myEntry.GetArc(item.ObjectName, item.ObjectSide)) != null)
                 {
-                    Point2D point = new Point2D(myEntry.GetPoint(arc.StartPoint, arc.Side).Position);
-                    Point2D arcPoint = new Point2D(arc.ArcPoint);
-                    if (item.ObjectSide == DisplaySide.LEFT)
-                    {
-                        point.X *= -1;
-                        arcPoint.X *= -1;
-
-                        // Mirroring reverses direction, so start and end are swapped to keep the
-                        // connector joining the nearer end.
-                        Point2D tempPoint = point;
-                        point = arcPoint;
-                        arcPoint = tempPoint;
-                    }
+                    var (point, arcPoint) = ChainEnds(myEntry.GetPoint(arc.StartPoint, arc.Side).Position, arc.ArcPoint, item.ObjectSide);
                     if (lastPosition != null)
                         drawer.DrawLine(lastPosition.X, lastPosition.Y, point.X, point.Y, AppSettings.Polyline);
                     arc.Draw(drawer, AppSettings.Polyline);
@@ -154,20 +124,7 @@ namespace Profiler.Construction
                 }
                 else if ((line = myEntry.GetLine(item.ObjectName, item.ObjectSide)) != null)
                 {
-                    Point2D start = new Point2D(myEntry.GetPoint(line.StartPoint, line.Side).Position);
-                    Point2D end = new Point2D(myEntry.GetPoint(line.EndPoint, line.Side).Position);
-
-                    if (item.ObjectSide == DisplaySide.LEFT)
-                    {
-                        start.X *= -1;
-                        end.X *= -1;
-
-                        // The left-side swap makes the chain join the mirrored line at its right
-                        // end and leave from its left.
-                        Point2D point = start;
-                        start = end;
-                        end = point;
-                    }
+                    var (start, end) = ChainEnds(myEntry.GetPoint(line.StartPoint, line.Side).Position, myEntry.GetPoint(line.EndPoint, line.Side).Position, item.ObjectSide);
 
                     if (lastPosition != null)
                         drawer.DrawLine(lastPosition.X, lastPosition.Y, start.X, start.Y, AppSettings.Polyline);
@@ -177,6 +134,22 @@ namespace Profiler.Construction
                 else
                     throw new Exception();
             }
+        }
+
+        /// <summary>
+        /// A piece's start and end as the chain runs through it. A left-side piece is mirrored in X;
+        /// mirroring reverses its direction, so start and end are swapped to keep the connector
+        /// joining the nearer end (the chain joins a mirrored line at its right end and leaves from its left).
+        /// </summary>
+        private static (Point2D start, Point2D end) ChainEnds(Point2D start, Point2D end, DisplaySide side)
+        {
+            start = new Point2D(start);
+            end = new Point2D(end);
+            if (side != DisplaySide.LEFT)
+                return (start, end);
+            start.X *= -1;
+            end.X *= -1;
+            return (end, start);
         }
 
         public override void DrawLabel(IDrawer drawer)

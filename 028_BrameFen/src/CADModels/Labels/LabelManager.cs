@@ -518,37 +518,26 @@ namespace BrameFen.CADModels.Labels
 
             using (var tw = Document.StartTransaction())
             {
-                foreach (var pipe in pipes.ToList())
-                {
-                    if (!exist.Contains(pipe.Key)) { pipe.Value.Delete(tw); pipes.Remove(pipe.Key); }
-                }
-
-                foreach (var connPipe in connPipes.ToList())
-                {
-                    if (!exist.Contains(connPipe.Key)) { connPipe.Value.Delete(tw); connPipes.Remove(connPipe.Key); }
-                }
-
-                foreach (var connPipe in connStationPipes.ToList())
-                {
-                    if (!exist.Contains(connPipe.Key)) { connPipe.Value.Delete(tw); connStationPipes.Remove(connPipe.Key); }
-                }
-
-                foreach (var connPipe in connAPPipes.ToList())
-                {
-                    if (!exist.Contains(connPipe.Key)) { connPipe.Value.Delete(tw); connAPPipes.Remove(connPipe.Key); }
-                }
-
-                foreach (var shaft in shafts.ToList())
-                {
-                    if (!exist.Contains(shaft.Key)) { shaft.Value.Delete(tw); shafts.Remove(shaft.Key); }
-                }
-
-                foreach (var shaft in connStartShaft.ToList())
-                {
-                    if (!exist.Contains(shaft.Key)) { shaft.Value.Delete(tw); connStartShaft.Remove(shaft.Key); }
-                }
+                Clean(pipes, exist, x => x.Delete(tw));
+                Clean(connPipes, exist, x => x.Delete(tw));
+                Clean(connStationPipes, exist, x => x.Delete(tw));
+                Clean(connAPPipes, exist, x => x.Delete(tw));
+                Clean(shafts, exist, x => x.Delete(tw));
+                Clean(connStartShaft, exist, x => x.Delete(tw));
 
                 tw.Commit();
+            }
+        }
+
+        /// <summary>
+        /// Удаляет надписи элементов, которых нет в сети, и забывает их
+        /// </summary>
+        private static void Clean<T>(Dictionary<int, T> labels, HashSet<int> exist, System.Action<T> delete)
+        {
+            foreach (var label in labels.Where(x => !exist.Contains(x.Key)).ToList())
+            {
+                delete(label.Value);
+                labels.Remove(label.Key);
             }
         }
 
