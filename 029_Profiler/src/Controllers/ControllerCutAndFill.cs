@@ -109,8 +109,8 @@ namespace Profiler.Controllers
                 //zde je to zkráceno pro lepší orientaci...
 
                 int slashIndex = path.LastIndexOf('\\');
-                slashIndex = path.LastIndexOf('\\', slashIndex - 1);
-                if (slashIndex != -1) slashIndex = path.LastIndexOf('\\', slashIndex - 1);
+                if (slashIndex > 0) slashIndex = path.LastIndexOf('\\', slashIndex - 1);
+                if (slashIndex > 0) slashIndex = path.LastIndexOf('\\', slashIndex - 1);
 
                 String shortpath = path.Substring(slashIndex + 1);
 
