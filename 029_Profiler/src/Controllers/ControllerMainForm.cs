@@ -220,9 +220,9 @@ namespace Profiler.Controllers
                 if (col.Count == 2 && col[1] == index)         // There is another index checked, everything is fine
                     return false;
 
-                // List item index i maps to axesIds[i], which holds the ids of the real axes in
+                // List item index i maps to axesIds[i - 1], which holds the ids of the real axes in
                 // the order they were added after "Toggle all".
-                Provider.Instance.SetAxisDisplayed(this.axesIds[index], !oldValue);
+                Provider.Instance.SetAxisDisplayed(this.axesIds[index - 1], !oldValue);
                 this.PopulateAxes();
                 this.PopulateStations();
             }
