@@ -144,6 +144,7 @@ namespace Profiler.Controllers
             
 
             //intersectionpoints
+            form.DataGridViewIntersectionPoints.Rows.Clear();
             intersectionPoints = new Dictionary<string, DataGridViewRow[]>();
             var intersectionPointsDatas = IntersectionPoint.IntersectionPoints.Instance.GetAllIntersectionPoints();
             foreach (var intersectionPointData in intersectionPointsDatas)
@@ -231,7 +232,7 @@ namespace Profiler.Controllers
         internal void RemoveRange(String s1, String s2)
         {
             int i1 = int.Parse(s1);
-            int i2 = int.Parse(s2);
+            int i2 = s2 == "" ? i1 : int.Parse(s2);
             removeRange(i1, i2);
 
             List<TreeNode> nodes = new List<TreeNode>(i2 - i1 + 1);
