@@ -607,6 +607,8 @@ namespace Profiler.Drawing
             {
                 // At high levels the bitmap can be too large to allocate. In that case a bitmap a
                 // quarter as wide and a quarter as high is created instead, after a message box.
+                if (upscaledImage != null)
+                    upscaledImage.Dispose();
                 upscaledImage = new Bitmap(width, height, PixelFormat.Format32bppArgb);
             }
             catch(Exception)
@@ -1016,7 +1018,7 @@ namespace Profiler.Drawing
 
                     Pen pcolor = p2;
 
-                    if (YY < 0.01) // small value or to zero. 
+                    if (Math.Abs(YY) < 0.01) // small value or to zero. 
                     {
                         text = "0";
                         pcolor = p;
