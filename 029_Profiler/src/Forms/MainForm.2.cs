@@ -527,7 +527,7 @@ namespace Profiler.Forms
             // stays visible. While no station has been selected yet, root nodes cannot be
             // collapsed either.
             if ((lastSelectedNode == null && e.Node.Parent == null)
-                || e.Node == lastSelectedNode.Parent)
+                || (lastSelectedNode != null && e.Node == lastSelectedNode.Parent))
                 e.Cancel = true;
         }
 
