@@ -668,6 +668,8 @@ namespace Profiler.Forms
                 return false;
 
             var node = TreeViewStations.SelectedNode;
+            if (node == null || node.Parent == null)
+                return false;
             var parent = node.Parent;
 
             if (up)
@@ -686,8 +688,8 @@ namespace Profiler.Forms
             else
             {
                 // Down on the last child of a group moves to the first child of the next group.
-                // This assumes the selected node is a child, because parent is dereferenced
-                // without a null check.
+                // Only child nodes reach this point; top-level nodes and no selection return
+                // false above.
                 if (node.Index == parent.Nodes.Count - 1 
                     && parent.NextNode != null 
                     && parent.NextNode.Nodes.Count > 0)
