@@ -38,11 +38,12 @@ namespace Profiler
 		}
 
 		/// <summary>
-		/// Casts without a type check; passing null or a non-ID throws rather than returning false.
+		/// Returns false when passed null or a non-ID object.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
 			ID id = obj as ID;
+			if (id == null) return false;
 			if (AxisID != id.AxisID) return false;
 			if (StationId != id.StationId) return false;
 			if (ObjectName.CompareTo(id.ObjectName) != 0) return false;
