@@ -131,13 +131,14 @@ namespace Profiler.IntersectionPoint
 
 
         /// <summary>
-        /// Looks up by name only, left first; the new side is stored on the point but the map it
-        /// sits in is not changed.
+        /// Looks up by name, preferring the entry on the given side, else left first; the edit
+        /// window keeps the side fixed, so the map the point sits in is not changed.
         /// </summary>
         public void EditIntersectionPoint(IntersectionPointData data)
         {
 
-            if (intersectionPointsLeft.ContainsKey(data.Name))
+            if (intersectionPointsLeft.ContainsKey(data.Name)
+                && !(data.Side == DisplaySide.RIGHT && intersectionPointsRight.ContainsKey(data.Name)))
                 intersectionPointsLeft[data.Name].EditIntersectionPoint(data.Name, data.Side, 
                     data.FirstLine, data.SecondLine);
             else if (intersectionPointsRight.ContainsKey(data.Name))
@@ -149,11 +150,12 @@ namespace Profiler.IntersectionPoint
         }
 
         /// <summary>
-        /// The side argument is not used; the left entry wins when a name exists on both sides.
+        /// The entry on the given side is deleted when a name exists on both sides.
         /// </summary>
         public void DeleteIntersectionPoint(string name, DisplaySide side)
         {
-            if (intersectionPointsLeft.ContainsKey(name))
+            if (intersectionPointsLeft.ContainsKey(name)
+                && !(side == DisplaySide.RIGHT && intersectionPointsRight.ContainsKey(name)))
             {
                 intersectionPointsByAdded.Remove(intersectionPointsLeft[name]);
                 intersectionPointsLeft.Remove(name);
