@@ -119,8 +119,8 @@ namespace Profiler.PDFSupport
                 {
                     // The flag argument true is passed to PdfDocument.
                     document = new PdfDocument(PaperType.A3, true, UnitOfMeasure.Millimeter, saveFileDialog1.FileName);
-                    // Debug is switched on for the document.
-                    document.Debug = true;
+                    // Debug is switched off for the document.
+                    document.Debug = false;
                     Arial = PdfFont.CreatePdfFont(document, "Arial", FontStyle.Regular, false);
                     CreateFile(axis, lines);
 
@@ -245,6 +245,7 @@ namespace Profiler.PDFSupport
                 throw new NullReferenceException();
             }
 
+            bool reverse = false;
             while (true)
             {
 
@@ -254,7 +255,6 @@ namespace Profiler.PDFSupport
                 PopulateHeader();
 
                 content.SetLineWidth(normalLineWidth);
-                bool reverse = false;
                 // Rows start below the two header rows. The reverse flag alternates a value row
                 // with a spacing row. A page ends at bottom, and a new page starts with a new
                 // header.
