@@ -50,12 +50,12 @@ namespace Reggae.Models
         }
 
         /// <summary>
-        /// Reacts to any change raised by a child. The flag is then taken only from the children,
-        /// not from this node's own properties.
+        /// Reacts to any change raised by a child. The flag is then taken from the children and
+        /// from this node's own properties.
         /// </summary>
         private void D_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            var hasChildProperties = Children.Any(x => x.HasChangedProperties);
+            var hasChildProperties = Children.Any(x => x.HasChangedProperties) || Properties.Any(x => x.IsRegistryDifferent);
             if (HasChangedProperties != hasChildProperties)
             {
                 HasChangedProperties = hasChildProperties;
@@ -64,15 +64,15 @@ namespace Reggae.Models
         }
 
         /// <summary>
-        /// Only IsRegistryDifferent changes matter here. The flag is then taken only from this
-        /// node's own properties.
+        /// Only IsRegistryDifferent changes matter here. The flag is then taken from this
+        /// node's own properties and from its children.
         /// </summary>
         private void P_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             switch (e.PropertyName)
             {
                 case "IsRegistryDifferent":
-                    var hasChildProperties = Properties.Any(x => x.IsRegistryDifferent);
+                    var hasChildProperties = Properties.Any(x => x.IsRegistryDifferent) || Children.Any(x => x.HasChangedProperties);
                     if (HasChangedProperties != hasChildProperties)
                     {
                         HasChangedProperties = hasChildProperties;
