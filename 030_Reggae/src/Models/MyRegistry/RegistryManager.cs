@@ -43,7 +43,7 @@ namespace Reggae.Models.MyRegistry
             foreach (var p in d.Properties)
             {
                 string name = p.Name;
-                var v = key.GetValue(name);
+                var v = key?.GetValue(name);
                 if (v != null)
                 {
                     var pv = v.ToString();
