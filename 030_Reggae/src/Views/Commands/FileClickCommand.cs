@@ -31,8 +31,15 @@ namespace Reggae.Views.Commands
 			else
 			{
 				var xml = new ReggaeXml();
-				var file = xml.Load(param.FullPath);
-				model.Data.ApplyFrom(file);
+				try
+				{
+					var file = xml.Load(param.FullPath);
+					model.Data.ApplyFrom(file);
+				}
+				catch (Exception ex)
+				{
+					System.Windows.MessageBox.Show(ex.Message);
+				}
 			}
 		}
 	}
