@@ -7,6 +7,7 @@ namespace Reggae.Views.Templates.Models
 	{
 		private bool _isChecked;
 		private SingleProperty? property = null;
+		private bool _updating;
 
 		public string Label { get; private set; }
 		public bool IsChecked
@@ -32,7 +33,7 @@ namespace Reggae.Views.Templates.Models
 		/// </summary>
 		private void LayerModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == nameof(IsChecked))
+			if (e.PropertyName == nameof(IsChecked) && !_updating)
 			{
 				var value = IsChecked ? "1" : "0";
 				if (property != null)
@@ -52,11 +53,13 @@ namespace Reggae.Views.Templates.Models
 
 			// Any nonzero integer counts as checked; empty or non-numeric text counts as
 			// unchecked.
+			_updating = true;
 			var result = int.TryParse(sp.Value, out int i);
 			if (result)
 				IsChecked = i != 0;
 			else
 				IsChecked = false;
+			_updating = false;
 
 			Label = sp.Label;
 			OnPropertyChanged(nameof(Label));
