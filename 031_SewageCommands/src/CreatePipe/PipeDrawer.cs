@@ -279,8 +279,8 @@ internal class PressuredPipeSystemLabel : IPipeLabelData
         t = "PN " + DoubleHelper.ToStringInvariant(Math.Abs(opts.SelectedPipePressure), 1);
         lines.Add(new PipeLabelDatas.SingleText(t, t + " - ", true));
 
-        // The last part formats the length to 1 decimal, with a per mille sign appended.
-        t = DoubleHelper.ToStringInvariant(Math.Abs(length), 1) + "‰";
+        // The last part formats the length to 1 decimal.
+        t = DoubleHelper.ToStringInvariant(Math.Abs(length), 1) ?? "";
         lines.Add(new PipeLabelDatas.SingleText(t, true));
         return lines;
     }
