@@ -58,12 +58,12 @@ internal class PressureArrowDrawer
 
             currentPoint = widthP;
 
-            // The flag is false when the loop starts and is never set to true inside it, so this
-            // branch never runs and every step keeps the first offset length.
+            // The flag is set once the first offset is passed, so every later step uses the
+            // linetype segment length.
+            pointOffsetPassed = true;
+
             if (pointOffsetPassed)
                 vectorBase = vectorNormal.MultiplyBy(linetypeSeg.SegmentLength - thickness);
-
-            pointOffsetPassed = false;
         }
 
         arrowPoints.Add(new Point2d(end.X, end.Y));
