@@ -75,9 +75,8 @@ internal class UserSelectionTooltip : IDisposable
 
     private void Ed_PointMonitor(object sender, PointMonitorEventArgs e)
     {
-        // The drawing coordinates are cast straight to integer screen pixels, truncating the
-        // fractions, for example 12.9 becomes 12.
-        Point pt1 = new((int)e.Context.ComputedPoint.X, (int)e.Context.ComputedPoint.Y);
+        // The pop-up is placed at the current cursor position, which is already in screen pixels.
+        Point pt1 = System.Windows.Forms.Cursor.Position;
         dropDown.Show(pt1);
     }
 
