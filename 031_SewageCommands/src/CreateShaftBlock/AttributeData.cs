@@ -105,7 +105,7 @@ public class AttributeData : Form
 
         labelBlockName.Text = settings.BlockName;
         listBoxAttributes.DisplayMember = nameof(ShaftBlockAttributeSettings.Name);
-        listBoxAttributes.ValueMember = nameof(ShaftBlockAttributeSettings);
+        listBoxAttributes.ValueMember = string.Empty;
         listBoxAttributes.DataSource = settings.Attributes.Values.ToList();
         listBoxAttributes.SelectedIndexChanged += ListBoxAttributes_SelectedIndexChanged;
         // Any close, not only OK, writes the fields into the selected attribute, so edits to the
