@@ -60,8 +60,9 @@ public class ShaftCoverDrawer
             {
                 // false: the curve is not extended past its ends.
                 var intersection = pline.GetClosestPointTo(position, false);
-                var intVec = position.GetVectorTo(intersection).GetWithZ(0).GetNormal();
-                pos = position.Add(intVec * vec.Length);
+                var intVec = position.GetVectorTo(intersection).GetWithZ(0);
+                if (!intVec.IsZeroLength())
+                    pos = position.Add(intVec.GetNormal() * vec.Length);
             }
         }
 
