@@ -39,6 +39,11 @@ namespace SewageCommands.KBlock
             options.DefaultValue = 1;
 
             PromptIntegerResult result = doc.Editor.GetInteger(options);
+            if (result.Status == PromptStatus.None)
+            {
+                val = options.DefaultValue;
+                return true;
+            }
             if (result.Status != PromptStatus.OK) return false;
             val = result.Value;
             return true;
