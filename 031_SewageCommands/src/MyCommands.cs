@@ -136,9 +136,10 @@ namespace SewageCommands
                 
                 foreach (var attribute in initialAttributes)
                 {
-                    // Each attribute is upgraded again before its saved height, position and text
-                    // are written back over the scaled values.
-                    attribute.Item1.UpgradeOpen();
+                    // Each attribute is upgraded if not already open for write before its saved
+                    // height, position and text are written back over the scaled values.
+                    if (!attribute.Item1.IsWriteEnabled)
+                        attribute.Item1.UpgradeOpen();
                     attribute.Item1.Height = attribute.Item2;
                     attribute.Item1.Position = attribute.Item3;
                     attribute.Item1.TextString = attribute.Item4;
