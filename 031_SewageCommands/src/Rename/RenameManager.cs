@@ -211,7 +211,8 @@ namespace SewageCommands.Rename
             using (var tw = doc.StartTransaction())
             {
                 newOrderNames = newIds
-                    .Select(x => tw.GetObjectRead<BlockReference>(x).GetAttributeValue(tw, "BEZEICHNUNG")).ToList();
+                    .Select(x => tw.GetObjectRead<BlockReference>(x).GetAttributeValue(tw, "BEZEICHNUNG"))
+                    .Where(x => x != null && blocks.BlocksGroups.ContainsKey(x)).ToList();
             }
             // Picking two blocks of one group, or the same block twice, must not place that name
             // twice.
