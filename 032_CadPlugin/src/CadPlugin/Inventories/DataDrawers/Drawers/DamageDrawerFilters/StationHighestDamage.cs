@@ -10,9 +10,8 @@ namespace CadPlugin.Inventories.DataDrawers.Drawers.DamageDrawerFilters
             var filtered = Data.Select(x =>
             {
                 FilteredStation station = new FilteredStation() { Station = x.Key };
-                // Max throws on a station with no damages, so every station must hold at least
-                // one.
-                var highest = x.Value.Max(y => y.DamageClass);
+                // A station with no damages falls back to a default class and keeps no damages.
+                var highest = x.Value.Select(y => y.DamageClass).DefaultIfEmpty().Max();
                 // Ties keep all damages of the worst class, not just one.
                 station.Damages.AddRange(x.Value.Where(m => m.DamageClass == highest));
                 return station;
