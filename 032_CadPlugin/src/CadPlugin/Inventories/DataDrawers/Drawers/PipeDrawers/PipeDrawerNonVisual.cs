@@ -79,9 +79,9 @@ namespace CadPlugin.Inventories.DataDrawers.Drawers.PipeDrawers
                 DamageStation station = dataStation.Station;
 
                 double distX = station.Distance;
-                // Value throws if the station distance has no position on the pipe, so every
-                // filtered station is expected to lie on the pipe.
-                var x = pipe.GetPositionAtDistance(distX).Value;
+                // Position of the station on the pipe; it has no value if the station distance
+                // has no position on the pipe.
+                var x = pipe.GetPositionAtDistance(distX);
 
                 #region Damages
 
