@@ -26,7 +26,7 @@ namespace CadPlugin.Inventories.DataDrawers.Drawers.PipeDrawers.PipeProfileDrawe
 
         public static double GetOuterDiameter(double diameter)
         {
-            return diameter * (1 + WallThicknessPercent);
+            return diameter + 2 * (diameter * 0.05);
         }
 
         public static Entity CreateBaseOuter(double diameter)
