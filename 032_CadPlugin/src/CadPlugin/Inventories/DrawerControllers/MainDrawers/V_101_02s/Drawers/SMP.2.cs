@@ -91,7 +91,7 @@ namespace CadPlugin.Inventories.DrawerControllers.MainDrawers.V_101_02s.Drawers
             double width = smpData.Laenge, depth2 = smpData.Breite;
             string blockName = blocks.GetBlockPath(typeof(V_101_02), this.GetType()).Name;
 
-            double shaftDepth = shaft.Schachttiefe;
+            double shaftDepth = shaft != null ? shaft.Schachttiefe : 0;
 
             // Only BEZEICHNUNG gets the shaft's object colour. The other attributes keep the
             // colours defined in the block.
