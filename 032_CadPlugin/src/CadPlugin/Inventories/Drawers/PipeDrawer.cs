@@ -351,8 +351,8 @@ namespace CadPlugin.Inventories.Drawers
 
             dicAttributes.Add("ART", chanType);
             dicAttributes.Add("CH2", connStatus);
-            // Q1 is dereferenced without a null check, so a missing Q1 throws.
-            dicAttributes.Add("DURCHMESSER", dmg.Q1.Trim());
+            // A missing Q1 gives an empty diameter.
+            dicAttributes.Add("DURCHMESSER", dmg.Q1?.Trim() ?? "");
             // The date comes from the pipe's own inspection, or from the upstream one if it has
             // none. Unlike the middle block, this does not compare the dates.
             var date = pipe.Inspizierte?.OptischeInspektion?.InspektionsdatumFormatted;
