@@ -56,7 +56,7 @@ namespace CadPlugin.Inventories.Drawers.PipeDrawers
             if (pts.Length != newPtsL.Count)
             {
                 MyTraceSource.Error($"Pipe {pipe.Abwasser.Objektbezeichnung} left points missmatch {pts.Length}/{newPtsL.Count}");
-                offsetCount = newPtsL.Count;
+                offsetCount = Math.Min(offsetCount, newPtsL.Count);
             }
 
             if (pts.Length != newPtsR.Count)
