@@ -94,9 +94,8 @@ namespace CadPlugin.Inventories.Drawers.PipeDrawers
             {
                 var station = st.Station;
                 var dist = station.Distance;
-                // Value is read without a check, so this throws when the station distance has no
-                // position on the pipe.
-                var pos = pipe.GetPositionAtDistance(dist).Value;
+                // Has no value when the station distance has no position on the pipe.
+                var pos = pipe.GetPositionAtDistance(dist);
                 foreach (var d in station)
                 {
                     Color c;
@@ -144,13 +143,16 @@ namespace CadPlugin.Inventories.Drawers.PipeDrawers
                 }
                 // Texts are drawn once per station for all its damages, after the station's
                 // solids.
-                var entities = DamageTextManager.DrawText(ColorManager.DamageColor, TextSize.DamageText, IsDrawn3d,
-                    station, st.Damages, pos);
-
-                foreach (var entity in entities)
+                if (pos.HasValue)
                 {
-                    entity.Layer = layer.Station;
-                    CreatedEntities.AddPipeEntity(entity);
+                    var entities = DamageTextManager.DrawText(ColorManager.DamageColor, TextSize.DamageText, IsDrawn3d,
+                        station, st.Damages, pos.Value);
+
+                    foreach (var entity in entities)
+                    {
+                        entity.Layer = layer.Station;
+                        CreatedEntities.AddPipeEntity(entity);
+                    }
                 }
             }
 
