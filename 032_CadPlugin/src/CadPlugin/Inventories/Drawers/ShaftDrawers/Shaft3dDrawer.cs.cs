@@ -95,9 +95,9 @@ namespace CadPlugin.Inventories.Drawers.ShaftDrawers
 
 
 
-                    // Shifts the outline by the station position plus the station distance on Z,
-                    // so deeper stations sit higher along Z.
-                    Teigha.Geometry.Matrix3d mat = Teigha.Geometry.Matrix3d.Displacement(CADGraphicsConverter.ToCADVector(CADGraphicsConverter.FromCADPoint(cadPt).GetAsVector()).Add(new Teigha.Geometry.Vector3d(0, 0, damageStation.Station.Distance)));
+                    // Moves the outline, built at the origin, to the station position, whose Z
+                    // already holds the station distance, so deeper stations sit higher along Z.
+                    Teigha.Geometry.Matrix3d mat = Teigha.Geometry.Matrix3d.Displacement(cadPt.GetAsVector());
 
                     shaftBase.TransformBy(mat);
 
