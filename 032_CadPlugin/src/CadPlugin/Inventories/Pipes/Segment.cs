@@ -29,9 +29,9 @@ namespace CadPlugin.Inventories.Pipes
 
         public bool DoesBelongToSegment(double start, double end)
         {
-            // This is true if either end falls inside, so a range that spans the whole segment
-            // without ending in it returns false.
-            return (DoesBelongToSegment(start) || (DoesBelongToSegment(end)));
+            // This is true if either end falls inside, or if the range spans the whole segment.
+            return (DoesBelongToSegment(start) || (DoesBelongToSegment(end))
+                || (start <= StartDistance && EndDistance <= end));
         }
 
         /// <summary>
