@@ -53,6 +53,7 @@ namespace CadPlugin.Inventories.Shafts
         private void Initialize()
         {
             Center = new Point3d();
+            IsShaftComplete = true;
 
             bool centerSet = false;
             // The centre point (attribute "SMP") is required. Without it Center stays at the
