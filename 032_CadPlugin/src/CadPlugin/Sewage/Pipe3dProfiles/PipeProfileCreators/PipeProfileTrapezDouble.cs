@@ -40,6 +40,8 @@ namespace CadPlugin.Sewage.Pipe3dProfiles.PipeProfileCreators
             bool retVal = true;
             var profil = TrapezProfil.CreateProfile(pipeParameters.Diameter);
             retVal = (profil != null);
+            if (!retVal)
+                return false;
 
             // The extents are read from the first outline before it is moved, so deltaWidth is the
             // width of one trapezoid.
