@@ -188,7 +188,7 @@ public class Pipe3dVisualDrawer
             {
                 // Each profile part is swept separately and the parts are unioned into one segment
                 // solid.
-                var solid = Pipe3dVisualDrawer.DrawSegmentReduced(tw, startVertex.Point, endVertex.Point, sp, pipeDiameter, reducedStart, reductionEnd, startVertex.Bulge);
+                var solid = Pipe3dVisualDrawer.DrawSegmentReduced(tw, startVertex.Point, endVertex.Point, sp, pipeDiameter, reducedStart, reductionStart, startVertex.Bulge);
 
                 solids.Add(solid);
             }
