@@ -118,9 +118,9 @@ public class Pipe3dDrawer
 
         var startJoint = pl.GetDistanceAtParameter(1);
 
-        // Keeps the sample step shorter than the incoming segment, e.g. length 0.08 gives 0.09.
+        // Keeps the sample step shorter than the incoming segment, e.g. length 0.08 gives 0.04.
         if (segmentLength >= startJoint)
-            segmentLength = startJoint * 0.5 + 0.05;
+            segmentLength = startJoint * 0.5;
 
         var reduceStart = segmentLength;
         var reduceEnd = 0.0;
