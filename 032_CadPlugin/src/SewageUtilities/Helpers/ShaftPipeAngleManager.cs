@@ -9,7 +9,7 @@ namespace SewageUtilities.Helpers;
 /// </summary>
 public class ShaftPipeAngleManager
 {
-    private List<ShaftOutputPipe> outputPipes;
+    private List<ShaftOutputPipe> outputPipes = new List<ShaftOutputPipe>();
 
     public Point3d inputPipe { get; }
     public Point2d shaftCenter { get; set; }
