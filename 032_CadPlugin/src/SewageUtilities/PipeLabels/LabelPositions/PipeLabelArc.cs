@@ -32,19 +32,17 @@ namespace SewageUtilities.PipeLabels.LabelPositions
                 parameter2d = 1;
 
             using var a = new CircularArc2d(Start.To2d(), ArcPoint.To2d(), End.To2d());
-            var length = a.GetLength(0, 1);
+            // The reference vector is set to Start so that parameter 0 is Start and
+            // GetParameterOf(End) gives the swept angle.
+            a.ReferenceVector = a.Center.GetVectorTo(Start.To2d());
+            var totalAngle = a.GetParameterOf(End.To2d());
+            var length = a.GetLength(0, totalAngle);
 
             // Arcs shorter than 0.001 return Start, which avoids an arc with no usable centre.
             if (length < 0.001)
                 return Start;
 
-            // The reference vector is set to Start so that parameter 0 is Start and
-            // GetParameterOf(End) gives the swept angle.
-            a.ReferenceVector = a.Center.GetVectorTo(Start.To2d());
-
             var cur = Bricscad.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
-
-            var totalAngle = a.GetParameterOf(End.To2d());
 
             var pointArc = a.EvaluatePoint(parameter2d * totalAngle);
             // Z changes linearly with the parameter: Z 10 to 8 at 0.5 gives 9.
@@ -60,7 +58,8 @@ namespace SewageUtilities.PipeLabels.LabelPositions
         public override Point3d PositionFromDistance(double distance2d)
         {
             using var a = new CircularArc2d(Start.To2d(), ArcPoint.To2d(), End.To2d());
-            var length = a.GetLength(0, 1);
+            a.ReferenceVector = a.Center.GetVectorTo(Start.To2d());
+            var length = a.GetLength(0, a.GetParameterOf(End.To2d()));
 
             if (length < 0.001)
                 return Start;
