@@ -111,6 +111,7 @@ namespace SewageUtilities.PipeLabels
             {
                 getTextEntity(item.SelectedText);
             }
+            data.RemoveTextsFrom(tw, texts.Count);
 
             //Set text height
             var textHeight = LabelTextScaleConverter.GetTextSize(pipe.Scale);
@@ -469,6 +470,17 @@ namespace SewageUtilities.PipeLabels
                     _texts[index] = txt.Id;
 
                 return txt;
+            }
+
+            /// <summary>
+            /// Erases the text entities from index on and drops their ids from the list.
+            /// </summary>
+            public void RemoveTextsFrom(TransactionWrapper tw, int index)
+            {
+                for (var i = index; i < _texts.Count; i++)
+                    GetText(tw, i)?.Erase();
+                if (index < _texts.Count)
+                    _texts.RemoveRange(index, _texts.Count - index);
             }
 
             public Polyline GetArrow(TransactionWrapper tw, bool createIfInvalid = true)
