@@ -80,8 +80,8 @@ namespace Bricscad.ApplicationServices
                 var viewSize = 100 - zoomPercent;
                 var viewRatio = view.Height / view.Width;
 
-                view.Height = view.Height * zoomPercent;
-                view.Width = view.Width * zoomPercent;
+                view.Height = view.Height * viewSize / 100;
+                view.Width = view.Width * viewSize / 100;
 
                 view.CenterPoint = new Point2d();
                 //Need to reset centerPoint to origin coordinates to be able to zoom extend later - otherwise more than one zoom extend is needed.
