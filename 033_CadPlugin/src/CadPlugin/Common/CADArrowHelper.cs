@@ -43,10 +43,11 @@ namespace CadPlugin.Common
             //create list of node points for arrow
             List<Point2d> pointsArrow = new List<Point2d>();
             pointsArrow.Add(new Point2d());
-            pointsArrow.Add(new Point2d().Add(unitVectorAlignment.Multiply(pars.TailLength)));
-            pointsArrow.Add(pointsArrow[1].Add(unitVectorAlignment.Multiply(pars.HeadLength)));
-            // Only the point order is reversed. Widths are still assigned by index further down,
-            // so vertex 0 always gets TailWidth and vertex 1 always gets HeadWidth.
+            pointsArrow.Add(new Point2d().Add(unitVectorAlignment.Multiply(pars.Direction == ArrowDirection.Against ? pars.HeadLength : pars.TailLength)));
+            pointsArrow.Add(new Point2d().Add(unitVectorAlignment.Multiply(totalLength)));
+            // For Against the middle point is placed at HeadLength before the order is reversed.
+            // Widths are assigned by index further down, so vertex 0 always gets TailWidth and
+            // vertex 1 always gets HeadWidth.
             if (pars.Direction == ArrowDirection.Against)
                 pointsArrow.Reverse();
 
@@ -91,8 +92,9 @@ namespace CadPlugin.Common
             //create arrow
             CreateArrow(arrow, CADGraphicsConverter.FromCADPoint(text.Location).GetAs2d(), alignment, pars, ArrowPositionPoint.Right);
             Vector2d offsetPoint = new Vector2d();
-            // Every placement keeps a gap of 0.3 text height back along the alignment.
-            offsetPoint = offsetPoint.Add(unitVectorAlignment.Multiply(textHeight * 0.3).Negate());
+            // Every placement keeps a gap of 0.3 text height from the text: back along the
+            // alignment on the left side, forward along it on the right side.
+            offsetPoint = offsetPoint.Add(unitVectorAlignment.Multiply(alignmentPosition >= ArrowPositionText.RightTop ? textHeight * 0.3 : -textHeight * 0.3));
             switch (alignmentPosition)
             {
                 case ArrowPositionText.LeftTop:
