@@ -394,7 +394,7 @@ namespace CadPlugin.Common
             br.ScaleFactors = new Scale3d(scaleX, scaleY, scaleZ);
 
             // 3rd: fix its attributes
-            blockToAttributesVector_firstBackup = blockToAttributesVector_firstBackup.MultiplyBy(blockToAttributesVector_firstBackup.Length * scaleX); // scale distance of block->attribute
+            blockToAttributesVector_firstBackup = blockToAttributesVector_firstBackup.MultiplyBy(scaleX); // scale distance of block->attribute
             // The anchor is rebuilt from the block position after scaling; later attributes keep
             // their unscaled offsets from it.
             blockToAttributesVector = blockToAttributesVector_firstBackup.Add(new Vector2d(br.Position.X, br.Position.Y)); // view on offseted vector - apply it to block position
