@@ -77,9 +77,9 @@ namespace CadPlugin.Common
             var offsetPoints2d = CreateOffsetPoints(points2d, offset);
 
             var retVal = new List<Point3d>();
-            // Assumes the offset returns at least as many vertices as the input; fewer would throw
-            // when indexing, and any extra vertices are dropped.
-            for (int i = 0; i < points2d.Count; i++)
+            // Pairs vertices by index up to the shorter of the two lists; any extra vertices are
+            // dropped.
+            for (int i = 0; i < System.Math.Min(points2d.Count, offsetPoints2d.Count); i++)
             {
                 Point3d oldP = points[i];
                 Point2d offsetP = offsetPoints2d[i];
