@@ -41,7 +41,7 @@ namespace CadPlugin.Common
 					else if (loadDefault)
 					{
 						//Load pattern names
-						using (FileStream fs = new FileStream(patternPath, FileMode.Open))
+						using (FileStream fs = new FileStream(patternPath, FileMode.Open, FileAccess.Read))
 						{
 							StreamReader sr = new StreamReader(fs);
 							while (true)
