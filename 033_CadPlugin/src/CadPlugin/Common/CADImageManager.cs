@@ -21,7 +21,7 @@ namespace CadPlugin.Common
         private readonly Database db;
         private DBDictionary imageDictionary;
         /// <summary>
-        /// Holds only definitions created by this instance, keyed by dictionary name; DrawImage
+        /// Holds only definitions loaded through this instance, keyed by dictionary name; DrawImage
         /// accepts nothing else.
         /// </summary>
         private Dictionary<string, Tuple<ObjectId, RasterImageDef>> rasterImageDefs = new Dictionary<string, Tuple<ObjectId, RasterImageDef>>();
@@ -54,13 +54,13 @@ namespace CadPlugin.Common
 
             RasterImageDef imageDef;
             ObjectId imageDefId;
-            // A definition already in the drawing is reused but not added to the local cache, so
-            // DrawImage rejects that image.
+            // A definition already in the drawing is reused and added to the local cache.
             if (imageDictionary.Contains(imageInfo.Id))
             {
                 //Image definition already exists in imageDictionary
                 imageDefId = imageDictionary.GetAt(imageInfo.Id);
                 imageDef = tr.GetObject(imageDefId, OpenMode.ForWrite) as RasterImageDef;
+                rasterImageDefs[imageInfo.Id] = new Tuple<ObjectId, RasterImageDef>(imageDefId, imageDef);
             }
             else
             {
