@@ -117,11 +117,12 @@ namespace BrameFen.CADModels {
             polylineManager.Update(network, currentSettings.NetworkLine);
         }
         public void DeleteAllVisibleEntities() {
-            layout?.DeleteLayout();
-            layout = null;
-            // Null here means all labels and all lines.
+            // Null here means all labels and all lines. They go first, so that the layout can
+            // delete the network layer they share.
             labels.Delete(null);
             polylineManager.Delete(null);
+            layout?.DeleteLayout();
+            layout = null;
         }
         public void DeleteVisibleEntities(IEnumerable<SewageElement> elements) {
             layout?.DeleteElements(elements);

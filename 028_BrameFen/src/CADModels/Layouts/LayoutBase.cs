@@ -254,10 +254,11 @@ namespace BrameFen.CADModels.Layouts
                 trans.Commit();
             }
             DeleteLayoutInternal();
-            Helper.DeleteLayer();
 
             foreach (var pes in pipes) pes.Value.DeleteFromDrawing();
             foreach (var ses in shafts) ses.Value.DeleteFromDrawing();
+            // The layer goes after its entities, as a layer still in use is kept.
+            Helper.DeleteLayer();
             // The maps are nulled, so any member reading them afterwards throws, including the
             // ones without a deleted check.
             pipes = null;

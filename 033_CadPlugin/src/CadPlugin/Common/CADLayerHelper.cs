@@ -317,8 +317,8 @@ public static class CADLayerHelper
     }
 
     /// <summary>
-    /// Layer "0" is always skipped and missing names are ignored; all erasures are committed
-    /// together at the end.
+    /// Layer "0", the current layer and layers still in use are always skipped and missing names
+    /// are ignored; all erasures are committed together at the end.
     /// </summary>
     public static void DeleteLayers(this Database db, params string[] layers)
     {
@@ -335,6 +335,13 @@ public static class CADLayerHelper
                 if (lt.Has(layer))
                 {
                     ObjectId lid = lt[layer];
+                    if (lid == db.Clayer)
+                        continue;
+                    ObjectIdCollection ids = new ObjectIdCollection();
+                    ids.Add(lid);
+                    db.Purge(ids);
+                    if (ids.Count == 0)
+                        continue;
                     LayerTableRecord ltr = tr.GetObject(lid, OpenMode.ForWrite) as LayerTableRecord;
                     ltr.Erase();
                 }
