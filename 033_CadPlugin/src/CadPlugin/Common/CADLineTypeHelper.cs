@@ -138,9 +138,9 @@ public static class CADLineTypeHelper
                 ltr.AsciiDescription = name;
                 ltr.Name = name;
                 ltr.Comments = name + " , __ __ __ ";
-                // PatternLength is the plain sum of the values, so any negative entries lower it:
-                // dashes 0.5 and -0.25 give 0.25.
-                ltr.PatternLength = dashes.Sum();
+                // PatternLength is the sum of the absolute values, so negative gap entries add to it:
+                // dashes 0.5 and -0.25 give 0.75.
+                ltr.PatternLength = dashes.Sum(d => Math.Abs(d));
                 // NumDashes must be set before SetDashLengthAt so that every index from 0 to
                 // Length-1 exists.
                 ltr.NumDashes = dashes.Length;
