@@ -214,14 +214,17 @@ namespace CadPlugin.Common
                 var param = 0.0;
                 for (int h = 0; h < numOfSteps; h++)
                 {
+                    // This forces the last point, or any parameter past it, to end exactly at 1,
+                    // the end vertex, and at the end Z.
+                    if (h == numOfSteps - 1 || param > 1)
+                    {
+                        param = 1;
+                        height2 = endZ;
+                    }
                     var p = pline.GetPointAtParameter(param).GetAs2d();
                     points.Add(p.GetAs3d(height2));
                     height2 -= heightStep;
                     param += interpolationStepParameter;
-                    // This forces the parameter to end exactly at 1, the end vertex, against
-                    // floating drift. It takes effect only after the last point has been sampled.
-                    if (h == numOfSteps - 1)
-                        param = 1;
                 }
 
                 return points;
@@ -250,8 +253,8 @@ namespace CadPlugin.Common
         }
 
         /// <summary>
-        /// A point halfway from start toward the center is projected onto the circle to get a third
-        /// point for GetBulgeArc. Note that the end and that point are passed in swapped order.
+        /// The midpoint of the chord from start to end is projected onto the circle to get a third
+        /// point for GetBulgeArc, passed between start and end.
         /// </summary>
         public static double GetBulgeCircle(Point2d start, Point2d end, Point2d center)
         {
@@ -259,10 +262,10 @@ namespace CadPlugin.Common
             Point2d middlePoint;
             using (var cc = new Teigha.Geometry.CircularArc2d(center, middle.Length))
             {
-                var m = start.Add(middle.GetNormal().MultiplyBy(middle.Length / 2));
+                var m = start.Add(start.GetVectorTo(end).MultiplyBy(0.5));
                 middlePoint = cc.GetClosestPointTo(m).Point;
             }
-            return GetBulgeArc(start, end, middlePoint);
+            return GetBulgeArc(start, middlePoint, end);
         }
 
         /// <summary>
@@ -277,15 +280,15 @@ namespace CadPlugin.Common
             {
                 var copyLine = tw.CreateEntity<Polyline>();
                 copyLine.AddPoints(pLine.GetVertices(true));
-                copyLine.Elevation = overrideZ?.Invoke(copyLine.Elevation) ?? copyLine.Elevation;
+                copyLine.Elevation = overrideZ?.Invoke(pLine.Elevation) ?? pLine.Elevation;
                 clone = copyLine;
             }
             else if (e is Polyline2d pLine2d)
             {
                 var copyLine = tw.CreateEntity<Polyline2d>();
-                // The elevation is read from the new entity, not from the source, so without
-                // overrideZ the source elevation is not carried over here.
-                copyLine.Elevation = overrideZ?.Invoke(copyLine.Elevation) ?? copyLine.Elevation;
+                // The elevation is read from the source, so without overrideZ the source
+                // elevation is carried over here.
+                copyLine.Elevation = overrideZ?.Invoke(pLine2d.Elevation) ?? pLine2d.Elevation;
                 copyLine.AddVertices(pLine2d.GetVertices(tw, false));
                 clone = copyLine;
             }
