@@ -304,6 +304,7 @@ namespace CadPlugin.Common
             finally
             {
                 circle.Dispose();
+                path.Erase();
             }
 
             return solid;
@@ -473,7 +474,7 @@ namespace CadPlugin.Common
             profile.TransformAll(matrix);
 
             var baseMatrix = Matrix3d.Displacement(start.GetAsVector());
-            profile.TransformAll(baseMatrix);
+            profile.BaseProfileEntity.TransformBy(baseMatrix);
             var firstPoint = points.First();
             var lastPoint = points.Last();
             // The adjusted point list is not used by the sweep below, which runs along the
@@ -525,11 +526,11 @@ namespace CadPlugin.Common
                     uniteProblem = true;
                 }
 
-                if (erase)
-                    solid.Erase();
-                
                 if (uniteProblem)
                     solid.Color = Teigha.Colors.Color.FromColor(Color.Violet);
+                
+                if (erase)
+                    solid.Erase();
             }
 
             return baseSolid;
