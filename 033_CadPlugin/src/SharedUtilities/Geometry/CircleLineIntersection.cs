@@ -25,10 +25,10 @@ namespace SharedUtilities.Geometry
                 var p1 = point1.Add(vectorToLocalCenter.Negate());
                 var p2 = point2.Add(vectorToLocalCenter.Negate());
 
-                // A vertical line has no finite slope, so both points are rotated 90°
-                // counterclockwise, (x, y) → (−y, x), making it horizontal; results are rotated
+                // A vertical or steep line has no usable finite slope, so both points are rotated 90°
+                // counterclockwise, (x, y) → (−y, x), making it flat; results are rotated
                 // back below.
-                if (Math.Abs(p1.X - p2.X) < 0.000001)
+                if (Math.Abs(p1.X - p2.X) < Math.Abs(p1.Y - p2.Y))
                 {
                     verticalLine = true;
 
