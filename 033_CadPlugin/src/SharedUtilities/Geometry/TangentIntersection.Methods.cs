@@ -22,9 +22,9 @@ namespace SharedUtilities.Geometry
         public static TangentPoints TangentPoints(Point2d circleCenter, double circleDiameter, Point2d pointP)
         {
             var distance = circleCenter.GetVectorTo(pointP).Length;
-            // The check compares distance against the full diameter. So a point between r and 2r
-            // from the center also throws, even though it lies outside the circle.
-            if (distance <= circleDiameter)
+            // The check compares distance against the radius, so any point outside the circle
+            // is accepted.
+            if (distance <= circleDiameter / 2)
                 throw new NotSupportedException("TangentIntersection requires pointP to be outside of circle. ");
 
             var vector = circleCenter.GetAsVector();
@@ -37,23 +37,17 @@ namespace SharedUtilities.Geometry
             double r = circleDiameter / 2;
 
             var sqrtTerm = h * h + k * k - r * r;
-            // For the tangent slopes m = (-h*k ± r*sqrt(h²+k²-r²)) / (r²-h²). The term under the
-            // root is positive because the point lies beyond the radius.
+            // The term under the root is positive because the point lies beyond the radius.
             sqrtTerm = r * Math.Sqrt(sqrtTerm);
-            // setup quadratic equation
 
-            var nk1 = (-h * k + sqrtTerm) / (r * r - h * h);
-            // When |h| equals r one tangent is vertical and this denominator is zero. The slopes
-            // then become infinite or NaN.
-            var nk2 = (-h * k - sqrtTerm) / (r * r - h * h);
+            // Tangent points computed directly from (h,k) without the slopes, so a vertical
+            // tangent is handled: T = (r²·P ± r·sqrt(h²+k²-r²)·(-k,h)) / (h²+k²).
+            var d2 = h * h + k * k;
+            var xQp1 = (r * r * h - sqrtTerm * k) / d2;
+            var xQp2 = (r * r * h + sqrtTerm * k) / d2;
 
-            // Foot of the perpendicular from the origin onto the tangent line through (h,k) with
-            // slope nk, which is the tangent point.
-            var xQp1 = nk1 * (nk1 * h - k) / (1 + nk1 * nk1);
-            var xQp2 = nk2 * (nk2 * h - k) / (1 + nk2 * nk2);
-
-            var yQp1 = nk1 * (xQp1 - h) + k;
-            var yQp2 = nk2 * (xQp2 - h) + k;
+            var yQp1 = (r * r * k + sqrtTerm * h) / d2;
+            var yQp2 = (r * r * k - sqrtTerm * h) / d2;
 
             var points = new TangentPoints();
 
