@@ -38,15 +38,15 @@ namespace SharedUtilities.Geometry
             var intersections = es.IntersectWith(rightRay);
             // Only the first intersection of each edge is used. IsOn confirms that it lies on the
             // segment.
-            if (intersections.Any()) rayIntersects += (es.IsOn(intersections[0])) ? 1 : 0;
+            if (intersections.Any()) rayIntersects += (es.IsOn(intersections[0]) && ((p0.Y > _p.Y) != (p1.Y > _p.Y))) ? 1 : 0;
 
             intersections = hyp.IntersectWith(rightRay);
-            if (intersections.Any()) rayIntersects += (hyp.IsOn(intersections[0])) ? 1 : 0;
+            if (intersections.Any()) rayIntersects += (hyp.IsOn(intersections[0]) && ((p1.Y > _p.Y) != (p2.Y > _p.Y))) ? 1 : 0;
 
             intersections = zu.IntersectWith(rightRay);
-            if (intersections.Any()) rayIntersects += (zu.IsOn(intersections[0])) ? 1 : 0;
+            if (intersections.Any()) rayIntersects += (zu.IsOn(intersections[0]) && ((p2.Y > _p.Y) != (p0.Y > _p.Y))) ? 1 : 0;
 
-            // if p is in triangle, should intersect either 1 or 3(when through a vertex) times
+            // if p is in triangle, should intersect an odd number of times (a vertex counts for one edge only)
             bool result = rayIntersects > 0 && (rayIntersects % 2 == 1); // true = in, false = out
 
             return result;
