@@ -121,7 +121,7 @@ internal class PlSection2d<T> : PlSection where T : Curve
 	}
 	public override void IntersectWith(Entity entity, Plane plane, Point3dCollection collection, Intersect intersect = Intersect.OnBothOperands)
 	{
-		pl.IntersectWith(entity, intersect, collection, default, default);
+		pl.IntersectWith(entity, intersect, plane, collection, default, default);
 	}
 	public override double GetSlopeDistanceAtPoint(Point3d point)
 	{
