@@ -122,7 +122,7 @@ internal class PlSection3dIntersection : PlSection
 
     public override void IntersectWith(CADAux.Entity entity, CADGeom.Plane plane, CADGeom.Point3dCollection collection, CADAux.Intersect intersect)
     {
-        this.pl.IntersectWith(entity, intersect, collection, default, default);
+        this.pl.IntersectWith(entity, intersect, plane, collection, default, default);
     }
 
     public override double GetSlopeDistanceAtPoint(CADGeom.Point3d point)
