@@ -69,9 +69,9 @@ internal class IntersectionFixService
         var endDistance2 = _pl2.GetDistAtPoint(newShortLine.EndPoint);
 
         var distance = endDistance2 - endDistance1;
-        // Divides by count + 2. With 2 crossing lines over a span of 8, the step is 2 and the ends
-        // land at +2 and +4, which leaves a larger gap before the new line.
-        var step = distance / (_intersectLines.Count + 2);
+        // Divides by count + 1. With 2 crossing lines over a span of 9, the step is 3 and the ends
+        // land at +3 and +6, which leaves equal gaps on both sides.
+        var step = distance / (_intersectLines.Count + 1);
         var current = endDistance1 + step;
 
         for (int i = 0; i < _intersectLines.Count; i++)
