@@ -100,9 +100,9 @@ internal class LineAdjust : IDisposable
         var endDistance2 = otherSection.GetSlopeDistanceAtPoint(currentLine.EndPoint);
 
         var distance = endDistance2 - endDistance1;
-        // Count + 2 places the adjusted ends at endDistance1 + k*step. For example, 3 points over
-        // a distance of 10 land at 2, 4 and 6.
-        var step = distance / (intersectingGroup.Count + 2);
+        // Count + 1 places the adjusted ends at endDistance1 + k*step. For example, 3 points over
+        // a distance of 10 land at 2.5, 5 and 7.5.
+        var step = distance / (intersectingGroup.Count + 1);
         var current = endDistance1 + step;
 
         for (int i = 0; i < intersectingGroup.Count; i++)
