@@ -231,9 +231,10 @@ namespace SlopeMarker.Marking.Services
 
                     distanceToUse += step * UseLastIPWhenIntersectsScale;
 
-                    // The pulled-back distance is capped at the current distance on the first
-                    // curve plus 0.01, so the two curves' lengths are compared directly.
-                    if (distanceToUse > limitDistance) distanceToUse = limitDistance;
+                    // The pulled-back distance is capped at the length of the second curve, so the
+                    // lookup stays on that curve.
+                    double otherDistanceMax = pl2.GetDistanceAtParameter(pl2.EndParam);
+                    if (distanceToUse > otherDistanceMax) distanceToUse = otherDistanceMax;
 
 
                     Point3d otherIP = pl2.GetPointAtDist(distanceToUse);
@@ -264,7 +265,8 @@ namespace SlopeMarker.Marking.Services
 
                     distanceToUse += step * UseLastIPWhenIntersectsScale;
 
-                    if (distanceToUse > limitDistance) distanceToUse = limitDistance;
+                    double otherDistanceMax = pl2.GetDistanceAtParameter(pl2.EndParam);
+                    if (distanceToUse > otherDistanceMax) distanceToUse = otherDistanceMax;
 
 
                     Point3d otherIP = pl2.GetPointAtDist(distanceToUse);
@@ -490,10 +492,9 @@ namespace SlopeMarker.Marking.Services
                 text += result.FoundPoint?.TagString;
                 markMgr.ShortLineDrawAction(tw, shortLine, text);
 
-                // The last point is updated even when nothing was found, while the last match
-                // keeps its older value. The next length and crossing checks then pair this point
-                // with an earlier match.
-                lastPoint = foundPoint1;
+                // The last point is updated only together with the last match, so the next length
+                // and crossing checks pair a drawn line's start and end.
+                if (result.FoundPoint != null) lastPoint = foundPoint1;
                 counterD1 += step1;
                 counter++;
             }
@@ -592,9 +593,8 @@ namespace SlopeMarker.Marking.Services
 
 
 
-            // This always passes distance 0, so the mark is drawn at the curve start and not at
-            // the given point.
-            ObjectId no = CreateNormalLine(tw, c, maxdistance, 0, width / 2, width / 2, null);
+            // The mark is drawn at the distance of the given point along the curve.
+            ObjectId no = CreateNormalLine(tw, c, maxdistance, c.GetDistAtPoint(curvePoint), width / 2, width / 2, null);
         }
 
     }
