@@ -119,7 +119,7 @@ internal class PlSection3dIntersection : PlSection
 
 	public override void IntersectWith(Entity entity, Plane plane, Point3dCollection collection, Intersect intersect)
 	{
-		pl.IntersectWith(entity, intersect, collection, IntPtr.Zero, IntPtr.Zero);
+		pl.IntersectWith(entity, intersect, plane, collection, IntPtr.Zero, IntPtr.Zero);
 	}
 
 	/// <remarks>
