@@ -124,9 +124,9 @@ namespace SlopeMarker.Markings.Services
             var otherDistAtCurrent = otherSection.GetSlopeDistanceAtPoint(result.IntersectionPoint.Point);
 
             var totalAddition = otherDistAtCurrent - otherDistAtLast;
-            // Divides by group count plus 2. For example, 3 held points over a span of 10 give
-            // steps of 2, placing them at 2, 4 and 6 past the last valid point.
-            var onePointAddition = totalAddition / (intersectingGroup.Count + 2);
+            // Divides by group count plus 1. For example, 3 held points over a span of 10 give
+            // steps of 2.5, placing them at 2.5, 5 and 7.5 past the last valid point.
+            var onePointAddition = totalAddition / (intersectingGroup.Count + 1);
 
             var currentDistance = otherDistAtLast + onePointAddition;
 
