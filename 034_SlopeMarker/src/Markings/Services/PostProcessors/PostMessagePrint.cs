@@ -70,7 +70,7 @@ internal class PostMessagePrint : IPostProcessorService
         }
     }
 
-    private (double minX, double minY, double width, double height)? PrintMessages(
+    private (double minX, double maxY, double width, double height)? PrintMessages(
         TransactionWrapper tw,
         Point3d position,
         IEnumerable<string> messages,
@@ -99,22 +99,23 @@ internal class PostMessagePrint : IPostProcessorService
             mText.Contents = message;
             mText.Location = calculatedMessagePosition;
             var bounds = mText.GeometricExtents;
-            // The minimum is taken from the first text and the maximum from the last one. The
-            // returned origin uses the first text's bottom, so callers treat minY as the top edge.
+            // The left and top edges come from the first text, the bottom from the last one and
+            // the right edge from the widest one.
             if (i == 0)
             {
                 minX = bounds.MinPoint.X;
-                minY = bounds.MinPoint.Y;
+                maxY = bounds.MaxPoint.Y;
+                maxX = bounds.MaxPoint.X;
             }
 
-            maxX = bounds.MaxPoint.X;
-            maxY = bounds.MaxPoint.Y;
+            maxX = Math.Max(maxX, bounds.MaxPoint.X);
+            minY = bounds.MinPoint.Y;
             sectionEntities.AddPostDrawn(mText.Id);
 
             calculatedMessagePosition = calculatedMessagePosition.Add(new Vector3d(0.0, -TextHeight * 1.2, 0.0));
+            i++;
         }
-        // Width and height run from the first text's minimum corner to the last text's maximum
-        // corner.
-        return (minX, minY, maxX - minX, maxY - minY);
+        // The origin is the top-left corner of the text block; callers take y as the top edge.
+        return (minX, maxY, maxX - minX, maxY - minY);
     }
 }
