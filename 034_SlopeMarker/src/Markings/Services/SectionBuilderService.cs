@@ -43,7 +43,8 @@ internal class SectionBuilderService : ISectionBuilder
 		// Crossings are found on the XY plane, so 3D curves are matched by their plan view.
 		leftPl.IntersectWith(rightPl, Intersect.OnBothOperands, plane, intersectionPoints, default, default);
 
-		var intersectionSections = intersectionPoints.Cast<Point3d>().ToList();
+		var intersectionSections = intersectionPoints.Cast<Point3d>()
+			.OrderBy(p => leftPl.GetDistAtPoint(p)).ToList();
 
 		// --2023.09.16 8:55 Calc required paths to split the pl section.--
 
