@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 
 using CadPlugin.Common;
@@ -88,8 +89,8 @@ internal class PrintPolylineCSharp
             {2}						}}
             					}}
             """;
-        // Arguments are X, Y, bulge, start width and end width, formatted with the current
-        // culture, so a comma decimal separator would produce invalid C#.
+        // Arguments are X, Y, bulge, start width and end width, formatted with the invariant
+        // culture so the emitted numbers are valid C# literals.
         var format2v = "\t\t\t\t\t\t\tnew PolylineVertex<Point2d>(new Point2d({0}, {1}), {2}, {3}, {4}),";
 
         var format3d = """
@@ -116,13 +117,14 @@ internal class PrintPolylineCSharp
             var sb = new StringBuilder();
             foreach (var pt in p.GetVertices())
             {
-                var vertexString = string.Format(format2v, pt.Point.X, pt.Point.Y, pt.Bulge, pt.StartWidth, pt.EndWidth);
+                var vertexString = string.Format(CultureInfo.InvariantCulture, format2v, pt.Point.X, pt.Point.Y, pt.Bulge, pt.StartWidth, pt.EndWidth);
                 sb.AppendLine(vertexString);
             }
 
             // IsOpened is the negation of Closed, matching the data model, which stores openness
             // rather than closure.
             polylineText = string.Format(
+                CultureInfo.InvariantCulture,
                 format3,
                 convertBool(!p.Closed),
                 p.Elevation,
@@ -133,11 +135,12 @@ internal class PrintPolylineCSharp
             var sb = new StringBuilder();
             foreach (var pt in p2.GetVertices(tw))
             {
-                var vertexString = string.Format(format2v, pt.Point.X, pt.Point.Y, pt.Bulge, pt.StartWidth, pt.EndWidth);
+                var vertexString = string.Format(CultureInfo.InvariantCulture, format2v, pt.Point.X, pt.Point.Y, pt.Bulge, pt.StartWidth, pt.EndWidth);
                 sb.AppendLine(vertexString);
             }
 
             polylineText = string.Format(
+                CultureInfo.InvariantCulture,
                 format2d,
                 convertBool(!p2.Closed),
                 p2.Elevation,
@@ -148,7 +151,7 @@ internal class PrintPolylineCSharp
             var sb = new StringBuilder();
             foreach (var pt in p3.GetPoints(tw))
             {
-                var vertexString = string.Format(format3v, pt.X, pt.Y, pt.Z);
+                var vertexString = string.Format(CultureInfo.InvariantCulture, format3v, pt.X, pt.Y, pt.Z);
                 sb.AppendLine(vertexString);
             }
 
