@@ -81,11 +81,12 @@ namespace SlopeMarker.ViewModels
 
                 if (splitPoints.Any())
                 {
-                    // The same left-curve points split the right curve too, so both lists must
+                    // The right curve is split at the matching right end points, so both lists must
                     // come out the same length for the pieces to pair up by index.
                     var sp = new Point3dCollection(splitPoints.ToArray());
                     var leftSplitted = leftCurve.GetSplitCurves(sp);
-                    var rightSplitted = rightCurve.GetSplitCurves(sp);
+                    var rightSp = new Point3dCollection(points.Take(points.Count - 1).Select(p => p.EndRight).ToArray());
+                    var rightSplitted = rightCurve.GetSplitCurves(rightSp);
 
                     if (leftSplitted.Count != rightSplitted.Count)
                     {
