@@ -19,6 +19,7 @@ namespace SlopeMarker.ViewModels
 
         private Color highlightColor = Color.FromColor(System.Drawing.Color.Red);
         private Color originalColor;
+        private Dictionary<Teigha.DatabaseServices.ObjectId, Color> originalColors = new Dictionary<Teigha.DatabaseServices.ObjectId, Color>();
         private SectionViewModel originalSection;
 
         public SelectedSectionHighlight(SlopeViewModel model, Document doc)
@@ -71,14 +72,15 @@ namespace SlopeMarker.ViewModels
                 foreach (var id in items)
                 {
                     var ent = tr.GetObjectWrite<Entity>(id);
-                    // Only the first entity's colour is saved, and it is restored to every entity,
-                    // so sections whose entities had different colours come back in a single
-                    // colour.
+                    // Each entity's own colour is saved, so every entity is restored to the
+                    // colour it had before highlighting.
                     if (originalColor == null)
                     {
                         originalColor = ent.Color;
                         originalSection = m;
                     }
+                    if (!originalColors.ContainsKey(id))
+                        originalColors[id] = ent.Color;
                     ent.Color = highlightColor;
 
                 }
@@ -106,12 +108,14 @@ namespace SlopeMarker.ViewModels
                 {
                     foreach (var id in originalSection.Source.CreatedEntities.ObjectsIds)
                     {
-                        tw.GetObjectWrite<Entity>(id).Color = originalColor;
+                        Color saved;
+                        tw.GetObjectWrite<Entity>(id).Color = originalColors.TryGetValue(id, out saved) ? saved : originalColor;
                     }
                 }
 
 
                 originalColor = null;
+                originalColors.Clear();
                 originalSection = null;
             }
         }
