@@ -90,10 +90,10 @@ namespace WpfLibrary.Solid
                 triangleMesh.TriangleIndices.Add(iNew_R);
                 triangleMesh.TriangleIndices.Add(1);
                 triangleMesh.TriangleIndices.Add(iold_r2);
-                // Unlike the bottom cap, these coordinates are not halved, so the top-cap texture
-                // spans -0.5..1.5 around the centre.
-                triangleMesh.TextureCoordinates.Add(new System.Windows.Point(Cos0 + 0.5, Sin0 + 0.5));
-                triangleMesh.TextureCoordinates.Add(new System.Windows.Point(Cos1 + 0.5, Sin1 + 0.5));
+                // As for the bottom cap, these coordinates are halved, so the top-cap texture
+                // spans 0..1 around the centre.
+                triangleMesh.TextureCoordinates.Add(new System.Windows.Point((Cos1 / 2.0) + 0.5, (Sin1 / 2.0) + 0.5));
+                triangleMesh.TextureCoordinates.Add(new System.Windows.Point((Cos0 / 2.0) + 0.5, (Sin0 / 2.0) + 0.5));
 
                 //Side surface
                 triangleMesh.Positions.Add(triangleMesh.Positions[iNew_R]);
@@ -103,8 +103,8 @@ namespace WpfLibrary.Solid
 
                 triangleMesh.TextureCoordinates.Add(new System.Windows.Point(i / (double)builder.Steps, 0));
                 triangleMesh.TextureCoordinates.Add(new System.Windows.Point((i - 1) / (double)builder.Steps, 0));
-                triangleMesh.TextureCoordinates.Add(new System.Windows.Point(1, (i - 1) / (double)builder.Steps));
-                triangleMesh.TextureCoordinates.Add(new System.Windows.Point(1, i / (double)builder.Steps));
+                triangleMesh.TextureCoordinates.Add(new System.Windows.Point((i - 1) / (double)builder.Steps, 1));
+                triangleMesh.TextureCoordinates.Add(new System.Windows.Point(i / (double)builder.Steps, 1));
 
                 var nPointi = triangleMesh.Positions.Count - 1;
                 iNew_R = nPointi - 3;
