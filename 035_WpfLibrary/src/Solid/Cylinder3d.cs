@@ -54,8 +54,8 @@ namespace WpfLibrary.Solid
             iold_r = triangleMesh.Positions.Count - 1;
 
             double T = 0;
-            // Steps * AngleRad equals 2π only when both come from SetStepsCount. The defaults, 36
-            // and 5°, sweep just 180°.
+            // Steps * AngleRad equals 2π when both come from SetStepsCount or from the defaults, 36
+            // and 10°.
             for (int i = 1; i <= builder.Steps; i++)
             {
                 T += Angle;

@@ -23,12 +23,12 @@ namespace WpfLibrary.Solid
         /// </summary>
         public double Steps { get; private set; } = 36;
         public double Height { get; private set; } = 1.0;
-        public double AngleDeg { get; private set; } = 5;
+        public double AngleDeg { get; private set; } = 10;
         /// <summary>
-        /// This is 5° in radians, matching the AngleDeg default. With 36 steps it sweeps only half
-        /// a turn unless SetStepsCount is called.
+        /// This is 10° in radians, matching the AngleDeg default. With 36 steps it sweeps one full
+        /// turn.
         /// </summary>
-        public double AngleRad { get; private set; } = 0.08726646259971647;
+        public double AngleRad { get; private set; } = 0.17453292519943295;
         /// <summary>
         /// Stored here, but Cylinder3d.Create always builds both caps.
         /// </summary>
