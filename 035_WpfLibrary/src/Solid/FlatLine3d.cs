@@ -42,9 +42,9 @@ namespace WpfLibrary.Solid
             mesh.TriangleIndices.Add(2);
             mesh.TriangleIndices.Add(1);
 
-            mesh.TriangleIndices.Add(2);
+            mesh.TriangleIndices.Add(0);
             mesh.TriangleIndices.Add(3);
-            mesh.TriangleIndices.Add(1);
+            mesh.TriangleIndices.Add(2);
 
             // The same two triangles again with reversed winding, so the strip has front faces on
             // both sides.
@@ -52,9 +52,9 @@ namespace WpfLibrary.Solid
             mesh.TriangleIndices.Add(1);
             mesh.TriangleIndices.Add(2);
 
-            mesh.TriangleIndices.Add(3);
+            mesh.TriangleIndices.Add(0);
             mesh.TriangleIndices.Add(2);
-            mesh.TriangleIndices.Add(1);
+            mesh.TriangleIndices.Add(3);
 
 
             // Crea un objeto 3D a partir de la malla y el material
