@@ -112,7 +112,7 @@ namespace WpfLibrary.Surface
         }
 
         /// <summary>
-        /// The up direction and the derived X axis are used unnormalized for the corner offsets.
+        /// The up direction is used unnormalized for the corner offsets; the derived X axis is normalized.
         /// Only a unit-length UpDirection gives a quad of exactly the measured size.
         /// </summary>
         public ModelVisual3D Create(TextSurfaceBuilder b)
@@ -142,6 +142,7 @@ namespace WpfLibrary.Surface
             var xAxis = transformedDirection.CrossProduct(Vector3d.ZAxis);
             if (xAxis.Length < 0.0001)
                 xAxis = Vector3d.XAxis;
+            xAxis = xAxis.GetUnitVector();
 
             var origin = b.Origin;
             origin = AlignPosition(origin, b.OriginAlignment, transformedDirection, xAxis, mWidth, mHeight);
