@@ -75,7 +75,8 @@ public class CoordinateSystemModel {
         // The later SetTextHeight(TextSize) overrides the earlier height of 3.
         TextSurfaceBuilder textSurfaceBuilder = new TextSurfaceBuilder()
             .SetText(text).SetTextHeight(3)
-            .SetTextBrush(brush).SetTextHeight(TextSize);
+            .SetTextBrush(brush).SetTextHeight(TextSize)
+            .SetOrigin(start.Add(axis.Multiply(Length)));
         ModelVisual3D modelLetter = textSurface.Create(textSurfaceBuilder);
 
         //Cylinder
