@@ -55,6 +55,32 @@ namespace Tests.Reggae
         }
 
         [Fact]
+        public void MissingSectionIsLoadedAndParentChangeSavedAfterChildReverts()
+        {
+            Installation.Make();
+            Registry.CurrentUser.DeleteSubKeyTree(@"Software\talnorio\ReggaeTest", false);
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, "<reggae version=\"1\"><section key=\"ReggaeTest\"><name>A</name><header/><help/>"
+                + "<input type=\"int\" name=\"a\" default=\"1\">a</input><section key=\"ReggaeTest\"><name>B</name><header/><help/>"
+                + "<input type=\"int\" name=\"b\" default=\"1\">b</input></section></section></reggae>");
+            var registry = new RegistryManager();
+            FileData data = new ReggaeXml().Load(file);
+            registry.LoadValuesFromRegistry(data);
+            registry.SaveChangedValuesToRegistry(data);
+
+            SingleProperty[] p = data.GetAllProperties().ToArray();
+            p[0].Value = "2";
+            p[1].Value = "2";
+            p[1].Value = "1";
+            registry.SaveChangedValuesToRegistry(data);
+
+            FileData back = new ReggaeXml().Load(file);
+            registry.LoadValuesFromRegistry(back);
+            Assert.Equal("2", back.GetAllProperties().First().Value);
+            File.Delete(file);
+        }
+
+        [Fact]
         public void HiddenSettingNeverCountsAsChanged()
         {
             FileData data = new ReggaeXml().Load(Definition);
