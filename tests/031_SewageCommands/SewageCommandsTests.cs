@@ -109,6 +109,10 @@ namespace Tests.SewageCommands
             Assert.Equal("101.00", second["OFG"].TextString);
             Assert.Equal("2000", second["G-HOEHE-MM"].TextString);
             Assert.Equal("123_KBlock_Schacht_DMP", placed[3].Layer);
+            // Enter takes the offered defaults: type 1 and start index 1.
+            Typed("123KBLOCK", smp, "", "", "", "QUIT");
+            var again = ModelSpace().OfType<BlockReference>().Skip(12).ToList();
+            Assert.Equal(new[] { "1", "2", "3" }, again.Select(b => Attributes(b)["BEZEICHNUNG"].TextString));
         }
 
         [Fact]
