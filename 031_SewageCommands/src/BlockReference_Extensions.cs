@@ -206,7 +206,8 @@ namespace SewageCommands
             // looking as it did before the measurement.
             foreach (var ar in attReferences)
             {
-                ar.Item1.UpgradeOpen();
+                if (!ar.Item1.IsWriteEnabled)
+                    ar.Item1.UpgradeOpen();
                 ar.Item1.Height = ar.Item2;
                 ar.Item1.Position = ar.Item3;
                 ar.Item1.TextString = ar.Item4;
