@@ -498,7 +498,8 @@ namespace SewageCommands.CreateShaftBlock
             BlockReference result = new BlockReference(center, block.ObjectId);
             // Model space is opened for read by the caller, so it must be upgraded before
             // appending.
-            modelSpace.UpgradeOpen();
+            if (!modelSpace.IsWriteEnabled)
+                modelSpace.UpgradeOpen();
             modelSpace.AppendEntity(result);
             tr.AddNewlyCreatedDBObject(result, true);
             // Attribute references are created by hand from the definitions. A plain
@@ -563,7 +564,8 @@ namespace SewageCommands.CreateShaftBlock
 
             foreach (var item in existingattributes)
             {
-                item.Item1.UpgradeOpen();
+                if (!item.Item1.IsWriteEnabled)
+                    item.Item1.UpgradeOpen();
                 item.Item1.Height = item.Item2;
                 item.Item1.Position = item.Item3;
                 item.Item1.TextString = item.Item4;
