@@ -51,7 +51,7 @@ public class KDrawLayerManager
         {
             var bt = tr.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
             var ms = tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
-            var lt = tr.GetObject(db.LayerTableId, OpenMode.ForWrite) as LayerTable;
+            var lt = tr.GetObject(db.LayerTableId, OpenMode.ForRead) as LayerTable;
             foreach (string name in names)
                 loadLayer(tr, lt, name);
 
