@@ -137,10 +137,11 @@ namespace Tests.SewageCommands
         {
             Session(Insert("RW_Schacht", "11,10,98", 4, "S1-1").Concat(Insert("RW_Schacht", "9,10,98.2", 4, "S1-2")).Concat(Insert("MW_Schacht", "10,11,98.1", 4, "S1-3"))
                 .Concat(Insert("SW_Schacht", "10,10,100", 4, "S1-4")).Concat(Insert("RegelSchacht", "50,50,0", 16)).Concat(Insert("Schachtdeckel", "60,50,0", 16))
-                .Concat(Insert("Schacht_Abdeckung", "70,50,0", 1)).Concat(new[] { "QUIT" }).ToArray());
+                .Concat(Insert("Schacht_Abdeckung", "70,50,0", 1)).Concat(new[] { "PLINE", "0,10", "40,10", "", "QUIT" }).ToArray());
             var picked = string.Join(" ", Enumerable.Range(0, 4).Select(Handle));
+            // The alignment polyline runs through the shaft centre, so the cover keeps its +X side.
             var output = Typed("123CREATESHAFT", picked, "checkBoxBauwerk=False", "comboBoxPipeIn=RW_Schacht", "comboBoxPipeOut=MW_Schacht", "comboBoxCoverT=SW_Schacht",
-                "comboBoxShaftT=RegelSchacht", "comboBoxCoverS=Schachtdeckel",
+                "comboBoxShaftT=RegelSchacht", "comboBoxCoverS=Schachtdeckel", "buttonDmpAlignment", Handle(7),
                 "buttonPAttributesShaft", "listBoxAttributes=TIEFE", "textBoxPrefix=T=", "textBoxSuffix=m", "", "", "QUIT");
             Assert.Contains("Schacht-Blöcke erstellt: 1", output);
             var shaft = ModelSpace().OfType<BlockReference>().Single(b => b.Layer == "123_KSNeu");
@@ -151,6 +152,7 @@ namespace Tests.SewageCommands
             Assert.Equal(new[] { "S1", "100", "98", "T=2m" }, new[] { "BEZEICHNUNG", "DECKELHOEHE", "SOHLHOEHE", "TIEFE" }.Select(t => a[t].TextString));
             var cover = ModelSpace().OfType<BlockReference>().Single(b => b.Layer == "123_KSNeu_Schacht_Abdeckung");
             Assert.Equal("S1", Attributes(cover)["BEZEICHNUNG"].TextString);
+            Assert.Equal(10.65, cover.Position.X, 6);
             Assert.Contains("Label (BlockName, Height, Measure) for block RegelSchacht", output);
         }
 
