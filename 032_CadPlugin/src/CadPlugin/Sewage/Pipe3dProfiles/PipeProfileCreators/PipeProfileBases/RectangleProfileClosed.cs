@@ -24,13 +24,13 @@ namespace CadPlugin.Sewage.Pipe3dProfiles.PipeProfileCreators.PipeProfileBases
 
         public static double GetOuterDiameter(double diameter)
         {
-            return diameter * (1 + WallThicknessPercent);
+            return diameter + 2 * (diameter * 0.05);
         }
 
         public static Entity CreateBaseOuter(double diameter)
         {
-            // The outer margin is 5% of the diameter, unlike the 20% in GetOuterDiameter, so the
-            // reported width (1.2 × diameter) is larger than the drawn width (1.1 × diameter).
+            // The outer margin is 5% of the diameter on each side, so the outline is 1.1 ×
+            // diameter wide, as GetOuterDiameter reports.
             var delta = diameter * 0.05;
             var radius = diameter / 2;
             // The outer rectangle reaches delta above and below the inner rectangle, so its bottom
