@@ -49,14 +49,14 @@ namespace Tests.SewageUtilities
         }
 
         /// <summary>Draws the network with the options dialog answered by the given choice (null = OK as shown).</summary>
-        static List<Entity> Draw(Document doc, string field = null, string choice = null, bool cancel = false)
+        static List<Entity> Draw(Document doc, string field = null, string choice = null, bool cancel = false, string file = "netz_geo.xml")
         {
             Application.DialogHandler = f =>
             {
                 if (field != null) ((ComboBox)f.Controls.Find(field, true).Single()).SelectedItem = choice;
                 return cancel ? DialogResult.Cancel : DialogResult.OK;
             };
-            var objects = Load("netz_geo.xml").Select(a => { var o = new SingleObject(); o.UpdateAbwasser(a); return o; }).ToList();
+            var objects = Load(file).Select(a => { var o = new SingleObject(); o.UpdateAbwasser(a); return o; }).ToList();
             try { InventoryManager.DrawData(doc, new DisplayData { DrawGeometry = true, DrawDamages = true, Objects = objects }); }
             finally { Application.DialogHandler = null; }
             return ModelSpace(doc);
@@ -100,6 +100,17 @@ namespace Tests.SewageUtilities
             var ents = Draw(doc, "DrawType", "ViewVisual3d");
             Assert.NotEmpty(ents.OfType<Solid3d>());
             Assert.Equal(2, ents.OfType<BlockReference>().Count(b => b.Name == "cylinder"));
+        }
+
+        [Fact]
+        public void DrawToCad_ShaftDamageOutlineSitsAtItsStation()
+        {
+            // Shaft SA gets a damage 1 m up.
+            string file = Path.Combine(Path.GetTempPath(), "netz_shaft_damage.xml");
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "032_CadPlugin", "netz_geo.xml")).Replace("</Zustandsdatenkollektiv>",
+                "<InspizierteAbwassertechnischeAnlage><Objektbezeichnung>SA</Objektbezeichnung><Anlagentyp>3</Anlagentyp><OptischeInspektion><Knoten><Inspektionsdaten>" +
+                "<KZustand><VertikaleLage>1.00</VertikaleLage><InspektionsKode>DAB</InspektionsKode></KZustand></Inspektionsdaten></Knoten></OptischeInspektion></InspizierteAbwassertechnischeAnlage></Zustandsdatenkollektiv>"));
+            Assert.Equal(new Point3d(100, 200, 51), Draw(NewDrawing(), file: file).OfType<Circle>().Single().Center); // SMP at height 50
         }
 
         [Fact]
