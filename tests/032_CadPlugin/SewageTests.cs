@@ -53,7 +53,8 @@ namespace Tests.SewageUtilities
         {
             Application.DialogHandler = f =>
             {
-                if (field != null) ((ComboBox)f.Controls.Find(field, true).Single()).SelectedItem = choice;
+                if (field != null && f.Controls.Find(field, true).Single() is System.Windows.Forms.CheckBox check) check.Checked = true;
+                else if (field != null) ((ComboBox)f.Controls.Find(field, true).Single()).SelectedItem = choice;
                 return cancel ? DialogResult.Cancel : DialogResult.OK;
             };
             var objects = Load(file).Select(a => { var o = new SingleObject(); o.UpdateAbwasser(a); return o; }).ToList();
@@ -90,6 +91,13 @@ namespace Tests.SewageUtilities
             // Labels are asked for the shaft blocks; the source of each drawn entity is kept.
             Assert.Equal(shafts.Select(b => b.ObjectId), _TALNORIOAttributes.BlockAttributesFacade.Labels.Skip(_TALNORIOAttributes.BlockAttributesFacade.Labels.Count - 2).Select(l => l.Key));
             Assert.Contains("line:", InventoryManager.CreatedCADEntities.EntitySources[pipe.Handle.Value]);
+        }
+
+        [Fact]
+        public void DrawToCad_ShaftsAreMarkedWithTheirHighestDamageClass()
+        {
+            var ents = Draw(NewDrawing(), "DrawObjectWithHighestDamageClass");
+            Assert.Equal(2, ents.OfType<Polyline>().Count(p => p.Layer == "123_Kanal_Zustand_Klassifizierung"));
         }
 
         [Fact]
@@ -221,6 +229,10 @@ namespace Tests.SewageUtilities
             Assert.True(ccw.PositionFromParameter(0.5).IsEqualTo(new Point3d(0, 5, 9), new Tolerance(1e-9, 1e-9)));
             var cw = new global::SewageUtilities.PipeLabels.LabelPositions.PipeLabelArc(new Point3d(-5, 0, 10), new Point3d(5, 0, 8), new Point3d(0, 5, 0), true);
             Assert.True(cw.PositionFromParameter(0.25).IsEqualTo(new Point3d(-5 * Math.Cos(Math.PI / 4), 5 * Math.Sin(Math.PI / 4), 0), new Tolerance(1e-9, 1e-9)));
+            // A quarter circle across the X axis: half its length (r·π/4) is its middle.
+            var r = Math.Sqrt(18);
+            var quarter = new global::SewageUtilities.PipeLabels.LabelPositions.PipeLabelArc(new Point3d(3, -3, 0), new Point3d(3, 3, 0), new Point3d(r, 0, 0), true);
+            Assert.True(quarter.PositionFromDistance(r * Math.PI / 4).IsEqualTo(new Point3d(r, 0, 0), new Tolerance(1e-9, 1e-9)));
         }
 
         [Fact]
@@ -236,6 +248,11 @@ namespace Tests.SewageUtilities
                     new global::SewageUtilities.Geometry.Pipe3dVisualDrawer.PipeVertex(new Point3d(10, 0, 0)),
                     new global::SewageUtilities.Geometry.Pipe3dVisualDrawer.PipeVertex(new Point3d(10, 10, 0))).ToList();
                 Assert.Equal(3, solids.Count); // two straight segments and the joint of the bend
+                // An incoming segment shorter than the 0.1 sample step bends as well.
+                Assert.Equal(3, global::SewageUtilities.Geometry.Pipe3dVisualDrawer.DrawPipeSegments(tw, 0.3, profile,
+                    new global::SewageUtilities.Geometry.Pipe3dVisualDrawer.PipeVertex(new Point3d(0, 0, 0)),
+                    new global::SewageUtilities.Geometry.Pipe3dVisualDrawer.PipeVertex(new Point3d(0.08, 0, 0)),
+                    new global::SewageUtilities.Geometry.Pipe3dVisualDrawer.PipeVertex(new Point3d(0.08, 10, 0))).Count());
             }
         }
     }
