@@ -17,7 +17,8 @@ internal class SectionBuilder : ISectionBuilder
 		// Intersections are found in projection onto the XY plane.
 		pl1.IntersectWith(pl2, Intersect.OnBothOperands, plane, collection, default, default);
 
-		var intersectionPoints = collection.Cast<Point3d>().ToList();
+		var intersectionPoints = collection.Cast<Point3d>()
+			.OrderBy(p => pl1.GetDistAtPoint(p)).ToList();
 		// Crossings at the very start or end would create zero-length sections, so they are
 		// removed first.
 		AdjustStartAndEnd(pl1, pl2, intersectionPoints);
