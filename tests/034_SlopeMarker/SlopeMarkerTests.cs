@@ -240,6 +240,10 @@ namespace Tests.SlopeMarker
                 Assert.Contains("[Source pt] Section 0, point 3", texts);
                 Assert.Contains("[IP pt] Section 0, point 3", texts);
                 Assert.True(ents.OfType<Polyline>().Count(p => p.Closed) >= 10);
+                // every text lies inside a frame
+                var frames = ents.OfType<Polyline>().Where(p => p.Closed).Select(p => p.GeometricExtents).ToList();
+                Assert.All(ents.OfType<MText>().Select(t => t.GeometricExtents), t => Assert.Contains(frames, f =>
+                    f.MinPoint.X <= t.MinPoint.X && f.MinPoint.Y <= t.MinPoint.Y && t.MaxPoint.X <= f.MaxPoint.X && t.MaxPoint.Y <= f.MaxPoint.Y));
             }
         }
 
