@@ -73,6 +73,16 @@ namespace Tests.SlopeMarker
         }
 
         [Fact]
+        public void TooLongMarksArePulledBackJustPastThePreviousEnd()
+        {
+            // the bottom edge (36) has a notch, then drops by 7 at x 4.5: the mark at x 5 would be over twice the last one
+            var listed = Session("PLINE", "0,3", "10,3", "", "PLINE", "0,0", "1.5,0", "1.5,-1", "2.5,-1", "2.5,0", "4.5,0", "4.5,-7", "10,-7", "",
+                "Command_SlopeMarker", "35", "36");
+            Assert.Contains(listed, l => l.EndsWith("1234_Lines_short: LINE from (4.55,1.5,0) to (4.1,0,0), length 1.566"));
+            Assert.DoesNotContain(listed, l => l.Contains("1234_Intersection_fix"));
+        }
+
+        [Fact]
         public void ThreeDimensionalEdgesGetMarksDownToTheLowerEdgeInSpace()
         {
             // bottom 35 (z 0), top 38 (z 5); the top is the left edge walking along +x
