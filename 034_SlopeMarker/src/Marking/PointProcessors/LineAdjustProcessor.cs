@@ -128,9 +128,9 @@ namespace SlopeMarker.Marking.PointProcessors
 
             double otherDiffenceDelta = otherDistanceOnLaest - otherDistanceOnLast;
 
-            // As in the no-line fix, the span is cut into count plus 2 parts. Example: the span
-            // runs from 0 to 8 with 2 held results, so the ends fall at 2 and 4.
-            double otherStep = otherDiffenceDelta / (intersectingGroup.Count+2);
+            // The span is cut into count plus 1 parts. Example: the span runs from 0 to 9 with 2
+            // held results, so the ends fall at 3 and 6.
+            double otherStep = otherDiffenceDelta / (intersectingGroup.Count+1);
 
             double nextOtherDistance = otherDistanceOnLast + otherStep;
 
