@@ -85,13 +85,13 @@ internal class LineAdjustService : IDisposable
 
         var distance = endDistance2 - endDistance1;
 
-        var step = distance / (CurrentGroup.Count + 2);
+        var step = distance / (CurrentGroup.Count + 1);
         if (step < StepLimit)
         {
             ReduceLines(startDistance1, startDistance2, endDistance1, endDistance2, step);
             // The step is worked out again because ReduceLines may have removed lines from the
             // group.
-            step = distance / (CurrentGroup.Count + 2);
+            step = distance / (CurrentGroup.Count + 1);
         }
 
         var current = endDistance1 + step;
@@ -128,7 +128,7 @@ internal class LineAdjustService : IDisposable
         if (secondCount < minSecondCount)
             secondCount = minSecondCount;
 
-        var step2 = distance1 / (secondCount + 2);
+        var step2 = distance1 / (secondCount + 1);
         var current = startDistance1;
         int i = 0;
 
