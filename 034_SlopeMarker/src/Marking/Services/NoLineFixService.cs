@@ -59,10 +59,9 @@ namespace SlopeMarker.Marking.Services
 
             var dist = _pl2.GetDistAtPoint(line.EndPoint);
 
-            // The gap is cut into count plus 2 parts, which leaves a margin before the next match.
-            // Example: the gap runs from 10 to 16 with 1 point, so the step is 2 and the end falls
-            // at 12.
-            var step = (dist - _lastDistance) / (_points.Count + 2);
+            // The gap is cut into count plus 1 parts. Example: the gap runs from 10 to 16 with 1
+            // point, so the step is 3 and the end falls at 13.
+            var step = (dist - _lastDistance) / (_points.Count + 1);
 
             var pointDistance = _lastDistance + step;
 
