@@ -65,7 +65,7 @@ internal class PlSection2d<T> : PlSection where T : Curve
 
 	public override void IntersectWith(Entity entity, Plane plane, Point3dCollection collection, Intersect intersect)
 	{
-		pl.IntersectWith(entity, intersect, collection, IntPtr.Zero, IntPtr.Zero);
+		pl.IntersectWith(entity, intersect, plane, collection, IntPtr.Zero, IntPtr.Zero);
 	}
 
 	public override double GetSlopeDistanceAtPoint(Point3d point)
