@@ -314,9 +314,10 @@ namespace SewageCommands
                                         break;
                                 }
 
-                                // If the diameter source matches neither case, shaftBlock stays
-                                // null here.
-                                createdBlocks.Add(shaftBlock.ObjectId);
+                                // If the diameter source matches neither case, or no shaft block
+                                // was chosen (only a circle is drawn), shaftBlock stays null here.
+                                if (shaftBlock != null)
+                                    createdBlocks.Add(shaftBlock.ObjectId);
 
                                 refreshSMPBlock(tw, form.ShaftBlocks, g);
                             }
