@@ -1,6 +1,6 @@
 // Stand-in for the BricsCAD host: modal dialogs are answered on the command line. The host lists the
 // dialog's named fields and buttons, then reads lines "Name=value" (text boxes, check boxes, numbers,
-// lists, sliders; a grid takes "row,column name,value"; a property grid "property:value") or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
+// lists, sliders, tabs by index; a grid takes "row,column name,value"; a property grid "property:value") or a button's name (pressed; a button that closes the dialog ends it); an empty line presses
 // OK (the accept button), "*" presses Cancel.
 using System;
 using System.Collections.Generic;
@@ -27,6 +27,7 @@ namespace CadHost
                 case NumericUpDown n: return n.Value.ToString(CultureInfo.InvariantCulture);
                 case TrackBar tb: return tb.Value.ToString(CultureInfo.InvariantCulture);
                 case ComboBox cb: return cb.Text;
+                case TabControl tc: return tc.SelectedIndex.ToString(CultureInfo.InvariantCulture);
                 case TextBoxBase t: return t.Text;
                 case ListBox l: return string.Join(";", l.SelectedItems.Cast<object>().Select(l.GetItemText));
                 case PropertyGrid pg when pg.SelectedObject != null: return string.Join("; ", Properties(pg).Select(p => p.Name + ":" + p.Converter.ConvertToInvariantString(p.GetValue(pg.SelectedObject))));
@@ -48,6 +49,7 @@ namespace CadHost
                     typeof(TrackBar).GetMethod("OnScroll", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tb, new object[] { EventArgs.Empty });
                     return true;
                 case ComboBox cb: cb.Text = v; return true;
+                case TabControl tc: tc.SelectedIndex = int.Parse(v, CultureInfo.InvariantCulture); return true;
                 case TextBoxBase t: t.Text = v; return true;
                 case ListBox l when l.SelectionMode == SelectionMode.One:
                     // picked as a user clicks it: no step through "nothing selected"
