@@ -140,7 +140,7 @@ namespace Tests.SewageCommands
                 .Concat(Insert("Schacht_Abdeckung", "70,50,0", 1)).Concat(new[] { "PLINE", "0,10", "40,10", "", "QUIT" }).ToArray());
             var picked = string.Join(" ", Enumerable.Range(0, 4).Select(Handle));
             // The alignment polyline runs through the shaft centre, so the cover keeps its +X side.
-            var output = Typed("123CREATESHAFT", picked, "checkBoxBauwerk=False", "comboBoxPipeIn=RW_Schacht", "comboBoxPipeOut=MW_Schacht", "comboBoxCoverT=SW_Schacht",
+            var output = Typed("123CREATESHAFT", picked, "tabControl1=0", "checkBoxBauwerk=False", "comboBoxPipeIn=RW_Schacht", "comboBoxPipeOut=MW_Schacht", "comboBoxCoverT=SW_Schacht",
                 "comboBoxShaftT=RegelSchacht", "comboBoxCoverS=Schachtdeckel", "buttonDmpAlignment", Handle(7),
                 "buttonPAttributesShaft", "listBoxAttributes=TIEFE", "textBoxPrefix=T=", "textBoxSuffix=m", "", "", "QUIT");
             Assert.Contains("Schacht-Blöcke erstellt: 1", output);
@@ -154,6 +154,15 @@ namespace Tests.SewageCommands
             Assert.Equal("S1", Attributes(cover)["BEZEICHNUNG"].TextString);
             Assert.Equal(10.65, cover.Position.X, 6);
             Assert.Contains("Label (BlockName, Height, Measure) for block RegelSchacht", output);
+        }
+
+        [Fact]
+        public void CreateShaftWithoutAShaftBlockDrawsOnlyTheCircleOfTheChosenDiameter()
+        {
+            Session(Insert("Schacht_SMP", "10,10,98", 19, "S1-1").Concat(Insert("SW_Schacht", "10,10,100", 4, "S1-2")).Concat(Insert("Schacht_Abdeckung", "70,50,0", 1)).Concat(new[] { "QUIT" }).ToArray());
+            var output = Typed("123CREATESHAFT", Handle(0) + " " + Handle(1), "tabControl1=1", "comboBoxSmp=Schacht_SMP", "comboBoxCoverS=SW_Schacht", "listBoxDiameters=1000", "", "QUIT");
+            Assert.Contains("Schacht-Blöcke erstellt: 1", output);
+            Assert.Equal(1, ModelSpace().OfType<Circle>().Single().Diameter, 6);
         }
 
         [Fact]
