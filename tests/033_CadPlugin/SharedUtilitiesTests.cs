@@ -114,6 +114,47 @@ namespace Tests.SharedUtilities
         }
 
         [Fact]
+        public void OnlyLayersNeitherUsedNorCurrentAreDeleted()
+        {
+            var doc = NewDrawing();
+            var names = new[] { "Used", "Empty", "Current" };
+            foreach (var name in names) CADLayerHelper.AddLayerIfDoesntExist(doc.Database, name);
+            using (var tw = doc.StartTransaction(true))
+                tw.CreateEntity<Line>("Used");
+            CADLayerHelper.SetCurrentLayer(doc, "Current");
+            doc.Database.DeleteLayers(names);
+            using (var tw = doc.StartTransaction())
+                Assert.Equal(new[] { true, false, true }, names.Select(tw.LayerTable.Has));
+        }
+
+        [Fact]
+        public void ImageAlreadyInTheDrawingIsDrawnByANewManager()
+        {
+            var doc = NewDrawing();
+            using (var tw = doc.StartTransaction())
+            {
+                new CADImageManager(tw, tw.Db).LoadImage("icon.png");
+                var manager = new CADImageManager(tw, tw.Db);
+                var created = new List<Entity>();
+                manager.DrawImage(created, manager.LoadImage("icon.png"));
+                Assert.Single(created);
+            }
+        }
+
+        [Fact]
+        public void PointLevelWithATriangleVertexIsInside()
+        {
+            Assert.True(global::SharedUtilities.Geometry.TriangleCalculations.IsPointInside(new Point3d(0, 0, 0), new Point3d(2, 1, 0), new Point3d(0, 2, 0), new Point3d(1, 1, 0)));
+        }
+
+        [Fact]
+        public void NearlyVerticalLineCutsTheCircleAtTopAndBottom()
+        {
+            var result = global::SharedUtilities.Geometry.CircleLineIntersection.GetIntersection(new MyUtilities.Geometry.Point2d(), 2, new MyUtilities.Geometry.Point2d(0.0005, 0), new MyUtilities.Geometry.Point2d(0.0006, 1));
+            Assert.Equal(new[] { -1.0, 1.0 }, new[] { result.Point1.Value.Y, result.Point2.Value.Y }.Select(y => Math.Round(y, 6)).OrderBy(y => y));
+        }
+
+        [Fact]
         public void InvariantParsingAcceptsThousandsSeparators()
         {
             Assert.Equal(1234.5, DoubleHelper.ParseInvariantDouble(" 1,234.5 "));
