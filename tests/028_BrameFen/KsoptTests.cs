@@ -121,6 +121,10 @@ namespace Tests.BrameFen
             mgr.SetNetworkVisible(network, new DrawingSettings { LayoutDraw = LayoutModes.Layout3d });
             Assert.Empty(ModelSpace().OfType<Polyline>().Where(p => p.Layer == layer && !p.IsErased));
             Assert.Equal(2, ModelSpace().OfType<Polyline3d>().Count(p => p.Layer == layer));
+            // Hidden: the network layer goes with the entities on it.
+            mgr.SetNetworkHidden(network);
+            using (var tr = Doc.Database.TransactionManager.StartTransaction())
+                Assert.False(((LayerTable)tr.GetObject(Doc.Database.LayerTableId, OpenMode.ForRead)).Has(layer));
         }
 
         [Fact]
