@@ -150,7 +150,7 @@ namespace Tests.SharedUtilities
         [Fact]
         public void NearlyVerticalLineCutsTheCircleAtTopAndBottom()
         {
-            var result = global::SharedUtilities.Geometry.CircleLineIntersection.GetIntersection(new MyUtilities.Geometry.Point2d(), 2, new MyUtilities.Geometry.Point2d(0.0005, 0), new MyUtilities.Geometry.Point2d(0.0006, 1));
+            var result = global::SharedUtilities.Geometry.CircleLineIntersection.GetIntersection(new global::MyUtilities.Geometry.Point2d(), 2, new global::MyUtilities.Geometry.Point2d(0.0005, 0), new global::MyUtilities.Geometry.Point2d(0.0006, 1));
             Assert.Equal(new[] { -1.0, 1.0 }, new[] { result.Point1.Value.Y, result.Point2.Value.Y }.Select(y => Math.Round(y, 6)).OrderBy(y => y));
         }
 
