@@ -66,7 +66,8 @@ namespace Format066Holder
         /// </summary>
         public override bool Equals(object obj)
         {
-            Point2D other = (Point2D)obj;
+            Point2D other = obj as Point2D;
+            if (other == null) return false;
             
             if (other.X == this.X && other.Y == this.Y)
                 return true;
