@@ -10,6 +10,7 @@ using Profiler.Condition;
 using Profiler.Construction;
 using Profiler.Enums;
 using Profiler.Forms;
+using Profiler.IntersectionPoint;
 using Profiler.Language;
 using Profiler.Select;
 using Profiler.Settings;
@@ -268,6 +269,53 @@ namespace Tests.Profiler
                 Assert.DoesNotContain(selected.GetAllPoints(), p => p.Name == "M1");
             }
             finally { DisposeModel(); }
+        }
+
+        [Fact]
+        public void UncheckingTheFirstAxisHidesThatAxis()
+        {
+            string dir = Installation.Make();
+            string name = "road" + Guid.NewGuid().ToString("N");
+            File.WriteAllText(Path.Combine(dir, name + ".066"), Road);
+            AxesHolder axes = File066.LoadFile(Path.Combine(dir, name + ".066"));
+            Axis066 second = File066.LoadFile(Path.Combine(dir, name + ".066")).GetAllAxes()[0];
+            second.Id = 1;
+            second.Name = "B";
+            axes.AddAxis(second);
+            bool[] shown = null;
+
+            Run(() => Program.TestStartProfilerExternally(name + ".066", axes, ProgramType.BRICSCAD),
+                f =>
+                {
+                    if (!Is<MainForm>(f)) return false;
+                    Get<CheckedListBox>(f, "checkedListBoxAxes").SetItemChecked(1, false);
+                    shown = new[] { Provider.Instance.IsAxisDisplayed(0), Provider.Instance.IsAxisDisplayed(1) };
+                    f.Close();
+                    return true;
+                });
+
+            Assert.Equal(new[] { false, true }, shown);
+        }
+
+        [Fact]
+        public void IntersectionPointOfTheRightSideIsEditedAndDeleted()
+        {
+            IntersectionPoints.Dispose();
+            IntersectionPoints points = IntersectionPoints.Instance;
+            try
+            {
+                foreach (DisplaySide side in new[] { DisplaySide.LEFT, DisplaySide.RIGHT })
+                    points.AddIntersectionPoint(new IntersectionPointData { Name = "S1", Side = side, FirstLine = "GroundLevel", SecondLine = "CrownOfTheRoad" });
+
+                points.EditIntersectionPoint(new IntersectionPointData { Name = "S1", Side = DisplaySide.RIGHT, FirstLine = "HumusLine", SecondLine = "CrownOfTheRoad" });
+                Assert.Equal("GroundLevel", points.GetIntersectionPoint("S1", DisplaySide.LEFT).FirstLine);
+                Assert.Equal("HumusLine", points.GetIntersectionPoint("S1", DisplaySide.RIGHT).FirstLine);
+
+                points.DeleteIntersectionPoint("S1", DisplaySide.RIGHT);
+                Assert.NotNull(points.GetIntersectionPoint("S1", DisplaySide.LEFT));
+                Assert.Null(points.GetIntersectionPoint("S1", DisplaySide.RIGHT));
+            }
+            finally { IntersectionPoints.Dispose(); }
         }
     }
 }
