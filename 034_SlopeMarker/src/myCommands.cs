@@ -443,7 +443,8 @@ namespace SlopeMarker
 
             // Enter keeps the shown default, so a pair index is only needed when the user wants to
             // change it.
-            pairIndex = intResult.Value;
+            if (intResult.Status == Bricscad.EditorInput.PromptStatus.OK)
+                pairIndex = intResult.Value;
 
 
 
