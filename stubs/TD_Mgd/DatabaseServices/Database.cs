@@ -161,11 +161,11 @@ namespace Teigha.DatabaseServices
         internal DBObject Lookup(long h) => objects.TryGetValue(h, out var o) ? o : null;
         internal IEnumerable<DBObject> AllObjects => objects.Values.ToList();
 
-        /// <summary>Leaves in ids only the layers that can go: neither CLAYER nor the layer of an entity that is not erased.</summary>
+        /// <summary>Leaves in ids only the layers that no entity, erased ones aside, lies on (the caller keeps CLAYER).</summary>
         public void Purge(ObjectIdCollection ids)
         {
             var used = AllObjects.OfType<Entity>().Where(e => !e.IsErased).Select(e => e.Layer).ToList();
-            ids.RemoveAll(id => id == Clayer || Lookup(id.H) is LayerTableRecord l && used.Contains(l.Name, StringComparer.OrdinalIgnoreCase));
+            ids.RemoveAll(id => Lookup(id.H) is LayerTableRecord l && used.Contains(l.Name, StringComparer.OrdinalIgnoreCase));
         }
 
         /// <summary>Gives the object a handle and an owner; it is then part of this database.</summary>
