@@ -42,7 +42,7 @@ namespace _draviTix.Models.DrawingData
             hatch = tw.CreateEntity<Hatch>();
             polyline = PolylineDrawer.Create(tw, definition.LayerName, definition.Color, building.Source.Segments);
             building.PolylinedId = polyline.Id;
-            hatch = (Hatch)HatchHelper.TryCreateHatch(tw, polyline.Id, definition.HatchColor, hatch);
+            hatch = HatchHelper.TryCreateHatch(tw, polyline.Id, definition.HatchColor, hatch);
             if (hatch != null)
             {
                 // A slight negative elevation places the fill under the outline and label drawn at

@@ -49,7 +49,7 @@ namespace _draviTix.Models.DrawingData
             parcel.PolylinedId = polyline.Id;
             // Null result means the outline cannot bound a hatch; the outline is then kept and may
             // be moved to the error layer.
-            hatch = (Hatch)HatchHelper.TryCreateHatch(tw, polyline.Id, definition.HatchColor, hatch);
+            hatch = HatchHelper.TryCreateHatch(tw, polyline.Id, definition.HatchColor, hatch);
             if (hatch != null)
             {
                 hatch.Layer = this.definition.LayerNameHatch;

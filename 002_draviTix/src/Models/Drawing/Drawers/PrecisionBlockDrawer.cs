@@ -60,17 +60,17 @@ namespace _draviTix.Models.Drawing.Drawers
             }
 
             //make sure we have needed layers loaded, if not load them
-            string precLayer = (node as NASItemNode).Definition.LayerName;
+            string precLayer = node.Definition.LayerName;
             if (!loadedLayers.Contains(precLayer))
             {
-                (node as NASItemNode).Definition.VerifyLayerExists(tw.Doc);
+                node.Definition.VerifyLayerExists(tw.Doc);
                 loadedLayers.Add(precLayer);
             }
 
             var precision = precisionNode?.Precision;
             Entity entityPrecision = null;
             // "-" is shown when no marking is found anywhere in the graph.
-            entityPrecision = CreateSingleBlock((node as NASItemNode).Id, precision, string.IsNullOrEmpty(markNode?.Vermarkung_Marke) ? "-" : markNode.Vermarkung_Marke, kenn.Position.Value.ToCADPoint(), precLayer, node);
+            entityPrecision = CreateSingleBlock(node.Id, precision, string.IsNullOrEmpty(markNode?.Vermarkung_Marke) ? "-" : markNode.Vermarkung_Marke, kenn.Position.Value.ToCADPoint(), precLayer, node);
 
             created.Add(
                 entityPrecision
