@@ -72,7 +72,7 @@ namespace Autotrack.Views
         /// </summary>
         private void name_Changed(object sender, TextChangedEventArgs e)
         {
-            ((ICollectionView)builders.Items).Refresh();
+            builders.Items.Refresh();
         }
     }
 }

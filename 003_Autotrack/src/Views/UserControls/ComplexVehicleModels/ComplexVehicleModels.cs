@@ -54,7 +54,7 @@ namespace Autotrack.Views.UserControls.ComplexVehicleModels
                 {
                     // The template is deep-cloned so editing the unit leaves the template as it
                     // is.
-                    IBuilder newTruck = (IBuilder)w.SelectedBuilder!.DeepClone();
+                    IBuilder newTruck = w.SelectedBuilder!.DeepClone();
 
                     ComplexBuilder.TruckBuilder = (TruckBuilderBase)newTruck;
                     if (allBuilders.Count == 0) allBuilders.Add(complexBuilder.TruckBuilder);
@@ -67,7 +67,7 @@ namespace Autotrack.Views.UserControls.ComplexVehicleModels
                 var b = w.ShowDialog();
                 if (b == true)
                 {
-                    IBuilder newTrailer = (IBuilder)w.SelectedBuilder!.DeepClone();
+                    IBuilder newTrailer = w.SelectedBuilder!.DeepClone();
                     complexBuilder.TrailerBuilders.Add((TrailerBuilderBase)newTrailer);
                     allBuilders.Add((IVehicleBuilder)newTrailer);
 
@@ -95,7 +95,7 @@ namespace Autotrack.Views.UserControls.ComplexVehicleModels
                 var b2 = w.ShowDialog();
                 if (b2 == true)
                 {
-                    IBuilder newTruck = (IBuilder)w.SelectedBuilder!.DeepClone();
+                    IBuilder newTruck = w.SelectedBuilder!.DeepClone();
                     newBuilder = (IVehicleBuilder)newTruck;
                     ComplexBuilder.TruckBuilder = (TruckBuilderBase)newTruck;
                     if (allBuilders.Count == 0) allBuilders.Add(complexBuilder.TruckBuilder);
@@ -108,7 +108,7 @@ namespace Autotrack.Views.UserControls.ComplexVehicleModels
                 var b2 = w.ShowDialog();
                 if (b2 == true)
                 {
-                    IBuilder newTrailer = (IBuilder)w.SelectedBuilder!.DeepClone();
+                    IBuilder newTrailer = w.SelectedBuilder!.DeepClone();
                     // The new trailer takes the old one's place in both lists, keeping their order
                     // aligned.
                     int i = complexBuilder.TrailerBuilders.IndexOf((TrailerBuilderBase)b);
