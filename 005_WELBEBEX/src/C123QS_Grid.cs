@@ -162,7 +162,7 @@ namespace WELBEBEX
             double dColumnDistance;
             try
             {
-                iMaxRowsCols = (short)System.Convert.ToInt16(txtMaxRowsCols.Text);
+                iMaxRowsCols = System.Convert.ToInt16(txtMaxRowsCols.Text);
                 dRowDistance = (double)System.Convert.ToDouble(txtRowDistance.Text);
                 dColumnDistance = (double)System.Convert.ToDouble(txtColDistance.Text);
             }

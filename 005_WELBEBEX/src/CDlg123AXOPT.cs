@@ -448,7 +448,7 @@ namespace WELBEBEX
             {
               CAxesListItem pAxesLstItem = (CAxesListItem)lstAxes.SelectedItem;
 
-              int iPrevSelDataIndex = (pAxesLstItem != null) ? (int)pAxesLstItem.AxisDataIndex : -1;
+              int iPrevSelDataIndex = (pAxesLstItem != null) ? pAxesLstItem.AxisDataIndex : -1;
               FillAxesListbox(iPrevSelDataIndex);
               break;
             }

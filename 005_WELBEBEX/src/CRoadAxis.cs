@@ -135,7 +135,7 @@ namespace WELBEBEX
 				{
 					// Falls back to 4 when the COM call fails, the same default GetRoadWidthAt
 					// uses.
-					return (double)4;
+					return 4;
 				}
 			}
 			set

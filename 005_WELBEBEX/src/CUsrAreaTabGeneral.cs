@@ -215,7 +215,7 @@ namespace WELBEBEX {
             txtAreaValueSuffix.Text = m_pParentForm.AreaProof.IAreaProof.AreaValueSuffix;
             // Changing the selection here fires cmbAreaValueDecimals_SelectedIndexChanged, which
             // writes the decimals back through AreaProof.
-            cmbAreaValueDecimals.SelectedIndex = (int)m_pParentForm.AreaProof.IAreaProof.AreaValueDecimals;
+            cmbAreaValueDecimals.SelectedIndex = m_pParentForm.AreaProof.IAreaProof.AreaValueDecimals;
             chkDrawAreaValue.Checked = m_pParentForm.AreaProof.DrawAreaValue;
         }
 

@@ -1237,7 +1237,7 @@ namespace WELBEBEX
 			_pComMgr.IAxisKote.Reset();
 
 			CAxesListItem pAxisItem = (CAxesListItem)cmbAxis.SelectedItem;
-			_pComMgr.IAxisKote.SetAxisIndex((int)pAxisItem.AxisDataIndex);
+			_pComMgr.IAxisKote.SetAxisIndex(pAxisItem.AxisDataIndex);
 			_pComMgr.IAxisKote.SetGeometry(_arCoords);
 			_pComMgr.IAxisKote.SetBlock(cmbBlocks.Text);
 
