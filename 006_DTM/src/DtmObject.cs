@@ -1690,7 +1690,7 @@ namespace DTM
                 {
                     // Each face is written as a count (3) followed by three 0-based positions in
                     // vertexList.
-                    triangleList.Add((int)3);
+                    triangleList.Add(3);
                     triangleList.Add(triangle.P0);
                     triangleList.Add(triangle.P1);
                     triangleList.Add(triangle.P2);

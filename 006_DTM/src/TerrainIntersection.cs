@@ -212,8 +212,8 @@ public class TerrainIntersection
     {
         _currentCounter++;
 
-        double num1 = (double)_currentCounter;
-        double num2 = (double)_totalNumberOfChecks;
+        double num1 = _currentCounter;
+        double num2 = _totalNumberOfChecks;
         int num3 = (int)(num1 / num2 * 10.0);
 
         if (num3 <= _currentStep)
