@@ -658,7 +658,7 @@ namespace OBDEREL
 					string strVertex = lstAreaVerts.SelectedItems[0].Text;
 					// The first column holds the vertex number as text; Int truncates it, e.g. "3"
 					// gives 3.
-					pSelection._iSelectedVert = Conversions.ToInteger(Conversion.Int((object)strVertex));
+					pSelection._iSelectedVert = Conversions.ToInteger(Conversion.Int(strVertex));
 				}
 				
 				this.EnableVertexButtons();

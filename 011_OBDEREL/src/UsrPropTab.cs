@@ -157,13 +157,13 @@ namespace OBDEREL
                 System.Windows.Forms.Button button = _btnCustomPropRemove;
                 if (button != null)
                 {
-                    ((Control)button).Click -= eventHandler;
+                    button.Click -= eventHandler;
                 }
 				_btnCustomPropRemove = value;
 				button = _btnCustomPropRemove;
 				if (button != null)
 				{
-					((Control)button).Click += eventHandler;
+					button.Click += eventHandler;
 				}
 
             }
@@ -186,13 +186,13 @@ namespace OBDEREL
                 System.Windows.Forms.Button button = _btnCustomPropAdd;
                 if (button != null)
                 {
-                    ((Control)button).Click -= eventHandler;
+                    button.Click -= eventHandler;
                 }
                 _btnCustomPropAdd = value;
 				button = _btnCustomPropAdd;
 				if (button != null)
 				{
-					((Control)button).Click += eventHandler;
+					button.Click += eventHandler;
 				}
 
 
@@ -470,13 +470,13 @@ namespace OBDEREL
                 System.Windows.Forms.Button button = _btnPickCoords;
                 if (button != null)
                 {
-                    ((Control)button).Click -= eventHandler;
+                    button.Click -= eventHandler;
                 }
                 _btnPickCoords = value;
 				button = _btnPickCoords;
 				if (button != null)
 				{
-					((Control)button).Click += eventHandler;
+					button.Click += eventHandler;
 				}
 			}
 		}

@@ -813,7 +813,7 @@ namespace OBDEREL
 				// The type is used directly as the combo index. The combo holds three entries, so
 				// only types 0 to 2 can be shown, and any other value makes the setter throw
 				// ArgumentOutOfRangeException.
-				this.cmbQSectLSectDrawType.SelectedIndex = (int)c123QSectLSectTerrainListboxItem.m_iType;
+				this.cmbQSectLSectDrawType.SelectedIndex = c123QSectLSectTerrainListboxItem.m_iType;
 				// The parameter is shown with two decimals and read back from this text when the
 				// selection changes. For example, 1.234 shows as "1.23" and is stored back as
 				// 1.23.

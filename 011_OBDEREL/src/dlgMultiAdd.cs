@@ -119,7 +119,7 @@ namespace OBDEREL
             TextBoxName.SelectedText = "";
 
             var filteredSects = FilterCurrentAxisProfiles(sects).ToList();
-            ListBoxProfiles.Items.AddRange((object[])filteredSects.ToArray());
+            ListBoxProfiles.Items.AddRange(filteredSects.ToArray());
             foreach (var item in filteredSects)
                 ListBoxProfiles.SelectedItems.Add(item);
 

@@ -42,7 +42,7 @@ namespace OBDEREL
 
             // Set initial values
 
-            double dStation = (double)0;
+            double dStation = 0;
             txtStation.Text = dStation.ToString("#0.000");
 
             // Display initial data
