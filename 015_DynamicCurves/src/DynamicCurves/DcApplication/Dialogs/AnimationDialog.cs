@@ -103,7 +103,7 @@ namespace DynamicCurves.DcApplication.Dialogs
             }
 
             // Slider position runs from 0 to 100, as a percentage of the state list.
-            var value = (int)Math.Round((double)_timerCounter / (double)_vehicleStateList.Count * 100);
+            var value = (int)Math.Round(_timerCounter / (double)_vehicleStateList.Count * 100);
             sliderTBar.Value = value;
         }
 
