@@ -128,7 +128,7 @@ namespace FileConverter.Axis.Models
             // The same holds for EndRadius.
             if (StartRadius > 0)
             {
-                var middlePoint = (Point3d)StartPoint;
+                var middlePoint = StartPoint;
                 // Centre = StartPoint + StartDirection turned by factor, scaled by StartRadius.
                 // For example, direction (1,0), counter-clockwise, radius 50 gives a centre 50
                 // units along +Y.
@@ -141,7 +141,7 @@ namespace FileConverter.Axis.Models
             }
             if (EndRadius > 0)
             {
-                var middlePoint = (Point3d)EndPoint;
+                var middlePoint = EndPoint;
                 var sideCenter = middlePoint.Add(EndDirection.RotateBy(factor, Vector3d.ZAxis) * EndRadius);
 
                 var circle = tr.CreateEntity<Circle>(LayerNameDebug);

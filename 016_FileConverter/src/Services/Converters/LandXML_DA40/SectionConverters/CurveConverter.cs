@@ -19,7 +19,7 @@ namespace FileConverter.Services.Converters.LandXML_DA40.SectionConverters
 
             // Rotation 0 turns the start tangent by -90 degrees toward the centre, any other value
             // by +90.
-            double rotation = (int)section.Rotation == 0 ? -90 : 90;
+            double rotation = section.Rotation == 0 ? -90 : 90;
             Vector3d centerDirection = CADGraphicsConverter.ToCADVector(CADGraphicsConverter.FromCADVector(section.StartDirection).Rotate(MyUtilities.Geometry.Vector3d.ZAxis, rotation)).GetNormal();
 
             // Example: start (0,0), direction (1,0), radius 50, rotation 0 gives a centre at
