@@ -183,7 +183,7 @@ namespace Format066Holder
 
                 stationOld = station;
                 if (!stations.ContainsKey(station))
-                    stations.Add(station, new Station066((double)station));
+                    stations.Add(station, new Station066(station));
             }
             return stations;
         }
