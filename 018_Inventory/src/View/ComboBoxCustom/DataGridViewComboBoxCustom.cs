@@ -118,7 +118,7 @@ public class DataGridViewComboBoxCustom : UserControl {
                     if (widthInt > bestWidth) bestWidth = widthInt;
                 }
             }
-            dataGridView.Width = (int) bestWidth + 5;
+            dataGridView.Width = bestWidth + 5;
             
             // Every row is shown at the template height, with no cap. For example, 12 rows × 16
             // pixels gives 192 pixels.

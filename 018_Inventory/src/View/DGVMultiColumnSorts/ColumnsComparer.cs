@@ -41,7 +41,7 @@ namespace Inventory.View.DGVMultiColumnSorts {
 
                 // Two nulls or the same object count as equal. A value that is not IComparable
                 // counts as null and sorts first when ascending.
-                if ((object)icx == (object)icy) result = 0;
+                if (icx == icy) result = 0;
                 else if (icx == null) result = -1;
                 else if (icy == null) result = 1;
                 else result = icx.CompareTo(icy);

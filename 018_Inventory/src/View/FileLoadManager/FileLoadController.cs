@@ -172,6 +172,6 @@ public class FileLoadController
             if (index > -1) newFiles.RemoveAt(index);
             newFiles.Insert(0, ite);
         }
-        Settings.Default.LastLoadedFiles = newFiles as List<string>;
+        Settings.Default.LastLoadedFiles = newFiles;
     }
 }

@@ -525,7 +525,7 @@ namespace Inventory.View.Orders
             // shafts and unset profiles leave the field empty.
             if (kante?.Profil?.ProfilartIsSet ?? false)
             {
-                int p = (int)kante.Profil.Profilart;
+                int p = kante.Profil.Profilart;
                 massnahme.Profilkennziffer_Bauteilform = p.ToString();
             }
 
@@ -615,14 +615,14 @@ namespace Inventory.View.Orders
                 if (selectedPipeStation != null)
                 {
                     parentObject = selectedPipeStation.Parent.Parent.Parent;
-                    if (selectedPipeStation.PositionVonIsSet) arg.PositionFrom = (int)selectedPipeStation.PositionVon;
-                    if (selectedPipeStation.PositionBisIsSet) arg.PositionTo = (int)selectedPipeStation.PositionBis;
+                    if (selectedPipeStation.PositionVonIsSet) arg.PositionFrom = selectedPipeStation.PositionVon;
+                    if (selectedPipeStation.PositionBisIsSet) arg.PositionTo = selectedPipeStation.PositionBis;
                 }
                 else if (selectedShaftStation != null)
                 {
                     parentObject = selectedShaftStation.Parent.Parent.Parent;
-                    if (selectedShaftStation.PositionVonIsSet) arg.PositionFrom = (int)selectedShaftStation.PositionVon;
-                    if (selectedShaftStation.PositionBisIsSet) arg.PositionTo = (int)selectedShaftStation.PositionBis;
+                    if (selectedShaftStation.PositionVonIsSet) arg.PositionFrom = selectedShaftStation.PositionVon;
+                    if (selectedShaftStation.PositionBisIsSet) arg.PositionTo = selectedShaftStation.PositionBis;
                 }
 
                 minStation = 0;
@@ -742,7 +742,7 @@ namespace Inventory.View.Orders
             // editors are disabled below.
             if (m == null)
             {
-                m = new Massnahme((Sanierung)null);
+                m = new Massnahme(null);
                 m.Lagedaten = new Lagedaten(m);
                 m.Materialkennwerte = new Materialkennwerte(m);
             }

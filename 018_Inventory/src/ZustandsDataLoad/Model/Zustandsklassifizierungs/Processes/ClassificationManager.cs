@@ -59,7 +59,7 @@ namespace ZustandsDataLoad.Model.Zustandsklassifizierungs.Processes
                 if (z.Klassifizierung == null)
                 {
                     dynamic k = z is Isybau2015.Identifikations.Datenkollektives.Zustandsdatenkollektivs.InspizierteAbwassertechnischeAnlagens.OptischeInspektions.Rohrleitungs.Inspektionsdaten.RZustand
-                        ? new RohrKlassifizierung(z) : (dynamic)new KnotenKlassifizierung(z);
+                        ? new RohrKlassifizierung(z) : new KnotenKlassifizierung(z);
                     z.Klassifizierung = k;
                 }
                 Write(z.Klassifizierung, cl);
