@@ -99,7 +99,7 @@ namespace Klotoida.Axis
                 BlockTableRecord modelSpaceBlockTableRecord = trans.GetObject(blockTable[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
 
                 Polyline pline = new Polyline();
-                pline.Color = Color.FromRgb((byte)(230), (byte)(184), (byte)(92));
+                pline.Color = Color.FromRgb(230, 184, 92);
                 pline.AddVertexAt(0, point, 0, 0, 0);
                 modelSpaceBlockTableRecord.AppendEntity(pline);
                 trans.AddNewlyCreatedDBObject(pline, true);
@@ -186,7 +186,7 @@ namespace Klotoida.Axis
                 Circle circle = new Circle();
                 circle.Center = centerPoint;
                 circle.Radius = radius;
-                circle.Color = Color.FromRgb((byte)(0), (byte)(0), (byte)(0));
+                circle.Color = Color.FromRgb(0, 0, 0);
                 modelSpaceBlockTableRecord.AppendEntity(circle);
                 trans.AddNewlyCreatedDBObject(circle, true);
                 
@@ -210,7 +210,7 @@ namespace Klotoida.Axis
                 BlockTableRecord modelSpaceBlockTableRecord = trans.GetObject(blockTable[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
 
                 Line line = new Line(startPoint, endPoint);
-                line.Color = Color.FromRgb((byte)(0), (byte)(0), (byte)(0));
+                line.Color = Color.FromRgb(0, 0, 0);
                 modelSpaceBlockTableRecord.AppendEntity(line);
                 trans.AddNewlyCreatedDBObject(line, true);
                 lineId = line.ObjectId.Handle.Value;

@@ -59,7 +59,7 @@ namespace Klotoida.Axis
                 double result;
                 // Commas become points before an invariant parse, so text holding both separators
                 // fails.
-                if (!double.TryParse(this.rTB.Text.Replace(',', '.'), NumberStyles.Any, (IFormatProvider)CultureInfo.InvariantCulture, out result))
+                if (!double.TryParse(this.rTB.Text.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out result))
                 {
                     int num = (int)System.Windows.Forms.MessageBox.Show("Bitte eine “Zahl” eingeben!");
                 }

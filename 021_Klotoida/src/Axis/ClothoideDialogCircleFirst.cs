@@ -60,7 +60,7 @@ namespace Klotoida.Axis
                 double result;
                 // Commas become points before an invariant parse, so "12,5" and "12.5" both give
                 // 12.5. Text with both separators fails.
-                if (!double.TryParse(this.gonTB.Text.Replace(',', '.'), NumberStyles.Any, (IFormatProvider)CultureInfo.InvariantCulture, out result))
+                if (!double.TryParse(this.gonTB.Text.Replace(',', '.'), NumberStyles.Any, CultureInfo.InvariantCulture, out result))
                 {
                     int num = (int)System.Windows.Forms.MessageBox.Show("Bitte eine “Zahl” eingeben!");
                 }

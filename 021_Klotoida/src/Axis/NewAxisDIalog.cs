@@ -52,7 +52,7 @@ namespace Klotoida.Axis
         {
             return () =>
             {
-                using (FileDialog dialog = open ? new OpenFileDialog() : (FileDialog)new SaveFileDialog())
+                using (FileDialog dialog = open ? new OpenFileDialog() : new SaveFileDialog())
                 {
                     dialog.Filter = filter;
                     dialog.RestoreDirectory = true;
