@@ -106,7 +106,7 @@ namespace CadPlugin.Commands
                         {
                             // The integer part of the parameter at the nearest point picks the
                             // segment; e.g. parameter 2.7 gives the segment from vertex 2 to 3.
-                            double parameter = ((Curve)curve).GetParameterAtPoint(((Curve)curve).GetClosestPointTo(resText.PickedPoint, false));
+                            double parameter = curve.GetParameterAtPoint(curve.GetClosestPointTo(resText.PickedPoint, false));
                             int ip = (int)parameter;
                             if (ip + 1 > curve.EndParam) ip--;
                             var p1 = curve.GetPointAtParameter(ip);
@@ -137,19 +137,19 @@ namespace CadPlugin.Commands
                         {
                             cAngle = text.Rotation;
                             a_txt = text.Location;
-                            dn = text as Entity;
+                            dn = text;
                         }
                         else if (dbt != null)
                         {
                             cAngle = dbt.Rotation;
                             a_txt = dbt.Position;
-                            dn = dbt as Entity;
+                            dn = dbt;
                         }
                         else if(br != null)
                         {
                             cAngle = br.Rotation;
                             a_txt = br.Position;
-                            dn = br as Entity;
+                            dn = br;
                         }
                         else throw new NotImplementedException("Object can't be rotated. SHOULD NEVER GET HERE.");
 
@@ -195,17 +195,17 @@ namespace CadPlugin.Commands
                                 if (text != null)
                                 {
                                     a_txt = text.Location;
-                                    dn = text as Entity;
+                                    dn = text;
                                 }
                                 else if (dbt != null)
                                 {
                                     a_txt = dbt.Position;
-                                    dn = dbt as Entity;
+                                    dn = dbt;
                                 }
                                 else if (br != null)
                                 {
                                     a_txt = br.Position;
-                                    dn = br as Entity;
+                                    dn = br;
                                 }
                                 else throw new NotImplementedException("Object can't be rotated. SHOULD NEVER GET HERE.");
 

@@ -40,14 +40,14 @@ public class HatchToolbar
 		{
 			hatchToolbar = new Toolbar();
 			hatchToolbar.HatchSelected += HatchToolbar_CreateAttribute;
-			hatchToolbar.CreateTable += (Action)HatchToolbar_CreateTable;
-			hatchToolbar.DeleteTable += (Action)HatchToolbar_DeleteTable;
-			hatchToolbar.AppendAreaToTable += (Action)HatchToolbar_AppendAreaToTable;
-			hatchToolbar.RemoveAreaFromtTable += (Action)HatchToolbar_RemoveAreaFromtTable;
-			hatchToolbar.AreaToSelection += (Action)HatchToolbar_AreaToSelection;
-			hatchToolbar.AllAreasToSelection += (Action)HatchToolbar_AllAreasToSelection;
-			hatchToolbar.AreaTablesToSelection += (Action)HatchToolbar_AreaTablesToSelection;
-			hatchToolbar.SaveTableToCSV += (Action)HatchToolbar_SaveTableToCSV;
+			hatchToolbar.CreateTable += HatchToolbar_CreateTable;
+			hatchToolbar.DeleteTable += HatchToolbar_DeleteTable;
+			hatchToolbar.AppendAreaToTable += HatchToolbar_AppendAreaToTable;
+			hatchToolbar.RemoveAreaFromtTable += HatchToolbar_RemoveAreaFromtTable;
+			hatchToolbar.AreaToSelection += HatchToolbar_AreaToSelection;
+			hatchToolbar.AllAreasToSelection += HatchToolbar_AllAreasToSelection;
+			hatchToolbar.AreaTablesToSelection += HatchToolbar_AreaTablesToSelection;
+			hatchToolbar.SaveTableToCSV += HatchToolbar_SaveTableToCSV;
 			hatchToolbar.TableSettings += HatchToolbar_TableSettings;
 			hatchToolbar.TopMost = false;
 			// Clearing the field lets the next ToolbarShow build a new form instead of reusing a

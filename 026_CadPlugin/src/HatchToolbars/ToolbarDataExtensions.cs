@@ -13,7 +13,7 @@ namespace CadPlugin
     {
         /// <summary>The handle of a row key (decimal handle value); null when it is not a number.</summary>
         public static Handle? ConvertToHandle(this string value)
-            => long.TryParse(value, out long v) ? new Handle(v) : (Handle?)null;
+            => long.TryParse(value, out long v) ? new Handle(v) : null;
 
         public static TypedValue ToTypedValue(this ObjectId id) => new TypedValue((int)DxfCode.SoftPointerId, id);
 

@@ -891,7 +891,7 @@ namespace CadPlugin.LinetypeToolbars
                         attribute.Refresh(aP);
                         // Only the label text and its boundary are dragged, while the outline
                         // polyline stays where it was drawn.
-                        IEnumerable<Entity> attributeEntities = new List<Entity>() { (Entity)attribute.Text, (Entity)attribute.Boundary };
+                        IEnumerable<Entity> attributeEntities = new List<Entity>() { attribute.Text, attribute.Boundary };
                         var jigger = new EntityJigger(attributeEntities, aP, ed.CurrentUserCoordinateSystem);
 
                         PromptResult res2 = ed.Drag(jigger);

@@ -180,7 +180,7 @@ namespace CadPlugin.Offset3d
                 {
                     // Left is a negative offset and right a positive one for GetOffsetCurves on
                     // the helper 2D polyline.
-                    double s = (int)(opt.Side == Side.Left ? -1 : 1);
+                    double s = opt.Side == Side.Left ? -1 : 1;
                     var targetPts = CreateOffset(sourcePts, pl, s * opt.Offset);
 
 

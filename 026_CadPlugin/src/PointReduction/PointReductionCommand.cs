@@ -105,7 +105,7 @@ namespace CadPlugin.PointReduction
             var allPointsCount = allPoints.TotalPoints;
             var remainingPointsCount = stats.PointsRemainingAfterReduction;
             var skippedPoints = allPointsCount - remainingPointsCount;
-            var remainingPointsPercentage = 100 * ((double)remainingPointsCount / (double)allPointsCount);
+            var remainingPointsPercentage = 100 * (remainingPointsCount / (double)allPointsCount);
 
             stats.RemainingPoints = reduced;
             var form = new DrawPointsView(stats);

@@ -30,7 +30,7 @@ namespace CadPlugin.Tests
             var r = lsm.LoadData(fileName);
 
             XmlSerializer hd = new XmlSerializer(typeof(HatchType));
-            HatchType hdttmp = (HatchType)new Predefined();
+            HatchType hdttmp = new Predefined();
             string serializedXML = "";
             using (var sw = new StringWriter())
             {

@@ -347,7 +347,7 @@ namespace CadPlugin.HatchToolbars.Data
             // The parent dictionary may arrive opened for read. It must be writable before a child
             // dictionary can be added.
             if (!parentDic.IsWriteEnabled)
-                ((DBObject)parentDic).UpgradeOpen();
+                parentDic.UpgradeOpen();
 
             var table = data.Transaction.CreateDBDictionary(parentDic, id);
             var boundary = data.Transaction.CreateXRecord(table, ToolbarNodManager.TableBoundary);
@@ -626,7 +626,7 @@ namespace CadPlugin.HatchToolbars.Data
                 return;
 
             if (!tables.IsWriteEnabled)
-                ((DBObject)tables).UpgradeOpen();
+                tables.UpgradeOpen();
 
             // The Tables dictionary is fetched again explicitly for write. From here on that
             // instance is the one that gets changed.

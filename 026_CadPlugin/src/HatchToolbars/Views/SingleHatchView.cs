@@ -101,7 +101,7 @@ namespace CadPlugin.Views.Windows
             data.Name = textBoxName.Text;
             data.TextSize = textBoxTextSize.Text.ParseInvariantDouble();
             var pattern = comboBoxPattern.Text;
-            HatchType type = pattern == "SOLID" ? new Solid() : pattern == "_USER" ? new UserDefined() : (HatchType)new Predefined { PatternName = pattern };
+            HatchType type = pattern == "SOLID" ? new Solid() : pattern == "_USER" ? new UserDefined() : new Predefined { PatternName = pattern };
             type.Scale = textBoxScale.Text.ParseInvariantDouble();
             type.Angle = textBoxAngle.Text.ParseInvariantDouble();
             type.TransparencyLevel = (int)numericTransparency.Value;

@@ -509,13 +509,13 @@ namespace CadPlugin.Sewage.Create
                     {
                         case WaterDirection.Downstream:
                             decorater = new SegmentDownstream(
-                                (PipeCalculation)calc,
+                                calc,
                                 dataManager.Data.Pipe.SegmentLength,
                                 dataManager.Data.Pipe.StartEndSegmentLength);
                             break;
                         case WaterDirection.Upstream:
                             decorater = new SegmentUpstream(
-                                (PipeCalculation)calc,
+                                calc,
                                 dataManager.Data.Pipe.SegmentLength,
                                 dataManager.Data.Pipe.StartEndSegmentLength);
                             break;

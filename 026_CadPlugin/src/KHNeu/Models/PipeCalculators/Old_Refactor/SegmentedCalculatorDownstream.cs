@@ -117,7 +117,7 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor
             Func<double, SearchPointParams<Point3d>> closestPointFinder = d =>
             {
                 var distance = d;
-                var point = ((Vector3d)(direction * distance));
+                var point = direction * distance;
                 // Candidate invert on the min-slope line at 3D distance d from startPoint.
                 var circlePoint = startPoint + point;
 
@@ -158,7 +158,7 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor
                 else result = circlePoint;
 
                 // After the branches result is never null, so this check cannot trigger.
-                var res2 = (Point3d?)result;
+                var res2 = result;
                 if (res2 == null) return SearchPointParams<Point3d>.Null;
                 return new SearchPointParams<Point3d>(res2.Value,
                     startPoint.GetVectorTo(res2.Value).GetAs2d().Length)

@@ -181,7 +181,7 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor
             Func<double, SearchPointParams<Point3d>> closestPointFinder = (d) =>
             {
                 // Candidate at 3D distance d from Point1 going against the pipe direction.
-                var point = ((Vector3d)(pipe.NonSegmentedUnit * -d));
+                var point = pipe.NonSegmentedUnit * -d;
                 var vector = pipe.Point1 + point;
                 var terrainHeight = terrainCalc.GetHeight(vector);
                 var heightDiff = terrainHeight - vector.Z;
@@ -271,7 +271,7 @@ namespace CadPlugin.KHNeu.Models.PipeCalculators.Old_Refactor
             Func<double, SearchPointParams<Point3d>> closestPointFinder = d =>
             {
                 var distance = d;
-                var point = ((Vector3d)(direction * distance));
+                var point = direction * distance;
                 var endPoint_p = new Point3d(endPoint1.X, endPoint1.Y, endPoint1.Z);
                 var circlePoint = endPoint_p + point;
 
