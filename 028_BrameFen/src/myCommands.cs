@@ -36,7 +36,7 @@ namespace BrameFen
                     {
                         using (var tr = doc.StartTransaction())
                         {
-                            var pl = tr.CreateEntity<Polyline3d>() as Polyline3d;
+                            var pl = tr.CreateEntity<Polyline3d>();
 
                             pl.AddPoints(points.ToArray());
                             // The id is read inside the transaction so its handle is still

@@ -111,7 +111,7 @@ namespace BrameFen.SewageElements
         {
             // The cast to object keeps this null check from calling this operator again.
             if ((object)s1 == null)
-                return (object)s1 == (object)s2;
+                return s1 == (object)s2;
             return s1.Equals(s2);
         }
 

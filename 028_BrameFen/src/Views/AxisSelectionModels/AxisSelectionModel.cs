@@ -54,10 +54,10 @@ public class AxisSelectionModel : Notify
         using (var trans = doc.StartTransaction(true))
         {
             var polyLine = trans.GetObjectRead<Curve>(data.AxisPlId);
-            extends = ((Entity)polyLine).GeometricExtents.ToRectangle();
+            extends = polyLine.GeometricExtents.ToRectangle();
 
 
-            var points = CADPolylineHelper.GetPoints((Entity)polyLine, trans);
+            var points = CADPolylineHelper.GetPoints(polyLine, trans);
             if(points.Any())
             {
                 var pl3d = trans.CreateEntity<Polyline3d>();

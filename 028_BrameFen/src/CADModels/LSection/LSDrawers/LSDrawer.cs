@@ -79,7 +79,7 @@ public class LSDrawer
                     string lsTerrain = lsSelected.TerrainName;
 
                     ls.Sect.SetActiveLSect(lsIndex);
-                    AxisOperation.ApplyAxisHeight(doc, (int)lsIndex, network);
+                    AxisOperation.ApplyAxisHeight(doc, lsIndex, network);
 
                     var terrainNames = (IEnumerable<string>)ls.Sect.GetTerrains();
                     // A section whose saved terrain no longer exists loses its sewage row and is

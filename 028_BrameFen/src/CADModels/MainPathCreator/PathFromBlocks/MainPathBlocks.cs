@@ -40,7 +40,7 @@ public class LoadedBlock
     {
         var bl = tw.GetObjectRead<BlockReference>(BlockId)!;
         // ToDictionary throws on a duplicate attribute tag in one block.
-        Attributes = (Dictionary<string, string>)CADBlockHelper.ReadAllBlockAttributes(bl, tw).ToDictionary(x => x.Key, y => y.Value);
+        Attributes = CADBlockHelper.ReadAllBlockAttributes(bl, tw).ToDictionary(x => x.Key, y => y.Value);
         Position = bl.Position;
 
     }
@@ -109,7 +109,7 @@ class MainPathBlocks : ICreateMainPath
             BlockReference bl = tr.GetObjectRead<BlockReference>(blockId)!;
             if (bl == null) return null;
 
-            var dict = (Dictionary<string, string>)CADBlockHelper.ReadAllBlockAttributes(bl, tr).ToDictionary(x => x.Key, y => y.Value);
+            var dict = CADBlockHelper.ReadAllBlockAttributes(bl, tr).ToDictionary(x => x.Key, y => y.Value);
             model.SetAttributes(dict.Keys);
             tr.Commit();
         }

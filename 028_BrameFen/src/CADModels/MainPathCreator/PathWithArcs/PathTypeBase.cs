@@ -70,7 +70,7 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs
         {
             // Before the first SetState call there is no current state, so the old state counts as
             // MainPoint and nothing is cleared.
-            var old = (PointSelectionState)(currentState?.State ?? PointSelectionState.MainPoint);
+            var old = currentState?.State ?? PointSelectionState.MainPoint;
             // Throws if the state was not registered in the constructor.
             currentState = allStates[state];
             StateChanged(old, state);

@@ -10,7 +10,7 @@ namespace BrameFen.Views.KSoptModels.Infrastructure
     {
         public object Data
         {
-            get { return (object)GetValue(DataProperty); }
+            get { return GetValue(DataProperty); }
             set { SetValue(DataProperty, value); }
         }
 

@@ -345,7 +345,7 @@ namespace BrameFen.Views.KSoptModels.KsCommands
 
             // Only the first section's index is passed, so the axis heights are applied for that
             // section alone.
-            CADModels.Axis.AxisOperation.ApplyAxisHeight(helper.Manager.CurrentDocument, (int)lss.First().Index, helper.Network);
+            CADModels.Axis.AxisOperation.ApplyAxisHeight(helper.Manager.CurrentDocument, lss.First().Index, helper.Network);
 
             helper.Model.RefreshMainElements();
             helper.Manager.RedrawAll(helper.Network);

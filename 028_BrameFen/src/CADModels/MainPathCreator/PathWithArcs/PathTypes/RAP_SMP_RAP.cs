@@ -402,12 +402,12 @@ namespace BrameFen.CADModels.MainPathCreator.PathWithArcs.PathTypes
                         PipePoints[j].PointType = mask[i + 1 + j].Value;
                     }
 
-                    var firstInOut = createInOutRAP(i > 0 ? points[i - 1] : (Point3d?)null,
+                    var firstInOut = createInOutRAP(i > 0 ? points[i - 1] : null,
                                                     points[i],
                                                     points[i + 1]);
                     var lastInOut = createInOutRAP(points[start - 1],
                                                    points[start],
-                                                   start + 2 < points.Count ? points[start + 2] : (Point3d?)null);
+                                                   start + 2 < points.Count ? points[start + 2] : null);
 
                     var PointSegments = ExtractSegments(PipePoints.ToArray());
 
