@@ -75,7 +75,7 @@ namespace Profiler.Controllers
             double value = AppSettings.GetDoubleFromString(lenght);
             // The angle goes through int.Parse, so a non-integer or empty angle string throws here
             // rather than failing validation.
-            tmp.Parameter = new PointParameter(PointParameterType.DEGREE, (double)int.Parse(angle), value, 0, false);
+            tmp.Parameter = new PointParameter(PointParameterType.DEGREE, int.Parse(angle), value, 0, false);
             return tmp;
         }
     }

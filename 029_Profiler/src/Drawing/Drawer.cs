@@ -55,7 +55,7 @@ namespace Profiler.Drawing
             // The marker size is in image pixels and is not scaled, so a point marker looks the
             // same size at every drawing scale and in the zoom window.
             double half = AppSettings.PointDrawLenght / 2.0;
-            Pen p = new Pen(pointStyle.Color, (float)pointStyle.Size);
+            Pen p = new Pen(pointStyle.Color, pointStyle.Size);
             if (AppSettings.PointDraw == PointDrawStyle.X)
             {
                 double X = x, Y = y;
@@ -172,7 +172,7 @@ namespace Profiler.Drawing
             else
                 lineStyle = AppSettings.Selected;
             
-            Pen p = new Pen(lineStyle.Color, (float)lineStyle.Size);
+            Pen p = new Pen(lineStyle.Color, lineStyle.Size);
             // Both ends are converted and flipped in the same way before drawing, so the main line
             // and the zoom line match.
             ConvertFromStationCoordinatesToImageCoordinates(ref x1, ref y1);
@@ -923,9 +923,9 @@ namespace Profiler.Drawing
                     width = (int)gCanvasBackground.MeasureString(text, textFont).Width;
 
                     if (!drawPaperLines)
-                        gCanvasBackground.DrawLine(pcolor, zeroX + (int)ii, zeroY, zeroX + (int)ii, zeroY + lineHeight);
+                        gCanvasBackground.DrawLine(pcolor, zeroX + ii, zeroY, zeroX + ii, zeroY + lineHeight);
                     else
-                        gCanvasBackground.DrawLine(pcolor, zeroX + (int)ii, zeroY, zeroX + (int)ii, zeroY + (int)backgroundImageHeight);
+                        gCanvasBackground.DrawLine(pcolor, zeroX + ii, zeroY, zeroX + ii, zeroY + (int)backgroundImageHeight);
 
                     if ((((ii - (int)offsetX) / lineSize)) % 4 == 0)
                     {
@@ -965,7 +965,7 @@ namespace Profiler.Drawing
                     if (!drawPaperLines)
                         gCanvasBackground.DrawLine(p2, zeroX + ii, zeroY, zeroX + ii, zeroY + lineHeight);
                     else
-                        gCanvasBackground.DrawLine(p2, zeroX + ii, zeroY, zeroX + (int)ii, zeroY + (int)backgroundImageHeight);
+                        gCanvasBackground.DrawLine(p2, zeroX + ii, zeroY, zeroX + ii, zeroY + (int)backgroundImageHeight);
 
                     if ((((int)offsetX - ii) / lineSize) % 4 == 0)
                     {
@@ -977,7 +977,7 @@ namespace Profiler.Drawing
                 else
                 {
                     if (drawPaperLines)
-                        gCanvasBackground.DrawLine(p3, zeroX + ii, zeroY, zeroX + (int)ii, zeroY + (int)backgroundImageHeight);
+                        gCanvasBackground.DrawLine(p3, zeroX + ii, zeroY, zeroX + ii, zeroY + (int)backgroundImageHeight);
                 }
             }
 
@@ -1004,7 +1004,7 @@ namespace Profiler.Drawing
             }
             else
                 height = 0;
-            for (; (int)height < (int)(backgroundImageHeight); height += lineHeight)
+            for (; height < (int)(backgroundImageHeight); height += lineHeight)
             {
 
                 if ((yy % 2) == 0)
@@ -1055,7 +1055,7 @@ namespace Profiler.Drawing
                 // lines continue the alternation of the upward pass.
                 height = (int)Y2 - lineHeight;
                 yy = 1;
-                for (; (int)height > 0; height -= lineHeight)
+                for (; height > 0; height -= lineHeight)
                 {
                     if ((yy % 2) == 0)
                     {
