@@ -53,7 +53,7 @@ namespace Reggae.Views.ColorPaletteModels
 		public override string ToString()
 		{
 			// Packs the color as RRGGBB: R=0x12, G=0x34, B=0x56 with index 7 gives "7_123456".
-			int red = (int)(Color.R << 4 * 4) | (int)(Color.G << 4 * 2) | (int)(Color.B << 4 * 0);
+			int red = Color.R << 4 * 4 | Color.G << 4 * 2 | Color.B << 4 * 0;
 
 			var s = red.ToString("X6");
 
