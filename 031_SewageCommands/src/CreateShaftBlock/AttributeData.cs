@@ -128,7 +128,7 @@ public class AttributeData : Form
     {
         // On a selection change, SelectedValue already points to the new entry, so the caller
         // passes the old one explicitly.
-        var a = (att ?? listBoxAttributes.SelectedValue as ShaftBlockAttributeSettings) as ShaftBlockAttributeSettings;
+        var a = att ?? listBoxAttributes.SelectedValue as ShaftBlockAttributeSettings;
         if (a == null) return;
         a.Prefix = textBoxPrefix.Text;
         a.Suffix = textBoxSuffix.Text;

@@ -238,8 +238,8 @@ namespace SewageCommands.CreateShaftBlock
             ShaftBlockSettings shaftBlockSettings = blockNames.ShaftBlock;
 
             // "None" marks a height that was not found, instead of writing 0.
-            SetAttribute(shaftBlockSettings, "DECKELHOEHE", coverIsValue ? (object)coverHeight : "None", ref data);
-            SetAttribute(shaftBlockSettings, "SOHLHOEHE", minPipeOutIsValue ? (object)minPipeOut : "None", ref data);
+            SetAttribute(shaftBlockSettings, "DECKELHOEHE", coverIsValue ? coverHeight : "None", ref data);
+            SetAttribute(shaftBlockSettings, "SOHLHOEHE", minPipeOutIsValue ? minPipeOut : "None", ref data);
             SetAttribute(shaftBlockSettings, "BEZEICHNUNG", gr.ShaftName, ref data);
             SetAttribute(shaftBlockSettings, "TIEFE", depth, ref data);
 

@@ -220,7 +220,7 @@ internal class UserSelectOptions
         PromptResult pr = currentEditor.GetString(pko);
         if (pr.Status == PromptStatus.OK)
         {
-            lastMaterial = (string)pr.StringResult;
+            lastMaterial = pr.StringResult;
             SelectedMaterial = lastMaterial;
             return true;
         }
