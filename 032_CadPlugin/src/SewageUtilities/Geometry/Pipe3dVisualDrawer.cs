@@ -90,7 +90,7 @@ public class Pipe3dVisualDrawer
                 // The split curves are never added to the database, so they are disposed here.
                 foreach (var splitCurve in splitCurves)
                 {
-                    ((DBObject)splitCurve).Dispose();
+                    splitCurve.Dispose();
                 }
             }
         }

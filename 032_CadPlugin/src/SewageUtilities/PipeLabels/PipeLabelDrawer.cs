@@ -228,7 +228,7 @@ namespace SewageUtilities.PipeLabels
                 tester.TextString = item;
                 // Each string is measured by its extents on the one shared tester entity, which
                 // keeps the last string tried.
-                var rectText = ((Entity)tester).GeometricExtents.ToRectangle();
+                var rectText = tester.GeometricExtents.ToRectangle();
                 width += rectText.Width;
             }
 
@@ -400,7 +400,7 @@ namespace SewageUtilities.PipeLabels
                     emptyWorkaround = textEntity.TextString;
                     textEntity.TextString = "|";             //Workaround for rectangle computation
                 }
-                var extents = ((Entity)textEntity).GeometricExtents;
+                var extents = textEntity.GeometricExtents;
 
                 if (isEmpty)
                 {
