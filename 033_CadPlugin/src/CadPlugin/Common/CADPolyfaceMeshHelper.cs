@@ -19,7 +19,7 @@ public static class CADPolyfaceMeshHelper
     {
         List<Face> result = new();
         DBObjectCollection explodedCollection = new();
-        ((Entity)mesh).ExplodeGeometry(explodedCollection);
+        mesh.ExplodeGeometry(explodedCollection);
         foreach (DBObject obj in explodedCollection)
         {
             if (obj is Face face)

@@ -174,7 +174,7 @@ namespace CadPlugin.Common
                 p.Dispose();
                 li = v[v.Length - 1];
             }
-            r.Add((PolylineVertex<Point2d>)li);
+            r.Add(li);
             return r;
         }
         /// <summary>

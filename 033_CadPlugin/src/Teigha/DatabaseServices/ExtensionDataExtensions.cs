@@ -33,7 +33,7 @@ namespace Teigha.DatabaseServices
             var handle = obj.LoadExtensionString(tr, key);
             if (string.IsNullOrEmpty(handle))
                 return null;
-            return db.TryGetObjectId(new Handle(Convert.ToInt64(handle, 16)), out var id) ? id : (ObjectId?)null;
+            return db.TryGetObjectId(new Handle(Convert.ToInt64(handle, 16)), out var id) ? id : null;
         }
 
         private static void Save(DBObject obj, Transaction tr, string key, TypedValue value)
