@@ -75,7 +75,7 @@ internal class TransactionMediator
 		// was asked for the first time.
 		if (!entitiesDic.TryGetValue(id, out var entity))
 		{
-			entity = (Entity)tw.GetObjectRead<T>(id);
+			entity = tw.GetObjectRead<T>(id);
 			entitiesDic.Add(id, entity);
 		}
 
@@ -88,7 +88,7 @@ internal class TransactionMediator
 
 		if (!entitiesDic.TryGetValue(id, out var entity))
 		{
-			entity = (Entity)tw.GetObjectWrite<T>(id);
+			entity = tw.GetObjectWrite<T>(id);
 			entitiesDic.Add(id, entity);
 		}
 
