@@ -57,7 +57,7 @@ namespace _TALNORIOAttributes
         public static ObjectId? GetBlockReferenceForObject(Document doc, Database db, ObjectId id)
         {
             using (var tr = db.TransactionManager.StartTransaction())
-                return tr.GetObject(id, OpenMode.ForRead) is AttributeReference ar && tr.GetObject(ar.OwnerId, OpenMode.ForRead) is BlockReference ? ar.OwnerId : (ObjectId?)null;
+                return tr.GetObject(id, OpenMode.ForRead) is AttributeReference ar && tr.GetObject(ar.OwnerId, OpenMode.ForRead) is BlockReference ? ar.OwnerId : null;
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace Teigha.DatabaseServices
                 return e;
             }
         }
-        public Extents3d? Bounds => TryGetExtents(out var e) ? e : (Extents3d?)null;
+        public Extents3d? Bounds => TryGetExtents(out var e) ? e : null;
         internal bool TryGetExtents(out Extents3d e)
         {
             var pts = ExtentPoints().ToList();

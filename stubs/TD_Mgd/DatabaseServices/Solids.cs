@@ -142,7 +142,7 @@ namespace Teigha.DatabaseServices
         {
             foreach (var f in faces)
             {
-                var p = Enumerable.Range(0, 4).Select(i => f.GetVertexAt((short)i)).Select(i => i == 0 ? (short?)null : (short)Math.Abs(i)).ToList();
+                var p = Enumerable.Range(0, 4).Select(i => f.GetVertexAt((short)i)).Select(i => i == 0 ? (short?)null : Math.Abs(i)).ToList();
                 var pts = p.Select(i => i == null ? (Point3d?)null : vertices[i.Value - 1].Position).ToList();
                 var last = pts[3] ?? pts[2].Value;
                 set.Add(new Face(pts[0].Value, pts[1].Value, pts[2].Value, last, true, true, true, true));
