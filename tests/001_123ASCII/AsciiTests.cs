@@ -85,7 +85,7 @@ namespace Tests.Ascii
                     // Clicked after the tick returns: the timer does not tick again while its handler runs.
                     // "!" ends the dialog: its buttons only hide it, which does not end a modal loop under Mono.
                     if (step[1] == "!") form.DialogResult = DialogResult.Cancel;
-                    else if (step[1] != "-") form.BeginInvoke((Action)((Button)form.Controls.Find(step[1], true)[0]).PerformClick);
+                    else if (step[1] != "-") form.BeginInvoke(((Button)form.Controls.Find(step[1], true)[0]).PerformClick);
                 };
                 timer.Start();
                 return show();

@@ -128,9 +128,9 @@ public class StatusOrderTests
     public void Classification_FollowsCharacterisationAndQuantificationLimits()
     {
         var crack = ClassificationManager.Classify("BAB", "B", 2);
-        Assert.Equal((1, 2, (int?)null, 1), (crack.Dichtheit, crack.Standsicherheit, crack.Betriebssicherheit, crack.Max));
+        Assert.Equal((1, 2, null, 1), (crack.Dichtheit, crack.Standsicherheit, crack.Betriebssicherheit, crack.Max));
         var hairline = ClassificationManager.Classify("DAB", "A", 2);
-        Assert.Equal((4, (int?)null), (hairline.Dichtheit, hairline.Standsicherheit));
+        Assert.Equal((4, null), (hairline.Dichtheit, hairline.Standsicherheit));
         Assert.Equal(1, ClassificationManager.Classify("BBC", "A", 30).Betriebssicherheit);
         Assert.Equal(2, ClassificationManager.Classify("BBC", "A", 29.9).Betriebssicherheit);
         Assert.Equal(5, ClassificationManager.Classify("BAA", "A", null).Max);

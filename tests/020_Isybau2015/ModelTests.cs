@@ -96,6 +96,6 @@ public class ModelTests
         iab.Anlagentyp = 3;
         Assert.Equal("3", iab.AnlagentypFormatted);
         Assert.Equal(("0", "    42"), (GlobalData.ToString(0, 1, true), GlobalData.ToString(42, 6, false)));
-        Assert.Equal("", GlobalData.ToString((string)null, 5, emptyIfDefaultValueOrNull: true));
+        Assert.Equal("", GlobalData.ToString(null, 5, emptyIfDefaultValueOrNull: true));
     }
 }
