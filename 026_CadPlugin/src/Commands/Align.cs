@@ -211,9 +211,9 @@ namespace CadPlugin.Commands
 
                                 // "180" keeps the default of PI.
                                 double nAngle = Math.PI;
-                                if (c is '4') nAngle = 0.7853981633974483; // Math.PI/4
-                                else if (c is '9') nAngle = 1.5707963267948965;// Math.PI/2
-                                else if (c is '2') nAngle = 4.71238898038469; //Math.PI + Math.PI/2
+                                if (c is '4') nAngle = Math.PI / 4;
+                                else if (c is '9') nAngle = Math.PI / 2;
+                                else if (c is '2') nAngle = Math.PI + Math.PI / 2;
 
                                 Matrix3d m = Matrix3d.Rotation(nAngle, new Vector3d(0, 0, 1), a_txt);
                                 dn.TransformBy(m);
