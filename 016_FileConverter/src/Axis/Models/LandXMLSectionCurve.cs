@@ -26,13 +26,13 @@ namespace FileConverter.Axis.Models
             // The sweep is measured from the centre to both end points in the direction given by
             // Rotation; its sign is dropped so the bulge sign comes only from Rotation.
             var angle = startDirectionVector.GetAngleTo(Center.GetVectorTo(EndPoint), Vector3d.ZAxis);
-            if (Rotation == 0) angle = 2 * System.Math.PI - angle;
+            if (Rotation == Rotation.Clockwise) angle = 2 * System.Math.PI - angle;
             angle = System.Math.Abs(angle);
 
             double bulge = Calculations.GetBulge(angle);
             // Rotation 0 gives a negative (clockwise) bulge, which matches the centre placed on
             // the right side by CurveConverter.
-            bulge *= Rotation == 0 ? -1 : 1;
+            bulge *= Rotation == Rotation.Clockwise ? -1 : 1;
 
             var polyline = tr.CreateEntity<Polyline>();
 

@@ -17,7 +17,7 @@ namespace FileConverter.Services.Converters.LandXML_DA40.Loaders
             var curve = (DA40Curve)section;
             // Rotation value 0 is written as a positive radius and any other value as a negative
             // one, so the sign carries the turning side.
-            var rot = curve.Rotation == 0 ? 1 : -1;
+            var rot = curve.Rotation == Models.LandXML.Rotation.Clockwise ? 1 : -1;
             Buffer.Radius = rot * curve.Radius;
         }
 
@@ -28,7 +28,7 @@ namespace FileConverter.Services.Converters.LandXML_DA40.Loaders
         protected override void FillEndInternal(DA40Section section)
         {
             var curve = (DA40Curve)section;
-            var rot = curve.Rotation == 0 ? 1 : -1;
+            var rot = curve.Rotation == Models.LandXML.Rotation.Clockwise ? 1 : -1;
             Buffer.Radius = rot * curve.Radius;
         }
     }

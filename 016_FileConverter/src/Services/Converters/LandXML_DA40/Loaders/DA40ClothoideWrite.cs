@@ -16,7 +16,7 @@ namespace FileConverter.Services.Converters.LandXML_DA40.Loaders
         {
             var clothoide = (DA40Clothoide)section;
             // Same sign rule as for arcs: rotation 0 gives positive radii, anything else negative.
-            var rot = clothoide.Rotation == 0 ? 1 : -1;
+            var rot = clothoide.Rotation == Models.LandXML.Rotation.Clockwise ? 1 : -1;
             Buffer.ClothoideA = rot * clothoide.A;
             Buffer.Radius = rot * clothoide.StartRadius;
         }
@@ -24,7 +24,7 @@ namespace FileConverter.Services.Converters.LandXML_DA40.Loaders
         protected override void FillEndInternal(DA40Section section)
         {
             var clothoide = (DA40Clothoide)section;
-            var rot = clothoide.Rotation == 0 ? 1 : -1;
+            var rot = clothoide.Rotation == Models.LandXML.Rotation.Clockwise ? 1 : -1;
             // Only the radius changes at the end; the A parameter is written once at the start.
             Buffer.Radius = rot * clothoide.EndRadius;
         }

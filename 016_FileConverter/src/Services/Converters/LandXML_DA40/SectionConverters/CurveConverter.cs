@@ -17,9 +17,9 @@ namespace FileConverter.Services.Converters.LandXML_DA40.SectionConverters
             section.Diameter = l.Radius * 2;
             section.Rotation = l.Rotation;
 
-            // Rotation 0 turns the start tangent by -90 degrees toward the centre, any other value
+            // Clockwise turns the start tangent by -90 degrees toward the centre, counter-clockwise
             // by +90.
-            double rotation = section.Rotation == 0 ? -90 : 90;
+            double rotation = section.Rotation == Models.LandXML.Rotation.Clockwise ? -90 : 90;
             Vector3d centerDirection = CADGraphicsConverter.ToCADVector(CADGraphicsConverter.FromCADVector(section.StartDirection).Rotate(MyUtilities.Geometry.Vector3d.ZAxis, rotation)).GetNormal();
 
             // Example: start (0,0), direction (1,0), radius 50, rotation 0 gives a centre at
