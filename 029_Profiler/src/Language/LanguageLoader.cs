@@ -15,7 +15,7 @@ namespace Profiler.Language
         /// </summary>
         public static void LoadLanguageFile(string fileName, Languages language)
         {
-            string language_s = language == 0 ? "eng" : "ger";
+            string language_s = language == Languages.English ? "eng" : "ger";
             XmlDocument doc = new XmlDocument();
             doc.Load(fileName);
 
