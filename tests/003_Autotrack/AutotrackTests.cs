@@ -134,6 +134,8 @@ namespace Tests.Autotrack
             // The selector's "standard 2001" adds the 2001 set, whose vehicles are built as well.
             mgr.LoadStandard2001(false, true);
             Assert.Equal(12, mgr.CustomBuilders.Count(b => b.Name.EndsWith(" (2001)")));
+            var standard = mgr.CustomBuilders.Single(b => b.Name == "Sattelzug (2001)");
+            Assert.Throws<System.NotSupportedException>(() => standard.Name = "Renamed");
             Assert.NotNull(myPlugin.DI.Get<ComplexBuilderFactory>().CreateInstance(mgr.CustomBuilders.Single(b => b.Name == "Sattelzug (2001)"), new global::MyUtilities.Geometry.Point2d(), new[] { global::MyUtilities.Geometry.Vector2d.YAxis, global::MyUtilities.Geometry.Vector2d.YAxis, global::MyUtilities.Geometry.Vector2d.YAxis }));
             Assert.Throws<global::Autotrack.Exceptions.FileFormatException>(() => new BuilderManagerExport().Import(Write("Version:0.1\n##START##\n"), imported));
         }

@@ -52,9 +52,9 @@ namespace Autotrack.Models.VehicleBuilders
 			{
 				// Standard vehicles reject renaming by throwing, and no PropertyChanged is raised
 				// then.
-				name = value;
 				if (IsStandardVehicle)
 					throw new NotSupportedException($"Standard vehicle name can't be changed.");
+				name = value;
 				OnPropertyChanged();
 			}
 		}
