@@ -286,10 +286,10 @@ namespace WELBEBEX
                 int newAtAngle = chkHandleAngleBend.Checked ? 1 : 0;
                 double angleInDeg = Convert.ToDouble(txtAngleBend.Text);
 
-                // The range texts are always passed, even when the whole-range option is checked
-                // and the boxes are disabled.
-                string rangeBegin = txtBeginRange.Text;
-                string rangeEnd = txtEndRange.Text;
+                // With the whole-range option checked, empty range texts are passed, which means all
+                // blocks.
+                string rangeBegin = chkRangeAll.Checked ? "" : txtBeginRange.Text;
+                string rangeEnd = chkRangeAll.Checked ? "" : txtEndRange.Text;
 
                 int lineCount = m_pComMgr.IDwg.InsertLineOnBlocks(strBlockname, strAttributename, lineObject, layerName, lineType, newAtBreaks, newAtAngle, angleInDeg, rangeBegin, rangeEnd);
 

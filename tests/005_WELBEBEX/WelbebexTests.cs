@@ -250,7 +250,7 @@ namespace Tests.Welbebex
         [Fact]
         public void LinesOverBlocksJoinTheBlocksInAttributeOrder()
         {
-            var output = Session(Blocks((0, 0, "1"), (20, 5, "3"), (10, 0, "2")), "123LINIE", "cmbLineObject=Linien", "btnStart", "", "", "LIST", "", "QUIT");
+            var output = Session(Blocks((0, 0, "1"), (20, 5, "3"), (10, 0, "2")), "123LINIE", "cmbLineObject=Linien", "txtBeginRange=2", "chkRangeAll=True", "btnStart", "", "", "LIST", "", "QUIT");
             var lines = Listed(output).Where(l => l.Contains(" LINE ")).ToList();
             Assert.Equal(2, lines.Count);
             Assert.Contains(lines, l => l.Contains("from (0,0,0) to (10,0,0)"));
