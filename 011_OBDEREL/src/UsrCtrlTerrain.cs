@@ -540,9 +540,7 @@ namespace OBDEREL
             }
 
             // Every check-box handler returns early while this is set, so the control stays silent
-            // until the flag is cleared. Nothing in this file clears it except the end of
-            // chkOwnStation_CheckedChanged, which that handler can never reach while the flag is
-            // set.
+            // until DisplayTerrainData has filled it from the terrain and cleared the flag.
             _bIsUpdating = true;
         }
 
