@@ -77,7 +77,9 @@ public class IsybauTests
         var schacht = (Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schacht)((Knoten)Obj(id, "S1").Auswahlelement).Auswahlelement;
         schacht.UntereSchachtzone = new(schacht) { UntereSchachtzoneForm = "R" };
         var zus = id.Datenkollektive.Zustandsdatenkollektiv.Single();
-        zus.Films.Add(new Film(zus) { Filmname = "F1", Datendatei = "h1.mpg" });
+        var film = new Film(zus) { Filmname = "F1", Datendatei = "h1.mpg" };
+        film.Frame = new(film) { Start = 100 };
+        zus.Films.Add(film);
         var outFile = Path.Combine(Dir, Guid.NewGuid().ToString("N") + ".xml");
         IsybauSave.SaveToXMLFile(outFile, id);
 
@@ -85,6 +87,7 @@ public class IsybauTests
         var backSchacht = (Isybau2015.Identifikations.Datenkollektives.Stammdatenkollektivs.AbwassertechnischeAnlagens.Objektarts.Knotens.Schacht)((Knoten)Obj(back, "S1").Auswahlelement).Auswahlelement;
         Assert.Equal("R", backSchacht.UntereSchachtzone.UntereSchachtzoneForm);
         Assert.Equal("h1.mpg", back.Datenkollektive.Zustandsdatenkollektiv.Single().Films.Single().Datendatei);
+        Assert.Equal(100, back.Datenkollektive.Zustandsdatenkollektiv.Single().Films.Single().Frame?.Start);
     }
 
     [Fact]

@@ -102,6 +102,8 @@ namespace XMLImportExportIsybau2015.Identifikations.Datenkollektives.Zustandsdat
                 writer.WriteString(f.Videoablagereferenz);
                 writer.WriteEndElement();
             }
+            if (f.Frame != null)
+                Filmes.Films.XMLFrame.Save(writer, f.Frame);
             // The Offsets and FilmObjekte wrappers are always written, even when empty, so Load
             // finds the same structure.
             writer.WriteStartElement("Offsets");
