@@ -89,5 +89,15 @@ namespace Tests.Reggae
             Assert.False(hidden.IsRegistryDifferent);
             Assert.False(data.HasChanges);
         }
+
+        [Fact]
+        public void LayerValueWithoutNumericColorIsRejected()
+        {
+            SingleProperty layer = new ReggaeXml().Load(Definition).GetAllProperties().First(x => x.Type == SupportedType.Layer);
+            Assert.Throws<FormatException>(() => layer.Value = "Walls|red");
+            Assert.Throws<FormatException>(() => layer.Value = "Walls");
+            layer.Value = "Walls|3";
+            Assert.Equal("Walls|3", layer.Value);
+        }
     }
 }

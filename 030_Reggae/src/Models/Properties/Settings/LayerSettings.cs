@@ -12,8 +12,8 @@ namespace Reggae.Models.Properties.Settings
         public bool HasError { get; private set; }
 
         /// <summary>
-        /// Returns true when the text does not hold both a name and an integer color; parsing still
-        /// fills what it can.
+        /// Returns true, and sets HasError, when the text does not hold both a name and an integer
+        /// color; parsing still fills what it can.
         /// </summary>
         public bool SetFromString(string source)
         {
@@ -48,6 +48,7 @@ namespace Reggae.Models.Properties.Settings
                 error = true;
             }
 
+            HasError = error;
             return error;
         }
 
