@@ -142,6 +142,19 @@ namespace Tests.SharedUtilities
         }
 
         [Fact]
+        public void UnknownHandleIsReportedAndAskedAgain()
+        {
+            var doc = NewDrawing();
+            var lines = new Queue<string>(new[] { "FFFFF", "*" });
+            var output = new StringWriter();
+            Application.ReadLine = lines.Dequeue;
+            Application.Output = output;
+            try { CADHandleHelpers.SelectObjectByHandle(doc); }
+            finally { Application.ReadLine = Console.In.ReadLine; Application.Output = Console.Out; }
+            Assert.Contains("Not valid oid!", output.ToString());
+        }
+
+        [Fact]
         public void PointLevelWithATriangleVertexIsInside()
         {
             Assert.True(global::SharedUtilities.Geometry.TriangleCalculations.IsPointInside(new Point3d(0, 0, 0), new Point3d(2, 1, 0), new Point3d(0, 2, 0), new Point3d(1, 1, 0)));

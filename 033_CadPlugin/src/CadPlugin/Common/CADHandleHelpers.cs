@@ -58,12 +58,12 @@ namespace CadPlugin.Common
 				}
 
 				Handle handle = new Handle(handleValue);
-				// An unknown handle gives an id that makes the selection call throw, which is
-				// reported below instead of ending the loop.
-				var oid = doc.Database.GetObjectId(false, handle, 0);
 
 				try
 				{
+					// A handle not in the drawing makes the lookup throw, which is reported below
+					// instead of ending the loop.
+					var oid = doc.Database.GetObjectId(false, handle, 0);
 					doc.Editor.SetImpliedSelection(new[] { oid });
 				}
 				catch (Exception)
