@@ -229,6 +229,19 @@ namespace Tests.BrameFen
         }
 
         [Fact]
+        public void NetworkMissingFromTheManagerLosesItsRowInTheRefreshedSection()
+        {
+            Interop.C123YardXRXLib.C123Yard.Clear();
+            var (network, mgr) = NewNetwork();
+            LSManager.AddNewLS(Doc, network);
+            LSManager.AddNewLS(Doc, network); // the network is in sections 0 and 1
+            var rows = C123InteropWrapper.WrapperSect.SewageRows[Interop.C123YardXRXLib.C123Yard.Sections[0]];
+            rows[999] = ("SEWAGE_999", "Sewage 999"); // a network deleted from the drawing
+            LSManager.RefreshAllNetworksInLS(Doc, mgr, 0);
+            Assert.DoesNotContain(999, rows.Keys);
+        }
+
+        [Fact]
         public void NetworkIsReadBackAfterTheDrawingIsSavedAndOpened()
         {
             var (network, mgr) = NewNetwork();

@@ -216,6 +216,9 @@ namespace BrameFen.CADModels.LSection
 					var network = mgr.GetNetwork(networkId);
 
 					var singleLSs = GetAllNetworkLS(doc, ls, network);
+					// GetAllNetworkLS leaves the last section it visited active; the drawer restores
+					// the one active on entry, so this section is made active again first.
+					ls.Sect.SetActiveLSect((short)lsIndex);
 					drawer.RefreshLS(doc, ls, network, singleLSs);
 				}
 
