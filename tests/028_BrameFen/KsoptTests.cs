@@ -90,6 +90,21 @@ namespace Tests.BrameFen
             Assert.Equal(new[] { 99.5, 98 }, pipes.Select(p => System.Math.Round(p.Segments.Last().End.Z, 3)));
         }
 
+        class RapPath : MainPathMultiplePoints
+        {
+            public RapPath() : base(null) { }
+            protected override NetworkShaftPoints GetUsedPoints() => NetworkShaftPoints.RAP;
+            protected override List<Teigha.Geometry.Point3d> GetSMPPolylinePoints() => new List<Teigha.Geometry.Point3d> { new Teigha.Geometry.Point3d(0, 0, 100), new Teigha.Geometry.Point3d(10, 0, 99), new Teigha.Geometry.Point3d(12, 0, 99), new Teigha.Geometry.Point3d(20, 0, 98) };
+        }
+
+        [Fact]
+        public void RapLayoutOfMultiplePointsGivesAShaftBetweenEachPairOfPipePoints()
+        {
+            var elements = new RapPath().LoadMainPathElements().ToList();
+            Assert.Equal(new[] { -1.0, 11, 21 }, elements.OfType<Shaft>().Select(s => System.Math.Round(s.CenterSMP.X)));
+            Assert.Equal(2, elements.OfType<Pipe>().Count());
+        }
+
         [Fact]
         public void CancelledPointChoiceOfAConnectionStopsAddingConnections()
         {

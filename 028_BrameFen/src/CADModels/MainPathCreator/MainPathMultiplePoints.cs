@@ -66,6 +66,13 @@ namespace BrameFen.CADModels.MainPathCreator
                     shaftPoints = GetPoints_doubleSMP(points);
                     break;
                 case NetworkShaftPoints.RAP:
+                    // The RAP pairs are read as the RAP-RAP path type reads them: each shaft lies
+                    // between its input and output RAP, and the first and last get an outer RAP.
+                    PathWithArcs.IPathType rapPath = new PathWithArcs.PathTypes.RAP_RAP();
+                    rapPath.InitializePoints(points);
+                    rapPath.AutoAssign();
+                    shaftPoints = rapPath.ProcessPoints().OfType<PathWithArcs.LoadedPoints.ShaftLoadedPoints>()
+                        .Select(x => new LoadedShaftPoints() { PipeInput = x.InRAP, SMP = x.SMP, PipeOutput = x.OutRAP }).ToList();
                     break;
                 case NetworkShaftPoints.DoubleSMP_RAP:
                     shaftPoints = GetPoints_doubleSMP_doubleRAP(points);
