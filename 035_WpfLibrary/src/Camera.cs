@@ -84,14 +84,14 @@ public class DefaultCameraMovement : ICameraMove {
     }
     
     /// <summary>
-    /// A positive change zooms out and a negative one zooms in; zero does nothing, and the
-    /// magnitude is ignored beyond its sign.
+    /// A positive change (wheel turned forward) zooms in and a negative one zooms out; zero does
+    /// nothing, and the magnitude is ignored beyond its sign.
     /// </summary>
     public void Zoom(double change) {
         if (change > 0)
-            Camera.ZoomOut();
-        else if (change < 0)
             Camera.ZoomIn();
+        else if (change < 0)
+            Camera.ZoomOut();
     }
 
     public void StopMoving() {
@@ -144,11 +144,11 @@ public class CameraWrapper {
     public double DeltaR { get; set; } = 0.1;
 
     public void ZoomIn() {
-        Zoom(DeltaR);
+        Zoom(-DeltaR);
     }
 
     public void ZoomOut() {
-        Zoom(-DeltaR);
+        Zoom(DeltaR);
     }
 
     /// <summary>
