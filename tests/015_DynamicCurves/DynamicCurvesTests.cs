@@ -129,6 +129,17 @@ namespace Tests.DynamicCurves
         }
 
         [Fact]
+        public void TrailerFollowsALongStraightAfterATurn()
+        {
+            // behind the turn the trailer's heading difference decays below the solver's smallest steering angle (1e-6)
+            var polyline = new List<Point2d> { new Point2d(0, 0), new Point2d(10, 0), new Point2d(20, 8), new Point2d(120, 8) };
+            var vehicle = new CustomVehicle(DataReader.ReadVehicleData().Single(v => v.Name == "Lastzug LKW"));
+            var states = new VehicleAi().GenerateVehicleStates(vehicle, polyline);
+            new TrailerAi().GenerateTrailerStates(vehicle, states);
+            Assert.True(System.Math.Abs(states.Last().TrailerState.Position.CoordinateSystem2d.Xaxis.Y) < 1e-4);
+        }
+
+        [Fact]
         public void BuiltInVehiclesAreThoseOfThePickerAndDriveAPath()
         {
             var vehicles = DataReader.ReadVehicleData();

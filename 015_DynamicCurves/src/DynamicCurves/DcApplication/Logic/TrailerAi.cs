@@ -87,10 +87,12 @@ namespace DynamicCurves.DcApplication.Logic
             double connectionPointAngle = (connectionPoint - prevConnectionPoint).Angle;
 
             // The second test catches the wrap where one angle is near 0 and the other near 2π.
-            if (Math.Abs(connectionPointAngle - trailer.VehiclePosition.CoordinateSystem2d.Xaxis.Angle) < 1e-9 ||
+            // The 1e-5 tolerance stays above the smallest steering angle the radius solver tries
+            // (1e-6, see LimitIncrementValue), so a smaller difference is taken as straight.
+            if (Math.Abs(connectionPointAngle - trailer.VehiclePosition.CoordinateSystem2d.Xaxis.Angle) < 1e-5 ||
                 Math.Abs(connectionPointAngle -
                          trailer.VehiclePosition.CoordinateSystem2d.Xaxis.Angle) >
-                DegreeToRad(359.99999999))
+                DegreeToRad(360) - 1e-5)
             {
                 return true;
             }
