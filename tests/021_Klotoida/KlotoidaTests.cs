@@ -90,6 +90,20 @@ namespace Tests.Klotoida
         }
 
         [Fact]
+        public void OldMenuClosedAfterARefusedEntryChoosesNothing()
+        {
+            // an unreadable start station, then an empty name: each shows its message (OK), then the menu is closed
+            var input = new Queue<string>(new[] { "setStartingPointTB=abc", "setStartPointBtn", "", "renameAxisBtn", "", "*" });
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            CadHost.Host.Start(new string[0]);
+            var dialog = new AxisDialog();
+            System.Windows.Forms.Application.Idle += CadHost.Dialogs.AnswerModal;
+            try { dialog.ShowDialog(); }
+            finally { System.Windows.Forms.Application.Idle -= CadHost.Dialogs.AnswerModal; }
+            Assert.Equal(0, dialog.Operation);
+        }
+
+        [Fact]
         public void LandXmlAlignmentLengthLeavesTheStartStationOut()
         {
             var d = Dir();

@@ -191,12 +191,12 @@ namespace Klotoida.Axis
 
         private void renameAxisBtn_Click(object sender, System.EventArgs e)
         {
-            Operation = 16;
             // An empty name keeps the menu open so a name can be typed.
             if (renameAxisTB.Text == "")
                 MessageBox.Show("Bitte die Textfelder ausfüllen!");
             else
             {
+                Operation = 16;
                 StringParameter = renameAxisTB.Text;
                 this.Close();
             }
@@ -204,14 +204,13 @@ namespace Klotoida.Axis
 
         private void setStartPointBtn_Click(object sender, System.EventArgs e)
         {
-            Operation = 17;
-
             // Commas become points, so "0,5" parses as 0.5. Text that does not parse keeps the
             // menu open.
             if (!double.TryParse(setStartingPointTB.Text.Replace(',', '.'), System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out double d))
                 MessageBox.Show("Bitte eine “Zahl” eingeben!");
             else
             {
+                Operation = 17;
                 DoubleParameter = d;
                 this.Close();
             }
