@@ -125,6 +125,14 @@ namespace Tests.FileConverterTests
         }
 
         [Fact]
+        public void ReversedClothoidKeepsEachRadiusAtItsEnd()
+        {
+            // A 100 from length 50 back to 20: R 200 at the start, R 500 at the end
+            var p = FileConverter.Clothoide.ClothoideGenerator.Create(Teigha.Geometry.Point3d.Origin, Teigha.Geometry.Vector2d.XAxis, 100, 50, 20).ClothoideParameters;
+            Assert.Equal((200.0, 500.0), (p.StartRadius, p.EndRadius));
+        }
+
+        [Fact]
         public void ParaCurveAtTheEndOfAProfileStopsTheLoad()
         {
             Application.DocumentManager.Add("");

@@ -60,8 +60,12 @@ namespace FileConverter.Clothoide
             if (reversed)
             {
                 // Swapping the ends alone would leave the directions pointing backwards, so Invert
-                // also negates them.
+                // also negates them. The radii swap with the ends.
                 Invert(section);
+                var p = section.ClothoideParameters;
+                (double startR, bool startInfinity) = (p.StartRadius, p.IsStartRadiusInfinity);
+                p.SetStartRadius(p.EndRadius, p.IsEndRadiusInfiniti);
+                p.SetEndRadius(startR, startInfinity);
             }
 
             // The local frame has X along axisX, Y equal to axisX turned 90 degrees
