@@ -133,6 +133,15 @@ namespace Tests.FileConverterTests
         }
 
         [Fact]
+        public void ParaCurveRadiusAfterAFlatLeg()
+        {
+            // flat, then rising 2 %: a rounding 20 long has R = 20 / 0.02 = 1000
+            var current = new FileConverter.Models.LandXML.Profiles.LandXMLProfile { Station = 100, Height = 100, Length = 20 };
+            FileConverter.Helpers.ParaCurveRadiusCalculator.Calculate1(new() { Station = 0, Height = 100 }, current, new() { Station = 200, Height = 102 });
+            Assert.Equal(1000, current.Radius, 0);
+        }
+
+        [Fact]
         public void ParaCurveAtTheEndOfAProfileStopsTheLoad()
         {
             Application.DocumentManager.Add("");

@@ -250,8 +250,9 @@ namespace FileConverter.Helpers
             {
                 spc.HasIntersection = true;
                 // https://sciencing.com/calculate-point-intersection-two-linear-equations-8451013.html
-                var x = (l1.N - l2.N) / (l2.K - l1.K);
-                var y = l1.K * x + l1.N;
+                // A leg with zero grade gives a vertical line (K double.MaxValue, N its x).
+                var x = l1.K == double.MaxValue ? l1.N : l2.K == double.MaxValue ? l2.N : (l1.N - l2.N) / (l2.K - l1.K);
+                var y = l1.K == double.MaxValue ? l2.K * x + l2.N : l1.K * x + l1.N;
 
                 intersection = new MyUtilities.Geometry.Point2d(x, y);
                 var vector = p2.GetVectorTo(intersection);
