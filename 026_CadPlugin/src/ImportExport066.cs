@@ -176,19 +176,19 @@ namespace CadPlugin
                 {
                     station.RemoveOtherPointsLine(cotrPoints);
                     cotrPoints.Remove(cotrPoints[0]);
-                    station.SetGLPoints(cotrPoints);
+                    station.SetCOTRPoints(cotrPoints);
                 }
                 if (ppreasPoints != null)
                 {
                     station.RemoveOtherPointsLine(ppreasPoints);
                     ppreasPoints.Remove(ppreasPoints[0]);
-                    station.SetGLPoints(ppreasPoints);
+                    station.PPREASPoints.AddRange(ppreasPoints);
                 }
                 if (pdreasPoints != null)
                 {
                     station.RemoveOtherPointsLine(pdreasPoints);
                     pdreasPoints.Remove(pdreasPoints[0]);
-                    station.SetGLPoints(pdreasPoints);
+                    station.PDREASPoints.AddRange(pdreasPoints);
                 }
 
 

@@ -249,6 +249,16 @@ namespace Tests.LoaderBricscad
                 "3A POLYLINE layer 0: POLYLINE (3d) open, length 10.198, vertices (10,5,100.5) (10,0,101.5) (10,-5,100.5)" }, listed.Skip(1));
         }
 
+        [Fact]
+        public void Loading066KeepsEachLineOfAStationApart()
+        {
+            var station = global::CadPlugin.ImportExport066.LoadFileSpecific(new[] {
+                "66     10     1000 1   -5000 100000    5000 100000",
+                "66     20     1000 1   -3000 100500       0 101000    3000 100500",
+                "66     30     1000 1   -1000  99000" }).Single();
+            Assert.Equal(new[] { 2, 3, 1 }, new[] { station.NumberOfGLPoints, station.NumberOfCOTRPoints, station.PPREASPoints.Count });
+        }
+
         /// <summary>What the 123 application keeps for one axis (1) with a levelline (5) and one cross section whose marker is circle 35 and levelline polyline 36.</summary>
         static void AddSectionData(Database db)
         {
