@@ -88,6 +88,26 @@ namespace Tests.LoaderBricscad
         }
 
         [Fact]
+        public void LineExportSkipsATableNameTheDrawingDoesNotHave()
+        {
+            // the label names a table T_9 that this drawing has not (e.g. a label copied from another drawing)
+            void Stale(Database db)
+            {
+                using (var tr = db.TransactionManager.StartTransaction())
+                {
+                    global::CadPlugin.ToolbarDataExtensions.SaveExtensionData(tr.GetObject(db.GetObjectId(false, new Handle(0x3E), 0), OpenMode.ForRead), tr,
+                        "TALNORIO_LT_Table", new TypedValue((int)DxfCode.Text, "T_9"));
+                    tr.Commit();
+                }
+            }
+            int calls = 0;
+            var o = Session(db => { if (calls++ == 0) CloseToolbars(db); else Stale(db); }, "@", "123LinetypeToolbar", "FORM", "buttonDraw", "0,0", "10,0", "10,10", "", "20,0",
+                "comboBoxPrefix=L1", "", "", "@", "123LinetypeToolbarExportExtensionDic", "37");
+            // (the written file is then opened, which needs a shell handler this machine lacks)
+            Assert.DoesNotContain("not in dictionary", o);
+        }
+
+        [Fact]
         public void ChosenColumnsGiveTheTableHeightAndWidthOfARectangle()
         {
             var output = Session(CloseToolbars, "PLINE", "0,0", "10,0", "10,5", "0,5", "C", "@", "123HatchToolbar", "FORM", "buttonTableSettings", "checkBoxHoehe=true", "checkBoxBreite=true", "",

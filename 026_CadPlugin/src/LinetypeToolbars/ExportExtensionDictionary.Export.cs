@@ -132,7 +132,7 @@ namespace CadPlugin.LinetypeToolbars
                                 if (nodTables == null)
                                     continue;
 
-                                if (nodTables.GetAt(item) == ObjectId.Null)
+                                if (!nodTables.Contains(item))
                                     continue;
 
                                 DBDictionary nodSingleTable = trMain.GetObject(nodTables.GetAt(item), OpenMode.ForRead) as DBDictionary;
