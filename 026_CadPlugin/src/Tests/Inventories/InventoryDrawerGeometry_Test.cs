@@ -43,6 +43,7 @@ namespace CadPlugin.Tests.Inventories
 
 
             DisplayData inventory_data = null;
+            Commands.InventoryCommands.GetDrawingDataFromInventory(doc, ref inventory_data);
 
             if (inventory_data == null)
             {
