@@ -24,6 +24,7 @@ namespace CadPlugin.Tests.Inventories
             Database db = doc.Database;
             Editor ed = doc.Editor;
             DisplayData displayData = null;
+            Commands.InventoryCommands.GetDrawingDataFromInventory(doc, ref displayData);
             if (displayData == null) throw new Exception("Testing InventoryManager failed!");
 
             SelectedDrawingOptions defaultSO = new SelectedDrawingOptions()
