@@ -170,6 +170,7 @@ namespace CadPlugin
                     // remain.
                     glPoints.Remove(glPoints[0]);
                     station.SetGLPoints(glPoints);
+                    station.GL = 10;
                 }
 
                 if (cotrPoints != null)
@@ -177,6 +178,7 @@ namespace CadPlugin
                     station.RemoveOtherPointsLine(cotrPoints);
                     cotrPoints.Remove(cotrPoints[0]);
                     station.SetCOTRPoints(cotrPoints);
+                    station.COTR = 20;
                 }
                 if (ppreasPoints != null)
                 {

@@ -256,7 +256,7 @@ namespace Tests.LoaderBricscad
                 "66     10     1000 1   -5000 100000    5000 100000",
                 "66     20     1000 1   -3000 100500       0 101000    3000 100500",
                 "66     30     1000 1   -1000  99000" }).Single();
-            Assert.Equal(new[] { 2, 3, 1 }, new[] { station.NumberOfGLPoints, station.NumberOfCOTRPoints, station.PPREASPoints.Count });
+            Assert.Equal(new[] { 2, 3, 1, 10, 20 }, new[] { station.NumberOfGLPoints, station.NumberOfCOTRPoints, station.PPREASPoints.Count, station.GL, station.COTR });
         }
 
         /// <summary>What the 123 application keeps for one axis (1) with a levelline (5) and one cross section whose marker is circle 35 and levelline polyline 36.</summary>
