@@ -272,6 +272,15 @@ namespace Tests.Profiler
         }
 
         [Fact]
+        public void DegreeParameterToAPointStraightBelowGoesDown()
+        {
+            var parameter = new PointParameter(new Point2D(2, 100), new Point2D(2, 98));
+            Point2D relative = parameter.GetRelativeCoordinates(null, DisplaySide.RIGHT);
+            Assert.Equal(0, relative.X, 9);
+            Assert.Equal(-2, relative.Y, 9);
+        }
+
+        [Fact]
         public void UncheckingTheFirstAxisHidesThatAxis()
         {
             string dir = Installation.Make();

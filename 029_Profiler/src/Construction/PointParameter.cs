@@ -160,7 +160,7 @@ namespace Profiler.Construction
 
         /// <summary>
         /// Builds a degree parameter from two positions; with X equal to zero the slope is vertical
-        /// and set to 90 degrees whatever the sign of Y.
+        /// and set to 90 degrees, or -90 when the end lies below the start.
         /// </summary>
         public PointParameter(Point2D start, Point2D end)
         {
@@ -172,7 +172,7 @@ namespace Profiler.Construction
             this.Lenght = Math.Sqrt(X * X + Y * Y);
 
             if (X == 0)
-                Value = 90;
+                Value = Y < 0 ? -90 : 90;
             else
             {
                 // Atan over Y/X keeps the result within -90 to 90 degrees, so a leftward vector
