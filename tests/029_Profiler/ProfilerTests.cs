@@ -281,6 +281,36 @@ namespace Tests.Profiler
         }
 
         [Fact]
+        public void ConstructionFileThatFailsToLoadIsReported()
+        {
+            // P2 is built from a point that the file does not hold.
+            string point = "<POINT><basic name=\"{0}\" side=\"L\" fromPoint=\"{1}\" prefix=\"\" draw=\"T\" label=\"T\" />" +
+                "<parameters type=\"%\" value=\"-4.00\" lenght=\"2.00\" delta=\"0.00\" useDeltaHorizontally=\"F\" /></POINT>";
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".cns");
+            File.WriteAllText(file, "<PROFILER version=\"2.1.3\"><CONSTRUCTION>" + string.Format(point, "P1", "L") + string.Format(point, "P2", "P9") +
+                "</CONSTRUCTION><CONDITIONS /><INTERSECTION /></PROFILER>");
+            bool reported = false;
+            var timer = new Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm");
+                if (box == null) return;
+                reported = true;
+                box.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            try
+            {
+                Station station = Stations(1, new double[] { 20, -3, 99.94, 0, 100, 3, 99.94 });
+                Provider.Instance.SetCrownOfTheRoad(20);
+                Selection.SetSingleStation(station.MyID);
+                timer.Start();
+                typeof(Station).GetMethod("LoadConstruction", Any, null, new[] { typeof(string) }, null).Invoke(station, new object[] { file });
+            }
+            finally { timer.Dispose(); DisposeModel(); }
+            Assert.True(reported);
+        }
+
+        [Fact]
         public void UncheckingTheFirstAxisHidesThatAxis()
         {
             string dir = Installation.Make();

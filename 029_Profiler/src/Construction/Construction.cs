@@ -51,7 +51,7 @@ namespace Profiler.Construction
 
         public void LoadConstruction(XmlNode root, string fileName)
         {
-            // Every failure in the load is swallowed here. Objects already added stay in place,
+            // Every failure in the load is reported here. Objects already added stay in place,
             // and the file is not recorded as loaded.
             try
             {
@@ -124,6 +124,7 @@ namespace Profiler.Construction
             }
             catch (Exception)
             {
+                MessageBox.Show("invalid construction");
             }
             finally
             {
