@@ -122,6 +122,23 @@ namespace Tests.SewageUtilities
         }
 
         [Fact]
+        public void DrawToCad_EachPolygonOfAStructureGetsItsVertexSymbolsAndLabel()
+        {
+            // A structure of two open polygons (0,0) (4,0) (4,2), the second 10 further right.
+            string Edge(double x0, double y0, double x1, double y1) =>
+                $"<Kante><Start><Rechtswert>{x0}</Rechtswert><Hochwert>{y0}</Hochwert><Punkthoehe>50</Punkthoehe><PunktattributAbwasser>SBW</PunktattributAbwasser></Start>" +
+                $"<Ende><Rechtswert>{x1}</Rechtswert><Hochwert>{y1}</Hochwert><Punkthoehe>50</Punkthoehe><PunktattributAbwasser>SBW</PunktattributAbwasser></Ende></Kante>";
+            string Polygon(double dx) => $"<Polygon><PolygonArt>3</PolygonArt>{Edge(dx, 0, dx + 4, 0)}{Edge(dx + 4, 0, dx + 4, 2)}</Polygon>";
+            string file = Path.Combine(Path.GetTempPath(), "netz_polygons.xml");
+            File.WriteAllText(file, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "032_CadPlugin", "netz_geo.xml")).Replace("</Stammdatenkollektiv>",
+                "<AbwassertechnischeAnlage><Objektbezeichnung>BW</Objektbezeichnung><Objektart>2</Objektart><Entwaesserungsart>KS</Entwaesserungsart><Geometrie><GeoObjektart>23</GeoObjektart>" +
+                $"<Geometriedaten><Polygone>{Polygon(0)}{Polygon(10)}</Polygone></Geometriedaten></Geometrie></AbwassertechnischeAnlage></Stammdatenkollektiv>"));
+            var ents = Draw(NewDrawing(), file: file);
+            Assert.Equal(new[] { new Point3d(2, 1, 0), new Point3d(12, 1, 0) }, ents.OfType<BlockReference>().Where(b => b.Name == "Bauwerk").Select(b => b.Position));
+            Assert.Equal(6, ents.OfType<BlockReference>().Count(b => b.Name == "Bauwerkspunkt")); // a symbol at each vertex
+        }
+
+        [Fact]
         public void DamageIcons_AreReadFromTheDefinitionFilesAndPlacedAtTheStation()
         {
             var result = Isolated.Run(() =>

@@ -230,9 +230,9 @@ namespace CadPlugin.Inventories.DrawerControllers
 
 
             List<Teigha.Geometry.Point3d> points = [];
-            bool firstCycle = true;
             foreach (var polyg in geomId.Polygone)
             {
+                bool firstCycle = true;
                 // Holds the source point and its CAD position so each vertex symbol can use the
                 // point's attributes.
                 List<Tuple<POINT, Teigha.Geometry.Point3d>> list = [];
