@@ -165,7 +165,7 @@ public class CameraWrapper {
     }
 
     public void SetTarget(Point3D p) {
-        Target = p;
+        Target = upManager.ToReal(p);
         Refresh();
     }
 
@@ -174,7 +174,7 @@ public class CameraWrapper {
     /// set the target first.
     /// </summary>
     public void SetPosition(Point3D p) {
-        Point3D target = p;
+        Point3D target = upManager.ToReal(p);
 
         CameraPosition = new SphericalCoordinateSystem(Target.GetAsPoint3d()).Convert(target.GetAsPoint3d());
         Refresh();
