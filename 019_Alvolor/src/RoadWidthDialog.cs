@@ -1384,8 +1384,13 @@ namespace Alvolor
         private void okBTN_CI_Click(object sender, EventArgs e)
         {
 
-            // This relies on okBTN_CI being enabled only after enableControls_CI has seen both a
-            // circle and a secondary line.
+            // okBTN_CI stays enabled when a later pick is cancelled, which leaves its field null.
+            if (secondaryLine_CI == null || circle_CI == null)
+            {
+                System.Windows.Forms.MessageBox.Show("Bitte Nebenachse und Kreis anwählen!");
+                return;
+            }
+
             this.island = Alvolor.Islands.IslandFactory.CreateCircleIsland(secondaryLine_CI, circle_CI);
 
             this.Close();

@@ -50,6 +50,7 @@ namespace Tests.Alvolor
         [InlineData(Axes + Big + "displayTriangleCB_BI=true|fixedTriangleRB_BI=true|okBTN_BI", "50,80", "123_Knoten_Inseln", 6, "LINE from (67.2172147807,4,0) to (58.9986485308,4,0)")]
         [InlineData(Axes + Big + "okBTN_BI", "0,50", "123_Knoten_Inseln", 6, "ARC center (-6.8294295793,13.3940486765,0), radius 30, from 1.26° to 32.8°")]
         [InlineData("LINE|50,-60|50,50||CIRCLE|50,50|20|123Island|secondaryRoadBTN_CI|35|circleBTN_CI|36|okBTN_CI", "", "123_Knoten_Inseln", 8, "ARC center (50,20,0), radius 1.25, from 180° to 360°")]
+        [InlineData("LINE|50,-60|50,50||CIRCLE|50,50|20|123Island|secondaryRoadBTN_CI|35|circleBTN_CI|36|circleBTN_CI|*|okBTN_CI||circleBTN_CI|36|okBTN_CI", "", "123_Knoten_Inseln", 8, "ARC center (50,20,0), radius 1.25, from 180° to 360°")]
         [InlineData("123Island|secondaryRoadBTN_CI|2P|50,-60|50,50|circleBTN_CI|CR|50,50|20|okBTN_CI", "", "123_Knoten_Farbfüllung_2", 1, "HATCH SOLID, 1 loop(s), extents (48.6874608886,22,0) - (51.3125391114,24.5,0)")]
         public void IslandIsDrawnOnItsLayer(string input, string secondaryEnd, string layer, int count, string entity)
         {
