@@ -378,6 +378,8 @@ namespace Klotoida
         {
             // Select target line
             Utility.LineInfo line = SelectLine();
+            if (line == null)
+                return;
             // 2D version of line needed (no Z component)
             G.Line2d line2d = line.GetLine2d();
             // 2D point that determins to which side clothide should turn
@@ -416,6 +418,8 @@ namespace Klotoida
         public void VendeStart()
         {
             Utility.LineInfo lineAchse1 = SelectLine();
+            if (lineAchse1 == null)
+                return;
             G.Point2d startPointAchse1 = SelectPoint();
             if (startPointAchse1.GetDistanceTo(lineAchse1.StartPoint2D) < startPointAchse1.GetDistanceTo(lineAchse1.EndPoint2D))
             {
@@ -423,6 +427,8 @@ namespace Klotoida
             }
 
             Utility.LineInfo lineAchse2 = SelectLine();
+            if (lineAchse2 == null)
+                return;
             G.Point2d startPointAchse2 = SelectPoint();
             if (startPointAchse2.GetDistanceTo(lineAchse2.StartPoint2D) < startPointAchse2.GetDistanceTo(lineAchse2.EndPoint2D))
             {
@@ -435,6 +441,8 @@ namespace Klotoida
         public void VendeGUIStart()
         {
             Utility.LineInfo lineAchse1 = SelectLine();
+            if (lineAchse1 == null)
+                return;
             G.Point2d startPointAchse1 = SelectPoint();
             if (startPointAchse1.GetDistanceTo(lineAchse1.StartPoint2D) < startPointAchse1.GetDistanceTo(lineAchse1.EndPoint2D))
             {
@@ -442,6 +450,8 @@ namespace Klotoida
             }
 
             Utility.LineInfo lineAchse2 = SelectLine();
+            if (lineAchse2 == null)
+                return;
             G.Point2d startPointAchse2 = SelectPoint();
             if (startPointAchse2.GetDistanceTo(lineAchse2.StartPoint2D) < startPointAchse2.GetDistanceTo(lineAchse2.EndPoint2D))
             {
@@ -459,7 +469,7 @@ namespace Klotoida
             {
                 var lineOptions = new PromptEntityOptions("\nSelect line ");
                 var lineResult = editor.GetEntity(lineOptions);
-                // Cancel returns null, and callers use the result without checking it.
+                // Cancel returns null, and callers then stop.
                 if (lineResult.Status != PromptStatus.OK && lineResult.Status != PromptStatus.Keyword)
                     return null;
 

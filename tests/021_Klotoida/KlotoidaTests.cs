@@ -103,6 +103,21 @@ namespace Tests.Klotoida
             Assert.Equal(0, dialog.Operation);
         }
 
+        [Theory]
+        [InlineData("Start", "*")]
+        [InlineData("VendeStart", "*", "0,0")]
+        [InlineData("VendeStart", "35", "0,0", "*", "0,0")]
+        [InlineData("VendeGUIStart", "*", "0,0")]
+        public void CancelledLineOrCirclePickEndsTheClothoidStartQuietly(string start, params string[] answers)
+        {
+            var input = new Queue<string>(new[] { "0,0", "100,0", "" }.Concat(answers));
+            Application.ReadLine = () => input.Count > 0 ? input.Dequeue() : null;
+            CadHost.Host.Start(new string[0]);
+            CadHost.Host.Execute(Application.DocumentManager.MdiActiveDocument, "LINE");
+            var klotoida = new global::Klotoida.KlotoidaClass();
+            Assert.Null(Record.Exception(() => typeof(global::Klotoida.KlotoidaClass).GetMethod(start).Invoke(klotoida, null)));
+        }
+
         [Fact]
         public void LandXmlAlignmentLengthLeavesTheStartStationOut()
         {
