@@ -392,6 +392,8 @@ namespace Klotoida
 
             // Select circle or arc for klotoid
             G.CircularArc2d circle = SelectCircle();
+            if (circle == null)
+                return;
             // Radius of circle or arc
             var R = circle.Radius;
 

@@ -105,6 +105,7 @@ namespace Tests.Klotoida
 
         [Theory]
         [InlineData("Start", "*")]
+        [InlineData("Start", "35", "150,0", "*")]
         [InlineData("VendeStart", "*", "0,0")]
         [InlineData("VendeStart", "35", "0,0", "*", "0,0")]
         [InlineData("VendeGUIStart", "*", "0,0")]
