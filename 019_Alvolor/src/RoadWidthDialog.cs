@@ -922,7 +922,7 @@ namespace Alvolor
             }
 
             // Create the island from its factory
-            this.island = Alvolor.Islands.IslandFactory.CreateBigIsland(mainLine_BI, secondaryLine_BI, ref angle_BI, displayTriangleCB_BI.Checked, triangleMode, fixedEdgeSize);
+            this.island = Alvolor.Islands.IslandFactory.CreateBigIsland(mainLine_BI, secondaryLine_BI, ref angle_BI, displayTriangleCB_BI.Checked && triangleIslandGB_BI.Enabled, triangleMode, fixedEdgeSize);
 
             #endregion
 

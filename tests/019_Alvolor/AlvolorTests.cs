@@ -45,6 +45,7 @@ namespace Tests.Alvolor
         [InlineData(Axes + Small, "50,80", "123_Knoten_Inseln", 6, "LINE from (51.0072150179,19.3464335142,0) to (51.0745616835,12.1117007359,0)")]
         [InlineData(Axes + Small, "0,50", "123_Knoten_Inseln", 6, "ARC center (-26.7106781187,6,0), radius 50, from 9.08° to 17.35°")]
         [InlineData(Axes + Big + "okBTN_BI", "100,50", "123_Knoten_Inseln", 6, "ARC center (82.8869683406,28.4081012962,0), radius 0.75, from 347.29° to 154.1°")]
+        [InlineData("LINE|0,0|100,0||LINE|50,0|50,80||LINE|50,0|{0}||123Island|" + Big + "displayTriangleCB_BI=true|calculateTriangleRB_BI=true|secondaryRoadBTN_BI|37|okBTN_BI", "100,50", "123_Knoten_Inseln", 6, "ARC center (82.8869683406,28.4081012962,0), radius 0.75, from 347.29° to 154.1°")]
         [InlineData(Axes + Big + "okBTN_BI", "50,80", "torvolio_Knoten_Inseln", 6, "ARC center (50.5941449888,28.4985035014,0), radius 0.75, from 0.36° to 180.36°")]
         [InlineData(Axes + Big + "displayTriangleCB_BI=true|calculateTriangleRB_BI=true|okBTN_BI", "50,80", "123_Knoten_Inseln", 6, "LINE from (64.8670951407,4,0) to (58.0067398297,4,0)")]
         [InlineData(Axes + Big + "displayTriangleCB_BI=true|fixedTriangleRB_BI=true|okBTN_BI", "50,80", "123_Knoten_Inseln", 6, "LINE from (67.2172147807,4,0) to (58.9986485308,4,0)")]
