@@ -257,6 +257,22 @@ namespace Tests.BrameFen
         }
 
         [Fact]
+        public void NetworkRemovedFromTheSelectedSectionLosesItsRow()
+        {
+            Interop.C123YardXRXLib.C123Yard.Clear();
+            var (network, mgr) = NewNetwork();
+            LSManager.AddNewLS(Doc, network);
+            // The manager window (WPF) with the section selected, and its "remove from current LS".
+            var controller = System.Activator.CreateInstance(typeof(global::BrameFen.Views.LSManagerModels.LSManagerController), true);
+            void Set(string field, object value) => controller.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(controller, value);
+            Set("doc", Doc); Set("network", network); Set("dataManager", mgr); Set("model", new global::BrameFen.Views.LSManagerModels.LSManagerModel());
+            foreach (var m in new[] { "updateLS", "removeFromLS" })
+                controller.GetType().GetMethod(m, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(controller, m == "updateLS" ? null : new object[] { null });
+            Assert.Equal(0, LSManager.GetLSCount(Doc, network));
+            Assert.DoesNotContain(ModelSpace(), e => !e.IsErased && (e.Layer == LSManager.LSDataLayer || e.Layer == LSManager.LSRowLayer)); // nor is it drawn there
+        }
+
+        [Fact]
         public void NetworkIsReadBackAfterTheDrawingIsSavedAndOpened()
         {
             var (network, mgr) = NewNetwork();

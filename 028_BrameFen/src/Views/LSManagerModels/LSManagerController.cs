@@ -116,6 +116,8 @@ namespace BrameFen.Views.LSManagerModels
             if (model.SelectedItem == null)
                 return;
             var ls = model.SelectedItem.LSIndex;
+            LSection.LSManager.RemoveFromLS(doc,network, ls);
+            LSection.LSManager.RefreshLS(doc, network);
             LSection.LSManager.RefreshAllNetworksInLS(doc,dataManager, ls);
             var item = model.Sections.First(x => x.LSIndex == ls);
             item.HasSewageRow = false;
