@@ -273,6 +273,20 @@ namespace Tests.BrameFen
         }
 
         [Fact]
+        public void SectionTerrainKeepsTheShaftPositionsWhenACoverLiesBesideItsBottom()
+        {
+            Interop.C123YardXRXLib.C123Yard.Clear();
+            var (network, _) = NewNetwork();
+            LSManager.AddNewLS(Doc, network);
+            var shaft = network.GetMainPathShafts().First();
+            shaft.CenterDMP = shaft.CenterDMP.Add(new G.Vector3d(0.5, 0.5, 0));
+            LSManager.RefreshLS(Doc, network);
+            var section = Interop.C123YardXRXLib.C123Yard.Sections.Single();
+            var vertex = section.Terrains.Single(t => t.Name == C123InteropWrapper.WrapperSect.SewageRows[section][network.Id].Terrain).Vertices[0];
+            Assert.Equal((0.0, 0.0, System.Math.Round(shaft.CenterDMP.Z, 3)), (System.Math.Round(vertex.dX, 3), System.Math.Round(vertex.dY, 3), System.Math.Round(vertex.dZ, 3)));
+        }
+
+        [Fact]
         public void NetworkIsReadBackAfterTheDrawingIsSavedAndOpened()
         {
             var (network, mgr) = NewNetwork();

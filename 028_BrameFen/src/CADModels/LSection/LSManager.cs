@@ -460,7 +460,7 @@ namespace BrameFen.CADModels.LSection
 						{
 							var shaft = shafts[i];
 
-							ls.SectTerrain.UpdateVertex3d((short)i, shaft.CenterDMP.X, shaft.CenterDMP.Y, shaft.CenterDMP.Z);
+							ls.SectTerrain.UpdateVertex3d((short)i, shaft.CenterSMP.X, shaft.CenterSMP.Y, shaft.CenterDMP.Z);
 						}
 					}
 
@@ -506,7 +506,7 @@ namespace BrameFen.CADModels.LSection
 							}
 
 							ls.SectTerrain.SetTerrain(terrainName);
-							ls.SectTerrain.UpdateVertex3d((short)index, shaft.CenterDMP.X, shaft.CenterDMP.Y, shaft.CenterDMP.Z);
+							ls.SectTerrain.UpdateVertex3d((short)index, shaft.CenterSMP.X, shaft.CenterSMP.Y, shaft.CenterDMP.Z);
 						}
 					}
 
