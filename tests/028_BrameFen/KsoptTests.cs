@@ -349,6 +349,17 @@ namespace Tests.BrameFen
         }
 
         [Fact]
+        public void DeletedShaftTakesTheStartShaftsOfItsSideAndInputPipesAlong()
+        {
+            var (network, _) = NewNetwork();
+            var shafts = network.GetMainPathShafts().ToList();
+            network.AddInputPipe(StraightPipe(25, 30), shafts[1], default);
+            network.AddConnectionPipe(StraightPipe(40, 45), network.GetMainPathElements().OfType<Pipe>().Last(), default);
+            network.DeleteWithReconnect(shafts[1]); // with its output pipe
+            Assert.Equal(2, network.GetAllShafts().Count());
+        }
+
+        [Fact]
         public void LhpPointIsInsertedInTheSecondSegmentOfAPipe()
         {
             var pipe = StraightPipe(0, 10, 20);

@@ -950,21 +950,26 @@ namespace BrameFen.Networks {
         }
 
         /// <summary>
-        /// Removes the item and the connection or input pipes attached to it from the index. Links
-        /// held by neighbouring items are not touched; callers must relink them.
+        /// Removes the item and the connection or input pipes attached to it, with their start
+        /// shafts, from the index. Links held by neighbouring items are not touched; callers must
+        /// relink them.
         /// </summary>
         private void DeleteNetworkItem(INetworkItem item) {
             switch (item) {
                 case PipeItem pip: {
-                    foreach (var con_pip in pip.ConnectionPipes)
+                    foreach (var con_pip in pip.ConnectionPipes) {
                         index.RemoveElement(con_pip.Pipe.Id);
+                        index.RemoveElement(con_pip.StartShaft.Id);
+                    }
                     index.RemoveElement(pip.Pipe.Id);
                     break;
                 }
                 default: {
                     var si = (ShaftItem)item;
-                    foreach (var con_pip in si.InputConnectionPipes)
+                    foreach (var con_pip in si.InputConnectionPipes) {
                         index.RemoveElement(con_pip.Pipe.Id);
+                        index.RemoveElement(con_pip.StartShaft.Id);
+                    }
                     index.RemoveElement(si.Shaft.Id);
                     break;
                 }
