@@ -3,6 +3,7 @@ using System.Linq;
 using Autotrack;
 using Autotrack.Models;
 using Autotrack.Models.OutlineCalculations;
+using Autotrack.Models.PathTracking;
 using Autotrack.Models.PathTracking.NextPathPoints;
 using Autotrack.Models.VehicleBuilders;
 using Autotrack.Models.VehicleModels;
@@ -100,6 +101,22 @@ namespace Tests.AutotrackModels
             var steps = new StepCalculator(NorthboundTruck(), path);
             var next = new Teigha.Geometry.Point2d();
             Isolated.Return(steps.GetNextPoint(new Teigha.Geometry.Point2d(0, 10 - steps.Step / 2), ref next) ? next.ToString() : "none");
+        }
+
+        [Fact]
+        public void AVehicleOnAStraightPathAheadSteersStraight()
+            => Assert.Equal("True 0", Isolated.Run(StraightAhead));
+
+        static void StraightAhead()
+        {
+            Started();
+            var path = new Teigha.DatabaseServices.Polyline();
+            path.AddVertexAt(0, new Teigha.Geometry.Point2d(0, 0), 0, 0, 0);
+            path.AddVertexAt(1, new Teigha.Geometry.Point2d(0, 20), 0, 0, 0);
+            var truck = NorthboundTruck();
+            var vehicle = new ComplexVehicle(new List<Vehicle> { truck }) { KeepHistory = false };
+            var tracker = new FrontAxlePathTracker(vehicle, 0, new StepCalculator(truck, path));
+            Isolated.Return(tracker.PrepareMove() + " " + truck.SteerAngleDeg);
         }
 
         [Fact]

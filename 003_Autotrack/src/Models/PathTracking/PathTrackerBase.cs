@@ -91,8 +91,9 @@ namespace Autotrack.Models.PathTracking
             // the perspective of the CAD (Clockwise).
             var steerAngle = -Vehicle.First().Position.Direction.GetAngleDeg(CADGraphicsConverter.FromCADVector(directionToTurn));
             // Subclasses may clamp or correct the raw angle before it is applied, so the vehicle
-            // only ever steers by the adjusted value.
-            steerAngle = AdjustAngle(currentPosition, steerAngle, directionToTurn);
+            // only ever steers by the adjusted value. Straight ahead (0) has no pivot and stays 0.
+            if (steerAngle != 0)
+                steerAngle = AdjustAngle(currentPosition, steerAngle, directionToTurn);
             // Steering happens before the debug event, so listeners see the angle that was already
             // applied.
             Vehicle.Steer(steerAngle);
@@ -135,7 +136,7 @@ namespace Autotrack.Models.PathTracking
             var vehicleLIneDirection = vehicleDirection.RotateBy(pivotSignum * Math.PI / 2);
 
             // A zero steer angle gives a zero sign, so neither line is turned; with parallel lines
-            // First() throws because there is no intersection.
+            // First() throws because there is no intersection, so PrepareMove does not ask for it.
             using (var frontLine = new Line2d(frontPoint, frontLineDirection))
             {
                 using (var vehicleLine = new Line2d(rearAckermann, vehicleLIneDirection))
