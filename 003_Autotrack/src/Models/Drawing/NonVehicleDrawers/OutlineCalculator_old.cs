@@ -473,7 +473,16 @@ internal class OutlineCalculator_old : VehicleDrawers.NonVehicleDrawer
 					while (probeIndex > 3)
 					{
 						probeIndex /= 2;
-						bool isBehind = data.IsPointBehindVehicle(verNew0, processedPts[probeIndex]);
+						bool isBehind;
+						try
+						{
+							isBehind = data.IsPointBehindVehicle(verNew0, processedPts[probeIndex]);
+						}
+						catch (NotSupportedException)
+						{
+							// A probe point on the vehicle's rear point counts as not behind.
+							isBehind = false;
+						}
 
 						if (isBehind)
 						{
