@@ -236,6 +236,21 @@ public class InventoryTests
     }
 
     [Fact]
+    public void ColumnGroups_AColumnAddedAfterSavingIsShownAndTheProgramsFixedColumnsHold()
+    {
+        Installation.Make();
+        string section = "Test" + Guid.NewGuid().ToString("N");
+        var saved = new Inventory.Model.ColumnsGroups.ColumnGroupsManager();
+        saved.Load(new[] { "a", "b" }, new[] { "a" }, section);
+        saved.Save();
+
+        var loaded = new Inventory.Model.ColumnsGroups.ColumnGroupsManager();
+        loaded.Load(new[] { "a", "b", "c" }, new[] { "b" }, section);
+        Assert.Equal(new[] { "a", "b", "c" }, loaded.VisibleColumnNames());
+        Assert.Equal(new[] { "b" }, loaded.FixedColumnNames());
+    }
+
+    [Fact]
     public void Documents_ASharedFileStaysWhenOneObjectRemovesIt()
     {
         Installation.Make();

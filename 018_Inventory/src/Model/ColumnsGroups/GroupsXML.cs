@@ -123,6 +123,11 @@ class GroupsXML
                     foreach (XmlNode groupNode in allGroupsNode)
                     {
                         var group = CreateSingleGroup(groupNode);
+                        // Columns the program gained after the groups were saved are added at the
+                        // end, displayed, and the program's fixed columns hold, as for a new group.
+                        group.Initialize(collection.DefaultColumnOrder.Except(group.Columns.Select(x => x.Name)).ToList());
+                        if (collection.FixedColumns?.Any() == true)
+                            group.SetFixedColumn(collection.FixedColumns);
                         // A group loaded with a name already present replaces the earlier one, so
                         // the last duplicate in the file wins.
                         if (!collection.IsNameAvailable(group.Name))
@@ -173,7 +178,7 @@ class GroupsXML
         }
 
         // Column order comes from the file; columns added to the program later are not in the
-        // saved group.
+        // saved group, Load adds them.
         g.Initialize(colNames);
         g.SetVisibleColumn(visibleNames);
         g.SetFixedColumn(fixedNames);
