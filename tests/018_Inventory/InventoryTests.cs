@@ -338,6 +338,41 @@ public class InventoryTests
     }
 
     [Fact]
+    public void ColumnSelection_CancelledChangesAreNotKept()
+    {
+        Installation.Make();
+        using var answers = AnswerDialogs();
+        var form = ShowWithFile(Data("kanal.xml"));
+        string column = IsybauColumns.StamAbwasserAlteObjekt.Name;
+        var shown = new List<bool>();
+        var t = new Timer { Interval = 100 };
+        t.Tick += (_, __) =>
+        {
+            var view = Application.OpenForms.OfType<Inventory.View.DataGridViewColumnReorderingControl.DataGridViewColumnReorderingView>().FirstOrDefault();
+            if (view == null || !view.Visible) return;
+            var row = view.DataGridViewMain.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[1].Value == column);
+            shown.Add((bool)row.Cells[2].Value);
+            if (shown.Count == 1)
+            {
+                row.Cells[2].Value = !shown[0];
+                typeof(DataGridView).GetMethod("OnCellContentClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(view.DataGridViewMain, new object[] { new DataGridViewCellEventArgs(2, row.Index) });
+            }
+            view.Controls.OfType<Button>().Single(b => b.Text == "Cancel").PerformClick();
+        };
+        t.Start();
+        var item = form.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>())
+            .SelectMany(i => i.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Name == "mainTabToolStripMenuItem");
+        item.PerformClick();
+        item.PerformClick();
+        t.Stop();
+
+        Assert.Equal(2, shown.Count);
+        Assert.Equal(shown[0], shown[1]);
+        form.Close();
+    }
+
+    [Fact]
     public void HeaderClicks_SortAscendingThenDescending()
     {
         Installation.Make();

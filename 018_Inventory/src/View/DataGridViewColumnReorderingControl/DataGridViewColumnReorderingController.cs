@@ -83,6 +83,7 @@ namespace Inventory.View.DataGridViewColumnReorderingControl
 			view.ClosingStarted		+=		() 	=> {
 													// A cancelled dialog reports no result, so callers
 													// get null instead of a partial selection.
+													IsCanceled = form.DialogResult != DialogResult.OK;
 													if(IsCanceled)
 														ResultColumnNameCollection = null;
 												};
@@ -180,6 +181,9 @@ namespace Inventory.View.DataGridViewColumnReorderingControl
 			if (currentGroup == null)
 				currentGroup = groupCollection.Groups.First();
 			allColumns = new List<string>(currentGroup.Columns.Count());
+			// The dialog changes the groups in place; a cancel puts back what they were.
+			var groupsBefore = groupCollection.Groups.Select(g => (group: g, columns: g.Columns.Select(c => (c.Name, c.Displayed)).ToList())).ToList();
+			var currentBefore = groupCollection.CurrentGroup?.Name;
 			view     = new DataGridViewColumnReorderingView();
 			var form = view as Form;
 
@@ -205,8 +209,20 @@ namespace Inventory.View.DataGridViewColumnReorderingControl
 									};
 
 			view.ClosingStarted		+=		() 	=> {
+													IsCanceled = form.DialogResult != DialogResult.OK;
 													if(IsCanceled)
+													{
 														ResultColumnNameCollection = null;
+														foreach (var g in groupCollection.Groups.ToList())
+															groupCollection.RemoveGroup(g);
+														foreach (var (group, columns) in groupsBefore)
+														{
+															group.ReorderColumns(columns.Select(c => c.Name));
+															group.SetVisibleColumn(columns.Where(c => c.Displayed).Select(c => c.Name));
+															groupCollection.AddGroup(group);
+														}
+														groupCollection.SetCurrentGroup(currentBefore);
+													}
 												};
 
 			view.ButtonMoveUp_Click 	+=      () => MoveCurrentRowUp();
