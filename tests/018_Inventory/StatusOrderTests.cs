@@ -10,6 +10,7 @@ using Inventory.View.Orders.ObjectsSelection;
 using Inventory.View.Orders.OrderData;
 using Inventory.View.FileExportManager;
 using Inventory.View.MainDataControl;
+using Inventory.View.StatusDataControl.DamageCalculatorManagers.DataSelection;
 using Inventory.View.Orders.Models;
 using Isybau2015;
 using Isybau2015.IsybauStructure;
@@ -122,6 +123,28 @@ public class StatusOrderTests
         var pipe = (Rohrleitung)zus.Single(x => x.Objektbezeichnung == "HA").OptischeInspektion.Auswahlelement;
         Assert.Equal(1, pipe.RZustands.Count(z => z.Kommentar == "saniert"));
         form.Close();
+    }
+
+    [Fact]
+    public void DamageCalculationSelection_ReportsTheObjectTypesItsBoxesShow()
+    {
+        Installation.Make();
+        var zus = IsybauLoader.LoadFromXMLFile(Data("zustand.xml")).Datenkollektive.Zustandsdatenkollektiv[0];
+        var controller = new ObjectsSelectionController();
+        int runs = 0;
+        using var t = new Timer { Interval = 100 };
+        t.Tick += (_, __) =>
+        {
+            if (Application.OpenForms.OfType<Inventory.View.StatusDataControl.DamageCalculatorManagers.DataSelection.ObjectsSelection>().FirstOrDefault() is not { Visible: true } f) return;
+            // The first run unchecks Kante, the second leaves the boxes as they are.
+            if (runs++ == 0)
+                Find<CheckBox>(f, "checkBoxKante").Checked = false;
+            Find<Button>(f, "buttonSelectedObjects").PerformClick();
+        };
+        t.Start();
+        controller.ShowForm(zus.InspizierteAbwassertechnischeAnlagens, zus);
+        Assert.True(controller.ShowForm(zus.InspizierteAbwassertechnischeAnlagens, zus));
+        Assert.Equal(ObjectsSelectionController.SelectionObjects.Knoten, controller.SelectedObjects);
     }
 
     [Fact]

@@ -106,7 +106,7 @@ namespace Inventory.View.StatusDataControl.DamageCalculatorManagers.DataSelectio
         }
 
         /// <summary>
-        /// Both checkboxes start checked, which matches the Kante | Knoten default set in ShowForm.
+        /// Both checkboxes start checked, which matches the controller's Kante | Knoten default.
         /// </summary>
         private void InitializeComponent()
         {

@@ -11,7 +11,8 @@ namespace Inventory.View.StatusDataControl.DamageCalculatorManagers.DataSelectio
     {
         private ObjectsSelection form;
         public Selection Selected { get => currentSelection; }
-        public SelectionObjects SelectedObjects { get; private set; }
+        // Follows the check boxes, which the reused form keeps from run to run; both start checked.
+        public SelectionObjects SelectedObjects { get; private set; } = SelectionObjects.Kante | SelectionObjects.Knoten;
 
         private Selection currentSelection = Selection.SelectedObjects;
 
@@ -37,9 +38,6 @@ namespace Inventory.View.StatusDataControl.DamageCalculatorManagers.DataSelectio
             // Reset first so that closing without choosing reports Cancel rather than the previous
             // run's choice.
             this.currentSelection = Selection.Cancel;            
-            // SelectedObjects changes only when a checkbox is toggled, so this value stands if the
-            // user leaves both boxes alone.
-            this.SelectedObjects = SelectionObjects.Kante | SelectionObjects.Knoten;
 
             form.Objects = selectedObjects.Select(e => e.Objektbezeichnung).ToArray();
             form.CurrentZus = zus.Kennung;
