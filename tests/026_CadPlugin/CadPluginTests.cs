@@ -129,6 +129,25 @@ namespace Tests.LoaderBricscad
         }
 
         [Fact]
+        public void CleanPolylineKeepsTheCleanedVerticesOfA2dPolyline()
+        {
+            // the command line draws no old-style 2d polyline: it is added as entity 35, at elevation 5
+            var listed = Listed(Session(db =>
+            {
+                using (var tr = db.TransactionManager.StartTransaction())
+                {
+                    var ms = (BlockTableRecord)tr.GetObject(((BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead))[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
+                    var pl = new Polyline2d(Poly2dType.SimplePoly, new Teigha.Geometry.Point3dCollection(new[] {
+                        new Teigha.Geometry.Point3d(0, 0, 0), new Teigha.Geometry.Point3d(1, 0, 0), new Teigha.Geometry.Point3d(1.001, 0, 0), new Teigha.Geometry.Point3d(2, 0, 0) }), 5, false, 0, 0, null);
+                    ms.AppendEntity(pl);
+                    tr.AddNewlyCreatedDBObject(pl, true);
+                    tr.Commit();
+                }
+            }, "@", "123CleanPolyline", "35", "0.01", "LIST", ""));
+            Assert.Equal("POLYLINE (2d) open, elevation 5, vertices (0,0,5) (1,0,5) (2,0,5)", listed.Last().Substring(listed.Last().IndexOf(": ") + 2));
+        }
+
+        [Fact]
         public void GeneratedDuplicatePointsAreRemoved()
         {
             var output = Session("123PointGeneration", "2", "2", "1", "2", "0,0,0", "LIST", "",

@@ -139,7 +139,10 @@ namespace CadPlugin.CleanPolyline
 
 
                             p2.Erase();
-                            var gg = tr.CreateEntity<Polyline2d>();
+                            var gg = tr.CreateEntity<Polyline2d>(p2.Layer);
+                            gg.Closed = p2.Closed;
+                            gg.Elevation = p2.Elevation;
+                            gg.AddVertices(outVerts);
                         }
                         else if (e is Polyline3d p3)
                         {
