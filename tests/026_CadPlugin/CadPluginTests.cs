@@ -184,6 +184,31 @@ namespace Tests.LoaderBricscad
             Assert.Contains(Listed(Session("123Clothoide", "0", "43.3", "33.404", "LIST", "")), l => l.Contains("LWPOLYLINE open, elevation 0, length 25.7696, vertices (0,0) "));
         }
         [Fact]
+        public void ClothoideIsRedrawnAfterOneOfItsEntitiesWasErased()
+        {
+            // The WPF window does not run under Mono: the first two "@" redraw as its Update button would, at x 10
+            // after the first, the third saves to a layer as its Save button would.
+            var asm = typeof(global::CadPlugin.MyCommands).Assembly;
+            object drawer = null, current = null;
+            int step = 0;
+            var listed = Listed(Session(db =>
+            {
+                drawer ??= System.Activator.CreateInstance(asm.GetType("CadPlugin.Clothoide.ClothoideDrawer"), true);
+                if (++step == 3)
+                {
+                    current.GetType().GetProperty("LayerName").SetValue(current, "Klothoide");
+                    drawer.GetType().GetMethod("SaveToLayer").Invoke(drawer, new[] { current });
+                    return;
+                }
+                var param = System.Activator.CreateInstance(asm.GetType("CadPlugin.Clothoide.ClothoideParameters"),
+                    245.445, 43.3, 33.404, new Teigha.Geometry.Point2d(current == null ? 0 : 10, 0), 0.0);
+                current = drawer.GetType().GetMethod("Redraw").Invoke(drawer, new[] { param, current });
+            }, "@", "ERASE", "37", "@", "ERASE", "35", "@", "LIST", ""));
+            Assert.Equal(new[] { "36 CIRCLE", "38 LWPOLYLINE", "39 LWPOLYLINE" }, listed.Select(l => l.Substring(0, l.IndexOf(" layer "))));
+            Assert.Contains("36 CIRCLE layer Klothoide: CIRCLE center (22.8469030313,43.937009547,0), radius 43.3", listed);
+        }
+
+        [Fact]
         public void QSectionsConnectJoinsTheSidesOfTheCrossSections()
         {
             var listed = Listed(Session("PLINE", "0,0", "20,0", "", "3DPOLY", "5,-3,1", "5,0,2", "5,3,1", "", "3DPOLY", "15,-3,1.5", "15,0,2.5", "15,3,1.5", "",

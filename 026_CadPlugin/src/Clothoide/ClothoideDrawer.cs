@@ -30,7 +30,7 @@ namespace CadPlugin.Clothoide
         public CurrentClothoide Redraw(ClothoideParameters arg, CurrentClothoide current = null)
         {
             // Existing entities are reused unless no result was passed in or all four of its
-            // entities are erased; otherwise new ones are created.
+            // entities are erased; otherwise new ones are created, and so is each erased one.
             bool update = current != null && !(current.Circle1.IsErased && current.Circle2.IsErased && current.PolylineBefore.IsErased && current.PolylineMain.IsErased);
             CurrentClothoide result = current ?? new CurrentClothoide();
 
@@ -48,7 +48,7 @@ namespace CadPlugin.Clothoide
 
             using (var tr = doc.StartTransaction())
             {
-                var c1 = update ? tr.GetObjectWrite<Circle>(current.Circle1) : tr.CreateEntity<Circle>();
+                var c1 = update && !current.Circle1.IsErased ? tr.GetObjectWrite<Circle>(current.Circle1) : tr.CreateEntity<Circle>();
                 // A start radius of 0 stands for an infinite radius, which has no circle.
                 if (arg.R1 != 0)
                 {
@@ -56,16 +56,16 @@ namespace CadPlugin.Clothoide
                     c1.Center = GetCircleCenterFor(arg.A, arg.R1).GetAs3d();
                 }
 
-                var c2 = update ? tr.GetObjectWrite<Circle>(current.Circle2) : tr.CreateEntity<Circle>();
+                var c2 = update && !current.Circle2.IsErased ? tr.GetObjectWrite<Circle>(current.Circle2) : tr.CreateEntity<Circle>();
                 c2.Radius = arg.R2;
                 c2.Center = GetCircleCenterFor(arg.A, arg.R2).GetAs3d();
 
                 // Samples every 0.5 drawing units of arc length.
                 var pts = CreatePoints(arg, 0.5);
-                var polyBefore = update ? tr.GetObjectWrite<Polyline>(current.PolylineBefore) : tr.CreateEntity<Polyline>();
+                var polyBefore = update && !current.PolylineBefore.IsErased ? tr.GetObjectWrite<Polyline>(current.PolylineBefore) : tr.CreateEntity<Polyline>();
                 polyBefore.ReplacePoints(pts.PointsBefore.ToArray());
 
-                var main = update ? tr.GetObjectWrite<Polyline>(current.PolylineMain) : tr.CreateEntity<Polyline>();
+                var main = update && !current.PolylineMain.IsErased ? tr.GetObjectWrite<Polyline>(current.PolylineMain) : tr.CreateEntity<Polyline>();
                 main.Color = Color.FromColor(SColor.Red);
                 main.ReplacePoints(pts.Points.ToArray());
                 
@@ -94,20 +94,21 @@ namespace CadPlugin.Clothoide
                 return;
             }
 
-            // The layer is created first so that assigning its name below finds it.
+            // The layer is created first so that assigning its name below finds it. An entity the
+            // user erased is opened too, and keeps the layer should it be restored.
             CADLayerHelper.AddLayerIfDoesntExist(doc.Database, current.LayerName);
             using (var tr = doc.StartTransaction())
             {
-                var polyline = tr.GetObjectWrite<Polyline>(current.PolylineMain);
+                var polyline = tr.GetObjectWrite<Polyline>(current.PolylineMain, true);
                 polyline.Layer = current.LayerName;
 
-                var polylineBefore = tr.GetObjectWrite<Polyline>(current.PolylineBefore);
+                var polylineBefore = tr.GetObjectWrite<Polyline>(current.PolylineBefore, true);
                 polylineBefore.Layer = current.LayerName;
 
-                var circle1 = tr.GetObjectWrite<Circle>(current.Circle1);
+                var circle1 = tr.GetObjectWrite<Circle>(current.Circle1, true);
                 circle1.Layer = current.LayerName;
 
-                var circle2 = tr.GetObjectWrite<Circle>(current.Circle2);
+                var circle2 = tr.GetObjectWrite<Circle>(current.Circle2, true);
                 circle2.Layer = current.LayerName;
                 tr.Commit();
             }
