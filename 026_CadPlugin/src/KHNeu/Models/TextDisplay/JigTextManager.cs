@@ -65,8 +65,14 @@ namespace CadPlugin.KHNeu.Models.TextDisplay
         /// <param name="start">New start position</param>
         internal void Initialize(Point3d start)
         {
-            // Clears texts, but angleDisplay and handlers already added to UpdateEvent stay, so
-            // calling Initialize again adds another angle handler.
+            // Texts of an earlier call are erased, as Finish reaches only those made below; the
+            // angle text and its handler are made again when it is still shown.
+            foreach (var item in textPairs.Where(x => x.Text != null))
+                item.Text.Erase();
+            if (angleDisplay?.IsErased == false)
+                angleDisplay.Erase();
+            angleDisplay = null;
+            UpdateEvent = null;
             texts.Clear();
             textPairs.Clear();
 
