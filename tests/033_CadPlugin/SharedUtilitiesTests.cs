@@ -104,6 +104,17 @@ namespace Tests.SharedUtilities
         }
 
         [Fact]
+        public void RealignedRotatedTextKeepsItsPlace()
+        {
+            var text = new MText { Contents = "ABCD", TextHeight = 1 };
+            var parameters = new CADMTextHelper.MTextParameters { TextAlignment = CADMTextHelper.TextAlignment.BottomRight };
+            text.AlignWithVector(new global::MyUtilities.Geometry.Point2d(10, 5), global::MyUtilities.Geometry.Vector2d.YAxis, parameters);
+            var first = text.Location;
+            text.AlignWithVector(new global::MyUtilities.Geometry.Point2d(10, 5), global::MyUtilities.Geometry.Vector2d.YAxis, parameters);
+            Assert.True(text.Location.IsEqualTo(first, new Tolerance(1e-6, 1e-6)), $"{text.Location} after {first}");
+        }
+
+        [Fact]
         public void LayerIsAddedOnceAndMadeCurrent()
         {
             var doc = NewDrawing();

@@ -173,13 +173,13 @@ namespace Teigha.DatabaseServices
                     needsRotation = true;
             }
 
+            // Rotation is reset before the extents are measured, so the width and height are those
+            // of the unrotated text.
+            text.Rotation = 0;
             var bounds = text.GeometricExtents;
             var width = bounds.MaxPoint.X - bounds.MinPoint.X;
             var height = bounds.MaxPoint.Y - bounds.MinPoint.Y;
 
-            // Extents are measured before rotation is reset. The width and height used are those
-            // of the text as it was oriented.
-            text.Rotation = 0;
             var vec = GetTextAlignmentVector(width, height, parameters.TextDelta, parameters.TextAlignment);
 
             text.Location = (vec.Negate().Add(new Vector2d(deltaX, 0)).GetAsPoint().GetAsPoint3d()).ToCADPoint();
