@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using DTM;
@@ -47,6 +48,23 @@ namespace Tests.DTM
             back.ConvertFromString();
             Assert.Empty(back.MementoObjectList);
             Assert.Equal("-1", back.ActiveDtmName);
+        }
+
+        [Fact]
+        public void RebOfASurfaceWithMoreThan9999TrianglesReadsBackEveryTriangle()
+        {
+            var reb = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "dtm many triangles.reb");
+            var dtm = new DtmObject { Name = "dtm1", Vertices = new Dictionary<int, Teigha.Geometry.Point3d> { [0] = new Teigha.Geometry.Point3d(0, 0, 1),
+                [1] = new Teigha.Geometry.Point3d(10, 0, 2), [2] = new Teigha.Geometry.Point3d(0, 10, 3) },
+                Triangles = Enumerable.Range(1, 10001).ToDictionary(i => i, i => new TriangleDtm(0, 1, 2)) };
+            var settings = new RebExportSettings();
+            settings.Horizonts.Add(new RebHorizont { ShouldExport = true, Name = "dtm1", ExportName = "1" });
+            new MementoReb().ConvertToReb(reb, new List<DtmObject> { dtm }, settings);
+            var back = new MementoReb();
+            back.ConvertFromReb(reb);
+            var triangles = back.MementoRebDataList[0].Triangles;
+            Assert.Equal(10001, triangles.Count);
+            Assert.Equal(new[] { 0, 1, 2 }, new[] { triangles[10001].P0, triangles[10001].P1, triangles[10001].P2 });
         }
 
         [Fact]

@@ -277,7 +277,7 @@ namespace DTM.Save
                                         var p1 = dictionary[item.Value.P1].ToString();
                                         var p2 = dictionary[item.Value.P2].ToString();
 
-                                        var line = $"58     {dtmName,2}       {num3F,4}   {p0,7}   {p1,7}   {p2,7}";
+                                        var line = $"58     {dtmName,2}{num3F,11}   {p0,7}   {p1,7}   {p2,7}";
                                         mapping.AppendLine(line);
                                         num3++;
                                     }
@@ -427,7 +427,7 @@ namespace DTM.Save
                     if (recordType == "58")
                     {
                         var section = line.Substring(7, 2);
-                        var index = int.Parse(line.Substring(16, 4));
+                        var index = int.Parse(line.Substring(9, 11));
                         var point0 = GetPointKey(line.Substring(20, 10), pointKeys);
                         var point1 = GetPointKey(line.Substring(30, 10), pointKeys);
                         // The third index field may be shorter than 10 characters at the end of
