@@ -182,6 +182,11 @@ namespace Tests.LoaderBricscad
             Assert.EndsWith(" (25.5424279509,2.5399849316)", listed[3]);
             // A start radius of 0 is infinite: the curve starts at the origin.
             Assert.Contains(Listed(Session("123Clothoide", "0", "43.3", "33.404", "LIST", "")), l => l.Contains("LWPOLYLINE open, elevation 0, length 25.7696, vertices (0,0) "));
+            // Turned by 90° about its start, then moved to the offset (10,0), as the window's Update draws it.
+            var asm = typeof(global::CadPlugin.MyCommands).Assembly;
+            var turned = Listed(Session(db => asm.GetType("CadPlugin.Clothoide.ClothoideDrawer").GetMethod("Redraw").Invoke(System.Activator.CreateInstance(asm.GetType("CadPlugin.Clothoide.ClothoideDrawer"), true),
+                new[] { System.Activator.CreateInstance(asm.GetType("CadPlugin.Clothoide.ClothoideParameters"), 245.445, 43.3, 33.404, new Teigha.Geometry.Point2d(10, 0), 90.0), null }), "@", "LIST", ""));
+            Assert.Equal("36 CIRCLE layer 0: CIRCLE center (-33.937009547,12.8469030313,0), radius 43.3", turned[1]);
         }
         [Fact]
         public void ClothoideIsRedrawnAfterOneOfItsEntitiesWasErased()

@@ -43,8 +43,9 @@ namespace CadPlugin.Clothoide
             var moveToOriginMatrix = Matrix3d.Displacement(arg.Offset.GetAs3d().GetAsVector());
 
             // All geometry is first built in the clothoid's own frame, starting at the origin with
-            // the tangent along X, and is then moved once by this matrix.
-            Matrix3d finalMatrix = m.PostMultiplyBy(moveToOriginMatrix);
+            // the tangent along X, and is then moved once by this matrix: turned about the origin,
+            // then displaced to the offset.
+            Matrix3d finalMatrix = m.PreMultiplyBy(moveToOriginMatrix);
 
             using (var tr = doc.StartTransaction())
             {
