@@ -171,7 +171,7 @@ namespace CadPlugin.KHNeu.Models.TextDisplay
             foreach (var item in textPairs)
             {
                 // Skips pairs already cleared, so calling Finish twice does not erase the same
-                // text again.
+                // text again; the angle text is cleared the same way.
                 if (item.Text == null)
                     continue;
                 item.Text.Erase();
@@ -180,6 +180,7 @@ namespace CadPlugin.KHNeu.Models.TextDisplay
 
             if (angleDisplay != null)
                 angleDisplay.Erase();
+            angleDisplay = null;
 
             // Texts are erased first so that the layer no longer holds them when it is deleted.
             CADLayerHelper.DeleteLayers(tw.Db, hiddenLayer);
