@@ -157,6 +157,19 @@ namespace Tests.SewageCommands
         }
 
         [Fact]
+        public void CreateShaftFromBauwerkBlocksWithoutPipesPutsTheInvertAtTheCover()
+        {
+            Session(Insert("RW_Schacht", "11,10,98", 4, "S1-1").Concat(Insert("RW_Schacht", "9,10,98.2", 4, "S1-2")).Concat(Insert("SW_Schacht", "10,10,100", 4, "S1-3"))
+                .Concat(Insert("RegelSchacht", "50,50,0", 16)).Concat(Insert("Schachtdeckel", "60,50,0", 16)).Concat(Insert("Schacht_Abdeckung", "70,50,0", 1)).Concat(new[] { "QUIT" }).ToArray());
+            var output = Typed("123CREATESHAFT", string.Join(" ", Enumerable.Range(0, 3).Select(Handle)), "tabControl1=0", "checkBoxBauwerk=True", "comboBoxBauwerk=RW_Schacht",
+                "comboBoxPipeIn=None", "comboBoxPipeOut=None", "comboBoxCoverT=SW_Schacht", "comboBoxShaftT=RegelSchacht", "comboBoxCoverS=Schachtdeckel", "", "QUIT");
+            Assert.Contains("Schacht-Blöcke erstellt: 1", output);
+            var shaft = ModelSpace().OfType<BlockReference>().Single(b => b.Layer == "123_KSNeu");
+            Assert.Equal(100, shaft.Position.Z, 6);
+            Assert.Equal("None", Attributes(shaft)["SOHLHOEHE"].TextString);
+        }
+
+        [Fact]
         public void CreateShaftWithoutAShaftBlockDrawsOnlyTheCircleOfTheChosenDiameter()
         {
             Session(Insert("Schacht_SMP", "10,10,98", 19, "S1-1").Concat(Insert("SW_Schacht", "10,10,100", 4, "S1-2")).Concat(Insert("Schacht_Abdeckung", "70,50,0", 1)).Concat(new[] { "QUIT" }).ToArray());

@@ -111,9 +111,9 @@ namespace SewageCommands.CreateShaftBlock
             // shaft block was selected
             else
             {
-                // Without a pipe-out, the lowest inlet height serves as invert. If there are
-                // neither pipe-outs nor inlets, Min() throws on the empty list.
-                double minPipeOut = shaftHeight.PipeOutHeights.Count > 0 ? shaftHeight.PipeOutHeights.Min() : shaftHeight.PipeInHeights.Min();
+                // Without a pipe-out, the lowest inlet height serves as invert. With neither (e.g.
+                // a Bauwerk group), the cover height (0 without a cover) stands in, giving depth 0.
+                double minPipeOut = shaftHeight.PipeOutHeights.Count > 0 ? shaftHeight.PipeOutHeights.Min() : shaftHeight.PipeInHeights.DefaultIfEmpty(shaftHeight.CoverHeight).Min();
                 double coverHeight = shaftHeight.CoverExists ? shaftHeight.CoverHeight : 0;
                 // With no cover, the height is 0, so depth becomes the negated invert, e.g. invert
                 // 98.5 gives depth -98.5.
