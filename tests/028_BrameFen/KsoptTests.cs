@@ -378,6 +378,19 @@ namespace Tests.BrameFen
         }
 
         [Fact]
+        public void SegmentMeetsTheLineOfSlopeAndOffsetWhereItCrossesIt()
+        {
+            CadHost.Host.Start(new[] { typeof(DwgDataManager).Assembly.Location }); // segments measure themselves with the CAD pipe calculator
+            var straight = new PipeSegment { Start = new G.Point3d(0, 0, 100), End = new G.Point3d(10, 0, 100) };
+            var arc = new PipeSegment { Start = new G.Point3d(0, 0, 100), End = new G.Point3d(10, 0, 100), Bulge = 1 }; // half circle through (5,-5)
+            Assert.Equal((4.0, 0.0), Round(new PipeCalculationHelper().GetIntersectionToLine(straight, new G.Point2d(0, 0), 1, -4).Value, 6));
+            Assert.Null(new PipeCalculationHelper().GetIntersectionToLine(straight, new G.Point2d(0, 0), 0, 1));
+            Assert.Equal((9.0, -3.0), Round(new PipeCalculationHelper().GetIntersectionToLine(arc, new G.Point2d(10, 0), 0, -3).Value, 1)); // of (1,-3) and (9,-3)
+        }
+
+        static (double, double) Round(G.Point2d p, int digits) => (System.Math.Round(p.X, digits), System.Math.Round(p.Y, digits));
+
+        [Fact]
         public void ArcSegmentSplitInTheMiddleGivesTwoQuarterArcs()
         {
             CadHost.Host.Start(new[] { typeof(DwgDataManager).Assembly.Location }); // the plug-in's start registers the CAD pipe calculator

@@ -83,7 +83,14 @@ class PipeCalculationHelper : IPipeCalculatorHelper
 		using (Polyline polyline = new())
 		{
 			polyline.AddPoints(new PolylineVertex<CADPoint2d>(segment.Start.GetAs2d().ToCADPoint(), segment.Bulge), new PolylineVertex<CADPoint2d>(segment.End.GetAs2d().ToCADPoint()));
-			var asd = polyline.GetClosestPointTo(pt.GetAsPoint3d().ToCADPoint(), false);
+			using Line line = new(new Point3d(0, n, 0), new Point3d(1, k + n, 0));
+			var points = new Point3dCollection();
+			// The line is extended both ways, the segment is not; of two crossings of an arc the one
+			// nearer pt is taken.
+			polyline.IntersectWith(line, Intersect.ExtendArgument, points, IntPtr.Zero, IntPtr.Zero);
+			if (points.Count == 0)
+				return null;
+			var asd = points.Cast<Point3d>().OrderBy(x => x.DistanceTo(pt.GetAsPoint3d().ToCADPoint())).First();
 			return CADGraphicsConverter.FromCADPoint(asd.GetAs2d());
 		}
 	}
